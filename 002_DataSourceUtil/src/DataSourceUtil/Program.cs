@@ -1,0 +1,17 @@
+namespace DataSourceUtil {
+	using System;
+	using System.Windows.Forms;
+
+	static class Program {
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		[STAThread]
+		static void Main() {
+			Application.EnableVisualStyles();
+			// Must run before any window is created.
+			Application.SetCompatibleTextRenderingDefault(false);
+			Application.Run(new Form1());
+		}
+	}
+}

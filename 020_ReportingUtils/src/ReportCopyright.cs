@@ -1,0 +1,57 @@
+namespace ReportingUtils
+{
+	/// <summary>
+	/// Summary description for ReportCopyright.
+	/// </summary>
+	public enum ReportCopyright : int
+	{
+		/// <summary>
+		/// Several members share a value, such as 2010, so converting a year back to this enum
+		/// gives only one of those names.
+		/// </summary>
+		AccAnal2003					= 2003,
+		mod_screen					= 2004,
+		sol_rep					    = 2008,
+		IdentifyCreditElectMods		= 2010,
+		CashBond					= 2010,
+		ExcludedText				= 2010,
+		useredted_procinfo			= 2010,
+		compare_sol				    = 2010,
+		ModSum                      = 2011,
+		GattAnal2007				= 2007,
+		TranDetail				    = 2000,
+		TranDetailSortShow		    = 2000,
+		IncludeExclude				= 2000,
+		ActSumm490					= 2002,
+		SupportOfRevComps510		= 1999,
+		AdjPosition530				= 1999,
+		Moves						= 1999,
+		SumRes						= 1999,
+		CrossRef 					= 2001,
+		ExcessRevCodes				= 2001,
+		CreditElect					= 2001,
+		PrincIntAdjSum020			= 2001,
+		ModComp						= 1999,
+		FactorSupport400			= 1999,
+		QuickFactor					= 2002,
+		QuickCalc					= 2003,
+		NettingSource				= 2004,
+		FailToPay					= 2003,
+		FailToFile					= 2003,
+		EstCorp						= 2004,
+		EstInd						= 2004,
+		CivilFraud					= 2003,
+		TranCompare					= 2003,
+        RestrictMods                = 2008,
+        ModTranStatus               = 2000,
+        ModComment                  = 2000,
+        TranSearch                  = 2001,
+        Warning                     = 2001,
+        IntNetDefault               = 1999,
+        /// <summary>
+        /// Year2004 equals EstInd and NettingSource, and Year2005 is the only member with 2005.
+        /// </summary>
+        Year2004=2004,
+        Year2005 = 2005
+    }
+}

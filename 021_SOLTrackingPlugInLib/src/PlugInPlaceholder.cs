@@ -1,0 +1,9 @@
+namespace SOLTrackingPlugInLib
+{
+    /// <summary>
+    /// Holds no members, state or behaviour of its own.
+    /// </summary>
+    public class PlugInPlaceholder
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+namespace SystemSizingControl
+{
+    public class StateHolder
+    {
+        public MenuState menuState;
+        public Form _frm;
+    }
+}
