@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO;
 
-using DMIAppTypes;
 using FarPoint.Win.Spread;
 using ReportingUtils;
 using TypedDataSets;

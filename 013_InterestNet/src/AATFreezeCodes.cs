@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using InterestNetSingleton;
 
 using TypedDataSets;
-using ClassLibrary;
 
 
 

@@ -5,9 +5,7 @@ using System.Collections;
 using System.Linq;
 using InterestNetSingleton;
 using DMICustomMessageBox;
-using RetroCalc;
 using TypedDataSets;
-using gov.tn.pelnovio.Utilities;
 using ReportingUtils;
 
 namespace InterestNet

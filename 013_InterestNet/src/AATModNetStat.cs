@@ -4,7 +4,6 @@ using System.Data;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using InterestNetCustomMessageBox;
 using FCDU;
 using TypedDataSets;
 

@@ -5,7 +5,6 @@ using DMICustomMessageBox;
 using RA = ReportingUtils.ReportingAll;
 using System.Linq;
 using System.Data;
-using dmiProcess;
 using ReportingUtils;
 using TypedDataSets;
 

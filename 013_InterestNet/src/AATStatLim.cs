@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using ReportingUtils;
 using TypedDataSets;
-using TypedDataSets.AccAnalData;
 
 namespace InterestNet
 {

@@ -7,7 +7,6 @@ using System.Data;
 using InterestNetSingleton;
 
 using TypedDataSets;
-using ClassLibrary;
 
 
 

@@ -6,20 +6,10 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
-using FormBaseInterestNET;
 using Microsoft.VisualBasic;
-using ncompute;
-using nGlobal;
 using TypedDataSets;
 namespace InterestNet
 {
-	using ncompute.My;
-	using nDatabase;
-	using nGlobal.My;
-	using nGlobalType;
-	using nMessageCatalog;
-	using nMessageCatalog.My;
-	using My.Resources;
 	public partial class AccountAnalysisCtrl
 	{
 		private void FormatModGrids(SheetView sprdView)

@@ -10,7 +10,6 @@ using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;
 using System.Data.Common;
 using System.ServiceModel;
-using dmiDataAdapterThreadsafe;
 using static InterestNet.InterestCalc;
 
 namespace InterestNet

@@ -9,10 +9,8 @@ using System.Linq;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using TypedDataSets;
-using TypedDataSets.PenaltySystemDataTableAdapters;
 using DMICustomMessageBox;
 using IxdaRix;
-using EstimatedPaymentForms;
 
 namespace InterestNet
 {

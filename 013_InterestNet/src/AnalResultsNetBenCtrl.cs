@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using AutoUpdate;
 using DataVdb;
-using DMIMessageBoxLib;
 using ReportingUtils;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;

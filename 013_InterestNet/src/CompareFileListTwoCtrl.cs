@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
-using InterestNet.TypedDataSets;
 
 namespace InterestNet
 {

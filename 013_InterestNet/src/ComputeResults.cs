@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using DMICustomMessageBox;
 using TypedDataSets;
 using InterestNetSingleton;
-using ComputationCs;
 
 namespace InterestNet
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Data;
 using InterestNetSingleton;
-using ClassLibrary;
 
 namespace InterestNet
 {

@@ -5,11 +5,9 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Data;
 using System.Windows.Forms;
-using DMIDataAccess;
 using InterestNet;
 using IxdaRix;
 using DMICustomMessageBox;
-using InterestNetFunctions;
 using TypedDataSets;
 
 namespace InterestNet

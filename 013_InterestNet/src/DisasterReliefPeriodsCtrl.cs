@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Data;
 using IxdaRix;
 using DMICustomMessageBox;
-using TypedDataSets.PenaltySystemData;
 
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;

@@ -7,16 +7,13 @@ using System.Text;
 using System.Windows.Forms;
 
 using DataVdb;
-using IntNetCommonTypes;
 
 using TypedDataSets;
-using TypedDataSets.EasyInterestDataTableAdapters;
 
 using TPSPlugInLib;
 
 using InterestNetSingleton;
 
-using DMIUtilities;
 using IxdaRix;
 using DMICustomMessageBox;
 

@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using DMICustomMessageBox;
-using Loanstar;
-using Util;
 
 namespace InterestNet
 {

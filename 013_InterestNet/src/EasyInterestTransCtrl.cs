@@ -18,7 +18,6 @@ using static TypedDataSets.EasyInterestData;
 using InterestNet.Properties;
 using InterestNetSingleton;
 using IxdaRix;
-using InterestNet.OtherForms;
 
 namespace InterestNet
 {

@@ -4,13 +4,8 @@ using System.Drawing;
 using System.Data;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using ProductLicensing;
-using IxdaRix.Data;
-using DMIEncrypt;
 using TypedDataSets;
-using ReportsAndMerge.PCTS;
 using IxdaRix;
-using ClassLibrary;
 
 namespace InterestNet
 {

@@ -11,17 +11,9 @@ using DataVdb;
 using TypedDataSets;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using FarPoint.Win.Spread.ChartWizard;
 using FarPoint.Win.Spread.Model;
 using DMICustomMessageBox;
-using AutoUpdater;
-using InterestNetDocuments;
-using RelationProc_Client;
 using RelationModel = RelationProc_Client.Model;
-using RelationProc_Client.Model.TransactionSchema;
-using EstPayTxnCollection.Model;
-using RevFailureDocs;
-using InterestCalc.Model;
 
 #endregion
 

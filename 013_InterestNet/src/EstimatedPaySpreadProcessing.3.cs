@@ -1,9 +1,7 @@
-using ClassLibraryUtility;
 using IxdaRix;
 using DMICustomMessageBox;
 using FarPoint.Win;
 using FarPoint.Win.Spread.CellType;
-using InterestNet.TypedDataSets;
 using System;
 using System.Data;
 using System.Globalization;

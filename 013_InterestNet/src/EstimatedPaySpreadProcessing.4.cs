@@ -1,8 +1,6 @@
 using System;
 using System.Globalization;
 
-using InterestNet.CorpDmiMisc;
-using DMIMessageBoxLib;
 using DataVdb;
 
 namespace InterestNet

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using TypedDataSets;
-using DMI.Data;
 using DMICustomMessageBox;
 
 namespace InterestNet

@@ -3,8 +3,6 @@ namespace InterestNet
     using DMICustomMessageBox;
     using FarPoint.Win.Spread;
     using FarPoint.Win.Spread.CellType;
-    using FCDUDataSetTableAdapters;
-    using InterestNet.TypedDataSets;
     using processINF;
     using System;
     using System.Data;

@@ -1,13 +1,9 @@
 #region Using Statements
 
 using DMICustomMessageBox;
-using DMILookupLib;
-using DMISizingControl;
-using DMIUtilityLib;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
-using InterestRates;
 using System;
 using System.Data;
 using System.Data.Sql;
@@ -16,7 +12,6 @@ using Microsoft.VisualBasic;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using TaxComputation;
 using TypedDataSets;
 using static TypedDataSets.dsModule;
 using DataVdb;

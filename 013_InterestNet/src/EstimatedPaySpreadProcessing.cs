@@ -9,18 +9,12 @@ namespace InterestNet
     using System.ComponentModel; //1.8
     using System.Linq; 
     using TypedDataSets;
-    using DataUtil;
     using InterestNetSingleton;
-    using PenaltyCommonData;
     using FarPoint;
     using FarPoint.Win;
     using FarPoint.Win.Spread;
     using FarPoint.Win.Spread.CellType;
-    using dmiDataAdapter;
-    using DMIMessageBoxLib;
-    using OrgOfficePenalty;
     using System.Collections.Generic;
-    using Penalty;
 
     public sealed partial class EstimatedPaySpreadProcessing
     {

@@ -2,15 +2,10 @@ using System;
 using System.Linq;
 using System.Data;
 using System.Windows.Forms;
-using TD.SandDock;
-using QUAMERA.Functions;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using System.Globalization;
 using TypedDataSets;
-using QUAMERA;
-using QUAMERA.UnProtMethods;
-using QuameraUtil;
 using System.Drawing;
 
 namespace InterestNet

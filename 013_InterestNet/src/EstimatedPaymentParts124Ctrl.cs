@@ -6,15 +6,10 @@ using System.Windows.Forms;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
 using FarPoint.Win.Spread;
-using INFPROCESSING;
 using System.Data.SqlClient;
 using InterestRatesPlugInLib;
 using IxdaRix;
 using DMICustomMessageBox;
-using DMIDataAdapter;
-using FFSLib;
-using InterestNet.OtherForms;
-using InterestNet.RepaymentPlanDlg;
 
 namespace InterestNet
 {

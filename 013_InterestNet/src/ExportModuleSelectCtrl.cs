@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Windows.Forms;
 
-using quameraDataUtils;
-using quameraFCDataAdapterThreadsafe;
 
 namespace InterestNet
 {

@@ -3,14 +3,9 @@ using System.Data.OleDb;
 using Microsoft.VisualBasic;
 
 using DataVdb;
-using dmiDataAdapterThreadsafe;
 
 using TPSPlugInLib;
-using TPSPlugInLib.DataInterface;
-using TPSPlugInLib.DataInterface.Reporting;
-using TPSPlugInLib.DataInterface.FTD;
 
-using FTDPlugInLib;
 
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;

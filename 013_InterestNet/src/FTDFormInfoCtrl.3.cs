@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ClassLibrary;
 using Microsoft.VisualBasic;
 using static DMIMessageBoxLib.DMIMessageBox;
 using static ClassLibrary.DataUtil;

@@ -1,4 +1,3 @@
-using Quamera.Interest.Common;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using System;

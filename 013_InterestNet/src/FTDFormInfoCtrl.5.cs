@@ -6,14 +6,6 @@ using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using TypedDataSets;
-using DMI.Database;
-using DMI.Constants;
-using DMI.DataFile;
-using DMI.Printing;
-using DMITypes;
-using DMITypes.TypedDataSets;
-using DMIUtilityGlobals;
-using DMIUtility;
 
 namespace InterestNet {
     public partial class FTDFormInfoCtrl : UserControl {

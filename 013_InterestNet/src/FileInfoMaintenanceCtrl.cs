@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using QUAMERACustomMessageBox;
 using TypedDataSets;
-using InterestNetCtrls;
 using System.IO;
 using System.ComponentModel;
 using System.Drawing;

@@ -11,11 +11,9 @@ using TPSPlugInLib;
 
 using ReportingUtils;
 
-using dmiUtilsDB;
 
 using TypedDataSets;
 
-using dmiFileUtils;
 
 using SystemSizingControl;
 

@@ -5,19 +5,13 @@ using System.Data;
 using System.Windows.Forms;
 using System.Linq;
 
-using ControlTemplate;
-using ClassLibrary;
 using DMICustomMessageBox;
 
 using FarPoint.Win.Spread.CellType;
 
 using DataVdb;
-using DataVdbVB6;
 
-using ISMgtLib;
-using PCISLib;
 
-using StaticData.Interest;
 
 using TypedDataSets;
 

@@ -10,8 +10,6 @@ using DataVdb;
 using DMICustomMessageBox;
 using FarPoint.Win;
 using FarPoint.Win.Spread;
-using InterestNet.InterestNetSingleton;
-using Tto.Utilities;
 using TypedDataSets;
 using static DataVdb.DataUtil;
 using static DataVdb.vdbDataLayer;

@@ -7,8 +7,6 @@ using System.ServiceModel;
 using System.Data;
 using DataVdb;
 using DMICustomMessageBox;
-using ControlTemplate;
-using OptionTemplates;
 using InterestNetSingleton;
 using FarPoint.Win.Spread;
 using TypedDataSets;

@@ -11,7 +11,6 @@ using DMICustomMessageBox;
 using ReportingUtils;
 using TypedDataSets;
 using InterestNetSingleton;
-using NetBenefitProcessing;
 
 namespace InterestNet
 {

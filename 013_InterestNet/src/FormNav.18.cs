@@ -9,17 +9,12 @@ namespace InterestNet
     using System.Linq;
     using System.Windows.Forms;
 
-    using ClassLibrary;
     using DataVdb;
 
     using DMICustomMessageBox;
-    using dmiDataAdapterThreadsafe;
 
     using dmiZip;
-    using LAP.DataLayers;
     using ProductLicensingForms;
-    using Utils;
-    using XMonthCalendar;
 
     using static InterestNet.ComputeResultsControl;
 

@@ -8,34 +8,20 @@ using System.Data.SqlClient;
 using System.Diagnostics;
 using TPSPlugInLib;
 using TypedDataSets;
-using MultiSDIApplication;
 using InterestRatesPlugInLib;
 using SOLTrackingPlugInLib;
-using Fcdu;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using ExcelImporter;
-using ExcelImporter.Data;
-using DMIFCaseUtils.Data;
-using DMIVisualizerUtils.Controls;
-using SizingControls;
-using SetupControls;
 using IxdaRix;
 using AutoUpdate;
 using ReportingUtils;
 using DMICustomMessageBox;
-using InterestLogic;
 using DataVdb;
 using ProductLicensingForms;
 using ProductLicensingForms.Enums;
-using XMonthCalendar;
 using System.Security.Cryptography;
-using ExceptionHandling;
-using dmiDataAccess.Client;
 using System.Security.Principal;
-using IxdaRix.Forms.WcfLicensing;
 using InterestNetSingleton;
-using InterestPreset;
 
 namespace InterestNet
 {

@@ -7,38 +7,10 @@ using System.Windows.Forms;
 using System.Linq;
 using Microsoft.Win32;
 
-using DataUtilities;
-using QuickCalcCtrls;
-using DailyControlCtrl;
-using IntNetCollections;
-using Interest7Collections;
-using SingleModuleCtrl;
-using TranProcedureControl;
-using CurrentDataFileCtrl;
-using ModuleMaintenanceCtrl;
-using DatabaseCtrl;
-using JurisdictionMaintenanceCtrl;
-using Schedule6Ctrl;
-using Interest7Utilities;
-using InterestRates;
-using InterestNetResultSetsCtrl;
 using ReportingUtils;
-using QuickModulesCtrls;
-using MultiModuleCtrl;
-using ImportModulesCtrl;
-using ExportModulesCtrl;
-using TransferCtrl;
-using EstimatedPaymentsCtrl;
-using CustomerProfileCtrl;
-using AccountAnalysisCtrl;
-using UTILITY;
 using DMICustomMessageBox;
-using DocumentManagement;
 using System.Diagnostics;
 using System.ComponentModel;
-using EasyGridCtrl;
-using EstimatedPaymentsMngmntCtrl;
-using DataTransferCtrl;
 
 namespace InterestNet {
 	public sealed partial class FormNav {

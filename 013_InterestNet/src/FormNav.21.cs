@@ -3,11 +3,8 @@ using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using AutoUpdate;
-using GarveDex.XML;
 using DataVdb;
 using DMICustomMessageBox;
-using Fcdu;
-using FTB.Loans;
 using InterestNetSingleton;
 using InterestRatesPlugInLib;
 using LAP;
@@ -15,7 +12,6 @@ using ReportingUtils;
 using TPSPlugInLib;
 using SOLTrackingPlugInLib;
 using TypedDataSets;
-using ZipForge;
 
 namespace InterestNet
 {

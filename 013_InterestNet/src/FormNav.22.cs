@@ -9,7 +9,6 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 
 using DataVdb;
-using ClassLibrary;
 using InterestNetSingleton;
 using DMICustomMessageBox;
 using reporting = ReportingUtils;

@@ -6,11 +6,8 @@ using System.Windows.Forms;
 using System.Data;
 
 using DMICustomMessageBox;
-using CalcWS;
 using DataVdb;
 using AutoUpdate;
-using AwPopup;
-using LanguageInterpreter;
 using InterestNetSingleton;
 
 

@@ -14,11 +14,6 @@ using System.Reflection;
 using System.Collections.Concurrent;
 using System.Data.SqlClient;
 using InterestNetSingleton;
-using InterestNetTypes;
-using DMICustomDataAdapter;
-using DMIDataGridViewCustomCode;
-using ProductLicensing;
-using Interfaces.InterestNet;
 using System.Windows.Forms.VisualStyles;
 
 namespace InterestNet

@@ -9,9 +9,7 @@ using dmiZip;
 using TypedDataSets;
 using ReportingUtils;
 using AutoUpdate;
-using DMDBDataAccess;
 using System.ServiceModel;
-using DateUtils;
 
 namespace InterestNet
 {

@@ -8,14 +8,9 @@ using System.Windows.Forms;
 using System.Data;
 using System.IO;
 using DataVdb;
-using VBUtil;
 using QUAMERACustomMessageBox;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
-using FarPoint.Win.Spread.UpgradeHelpers;
-using DataUtil;
-using BackUpProcess;
-using ProductLicensing;
 using System.Linq;
 using System.Data.Common;
 

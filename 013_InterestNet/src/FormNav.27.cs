@@ -12,7 +12,6 @@ using DataVdb;
 using TypedDataSets;
 using AutoUpdate;
 using InterestNetSingleton;
-using DMILAPTypedDatasets;
 using InterestNet.Properties;
 
 namespace InterestNet

@@ -5,17 +5,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Drawing;
 using DMICustomMessageBox;
-using ixdaRix;
 using TypedDataSets;
-using DataVDB;
-using Processinf;
-using TPSPlugInLib.DataObjects;
-using SetupVDBHelper;
-using dmiSwitch;
-using HelpLibrary;
-using ControlBuilder;
-using ScreenMapper.Unmanaged;
-using CalcEngSystem;
 
 namespace InterestNet
 {

@@ -4,15 +4,12 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-using DMIModuleLib;
 
 using ReportingUtils;
 
 using System.IO.IsolatedStorage;
 
 
-using GlobalVariables;
-using Fcdu;
 
 
 using ProductLicensingForms;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using DMICustomMessageBox;
-using interestNETPenalty;
 using ReportingUtils;
 using DataVdb;
 using TypedDataSets;

@@ -8,22 +8,13 @@ using System.Windows.Forms;
 using TypedDataSets;
 using DataVdb;
 using DMICustomMessageBox;
-using ZipForge;
 using dmiZip;
-using TranCode;
-using SolvNETModuleRW;
-using HelpFileFunctions;
-using INCalculations;
-using EstimatedPaymentParts124;
 
-using LocalSecurity;
 
 using ReportingUtils;
 using System.IO;
 
-using dmiDataAdapterThreadsafe;
 
-using LocalConfigUtils;
 
 namespace InterestNet
 {

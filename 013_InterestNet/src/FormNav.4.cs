@@ -5,7 +5,6 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using ClassLibrary;
 using DataVdb;
 using DMICustomMessageBox;
 using InterestNet.Results;

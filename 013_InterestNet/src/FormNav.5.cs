@@ -1,8 +1,5 @@
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
-using IntNetComponents;
-using IntNetControls;
-using TranslucentTextboxDemo;
 
 namespace InterestNet
 {

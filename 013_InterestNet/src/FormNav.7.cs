@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DMIClass;
 using System.Data;
-using DMIEventProcs;
 using System.Windows.Forms;
 using DMICustomMessageBox;
 

@@ -2,7 +2,6 @@
 using System.Linq;
 using System.Windows.Forms;
 using DMICustomMessageBox;
-using TPS.PlugInLib;
 using System;
 using FarPoint.Win.Spread;
 using System.Data;

@@ -10,7 +10,6 @@ using System.Linq;
 using System.IO;
 using System.ComponentModel;
 using InterestNetSingleton;
-using TypedDataHelper;
 using DMICustomMessageBox;
 
 namespace InterestNet

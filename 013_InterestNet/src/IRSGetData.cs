@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.ServiceModel;
 using System.Text;
 using System.Windows.Forms;
-using IRSServiceLibrary.GetRawStringService;
 using LAP;
 using Microsoft.VisualBasic.CompilerServices;
 using DataVdb;

@@ -12,7 +12,6 @@ using DataVdb;
 using IxdaRix;
 using DMICustomMessageBox;
 using TypedDataSets;
-using ZipForge;
 using TPSPlugInLib;
 using SOLTrackingPlugInLib;
 using InterestRatesPlugInLib;

@@ -7,9 +7,7 @@ using Microsoft.VisualBasic;
 using DMICustomMessageBox;
 using SOLTrackingPlugInLib;
 using InterestRatesPlugInLib;
-using ProductLicensing;
 using DataVdb;
-using fcdu;
 using IxdaRix;
 
 

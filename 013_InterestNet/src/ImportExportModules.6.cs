@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using System.Data;
-using DMIDataAdapterThreadSafe;
-using DMIMessageBoxLib;
 using processINF;
 using InterestNet;
 using ReportingUtils;

@@ -5,9 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 
 using FCDU;
-using DMIMessageBoxLib;
 using IxdaRix;
-using PlugInFramework;
 
 using System.IO;
 

@@ -5,20 +5,14 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
-using DMI;
-using DMI.GeneralData;
 
 using TypedDataSets;
 
-using dmiDataAdapterThreadsafe;
 using InterestNetSingleton;
 using DataVdb;
 using DMICustomMessageBox;
-using DMIUtilityMiscellaneous;
-using DMILib;
 using static DataUtil;
 using static dmiDataAdapterThreadsafe.myDBUtilities;
-using ProcessorInstruct7Lib;
 
 namespace InterestNet
 {

@@ -13,7 +13,6 @@ using IxdaRix;
 
 using DMICustomMessageBox;
 
-using Finance;
 
 using InterestNetSingleton;
 

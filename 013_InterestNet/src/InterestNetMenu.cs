@@ -10,10 +10,7 @@ using System.Windows.Forms;
 using InterestNetSingleton;
 using SystemSizingControl;
 using IxdaRix;
-using DataUtilities;
-using DataUtilities.MarkedDataInf;
 using InterestNet.Properties;
-using StringUtilities;
 
 namespace InterestNet
 {

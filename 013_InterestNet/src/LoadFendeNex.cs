@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.Threading;
 
 using ComponentAce.Compression.Archiver;
-using ComponentAce.Compression.Libs.zlib;
 using System.Text;
 using System.Diagnostics;
 using DataVdb;

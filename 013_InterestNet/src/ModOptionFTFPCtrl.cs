@@ -1,5 +1,3 @@
-using ClassLibrary;
-using ClassLibrary.DMI;
 using System.Windows.Forms;
 
 namespace InterestNet

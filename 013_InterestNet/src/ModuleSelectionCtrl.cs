@@ -7,7 +7,6 @@ using System.Text;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using InterestNetSingleton;
-using DM.WinForms.Utilities;
 
 namespace InterestNet
 {

@@ -1,5 +1,4 @@
 using IxdaRix;
-using DMIMessageBoxLib;
 using System;
 using System.Collections.Generic;
 using System.Data;

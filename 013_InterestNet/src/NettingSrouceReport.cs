@@ -3,8 +3,6 @@ using System.Linq;
 using System.Reflection; 
 using System.Data;
 using System.Windows.Forms;
-using TypedDataSets.dsLocalRWTableAdapters;
-using TypedDataSets.NetLicDataTableAdapters; 
 using TypedDataSets;
 
 namespace InterestNet

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.ComponentModel;
 using TypedDataSets;
-using ComputationCSharpToC;
 
 namespace InterestNet
 {

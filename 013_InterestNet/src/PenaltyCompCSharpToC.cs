@@ -8,14 +8,9 @@ using System.Security;
 using System.Security.Principal;
 using System.Data.OleDb;
 using IxdaRix;
-using DMIMessageBoxLib;
 using TypedDataSets;
-using DataSetConverter;
-using InterestNetSecurity;
-using InterestCoreClassLibrary;
 using System.Runtime.InteropServices;
 using DataVdb;
-using PenLib;
 
 namespace InterestNet
 {

@@ -12,14 +12,11 @@ using IxdaRix;
 using DMICustomMessageBox;
 
 
-using DMIDataAdapter;
-using ClassLibrary;
 
 using dmiZip;
 using Microsoft.Win32;
 using TypedDataSets;
 using FCDU;
-using XMonthCalendar;
 #endregion
 
 namespace InterestNet

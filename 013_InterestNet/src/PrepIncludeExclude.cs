@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.SqlTypes;
 using System.IO;
 using TypedDataSets;
-using QUAMERAGen;
 using DataVdb;
 using InterestNetSingleton;
 

@@ -11,8 +11,6 @@ using System.Drawing.Text;
 using System.Linq.Expressions;
 using InterestNetSingleton;
 using TypedDataSets;
-using dmiGlobals;
-using ReportUtil;
 
 namespace InterestNet
 {

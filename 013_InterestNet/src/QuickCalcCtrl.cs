@@ -6,7 +6,6 @@ namespace InterestNet
 	using System.Drawing;
 	using System.Windows.Forms;
 	using FarPoint.Win.Spread;
-	using InterestNet.Interface;
 	using System.Collections.Generic;
 	using System.Linq;
 

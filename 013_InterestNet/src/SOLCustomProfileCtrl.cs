@@ -8,7 +8,6 @@ using IxdaRix;
 using FarPoint.Win;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using InterestNet.OtherForms;
 using InterestNetSingleton;
 using TypedDataSets;
 

@@ -6,8 +6,6 @@ using TPSPlugInLib;
 using System.Drawing;
 using InterestNet;
 using System.Web;
-using InterestNet.dsSchASpreadLinesTableAdapters;
-using InterestRatesWeb;
 
 namespace InterestNet
 {

@@ -4,11 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using InterestNet.TypedDS;
-using QUAMERATools;
-using QUAMERAGlobals;
-using QUAMERAGlobals.SystemDataSets;
-using QUAMERAGlobals.SystemDatabaseTableAdapters;
 
 namespace InterestNet
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using dmiDataAdapterThreadsafe;
 using System.Data.SqlClient;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;

@@ -7,7 +7,6 @@ using FarPoint.Win.Spread.CellType;
 using InterestNetSingleton;
 using DMICustomMessageBox;
 using TypedDataSets;
-using DataUtilities;
 
 namespace InterestNet
 {

@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Collections.Generic;
 using TypedDataSets;
-using DMILib;
 using InterestNetSingleton;
 
 namespace InterestNet {

@@ -8,10 +8,7 @@ using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
 using FarPoint.Win;
 using TypedDataSets;
-using IntNetRuleProcessor;
 using InterestNetSingleton;
-using DMIMessageBoxLib;
-using Fcdu;
 
 namespace InterestNet
 {

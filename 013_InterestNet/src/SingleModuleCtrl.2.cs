@@ -5,7 +5,6 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using IxdaRix;
 using System.Collections.Generic;
-using DMIMessageBoxLib;
 using System.Linq;
 
 namespace InterestNet

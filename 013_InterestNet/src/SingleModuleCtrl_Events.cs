@@ -8,7 +8,6 @@ namespace InterestNet
 {
     using System.Drawing;
     using System.Windows.Forms;
-    using dmiDataAdapterThreadsafe;
     using FarPoint.Win.Spread.CellType;
     using FarPoint.Win.Spread.Model;
     using FarPoint.Win.Spread;

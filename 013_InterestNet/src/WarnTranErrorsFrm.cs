@@ -7,11 +7,9 @@ using FarPoint.Win.Spread;
 using System.IO;
 using InterestNetSingleton;
 using TypedDataSets;
-using ClassLibrary;
 using System.Reflection;
 using FarPoint.Win.Spread.CellType;
 using ReportingUtils;
-using DMIViewer;
 
 namespace InterestNet
 {

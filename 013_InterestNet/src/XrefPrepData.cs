@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using TPSDB;
-using TPSTypes;
-using TPSClasses;
 
 namespace InterestNet
 {

@@ -1,14 +1,10 @@
 using System;
-using DataVDB;
 using Microsoft.VisualBasic.ApplicationServices;
 using System.Windows.Forms;
 using System.Threading;
 using System.Collections.ObjectModel;
 using ProductLicensingForms;
 using Microsoft.VisualBasic;
-using VDBI;
-using VbLibrary;
-using DataUtility;
 
 namespace InterestNet
 {

@@ -5,8 +5,6 @@ using FarPoint.Win.Spread.CellType;
 using System.Windows.Forms;
 
 using TypedDataSets;
-using FTD;
-using DMI;
 using DMICustomMessageBox;
 #pragma warning disable 219
 

@@ -6,9 +6,7 @@ using Microsoft.VisualBasic;
 using System.Data;
 using TypedDataSets;
 using processINF;
-using dmiDataAdapterThreadsafe;
 using FarPoint.Win;
-using ClassLibrary;
 
 
 

@@ -3,18 +3,11 @@ using System.Windows.Forms;
 
 using System.Data;
 
-using dmiStringLib;
 using DMICustomMessageBox;
-using DMISqlDataAdapter;
 using FarPoint.Win.Spread;
-using Global_VariableClassLibrary;
 using InterestNetSingleton;
 using InterestRatesPlugInLib;
-using dmiFileLib;
 using dmiZip;
-using IntPenCalc;
-using dmiSecurityLib;
-using BankCommLib;
 
 namespace InterestNet
 {
