@@ -4,7 +4,7 @@ namespace InterestNet
     using System.Windows.Forms;
     using System.Drawing;
 
-    partial class ExportF48BaseCaseParent : ControlTemplate
+    public partial class ExportF48BaseCaseParent : ControlTemplate
 	{
 
 		#region Windows Form Designer generated code

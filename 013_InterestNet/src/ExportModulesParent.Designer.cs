@@ -4,7 +4,7 @@ namespace InterestNet
     using System.Windows.Forms;
     using System.Drawing;
 
-    partial class ExportModulesParent : ControlTemplate
+    public partial class ExportModulesParent : ControlTemplate
 	{
 
 		#region Windows Form Designer generated code

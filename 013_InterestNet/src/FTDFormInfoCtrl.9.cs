@@ -21,13 +21,6 @@ namespace InterestNet
 
         public delegate Control FindOptClicked(Point mp);
 
-        private enum FormType
-        {
-            Frm941 = 104001,
-            Frm943 = 104002,
-            Frm945 = 104003
-        }
-
         public delegate int SaveData();
 
         private void sprdGeneral_ComboSelChange(object sender, EditorNotifyEventArgs e)

@@ -354,6 +354,5 @@ namespace InterestNet
             }
         }
 
-        private FarPoint.Win.Spread.SheetView sprdGeneral_Sheet1;
     }
 }

@@ -102,20 +102,15 @@ namespace InterestNet
 		private int _penNo;
 		private int _calcNo;
 		private int _invalidData;
-		private int _formYear;
 
-		private bool _showDesignee;
 		private bool _genButtonClick;
 		private bool _calcButtonClick;
 
-		private FormType _frmType;
 		private TypedDataSets.FTDData _ftdData;
-		private TypedDataSets.dsPenFTD.PenFTDFormGeneralDataTable _dtGeneral;
 		private TypedDataSets.dsPenFTD.PenFTDFormDetailDataTable _dtDetail;
 		private TypedDataSets.FTDData.FieldMapDataTable _fieldMap;
 
 		private bool _dataChanged;
-		private string _dateFormat;
 		#endregion
 
 		#region Constructors
@@ -168,8 +163,6 @@ namespace InterestNet
 		private enum FormType { Frm940 = 104000, Frm941 = 104001, Frm943 = 104002, Frm945 = 104003 };
 		string _taxPeriod = "";
 
-		private string[] cntryCodes = null;
-		private string[] cntryNames = null;
 
 		//bug59039
 		private object _selectedCountryCode = "US";

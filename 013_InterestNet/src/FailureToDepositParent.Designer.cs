@@ -4,7 +4,7 @@ namespace InterestNet
     using System.Windows.Forms;
     using System.Drawing;
 
-    partial class FailureToDepositParent : ControlTemplate
+    public partial class FailureToDepositParent : ControlTemplate
 	{
 
 		#region Windows Form Designer generated code

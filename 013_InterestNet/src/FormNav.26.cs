@@ -20,18 +20,8 @@ namespace InterestNet
     /// Opens data files and runs the file maintenance dialogs. It works on the shared application
     /// object (_ind) and the current file's control set (_IC), which an open may replace.
     /// </summary>
-    public sealed class FormNav
+    public sealed partial class FormNav
     {
-
-        private InterestNetSingleton.IntNetAppObj _ind;
-        private IntNetCtrls _IC;
-
-        // copies private formnav to module levelabove from Public
-        private UserControl currentParent;
-        private bool ChildCancel;
-        private UserControl FileMaintUnSaved;
-        private bool ConvertVerticalFile;
-        private bool newFile;
 
         /// <summary>
         /// Opens FileName and prepares it for use. Returns 0 on success. Returns -5 when the path

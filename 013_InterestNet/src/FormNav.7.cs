@@ -11,15 +11,8 @@ namespace InterestNet
     /// Swaps the FTD penalty option controls in and out of the parent panels, saves their data
     /// through the general control, and runs the penalty computations.
     /// </summary>
-    public sealed class FormNav
+    public sealed partial class FormNav
     {
-        /// <summary>
-        /// The option control now showing; the close handlers use it to decide what to dispose and
-        /// what gets focus.
-        /// </summary>
-        private UserControl currentOptionControl { get; set; }
-        private InterestNetSingleton.IntNetAppObj _ind;
-        private IntNetCtrls _IC;
 
         /// <summary>
         /// Only the first control in pnlMidBottom is checked; it is removed, disposed and its _IC

@@ -21,7 +21,7 @@ namespace InterestNet
     /// the penalty and interest transcript rows of each matching module with the rows from the
     /// import file.
     /// </summary>
-    public sealed class ImportExportModules : IDisposable
+    public sealed partial class ImportExportModules : IDisposable
     {
         private bool disposed = false;
         private IntNetCtrls _IC;

@@ -4,7 +4,7 @@ namespace InterestNet
     using System.Windows.Forms;
     using System.Drawing;
 
-    partial class ImportIDRSMasterFileParent : ControlTemplate
+    public partial class ImportIDRSMasterFileParent : ControlTemplate
 	{
 
 		#region Windows Form Designer generated code

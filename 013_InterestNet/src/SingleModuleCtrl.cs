@@ -34,26 +34,6 @@ namespace InterestNet
         private const int c_adjsort = 14;
         private const int c_tranType = 15;
 
-        public delegate void WeClicked();
-
-        public delegate void SaveRunToAndRunMethDlgt();
-
-        public delegate void CancelNewModDlgt();
-
-        public delegate void SyncControlsDlgt();
-
-        public delegate void UpdateExclControlDlgt(string excCode, string cDesc, string sDesc);
-
-        public delegate void SaveTranscriptChangesDlgt(int comboCode);
-
-        public delegate void CancelTranscriptChangesDlgt();
-
-        public delegate void CheckForChangesDlgt(ref bool hasChanges);
-
-        public delegate void ClearTranOptionDlgt();
-
-        public delegate void ProcessBtnClickDlgt();
-
         private bool Sort_Asc = true;
         /// <summary>
         /// Defaults to column 2, which is c_ref, so the grid first sorts by that column.

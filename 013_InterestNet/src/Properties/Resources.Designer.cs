@@ -100,6 +100,16 @@ namespace InterestNet.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        internal static System.Drawing.Bitmap CancelRed {
+            get {
+                object obj = ResourceManager.GetObject("CancelRed", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         internal static System.Drawing.Bitmap CancelSave {
             get {
                 object obj = ResourceManager.GetObject("CancelSave", resourceCulture);
