@@ -247,7 +247,7 @@ namespace LAP
 			tvUsec = 0;
 			LapResponse = null;
 
-			if(Host==null || Host.Length==0) Host = "lap-server.example";
+			if(Host==null || Host.Length==0) Host = Properties.Settings.Default.LapHost;
 			if (Host == null || Host.Length == 0) {
 				usrStr = "Invalid Host";
 				apiErrno=usrErrno = -50;
@@ -264,7 +264,7 @@ namespace LAP
 				return LapResponse;
 			}
 
-			if(service==null || service.Length==0 || service.IndexOf("LAP", 0, 3)!=0){
+			if(service==null || service.Length==0 || !service.StartsWith("LAP")){
 				usrStr = "Must use a LAP service";
 				apiErrno = usrErrno = -1;
 				if(debug)System.Console.WriteLine(ErrorDebugString, usrStr, usrErrno);
@@ -273,12 +273,12 @@ namespace LAP
 
 			if (cmdString==null || cmdString.Length<5 || (cmdString.IndexOf("STATS", 0, 5)!=0 
 				&& cmdString.IndexOf("DIAG", 0, 4)!=0
-				&& cmdString.IndexOf("MFUIRU", 0, 6)!=0
-				&& cmdString.IndexOf("MFUIRB", 0, 6)!=0
-				&& cmdString.IndexOf("MFUIRE", 0, 6)!=0
-				&& cmdString.IndexOf("MFUIRY", 0, 6)!=0
+				&& !cmdString.StartsWith("MFUIRU")
+				&& !cmdString.StartsWith("MFUIRB")
+				&& !cmdString.StartsWith("MFUIRE")
+				&& !cmdString.StartsWith("MFUIRY")
 				)
-				|| cmdString.IndexOf("MFUIRX", 0, 6)==0 
+				|| cmdString.StartsWith("MFUIRX") 
 				)
 			{
 				usrStr = "Must use valid MFUIR or TEST CMD";

@@ -14,6 +14,15 @@ namespace LAP.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("127.0.0.1")]
+        public string LapHost {
+            get {
+                return ((string)(this["LapHost"]));
+            }
+        }
     }
 }
 
