@@ -18,7 +18,6 @@ using ReportingUtils;
 using DMICustomMessageBox;
 using DataVdb;
 using ProductLicensingForms;
-using ProductLicensingForms.Enums;
 using System.Security.Cryptography;
 using System.Security.Principal;
 using InterestNetSingleton;

@@ -76,12 +76,37 @@ namespace ProductLicensingForms
     }
 
     /// <summary>
-    /// With Flags, DMI48 = 0 is not a separate bit, so a HasFlag(DMI48) test is always true.
+    /// With Flags, F48 = 0 is not a separate bit, so a HasFlag(F48) test is always true.
     /// </summary>
     [System.Flags]
     public enum callingApp
     {
-        DMI48 = 0,
-        DMIIntNet = 1
+        F48 = 0,
+        QUAMERAIntNet = 1,
+        InterestNetApp = QUAMERAIntNet
+    }
+
+    public enum stateNumEnum
+    {
+        licAgrmt = LicenseDataObjects.FormTypes.SOFTWARE_LIC_AGREEMENT,
+        newUserEntry = LicenseDataObjects.FormTypes.ENTER_LIC_KEY,
+        renewalUserEntry = LicenseDataObjects.FormTypes.RENEW_LIC,
+        About = LicenseDataObjects.FormTypes.VIEW_ABOUT,
+        verDiag = LicenseDataObjects.FormTypes.VIEW_AGREEMENT
+    }
+
+    public enum systemVersion1
+    {
+        iNetFreeVer = LicenseDataObjects.LicenseTypes.DEMO,
+        iNetCorpVer = LicenseDataObjects.FuncVer1Types.LargeCorp_3,
+        iNetUnlimDevVer = LicenseDataObjects.FuncVer1Types.IRSSystems_5,
+        iNetUnlimVer = LicenseDataObjects.FuncVer1Types.InterestNetUnlimitted_7,
+        iNetProVer = LicenseDataObjects.FuncVer1Types.InterestNet_8
+    }
+
+    public enum systemVersion2
+    {
+        ver2Unlim, ver2ScriptTest, ver2Multi,
+        ver2TestVal = LicenseDataObjects.FuncVer2Types.StandAloneInterestNet_9
     }
 }

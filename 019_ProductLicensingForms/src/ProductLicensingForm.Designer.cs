@@ -1,3 +1,5 @@
+using InterestNet;
+
 namespace ProductLicensingForms
 {
     partial class ProductLicensingForm

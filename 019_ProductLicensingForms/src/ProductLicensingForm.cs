@@ -3,6 +3,7 @@ using System.Data;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
+using InterestNet;
 
 namespace ProductLicensingForms
 {
@@ -483,7 +484,7 @@ namespace ProductLicensingForms
         /// <summary>
         /// Write-only. Null leaves the current icon unchanged.
         /// </summary>
-        public System.Drawing.Icon QUAMERAIcon
+        public System.Drawing.Icon DMIIcon
         {
             set
             {
@@ -495,7 +496,7 @@ namespace ProductLicensingForms
             }
         }
 
-        public bool RENDANORHelpDesk
+        public bool IRSHelpDesk
         {
             get
             {

@@ -1,0 +1,134 @@
+using System.Windows.Forms;
+
+namespace ProductLicensingForms
+{
+    /// <summary>
+    /// F48 page for entering (form type 4) or renewing (type 5) a licence number. The host form
+    /// (SetFormEnterLicKeyContentF48) fills the texts and wires the boxes and buttons.
+    /// </summary>
+    public class F48EnterKeyCtrl : UserControl
+    {
+        public F48EnterKeyCtrl()
+        {
+            InitializeComponent();
+        }
+
+        private void InitializeComponent()
+        {
+            this.logo = new System.Windows.Forms.PictureBox();
+            this.ProductReleaselabel = new System.Windows.Forms.Label();
+            this.rule = new System.Windows.Forms.PictureBox();
+            this.CopyrightInfoText = new System.Windows.Forms.Label();
+            this.lbl_expiration = new System.Windows.Forms.Label();
+            this.ExpireDateText = new System.Windows.Forms.TextBox();
+            this.InstructionsELK = new System.Windows.Forms.Label();
+            this.ELK1 = new InterestNet.MyTextBox();
+            this.Dash1 = new System.Windows.Forms.PictureBox();
+            this.ELK2 = new InterestNet.MyTextBox();
+            this.Dash2 = new System.Windows.Forms.PictureBox();
+            this.ELK3 = new InterestNet.MyTextBox();
+            this.Dash3 = new System.Windows.Forms.PictureBox();
+            this.ELK4 = new InterestNet.MyTextBox();
+            this.btELK1 = new System.Windows.Forms.Button();
+            this.btELK2 = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // logo
+            this.logo.Image = ProductLicensingForms.Properties.Resources.dmilogo1;
+            this.logo.Location = new System.Drawing.Point(178, 4);
+            this.logo.Size = new System.Drawing.Size(143, 60);
+            this.logo.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            // ProductReleaselabel
+            this.ProductReleaselabel.AutoSize = true;
+            this.ProductReleaselabel.Location = new System.Drawing.Point(341, 50);
+            // rule
+            this.rule.BackColor = System.Drawing.Color.Black;
+            this.rule.Location = new System.Drawing.Point(2, 72);
+            this.rule.Size = new System.Drawing.Size(495, 2);
+            // CopyrightInfoText
+            this.CopyrightInfoText.Font = new System.Drawing.Font("Verdana", 9F);
+            this.CopyrightInfoText.Location = new System.Drawing.Point(0, 80);
+            this.CopyrightInfoText.Size = new System.Drawing.Size(500, 18);
+            this.CopyrightInfoText.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // lbl_expiration
+            this.lbl_expiration.AutoSize = true;
+            this.lbl_expiration.Location = new System.Drawing.Point(95, 110);
+            this.lbl_expiration.Text = "Current License Expiration Date:";
+            // ExpireDateText
+            this.ExpireDateText.BackColor = System.Drawing.Color.FromArgb(209, 202, 163);
+            this.ExpireDateText.Location = new System.Drawing.Point(340, 107);
+            this.ExpireDateText.ReadOnly = true;
+            this.ExpireDateText.TabStop = false;
+            this.ExpireDateText.Width = 91;
+            // InstructionsELK
+            this.InstructionsELK.Location = new System.Drawing.Point(0, 140);
+            this.InstructionsELK.Size = new System.Drawing.Size(500, 18);
+            this.InstructionsELK.Text = "Enter License Number provided by QUAMERA below:";
+            this.InstructionsELK.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // ELK1 - ELK4 and the dashes between them
+            this.ELK1.Location = new System.Drawing.Point(116, 170);
+            this.ELK1.Size = new System.Drawing.Size(55, 20);
+            this.ELK1.MaxLength = 5;
+            this.ELK1.TabIndex = 0;
+            this.Dash1.BackColor = System.Drawing.Color.Black;
+            this.Dash1.Location = new System.Drawing.Point(175, 180);
+            this.Dash1.Size = new System.Drawing.Size(8, 2);
+            this.ELK2.Location = new System.Drawing.Point(187, 170);
+            this.ELK2.Size = new System.Drawing.Size(55, 20);
+            this.ELK2.MaxLength = 5;
+            this.ELK2.TabIndex = 2;
+            this.Dash2.BackColor = System.Drawing.Color.Black;
+            this.Dash2.Location = new System.Drawing.Point(246, 180);
+            this.Dash2.Size = new System.Drawing.Size(8, 2);
+            this.ELK3.Location = new System.Drawing.Point(258, 170);
+            this.ELK3.Size = new System.Drawing.Size(55, 20);
+            this.ELK3.MaxLength = 5;
+            this.ELK3.TabIndex = 3;
+            this.Dash3.BackColor = System.Drawing.Color.Black;
+            this.Dash3.Location = new System.Drawing.Point(317, 180);
+            this.Dash3.Size = new System.Drawing.Size(8, 2);
+            this.ELK4.Location = new System.Drawing.Point(329, 170);
+            this.ELK4.Size = new System.Drawing.Size(55, 20);
+            this.ELK4.MaxLength = 5;
+            this.ELK4.TabIndex = 4;
+            // btELK2
+            this.btELK2.Location = new System.Drawing.Point(320, 250);
+            this.btELK2.Size = new System.Drawing.Size(80, 25);
+            this.btELK2.TabIndex = 6;
+            this.btELK2.Text = "Cancel";
+            this.btELK2.UseVisualStyleBackColor = true;
+            // btELK1
+            this.btELK1.Location = new System.Drawing.Point(405, 250);
+            this.btELK1.Size = new System.Drawing.Size(80, 25);
+            this.btELK1.TabIndex = 5;
+            this.btELK1.Text = "Next >";
+            this.btELK1.UseVisualStyleBackColor = true;
+            // F48EnterKeyCtrl
+            this.BackColor = System.Drawing.Color.FromArgb(236, 233, 216);
+            this.Font = new System.Drawing.Font("Verdana", 9F);
+            this.Controls.AddRange(new System.Windows.Forms.Control[] { this.logo, this.ProductReleaselabel, this.rule,
+                this.CopyrightInfoText, this.lbl_expiration, this.ExpireDateText, this.InstructionsELK, this.ELK1, this.Dash1,
+                this.ELK2, this.Dash2, this.ELK3, this.Dash3, this.ELK4, this.btELK1, this.btELK2 });
+            this.Name = "F48EnterKeyCtrl";
+            this.Size = new System.Drawing.Size(500, 290);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        private System.Windows.Forms.PictureBox logo;
+        public System.Windows.Forms.Label ProductReleaselabel;
+        private System.Windows.Forms.PictureBox rule;
+        public System.Windows.Forms.Label CopyrightInfoText;
+        public System.Windows.Forms.Label lbl_expiration;
+        public System.Windows.Forms.TextBox ExpireDateText;
+        private System.Windows.Forms.Label InstructionsELK;
+        public InterestNet.MyTextBox ELK1;
+        private System.Windows.Forms.PictureBox Dash1;
+        public InterestNet.MyTextBox ELK2;
+        private System.Windows.Forms.PictureBox Dash2;
+        public InterestNet.MyTextBox ELK3;
+        private System.Windows.Forms.PictureBox Dash3;
+        public InterestNet.MyTextBox ELK4;
+        public System.Windows.Forms.Button btELK1;
+        public System.Windows.Forms.Button btELK2;
+    }
+}
