@@ -59,8 +59,8 @@ namespace fenriLio
 				if (ex.Value == 20 || ex.Value == 19)
 				{
 
-					quameraZip.zip aZip = null;
-					quameraFileLock.filelock aLock = null;
+					dmiZip.zip aZip = null;
+					dmiFileLock.filelock aLock = null;
 
 					// The defrag step gets the zip and lock objects VertFileTS holds, so both work
 					// on the same archive under the same lock.

@@ -52,6 +52,8 @@ namespace ReportingUtils
         /// Year2004 equals EstInd and NettingSource, and Year2005 is the only member with 2005.
         /// </summary>
         Year2004=2004,
-        Year2005 = 2005
+        Year2005 = 2005,
+        InterestNet = 1999,
+        TvC_1999_ = 1999
     }
 }
