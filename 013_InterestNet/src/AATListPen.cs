@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DMICustomMessageBox;
-using RA = ReportingUtils.ReportingAll;
 using System.Linq;
 using System.Data;
 using ReportingUtils;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using DataUtil = ReportingUtils.DataUtil;
 using TypedDataSets;
 using DMICustomMessageBox;
 

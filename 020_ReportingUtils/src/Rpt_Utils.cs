@@ -513,6 +513,14 @@ namespace ReportingUtils
             }
             else
             {
+                ShowReport(dtDet, dtHdr, rptFile, titBar);
+            }
+        }
+
+        // Kept apart from ReportOutput so that printing and export run where WPF cannot be loaded
+        // (Mono): the viewer's types are needed only when this method runs.
+        private void ShowReport(DataTable dtDet, DataTable dtHdr, string rptFile, string titBar)
+        {
                 WPFRptViewer rpt = new WPFRptViewer(dtDet, dtHdr, rptFile.ToString(), titBar.ToString());
                 // The stored size and position are checked before use, so a saved value that is
                 // too small or off every screen can't hide the viewer.
@@ -539,7 +547,6 @@ namespace ReportingUtils
                 // is closed.
                 _report = rpt;
                 rpt.RunIt();
-            }
         }
 
         private void rpt_printit(DataTable dt, DataTable hdr, string rptfile)
