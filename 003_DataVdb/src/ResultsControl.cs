@@ -133,7 +133,7 @@ namespace DataVdb
                 switch (_task)
                 {
                     // *************************************************************************************
-                    case ResultControlTask.DeleteResults:
+                    case ResultControlTask.Clear:
                         // Delete the data from the input file
                         foreach (DataTable dt in _ds.Tables)
                         {
@@ -151,7 +151,7 @@ namespace DataVdb
                         }
                         break;
 
-                    case ResultControlTask.LoadResutls:
+                    case ResultControlTask.Load:
                         // Read the data of this identifier into memory
                         foreach (DataTable dt in _ds.Tables)
                         {
@@ -181,7 +181,7 @@ namespace DataVdb
                         }
                         break;
 
-                    case ResultControlTask.SaveResults:
+                    case ResultControlTask.Save:
                         // Write all of the data in memory (in read/write mode) to the input File.
                         foreach (DataTable dt in _ds.Tables)
                         {

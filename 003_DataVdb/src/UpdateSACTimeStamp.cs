@@ -61,7 +61,7 @@ namespace DataVdb
             if (_sFile.Contains("'"))
             { _sFile = _sFile.Replace("'", "''"); }
 
-            VistaDB.Provider.VistaDBConnection CNN = vdbDataLayer.OpenVDB(ref iRet, _sFile, "ExclusiveReadWrite", vdbDataLayer.CurrentIrPassword, vdbDataLayer.OIRPW);
+            VistaDB.Provider.VistaDBConnection CNN = vdbDataLayer.OpenVDB(ref iRet, _sFile, "ExclusiveReadWrite", vdbDataLayer.IRPW, vdbDataLayer.OIRPW);
 
             // A non-zero iRet means the open failed. The connection is disposed without a null
             // check, so OpenVDB must return one even then.

@@ -76,7 +76,7 @@ namespace DataVdb
                         cmd.Connection = cn;
 
                         // Create the database
-                        cmd.CommandText = "CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.CurrentIrPassword +
+                        cmd.CommandText = "CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.IRPW +
                                           "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false";
                         // Uses the same password as the input file. The single ENCRYPTED table
                         // cannot be read without it.

@@ -82,9 +82,9 @@ namespace DataVdb
                     cmd.Connection = cn;
 
                     // Create the database
-                    cmd.CommandText = "CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.CurrentIrPassword +
+                    cmd.CommandText = "CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.IRPW +
                                         "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false";
-                    // The file is created with CurrentIrPassword. If this throws, the tables below
+                    // The file is created with IRPW. If this throws, the tables below
                     // are never made.
                     cmd.ExecuteNonQuery();
 
@@ -157,8 +157,8 @@ namespace DataVdb
             if (_sFile.Contains("'"))
                 _sFile = _sFile.Replace("'", "''");
 
-            cn = vdbDataLayer.OpenVDB(ref vdbStatus, _sFile, "ExclusiveReadWrite", vdbDataLayer.CurrentF48Password,
-                                        vdbDataLayer.OldF48Password);
+            cn = vdbDataLayer.OpenVDB(ref vdbStatus, _sFile, "ExclusiveReadWrite", vdbDataLayer.CRPW,
+                                        vdbDataLayer.OPW);
             if (vdbStatus != 0)
             {
                 if ((cn.State != ConnectionState.Closed))

@@ -84,7 +84,7 @@ namespace DataVdb
                         cmd.Connection = cn;
 
                         // Create the database
-                        cmd.CommandText = "CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.CurrentIrPassword +
+                        cmd.CommandText = "CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.IRPW +
                                           "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false";
                         // If this statement throws, the table script never runs and no tables are
                         // made. Every ENCRYPTED column depends on this password, so the file must

@@ -64,7 +64,7 @@ namespace DataVdb
                         cmd.Connection = conn;
                         // The path and password sit between double quotes without escaping, so
                         // neither may contain a double quote.
-                        cmd.CommandText = ("CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.CurrentIrPassword + "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false");
+                        cmd.CommandText = ("CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.IRPW + "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false");
                         cmd.ExecuteNonQuery();
 
                         //create table
@@ -122,7 +122,7 @@ namespace DataVdb
             if (_sFile.Contains("'"))
             { _sFile = _sFile.Replace("'", "''"); }
 
-            VistaDB.Provider.VistaDBConnection CNN = vdbDataLayer.OpenVDB(ref iRet, _sFile, "ExclusiveReadWrite", vdbDataLayer.CurrentF48Password, vdbDataLayer.OldF48Password);
+            VistaDB.Provider.VistaDBConnection CNN = vdbDataLayer.OpenVDB(ref iRet, _sFile, "ExclusiveReadWrite", vdbDataLayer.CRPW, vdbDataLayer.OPW);
 
             // A non-zero iRet means the open failed. The connection is disposed here without a
             // null check, so OpenVDB must return one even then.

@@ -63,7 +63,7 @@ namespace DataVdb
                         cmd.Connection = conn;
                         // The path and password go between double quotes without escaping, so
                         // neither may contain one.
-                        cmd.CommandText = ("CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.CurrentIrPassword + "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false");
+                        cmd.CommandText = ("CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.IRPW + "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false");
                         cmd.ExecuteNonQuery();
 
                         //create table
@@ -104,7 +104,7 @@ namespace DataVdb
 
             // Opens with the same current password that CreateDLK uses for the file, with OIRPW as
             // the second password.
-            VistaDB.Provider.VistaDBConnection CNN = vdbDataLayer.OpenVDB(ref iRet, _sFile, "ExclusiveReadWrite", vdbDataLayer.CurrentIrPassword, vdbDataLayer.OIRPW);
+            VistaDB.Provider.VistaDBConnection CNN = vdbDataLayer.OpenVDB(ref iRet, _sFile, "ExclusiveReadWrite", vdbDataLayer.IRPW, vdbDataLayer.OIRPW);
 
             // A non-zero iRet means the open failed. The connection is disposed without a null
             // check, so OpenVDB must return one even then.

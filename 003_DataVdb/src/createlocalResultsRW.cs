@@ -6,7 +6,7 @@ namespace DataVdb
 {
     /// <summary>
     /// Creates the results VistaDB file. Unlike the input and profile files it is protected with
-    /// CurrentBcPassword, so it has to be opened with that password rather than CurrentIrPassword.
+    /// BCPW, so it has to be opened with that password rather than IRPW.
     /// </summary>
     public sealed class createLocalResultsRW : IDisposable
     {
@@ -69,7 +69,7 @@ namespace DataVdb
                     cmd.Connection = cn;
 
                     // Create the database
-                    cmd.CommandText = "CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.CurrentBcPassword +
+                    cmd.CommandText = "CREATE DATABASE \"" + _sFile + "\", PASSWORD \"" + vdbDataLayer.BCPW +
                                         "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false";
                     // If this throws, the table script is skipped and no tables are created.
                     cmd.ExecuteNonQuery();

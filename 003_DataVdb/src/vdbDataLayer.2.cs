@@ -1,7 +1,6 @@
 using System.Data;
 using VistaDB;
 using VistaDB.DDA;
-using VistaDB.Engine.Core;
 using VistaDB.Provider;
 using System.Security.Cryptography;
 

@@ -34,7 +34,7 @@ namespace DataVdb
         /// otherwise 0. When bBatch is true, the shared vBatchConn is used and is not disposed
         /// here.
         /// </summary>
-        public static int AddDataSetToVDB(string sFile, ArrayList alDataSets, bool bBatch)
+        public static int AddDataSetToVDB(string sFile, ArrayList alDataSets, bool bBatch = false)
         {
 
             VistaDBConnection conn;

@@ -507,7 +507,7 @@ namespace DataVdb
         {
             if (file.ToUpper().Contains("LocalResultRW".ToUpper()) ||
                 file.ToUpper().Contains("_SysData.dat".ToUpper()))
-                return CurrentBcPassword;
+                return BCPW;
 
             string ext = Path.GetExtension(file).ToUpper();
             switch (ext)
@@ -515,15 +515,15 @@ namespace DataVdb
                 case ".DMI":
                 case ".TMP":
                 case ".DMITEMP":
-                    return CurrentBcPassword;
+                    return BCPW;
                 case ".F48": // KBHelp
-                    return CurrentF48Password;
+                    return CRPW;
                 case ".DIT":
                     // .DIT files have no password. An empty string makes the pack methods pass
                     // null.
                     return "";
                 default:
-                    return CurrentIrPassword;
+                    return IRPW;
             }
         }
 
@@ -545,7 +545,7 @@ namespace DataVdb
                 case ".DMITEMP":
                     return oldBcPassword;
                 case ".F48": // KBHelp
-                    return OldF48Password;
+                    return OPW;
                 default:
                     return oldIrPassword;
             }
@@ -789,8 +789,8 @@ namespace DataVdb
 { 
     public enum ResultControlTask
     {
-        ClearResults,
-        SaveResults,
-        LoadResutls
+        Clear,
+        Save,
+        Load
     }
 }

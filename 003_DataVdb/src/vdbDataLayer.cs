@@ -29,17 +29,17 @@ namespace DataVdb
             get { return olddmi; }
             set { olddmi = value; }
         }
-        public static string CurrentF48Password
+        public static string CRPW
         {
             get { return crpw; }
             set { crpw = value; }
         }
-        public static string OldF48Password
+        public static string OPW
         {
             get { return opw; }
             set { opw = value; }
         }
-        public static string CurrentIrPassword
+        public static string IRPW
         {
             get { return crpwIR; }
             set { crpwIR = value; }
@@ -49,7 +49,7 @@ namespace DataVdb
             get { return oldIrPassword; }
             set { oldIrPassword = value; }
         }
-        public static string CurrentBcPassword
+        public static string BCPW
         {
             get { return crpwBC; }
             set { crpwBC = value; }
@@ -134,7 +134,7 @@ namespace DataVdb
         /// every table. Returns 0 on success, -1 when the file does not exist, an OpenVDB code when
         /// the open fails, the VistaDB ErrorId, or -99.
         /// </summary>
-        public static int LoadVDBtoDS(DataSet dsToLoad, string sFile, string[] sTables)
+        public static int LoadVDBtoDS(DataSet dsToLoad, string sFile, params string[] sTables)
         {
             int iRetVal;
             if (!File.Exists(sFile.ToString()))
@@ -350,7 +350,7 @@ namespace DataVdb
         /// password opens it, 209 or 210 for the specific messages below, 101 when the file is
         /// still locked after all retries, otherwise the VistaDB ErrorId.
         /// </summary>
-        public static VistaDBConnection OpenVDB(ref int retVal, string dataSource, string openMode, string pw, string opw)
+        public static VistaDBConnection OpenVDB(ref int retVal, string dataSource, string openMode, string pw, string opw = "")
         {
             var _sPW = pw;
             string _sOPW = opw;
@@ -522,10 +522,10 @@ namespace DataVdb
                     using (var vCommand = new VistaDBCommand())
                     {
                         vCommand.Connection = vData;
-                        // The file is created with CurrentBcPassword. Reopening it below uses
+                        // The file is created with BCPW. Reopening it below uses
                         // getCurrPW on the temp path, so that lookup must give the same password
                         // or the open goes down the password repair path.
-                        vCommand.CommandText = "CREATE DATABASE \"" + sTemp + "\", PASSWORD \"" + CurrentBcPassword +
+                        vCommand.CommandText = "CREATE DATABASE \"" + sTemp + "\", PASSWORD \"" + BCPW +
                                                "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false";
                         vCommand.ExecuteNonQuery();
 

@@ -11,7 +11,7 @@ using DMICustomMessageBox;
 using FarPoint.Win;
 using FarPoint.Win.Spread;
 using TypedDataSets;
-using static DataVdb.DataUtil;
+using static InterestNet.DataUtil;
 using static DataVdb.vdbDataLayer;
 using static InterestNet.AppMessages;
 using Convert = System.Convert;

@@ -18,7 +18,6 @@ namespace InterestNet
 
     using static InterestNet.ComputeResultsControl;
 
-    using Ben = DataVdb.ComputeBenefits.BenefitStructs;
 
     // processes related to the navigation and formatting of the main/child forms
     public sealed partial class FormNav
