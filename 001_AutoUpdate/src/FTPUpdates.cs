@@ -1107,7 +1107,7 @@ namespace AutoUpdate
 
                             if (download == 0)
                             {
-                                var autoUpdtPath = this._rootpath + "\\DaltaVel.exe";
+                                var autoUpdtPath = Path.Combine(this._rootpath, "DaltaVel.exe");
                                 var psInfo = new ProcessStartInfo(autoUpdtPath, passParams.ToString());
                                 Process.Start(psInfo);
                             }
@@ -1120,7 +1120,7 @@ namespace AutoUpdate
                         }
                         catch (Exception ex)
                         {
-                            Tracer.TraceWrite(ex);
+                            vdbDataLayer.TraceWrite(ex);
                             QUAMERAMessageBox.Show(
                                 this._frmMain.InvokeRequired ? ftpLnk : (IWin32Window)this._frmMain, 
                                 "An error occurred releasing the QUAMERA Auto Update: " + ex, 
@@ -1184,7 +1184,7 @@ namespace AutoUpdate
 
                             if (download == 0)
                             {
-                                var autoUpdtPath = this._rootpath + "\\DaltaVel.exe";
+                                var autoUpdtPath = Path.Combine(this._rootpath, "DaltaVel.exe");
                                 var psInfo = new ProcessStartInfo(autoUpdtPath, passParams.ToString());
                                 Process.Start(psInfo);
                             }
@@ -1197,7 +1197,7 @@ namespace AutoUpdate
                         }
                         catch (Exception ex)
                         {
-                            Tracer.TraceWrite(ex);
+                            vdbDataLayer.TraceWrite(ex);
                             QUAMERAMessageBox.Show(
                                 this._frmMain.InvokeRequired ? ftpLnk : (IWin32Window)this._frmMain, 
                                 "An error occurred releasing QUAMERA Auto Update: " + ex, 
@@ -1513,7 +1513,7 @@ namespace AutoUpdate
             }
             catch (Exception ex)
             {
-                Tracer.TraceWrite(ex);
+                vdbDataLayer.TraceWrite(ex);
                 retVal = false;
             }
 
@@ -1777,7 +1777,7 @@ namespace AutoUpdate
             }
             catch (Exception ex)
             {
-                Tracer.TraceWrite(ex);
+                vdbDataLayer.TraceWrite(ex);
 
                 sr.Dispose();
 

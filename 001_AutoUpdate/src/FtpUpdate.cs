@@ -8,7 +8,6 @@ using Microsoft.Win32;
 using System.Security;
 using DataVdb;
 using System.Windows.Forms;
-using QUAMERAMessageBoxLib;
 
 
 namespace AutoUpdate

@@ -1,6 +1,5 @@
 namespace autoupdate
 {
-    using global::autoupdate.Properties;
     using global::DaltaVelLib;
     using Microsoft.VisualBasic;
     using Microsoft.VisualBasic.ApplicationServices;
