@@ -7,8 +7,8 @@ namespace SystemSizingControl
     public enum OS
     {
         // Defines OS-specific control sizing
-        PreXP,
-        Win2000,
+        notSupported,
+        coreStandard,
         WindowsXP,
         WinXP64,
         WinVista,
@@ -25,14 +25,14 @@ namespace SystemSizingControl
         /// <summary>
         /// Order matters where levels are compared numerically.
         /// </summary>
-        Level1,
-        Level2,
-        Level3,
+        attended,
+        attendedPlus,
+        attendedPlusPlus,
         /// <summary>
-        /// Unknown is set to 4 explicitly, leaving 3 unassigned, so casts from stored numbers must
+        /// realTimePlus (unknown) is set to 4 explicitly, leaving 3 unassigned, so casts from stored numbers must
         /// account for the gap.
         /// </summary>
-        Unknown=4
+        realTimePlus=4
     }
 
     public enum Mem
@@ -45,14 +45,16 @@ namespace SystemSizingControl
 
     public enum MenuStateAction
     {
-        GetState,
-        SetState
+        get,
+        set
     }
 
     public enum ControlSizesAction
     {
-        GetSize,
-        SetSize
+        GET,
+        SET,
+        Standard,
+        SizeToDetailSize
     }
 
 
