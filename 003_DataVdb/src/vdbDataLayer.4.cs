@@ -513,6 +513,7 @@ namespace DataVdb
             switch (ext)
             {
                 case ".DMI":
+                case ".QUAMERA":
                 case ".TMP":
                 case ".DMITEMP":
                     return BCPW;
@@ -541,6 +542,7 @@ namespace DataVdb
             switch (ext)
             {
                 case ".DMI":
+                case ".QUAMERA":
                 case ".TMP":
                 case ".DMITEMP":
                     return oldBcPassword;

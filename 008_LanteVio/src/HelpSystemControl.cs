@@ -22,10 +22,12 @@ using System.IO;
         private TypedDataSets.Startup.F1DecScreensDataTable _F1DecScreen;
         private int _nVer;
 
-		public HelpSystemControl(object objectID,Form frm,string root, int nVer)
+		// root is the folder holding HelpSystem\KB.EXE and nVer the product version digit (7 Prv, 5 IRS,
+		// else Gen); callers giving neither get the running program's folder and the general help.
+		public HelpSystemControl(object objectID,Form frm,string root = null, int nVer = 0)
 		{
 			_frm = frm;
-			_root = root;
+			_root = root ?? AppDomain.CurrentDomain.BaseDirectory;
             _nVer = nVer;
 			// The type must match exactly: only a boxed int sets the object id, and any other
 			// type, even another numeric type, leaves it at 0.

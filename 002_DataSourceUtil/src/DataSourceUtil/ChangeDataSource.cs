@@ -22,7 +22,7 @@ namespace DataSourceUtil {
 
 		private StaticINData _staticINdata;
 		private string _sysData;
-		OpenDMIFile _of;
+		OpenQUAMERAFile _of;
 		private SetDataSource _src;
 
 		public ChangeDataSource() {
@@ -84,7 +84,7 @@ namespace DataSourceUtil {
 			vdbDataLayer.ReadOnly = false;
 			this._staticINdata = staticIN;
 	
-			this._of=new OpenDMIFile(this._fileName);
+			this._of=new OpenQUAMERAFile(this._fileName);
 			this._of.ReportProgress = this._reportProgress;
 			//pass a ref to local info
 			this._of.LocalRw = this._localrw;

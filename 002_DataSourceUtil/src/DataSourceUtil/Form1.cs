@@ -197,7 +197,7 @@ namespace DataSourceUtil
             _cds.FileName = _filename;
             _cds.ReportProgress = worker;
             // Any state other than "user added" means processed.
-            _cds.Src = rbChangeUserAdded.Checked ? SetDataSource.UserAdded : SetDataSource.QUAMERAProcessed;
+            _cds.Src = rbChangeUserAdded.Checked ? SetDataSource.User : SetDataSource.DMI;
             _cds.frm = this;
             
             e.Result = _cds.ProcessFile();

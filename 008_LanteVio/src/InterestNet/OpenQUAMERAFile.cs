@@ -255,8 +255,7 @@ namespace InterestNet
 
             bool isConverted = false;
 
-            // The identifier is added to FileNumbers only in the in-memory _localRw; nothing in
-            // this method saves it.
+            // A row added to FileNumbers or FileDefaults makes both tables be written to INLocalRW.dat.
             TypedDataSets.dsLocalRW.FileNumbersRow g1 = _localRw.FileNumbers.FindByIdentifier(id);
             if (g1 == null)
             {
@@ -289,6 +288,13 @@ namespace InterestNet
                 _localRw.FileDefaults.AddFileDefaultsRow(fd1);
                 isConverted = true;
 
+            }
+            if (isConverted)
+            {
+                DataSet dsX = ((DataSet)_localRw).Copy();
+                retcode = DataVdb.vdbDataLayer.OverWriteTables(_sysData + "\\INLocalRW.dat", ref dsX, new string[] { "FileDefaults", "FileNumbers" });
+                if (retcode != 0) { ErrorCode = retcode - 5000; return; }
+                _localRw = (TypedDataSets.dsLocalRW)dsX;
             }
              _reportProgress.ReportProgress(10);
         }

@@ -21,6 +21,9 @@ namespace LanteVio
         public Form1(String[] args)
         {
             InitializeComponent();
+            // Mono's WinForms raises no HelpRequested for F1 (Windows does, through WM_HELP), so F1 is passed on here.
+            KeyPreview = true;
+            KeyDown += (s, e) => { if (e.KeyCode == Keys.F1 && Type.GetType("Mono.Runtime") != null) OnHelpRequested(new HelpEventArgs(MousePosition)); };
             // With no arguments the user picks the file and may choose in-place or copy; with
             // arguments those options stay hidden and the pre-checked copy option is used.
             if (args.Count() == 0)

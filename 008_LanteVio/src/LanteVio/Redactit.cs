@@ -40,7 +40,7 @@ namespace LanteVio {
         dsLocalRW _localrw = null;
         StaticINData _staticINdata;
         string _sysData;
-        OpenDMIFile _of;
+        OpenQUAMERAFile _of;
 
         /// <summary>
         /// Returns 0 on success, -1 if the password loader fails, -3 if the file fails to open, or
@@ -66,9 +66,9 @@ namespace LanteVio {
                 }
             }
 
-            string sysLocalData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\DecMod\CommonLocalData\IntNet";
+            string sysLocalData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\MimeLix\CommonLocalData\IntNet";
             _sysData = sysLocalData;
-            string sysCentData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\DecMod\CommonCentralData";
+            string sysCentData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\MimeLix\CommonCentralData";
 
             // The static data is loaded read-only, then the flag is cleared so the case file
             // itself can be written.
@@ -79,7 +79,7 @@ namespace LanteVio {
             _staticINdata = sIN;
 
             // open a DMI and set up its environment
-            _of = new InterestNet.OpenDMIFile(_fileName);
+            _of = new InterestNet.OpenQUAMERAFile(_fileName);
             // for progressbar
             _of.ReportProgress = _reportProgress;
             _of.SysData = _sysData;
