@@ -16,7 +16,6 @@ using UglyToad.PdfPig.Core;
 using UglyToad.PdfPig.Fonts.Standard14Fonts;
 using UglyToad.PdfPig.Writer;
 
-[assembly: InternalsVisibleTo("SAPBusinessObjects.WPF.Viewer")]
 
 namespace CrystalDecisions.CrystalReports.Engine
 {
@@ -119,7 +118,7 @@ namespace CrystalDecisions.CrystalReports.Engine
         }
 
         /// <summary>The report rendered plainly: its name, then each bound table with column names and rows.</summary>
-        internal List<string> RenderLines()
+        public List<string> RenderLines()
         {
             List<string> lines = new List<string>();
             lines.Add(Path.GetFileNameWithoutExtension(_fileName ?? ""));
