@@ -135,8 +135,8 @@ namespace Tests
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             File.Delete(file);
             Assert.Contains("startup file does not exist", RunUtils("\n"));
-            // Unsigned builds cannot read the password from updateInf.dll, so the tool opens without one.
-            vdbDataLayer.IRPW = "";
+            // The tool reads the system password from bin/updateInf.dll, written by build/UpdateInf.
+            vdbDataLayer.IRPW = "InterestNet-System";
             MakeStartup(file, "1");
             try
             {
