@@ -29,7 +29,7 @@ namespace InterestNet
         #region private local variables...
         private IntNetCtrls _IC = null;
         private InterestNetSingleton.IntNetAppObj _ind = null;
-        private RunColumn _run = null;
+        private RunColumn _run;
         private Panel _pnlOpt = null;
         private List<int> _moduleList = null;
         /// <summary>

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using InterestNetSingleton;
 using FarPoint.Win.Spread;
-using DateManager = InterestNet.DateManager;
 using TypedDataSets;
 using System.Linq;
 using ReportingUtils;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Linq;
 using System.Text.RegularExpressions;
 
-using DateManager = InterestNet.DateManager;
 using DataUtil = InterestNet.DataUtil;
 using InterestNetSingleton;
 using TypedDataSets;

@@ -38,7 +38,7 @@ namespace InterestNet
         #region private local variables...
         private IntNetCtrls _IC = null;
         private InterestNetSingleton.IntNetAppObj _ind = null;
-        private RunColumn _run = null;
+        private RunColumn _run;
         private Panel _pnlOpt = null;
         private System.Collections.Generic.List<Int32> _moduleList = null;
         private Int32 _runTo = 0;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using ReportingUtils;
 using TypedDataSets;
+using static TypedDataSets.AccAnalData;
 
 namespace InterestNet
 {

@@ -485,31 +485,31 @@ namespace InterestNet
 
                 // Child rows in ModuleTasks, GeneralTasks and PeriodList are deleted before the
                 // Review row itself.
-                foreach (DataRow r in _IC.QUAMERAAcctAnal.ModuleTasks.Select("ReviewNo = " + _currentReviewNo.ToString()))
+                foreach (DataRow r in _IC.DMIAcctAnal.ModuleTasks.Select("ReviewNo = " + _currentReviewNo.ToString()))
                 {
                     dsAcctAnal.ModuleTasksRow mt = (dsAcctAnal.ModuleTasksRow)r;
                     mt.Delete();
                 }
 
-                foreach (DataRow r in _IC.QUAMERAAcctAnal.GeneralTasks.Select("ReviewNo = " + _currentReviewNo.ToString()))
+                foreach (DataRow r in _IC.DMIAcctAnal.GeneralTasks.Select("ReviewNo = " + _currentReviewNo.ToString()))
                 {
                     dsAcctAnal.GeneralTasksRow gt = (dsAcctAnal.GeneralTasksRow)r;
                     gt.Delete();
                 }
 
-                foreach (DataRow r in _IC.QUAMERAAcctAnal.PeriodList.Select("ReviewNo=" + _currentReviewNo.ToString()))
+                foreach (DataRow r in _IC.DMIAcctAnal.PeriodList.Select("ReviewNo=" + _currentReviewNo.ToString()))
                 {
                     dsAcctAnal.PeriodListRow pl = (dsAcctAnal.PeriodListRow)r;
                     pl.Delete();
                 }
 
-                _IC.QUAMERAAcctAnal.Review.FindByReviewNo(_currentReviewNo).Delete();
+                _IC.DMIAcctAnal.Review.FindByReviewNo(_currentReviewNo).Delete();
 
                 // -1 with _newReview true means no review remains; the loop below picks the first
                 // remaining current row instead, if any.
                 _currentReviewNo = -1;
                 _newReview = true;
-                foreach (DataRow r in _IC.QUAMERAAcctAnal.Review.Select("", "", DataViewRowState.CurrentRows))
+                foreach (DataRow r in _IC.DMIAcctAnal.Review.Select("", "", DataViewRowState.CurrentRows))
                 {
                     dsAcctAnal.ReviewRow rv = (dsAcctAnal.ReviewRow)r;
                     _currentReviewNo = rv.ReviewNo;
@@ -605,7 +605,7 @@ namespace InterestNet
             FormatTaskGrid(sprdModTasks_Sheet1,sprdModTasks);
             if (tbAAS.SelectedTab == ModuleTasks && ModNo != 0)
             {
-                amg(ModNo);
+                setModuleSelect(ModNo);
             }
 
             // Restores the previously active row and scrolls it to the middle of the view.
@@ -622,7 +622,7 @@ namespace InterestNet
             // handled as user picks.
             _reviewSelect.Loading = true;
             _reviews = new dsAcctAnal.ReviewDataTable();
-            _reviews.Merge(_IC.QUAMERAAcctAnal.Review);
+            _reviews.Merge(_IC.DMIAcctAnal.Review);
             // Reviewer and QA names come from the current review, which must exist in the table.
             _reviewSelect.ReviewName = _reviews.FindByReviewNo(_currentReviewNo).ReviewerName;
             _reviewSelect.QAName = _reviews.FindByReviewNo(_currentReviewNo).QAName;

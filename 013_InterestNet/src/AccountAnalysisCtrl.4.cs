@@ -144,7 +144,7 @@ namespace InterestNet
 				// A run is refused when another instance has changed the client file; the screen
 				// reloads instead, and the icon restore below still runs so the cell is not left
 				// showing the active icon.
-				if (_IC.CurrentDataFile.FilePath != null && amh.Invoke())
+				if (_IC.CurrentDataFile.FilePath != null && multiUserDataTest())
 				{
 					MessageBox.Show("Client data has been altered by another instance.  Any outstanding changes will have to be re-entered.");
 					interalLoad();
@@ -362,7 +362,7 @@ namespace InterestNet
 				//redraw the column with new icon
 				sprdModTasks.Update();
 				int iTaskNo = Convert.ToInt32(sprdModTasks.ActiveSheet.Cells[e.Row, 1].Value);
-				if (_IC.CurrentDataFile.FilePath != null && amh.Invoke())
+				if (_IC.CurrentDataFile.FilePath != null && multiUserDataTest())
 				{
 					MessageBox.Show("Client data has been altered by another instance.  Any outstanding changes will have to be re-entered.");
 					interalLoad();
@@ -546,7 +546,7 @@ namespace InterestNet
 				int iTaskNo = Convert.ToInt32(sprdWPTasks.ActiveSheet.Cells[e.Row, 0].Value);
 				// Same stale-data check as the other grids, but reported through the custom
 				// message box with a title.
-				if (_IC.CurrentDataFile.FilePath != null && amh.Invoke())
+				if (_IC.CurrentDataFile.FilePath != null && multiUserDataTest())
 				{
 					DMICustomMessageBox.DMIMessageBox.Show(this, "Client data has been altered by another instance.  Any outstanding changes will have to be re-entered.", "Unsaved Changes", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					interalLoad();

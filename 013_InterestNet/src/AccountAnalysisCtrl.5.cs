@@ -19,142 +19,6 @@ namespace InterestNet
 {
     public partial class AccountAnalysisCtrl : UserControl
     {
-		/// <summary>
-		/// These fixed rows only exist until the first load. FillSprdStrt, FillSprdModTSK and
-		/// FillSprdWrapUp clear the sheets and rebuild them from the module set.
-		/// </summary>
-		public AccountAnalysisCtrl()
-		{
-			InitializeComponent();
-
-            sprdStrtTasks_Sheet1.AddRows(0, 1);
-            sprdStrtTasks_Sheet1.Cells[0, 0].Text = "Start";
-            sprdStrtTasks_Sheet1.Cells[0, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
-            sprdStrtTasks_Sheet1.Cells[0, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
-            sprdStrtTasks_Sheet1.Cells[0, 0].Locked = true;
-            sprdStrtTasks_Sheet1.Cells[0, 0].Enabled = true;
-            ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[0, 1].CellType).Minimum = 0;
-            ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[0, 1].CellType).Maximum = 1;
-            ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[0, 1].CellType).DecimalPlaces = 0;
-            sprdStrtTasks_Sheet1.Cells[0, 1].Value = 0;
-            sprdStrtTasks_Sheet1.Cells[0, 1].Tag = 0;
-
-            // Adds four rows to whatever the designer left. The designer sets RowCount to 0, so
-            // rows 0 to 3 exist.
-            sprdModTasks_Sheet1.RowCount = sprdModTasks_Sheet1.RowCount + 4;
-            sprdModTasks_Sheet1.Cells[0, 0].Text = "1.  Activity";
-            sprdModTasks_Sheet1.Cells[0, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
-            sprdModTasks_Sheet1.Cells[0, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
-            sprdModTasks_Sheet1.Cells[0, 0].Locked = true;
-            sprdModTasks_Sheet1.Cells[0, 0].Enabled = true;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[0, 1].CellType).Minimum = 0;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[0, 1].CellType).Maximum = 1;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[0, 1].CellType).DecimalPlaces = 0;
-            sprdModTasks_Sheet1.Cells[0, 1].Value = 0;
-            sprdModTasks_Sheet1.Cells[0, 1].Tag = 0;
-
-            sprdModTasks_Sheet1.Cells[1, 0].Text = "2.  Attachments, Adjustments, Loans & Notes";
-            sprdModTasks_Sheet1.Cells[1, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
-            sprdModTasks_Sheet1.Cells[1, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
-            sprdModTasks_Sheet1.Cells[1, 0].Locked = true;
-            sprdModTasks_Sheet1.Cells[1, 0].Enabled = true;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[1, 1].CellType).Minimum = 0;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[1, 1].CellType).Maximum = 1;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[1, 1].CellType).DecimalPlaces = 0;
-            sprdModTasks_Sheet1.Cells[1, 1].Value = 0;
-            sprdModTasks_Sheet1.Cells[1, 1].Tag = 0;
-
-            sprdModTasks_Sheet1.Cells[2, 0].Text = "3.  Module Summary";
-            sprdModTasks_Sheet1.Cells[2, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
-            sprdModTasks_Sheet1.Cells[2, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
-            sprdModTasks_Sheet1.Cells[2, 0].Locked = true;
-            sprdModTasks_Sheet1.Cells[2, 0].Enabled = true;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[2, 1].CellType).Minimum = 0;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[2, 1].CellType).Maximum = 1;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[2, 1].CellType).DecimalPlaces = 0;
-            sprdModTasks_Sheet1.Cells[2, 1].Value = 0;
-            sprdModTasks_Sheet1.Cells[2, 1].Tag = 0;
-
-            sprdModTasks_Sheet1.Cells[3, 0].Text = "4.  Witholding Summaries";
-            sprdModTasks_Sheet1.Cells[3, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
-            sprdModTasks_Sheet1.Cells[3, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
-            sprdModTasks_Sheet1.Cells[3, 0].Locked = true;
-            sprdModTasks_Sheet1.Cells[3, 0].Enabled = true;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[3, 1].CellType).Minimum = 0;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[3, 1].CellType).Maximum = 1;
-            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[3, 1].CellType).DecimalPlaces = 0;
-            sprdModTasks_Sheet1.Cells[3, 1].Value = 0;
-            sprdModTasks_Sheet1.Cells[3, 1].Tag = 0;
-
-            // Wrap-Ups
-            sprdWPTasks_Sheet1.RowCount = sprdWPTasks_Sheet1.RowCount + 6;
-            sprdWPTasks_Sheet1.Cells[0, 0].Text = "1. Review Status";
-            sprdWPTasks_Sheet1.Cells[0, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
-            sprdWPTasks_Sheet1.Cells[0, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
-            sprdWPTasks_Sheet1.Cells[0, 0].Locked = true;
-            sprdWPTasks_Sheet1.Cells[0, 0].Enabled = true;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[0, 1].CellType).Minimum = 0;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[0, 1].CellType).Maximum = 1;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[0, 1].CellType).DecimalPlaces = 0;
-            sprdWPTasks_Sheet1.Cells[0, 1].Value = 0;
-            sprdWPTasks_Sheet1.Cells[0, 1].Tag = 0;
-
-            sprdWPTasks_Sheet1.Cells[1, 0].Text = "2.  Journal Entries";
-            sprdWPTasks_Sheet1.Cells[1, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
-            sprdWPTasks_Sheet1.Cells[1, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
-            sprdWPTasks_Sheet1.Cells[1, 0].Locked = true;
-            sprdWPTasks_Sheet1.Cells[1, 0].Enabled = true;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[1, 1].CellType).Minimum = 0;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[1, 1].CellType).Maximum = 1;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[1, 1].CellType).DecimalPlaces = 0;
-            sprdWPTasks_Sheet1.Cells[1, 1].Value = 0;
-            sprdWPTasks_Sheet1.Cells[1, 1].Tag = 0;
-
-            sprdWPTasks_Sheet1.Cells[2, 0].Text = "3.  Posting Log";
-            sprdWPTasks_Sheet1.Cells[2, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
-            sprdWPTasks_Sheet1.Cells[2, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
-            sprdWPTasks_Sheet1.Cells[2, 0].Locked = true;
-            sprdWPTasks_Sheet1.Cells[2, 0].Enabled = true;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[2, 1].CellType).Minimum = 0;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[2, 1].CellType).Maximum = 1;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[2, 1].CellType).DecimalPlaces = 0;
-            sprdWPTasks_Sheet1.Cells[2, 1].Value = 0;
-            sprdWPTasks_Sheet1.Cells[2, 1].Tag = 0;
-
-            sprdWPTasks_Sheet1.Cells[3, 0].Text = "4.  Withholding Detail";
-            sprdWPTasks_Sheet1.Cells[3, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
-            sprdWPTasks_Sheet1.Cells[3, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
-            sprdWPTasks_Sheet1.Cells[3, 0].Locked = true;
-            sprdWPTasks_Sheet1.Cells[3, 0].Enabled = true;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[3, 1].CellType).Minimum = 0;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[3, 1].CellType).Maximum = 1;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[3, 1].CellType).DecimalPlaces = 0;
-            sprdWPTasks_Sheet1.Cells[3, 1].Value = 0;
-            sprdWPTasks_Sheet1.Cells[3, 1].Tag = 0;
-
-            sprdWPTasks_Sheet1.Cells[4, 0].Text = "5.  Pre-Tax Summary";
-            sprdWPTasks_Sheet1.Cells[4, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
-            sprdWPTasks_Sheet1.Cells[4, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
-            sprdWPTasks_Sheet1.Cells[4, 0].Locked = true;
-            sprdWPTasks_Sheet1.Cells[4, 0].Enabled = true;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[4, 1].CellType).Minimum = 0;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[4, 1].CellType).Maximum = 1;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[4, 1].CellType).DecimalPlaces = 0;
-            sprdWPTasks_Sheet1.Cells[4, 1].Value = 0;
-            sprdWPTasks_Sheet1.Cells[4, 1].Tag = 0;
-
-            sprdWPTasks_Sheet1.Cells[5, 0].Text = "6.  Client Output";
-            sprdWPTasks_Sheet1.Cells[5, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
-            sprdWPTasks_Sheet1.Cells[5, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
-            sprdWPTasks_Sheet1.Cells[5, 0].Locked = true;
-            sprdWPTasks_Sheet1.Cells[5, 0].Enabled = true;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[5, 1].CellType).Minimum = 0;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[5, 1].CellType).Maximum = 1;
-            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[5, 1].CellType).DecimalPlaces = 0;
-            sprdWPTasks_Sheet1.Cells[5, 1].Value = 0;
-            sprdWPTasks_Sheet1.Cells[5, 1].Tag = 0;
-
-		}
 
         /// <summary>
         /// Set true only by a completed save and false by a confirmed cancel. The host reads it
@@ -729,48 +593,6 @@ namespace InterestNet
             this.Close();
         }
 
-        private void btnAdd_Click(object sender, System.EventArgs e)
-        {
-            // iSelected starts at the row count, so the "nothing selected" branch is reached only
-            // when the list is empty and no row was added.
-            int iSelected = sprdSelect_Sheet1.RowCount;
-            for (int iRow = 0; iRow < this.sprdSelect_Sheet1.RowCount; iRow++)
-            {
-                if (this.sprdSelect_Sheet1.Cells[iRow, 0].Locked == false)
-                {
-                    // An unlocked row is added. Its column 3 Tag is the index into
-                    // MdSetCalc.Modules set by toggleSelectList.
-                    this.MdSetCalc.Get(int.Parse(this.sprdSelect_Sheet1.Cells[iRow, 3].Tag.ToString())).showOnScreen = true;
-                    iSelected++;
-                }
-            }
-
-            RefreshData();
-
-            if (iSelected == 0)
-            {
-                ddbEnd.Visible = false;
-                ddbStart.Visible = false;
-                txtComment.Visible = false;
-                tbAAS.Dock = DockStyle.Fill;
-
-                sprdSelect.Visible = false;
-                sprdSelected.Visible = false;
-                lblAvailable.Visible = false;
-                lblSelected.Visible = false;
-                btnSave.Visible = false;
-                btnCancel.Visible = false;
-                pnlOpt.Visible = true;
-            }
-            else
-            {
-                sprdSelect.Size = new Size((int)(this.Width / 2.5), (int)((this.Height * 0.2833) + 5));
-                sprdSelected.Size = new Size(sprdSelect.Width, (int)((this.Height * 0.2833) + 5));
-                sprdSelect.Width = (int)(this.Width / 2.5);
-                txtComment.Size = new Size((int)(sprdSelect.Width * 0.85), (int)(this.Height * 0.283));
-                pnlModSelect.Width = (int)(sprdModTasks.Width * 0.825);
-            }
-        }
         private void btmRemoveAll_Click(object sender, System.EventArgs e)
         {
             // Every selected row is unshown and flagged for an analysis refresh, locked rows
@@ -939,17 +761,6 @@ namespace InterestNet
             this.MdSetCalc.UpdateLinkedModulesOnly();
         }
 
-        /* Sprd Start controlls */
-        private void sprdStrtTasks_CellClick(object sender, FarPoint.Win.Spread.CellClickEventArgs e)
-        {
-            // A click on the status column activates the cell and enters edit mode, so the combo
-            // opens with one click.
-            if (e.Column == this.sprdStrtTasks_Sheet1.Columns.Get(1).Index)
-            {
-                this.sprdStrtTasks.ActiveSheet.SetActiveCell(e.Row, e.Column);
-                this.sprdStrtTasks.ActiveSheet.SetActiveCell(e.Row, e.Column, true);
-            }
-        }
         /// <summary>
         /// The first row is the header row. Choosing N/A there marks every other row N/A, with
         /// value 0 and Tag "N/A", which updateReviewed reads back. Choosing Yes gives each other
@@ -993,14 +804,6 @@ namespace InterestNet
         }
 
 
-        private void sprdModTasks_CellClick(object sender, FarPoint.Win.Spread.CellClickEventArgs e)
-        {
-            if (e.Column == this.sprdModTasks_Sheet1.Columns.Get(1).Index)
-            {
-                this.sprdModTasks.ActiveSheet.SetActiveCell(e.Row, e.Column);
-                this.sprdModTasks.ActiveSheet.SetActiveCell(e.Row, e.Column, true);
-            }
-        }
         /// <summary>
         /// Same header-row rule as the set-up sheet, applied to module tasks.
         /// </summary>
@@ -1041,14 +844,6 @@ namespace InterestNet
         }
 
 
-        private void sprdWPTasks_CellClick(object sender, FarPoint.Win.Spread.CellClickEventArgs e)
-        {
-            if (e.Column == this.sprdWPTasks_Sheet1.Columns.Get(1).Index)
-            {
-                this.sprdWPTasks.ActiveSheet.SetActiveCell(e.Row, e.Column);
-                this.sprdWPTasks.ActiveSheet.SetActiveCell(e.Row, e.Column, true);
-            }
-        }
         /// <summary>
         /// Same header-row rule as the set-up sheet, applied to wrap-up tasks.
         /// </summary>
@@ -1099,31 +894,6 @@ namespace InterestNet
             }
         }
 
-        /// <summary>
-        /// Row 0 drives rows below it. Month End sets rows 0 and 1, Quarter End sets only row 0,
-        /// and Year End sets rows 0 to 2. Other rows keep their value.
-        /// </summary>
-        private void sprdParams_ComboCloseUp(object sender, FarPoint.Win.Spread.EditorNotifyEventArgs e)
-        {
-            if (e.Row == 0)
-            {
-                if (this.sprdParams.ActiveSheet.ActiveCell.Text == "Month End")
-                {
-                    this.sprdParams.ActiveSheet.Cells[0, 5].Value = "Month End";
-                    this.sprdParams.ActiveSheet.Cells[1, 5].Value = "Month End";
-                }
-                else if (this.sprdParams.ActiveSheet.ActiveCell.Text == "Quarter End")
-                {
-                    this.sprdParams.ActiveSheet.Cells[0, 5].Value = "Quarter End";
-                }
-                else if (this.sprdParams.ActiveSheet.ActiveCell.Text == "Year End")
-                {
-                    this.sprdParams.ActiveSheet.Cells[0, 5].Value = "Year End";
-                    this.sprdParams.ActiveSheet.Cells[1, 5].Value = "Year End";
-                    this.sprdParams.ActiveSheet.Cells[2, 5].Value = "Year End";
-                }
-            }
-        }
         #endregion Events
 
         #region Helper_Functions
@@ -3117,83 +2887,6 @@ namespace InterestNet
         }
         #endregion
 
-        private System.Windows.Forms.Panel pnlHead;
-        private System.Windows.Forms.Label lblFloat;
-        private System.Windows.Forms.Button btnClose;
-        private System.Windows.Forms.Label lblTitle;
-        private System.Windows.Forms.Button btnCancel;
-        private System.Windows.Forms.Button btnSave;
-        private System.Windows.Forms.Panel pnlBody;
-        private System.Windows.Forms.TabControl tbAAS;
-        private System.Windows.Forms.TabPage SetUpTasks;
-        private FarPoint.Win.Spread.FpSpread sprdStrtTasks;
-        private FarPoint.Win.Spread.SheetView sprdStrtTasks_Sheet1;
-        private System.Windows.Forms.Panel pnlModSelect;
-        private System.Windows.Forms.Panel pnlReviewSelect;
-        private System.Windows.Forms.TabPage ModuleTasks;
-        private System.Windows.Forms.Panel panel1;
-        private System.Windows.Forms.RadioButton rdoCurrMod;
-        private System.Windows.Forms.RadioButton rdoALLMods;
-        private FarPoint.Win.Spread.FpSpread sprdModTasks;
-        private FarPoint.Win.Spread.SheetView sprdModTasks_Sheet1;
-        private System.Windows.Forms.Panel pnlMdSlModTsk;
-        private System.Windows.Forms.Panel pnlRvwSelModTsk;
-        private System.Windows.Forms.TabPage WrapUpTasks;
-        private FarPoint.Win.Spread.FpSpread sprdWPTasks;
-        private FarPoint.Win.Spread.SheetView sprdWPTasks_Sheet1;
-        private System.Windows.Forms.Panel pnlMdSlWP;
-        private System.Windows.Forms.Panel pnlRvwSlWP;
-        private System.Windows.Forms.TabPage ReviewParams;
-        private System.Windows.Forms.RichTextBox txtComment;
-        private System.Windows.Forms.CheckBox chkSetTaskStatus;
-        private System.Windows.Forms.Button btmRemoveAll;
-        private System.Windows.Forms.Button btnRemove;
-        private System.Windows.Forms.Button btnAddAll;
-        private System.Windows.Forms.Button btnAdd;
-        private FarPoint.Win.Spread.FpSpread sprdSelected;
-        private FarPoint.Win.Spread.SheetView sprdSelected_Sheet1;
-        private FarPoint.Win.Spread.FpSpread sprdSelect;
-        private FarPoint.Win.Spread.SheetView sprdSelect_Sheet1;
-        private System.Windows.Forms.CheckBox chkViewAll;
-        private System.Windows.Forms.TextBox txtQAName;
-        private IxdaRix.DMIDateBox ddbQAdt;
-        private System.Windows.Forms.Label lblQAdt;
-        private System.Windows.Forms.TextBox txtReviewerName;
-        private System.Windows.Forms.TextBox txtRevewDesc;
-        private IxdaRix.DMIDateBox ddbEnd;
-        private IxdaRix.DMIDateBox ddbStart;
-        private System.Windows.Forms.Label lblEndDt;
-        private System.Windows.Forms.Label lblAvailable;
-        private System.Windows.Forms.Label lblSelected;
-        private System.Windows.Forms.Label lblReviewDesc;
-        private System.Windows.Forms.Label lblReviewerName;
-        private System.Windows.Forms.Label lblQAname;
-        private System.Windows.Forms.Label lblComment;
-        private System.Windows.Forms.Label lblstartdt;
-        private System.Windows.Forms.TabPage Utilities;
-        private System.Windows.Forms.Label col154sizer;
-        private System.Windows.Forms.Label col210sizer;
-        private System.Windows.Forms.Label col200h20sizer;
-        private System.Windows.Forms.Label col30sizer;
-        private System.Windows.Forms.Label col40sizer;
-        private System.Windows.Forms.Label col70h20sizer;
-        private System.Windows.Forms.Label col222sizer;
-        private System.Windows.Forms.Label col25sizer;
-        private System.Windows.Forms.Label col35sizer;
-        private IxdaRix.DMIDateBox ddbSOLWindow;
-        private System.Windows.Forms.Label lblSolWindow;
-        private System.Windows.Forms.Label lblSysDef;
-        private FarPoint.Win.Spread.FpSpread sprdParams;
-        private FarPoint.Win.Spread.SheetView sprdParams_Sheet1;
-        private System.Windows.Forms.Panel pnlOpt;
-        private System.Windows.Forms.RadioButton rdoPDF;
-        private System.Windows.Forms.RadioButton rdoPrint;
-        private System.Windows.Forms.RadioButton rdoView;
-        private System.Windows.Forms.Label col50h19499sizer;
-        private System.Windows.Forms.Panel pnlBot;
-        private System.Windows.Forms.Button btnCheckAll;
-        private System.Windows.Forms.Label lblRunto;
-        private IxdaRix.DMIDateBox ddbRunTo;
 
     }
 }

@@ -10,7 +10,6 @@ using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;
 using System.Data.Common;
 using System.ServiceModel;
-using static InterestNet.InterestCalc;
 
 namespace InterestNet
 {
@@ -30,19 +29,14 @@ namespace InterestNet
         const int _cParam = 0, _cSortOrder = 1, _cRelatedTask = 2, _cParamDesc = 3, _cParamVal = 4;
 
         // Declare delegates
-        public delegate void FindOptClicked();
         public event FindOptClicked findOpt;
 
-        public delegate void CloseDlgt();
         public event CloseDlgt Close;
 
-        public delegate void CancelExitDlgt();
         public event CancelExitDlgt CancelExit;
 
-        public delegate void SetModuleSelectDlgt();
         public event SetModuleSelectDlgt setModuleSelect;
 
-        public delegate void MultiUserDataTestDlgt();
         public event MultiUserDataTestDlgt multiUserDataTest;
 
         private List<int> simpleCodeMods = new List<int>();

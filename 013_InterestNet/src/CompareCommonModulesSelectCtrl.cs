@@ -183,11 +183,11 @@ namespace InterestNet
                     base.selectingMods.Add( ( int ) this.GridMods_Sheet1.Cells[ row.Index, 0 ].Value );
                 }
                 // clear one & two selections
-                InterestNet._InterestCalc._IC.CompareOneModuleSelect.GridMods_Sheet1.ClearSelection();
-                InterestNet._InterestCalc._IC.CompareOneModuleSelect.ModulesSelected.Clear();
+                _IC.CompareOneModuleSelect.GridMods_Sheet1.ClearSelection();
+                _IC.CompareOneModuleSelect.ModulesSelected.Clear();
 
-                InterestNet._InterestCalc._IC.CompareTwoModuleSelect.GridMods_Sheet1.ClearSelection();
-                InterestNet._InterestCalc._IC.CompareTwoModuleSelect.ModulesSelected.Clear();
+                _IC.CompareTwoModuleSelect.GridMods_Sheet1.ClearSelection();
+                _IC.CompareTwoModuleSelect.ModulesSelected.Clear();
             }
         }
 
@@ -198,9 +198,9 @@ namespace InterestNet
 		{
 			// The store is created on first use. GridMods_ColumnWidthChanged writes to it without
 			// a null check.
-			if ( _InterestCalc._IC.MainFrm.SH.MatchWidths == null )
+			if ( _IC.MainFrm.SH.MatchWidths == null )
 			{
-				_InterestCalc._IC.MainFrm.SH.MatchWidths = new SystemSizingControl.CompareFilesMatch();
+				_IC.MainFrm.SH.MatchWidths = new SystemSizingControl.CompareFilesMatch();
 			}
 
 			GridMods_Sheet1.Columns[ 1 ].Width = 0;
@@ -218,13 +218,13 @@ namespace InterestNet
 			// Reading from the shared store restores any width saved by
 			// GridMods_ColumnWidthChanged, including one saved from another grid that uses the
 			// same store.
-			GridMods_Sheet1.Columns[ 2 ].Width = _InterestCalc._IC.MainFrm.SH.MatchWidths.Jur;		// 2
-			GridMods_Sheet1.Columns[ 3 ].Width = _InterestCalc._IC.MainFrm.SH.MatchWidths.TinWidth;	// 3
-			GridMods_Sheet1.Columns[ 4 ].Width = _InterestCalc._IC.MainFrm.SH.MatchWidths.TypeWidth;	// 4
-			GridMods_Sheet1.Columns[ 5 ].Width = _InterestCalc._IC.MainFrm.SH.MatchWidths.PrdWidth;	// 5
-			GridMods_Sheet1.Columns[ 6 ].Width = _InterestCalc._IC.MainFrm.SH.MatchWidths.DescWidth;	// 6
-			GridMods_Sheet1.Columns[ 7 ].Width = _InterestCalc._IC.MainFrm.SH.MatchWidths.SttWidth;	// 7
-			GridMods_Sheet1.Columns[ 8 ].Width = _InterestCalc._IC.MainFrm.SH.MatchWidths.GttWidth;	// 8
+			GridMods_Sheet1.Columns[ 2 ].Width = _IC.MainFrm.SH.MatchWidths.Jur;		// 2
+			GridMods_Sheet1.Columns[ 3 ].Width = _IC.MainFrm.SH.MatchWidths.TinWidth;	// 3
+			GridMods_Sheet1.Columns[ 4 ].Width = _IC.MainFrm.SH.MatchWidths.TypeWidth;	// 4
+			GridMods_Sheet1.Columns[ 5 ].Width = _IC.MainFrm.SH.MatchWidths.PrdWidth;	// 5
+			GridMods_Sheet1.Columns[ 6 ].Width = _IC.MainFrm.SH.MatchWidths.DescWidth;	// 6
+			GridMods_Sheet1.Columns[ 7 ].Width = _IC.MainFrm.SH.MatchWidths.SttWidth;	// 7
+			GridMods_Sheet1.Columns[ 8 ].Width = _IC.MainFrm.SH.MatchWidths.GttWidth;	// 8
             
             // Locked columns cannot be edited, but their rows can still be selected.
             GridMods_Sheet1.Columns[1].Locked = true;
@@ -264,39 +264,39 @@ namespace InterestNet
 				ColumnWidthChangeExtents ext = ( ColumnWidthChangeExtents ) e.ColumnList[ i ];
 				if ( 2 == ext.FirstColumn )
 				{
-					_InterestCalc._IC.MainFrm.SH.MatchWidths.Jur =
+					_IC.MainFrm.SH.MatchWidths.Jur =
 						this.GridMods_Sheet1.Columns[ ext.FirstColumn ].Width;
 				}
 
 				if ( 3 == ext.FirstColumn )
 				{
-					_InterestCalc._IC.MainFrm.SH.MatchWidths.TinWidth =
+					_IC.MainFrm.SH.MatchWidths.TinWidth =
 						this.GridMods_Sheet1.Columns[ ext.FirstColumn ].Width;
 				}
 
 				if ( 4 == ext.FirstColumn )
 				{
-					_InterestCalc._IC.MainFrm.SH.MatchWidths.TypeWidth =
+					_IC.MainFrm.SH.MatchWidths.TypeWidth =
 						this.GridMods_Sheet1.Columns[ ext.FirstColumn ].Width;
 				}
 				if ( 5 == ext.FirstColumn )
 				{
-					_InterestCalc._IC.MainFrm.SH.MatchWidths.PrdWidth =
+					_IC.MainFrm.SH.MatchWidths.PrdWidth =
 						this.GridMods_Sheet1.Columns[ ext.FirstColumn ].Width;
 				}
 				if ( 6 == ext.FirstColumn )
 				{
-					_InterestCalc._IC.MainFrm.SH.MatchWidths.DescWidth =
+					_IC.MainFrm.SH.MatchWidths.DescWidth =
 						this.GridMods_Sheet1.Columns[ ext.FirstColumn ].Width;
 				}
 				if ( 7 == ext.FirstColumn )
 				{
-					_InterestCalc._IC.MainFrm.SH.MatchWidths.SttWidth =
+					_IC.MainFrm.SH.MatchWidths.SttWidth =
 						this.GridMods_Sheet1.Columns[ ext.FirstColumn ].Width;
 				}
 				if ( 8 == ext.FirstColumn )
 				{
-					_InterestCalc._IC.MainFrm.SH.MatchWidths.GttWidth =
+					_IC.MainFrm.SH.MatchWidths.GttWidth =
 						this.GridMods_Sheet1.Columns[ ext.FirstColumn ].Width;
 				}
 			}
@@ -308,11 +308,11 @@ namespace InterestNet
 		/// </summary>
 		private void GridMods_EnterCell ( object sender, FarPoint.Win.Spread.EnterCellEventArgs e )
 		{
-            _InterestCalc._IC.CompareOneModuleSelect.GridMods_Sheet1.ClearSelection();
-            _InterestCalc._IC.CompareOneModuleSelect.ModulesSelected.Clear();
+            _IC.CompareOneModuleSelect.GridMods_Sheet1.ClearSelection();
+            _IC.CompareOneModuleSelect.ModulesSelected.Clear();
 
-            _InterestCalc._IC.CompareTwoModuleSelect.GridMods_Sheet1.ClearSelection();
-            _InterestCalc._IC.CompareTwoModuleSelect.ModulesSelected.Clear();
+            _IC.CompareTwoModuleSelect.GridMods_Sheet1.ClearSelection();
+            _IC.CompareTwoModuleSelect.ModulesSelected.Clear();
         }
 
 		#region Designer generated code

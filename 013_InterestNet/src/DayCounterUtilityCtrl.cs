@@ -42,11 +42,11 @@ public partial class DayCounterUtilityCtrl : UserControl {
     using (var dcounter = new DayCounter()) {
       // If neither radio button were checked, this would pick business days. The constructor
       // checks calendar days.
-      DayCounterErrors result = dcounter.CountDays(mtstartdate.Text, numdays, (rdCal.Checked) ? DaysType.CalendarDays : DaysType.BusinessDays);
+      DayCounterErrors result = dcounter.CountDays(mtstartdate.Text, numdays, (rdCal.Checked) ? DaysType.Calendar : DaysType.Business);
       if (result == DayCounterErrors.Success) {
         txtEnddate.Text = dcounter.EndDate;
       }
-      else if (result == DayCounterErrors.Invalidstart) {
+      else if (result == DayCounterErrors.InvalidDate) {
         MessageBox.Show(this, "Invalid Date", "Invalid Date", MessageBoxButtons.OK, MessageBoxIcon.Error);
         mtstartdate.Focus();
         mtstartdate.Text = "";

@@ -5,8 +5,6 @@ using TypedDataSets;
 using System.IO;
 using System.ComponentModel;
 using System.Drawing;
-using IntNetCtrls = SystemSizingControl.IntNetCtrls;
-using FileEditTextBox = SystemSizingControl.FileEditTextBox;
 
 namespace InterestNet
 {
@@ -216,7 +214,7 @@ namespace InterestNet
         this.btnFileSave.Enabled = false;
         // The application's FileInfo table is merged into this local copy and its first row is the
         // one edited, so that table must hold at least one row.
-        this._fileInfo.Merge(_IC.QUAMERAGeneral.FileInfo);
+        this._fileInfo.Merge(_IC.DMIGeneral.FileInfo);
         _fIRow = _fileInfo[0];            
         //load input fields with current data
         txtFileName.Text = _fIRow.FileName;
@@ -239,7 +237,7 @@ namespace InterestNet
         this.btnFileSave.Enabled = true;
         //set the filename to the file path split
         _fileName = Path.GetFileNameWithoutExtension(_filePath);
-        this._fileInfo.Merge(_IC.QUAMERAGeneral.FileInfo);
+        this._fileInfo.Merge(_IC.DMIGeneral.FileInfo);
         this._fIRow = this._fileInfo[0];    
         //load input fields with current data
         this.txtFileName.Text = this._fIRow.FileName;
@@ -281,10 +279,10 @@ namespace InterestNet
     {
       _fileName = txtFileName.Text;
       // An empty report header falls back to the file name. Upper-casing comes first, so any
-      // casing of the extension is stripped, e.g. "smith.quamera" gives "SMITH".
+      // casing of the extension is stripped, e.g. "smith.dmi" gives "SMITH".
       if(this.txtClientName.Text == "")
         _clientName = this.txtFileName.Text.ToUpper().
-          Replace(".QUAMERA", "");
+          Replace(".DMI", "");
       else
         _clientName = this.txtClientName.Text;
       _useInit = this.txtInitials.Text;

@@ -32,7 +32,7 @@ namespace InterestNet
             // A new parent is built on every initialization. It is docked into the right panel
             // hidden, to be shown later.
             _IC.ParentImportIDRSMasterFile = new ImportIDRSMasterFileParent();
-            _IC.ParentImportIDRSMasterFile.Closing += new ParentClosingDlgt(ParentImportIDRSMasterFile_Closing);
+            _IC.ParentImportIDRSMasterFile.Closing += new ControlTemplate.ParentClosingDlgt(ParentImportIDRSMasterFile_Closing);
             _IC.ParentImportIDRSMasterFile.Location = new System.Drawing.Point(0, 0);
             _IC.ParentImportIDRSMasterFile.Dock = DockStyle.Fill;
             _IC.ParentImportIDRSMasterFile.Visible = false;
@@ -345,9 +345,9 @@ namespace InterestNet
             _IC.ParentImportModules = null;
 
             _IC.ParentImportModules = new ImportModulesParent();
-            _IC.ParentImportModules.Closing += new ParentClosingDlgt(ParentImportModules_Closing);
+            _IC.ParentImportModules.Closing += new ControlTemplate.ParentClosingDlgt(ParentImportModules_Closing);
             // The import modules parent reuses the single module page's size handler.
-            _IC.ParentImportModules.sizeControl += new SizeControlDlgt(ParentSingleModule_sizeControl);
+            _IC.ParentImportModules.sizeControl += new ControlTemplate.SizeControlDlgt(ParentSingleModule_sizeControl);
             _IC.ParentImportModules.Location = new System.Drawing.Point(0, 0);
             _IC.ParentImportModules.Dock = DockStyle.Fill;
             _IC.ParentImportModules.Visible = false;

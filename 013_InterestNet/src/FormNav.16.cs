@@ -443,8 +443,8 @@ namespace InterestNet
             // The parent must exist first. The module selection, parts 1, 2 and 4, processing and
             // option controls wired below are all taken from it.
             _IC.ParentEstimatedPayment = new EstimatedPaymentParent();
-            _IC.ParentEstimatedPayment.Closing += new ParentClosingDlgt(EstimatedPayEstimatedPayment_Closing);
-            _IC.ParentEstimatedPayment.sizeControl += new SizeControlDlgt(ParentSingleModule_sizeControl);
+            _IC.ParentEstimatedPayment.Closing += new ControlTemplate.ParentClosingDlgt(EstimatedPayEstimatedPayment_Closing);
+            _IC.ParentEstimatedPayment.sizeControl += new ControlTemplate.SizeControlDlgt(ParentSingleModule_sizeControl);
             _IC.ParentEstimatedPayment.Location = new Point(0, 0);
             _IC.ParentEstimatedPayment.Dock = DockStyle.Fill;
             _IC.ParentEstimatedPayment.Visible = false;

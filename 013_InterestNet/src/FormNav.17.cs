@@ -607,7 +607,7 @@ namespace InterestNet
                 DMIMessageBox.Show("The data in this client file has been updated by another user and has been refreshed. \n You can continue and compute the module, or cancel the calculations and review the \n changes.  Continue with calculations?", "DATA CHANGE", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                 _IC.ParentMultiModule.pnlTop.Controls.Remove(currentTopCtrl);
-                TemplateFrm.ControlTemplate tmp = (TemplateFrm.ControlTemplate) currentParent;
+                ControlTemplate tmp = (ControlTemplate) currentParent;
                 tmp.SetPnlTop();
                 _IC.ParentMultiModule.pnlTop.Controls.Add(_IC.MultiModuleSelection);
                 currentTopCtrl = _IC.MultiModuleSelection;

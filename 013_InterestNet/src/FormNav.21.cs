@@ -32,7 +32,7 @@ namespace InterestNet
             _IC.MainformMenu.ModalReturn = false;
             //Suspend all graphics cal;culations while switching panels.
             _IC.MainFrm.pnlRight.SuspendLayout();
-            if (mo == MainMenuOptions.EZInterest)
+            if (mo == MainMenuOptions.EasyInt)
             {
                 // Each function follows the same order: initialize, reload other users' changes,
                 // pick the parent, load, copy the panel background, then Begin. Because the reload
@@ -99,7 +99,7 @@ namespace InterestNet
 
                 FailureToFilePayInitialization();
                 CheckAndReloaddsDMIModuleAndGeneral();
-                NewParent = (FailureToFilePayParent)_IC.ParentFailureToFilePay;
+                NewParent = (FTFPParentCtrl)_IC.ParentFailureToFilePay;
                 FailureToFilePay();
                 _IC.ParentFailureToFilePay.ParentBackGround = _IC.MainFrm.pnlRight.BackColor;
                 _IC.ParentFailureToFilePay.Begin();
@@ -314,7 +314,7 @@ namespace InterestNet
 
                 ExportModuleCSVInitialization();
                 CheckAndReloaddsDMIModuleAndGeneral();
-                NewParent = (ExportCSVParent)_IC.ParentExportCSV;
+                NewParent = (ExportModuleCSVParent)_IC.ParentExportCSV;
                 ExportModuleLoadCSV();
                 _IC.ParentExportCSV.ParentBackGround = _IC.MainFrm.pnlRight.BackColor;
                 _IC.ParentExportCSV.Begin();
@@ -392,7 +392,7 @@ namespace InterestNet
                 }
                 TranProcInitialization();
                 CheckAndReloaddsDMIModuleAndGeneral();
-                NewParent = (TranProcParent)_IC.ParentTranProc;
+                NewParent = (TPSPlugIn)_IC.ParentTranProc;
             }
 
             if (mo == MainMenuOptions.SolWin)
@@ -411,7 +411,7 @@ namespace InterestNet
                 {
                     SOLWinInitialization();
                     CheckAndReloaddsDMIModuleAndGeneral();
-                    NewParent = (SOLWinParent)_IC.ParentSOLWin;
+                    NewParent = (SOLTrackingPlugIn)_IC.ParentSOLWin;
                 }
                 else
                 {
@@ -439,7 +439,7 @@ namespace InterestNet
                 // "SingleModule". lastParent may be null, and then false is passed.
                 InterestRatesSystem((lastParent != null && lastParent.ToString().Contains("SingleModule")) ? true : false);
                 CheckAndReloaddsDMIModuleAndGeneral();
-                NewParent = (InterestRatesParent)_IC.parentIntRates;
+                NewParent = (InterestRatePlugIn)_IC.parentIntRates;
             }
 
             // Only when the menu change was not cancelled does NewParent become the current panel.

@@ -42,10 +42,10 @@ namespace InterestNet
             {
                 // The match ignores case and only needs the data path to appear somewhere in the
                 // full file name.
-                if (FileName.ToUpper().Contains(_ind.RENDANORDataPath.ToUpper()) == false)
+                if (FileName.ToUpper().Contains(_ind.IRSDataPath.ToUpper()) == false)
                 {
                     QUAMERAMessageBox.Show(_IC.MainFrm, "The selected data path: \n\n" + FileName.ToUpper() +
-                        "\n\ndoes not reside in the default user data path: \n\n    '" + _ind.RENDANORDataPath.ToUpper() +
+                        "\n\ndoes not reside in the default user data path: \n\n    '" + _ind.IRSDataPath.ToUpper() +
                         "'\n\nRENDANOR users can only open data files that reside in their user data path.", "Data Path Error",
                         MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     // This returns before anything is loaded, so the previous search results are
@@ -67,7 +67,7 @@ namespace InterestNet
                 reloadFile = false;
 
                 // process this data file open
-                using (OpenQUAMERAFile openFile = new OpenQUAMERAFile(_IC, FileName))
+                using (OpenDMIFile openFile = new OpenDMIFile(_IC, FileName))
                 {
                     // ConvertVerticalFile is true only while CurrentDataFile_OpenFile is creating
                     // a window. Other opens pass false.
@@ -83,7 +83,7 @@ namespace InterestNet
                     _IC = openFile._IC;
 
                     // Add easy interest menu option.
-                    if (_IC.QUAMERAGeneral.FileInfo[0].EasyInterestFile == 1 && _ind.NVersion > 0)
+                    if (_IC.DMIGeneral.FileInfo[0].EasyInterestFile == 1 && _ind.NVersion > 0)
                     {
                         _IC.MainformMenu.SetForEasyInterest(true);
                     }
@@ -110,24 +110,24 @@ namespace InterestNet
                 string currentUser = _ind.Startup.StartupData.Select("ItemType=1 and ItemDesc='IDCode'")[0]["ItemData"].ToString();
                 // This runs before the password check. A file that later fails the password still
                 // gets its saved results cleared and its LastUser rewritten.
-                if (_IC.QUAMERAGeneral.FileInfo[0].LastUser != currentUser)
+                if (_IC.DMIGeneral.FileInfo[0].LastUser != currentUser)
                 {
                     // We clear the results for this file if we are not in easy interest file mode. 
                     // In easy interest file mode, we want to keep the saved results.
-                    if (_IC.QUAMERAGeneral.FileInfo[0].EasyInterestFile == 0)
+                    if (_IC.DMIGeneral.FileInfo[0].EasyInterestFile == 0)
                     {
                         using (ComputeResultsControl computeResCtrl = new ComputeResultsControl(_IC))
                         {
-                            computeResCtrl.Identifier = Convert.ToInt32(_IC.QUAMERAGeneral.FileInfo.Rows[0]["Identifier"]);
+                            computeResCtrl.Identifier = Convert.ToInt32(_IC.DMIGeneral.FileInfo.Rows[0]["Identifier"]);
                             computeResCtrl.ClearSavedResults();
                         }
                     }
 
                     // The new last user is set in memory first and is then written to the FileInfo
                     // table only.
-                    _IC.QUAMERAGeneral.FileInfo[0].LastUser = currentUser;
-                    DataSet dsOld = _IC.QUAMERAGeneral;
-                    DataSet dsNew = _IC.QUAMERAGeneral;
+                    _IC.DMIGeneral.FileInfo[0].LastUser = currentUser;
+                    DataSet dsOld = _IC.DMIGeneral;
+                    DataSet dsNew = _IC.DMIGeneral;
                     retVal = DataVdb.vdbDataLayer.SaveDataChanges(FileName, ref dsOld, ref dsNew, "FileInfo");
                     if (retVal != 0)
                     {
@@ -141,8 +141,8 @@ namespace InterestNet
                 _IC.CurrentDataFile.FilePath = FileName;
 
                 // An empty PSecW means the file has no password, so no dialog is shown.
-                _IC.CurrentDataFile.PasswordCheckPassed = _IC.QUAMERAGeneral.FileInfo[0].PSecW.Length == 0;
-                _IC.CurrentFileID = Convert.ToInt32(_IC.QUAMERAGeneral.FileInfo.Rows[0]["Identifier"]);
+                _IC.CurrentDataFile.PasswordCheckPassed = _IC.DMIGeneral.FileInfo[0].PSecW.Length == 0;
+                _IC.CurrentFileID = Convert.ToInt32(_IC.DMIGeneral.FileInfo.Rows[0]["Identifier"]);
 
                 if (!_IC.CurrentDataFile.PasswordCheckPassed)
                 {
@@ -211,7 +211,7 @@ namespace InterestNet
 
             // The backup step and the recent-file update run only after every check above has
             // passed.
-            if (_ind.QUAMERABackups)
+            if (_ind.DMIBackups)
             {
                 #region ICR Based Backup specifics
                 //BackUpProcess begin
@@ -256,7 +256,7 @@ namespace InterestNet
                     }
                 }
                 
-                backupSuccess = BackUps.DoQUAMERABackUps(_IC.CurrentDataFile.FilePath, backupLocation, _IC.MainFrm);
+                backupSuccess = BackUps.DoDMIBackUps(_IC.CurrentDataFile.FilePath, backupLocation, _IC.MainFrm);
                 if (backupSuccess == -1)
                 {
                     // Only a -1 result zeroes option 1040. Other results leave it unchanged.
@@ -329,13 +329,13 @@ namespace InterestNet
             {
                 // Users limited by feature 102 or 104 start in the current file's folder only if
                 // it lies in their data path. Otherwise they start in the data path itself.
-                if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _IC.CurrentDataFile.FilePath.ToUpper().Contains(_ind.RENDANORDataPath.ToUpper()))
+                if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _IC.CurrentDataFile.FilePath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
                 {
                     aDlg.InitialDirectory = System.IO.Path.GetDirectoryName(_IC.CurrentDataFile.FilePath);
                 }
                 else
                 {
-                    aDlg.InitialDirectory = _ind.RENDANORDataPath;
+                    aDlg.InitialDirectory = _ind.IRSDataPath;
                 }
             }
             // FileOpenAnyLocation
@@ -348,8 +348,8 @@ namespace InterestNet
                 aDlg.InitialDirectory = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             }
 
-            aDlg.DefaultExt = "QUAMERA";
-            aDlg.Filter = "InterestNet Files (*.QUAMERA)|*.QUAMERA";
+            aDlg.DefaultExt = "DMI";
+            aDlg.Filter = "InterestNet Files (*.DMI)|*.DMI";
             aDlg.Title = "Open InterestNet File";
 
             // Show the dialog
@@ -369,10 +369,10 @@ namespace InterestNet
                     // here.
                     if (_ind.Features.Contains(102) || _ind.Features.Contains(104)) // FileOpenAnyLocation
                     {
-                        if (aDlg.FileName.ToUpper().Contains(_ind.RENDANORDataPath.ToUpper()) == false)
+                        if (aDlg.FileName.ToUpper().Contains(_ind.IRSDataPath.ToUpper()) == false)
                         {
                             QUAMERAMessageBox.Show(_IC.MainFrm, "The selected data path: \n\n" + aDlg.FileName.ToUpper() +
-                                "\n\ndoes not reside in the default user data path: \n\n    '" + _ind.RENDANORDataPath.ToUpper() +
+                                "\n\ndoes not reside in the default user data path: \n\n    '" + _ind.IRSDataPath.ToUpper() +
                                 "'\n\nRENDANOR users can only open data files that reside in their user data path.",
                                 "Data Path Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Stop);
@@ -495,20 +495,20 @@ namespace InterestNet
 
                 SaveFileDialog aDlg = new SaveFileDialog();
 
-                // The extension is added unless ".QUAMERA" already appears anywhere in the name,
+                // The extension is added unless ".DMI" already appears anywhere in the name,
                 // in any case.
-                if (aFm.FileName.ToUpper().Contains(".QUAMERA"))
+                if (aFm.FileName.ToUpper().Contains(".DMI"))
                 {
                     aDlg.FileName = aFm.FileName;
                 }
                 else
                 {
-                    aDlg.FileName = aFm.FileName + ".QUAMERA";
+                    aDlg.FileName = aFm.FileName + ".DMI";
                 }
 
                 string currFn = System.IO.Path.GetFileNameWithoutExtension(_IC.CurrentDataFile.FilePath);
-                // Example: current "Client.QUAMERA" with new name "Client" becomes "Client -
-                // Copy.QUAMERA".
+                // Example: current "Client.DMI" with new name "Client" becomes "Client -
+                // Copy.DMI".
                 string newFn = System.IO.Path.GetFileNameWithoutExtension(aDlg.FileName);
 
                 // 46654 If the new file name is the same as the old file name it will provide errors while copying.
@@ -519,19 +519,19 @@ namespace InterestNet
                     aDlg.FileName = aDlg.FileName.Replace(currFn, currFn + " - Copy");
                 }
 
-                aDlg.Filter = "Save as InterestNet File (*.QUAMERA)|*.QUAMERA";
-                aDlg.Title = "Save QUAMERA File";
+                aDlg.Filter = "Save as InterestNet File (*.DMI)|*.DMI";
+                aDlg.Title = "Save DMI File";
 
                 if (_ind.Features.Contains(102) || _ind.Features.Contains(104)) // FileOpenAnyLocation
                 {
-                    if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _IC.CurrentDataFile.FilePath.ToUpper().Contains(_ind.RENDANORDataPath.ToUpper()))
+                    if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _IC.CurrentDataFile.FilePath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
                     {
                         aDlg.InitialDirectory =
                         System.IO.Path.GetDirectoryName(_IC.CurrentDataFile.FilePath);
                     }
                     else
                     {
-                        aDlg.InitialDirectory = _ind.RENDANORDataPath;
+                        aDlg.InitialDirectory = _ind.IRSDataPath;
                     }
                 }
                 // FileOpenAnyLocation
@@ -550,10 +550,10 @@ namespace InterestNet
                     // Check validity of selected data path for RENDANOR users.
                     if (_ind.Features.Contains(102) || _ind.Features.Contains(104)) // FileOpenAnyLocation
                     {
-                        if (aDlg.FileName.ToUpper().Contains(_ind.RENDANORDataPath.ToUpper()) == false)
+                        if (aDlg.FileName.ToUpper().Contains(_ind.IRSDataPath.ToUpper()) == false)
                         {
                             QUAMERAMessageBox.Show(_IC.MainFrm, "The selected data path:" + aDlg.FileName.ToUpper() +
-                                "\n\n    does not reside in the default user data path: \n\n" + _ind.RENDANORDataPath.ToUpper() +
+                                "\n\n    does not reside in the default user data path: \n\n" + _ind.IRSDataPath.ToUpper() +
                                 "    RENDANOR users can only save data in their user data path.", "Data Path Error");
                             return -4;
                         }
@@ -584,13 +584,13 @@ namespace InterestNet
                     // The copy is opened first. The edited client and user fields are then written
                     // and saved to the copy's path, not the original.
                     Mainform2.CreateTopLevelWindow(ref filename, true, _IC.MainFrm, out RetVal);
-                    _IC.QUAMERAGeneral.FileInfo[0].ClientName = aFm.FileInfo[0].ClientName;
-                    _IC.QUAMERAGeneral.FileInfo[0].UserInit = aFm.FileInfo[0].UserInit;
-                    _IC.QUAMERAGeneral.FileInfo[0].UserName = aFm.FileInfo[0].UserName;
-                    _IC.QUAMERAGeneral.FileInfo[0].UserOffice = aFm.FileInfo[0].UserOffice;
-                    _IC.QUAMERAGeneral.FileInfo[0].UserComments = aFm.FileInfo[0].UserComments;
+                    _IC.DMIGeneral.FileInfo[0].ClientName = aFm.FileInfo[0].ClientName;
+                    _IC.DMIGeneral.FileInfo[0].UserInit = aFm.FileInfo[0].UserInit;
+                    _IC.DMIGeneral.FileInfo[0].UserName = aFm.FileInfo[0].UserName;
+                    _IC.DMIGeneral.FileInfo[0].UserOffice = aFm.FileInfo[0].UserOffice;
+                    _IC.DMIGeneral.FileInfo[0].UserComments = aFm.FileInfo[0].UserComments;
 
-                    DataSet dsNew = _IC.QUAMERAGeneral;
+                    DataSet dsNew = _IC.DMIGeneral;
                     int dbRtn = vdbDataLayer.SaveDataChanges(aDlg.FileName, ref dsNew, ref dsNew);
                     if (dbRtn != 0)
                     {
@@ -614,28 +614,28 @@ namespace InterestNet
                 object filepath = "canceled";
                 SaveFileDialog aDlg = new SaveFileDialog();
 
-                if (aFm.FileName.ToUpper().Contains(".QUAMERA"))
+                if (aFm.FileName.ToUpper().Contains(".DMI"))
                 {
                     aDlg.FileName = aFm.FileName;
                 }
                 else
                 {
-                    aDlg.FileName = aFm.FileName + ".QUAMERA";
+                    aDlg.FileName = aFm.FileName + ".DMI";
                 }
 
-                aDlg.Filter = "Save as InterestNet File (*.QUAMERA)|*.QUAMERA";
-                aDlg.Title = "Save QUAMERA File";
+                aDlg.Filter = "Save as InterestNet File (*.DMI)|*.DMI";
+                aDlg.Title = "Save DMI File";
 
                 if (_ind.Features.Contains(102) || _ind.Features.Contains(104)) // FileOpenAnyLocation
                 {
-                    if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _IC.CurrentDataFile.FilePath.ToUpper().Contains(_ind.RENDANORDataPath.ToUpper()))
+                    if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _IC.CurrentDataFile.FilePath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
                     {
                         aDlg.InitialDirectory =
                         System.IO.Path.GetDirectoryName(_IC.CurrentDataFile.FilePath);
                     }
                     else
                     {
-                        aDlg.InitialDirectory = _ind.RENDANORDataPath;
+                        aDlg.InitialDirectory = _ind.IRSDataPath;
                     }
                 }
                 // FileOpenAnyLocation
@@ -653,10 +653,10 @@ namespace InterestNet
                 {
                     if (_ind.Features.Contains(102) || _ind.Features.Contains(104)) // FileOpenAnyLocation
                     {
-                        if (aDlg.FileName.ToUpper().Contains(_ind.RENDANORDataPath.ToUpper()) == false)
+                        if (aDlg.FileName.ToUpper().Contains(_ind.IRSDataPath.ToUpper()) == false)
                         {
                             QUAMERAMessageBox.Show(_IC.MainFrm, "The selected data path:" + aDlg.FileName.ToUpper() +
-                                "\n\n    does not reside in the default user data path: \n\n" + _ind.RENDANORDataPath.ToUpper() +
+                                "\n\n    does not reside in the default user data path: \n\n" + _ind.IRSDataPath.ToUpper() +
                                 "    RENDANOR users can only save data in their user data path.", "Data Path Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                             return -4;
                         }
@@ -676,7 +676,7 @@ namespace InterestNet
 
                 if (filepath.ToString() != "canceled")
                 {
-                    using (CreateNewQUAMERAFile f = new CreateNewQUAMERAFile(filepath.ToString()))
+                    using (CreateNewDMIFile f = new CreateNewDMIFile(filepath.ToString()))
                     {
                         f.NVersion = _ind.NVersion;
                         f.ClienName = aFm.ClienName;
@@ -718,8 +718,8 @@ namespace InterestNet
             {
                 // The edited rows are merged into the loaded table and saved to the control's
                 // FilePath, which may differ from the current file.
-                _IC.QUAMERAGeneral.FileInfo.Merge(aFm.FileInfo);
-                DataSet dsNew = _IC.QUAMERAGeneral;
+                _IC.DMIGeneral.FileInfo.Merge(aFm.FileInfo);
+                DataSet dsNew = _IC.DMIGeneral;
                 int dbRtn = vdbDataLayer.SaveDataChanges(aFm.FilePath, ref dsNew, ref dsNew);
 
                 if (dbRtn != 0)

@@ -323,15 +323,15 @@ namespace InterestNet
             
         }
         /// <summary>
-        /// A file must exist; when either report feature is licensed its path must also contain
+        /// A file must exist; when either IRS feature is licensed its path must also contain
         /// IRSDataPath somewhere, compared in upper case.
         /// </summary>
         private bool CheckFilePath(string file)
         {
             if (!File.Exists(file))
                 return false;
-            if (_ind.Features.Contains((int)IntNetAppObj.Feature.FeatureType.AccountingReports) ||
-                    _ind.Features.Contains((int)IntNetAppObj.Feature.FeatureType.ResidentialCreditCardReports))
+            if (_ind.Features.Contains(IntNetAppSingleton.intFeatures.IRS) ||
+                    _ind.Features.Contains(IntNetAppSingleton.intFeatures.IRSVU))
             {
                 //  due to multi/division licensing we also have to check that the file is in the allowable path
                 if (!file.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))

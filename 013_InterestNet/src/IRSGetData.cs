@@ -989,8 +989,8 @@ namespace InterestNet
             int retHost = 0;                 // result of the LAP service call
 
             // host2 stays null for any server code other than 0 and 1.
-            if (_serverCode == 0) host2 = "devhost.example";
-            else if (_serverCode == 1) host2 = "prodhost.example";
+            if (_serverCode == 0) host2 = Properties.Settings.Default.LapHostDev;
+            else if (_serverCode == 1) host2 = Properties.Settings.Default.LapHostProd;
 
             bool LapCutOffDates = CheckLapCutOffDate();
 

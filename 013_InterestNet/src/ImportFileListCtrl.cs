@@ -386,7 +386,7 @@ namespace InterestNet
                 // to set PasswordOk back to true through CompFileControl when the password is
                 // accepted.
                 _passwordOk = false;
-                using (Finance.PasswordProtectFileFrm pf = new Finance.PasswordProtectFileFrm(this._IC, Finance.PasswordMode.Enter, fileData.genaral.FileInfo[0].PSecW, CompFileControl))
+                using (PasswordProtectFileFrm pf = new PasswordProtectFileFrm(this._IC, PasswordMode.Enter, fileData.genaral.FileInfo[0].PSecW, CompFileControl))
                     {
                     pf.FileName = pf.FileName + Path.GetFileName(fileData.filePath);
                     pf.ShowDialog(_IC.MainFrm);

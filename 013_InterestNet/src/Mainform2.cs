@@ -320,7 +320,7 @@ namespace InterestNet
                     FileInfoMaintenanceCtrl fimc = (FileInfoMaintenanceCtrl)e.Control;
                     // Removing a FileInfoMaintenanceCtrl in EXTERNALNONDMI mode leaves the
                     // customer-info panel hidden.
-                    if (fimc.Mode == FileInfoMaintenanceCtrl.ModeOfOperation.EXTERNALNONDMI)
+                    if (fimc.Mode == FileMaintMode.EXTERNALNONDMI)
                         return;
                 }
                 Control[] c = pnlRight.Controls.Find("CustInfoPanelCtrl", false);

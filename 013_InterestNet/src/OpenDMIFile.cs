@@ -120,7 +120,7 @@ namespace InterestNet
       _fileConverted = false;
 
       CS = new CalcStatus(_IC.MainFrm.Top, _IC.MainFrm.Left, _IC.MainFrm.Height, _IC.MainFrm.Width); 
-      ProgressCallbackDelegate PCD = CS.ReportProgressEventHandler;
+      ComputationCSharpToC.ProgressCallbackDelegate PCD = CS.ReportProgressEventHandler;
 
       // The file must be writable, because conversion, the FileInfo column change and the version
       // update all write to it.

@@ -33,7 +33,9 @@ namespace InterestNet {
 		fuelCred=1, payment, electCred, existingPen, withholding, fraudTaxAdj, fraudTotalTax, fraudIntComp,fraudExist, ftfpAssess, ftfpPay,ftfpExist, ftdCredit, payAftrLastInst
 	}
 	public enum RunColumn {
-		Run1,Run2
+		Run1,Run2,
+		// The second run button runs a tool's final (data changing) program.
+		RunFinal = Run2
 	}
 	public enum eOtherDate {
 		Date,
@@ -191,7 +193,7 @@ namespace InterestNet {
 	public delegate void CheckLcuDlgt(int modno);
 	public delegate int FloatDockDlgt();
 	public enum FileMaintMode {
-	Add, Edit, Copy
+	Add, Edit, Copy, EXTERNALNONDMI
 	}
 	/// <summary>
 	/// Values 1, 3 and 4 are explicit; 0 and 2 belong to no member.

@@ -1,0 +1,53 @@
+-- JurInt.VISF (CommonCentralData): the jurisdictions and the standard interest tables. Table 1001 is
+-- the IRS rate table (365-day years, daily compounding): the published quarterly rates in percent a
+-- year for underpayments, large corporate underpayments (underpayment + 2), corporate overpayments
+-- (underpayment - 1) and corporate overpayments above $10,000 (GATT, underpayment - 2.5).
+CREATE TABLE [JurisDef] ([JurCD] INT NOT NULL, [sDesc] VARCHAR(50) NOT NULL, [RMNo] INT NOT NULL, [Abbr] VARCHAR(10) NOT NULL);
+ALTER TABLE [JurisDef] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([JurCD]);
+CREATE TABLE [DecIntTbls] ([JurCD] INT NOT NULL, [IntNo] INT NOT NULL, [HdrUnd] VARCHAR(30) NOT NULL, [HdrLCU] VARCHAR(30) NOT NULL, [HdrOvr] VARCHAR(30) NOT NULL, [HdrGATT] VARCHAR(30) NOT NULL, [CalcOff] VARCHAR(10) NOT NULL, [Diff1] FLOAT NOT NULL, [Diff2] FLOAT NOT NULL, [Diff3] FLOAT NOT NULL, [Diff4] FLOAT NOT NULL, [ByQtr] INT NOT NULL, [sDesc] VARCHAR(60) NOT NULL, [Comm] VARCHAR(250) NOT NULL, [SpecCDs] VARCHAR(50) NOT NULL, [IntFileDate] INT NOT NULL, [IntFileTime] INT NOT NULL);
+ALTER TABLE [DecIntTbls] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([IntNo]);
+CREATE TABLE [InterestTbls] ([IntNo] INT NOT NULL, [BegDate] INT NOT NULL, [EndDate] INT NOT NULL, [Est] INT NOT NULL, [RUnder] FLOAT NOT NULL, [RLCU] FLOAT NOT NULL, [ROver] FLOAT NOT NULL, [RGATT] FLOAT NOT NULL, [CompCD] INT NOT NULL, [DaysCD] INT NOT NULL, [CompOP] INT NOT NULL);
+ALTER TABLE [InterestTbls] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([IntNo], [BegDate]);
+INSERT INTO [JurisDef] ([JurCD], [sDesc], [RMNo], [Abbr]) VALUES (1, 'Federal', 1, 'FED');
+INSERT INTO [DecIntTbls] ([JurCD], [IntNo], [HdrUnd], [HdrLCU], [HdrOvr], [HdrGATT], [CalcOff], [Diff1], [Diff2], [Diff3], [Diff4], [ByQtr], [sDesc], [Comm], [SpecCDs], [IntFileDate], [IntFileTime]) VALUES (1, 1001, 'Underpayment', 'Large Corp. Underpayment', 'Overpayment', 'Overpayment > $10,000', '', 0, 0, 0, 0, 1, 'IRS Interest Rates (365 day)', 'IRS quarterly interest rates', '', 20251201, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20160101, 20160331, 0, 3, 5, 2, 0.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20160401, 20160630, 0, 4, 6, 3, 1.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20160701, 20160930, 0, 4, 6, 3, 1.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20161001, 20161231, 0, 4, 6, 3, 1.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20170101, 20170331, 0, 4, 6, 3, 1.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20170401, 20170630, 0, 4, 6, 3, 1.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20170701, 20170930, 0, 4, 6, 3, 1.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20171001, 20171231, 0, 4, 6, 3, 1.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20180101, 20180331, 0, 4, 6, 3, 1.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20180401, 20180630, 0, 5, 7, 4, 2.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20180701, 20180930, 0, 5, 7, 4, 2.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20181001, 20181231, 0, 5, 7, 4, 2.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20190101, 20190331, 0, 6, 8, 5, 3.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20190401, 20190630, 0, 6, 8, 5, 3.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20190701, 20190930, 0, 5, 7, 4, 2.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20191001, 20191231, 0, 5, 7, 4, 2.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20200101, 20200331, 0, 5, 7, 4, 2.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20200401, 20200630, 0, 5, 7, 4, 2.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20200701, 20200930, 0, 3, 5, 2, 0.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20201001, 20201231, 0, 3, 5, 2, 0.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20210101, 20210331, 0, 3, 5, 2, 0.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20210401, 20210630, 0, 3, 5, 2, 0.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20210701, 20210930, 0, 3, 5, 2, 0.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20211001, 20211231, 0, 3, 5, 2, 0.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20220101, 20220331, 0, 3, 5, 2, 0.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20220401, 20220630, 0, 4, 6, 3, 1.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20220701, 20220930, 0, 5, 7, 4, 2.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20221001, 20221231, 0, 6, 8, 5, 3.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20230101, 20230331, 0, 7, 9, 6, 4.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20230401, 20230630, 0, 7, 9, 6, 4.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20230701, 20230930, 0, 7, 9, 6, 4.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20231001, 20231231, 0, 7, 9, 6, 4.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20240101, 20240331, 0, 8, 10, 7, 5.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20240401, 20240630, 0, 8, 10, 7, 5.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20240701, 20240930, 0, 8, 10, 7, 5.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20241001, 20241231, 0, 8, 10, 7, 5.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20250101, 20250331, 0, 7, 9, 6, 4.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20250401, 20250630, 0, 7, 9, 6, 4.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20250701, 20250930, 0, 7, 9, 6, 4.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20251001, 20251231, 0, 7, 9, 6, 4.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20260101, 20260331, 0, 7, 9, 6, 4.5, 0, 0, 0);

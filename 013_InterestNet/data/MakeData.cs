@@ -1,0 +1,36 @@
+// Built by mcs and run by InterestNet.csproj after the build, in bin/, with this folder as argument. Makes under
+// MimeLix/CommonCentralData/, the tree that belongs under CommonApplicationData, the data files the program reads
+// and does not create itself: StaticINData.dat, JurInt.VISF, CustomFeatures.dat, Goyanur.DLK, GoyanurB.DLK and
+// DMI.SAC, each from the .sql file of the same name (DMI.SAC from DMISAC.sql).
+using System;
+using System.IO;
+using System.Linq;
+using VistaDB.Provider;
+
+static class MakeData
+{
+    /// <summary>Creates the database file and runs the script (its "--" comment lines left out) in it.</summary>
+    static void Make(string file, string sqlFile)
+    {
+        string sql = string.Join("\n", File.ReadAllLines(sqlFile).Where(l => !l.TrimStart().StartsWith("--")));
+        File.Delete(file);
+        using (var conn = new VistaDBConnection("Data Source = '" + file + "'"))
+        using (var cmd = new VistaDBCommand("CREATE DATABASE \"" + file + "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false;\n" + sql, conn))
+        {
+            cmd.ExecuteNonQuery();
+        }
+    }
+
+    static void Main(string[] args)
+    {
+        string src = args[0] + "/";
+        string central = "MimeLix/CommonCentralData/";
+        Directory.CreateDirectory(central);
+        Make(central + "StaticINData.dat", src + "StaticINData.sql");
+        Make(central + "JurInt.VISF", src + "JurInt.sql");
+        Make(central + "CustomFeatures.dat", src + "CustomFeatures.sql");
+        Make(central + "Goyanur.DLK", src + "Goyanur.sql");
+        Make(central + "GoyanurB.DLK", src + "GoyanurB.sql");
+        Make(central + "DMI.SAC", src + "DMISAC.sql");
+    }
+}

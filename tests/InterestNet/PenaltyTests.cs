@@ -1,0 +1,76 @@
+using System;
+using System.Data;
+using System.Linq;
+using InterestNet;
+using TypedDataSets;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Penalty jobs of the main program: the input the penalty engine gets for a module's
+    /// penalty calculations, and the deposit due dates of the failure to deposit penalty.
+    /// </summary>
+    public class PenaltyTests
+    {
+        static DataRow Row(DataTable t, params object[] nv)
+        {
+            DataRow r = t.NewRow();
+            foreach (DataColumn c in t.Columns)
+                r[c] = c.DataType == typeof(string) ? (object)"" : Convert.ChangeType(0, c.DataType);
+            for (int i = 0; i < nv.Length; i += 2)
+                r[(string)nv[i]] = nv[i + 1];
+            t.Rows.Add(r);
+            return r;
+        }
+
+        [Fact]
+        public void FailureToPayIsComputedFromTheTransactionsLinkedToTheCalculation()
+        {
+            var IC = new IntNetCtrls { DMIModule = new dsModule(), DMIPenFTFP = new dsPenFTFP() };
+            Row(IC.DMIModule.Module, "ModNo", 1, "IDNo", "123-45-6789", "TaxType", 30, "TaxYear", 2018, "TaxMonth", 12, "JurCD", 1, "IntNo", 5);
+            Row(IC.DMIModule.Transcript, "ModNo", 1, "TxnNo", 1, "TranCD", 150, "TxnDT", 20190415, "TxnAMT", 1000.0);
+            Row(IC.DMIModule.Transcript, "ModNo", 1, "TxnNo", 2, "TranCD", 670, "TxnDT", 20190715, "TxnAMT", -400.0);
+            // An excluded payment counts for nothing.
+            Row(IC.DMIModule.Transcript, "ModNo", 1, "TxnNo", 3, "TranCD", 670, "TxnDT", 20190420, "TxnAMT", -900.0, "Excluded", 1);
+            Row(IC.DMIPenFTFP.PenFTFPCalc, "ModNo", 1, "PenNo", 100002, "CalcNo", 1, "On", 1);
+            Row(IC.DMIPenFTFP.PenFTFPAssess, "ModNo", 1, "PenNo", 100002, "CalcNo", 1, "TxnNo", 1);
+            Row(IC.DMIPenFTFP.PenFTFPPay, "ModNo", 1, "PenNo", 100002, "CalcNo", 1, "TxnNo", 2);
+            Row(IC.DMIPenFTFP.PenFTFPPay, "ModNo", 1, "PenNo", 100002, "CalcNo", 1, "TxnNo", 3);
+            var summary = new dsModule.PenaltySummaryDataTable();
+            Row(summary, "ModNo", 1, "PenNo", 100002, "RetDueDT", 20190415, "RunToDT", 20190915);
+            var calcs = new PenaltySystemData.CalcNosDataTable();
+            Row(calcs, "CalcNo", 1, "PenNo", 100002);
+            var ci = new PenaltyCompIn();
+            Row(ci.RunPen, "callcode", 1, "Ptag", 1);
+
+            int rc;
+            using (var load = new loadPenaltyIn(ref IC) { ModNo = 1, CalcNos = calcs, PenaltySummary = summary, RetDueDate = new DateTime(2019, 4, 15) })
+                rc = load.LoadPenCompIn(ref ci);
+
+            Assert.Equal(0, rc);
+            var main = ci.penmain.Single();
+            Assert.Equal(new[] { 20190415, 20190915 }, new[] { main.idue, main.ithru });
+            Assert.Equal(new[] { 1, 2 }, ci.PenTransFtm.OrderBy(t => t.iAdj).Select(t => t.iAdj));
+            var pout = new PenaltyCompOut();
+            Assert.Equal(0, new PenaltyCompCSharpToC().RunComps(ci, new int[100], (a, b, c, d, e, f, g, h) => { }, pout, 0));
+            // 0.5% a month of what is unpaid: 1000 for three months, 600 after the July payment.
+            Assert.Equal(21.0, pout.pen_res.Single(r => r.pencode == 100002).pen_amt, 2);
+        }
+
+        [Fact]
+        public void DepositsFallDueByTheScheduleOfTheDepositor()
+        {
+            using (var procs = new FTDPenaltyProcs(new IntNetCtrls()))
+            {
+                bool holiday;
+                // Monthly: the 15th of the next month, moved past a weekend (15 June 2019 was a Saturday).
+                Assert.Equal(new DateTime(2019, 2, 15), procs.DepositDueDate(new DateTime(2019, 1, 10), 0, 1, out holiday));
+                Assert.Equal(new DateTime(2019, 6, 17), procs.DepositDueDate(new DateTime(2019, 5, 3), 0, 1, out holiday));
+                // Semi-weekly: Wednesday pay by the next Wednesday, Saturday pay by the next Friday.
+                Assert.Equal(new DateTime(2019, 1, 16), procs.DepositDueDate(new DateTime(2019, 1, 9), 1, 1, out holiday));
+                Assert.Equal(new DateTime(2019, 1, 18), procs.DepositDueDate(new DateTime(2019, 1, 12), 1, 1, out holiday));
+            }
+        }
+    }
+}
