@@ -23,6 +23,16 @@ namespace DMICustomMessageBox
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton)
         { return Show(null, text, caption, buttons, icon, defaultButton); }
 
+        /// <summary>Shows the message for a window at the given screen position (its left and top).</summary>
+        public static DialogResult Show(int left, int top, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            using (Form anchor = new Form { StartPosition = FormStartPosition.Manual, Left = left, Top = top, Width = 1, Height = 1, ShowInTaskbar = false, FormBorderStyle = FormBorderStyle.None, Opacity = 0 })
+            {
+                anchor.Show();
+                return Show(anchor, text, caption, buttons, icon, MessageBoxDefaultButton.Button1);
+            }
+        }
+
         public static DialogResult Show(IWin32Window owner, string text)
         { return Show(owner, text, "", MessageBoxButtons.OK, MessageBoxIcon.None, MessageBoxDefaultButton.Button1); }
 

@@ -1892,7 +1892,7 @@ namespace InterestNet
                 {
                     Color hold = GridSelectedTrans_Sheet1.Cells[e.Row, e.Column].BackColor;
                     GridSelectedTrans_Sheet1.Cells[e.Row, e.Column].BackColor = Color.LightGreen;
-                    OtherForms.DatePickerfrm dlg = new OtherForms.DatePickerfrm();
+                    IxdaRix.DatePickerfrm dlg = new IxdaRix.DatePickerfrm();
                     object cellvalue = GridSelectedTrans_Sheet1.Cells[e.Row, e.Column].Value;
                     if (cellvalue != null)
                     {

@@ -367,7 +367,7 @@ namespace InterestNet
             oSysVars = sSysVars;
         }
 
-        public static bool InList<T>(T item, T[] list)
+        public static bool InList<T>(this T item, params T[] list)
         {
             return list.Contains<T>(item);
         }

@@ -13,7 +13,6 @@ using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
 using DMICustomMessageBox;
-using RelationModel = RelationProc_Client.Model;
 
 #endregion
 

@@ -412,7 +412,7 @@ namespace InterestNet
         /// <summary>
         /// Linear search through the array; the callers pass small literal lists.
         /// </summary>
-        private bool InList(int code, int[] intList)
+        private bool InList(int code, params int[] intList)
         {
             return (intList.Contains(code));
         }

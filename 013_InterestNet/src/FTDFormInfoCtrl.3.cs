@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using static DMIMessageBoxLib.DMIMessageBox;
-using static ClassLibrary.DataUtil;
+using static InterestNet.DataUtil;
 
 namespace InterestNet
 {

@@ -5,6 +5,7 @@ namespace InterestNet
 	using System.Drawing;
 	using System.Linq;
 	using System.Windows.Forms;
+	using ApplicationFeatures = InterestNet.Features;
 
 
 	/// <summary>

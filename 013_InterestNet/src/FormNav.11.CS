@@ -16,6 +16,7 @@ using TypedDataSets;
 
 
 using SystemSizingControl;
+using FeatureID = InterestNet.Features;
 
 
 namespace InterestNet

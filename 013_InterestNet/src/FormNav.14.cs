@@ -17,7 +17,6 @@ using static InterestNet.AppMessages;
 using Convert = System.Convert;
 using DBNull = System.DBNull;
 using Exception = System.Exception;
-using Wait = IxdaRix.Wait;
 
 namespace InterestNet
 {

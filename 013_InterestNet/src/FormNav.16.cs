@@ -11,6 +11,7 @@ using InterestNetSingleton;
 using FarPoint.Win.Spread;
 using TypedDataSets;
 using InterestNet.Results;
+using OptionTemplates = InterestNet;
 
 namespace InterestNet
 {

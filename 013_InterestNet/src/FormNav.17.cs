@@ -537,7 +537,7 @@ namespace InterestNet
             if (netting)
             {
                 bool validTIN = false;
-                using (NetBenefitProcessing.NettingLicControl nlc = new NetBenefitProcessing.NettingLicControl(_IC))
+                using (NettingLicControl nlc = new NettingLicControl(_IC))
                 {
                     validTIN =  nlc.NettingTINCheck();
                     _IC.AnalResultsNetBen.AnalTINLicStatus = nlc.AnalTINLicStatus;

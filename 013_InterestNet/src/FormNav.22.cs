@@ -12,6 +12,7 @@ using DataVdb;
 using InterestNetSingleton;
 using DMICustomMessageBox;
 using reporting = ReportingUtils;
+using ClientOption = InterestNet.Features;
 
 namespace InterestNet
 {

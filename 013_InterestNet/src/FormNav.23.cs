@@ -268,7 +268,7 @@ namespace InterestNet
 
             // The requester follows the report panel's calc type before the module type, so
             // single-module analysis wins even when _ct says otherwise.
-            using (GetReportDataUtil grd = new GetReportDataUtil(_IC.ReportSelection.CalcType == CalcTypes.SingleModAnal ? ReportRequester.SingleMod : _ct == CalcTypes.FTDPenalty ? ReportRequester.FTDPenalty : ReportRequester.IncludeAllUiWidgets, _IC))
+            using (GetReportDataUtil grd = new GetReportDataUtil(_IC.ReportSelection.CalcType == CalcTypes.SingleModAnal ? ReportRequester.MainModule : _ct == CalcTypes.FTDPenalty ? ReportRequester.FTDPenalty : ReportRequester.QuickCalc, _IC))
             {
 
                 // The first control in the mid-top panel is taken as the caller. The retry

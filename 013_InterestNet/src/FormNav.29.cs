@@ -14,9 +14,6 @@ using System.IO.IsolatedStorage;
 
 using ProductLicensingForms;
 
-using RateMeths = DecisionSupport.RateMeths;
-using TaxMeths = InterestNetLib.TaxMeths;
-using ReportManager = DMIViewerLib.ReportManager;
 
 namespace InterestNet
 {

@@ -10,6 +10,7 @@ using System.Linq;
 using System.IO;
 using System.ComponentModel;
 using InterestNetSingleton;
+using featureList = InterestNet.Features;
 using DMICustomMessageBox;
 
 namespace InterestNet
@@ -130,8 +131,8 @@ namespace InterestNet
             {
                 // Without the FIRS or NJIRS feature every module is listed. With either feature,
                 // only modules with JurCD 1 are listed.
-                if ((!_ind.Features.Contains(InterestNetSingleton.featureList.FIRS) &&
-                     !_ind.Features.Contains(InterestNetSingleton.featureList.NJIRS)) || modRow.JurCD == 1)
+                if ((!_ind.Features.Contains(featureList.FIRS) &&
+                     !_ind.Features.Contains(featureList.NJIRS)) || modRow.JurCD == 1)
                 {
                     var modrow = dataTableallModules.NewModulesSelectRow();
                     modrow.ModNo = modRow.ModNo;

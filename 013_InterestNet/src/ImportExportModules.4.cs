@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using QUAMERA = ClassLibrary.QUAMERA;
 using System.Data;
 using TypedDataSets;
 

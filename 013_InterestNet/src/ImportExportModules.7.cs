@@ -383,7 +383,7 @@ namespace InterestNet
                     // With either feature enabled, the file goes straight into the configured data
                     // folder under the import's file name and no dialog is shown. The
                     // non-short-circuit | evaluates both Contains calls.
-                    if ((_ind.Features.Contains(PlugInLibrary.eFeatureId.IstoSys))|(_ind.Features.Contains(PlugInLibrary.eFeatureId.TPSSys)))
+                    if ((_ind.Features.Contains(Features.IstoSys))|(_ind.Features.Contains(Features.TPSSys)))
                     {
                         if (System.IO.Directory.Exists(_ind.IRSDataPath))
                         {

@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using TypedDataSets;
 using DMICustomMessageBox;
+using eFeatures = InterestNet.Features;
 
 namespace InterestNet
 {

@@ -1,6 +1,5 @@
 namespace InterestNet
 {
-    using DataUtil = InterestNetSingleton.DataUtil;
     using System;
     using System.Linq;
 

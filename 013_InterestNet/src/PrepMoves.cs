@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Data;
-using DataUtil = QUAMERA.Utilities;
 using RunCompsOut = TypedDataSets.RunCompsOut;
 using StaticINData = TypedDataSets.StaticINData;
 using QUAMERAModule = TypedDataSets.dsModule;

@@ -2392,7 +2392,7 @@ namespace InterestNet
 			{
 				cl = this.GridTrans_Sheet1.Cells[e.Row, e.Column].BackColor;
 				this.GridTrans_Sheet1.Cells[e.Row, e.Column].BackColor = Color.LightGreen;
-				InterestNet.OtherForms.DatePickerfrm f = new InterestNet.OtherForms.DatePickerfrm();
+				IxdaRix.DatePickerfrm f = new IxdaRix.DatePickerfrm();
 				object v = this.GridTrans_Sheet1.Cells[e.Row, e.Column].Value;
 				if (v != null &&
 					v.GetType() == typeof(System.DateTime))
