@@ -542,7 +542,7 @@ namespace AutoUpdate
         {
             // get connection info if it is there
             this.dsSAC = new DataSet();
-            vdbDataLayer.LoadVDBtoDS(this.dsSAC, this._rootpath + "\\QUAMERA.SAC");
+            vdbDataLayer.LoadVDBtoDS(this.dsSAC, this._rootpath + "\\DMI.SAC");
 
             string dev;
             string live;
@@ -1280,7 +1280,7 @@ namespace AutoUpdate
                 this.dsSAC.Tables["Interest_Update_TimeStamp"].Rows.Add(this.Yr, this.mt, this.dy, this.hr, this.mi, this.sc);
             }
 
-            using (var ud = new UpdateSACTimeStamp(this._rootpath + "\\QUAMERA.SAC", this.dsSAC, "Interest_Update_TimeStamp"))
+            using (var ud = new UpdateSACTimeStamp(this._rootpath + "\\DMI.SAC", this.dsSAC, "Interest_Update_TimeStamp"))
             {
                 retVal = ud.UpdateDate();
             }

@@ -216,6 +216,8 @@ namespace IxdaRix
             get { return new CharPoint(-1, -1); }
         }
 
+        public CharPoint() { }
+
         public CharPoint(int line, int c)
         {
             this.Line = line;

@@ -1,3 +1,4 @@
+using QUAMERADateBox = IxdaRix.DMIDateBox;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -12,9 +13,9 @@ namespace IxdaRix
 	/// <summary>
 	/// Text box that steers digit typing into a fixed date layout, opens a calendar on right click,
 	/// enforces lower and upper limits and reports every validation result through
-	/// QuameraInvalidDate.
+	/// DmiInvalidDate.
 	/// </summary>
-	public class QUAMERADateBox : System.Windows.Forms.TextBox
+	public class DMIDateBox : System.Windows.Forms.TextBox
 	{
 		private const string DateFormat1 = "dd.MM.yyyy";
 		private const string DateFormat2 = "dd/MM/yyyy";
@@ -99,7 +100,7 @@ namespace IxdaRix
         /// </summary>
         private string dateMask = "  /  /    ";
         #endregion
-        public QUAMERADateBox()
+        public DMIDateBox()
         {
             SetQuameraMinDate(sMinDate);
             SetQuameraMaxDate(sMaxDate);
@@ -235,7 +236,7 @@ namespace IxdaRix
         /// <summary>
         /// If BlankDateAllowed is true, then Blank Date is allowed in the Date Text Box.
         /// </summary>
-        public bool QuameraBlankDateAllowed { get; set; }
+        public bool DmiBlankDateAllowed { get; set; }
         
         /// <summary>
         /// Indicates the current Datetime value of the QuameraDateTextBox.  This value can be used to save a
@@ -244,7 +245,7 @@ namespace IxdaRix
         /// all future results returned from the QuameraDateTextBox.DateValid and the QuameraDateTextBox.DateTime
         /// properties.  Use this method to save a value and then to restore it later as needed.
         /// </summary>
-        public System.DateTime QuameraDateTimePreEdit
+        public System.DateTime DmiDateTimePreEdit
         {
             get { return this.DateTimePreEdit; }
             set { this.DateTimePreEdit = value; }
@@ -598,7 +599,7 @@ namespace IxdaRix
                 // date".
                 if (txtToConvert == "")
                 {
-                    if (this.QuameraBlankDateAllowed)
+                    if (this.DmiBlankDateAllowed)
                     {
                         SetDateTimeAndText(System.DateTime.MinValue, "", 0, true);
                         if (preDateValue.ToString() != Text)
@@ -627,7 +628,7 @@ namespace IxdaRix
                 // Period entries are parsed but never stored here.
                 if (this._periodValue == false)
                 {
-                    if (this.QuameraBlankDateAllowed && this.Text.Length > 0)
+                    if (this.DmiBlankDateAllowed && this.Text.Length > 0)
                     {
                         if (testDateTime != System.DateTime.MinValue)
                         {
@@ -642,7 +643,7 @@ namespace IxdaRix
                             this.IntDateYYYYMMDD = _IntDateVYYYMMDD;
                         }
                     }
-                    else if (!this.QuameraBlankDateAllowed)
+                    else if (!this.DmiBlankDateAllowed)
                     {
                         if (testDateTime != System.DateTime.MinValue)
                         {
@@ -936,36 +937,36 @@ namespace IxdaRix
         private void MessageBelowMinDate()
         {
             this.ErrorMessage = "Date entered is below the minimum date " + this.QuameraMinDate.ToShortDateString();
-            QuameraInvalidDateArgs args = new QuameraInvalidDateArgs(this.ErrorMessage);
+            DmiInvalidDateArgs args = new DmiInvalidDateArgs(this.ErrorMessage);
             this.SendConditionalValidateEvent(args);
         }
         private void MessageAboveMaxDate()
         {
             this.ErrorMessage = "Date entered is above the maximum date " + this.QuameraMaxDate.ToShortDateString();
-            QuameraInvalidDateArgs args = new QuameraInvalidDateArgs(this.ErrorMessage);
+            DmiInvalidDateArgs args = new DmiInvalidDateArgs(this.ErrorMessage);
             this.SendConditionalValidateEvent(args);
         }
         private void MessageException(string mes)
         {
             ErrorMessage = "Invalid date";
-            QuameraInvalidDateArgs args = new QuameraInvalidDateArgs(this.ErrorMessage);
+            DmiInvalidDateArgs args = new DmiInvalidDateArgs(this.ErrorMessage);
             this.SendConditionalValidateEvent(args);
         }
         /// <summary>
-        /// Success is also reported through QuameraInvalidDate, with the message "OK".
+        /// Success is also reported through DmiInvalidDate, with the message "OK".
         /// </summary>
         private void MessageSuccess()
         {
             this.ErrorMessage = QUAMERADateBox.StatusOK;
-            QuameraInvalidDateArgs args = new QuameraInvalidDateArgs(this.ErrorMessage);
+            DmiInvalidDateArgs args = new DmiInvalidDateArgs(this.ErrorMessage);
             this.SendConditionalValidateEvent(args);
         }
 
-        private void SendConditionalValidateEvent(QuameraInvalidDateArgs args)
+        private void SendConditionalValidateEvent(DmiInvalidDateArgs args)
         {
-            if (this.GetEventTriggerValidate() && this.QuameraInvalidDate != null)
+            if (this.GetEventTriggerValidate() && this.DmiInvalidDate != null)
             {
-                this.QuameraInvalidDate(this, args);
+                this.DmiInvalidDate(this, args);
             }
         }
         private void SetEventTriggerValidate(bool state)
@@ -1420,23 +1421,23 @@ namespace IxdaRix
         /// <summary>
         /// This event is called any time the QuameraDateTextBox content changes because of user input.
         /// </summary>
-        public event QuameraInvalidDateHandler QuameraInvalidDate;
+        public event DmiInvalidDateHandler DmiInvalidDate;
         /// <summary>
-        /// Arguements to pass to the QuameraInvalidDateHandler Event.
+        /// Arguements to pass to the DmiInvalidDateHandler Event.
         /// </summary>
-        public class QuameraInvalidDateArgs : EventArgs
+        public class DmiInvalidDateArgs : EventArgs
         {
             private string message;
             /// <summary>
             /// Constructor
             /// </summary>
             /// <param name="message"></param>
-            public QuameraInvalidDateArgs(String message)
+            public DmiInvalidDateArgs(String message)
             {
                 this.message = message;
             }
             /// <summary>
-            /// An eventargs messasge to be passed to the QuameraInvalidDateHandler Event.
+            /// An eventargs messasge to be passed to the DmiInvalidDateHandler Event.
             /// </summary>
             public string Message
             {
@@ -1465,7 +1466,7 @@ namespace IxdaRix
             }
 
         }
-        public delegate void QuameraInvalidDateHandler(object sender, QuameraInvalidDateArgs e);
+        public delegate void DmiInvalidDateHandler(object sender, DmiInvalidDateArgs e);
     }
 }
 #endregion Public Methods and Properties

@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Drawing;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;
+using Appearance = FarPoint.Win.Spread.Appearance;
 
 
 namespace IxdaRix
@@ -13,7 +14,7 @@ namespace IxdaRix
     /// Cell type that edits dates through a digit-only text box and reports errors and changes to
     /// the host through the dateError and dateChange events.
     /// </summary>
-    public class QUAMERADateTimeCellType : DateTimeCellType, IEditor
+    public class DMIDateTimeCellType : DateTimeCellType, IEditor
     {
         private QUAMERADateTextBox _TB = new QUAMERADateTextBox();
         HorizontalAlignment _horali = HorizontalAlignment.Center;

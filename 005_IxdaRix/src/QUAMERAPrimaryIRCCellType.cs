@@ -1,4 +1,5 @@
 using FarPoint.Win.Spread;
+using Appearance = FarPoint.Win.Spread.Appearance;
 using FarPoint.Win.Spread.CellType;
 using System;
 using System.Collections.Generic;
@@ -6,7 +7,6 @@ using System.Linq;
 using System.Text;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
-using FarPoint.Win.Spread.InputMap;
 using System.Drawing;
 
 namespace IxdaRix

@@ -1,6 +1,7 @@
 using System;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;
+using Appearance = FarPoint.Win.Spread.Appearance;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Drawing;

@@ -26,7 +26,7 @@ namespace Tests
             // 013 sets the file passwords at start-up (from updateInf.dll).
             DataVdb.vdbDataLayer.IRPW = DataVdb.vdbDataLayer.IRPW ?? "irpw";
             // The update site (Site_Uri) is a setting in QUAMERA.SAC, pointed at the loopback server.
-            Sql(Root + "/QUAMERA.SAC", "CREATE TABLE Security_Access_Codes (Code varchar(4) NOT NULL, Site_Uri varchar(99), Site_UserName varchar(9), Site_PW varchar(9), Site_DownLoad_Dir varchar(9));"
+            Sql(Root + "/DMI.SAC", "CREATE TABLE Security_Access_Codes (Code varchar(4) NOT NULL, Site_Uri varchar(99), Site_UserName varchar(9), Site_PW varchar(9), Site_DownLoad_Dir varchar(9));"
                 + "ALTER TABLE [Security_Access_Codes] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([Code]);"
                 + "INSERT INTO Security_Access_Codes VALUES ('LVIN', '" + Url + "', '', '', 'dl');"
                 + "CREATE TABLE Interest_Update_TimeStamp (Year Int, Month Int, Day Int, Hour Int, Min Int, Sec Int)");
