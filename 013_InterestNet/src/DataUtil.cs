@@ -484,7 +484,7 @@ namespace InterestNet
         }
 
 
-        public static bool Between<T>(T item, T low, T high) where T : IComparable
+        public static bool Between<T>(this T item, T low, T high) where T : IComparable
         {
             return item.CompareTo(low) >= 0 && item.CompareTo(high) <= 0;
         }

@@ -449,7 +449,7 @@ namespace InterestNet
          for (int i = 0; i < d.Count(); i++)
          {
             aryItems[i] = new DateItem();
-            aryItems[i].Date = d[i].HolidayDate.IntDateToDateTime();
+            aryItems[i].Date = DataUtil.IntDateToDateTime(d[i].HolidayDate);
 
             // Federal holidays are highlighted in green while state holidays are highlighted in yellow.
             if (d[i].JurCD == 1)
