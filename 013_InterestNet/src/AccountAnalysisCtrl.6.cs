@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.Model;
+using Appearance = FarPoint.Win.Spread.Appearance;
 
 namespace InterestNet
 {

@@ -21,7 +21,7 @@ namespace InterestNet
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AssignPurchasedLicFrm));
             this.lblRunToDate = new System.Windows.Forms.Label();
-            this.ddbRunTo = new IxdaRix.QUAMERADateBox();
+            this.ddbRunTo = new IxdaRix.DMIDateBox();
             this.txtAvailable = new System.Windows.Forms.TextBox();
             this.lblLicsAvail = new System.Windows.Forms.Label();
             this.pnlbuttons = new System.Windows.Forms.Panel();
@@ -50,8 +50,8 @@ namespace InterestNet
             // ddbRunTo
             // 
             this.ddbRunTo.BeepOnError = false;
-            this.ddbRunTo.QuameraBlankDateAllowed = false;
-            this.ddbRunTo.QuameraDateTimePreEdit = new System.DateTime(((long)(0)));
+            this.ddbRunTo.DmiBlankDateAllowed = false;
+            this.ddbRunTo.DmiDateTimePreEdit = new System.DateTime(((long)(0)));
             this.ddbRunTo.HidePromptOnLeave = false;
             this.ddbRunTo.InsertKeyMode = System.Windows.Forms.InsertKeyMode.Insert;
             this.ddbRunTo.IRSDate = true;
@@ -206,7 +206,7 @@ namespace InterestNet
         }
 
         private System.Windows.Forms.Label lblRunToDate;
-        private IxdaRix.QUAMERADateBox ddbRunTo;
+        private IxdaRix.DMIDateBox ddbRunTo;
         private System.Windows.Forms.TextBox txtAvailable;
         private System.Windows.Forms.Label lblLicsAvail;
         private System.Windows.Forms.Panel pnlbuttons;

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Data;
 using IxdaRix;
 using DMICustomMessageBox;
+using static TypedDataSets.PenaltySystemData;
 
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;

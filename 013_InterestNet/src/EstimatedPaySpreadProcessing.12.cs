@@ -4,7 +4,6 @@ using System;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using global::Fcdu.DbUtility;
 using TypedDataSets;
 
 public sealed partial class EstimatedPaySpreadProcessing

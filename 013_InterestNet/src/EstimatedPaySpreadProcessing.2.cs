@@ -355,10 +355,10 @@ namespace InterestNet
             _estPayProc.chkAssetsBillion.Checked = _assetsBillion == 1;
             _IC.EstimatedPaymentProc.SetByMethodCode = false;
 
-            _estPayProc.txtDueDate.QuameraDateTimePreEdit = _returnDue;
+            _estPayProc.txtDueDate.DmiDateTimePreEdit = _returnDue;
             _estPayProc.txtDueDate.IntDateYYYYMMDD = DataUtil.DateTimeToIntDate(_returnDue);
 
-            _estPayProc.txtAssementDate.QuameraDateTimePreEdit = DateTime.MinValue;
+            _estPayProc.txtAssementDate.DmiDateTimePreEdit = DateTime.MinValue;
             _estPayProc.txtAssementDate.IntDateYYYYMMDD = _penEstCompCalc.AssessDT;
 
             _estPayProc.txtReturnYear.Text = _taxYearStart.ToShortDateString() + " - " + _taxYearEnd.ToShortDateString();

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using static DMIMessageBoxLib.DMIMessageBox;
+using static DMICustomMessageBox.DMIMessageBox;
 using static InterestNet.DataUtil;
 
 namespace InterestNet

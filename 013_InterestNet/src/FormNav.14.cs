@@ -13,7 +13,6 @@ using FarPoint.Win.Spread;
 using TypedDataSets;
 using static InterestNet.DataUtil;
 using static DataVdb.vdbDataLayer;
-using static InterestNet.AppMessages;
 using Convert = System.Convert;
 using DBNull = System.DBNull;
 using Exception = System.Exception;

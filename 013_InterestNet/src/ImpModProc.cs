@@ -5,7 +5,6 @@ using FarPoint.Win.Spread.CellType;
 using Microsoft.VisualBasic;
 using Microsoft.VisualBasic.CompilerServices;
 using TypedDataSets;
-using static InterestNet.mdlAppPublic;
 
 namespace InterestNet
 {

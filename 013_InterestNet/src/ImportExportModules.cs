@@ -11,8 +11,7 @@ using TypedDataSets;
 using InterestNetSingleton;
 using DataVdb;
 using DMICustomMessageBox;
-using static DataUtil;
-using static dmiDataAdapterThreadsafe.myDBUtilities;
+using static InterestNet.DataUtil;
 
 namespace InterestNet
 {

@@ -12,7 +12,7 @@ using DMICustomMessageBox;
 using DataVdb;
 using InterestNetSingleton;
 using TypedDataSets;
-using static IRSGetData.IRSWebServiceCenter;
+using static InterestNet.IRSGetData.IRSWebServiceCenter;
 
 
 namespace InterestNet

@@ -254,7 +254,7 @@ namespace InterestRateControl
                     catch (System.Exception e)
                     {
                         // If the Zipforge ex is password... try the old password
-                        if (e.Message != "Incorrect password is specified for the encrypted archive")
+                        if (e.Message != "Incorrect password is specified for the encrypted archive.")
                         {
                             DataUtil.LogZipForgeEx(e);
                         }
@@ -262,7 +262,7 @@ namespace InterestRateControl
                         zip.CloseArchive();
 
                         // It has to be locked, if ex msg doesnt specify incorrect pw then it is something else 
-                        if (e.Message != "Incorrect password is specified for the encrypted archive" || j > 1)
+                        if (e.Message != "Incorrect password is specified for the encrypted archive." || j > 1)
                         {
                             DMIMessageBox.Show(this, "An error occurred in extracting from the following file: \n\n" + zip.FileName + "\n\nThe file could not be locked.  Please contact support for assistance.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return -1;
@@ -614,7 +614,7 @@ namespace InterestRateControl
                 catch (System.Exception ex)
                 {
                     // If the Zipforge ex is password... try the old password
-                    if (ex.Message != "Incorrect password is specified for the encrypted archive")
+                    if (ex.Message != "Incorrect password is specified for the encrypted archive.")
                     {
                         DataUtil.LogZipForgeEx(ex);
                     }
@@ -622,7 +622,7 @@ namespace InterestRateControl
                     zip.CloseArchive();
 
                     // It has to be locked, if ex msg doesnt specify incorrect pw then it is something else
-                    if (ex.Message != "Incorrect password is specified for the encrypted archive" || j > 1)
+                    if (ex.Message != "Incorrect password is specified for the encrypted archive." || j > 1)
                     {
                         DMIMessageBox.Show(this, "An error occurred in extracting from the following file: \n\n" + zip.FileName + "\n\nThe file could not be locked.  Please contact support for assistance.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Cursor.Current = Cursors.Default;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using InterestRatesPlugInLib;
 using ReportingUtils;
-using TimeVcharge;
 using InterestRateControl.DataSets;
 
 namespace InterestRateControl

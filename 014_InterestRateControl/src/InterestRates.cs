@@ -111,33 +111,33 @@ namespace InterestRateControl
             // Merge copies the host's rows into new typed sets, so edits here do not change the
             // host's objects until the sync on close.
             _SysVars.JurInt = new InterestRateControl.DataSets.JurInt();
-            _SysVars.JurInt.Merge(IN.JurInt);
+            _SysVars.JurInt.Merge((DataSet)IN.JurInt);
 
             _SysVars.CustInt = new InterestRateControl.DataSets.JurInt();
-            _SysVars.CustInt.Merge(IN.CustInt);
+            _SysVars.CustInt.Merge((DataSet)IN.CustInt);
 
             _SysVars.CurrentFileCustInt = new InterestRateControl.DataSets.JurInt();
             if (IN.CurrentFileCustInt != null)
-                _SysVars.CurrentFileCustInt.Merge(IN.CurrentFileCustInt);
+                _SysVars.CurrentFileCustInt.Merge((DataSet)IN.CurrentFileCustInt);
 
             if (_SysVars.CallSys == CallIngSystem.QUAMERA48)
             {
                 _SysVars.CurrentModules = new InterestRateControl.DataSets.dsModule();
                 if (IN.CurrentModules != null)
-                    _SysVars.CurrentModules.Merge(IN.CurrentModules);
+                    _SysVars.CurrentModules.Merge((DataSet)IN.CurrentModules);
 
                 _SysVars.CurrentGeneral = new InterestRateControl.DataSets.dsGeneral();
                 if (IN.CurrentGeneral != null)
-                    _SysVars.CurrentGeneral.Merge(IN.CurrentGeneral);
+                    _SysVars.CurrentGeneral.Merge((DataSet)IN.CurrentGeneral);
 
                 _SysVars.TaxTypes = new InterestRateControl.DataSets.JurInt.TaxTypeDataTable();
-                _SysVars.TaxTypes.Merge(IN.TaxTypes);
+                _SysVars.TaxTypes.Merge((DataTable)IN.TaxTypes);
 
                 _SysVars.CurrentIntNo = IN.CurrentIntNo;
             }
             else if (_SysVars.CallSys == CallIngSystem.DMIMAIN)
             {
-                _SysVars.dtJurQUAMERA48 = IN.CurrentModules;
+                _SysVars.dtJurDMI48 = (DataTable)IN.CurrentModules;
                 // DMIMAIN has no filler panel to the right of the grid.
                 pnlGrdFill.Parent.Controls.Remove(pnlGrdFill);
             }
@@ -176,7 +176,7 @@ namespace InterestRateControl
                 IOLoad = new processINF.SerialLoaderRO();
                 if (IOLoad.Unload())
                 {
-                    vdbDataLayer.OldQUAMERA = IOLoad.ODMI;
+                    vdbDataLayer.OldDMI = IOLoad.ODMI;
                     vdbDataLayer.CRPW = IOLoad.s;
                     vdbDataLayer.OPW = IOLoad.os;
                     vdbDataLayer.IRPW = IOLoad.sIR;

@@ -20,6 +20,12 @@ namespace InterestRateControl
         /// </summary>
         public int SetAll()
         {
+            // Windows ACLs do not exist under Mono on Unix (the calls below throw there); the moved file
+            // keeps the rights it has.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                return 0;
+            }
             //get the singular windows identity for the perspective users system and groups
             //that is currently loged in
             try

@@ -51,12 +51,12 @@ namespace InterestRateControl
                 _sysWide.CallSys = IN.CallSys;
                 _sysWide.JurInt = new JurInt();
 
-                _sysWide.JurInt.Merge(IN.JurInt);
+                _sysWide.JurInt.Merge((DataSet)IN.JurInt);
                 _sysWide.CustInt = new JurInt();
-                _sysWide.CustInt.Merge(IN.CustInt);
+                _sysWide.CustInt.Merge((DataSet)IN.CustInt);
                 _sysWide.CurrentFileCustInt = new JurInt();
                 if (IN.CurrentFileCustInt != null)
-                    _sysWide.CurrentFileCustInt.Merge(IN.CurrentFileCustInt);
+                    _sysWide.CurrentFileCustInt.Merge((DataSet)IN.CurrentFileCustInt);
                 // CurrentModules, CurrentGeneral and TaxTypes are filled only for cisDMI48.
                 // SynCustomInterestTables reads CurrentGeneral and CurrentModules, so other
                 // callers must supply them through the SysWide property.
@@ -64,12 +64,12 @@ namespace InterestRateControl
                 {
                     _sysWide.CurrentModules = new dsModule();
                     if (IN.CurrentModules != null)
-                        _sysWide.CurrentModules.Merge(IN.CurrentModules);
+                        _sysWide.CurrentModules.Merge((DataSet)IN.CurrentModules);
                     _sysWide.CurrentGeneral = new dsGeneral();
                     if (IN.CurrentGeneral != null)
-                        _sysWide.CurrentGeneral.Merge(IN.CurrentGeneral);
+                        _sysWide.CurrentGeneral.Merge((DataSet)IN.CurrentGeneral);
                     _sysWide.TaxTypes = new JurInt.TaxTypeDataTable();
-                    _sysWide.TaxTypes.Merge(IN.TaxTypes);
+                    _sysWide.TaxTypes.Merge((DataTable)IN.TaxTypes);
                 }
                 _sysWide.ProdNo = IN.ProdNo;
                 _sysWide.sAppData = IN.sAppData;

@@ -4,7 +4,6 @@ using System.IO.Compression;
 using System.Xml.Xsl;
 using System.Drawing;
 using processINF;
-using DMIMessageBoxLib;
 using InterestRateControl.DataSets;
 using System.Drawing.Drawing2D;
 using InterestRatesPlugInLib;

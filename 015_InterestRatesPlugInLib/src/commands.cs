@@ -19,6 +19,12 @@ namespace InterestRatesPlugInLib
         InterestNet = 1,
         JurIntEditor = 2,
         IntForProvision = 3,
+
+        // The same systems under the names the callers (013, 014) use.
+        InterestRates = InterestNet, QUAMERA48 = InterestNet, INT = InterestNet, cisDMI48 = InterestNet,
+        DMI = DMI48, DMIMAIN = DMI48, cisNetwork = DMI48,
+        NET = JurIntEditor, DMIMAIN61 = JurIntEditor, Maintenance = JurIntEditor,
+        Query = IntForProvision,
     }
 
     public class INObject
