@@ -40,7 +40,9 @@ namespace GALDANEX
             base.Dispose(disposing);
         }
 
-        private WPFViewerControl xyz;
+        // The viewer (a WPFViewerControl) is held as object and built in StartViewer, so this form
+        // also loads where WPF cannot (Mono) as long as it is not displayed.
+        private object xyz;
         private System.ComponentModel.IContainer components;
 
         public Report()
@@ -139,26 +141,7 @@ namespace GALDANEX
             if (CallingForm.DisplayReports() == false & CallingForm.HeaderDoubleClick == false & ErrGrp != UIErrSp.ErrGrp.Grp3ClientAddress)
                 return;
 
-            // now start the wpf stuff
-
-            var elementHost1 = new ElementHost();
-            elementHost1.Dock = System.Windows.Forms.DockStyle.Fill;
-            Controls.Add(elementHost1);
-
-            // Set the content of the element host to be a wpf viewer, which you "newly" created.
-            xyz = new WPFViewerControl();
-            // The WPF viewer creates its own ReportDocument in RunReportDS, so _doc is never
-            // loaded and Dispose never closes the document that is actually shown.
-            xyz.Doc = _doc;
-            xyz.InitializeComponent();
-            xyz.RptFile = _RdlcFile;
-            
-            xyz.DSSource = dsR;
-
-            xyz.RunReportDS();
-
-            // Set the element host's child property, to the viewer you created and initialized. This step puts the wpf viewer inside the winforms container.
-            elementHost1.Child = xyz;
+            StartViewer();
             // Restores the stored geometry before Show, so the window opens at its last saved
             // position.
             cConfiguration.GeometryFromString(cConfiguration.GetWindowPositionReport(), this);
@@ -177,6 +160,31 @@ namespace GALDANEX
                 Show();
                 StartReportFocusTimer();
             }
+        }
+
+        private void StartViewer()
+        {
+            // now start the wpf stuff
+
+            var elementHost1 = new ElementHost();
+            elementHost1.Dock = System.Windows.Forms.DockStyle.Fill;
+            Controls.Add(elementHost1);
+
+            // Set the content of the element host to be a wpf viewer, which you "newly" created.
+            WPFViewerControl xyz = new WPFViewerControl();
+            this.xyz = xyz;
+            // The WPF viewer creates its own ReportDocument in RunReportDS, so _doc is never
+            // loaded and Dispose never closes the document that is actually shown.
+            xyz.Doc = _doc;
+            xyz.InitializeComponent();
+            xyz.RptFile = _RdlcFile;
+            
+            xyz.DSSource = dsR;
+
+            xyz.RunReportDS();
+
+            // Set the element host's child property, to the viewer you created and initialized. This step puts the wpf viewer inside the winforms container.
+            elementHost1.Child = xyz;
         }
 
         private string GetFormalReportTitle(string reporttitle)
@@ -253,7 +261,7 @@ namespace GALDANEX
         /// <param name="e"></param>
         private void Report_Load_1(object sender, EventArgs e)
         {
-            xyz.UpdateLayout();
+            ((WPFViewerControl)xyz).UpdateLayout();
         }
 
         #region Form Closing

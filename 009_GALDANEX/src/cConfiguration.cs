@@ -273,6 +273,11 @@ namespace GALDANEX
             catch (UnauthorizedAccessException)
             {
             }
+            catch (PlatformNotSupportedException)
+            {
+                // Windows ACLs do not exist under Mono on Unix; the folder's own rights stand.
+                return true;
+            }
             return false;
         }
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 using System.Windows.Forms;
 using System.IO;
-using tinyState;
 using TPSPlugInLib;
 using ComponentAce.Compression.ZipForge;
 

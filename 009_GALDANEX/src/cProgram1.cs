@@ -4,13 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using Galahad;
-using Galahad.Support;
-using Galahad.Support.Hygiene;
-using TPSPlugIns;
-using BaseClasses.Base_Classes;
-using Core = Galahad.Core;
-using Support = Galahad.Support;
 
 
 
@@ -114,7 +107,7 @@ namespace GALDANEX
             catch (Exception ex)
             {
                 ret = Checkpoint + " Failed! : " + ex.Message + " : " + ex.InnerException;
-                return "";
+                return ret;
             }
         }
 
@@ -150,7 +143,7 @@ namespace GALDANEX
             if (dt.Rows.Count > 0)
             {
                 RptSet.Tables.Add(dt);
-                App.Reports.Add(new Galahad.Report(ParentForm, RptSet, "Reports\\rpt_tids.rpt", "Tax ID Errors", UIErrSp.ErrGrp.Grp2AccountNumber));
+                App.Reports.Add(new Report(ParentForm, RptSet, "Reports\\rpt_tids.rpt", "Tax ID Errors", UIErrSp.ErrGrp.Grp2AccountNumber));
             }
         }
 
@@ -233,7 +226,7 @@ namespace GALDANEX
                         if (dt.Rows.Count > 0)
                         {
                             RptSet.Tables.Add(dt);
-                            App.Reports.Add(new Galahad.Report(ParentForm, RptSet, "Reports\\rpt_page.rpt", "Page Number Errors", UIErrSp.ErrGrp.Grp1Page));
+                            App.Reports.Add(new Report(ParentForm, RptSet, "Reports\\rpt_page.rpt", "Page Number Errors", UIErrSp.ErrGrp.Grp1Page));
                         }
                     }
                 }
@@ -565,7 +558,7 @@ namespace GALDANEX
             {
                 // Each tab becomes five spaces. Fixed-column reads such as the account number at
                 // position 11 assume this width.
-                if (wat == (char)Strings.Asc(Strings.vbTab))
+                if (wat == (char)Strings.Asc(Constants.vbTab))
                 {
                     tabs++;
                     TextFile1.Append("     ");

@@ -5,9 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using Galahad;
-using Galahad.Support;
-using Galahad.Support.Hygiene;
 
 namespace GALDANEX
 {

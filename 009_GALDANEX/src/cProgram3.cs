@@ -8,7 +8,6 @@ using VistaDB.DDA;
 using FarPoint.Win.Spread;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using CrystalDecisions.ReportSource;
 using CrystalDecisions.Windows.Forms;
 
 namespace GALDANEX

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Linq;
-using TaxData;
 using System.Data.OleDb;
 
 namespace GALDANEX

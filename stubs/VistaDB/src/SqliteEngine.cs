@@ -202,7 +202,8 @@ namespace VistaDB
                 return null;
             }
             if (sql.IndexOf("[database schema]", StringComparison.OrdinalIgnoreCase) >= 0) BuildSchemaView(conn);
-            return sql;
+            // VistaDB's LEFT(text, n) is SQLite's substr(text, 1, n).
+            return Regex.Replace(sql, @"\bLEFT\s*\(([^,()']+),", "substr($1, 1,", Opt);
         }
 
         /// <summary>Splits a list at top-level commas.</summary>

@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using FarPoint.Win.Spread;
+using GALDANEX;
+using TPSPlugInLib;
+using VistaDB.Provider;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// 009's plug-in as 013 uses it (FormNav.cs TranProcInitialization): GALDANEX.dll loaded by reflection,
+    /// GALDANEX.Form1Main docked in the main window, its createDMIFile event handled. The decode tables, the user
+    /// data, the user's settings and the transcript folder are machine-wide; what stood there is put back afterwards.
+    /// </summary>
+    public sealed class GaldanexTests : IDisposable
+    {
+        const string PW = "tps-pw";
+        static readonly string Common = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/MimeLix/";
+        static readonly string Static = Common + "CommonCentralData/StaticINData.dat", Internal = Common + "CommonCentralData/GALDANEX";
+        static readonly string User = Common + "CommonLocalData/GALDANEX", Docs = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "/MimeLix/GALDANEX";
+        static readonly string Uc = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/MimeLix/GALDANEX";
+        static readonly string[] Kept = { Static, Internal, User, Docs, Uc };
+        readonly Form _host = new Form();
+
+        // Page 1: header, account, name and address (the city misread as ANYT0WN, which the OCR corrections
+        // table mends), one module with a status line and a payment; page 2: a status line whose cycle is unknown.
+        const string Transcript = "PAGE NO-0001                    TRANSCRIPT\r\nACCOUNT NO 12-3456789          RUN DATE 01/15/2024\r\n" +
+            "NAME CTRL-ACME   TYP-C\r\nTAX MODULE REQUESTED\r\nACME SUPPLY CO\r\n123 MAIN ST\r\nANYT0WN     NY 10001\r\n" +
+            "PRIOR NAME CONTROL-NONE\r\nENTITY MODULE\r\n*TAX PERIOD-202312 FORM 941 *\r\nMF STAT-12 01152024 0.00 202403\r\n" +
+            "670 06012023 1,000.00- 202324 28221-999-12345-3\r\nPAGE NO-0002\r\nACCOUNT NO 12-3456789          RUN DATE 01/15/2024\r\n" +
+            "MF STAT-22 02012024 0.00 202499\r\n";
+
+        public GaldanexTests()
+        {
+            foreach (string p in Kept)
+                if (File.Exists(p)) File.Move(p, p + ".kept"); else if (Directory.Exists(p)) Directory.Move(p, p + ".kept");
+            Directory.CreateDirectory(Internal);
+            Directory.CreateDirectory(User);
+            Directory.CreateDirectory(Uc);
+            Directory.CreateDirectory(Docs + "/Input Text Files");
+            Db(Static, "CREATE TABLE [Cycles] ([CycleNo] INT NOT NULL); INSERT INTO Cycles VALUES (202403);" +
+                "CREATE TABLE [TaxType] ([TaxType] INT NOT NULL, [DefIntTbl] VARCHAR (10) NOT NULL); CREATE TABLE [DecFreeze] ([FrCD] VARCHAR (5) NOT NULL);" +
+                "CREATE TABLE [TranCode] ([TranCD] INT NOT NULL); CREATE TABLE [valcodes] ([ValCD] INT NOT NULL, [ValForm] VARCHAR (10) NOT NULL);");
+            Db(Internal + "/TPSInternalData.dat", "CREATE TABLE [OCRErrors] ([ErrorNo] INT NOT NULL, [ErrorString] VARCHAR (20) NOT NULL, [Corrstring] VARCHAR (20) NOT NULL);" +
+                "INSERT INTO OCRErrors VALUES (1, 'ANYT0WN', 'ANYTOWN'); CREATE TABLE [pipecodes] ([ValCD] INT NOT NULL, [pipecode] VARCHAR (20) NOT NULL);");
+            using (var c = new CreateTPSUserData(User + "/TPSUserData.dat"))
+                Assert.Equal(0, c.CreateTPSUD(PW));
+            Db(User + "/TPSUserData.dat", "INSERT INTO DecClient VALUES (1, 'Acme', 1, 0); INSERT INTO DecTins VALUES (1, '12-3456789');", false);
+            File.WriteAllText(Uc + "/GALDANEX.UC", "ShowReports:False" + new string('\n', 8));
+        }
+
+        public void Dispose()
+        {
+            _host.Dispose();
+            foreach (string p in Kept)
+            {
+                if (File.Exists(p)) File.Delete(p); else if (Directory.Exists(p)) Directory.Delete(p, true);
+                if (File.Exists(p + ".kept")) File.Move(p + ".kept", p); else if (Directory.Exists(p + ".kept")) Directory.Move(p + ".kept", p);
+            }
+        }
+
+        static void Db(string file, string sql, bool create = true)
+        {
+            using (var c = new VistaDBConnection("Data Source = '" + file + "'" + (create ? "" : "; Password = " + PW)))
+            using (var k = new VistaDBCommand((create ? "CREATE DATABASE \"" + file + "\", PASSWORD \"" + PW + "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false;" : "") + sql, c))
+            {
+                if (!create) c.Open();
+                k.ExecuteNonQuery();
+            }
+        }
+
+        static T F<T>(object o, string name) =>
+            (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+
+        /// <summary>
+        /// Loads the plug-in as 013 does, picks the company and presses Process. Each message box is answered with
+        /// the button answer names for its caption (default: its first button); the captions are returned.
+        /// </summary>
+        TPSPlugIn Process(string transcript, Func<string, string> answer, List<string> seen, Action<bool> created)
+        {
+            File.WriteAllText(Docs + "/Input Text Files/12-3456789.txt", transcript);
+            var p = (TPSPlugIn)Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GALDANEX.dll")).CreateInstance("GALDANEX.Form1Main");
+            p.createDMIFile += a => created(a);
+            p.Dock = DockStyle.Fill;
+            p.MainForm = _host;
+            p.PW = PW;
+            p.TPSScreenFormating = false;
+            p.LoadControl();
+            _host.Controls.Add(p);
+            _host.Show();
+            F<ComboBox>(p, "cboCompany").SelectedIndex = 0;
+            var done = new HashSet<Form>();
+            var t = new Timer { Interval = 150 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && done.Add(f)).ToList())
+                {
+                    seen.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
+                    string b = answer(f.Text);
+                    f.BeginInvoke((Action)(() => (b == null ? (Button)f.AcceptButton : f.Controls.OfType<Button>().First(x => x.Text.Replace("&", "") == b)).PerformClick()));
+                }
+            };
+            t.Start();
+            try { F<Button>(p, "btnProcess").PerformClick(); } finally { t.Stop(); t.Dispose(); }
+            return p;
+        }
+
+        static string[] Grid(TPSPlugIn p)
+        {
+            var sheet = F<SheetView>(p, "fpSpread1_Sheet1");
+            return Enumerable.Range(0, sheet.RowCount).Select(r => Convert.ToString(sheet.Cells[r, 2].Value)).ToArray();
+        }
+
+        [Fact]
+        public void TranscriptRunsThroughEveryStepAndItsTablesReachTheHost()
+        {
+            var seen = new List<string>();
+            bool? addToCurrent = null;
+            TPSPlugIn p = Process(Transcript, c => c == "Import Transcript Data" ? "No" : null, seen, a => addToCurrent = a);
+
+            Assert.Contains(seen, s => s.StartsWith("Ignore Errors?"));
+            Assert.Contains("MF Data Errors - 1 Errors", Grid(p));
+            Assert.Contains("Cycle not found in the cycles table", Grid(p));
+            Assert.False(addToCurrent);
+            Assert.Contains("\"12-3456789\" 6000 \"ACME^SUPPLY^CO\"", p.TPSDataStrings.stinval);
+            Assert.Contains("\"12-3456789\" 4010 \"ANYTOWN\"", p.TPSDataStrings.stinval);
+            Assert.Equal("1 12 202403 20240115 0.00 \"\" 0 \"\" 0 1 \"0.00\"\r\n1 22 202499 20240201 0.00 \"\" 0 \"\" 0 2 \"0.00\"\r\n", p.TPSDataStrings.stdmfstat);
+            Assert.Equal("Acme", p.FileName);
+        }
+
+        [Fact]
+        public void MalformedPageNumberStopsAtThePageStep()
+        {
+            var seen = new List<string>();
+            bool created = false;
+            TPSPlugIn p = Process(Transcript.Replace("PAGE NO-0002", "PAGE NO-0A02"), c => null, seen, a => created = true);
+
+            Assert.Empty(seen);
+            Assert.Contains("Page - 1 Errors", Grid(p));
+            Assert.Contains("Page Number contains non-numeric characters", Grid(p));
+            Assert.Contains("Account Number", Grid(p));
+            Assert.False(created);
+            Assert.Null(p.TPSDataStrings);
+        }
+    }
+}
