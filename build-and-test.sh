@@ -5,4 +5,4 @@ cd "$(dirname "$0")"
 dotnet build InterestNet.slnx -nologo -v q
 RUNNER=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 export MONO_IOMAP=all
-xvfb-run -a mono "$RUNNER" bin/Tests.dll -parallel none "$@"
+timeout 2400 xvfb-run -a mono "$RUNNER" bin/Tests.dll -parallel none -noshadow "$@"

@@ -99,7 +99,7 @@ namespace InterestNet
             foreach (int modToProcess in _moduleList)
             {
                 // Pertinent module variables
-                dsModule.ModuleRow module = _IC.QUAMERAModule.Module.FindByModNo(modToProcess);
+                dsModule.ModuleRow module = _IC.DMIModule.Module.FindByModNo(modToProcess);
                 
                 //Cannot work pre-1900.
                 if (module.TaxYear >= 1900)
@@ -110,7 +110,7 @@ namespace InterestNet
                     // The 999888 row itself uses code 1010, so it never qualifies.
                     dsModule.TranscriptDataTable modifiedTrans = new dsModule.TranscriptDataTable();
                     //Isolate refunds from module
-                    modifiedTrans.Merge(new DataView(_IC.QUAMERAModule.Transcript, "ModNo=" + modToProcess + " and TranCD in (840,846,849,1003,1004) and Excluded=0 and TxnAMT <> 0", "TxnNo", DataViewRowState.CurrentRows).ToTable());
+                    modifiedTrans.Merge(new DataView(_IC.DMIModule.Transcript, "ModNo=" + modToProcess + " and TranCD in (840,846,849,1003,1004) and Excluded=0 and TxnAMT <> 0", "TxnNo", DataViewRowState.CurrentRows).ToTable());
                     // Reset per module so results from the previous module never carry over.
                     resBase = 0;
                     res1Day = 0;
@@ -119,7 +119,7 @@ namespace InterestNet
                     if (modifiedTrans.Count != 0)
                     {
                         //  Baseline calc - no interest remuneration on refunds
-                        using (ComputeResults computeResults = new ComputeResults(_IC, _IC.QUAMERAModule, _ind.StaticINData, _ind.JurInt, _ind.CustInt))
+                        using (ComputeResults computeResults = new ComputeResults(_IC, _IC.DMIModule, _ind.StaticINData, _ind.JurInt, _ind.CustInt))
                         {
                             // The baseline runs once per module, before this pass adds any 999888
                             // row, and is reused for every refund of the module.
@@ -127,9 +127,9 @@ namespace InterestNet
                             computeResults.CalcType = CalcTypes.SingleModAnal;
                             computeResults.ClientNumber = _IC.CurrentFileID;
                             computeResults.ProgressBarOn = false;
-                            computeResults.RunMethId = _ind.JurInt.JurisDef.FindByJurCD(_IC.QUAMERAModule.Module.FindByModNo(modToProcess).JurCD).RMNo;
+                            computeResults.RunMethId = _ind.JurInt.JurisDef.FindByJurCD(_IC.DMIModule.Module.FindByModNo(modToProcess).JurCD).RMNo;
                             computeResults.RunToDate = _runTo;
-                            computeResults.JurisdictionCode = _IC.QUAMERAModule.Module.FindByModNo(modToProcess).JurCD;
+                            computeResults.JurisdictionCode = _IC.DMIModule.Module.FindByModNo(modToProcess).JurCD;
                             ArrayList crResults = null;
 
                             computeResults.RunComps(ref crResults, false);
@@ -142,16 +142,16 @@ namespace InterestNet
                         foreach (dsModule.TranscriptRow transWork in modifiedTrans)
                         {
                             //Remove any residual 999888 records
-                            if (_IC.QUAMERAModule.Transcript.FindByModNoTxnNo(modToProcess, 999888) != null)
+                            if (_IC.DMIModule.Transcript.FindByModNoTxnNo(modToProcess, 999888) != null)
                             {
                                 // Because TxnNo is fixed, only one 999888 row can exist per
                                 // module. The previous refund's row is removed and committed
                                 // before the next one is added under the same key.
-                                _IC.QUAMERAModule.Transcript.FindByModNoTxnNo(modToProcess, 999888).Delete();
-                                _IC.QUAMERAModule.Transcript.AcceptChanges();
+                                _IC.DMIModule.Transcript.FindByModNoTxnNo(modToProcess, 999888).Delete();
+                                _IC.DMIModule.Transcript.AcceptChanges();
                             }
                             //  Create 999888.  Refund Date +1 Day
-                            dsModule.TranscriptRow newRow = _IC.QUAMERAModule.Transcript.NewTranscriptRow();
+                            dsModule.TranscriptRow newRow = _IC.DMIModule.Transcript.NewTranscriptRow();
                             newRow.ModNo = modToProcess;
                             newRow.TxnNo = 999888;
                             newRow.Added = 1;
@@ -168,19 +168,19 @@ namespace InterestNet
                             newRow.SuspDT = transWork.TxnDT;
                             newRow.TranType = 50;
                             newRow.SuspCD = 100;
-                            _IC.QUAMERAModule.Transcript.AddTranscriptRow(newRow);
+                            _IC.DMIModule.Transcript.AddTranscriptRow(newRow);
                             // Committed before the computation so the transcript holds no pending
                             // changes.
-                            _IC.QUAMERAModule.Transcript.AcceptChanges();
-                            using (ComputeResults computeResults = new ComputeResults(_IC, _IC.QUAMERAModule, _ind.StaticINData, _ind.JurInt, _ind.CustInt))
+                            _IC.DMIModule.Transcript.AcceptChanges();
+                            using (ComputeResults computeResults = new ComputeResults(_IC, _IC.DMIModule, _ind.StaticINData, _ind.JurInt, _ind.CustInt))
                             {
                                 computeResults.ModNo = modToProcess;
                                 computeResults.CalcType = CalcTypes.SingleModAnal;
                                 computeResults.ClientNumber = _IC.CurrentFileID;
                                 computeResults.ProgressBarOn = false;
-                                computeResults.RunMethId = _ind.JurInt.JurisDef.FindByJurCD(_IC.QUAMERAModule.Module.FindByModNo(modToProcess).JurCD).RMNo;
+                                computeResults.RunMethId = _ind.JurInt.JurisDef.FindByJurCD(_IC.DMIModule.Module.FindByModNo(modToProcess).JurCD).RMNo;
                                 computeResults.RunToDate = _runTo;
-                                computeResults.JurisdictionCode = _IC.QUAMERAModule.Module.FindByModNo(modToProcess).JurCD;
+                                computeResults.JurisdictionCode = _IC.DMIModule.Module.FindByModNo(modToProcess).JurCD;
                                 ArrayList crResults = null;
 
                                 computeResults.RunComps(ref crResults, false);
@@ -189,17 +189,17 @@ namespace InterestNet
                             }
 
                             // Redo 999888, now it is refund date +5 days
-                            _IC.QUAMERAModule.Transcript.FindByModNoTxnNo(modToProcess, 999888).AdjDT = DataUtil.DateTimeToIntDate(DataUtil.IntDateToDateTime(transWork.TxnDT).AddDays(5));
-                            _IC.QUAMERAModule.Transcript.AcceptChanges();
-                            using (ComputeResults computeResults = new ComputeResults(_IC, _IC.QUAMERAModule, _ind.StaticINData, _ind.JurInt, _ind.CustInt))
+                            _IC.DMIModule.Transcript.FindByModNoTxnNo(modToProcess, 999888).AdjDT = DataUtil.DateTimeToIntDate(DataUtil.IntDateToDateTime(transWork.TxnDT).AddDays(5));
+                            _IC.DMIModule.Transcript.AcceptChanges();
+                            using (ComputeResults computeResults = new ComputeResults(_IC, _IC.DMIModule, _ind.StaticINData, _ind.JurInt, _ind.CustInt))
                             {
                                 computeResults.ModNo = modToProcess;
                                 computeResults.CalcType = CalcTypes.SingleModAnal;
                                 computeResults.ClientNumber = _IC.CurrentFileID;
                                 computeResults.ProgressBarOn = false;
-                                computeResults.RunMethId = _ind.JurInt.JurisDef.FindByJurCD(_IC.QUAMERAModule.Module.FindByModNo(modToProcess).JurCD).RMNo;
+                                computeResults.RunMethId = _ind.JurInt.JurisDef.FindByJurCD(_IC.DMIModule.Module.FindByModNo(modToProcess).JurCD).RMNo;
                                 computeResults.RunToDate = _runTo;
-                                computeResults.JurisdictionCode = _IC.QUAMERAModule.Module.FindByModNo(modToProcess).JurCD;
+                                computeResults.JurisdictionCode = _IC.DMIModule.Module.FindByModNo(modToProcess).JurCD;
                                 ArrayList crResults = null;
 
                                 computeResults.RunComps(ref crResults, false);
@@ -246,15 +246,15 @@ namespace InterestNet
                 // Remove any residual 999888 records in selected modules
                 if (_analRefundDates.Select("ModNo=" + modToProcess).Length > 0)
                 {
-                    if (_IC.QUAMERAModule.Transcript.FindByModNoTxnNo(modToProcess, 999888) != null)
+                    if (_IC.DMIModule.Transcript.FindByModNoTxnNo(modToProcess, 999888) != null)
                     {
-                        _IC.QUAMERAModule.Transcript.FindByModNoTxnNo(modToProcess, 999888).Delete();
-                        _IC.QUAMERAModule.Transcript.AcceptChanges();
+                        _IC.DMIModule.Transcript.FindByModNoTxnNo(modToProcess, 999888).Delete();
+                        _IC.DMIModule.Transcript.AcceptChanges();
                     }
                 }
                 else
                 {
-                    dsModule.ModuleRow module = _IC.QUAMERAModule.Module.FindByModNo(modToProcess);
+                    dsModule.ModuleRow module = _IC.DMIModule.Module.FindByModNo(modToProcess);
                     //Add a record for modules without refunds
                     AccAnalData.AnalyzeRefundDatesRow analRefundDatesRow = _analRefundDates.NewAnalyzeRefundDatesRow();
                     analRefundDatesRow.IDNo = module.IDNo;
@@ -313,7 +313,7 @@ namespace InterestNet
                 withBlock.ReportFileName = _ind.Root + "\\Refund_analysis.rpt";
                 withBlock.ReportOutPanel = _pnlOpt;
 
-                withBlock.HDR1 = _IC.QUAMERAGeneral.FileInfo[0].ClientName;
+                withBlock.HDR1 = _IC.DMIGeneral.FileInfo[0].ClientName;
                 withBlock.HDR2 = "Refund Date Analysis Report";
                 withBlock.HDR3 = "(Computed Through " + DataUtil.IntDateToDateTime(_runTo).ToShortDateString();
                 withBlock.SetCopyRight = ReportingUtils.ReportCopyright.QUAMERA;

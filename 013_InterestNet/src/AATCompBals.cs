@@ -107,11 +107,11 @@ namespace InterestNet
             foreach (int m in _moduleList)
             {
                 //Only process modules if they have a TC 150
-                if (_IC.QUAMERAModule.Transcript.Select("ModNo=" + m.ToString() + " and TranCD=150").Length > 0)
+                if (_IC.DMIModule.Transcript.Select("ModNo=" + m.ToString() + " and TranCD=150").Length > 0)
                 {
                     // A module is processed only if it has at least one TC 150 transcript row.
-                    _mods.ImportRow(_IC.QUAMERAModule.Module.FindByModNo(m));
-                    foreach (DataRow tr in _IC.QUAMERAModule.Transcript.Select("ModNo=" + m.ToString()))
+                    _mods.ImportRow(_IC.DMIModule.Module.FindByModNo(m));
+                    foreach (DataRow tr in _IC.DMIModule.Transcript.Select("ModNo=" + m.ToString()))
                     {
                         TypedDataSets.dsModule.TranscriptRow tRow=(TypedDataSets.dsModule.TranscriptRow)tr;
                         _txns.ImportRow(tRow);
@@ -180,10 +180,10 @@ namespace InterestNet
                     {
                         successCnt += 1;
                         // LastRunDT records the run-to date used for these results.
-                        _IC.QUAMERAModule.Module.FindByModNo(m).NetPotUnder = _mods.FindByModNo(m).NetPotUnder;
-                        _IC.QUAMERAModule.Module.FindByModNo(m).NetPotOver = _mods.FindByModNo(m).NetPotOver;
-                        _IC.QUAMERAModule.Module.FindByModNo(m).ComputedBal = _mods.FindByModNo(m).ComputedBal;
-                        _IC.QUAMERAModule.Module.FindByModNo(m).LastRunDT = _runTo;
+                        _IC.DMIModule.Module.FindByModNo(m).NetPotUnder = _mods.FindByModNo(m).NetPotUnder;
+                        _IC.DMIModule.Module.FindByModNo(m).NetPotOver = _mods.FindByModNo(m).NetPotOver;
+                        _IC.DMIModule.Module.FindByModNo(m).ComputedBal = _mods.FindByModNo(m).ComputedBal;
+                        _IC.DMIModule.Module.FindByModNo(m).LastRunDT = _runTo;
                         //Remove the transcript rows
                         foreach (DataRow tr in _txns.Select("ModNo=" + m.ToString()))
                         {
@@ -226,7 +226,7 @@ namespace InterestNet
             _txns = new TypedDataSets.dsModule.TranscriptDataTable();
             
             //First determine what modnos are available and create a virtual modno
-            object temp = _IC.QUAMERAModule.Module.Compute("max(ModNo)","");
+            object temp = _IC.DMIModule.Module.Compute("max(ModNo)","");
             // Compute returns DBNull when the module table is empty, so this check fails on an
             // empty table.
             if (temp.GetType() != typeof(Int32))
@@ -244,7 +244,7 @@ namespace InterestNet
                 // Takes the lowest unused number from 1 to 8998.
                 for (int x = 1; x < 8999; x++)
                 {
-                    if (_IC.QUAMERAModule.Module.FindByModNo(x) == null)
+                    if (_IC.DMIModule.Module.FindByModNo(x) == null)
                     {
                         _virtualModNo = x;
                         found = true;
@@ -342,7 +342,7 @@ namespace InterestNet
                     if ((int)rmr["Bucket"] == (int)BucketType.Bkt3002_RateEqualizationWithNetting || (int)rmr["Bucket"] == (int)BucketType.Bkt3003_RateEqualizationWithNettingAndInterimPayments)
                     {
                         var comb = (from nmrow in _netMods
-                                    join mdrow in _IC.QUAMERAModule.Module on nmrow.ModNo equals mdrow.ModNo
+                                    join mdrow in _IC.DMIModule.Module on nmrow.ModNo equals mdrow.ModNo
                                     where nmrow.Identifier == _IC.CurrentFileID
                                     select new { IntNo = mdrow.IntNo }).Distinct();
                         if (comb.Count() > 1)
@@ -354,13 +354,13 @@ namespace InterestNet
                 }
                 foreach (var drm in _netMods)
                 {
-                    TypedDataSets.dsModule.ModuleRow mdrow = _IC.QUAMERAModule.Module.FindByModNo(drm.ModNo);
+                    TypedDataSets.dsModule.ModuleRow mdrow = _IC.DMIModule.Module.FindByModNo(drm.ModNo);
                     if (mdrow.TxnSOL == 1)
                     {
                         int cnt = 0;
                         // A module with Transactional SOL Control needs at least one included
                         // transaction whose StatExpDT is later than its TxnDT.
-                        foreach (DataRow dr in _IC.QUAMERAModule.Transcript.Select("ModNo=" + mdrow.ModNo + " and Excluded=0 and StatExpDT > TxnDT " ))
+                        foreach (DataRow dr in _IC.DMIModule.Transcript.Select("ModNo=" + mdrow.ModNo + " and Excluded=0 and StatExpDT > TxnDT " ))
                         {
                             TypedDataSets.dsModule.TranscriptRow txnRow;
                             txnRow = (TypedDataSets.dsModule.TranscriptRow)dr;

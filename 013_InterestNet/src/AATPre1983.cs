@@ -88,7 +88,7 @@ namespace InterestNet
             
             foreach (int modToFetch in _selectedMods)
             {
-                dsModule.ModuleRow selectedMod = _IC.QUAMERAModule.Module.FindByModNo(modToFetch);
+                dsModule.ModuleRow selectedMod = _IC.DMIModule.Module.FindByModNo(modToFetch);
                 // Modules from 1983 on add no row at all, not even the placeholder. A selection
                 // made only of such modules therefore leaves crstmp empty.
                 if (selectedMod.TaxYear < 1983)
@@ -104,7 +104,7 @@ namespace InterestNet
                     lcmoddesc = selectedMod.ModDesc;
                     
                     //Get the transactions of the selected module
-                    dsModule.TranscriptDataTable tempTran1899 = _IC.QUAMERAModule.Transcript;
+                    dsModule.TranscriptDataTable tempTran1899 = _IC.DMIModule.Transcript;
                     // This query and crmp1983 are deferred. They read lnrecmod, lctid and the
                     // other loop locals only when enumerated. They must be turned into a table in
                     // the same pass, before the next module overwrites those locals.

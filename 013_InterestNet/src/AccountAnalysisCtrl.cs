@@ -39,6 +39,8 @@ namespace InterestNet
 
         public event MultiUserDataTestDlgt multiUserDataTest;
 
+        public event FloatDockDlgt floatdock;
+
         private List<int> simpleCodeMods = new List<int>();
         private List<int> selectMod = new List<int>();
         private List<int> selectedMod = new List<int>();

@@ -1045,19 +1045,19 @@ namespace InterestNet
                 UpdatePenaltyDataFraud();
                 // Once the links have changed, the tables reached through AccRSelectPenalty are
                 // emptied and refilled from DMIPenFraud so that both hold the same rows.
-                PenaltySystemData.PenFraudTaxAdjDataTable temp = _IC.AccRSelectPenalty._arp.PenaltyFraud.PenFraudTaxAdj;
+                dsPenFraud.PenFraudTaxAdjDataTable temp = _IC.AccRSelectPenalty._arp.PenaltyFraud.PenFraudTaxAdj;
                 temp.Clear();
                 temp.Merge(_IC.DMIPenFraud.PenFraudTaxAdj);
 
-                PenaltySystemData.PenFraudTotalTaxDataTable temp1 = _IC.AccRSelectPenalty._arp.PenaltyFraud.PenFraudTotalTax;
+                dsPenFraud.PenFraudTotalTaxDataTable temp1 = _IC.AccRSelectPenalty._arp.PenaltyFraud.PenFraudTotalTax;
                 temp1.Clear();
                 temp1.Merge(_IC.DMIPenFraud.PenFraudTotalTax);
 
-                PenaltySystemData.PenFraudExistDataTable temp2 = _IC.AccRSelectPenalty._arp.PenaltyFraud.PenFraudExist;
+                dsPenFraud.PenFraudExistDataTable temp2 = _IC.AccRSelectPenalty._arp.PenaltyFraud.PenFraudExist;
                 temp2.Clear();
                 temp2.Merge(_IC.DMIPenFraud.PenFraudExist);
 
-                PenaltySystemData.PenFraudIntCompDataTable temp3 = _IC.AccRSelectPenalty._arp.PenaltyFraud.PenFraudIntComp;
+                dsPenFraud.PenFraudIntCompDataTable temp3 = _IC.AccRSelectPenalty._arp.PenaltyFraud.PenFraudIntComp;
                 temp3.Clear();
                 temp3.Merge(_IC.DMIPenFraud.PenFraudIntComp);
             }
@@ -1066,13 +1066,13 @@ namespace InterestNet
                 UpdatePenaltyDataFTFP();
                 // Same refill as for fraud, from DMIPenFTFP into the tables reached through
                 // FTFPSelectPenalty.
-                PenaltySystemData.PenFTFPAssessDataTable temp = _IC.FTFPSelectPenalty._ftfpp.PenaltyFTFP.PenFTFPAssess;
+                dsPenFTFP.PenFTFPAssessDataTable temp = _IC.FTFPSelectPenalty._ftfpp.PenaltyFTFP.PenFTFPAssess;
                 temp.Clear();
                 temp.Merge(_IC.DMIPenFTFP.PenFTFPAssess);
-                PenaltySystemData.PenFTFPExistDataTable temp1 = _IC.FTFPSelectPenalty._ftfpp.PenaltyFTFP.PenFTFPExist;
+                dsPenFTFP.PenFTFPExistDataTable temp1 = _IC.FTFPSelectPenalty._ftfpp.PenaltyFTFP.PenFTFPExist;
                 temp1.Clear();
                 temp1.Merge(_IC.DMIPenFTFP.PenFTFPExist);
-                PenaltySystemData.PenFTFPPayDataTable temp2 = _IC.FTFPSelectPenalty._ftfpp.PenaltyFTFP.PenFTFPPay;
+                dsPenFTFP.PenFTFPPayDataTable temp2 = _IC.FTFPSelectPenalty._ftfpp.PenaltyFTFP.PenFTFPPay;
                 temp2.Clear();
                 temp2.Merge(_IC.DMIPenFTFP.PenFTFPPay);
             }

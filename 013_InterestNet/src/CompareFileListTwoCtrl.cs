@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
+using TypedDataSets;
 
 namespace InterestNet
 {

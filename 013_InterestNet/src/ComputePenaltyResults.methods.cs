@@ -227,7 +227,7 @@ namespace InterestNet {
         /// </summary>
         private int CheckData() {
             //check modno
-            if (_IC.QUAMERAModule.Module.FindByModNo(_modNo) == null) {
+            if (_IC.DMIModule.Module.FindByModNo(_modNo) == null) {
                 return 125;
             }
 
@@ -270,21 +270,21 @@ namespace InterestNet {
                 _retduedate = (_retduedate > penretdue ? _retduedate : penretdue);				//max
 
                 if (this.InList(drCalc.PenNo, new int[] { 100001, 100002, 100003 })) {
-                    if (_IC.QUAMERAPenFTFP == null || _IC.QUAMERAPenFTFP.PenFTFPCalc == null || _IC.QUAMERAPenFTFP.PenFTFPAssess == null ||
-                        _IC.QUAMERAPenFTFP.PenFTFPPay == null || _IC.QUAMERAPenFTFP.PenFTFPExist == null || _IC.QUAMERAPenFTFP.PenFTFPNotice == null ||
-                        _IC.QUAMERAPenFTFP.PenFTFPInstall == null || _IC.QUAMERAPenFTFP.PenFTFPBankrupt == null || _IC.QUAMERAPenFTFP.PenFTFPSuspensions == null) {
+                    if (_IC.DMIPenFTFP == null || _IC.DMIPenFTFP.PenFTFPCalc == null || _IC.DMIPenFTFP.PenFTFPAssess == null ||
+                        _IC.DMIPenFTFP.PenFTFPPay == null || _IC.DMIPenFTFP.PenFTFPExist == null || _IC.DMIPenFTFP.PenFTFPNotice == null ||
+                        _IC.DMIPenFTFP.PenFTFPInstall == null || _IC.DMIPenFTFP.PenFTFPBankrupt == null || _IC.DMIPenFTFP.PenFTFPSuspensions == null) {
                         return 127;
                     }
                     {
                         TypedDataSets.dsPenFTFP.PenFTFPCalcRow drFTFPCalc;
-                        drFTFPCalc = _IC.QUAMERAPenFTFP.PenFTFPCalc.FindByModNoPenNoCalcNo(this.ModNo, drCalc.PenNo, drCalc.CalcNo);
+                        drFTFPCalc = _IC.DMIPenFTFP.PenFTFPCalc.FindByModNoPenNoCalcNo(this.ModNo, drCalc.PenNo, drCalc.CalcNo);
                         if (drFTFPCalc == null) {
                             return 129;
                         }
 
                         //install agrmt var check
                         if (drFTFPCalc.InstAgrmt == 1) {
-                            foreach (DataRow drInInst in _IC.QUAMERAPenFTFP.PenFTFPInstall.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
+                            foreach (DataRow drInInst in _IC.DMIPenFTFP.PenFTFPInstall.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
                                 " AND CalcNo = " + drCalc.CalcNo.ToString(), "", DataViewRowState.CurrentRows)) {
                                 // With the agreement on, every matching row needs both dates set
                                 // (110), both inside 1954–2099 (100), and a begin date not after
@@ -301,7 +301,7 @@ namespace InterestNet {
                                 }
                             }
                         } else {
-                            foreach (DataRow drInInst in _IC.QUAMERAPenFTFP.PenFTFPInstall.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
+                            foreach (DataRow drInInst in _IC.DMIPenFTFP.PenFTFPInstall.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
                                 " AND CalcNo = " + drCalc.CalcNo.ToString(), "", DataViewRowState.CurrentRows)) {
                                 // With the agreement off, the matching install rows stay in the
                                 // shared dataset but their dates are set to zero, which also marks
@@ -314,7 +314,7 @@ namespace InterestNet {
                         //bankrupt agrmt var check
                         if (drFTFPCalc.BankAgrmt == 1) {
                             // Same rules as installments, with codes 135, 100 and 136.
-                            foreach (DataRow drBrupt in _IC.QUAMERAPenFTFP.PenFTFPBankrupt.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
+                            foreach (DataRow drBrupt in _IC.DMIPenFTFP.PenFTFPBankrupt.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
                                 " AND CalcNo = " + drCalc.CalcNo.ToString(), "", DataViewRowState.CurrentRows)) {
                                 if (Convert.ToInt32(drBrupt["BegDT"]) == 0 || Convert.ToInt32(drBrupt["EndDT"]) == 0) {
                                     return 135;
@@ -328,7 +328,7 @@ namespace InterestNet {
                                 }
                             }
                         } else {
-                            foreach (DataRow drBrupt in _IC.QUAMERAPenFTFP.PenFTFPBankrupt.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
+                            foreach (DataRow drBrupt in _IC.DMIPenFTFP.PenFTFPBankrupt.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
                                 " AND CalcNo = " + drCalc.CalcNo.ToString(), "", DataViewRowState.CurrentRows)) {
                                 // With the bankruptcy agreement off, the matching rows are kept
                                 // with their dates zeroed, as for installments.
@@ -340,7 +340,7 @@ namespace InterestNet {
                         //suspension var check
                         if (drFTFPCalc.PenSusp == 1) {
                             // Same rules as installments, with codes 140, 100 and 141.
-                            foreach (DataRow drSuspend in _IC.QUAMERAPenFTFP.PenFTFPSuspensions.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
+                            foreach (DataRow drSuspend in _IC.DMIPenFTFP.PenFTFPSuspensions.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
                                 " AND CalcNo = " + drCalc.CalcNo.ToString(), "", DataViewRowState.CurrentRows)) {
                                 if (Convert.ToInt32(drSuspend["BegDT"]) == 0 || Convert.ToInt32(drSuspend["EndDT"]) == 0) {
                                     return 140;
@@ -354,7 +354,7 @@ namespace InterestNet {
                                 }
                             }
                         } else {
-                            foreach (DataRow drSuspend in _IC.QUAMERAPenFTFP.PenFTFPSuspensions.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
+                            foreach (DataRow drSuspend in _IC.DMIPenFTFP.PenFTFPSuspensions.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
                                 " AND CalcNo = " + drCalc.CalcNo.ToString(), "", DataViewRowState.CurrentRows)) {
                                 // With suspension off, the matching rows are kept with their dates
                                 // zeroed, as for installments.
@@ -372,7 +372,7 @@ namespace InterestNet {
                         }
 
                         //notice dates
-                        foreach (DataRow drNotice in _IC.QUAMERAPenFTFP.PenFTFPNotice.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
+                        foreach (DataRow drNotice in _IC.DMIPenFTFP.PenFTFPNotice.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() +
                             " AND CalcNo = " + drCalc.CalcNo.ToString(), "AssessDT", DataViewRowState.CurrentRows)) {
                             // Notices with a zero AssessDT skip the range check.
                             if (Convert.ToInt32(drNotice["AssessDT"]) > 0) {
@@ -402,10 +402,10 @@ namespace InterestNet {
                             // module only, so assessment rows of other penalties in the module
                             // count too. Amounts of 500 and -500 total 0 and fail with 101.
                             // Assessment rows with no matching transcript row add nothing.
-                            foreach (DataRow dr in _IC.QUAMERAPenFTFP.PenFTFPAssess.Select("ModNo=" + ModNo.ToString())) {
+                            foreach (DataRow dr in _IC.DMIPenFTFP.PenFTFPAssess.Select("ModNo=" + ModNo.ToString())) {
                                 TypedDataSets.dsPenFTFP.PenFTFPAssessRow fnRow;
                                 fnRow = (TypedDataSets.dsPenFTFP.PenFTFPAssessRow)dr;
-                                TypedDataSets.dsModule.TranscriptRow txnRow = _IC.QUAMERAModule.Transcript.FindByModNoTxnNo(ModNo, fnRow.TxnNo);
+                                TypedDataSets.dsModule.TranscriptRow txnRow = _IC.DMIModule.Transcript.FindByModNoTxnNo(ModNo, fnRow.TxnNo);
                                 if (txnRow != null) {
                                     sumMerger += txnRow.TxnAMT;
                                 }
@@ -449,7 +449,7 @@ namespace InterestNet {
                             // AssessDT order is kept.
                             int dt1 = 99999999;
                             double amt = 0;
-                            foreach (DataRow dr in _IC.QUAMERAPenFTFP.PenFTFPNotice.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() + " AND CalcNo = " + drCalc.CalcNo.ToString(),
+                            foreach (DataRow dr in _IC.DMIPenFTFP.PenFTFPNotice.Select("ModNo = " + ModNo.ToString() + " AND PenNo = " + drCalc.PenNo.ToString() + " AND CalcNo = " + drCalc.CalcNo.ToString(),
                                 "AssessDT", DataViewRowState.CurrentRows)) {
 
                                 // Code 103 is returned unless at least one notice has an AssessDT
@@ -486,12 +486,12 @@ namespace InterestNet {
                     // penalty detail screen.
                     bool useAssess = _IC.AccRPenaltyDetail.AssessmentDateVisible;
 
-                    if (_IC.QUAMERAPenFraud == null || _IC.QUAMERAPenFraud.PenFraudCalc == null || _IC.QUAMERAPenFraud.PenFraudTaxAdj == null ||
-                        _IC.QUAMERAPenFraud.PenFraudTotalTax == null || _IC.QUAMERAPenFraud.PenFraudIntComp == null || _IC.QUAMERAPenFraud.PenFraudExist == null) {
+                    if (_IC.DMIPenFraud == null || _IC.DMIPenFraud.PenFraudCalc == null || _IC.DMIPenFraud.PenFraudTaxAdj == null ||
+                        _IC.DMIPenFraud.PenFraudTotalTax == null || _IC.DMIPenFraud.PenFraudIntComp == null || _IC.DMIPenFraud.PenFraudExist == null) {
                         return 131;
                     }
 
-                    var f = _IC.QUAMERAPenFraud.PenFraudCalc.FindByModNoPenNoCalcNo(ModNo, drCalc.PenNo, drCalc.CalcNo);
+                    var f = _IC.DMIPenFraud.PenFraudCalc.FindByModNoPenNoCalcNo(ModNo, drCalc.PenNo, drCalc.CalcNo);
                     if (f == null) {
                         return 129;
                     }
@@ -530,13 +530,13 @@ namespace InterestNet {
                     // one TotalTax row for this module, penalty and calc number.
                     if (drCalc.PenNo == 102001 && _retduedate < new DateTime(1987, 1, 1)) {
                         TypedDataSets.dsPenFraud.PenFraudCalcRow lRow;
-                        lRow = _IC.QUAMERAPenFraud.PenFraudCalc.FindByModNoPenNoCalcNo(_modNo, drCalc.PenNo, drCalc.CalcNo);
+                        lRow = _IC.DMIPenFraud.PenFraudCalc.FindByModNoPenNoCalcNo(_modNo, drCalc.PenNo, drCalc.CalcNo);
                         if (lRow.OverTax == 1 && DataUtil.CompareDoubles(lRow.OverTaxAMT, 0)) {
                             return 139;
                         }
 
                         if (lRow.OverTax == 0) {
-                            if (_IC.QUAMERAPenFraud.PenFraudTotalTax
+                            if (_IC.DMIPenFraud.PenFraudTotalTax
                                 .Count(g => (g.ModNo == _modNo && g.PenNo == drCalc.PenNo && g.CalcNo == drCalc.CalcNo)) == 0) {
                                 return 139;
                             }
@@ -544,29 +544,29 @@ namespace InterestNet {
                     }
                 }
                 else if (drCalc.PenNo == 101001) {
-                    if (_IC.QUAMERAPenEstPayCorp == null || _IC.QUAMERAPenEstPayCorp.PenEstCorpCalc == null || _IC.QUAMERAPenEstPayCorp.PenEstCorpFuel == null ||
-                        _IC.QUAMERAPenEstPayCorp.PenEstCorpPayments == null || _IC.QUAMERAPenEstPayCorp.PenEstCorpCredElec == null || _IC.QUAMERAPenEstPayCorp.PenEstCorpExistPen == null ||
-                        _IC.QUAMERAPenEstPayCorp.PenEstCorpWith == null || _IC.QUAMERAPenEstPayCorp.PenEstCorpDisRelief == null || _IC.QUAMERAPenEstPayCorp.PenEstCorpSchedA == null) {
+                    if (_IC.DMIPenEstPayCorp == null || _IC.DMIPenEstPayCorp.PenEstCorpCalc == null || _IC.DMIPenEstPayCorp.PenEstCorpFuel == null ||
+                        _IC.DMIPenEstPayCorp.PenEstCorpPayments == null || _IC.DMIPenEstPayCorp.PenEstCorpCredElec == null || _IC.DMIPenEstPayCorp.PenEstCorpExistPen == null ||
+                        _IC.DMIPenEstPayCorp.PenEstCorpWith == null || _IC.DMIPenEstPayCorp.PenEstCorpDisRelief == null || _IC.DMIPenEstPayCorp.PenEstCorpSchedA == null) {
                         return 132;
                     }
 
                     TypedDataSets.dsPenEstPayCorp.PenEstCorpCalcRow estfRow;
                     // Looked up by module and penalty only. CalcNo is not part of this key.
-                    estfRow = _IC.QUAMERAPenEstPayCorp.PenEstCorpCalc.FindByModNoPenNo(this.ModNo, drCalc.PenNo);
+                    estfRow = _IC.DMIPenEstPayCorp.PenEstCorpCalc.FindByModNoPenNo(this.ModNo, drCalc.PenNo);
                     if (estfRow == null) {
                         return 129;
                     }
 
                 } else if (drCalc.PenNo == 101002) {
-                    if (_IC.QUAMERAPenEstPayInd == null || _IC.QUAMERAPenEstPayInd.PenEstIndCalc == null || _IC.QUAMERAPenEstPayInd.PenEstIndFuel == null ||
-                        _IC.QUAMERAPenEstPayInd.PenEstIndPayments == null || _IC.QUAMERAPenEstPayInd.PenEstIndCredElec == null || _IC.QUAMERAPenEstPayInd.PenEstIndExistPen == null ||
-                        _IC.QUAMERAPenEstPayInd.PenEstIndWith == null || _IC.QUAMERAPenEstPayInd.PenEstIndDisRelief == null || _IC.QUAMERAPenEstPayInd.PenEstIndSchedAI == null) {
+                    if (_IC.DMIPenEstPayInd == null || _IC.DMIPenEstPayInd.PenEstIndCalc == null || _IC.DMIPenEstPayInd.PenEstIndFuel == null ||
+                        _IC.DMIPenEstPayInd.PenEstIndPayments == null || _IC.DMIPenEstPayInd.PenEstIndCredElec == null || _IC.DMIPenEstPayInd.PenEstIndExistPen == null ||
+                        _IC.DMIPenEstPayInd.PenEstIndWith == null || _IC.DMIPenEstPayInd.PenEstIndDisRelief == null || _IC.DMIPenEstPayInd.PenEstIndSchedAI == null) {
                         return 133;
                     }
 
                     TypedDataSets.dsPenEstPayInd.PenEstIndCalcRow estfIRow;
                     // Looked up by module and penalty only, as for the corporate table.
-                    estfIRow = _IC.QUAMERAPenEstPayInd.PenEstIndCalc.FindByModNoPenNo(this.ModNo, drCalc.PenNo);
+                    estfIRow = _IC.DMIPenEstPayInd.PenEstIndCalc.FindByModNoPenNo(this.ModNo, drCalc.PenNo);
                     if (estfIRow == null) {
                         return 129;
                     }
@@ -625,7 +625,7 @@ namespace InterestNet {
 
             // The interest table is checked only after every penalty passes. Its number must exist
             // in either the jurisdiction tables or the custom tables.
-            int intkey = _IC.QUAMERAModule.Module.FindByModNo(_modNo).IntNo;
+            int intkey = _IC.DMIModule.Module.FindByModNo(_modNo).IntNo;
 
             if (_ind.JurInt.DecIntTbls.FindByIntNo(intkey) == null && _ind.CustInt.DecIntTbls.FindByIntNo(intkey) == null) {
                 return 116;

@@ -489,6 +489,14 @@ namespace InterestNet
             return item.CompareTo(low) >= 0 && item.CompareTo(high) <= 0;
         }
 
+        /// <summary>
+        /// A month as two digits, for building yyyyMMdd dates: 3 gives "03", 11 gives "11".
+        /// </summary>
+        public static string MonthDigit(int month)
+        {
+            return month.ToString().PadLeft(2, '0');
+        }
+
         public static DateTime IntDateToDateTime(int intDate)
         {
             DateTime returnedDate;

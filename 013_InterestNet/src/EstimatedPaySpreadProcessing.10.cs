@@ -35,7 +35,7 @@ namespace InterestNet
             // installment periods leaves no stale amounts in the unused columns.
             foreach (Row rw in _estPayForm.sprPart4_Sheet1.Rows)
             {
-                _estPayForm.sprPart4_Sheet1.Rows[rw.Index].Height = gridrowheight;
+                _estPayForm.sprPart4_Sheet1.Rows[rw.Index].Height = (float)gridrowheight;
                 if (rw.Index > 0)
                 {
                     for (int i = 1; i < _estPayForm.sprPart4_Sheet1.Columns.Count; i++)

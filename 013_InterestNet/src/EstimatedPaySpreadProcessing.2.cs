@@ -32,7 +32,7 @@ namespace InterestNet
 
             if (!ReloadCurrent)
             {
-                if (_estPayForm.SaveEnabled && _estPayForm.CancelEnabled && _modNo != _lastModNo && (_IC.QUAMERAModule.Module.FindByModNo(_lastModNo) != null))
+                if (_estPayForm.SaveEnabled && _estPayForm.CancelEnabled && _modNo != _lastModNo && (_IC.DMIModule.Module.FindByModNo(_lastModNo) != null))
                 {
                     DialogResult result = QUAMERACustomMessageBox.QUAMERAMessageBox.Show(_IC.MainFrm, "Save changes in Estimated Tax Penalty data?",
                                                                                   "Unsaved Changes", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
@@ -48,18 +48,18 @@ namespace InterestNet
                         return false;
                     }
                 }
-                else if (_estPayForm.SaveEnabled && !_estPayForm.CancelEnabled && _modNo != _lastModNo && (_IC.QUAMERAModule.Module.FindByModNo(_lastModNo) != null))
+                else if (_estPayForm.SaveEnabled && !_estPayForm.CancelEnabled && _modNo != _lastModNo && (_IC.DMIModule.Module.FindByModNo(_lastModNo) != null))
                     CancelChanges(true);
             }
 
             // Works on a merged copy of the module's penalty summary rather than the shared table.
             _penaltySummary = new TypedDataSets.dsModule.PenaltySummaryDataTable();
-            _penaltySummary.Merge(_IC.QUAMERAModule.PenaltySummary);
+            _penaltySummary.Merge(_IC.DMIModule.PenaltySummary);
 
             _estPayForm.SaveEnabled = false;
             _estPayForm.CancelEnabled = false;
 
-            _module = _IC.QUAMERAModule.Module.FindByModNo(_modNo);
+            _module = _IC.DMIModule.Module.FindByModNo(_modNo);
             _tcList = _module.TCList;
 
             _penNo = DeterminPenaltyCode();
@@ -73,9 +73,9 @@ namespace InterestNet
 
                 if (_penNo == 101001)
                 {
-                    if (_IC.QUAMERAPenEstPayCorp != null)
+                    if (_IC.DMIPenEstPayCorp != null)
                     {
-                        foreach (DataTable t in _IC.QUAMERAPenEstPayCorp.Tables)
+                        foreach (DataTable t in _IC.DMIPenEstPayCorp.Tables)
                         {
                             foreach (DataRow r in t.Select("ModNo=" + _modNo.ToString()))
                             {
@@ -87,13 +87,13 @@ namespace InterestNet
                         // AcceptChanges removes the deleted rows outright instead of leaving them
                         // marked Deleted. They are therefore never saved as deletions, and a fresh
                         // default calculation is built below.
-                        _IC.QUAMERAPenEstPayCorp.AcceptChanges();
+                        _IC.DMIPenEstPayCorp.AcceptChanges();
                     }
 
                 }
-                else if (_IC.QUAMERAPenEstPayInd != null)
+                else if (_IC.DMIPenEstPayInd != null)
                 {
-                    foreach (DataTable t in _IC.QUAMERAPenEstPayInd.Tables)
+                    foreach (DataTable t in _IC.DMIPenEstPayInd.Tables)
                     {
                         foreach (DataRow r in t.Select("ModNo=" + _modNo.ToString()))
                         {
@@ -101,7 +101,7 @@ namespace InterestNet
                         }
                     }
 
-                    _IC.QUAMERAPenEstPayInd.AcceptChanges();
+                    _IC.DMIPenEstPayInd.AcceptChanges();
                 }
 
             }
@@ -143,8 +143,8 @@ namespace InterestNet
             // Build defaults when there is no summary row, or when the summary exists but the
             // calculation row for this penalty code (101001 corporate, 101002 individual) is
             // missing. Save is enabled because the defaults are new unsaved data.
-            if (_penalty == null || ((_IC.QUAMERAPenEstPayCorp != null && _IC.QUAMERAPenEstPayCorp.PenEstCorpCalc.FindByModNoPenNo(_modNo, _penNo) == null && _penNo == 101001) ||
-               (_IC.QUAMERAPenEstPayInd != null && _IC.QUAMERAPenEstPayInd.PenEstIndCalc.FindByModNoPenNo(_modNo, _penNo) == null && _penNo == 101002)))
+            if (_penalty == null || ((_IC.DMIPenEstPayCorp != null && _IC.DMIPenEstPayCorp.PenEstCorpCalc.FindByModNoPenNo(_modNo, _penNo) == null && _penNo == 101001) ||
+               (_IC.DMIPenEstPayInd != null && _IC.DMIPenEstPayInd.PenEstIndCalc.FindByModNoPenNo(_modNo, _penNo) == null && _penNo == 101002)))
             {
                 _estPayForm.SaveEnabled = true;
 
@@ -166,7 +166,7 @@ namespace InterestNet
             else
                 LoadPenaltyInd();
 
-            aky.Invoke();
+            processOnLoad.Invoke();
 
             return true;
             
@@ -174,12 +174,12 @@ namespace InterestNet
 
         public void LoadPenaltyCorp()
         {
-            _penEstCompCalc = _IC.QUAMERAPenEstPayCorp.PenEstCorpCalc.FindByModNoPenNo(_modNo, _penNo);
+            _penEstCompCalc = _IC.DMIPenEstPayCorp.PenEstCorpCalc.FindByModNoPenNo(_modNo, _penNo);
 
             // Removes stored rows whose transaction is no longer in the filtered transaction list
             // for this module. The same check repeats for each payment quarter (1 to 6), credits,
             // existing penalties and withholding.
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpFuel.Select("ModNo = " + _modNo.ToString()))
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpFuel.Select("ModNo = " + _modNo.ToString()))
             {
                 TypedDataSets.dsPenEstPayCorp.PenEstCorpFuelRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpFuelRow)r;
 
@@ -187,7 +187,7 @@ namespace InterestNet
                     rr.Delete();
             }
 
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=1"))
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=1"))
             {
                 TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow)r;
 
@@ -195,7 +195,7 @@ namespace InterestNet
                     rr.Delete();
             }
 
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=2"))
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=2"))
             {
                 TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow)r;
 
@@ -203,22 +203,14 @@ namespace InterestNet
                     rr.Delete();
             }
 
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=3"))
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=3"))
             {
                 TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow)r;
 
                 if (TxnFiltered.FindByModNoTxnNo(_modNo, rr.TxnNo) == null)
                     rr.Delete();
             }
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=4"))
-            {
-                TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow)r;
-
-                if (TxnFiltered.FindByModNoTxnNo(_modNo, rr.TxnNo) == null)
-                    rr.Delete();
-            }
-
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=5"))
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=4"))
             {
                 TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow)r;
 
@@ -226,7 +218,7 @@ namespace InterestNet
                     rr.Delete();
             }
 
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=6"))
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=5"))
             {
                 TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow)r;
 
@@ -234,7 +226,15 @@ namespace InterestNet
                     rr.Delete();
             }
 
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpCredElec.Select("ModNo = " + _modNo.ToString()))
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpPayments.Select("ModNo = " + _modNo.ToString() + " and Quarter=6"))
+            {
+                TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpPaymentsRow)r;
+
+                if (TxnFiltered.FindByModNoTxnNo(_modNo, rr.TxnNo) == null)
+                    rr.Delete();
+            }
+
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpCredElec.Select("ModNo = " + _modNo.ToString()))
             {
                 TypedDataSets.dsPenEstPayCorp.PenEstCorpCredElecRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpCredElecRow)r;
 
@@ -245,7 +245,7 @@ namespace InterestNet
             // This pruning also keeps the existing-penalty sum below safe: every
             // PenEstCorpExistPen row left for this module has a matching TxnFiltered row, so the
             // lookup at the sum never returns null for these rows.
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpExistPen.Select("ModNo = " + _modNo.ToString()))
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpExistPen.Select("ModNo = " + _modNo.ToString()))
             {
                 TypedDataSets.dsPenEstPayCorp.PenEstCorpExistPenRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpExistPenRow)r;
 
@@ -253,7 +253,7 @@ namespace InterestNet
                     rr.Delete();
             }
 
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpWith.Select("ModNo = " + _modNo.ToString()))
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpWith.Select("ModNo = " + _modNo.ToString()))
             {
                 TypedDataSets.dsPenEstPayCorp.PenEstCorpWithRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpWithRow)r;
 
@@ -424,7 +424,7 @@ namespace InterestNet
             else
                 _modOpt.ScheduleAEnabled = false;
 
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpFuel.Select("ModNo=" + _modNo.ToString()))
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpFuel.Select("ModNo=" + _modNo.ToString()))
             {
                 TypedDataSets.dsPenEstPayCorp.PenEstCorpFuelRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpFuelRow)r;
 
@@ -434,7 +434,7 @@ namespace InterestNet
 
             penexist.Clear();
 
-            foreach (DataRow r in _IC.QUAMERAPenEstPayCorp.PenEstCorpExistPen.Select("ModNo=" + _modNo.ToString()))
+            foreach (DataRow r in _IC.DMIPenEstPayCorp.PenEstCorpExistPen.Select("ModNo=" + _modNo.ToString()))
             {
                 TypedDataSets.dsPenEstPayCorp.PenEstCorpExistPenRow rr = (TypedDataSets.dsPenEstPayCorp.PenEstCorpExistPenRow)r;
                 penexist.Add(rr.TxnNo);

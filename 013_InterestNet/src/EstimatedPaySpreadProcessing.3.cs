@@ -6,6 +6,7 @@ using System;
 using System.Data;
 using System.Globalization;
 using System.Windows.Forms;
+using TypedDataSets;
 
 namespace InterestNet
 {

@@ -8,6 +8,7 @@ namespace InterestNet
     using System.Data;
     using System.Globalization;
     using System.Windows.Forms;
+    using TypedDataSets;
 
     public sealed partial class EstimatedPaySpreadProcessing
     {

@@ -342,12 +342,12 @@ namespace InterestNet
 			// This first looks for the prior year's module with the same description. If none is
 			// found, it retries without ModDesc and takes the first match. ModDesc has its quotes
 			// doubled because it is placed inside a DataTable filter string.
-			if (_IC.QUAMERAModule.Module.Select("IDNo='" + _module.IDNo + "' and TaxType = " + _module.TaxType + " and TaxYear = " + (_module.TaxYear - 1) + " and TaxMonth = " + _module.TaxMonth + " and ModDesc='" + _module.ModDesc.Replace("'", "''") + "'").Length > 0)
-				prevMod = (dsModule.ModuleRow)(_IC.QUAMERAModule.Module.Select("IDNo='" + _module.IDNo + "' and TaxType = " + _module.TaxType + " and TaxYear = " + (_module.TaxYear - 1) + " and TaxMonth = " + _module.TaxMonth + " and ModDesc='" + _module.ModDesc.Replace("'", "''") + "'")[0]);
+			if (_IC.DMIModule.Module.Select("IDNo='" + _module.IDNo + "' and TaxType = " + _module.TaxType + " and TaxYear = " + (_module.TaxYear - 1) + " and TaxMonth = " + _module.TaxMonth + " and ModDesc='" + _module.ModDesc.Replace("'", "''") + "'").Length > 0)
+				prevMod = (dsModule.ModuleRow)(_IC.DMIModule.Module.Select("IDNo='" + _module.IDNo + "' and TaxType = " + _module.TaxType + " and TaxYear = " + (_module.TaxYear - 1) + " and TaxMonth = " + _module.TaxMonth + " and ModDesc='" + _module.ModDesc.Replace("'", "''") + "'")[0]);
 			if (prevMod == null)
 			{
-					if (_IC.QUAMERAModule.Module.Select("IDNo='" + _module.IDNo + "' and TaxType = " + _module.TaxType + " and TaxYear = " + (_module.TaxYear - 1) + " and TaxMonth = " + _module.TaxMonth).Length > 0)
-						prevMod = (dsModule.ModuleRow)(_IC.QUAMERAModule.Module.Select("IDNo='" + _module.IDNo + "' and TaxType = " + _module.TaxType + " and TaxYear = " + (_module.TaxYear - 1) + " and TaxMonth = " + _module.TaxMonth)[0]);
+					if (_IC.DMIModule.Module.Select("IDNo='" + _module.IDNo + "' and TaxType = " + _module.TaxType + " and TaxYear = " + (_module.TaxYear - 1) + " and TaxMonth = " + _module.TaxMonth).Length > 0)
+						prevMod = (dsModule.ModuleRow)(_IC.DMIModule.Module.Select("IDNo='" + _module.IDNo + "' and TaxType = " + _module.TaxType + " and TaxYear = " + (_module.TaxYear - 1) + " and TaxMonth = " + _module.TaxMonth)[0]);
 			}
 
 			if (!(prevMod == null))
@@ -357,12 +357,12 @@ namespace InterestNet
 				TypedDataSets.dsModule.TranscriptRow txn;
 				TypedDataSets.dsModule.TranscriptRow txz;
 
-				foreach (DataRow drFuel in _IC.QUAMERAModule.Transcript.Select("ModNo = " + prevMod.ModNo + " and TranCD = 150 and Excluded = 0"))
+				foreach (DataRow drFuel in _IC.DMIModule.Transcript.Select("ModNo = " + prevMod.ModNo + " and TranCD = 150 and Excluded = 0"))
 				{
 					txn = (TypedDataSets.dsModule.TranscriptRow)drFuel;
 					priorTaxTxns = priorTaxTxns + txn.TxnAMT;
 				}
-				foreach (DataRow drFuel in _IC.QUAMERAModule.Transcript.Select("ModNo = " + prevMod.ModNo + " and TranCD = 766 and Excluded = 0"))
+				foreach (DataRow drFuel in _IC.DMIModule.Transcript.Select("ModNo = " + prevMod.ModNo + " and TranCD = 766 and Excluded = 0"))
 				{
 					txz = (TypedDataSets.dsModule.TranscriptRow)drFuel;
 					priorTaxAssess = priorTaxAssess + txz.TxnAMT;
@@ -378,8 +378,8 @@ namespace InterestNet
 
 		private void SetDefualPenaltyCorp()
 		{
-			if (_IC.QUAMERAPenEstPayCorp == null)
-				_IC.QUAMERAPenEstPayCorp = new TypedDataSets.dsPenEstPayCorp();
+			if (_IC.DMIPenEstPayCorp == null)
+				_IC.DMIPenEstPayCorp = new TypedDataSets.dsPenEstPayCorp();
 
 			// First, find Fuel excise taxes and place into table if needed
 			TypedDataSets.dsModule.TranscriptRow txn1;
@@ -390,17 +390,17 @@ namespace InterestNet
 				txn1 = (TypedDataSets.dsModule.TranscriptRow)dr;
 
 				// A 766 transaction is added as a fuel row only when neither the 6239 nor the 5076
-				// value is "253" for it. A null QUAMERAProc means neither check can hold, so the
+				// value is "253" for it. A null DMIProc means neither check can hold, so the
 				// row is added.
-				if (_IC.QUAMERAProc == null || _IC.QUAMERAProc.TranVal.FindByModNoTxnNoValCDsValue(_modNo, txn1.TxnNo, 6239, "253") == null)
+				if (_IC.DMIProc == null || _IC.DMIProc.TranVal.FindByModNoTxnNoValCDsValue(_modNo, txn1.TxnNo, 6239, "253") == null)
 				{
-					if (_IC.QUAMERAProc == null || _IC.QUAMERAProc.TranVal.FindByModNoTxnNoValCDsValue(_modNo, txn1.TxnNo, 5076, "253") == null)
+					if (_IC.DMIProc == null || _IC.DMIProc.TranVal.FindByModNoTxnNoValCDsValue(_modNo, txn1.TxnNo, 5076, "253") == null)
 					{
 						// The fuel row is checked here first so that running this again does not
 						// add the same ModNo/TxnNo twice.
-						if (IC.QUAMERAPenEstPayCorp.PenEstCorpFuel.FindByModNoTxnNo(_modNo, txn1.TxnNo) == null)
+						if (IC.DMIPenEstPayCorp.PenEstCorpFuel.FindByModNoTxnNo(_modNo, txn1.TxnNo) == null)
 						{
-							_IC.QUAMERAPenEstPayCorp.PenEstCorpFuel.AddPenEstCorpFuelRow(_modNo, txn1.TxnNo);
+							_IC.DMIPenEstPayCorp.PenEstCorpFuel.AddPenEstCorpFuelRow(_modNo, txn1.TxnNo);
 						}
 					}
 				}
@@ -447,27 +447,27 @@ namespace InterestNet
 					// payments.
 					if (Convert.ToBoolean(DataUtil.Between<DateTime>(DataUtil.IntDateToDateTime(txn.TxnDT), DateTime.Parse("01/01/1954", System.Globalization.CultureInfo.InvariantCulture), _calcInstDate1.AddDays(7.0))))
 					{
-						_IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 1, txn.TxnNo);
+						_IC.DMIPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 1, txn.TxnNo);
 					}
 					else if (DataUtil.Between<DateTime>(DataUtil.IntDateToDateTime(txn.TxnDT), _defper == 2 ? _calcInstDate6.AddDays(8.0) : _calcInstDate1.AddDays(8.0), _calcInstDate2.AddDays(7.0)))
 					{
-						_IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 2, txn.TxnNo);
+						_IC.DMIPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 2, txn.TxnNo);
 					}
 					else if (DataUtil.Between<DateTime>(DataUtil.IntDateToDateTime(txn.TxnDT), _defper == 3 ? _calcInstDate6.AddDays(8.0) : _calcInstDate2.AddDays(8.0), _calcInstDate3.AddDays(7.0)))
 					{
-						_IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 3, txn.TxnNo);
+						_IC.DMIPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 3, txn.TxnNo);
 					}
 					else if (DataUtil.Between<DateTime>(DataUtil.IntDateToDateTime(txn.TxnDT), _defper == 4 ? _calcInstDate6.AddDays(8.0) : _calcInstDate3.AddDays(8.0), _calcInstDate4.AddDays(7.0)))
 					{
-						_IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 4, txn.TxnNo);
+						_IC.DMIPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 4, txn.TxnNo);
 					}
 					else if (DataUtil.Between<DateTime>(DataUtil.IntDateToDateTime(txn.TxnDT), _calcInstDate4.AddDays(8.0), _returnDue))
 					{
-						_IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 5, txn.TxnNo);
+						_IC.DMIPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 5, txn.TxnNo);
 					}
 					else if (DataUtil.Between<DateTime>(DataUtil.IntDateToDateTime(txn.TxnDT), _defper == 2 ? _calcInstDate1.AddDays(8.0) : _defper == 3 ? _calcInstDate2.AddDays(8.0) : _defper == 4 ? _calcInstDate3.AddDays(8.0) : _defper == 5 ? (_calcInstDate4.AddDays(8.0)) : DateTime.MinValue, _calcInstDate6.AddDays(7.0)))
 					{
-						_IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 6, txn.TxnNo);
+						_IC.DMIPenEstPayCorp.PenEstCorpPayments.AddPenEstCorpPaymentsRow(_modNo, 6, txn.TxnNo);
 					}
 				}
 			}
@@ -476,16 +476,16 @@ namespace InterestNet
 			foreach (DataRow drCred in TxnFiltered.Select("ModNo =" + _modNo + " and TranCD in (710,716) and Excluded=0", ""))
 			{
 				txz = (TypedDataSets.dsModule.TranscriptRow)drCred;
-				_IC.QUAMERAPenEstPayCorp.PenEstCorpCredElec.AddPenEstCorpCredElecRow(_modNo, txz.TxnNo);
+				_IC.DMIPenEstPayCorp.PenEstCorpCredElec.AddPenEstCorpCredElecRow(_modNo, txz.TxnNo);
 			}
 
 			TypedDataSets.dsModule.TranscriptRow txx;
 			foreach (DataRow drWith in TxnFiltered.Select("ModNo =" + _modNo + " and TranCD in (806) and Excluded=0", ""))
 			{
 				txx = (TypedDataSets.dsModule.TranscriptRow)drWith;
-				if (_IC.QUAMERAPenEstPayCorp.PenEstCorpWith.FindByModNoTxnNo(_modNo, txx.TxnNo) == null)
+				if (_IC.DMIPenEstPayCorp.PenEstCorpWith.FindByModNoTxnNo(_modNo, txx.TxnNo) == null)
 				{
-					_IC.QUAMERAPenEstPayCorp.PenEstCorpWith.AddPenEstCorpWithRow(_modNo, txx.TxnNo);
+					_IC.DMIPenEstPayCorp.PenEstCorpWith.AddPenEstCorpWithRow(_modNo, txx.TxnNo);
 				}
 			}
 
@@ -494,7 +494,7 @@ namespace InterestNet
 			// only the first 5000 row in RefNo order counts.
 			if (_tcList == 0)
 			{
-				foreach (DataRow Lbx in _IC.QUAMERAModule.Transcript.Select("TranCD=150 and Excluded=0 and ModNo=" + _modNo))
+				foreach (DataRow Lbx in _IC.DMIModule.Transcript.Select("TranCD=150 and Excluded=0 and ModNo=" + _modNo))
 				{
 					TypedDataSets.dsModule.TranscriptRow txc = (TypedDataSets.dsModule.TranscriptRow)Lbx;
 					taxAmt = taxAmt + txc.TxnAMT;
@@ -513,7 +513,7 @@ namespace InterestNet
 				}
 			}
 			// Fourth, set values for corp
-			TypedDataSets.dsPenEstPayCorp.PenEstCorpCalcRow pec = _IC.QUAMERAPenEstPayCorp.PenEstCorpCalc.NewPenEstCorpCalcRow();
+			TypedDataSets.dsPenEstPayCorp.PenEstCorpCalcRow pec = _IC.DMIPenEstPayCorp.PenEstCorpCalc.NewPenEstCorpCalcRow();
 
 			pec.ModNo = _modNo;
 			pec.PenNo = 101001;
@@ -525,7 +525,7 @@ namespace InterestNet
 			pec.InstDueDT4 = DataUtil.DateTimeToIntDate(_calcInstDate4);
 			pec.InstDueDT6 = DataUtil.DateTimeToIntDate(_calcInstDate6);
 			pec.FormYR = _formYear;
-			_IC.QUAMERAPenEstPayCorp.PenEstCorpCalc.AddPenEstCorpCalcRow(pec);
+			_IC.DMIPenEstPayCorp.PenEstCorpCalc.AddPenEstCorpCalcRow(pec);
 
 
 			TypedDataSets.dsModule.PenaltySummaryRow psRow;

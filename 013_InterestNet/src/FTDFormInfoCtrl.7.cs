@@ -1009,14 +1009,14 @@ namespace InterestNet
 		private void btnSave_Click(object sender, EventArgs e)
 		{
 			UpdateDMIPenFTD();
-			aie();
-			aig(null);
+			SaveFormInfo();
+			Close(null);
 		}
 
 		private void btnCancel_Click(object sender, EventArgs e)
 		{
 			CancelChangeDMIPenFTD();
-			aig(null);
+			Close(null);
 		}
 
 		/// <summary>
@@ -1029,9 +1029,9 @@ namespace InterestNet
 		{
 			Point position = Cursor.Position;
 			Control control = null;
-			if (aid != null)
+			if (findOpt != null)
 			{
-				control = aid(position);
+				control = findOpt(position);
 			}
 			if (btnSave.Enabled)
 			{
@@ -1040,18 +1040,18 @@ namespace InterestNet
 				if (dialogResult == DialogResult.Yes)
 				{
 					UpdateDMIPenFTD();
-					aie();
-					aig(control);
+					SaveFormInfo();
+					Close(control);
 				}
 				else if (dialogResult == DialogResult.No)
 				{
 					_dataChanged = false;
 					CancelChangeDMIPenFTD();
-					aig(control);
+					Close(control);
 				}
 				else
 				{
-					aif(infoCtrl);
+					CancelExit(infoCtrl);
 					e.Cancel = true;
 					if (_IC.ParentFailureToDeposit != null)
 					{

@@ -116,7 +116,7 @@ namespace InterestNet
                             mySetReportRun.ReportTitle = "Transaction Compare Results ";
                             mySetReportRun.ReportFileName = _ind.Root + "\\rpt_compare.rpt";
                             mySetReportRun.ReportOutPanel = null;
-                            mySetReportRun.SetCopyRight = ReportCopyright.dmi;
+                            mySetReportRun.SetCopyRight = ReportCopyright.TranCompare;
                             mySetReportRun.RunReport();
                         }
                         mySetReportRun.Dispose();
@@ -157,7 +157,7 @@ namespace InterestNet
                             mySetReportRun.ReportTitle = "Transaction Compare Results ";
                             mySetReportRun.ReportFileName = _ind.Root + "\\rpt_compare.rpt";
                             mySetReportRun.ReportOutPanel = null;
-                            mySetReportRun.SetCopyRight = ReportCopyright.dmi;
+                            mySetReportRun.SetCopyRight = ReportCopyright.TranCompare;
                             mySetReportRun.RunReport();
                         }
                         mySetReportRun.Dispose();
@@ -336,7 +336,7 @@ namespace InterestNet
             mySetReportRun.ReportFileName = _ind.Root + "\\rpt_transearch.rpt";
             mySetReportRun.ReportOutPanel = null;
             mySetReportRun.HDR1 = Path.GetFileName(_IC.CurrentDataFile.FilePath);
-            mySetReportRun.SetCopyRight = ReportCopyright.sm2;
+            mySetReportRun.SetCopyRight = ReportCopyright.TranSearch;
             mySetReportRun.HDR2 = _IC.SearchParameters.Amount.ToString("#,#.00") +
                 (DataUtil.CompareDoubles(_IC.SearchParameters.Variance, 0) ? "" : "    Within " + _IC.SearchParameters.Variance.ToString("#,#.00")) + "";
             mySetReportRun.HDR3 = _IC.SearchParameters.AllTranCodes ? "" : "** Limited to Specific Transaction Codes";

@@ -612,7 +612,7 @@ namespace InterestNet
                 // tran type 80.
                 if (tranCode != null && module.GattOn == (int)CalcOnSw.On && module.GattMeth == 1 && tranCode.TranType != 80)
                 {
-                    if (tranCode.GATTWD == 1 || tranCode.GATTWD == (int)GattWD.Payments)
+                    if (tranCode.GATTWD == 1 || tranCode.GATTWD == (int)GattRedType.Both)
                     {
                         txnRow.TranType = (int)TranType.Payment;
                     }

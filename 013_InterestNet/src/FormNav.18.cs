@@ -281,7 +281,7 @@ namespace InterestNet
                 calc.RunComps(ref modsToCompute, true);
                 // On failure the flags force a recompute and disable posting. The results shown
                 // from an earlier run are left as they were.
-                if (calc.Success != Status.Success)
+                if (calc.Success != 0)
                 {
                     _IC.MultiModuleProcessing.RequireCompute = true;
                     _IC.MultiModuleProcessing.PostEnable = false;

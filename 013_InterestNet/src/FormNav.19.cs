@@ -45,6 +45,11 @@ namespace InterestNet
 			else
 			{
 				InitControlObjects();	
+				// The automatic update check waits in the background until a file is loaded and
+				// then reports through MainformMenu_autoCheck.
+				_AutoUpdate = new AutoUpdateProcessing(_IC);
+				_AutoUpdate.autoCheck += MainformMenu_autoCheck;
+				_AutoUpdate.CheckForUpdateAuto();
 				string splashText = "";
 				SplashCallBack.CallBack("Loading Global Objects", out splashText);
 			}

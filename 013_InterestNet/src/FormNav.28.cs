@@ -509,7 +509,7 @@ namespace InterestNet
 
                             // The filter string is built by concatenating the integer
                             // SelectedModNo, for example "ModNo = 12".
-                            if (!((this._IC.DMIProc != null)) || !(((ModVal)this._IC.DMIProc.ModVal).Select("ModNo = " + this._IC.ModuleSelection.SelectedModNo).Length > 0))
+                            if (!((this._IC.DMIProc != null)) || !(((dsProc.ModValDataTable)this._IC.DMIProc.ModVal).Select("ModNo = " + this._IC.ModuleSelection.SelectedModNo).Length > 0))
                             {
                                 DMICustomMessageBox.DMIMessageBox.Show(this._IC.MainFrm, "Processing Information does not exists for the current selected module.  Call Support if this appears to be a problem.","No Processing Information Available", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                 return;
@@ -892,7 +892,7 @@ namespace InterestNet
                             {
                                 foundTransInProc = false;
                             }
-                            else if (((TranVal)this._IC.DMIProc.TranVal).Select("ModNo = " + this._IC.ModuleSelection.SelectedModNo + " and TxnNo =" + this._IC.SingleModule.CurrentTxnNo).Length == 0)
+                            else if (((dsProc.TranValDataTable)this._IC.DMIProc.TranVal).Select("ModNo = " + this._IC.ModuleSelection.SelectedModNo + " and TxnNo =" + this._IC.SingleModule.CurrentTxnNo).Length == 0)
                             {
                                 foundTransInProc = false;
                             }

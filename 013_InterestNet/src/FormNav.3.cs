@@ -289,7 +289,7 @@ namespace InterestNet
             // The merge must happen before the PenFraudCalc select below, so the On flags edited
             // on screen are used.
             _IC.DMIPenFraud.Merge(_IC.AccRSelectPenalty._arp.PenaltyFraud.PenFraudCalc);
-            DateTime dtb = _IC.AccRPenaltyDetail.ReturnDue.IntDateToDateTime();
+            DateTime dtb = DataUtil.IntDateToDateTime(_IC.AccRPenaltyDetail.ReturnDue);
             PenaltySystemData.PenSuggestDataTable dtSuggest = new PenaltySystemData.PenSuggestDataTable();
             PenaltySystemData.PenCurrentDataTable dtCurrent = new PenaltySystemData.PenCurrentDataTable();
             PenaltySystemData.CalcNosDataTable dtCalc = new PenaltySystemData.CalcNosDataTable();
@@ -416,14 +416,14 @@ namespace InterestNet
                         // PadLeft right-aligns codes to five characters, e.g. "240" becomes "
                         // 240". Codes of five or more characters are unchanged.
                         wr.TranCode = res.icode.ToString().PadLeft(5, ' ');
-                        wr.TranDate = res.pen_date.IntDateToDateTime();
+                        wr.TranDate = DataUtil.IntDateToDateTime(res.pen_date);
                         wr.TranAmount = (double)res.pen_amt;
                         // A date of 0 means no date, so the column is left unset rather than
                         // converted.
                         if (res.susp_date > 0)
-                            wr.SuspDate = res.susp_date.IntDateToDateTime();                        
+                            wr.SuspDate = DataUtil.IntDateToDateTime(res.susp_date);                        
                         if (res.adj_date > 0)
-                            wr.AdjDate = res.adj_date.IntDateToDateTime();
+                            wr.AdjDate = DataUtil.IntDateToDateTime(res.adj_date);
                         dtSuggest.AddPenSuggestRow(wr);
                     }
                     int cnt = 0;
@@ -436,12 +436,12 @@ namespace InterestNet
                         TypedDataSets.dsModule.TranscriptRow ptr = _IC.DMIModule.Transcript.FindByModNoTxnNo(ModNo, rwe.TxnNo);
                         PenaltySystemData.PenCurrentRow wr = dtCurrent.NewPenCurrentRow();
                         wr.TranCode = ptr.TranCD.ToString().PadLeft(5, ' ');
-                        wr.TranDate = ptr.TxnDT.IntDateToDateTime();
+                        wr.TranDate = DataUtil.IntDateToDateTime(ptr.TxnDT);
                         wr.TranAmount = ptr.TxnAMT;
                         if (ptr.SuspDT > 0)
-                            wr.SuspDate = ptr.SuspDT.IntDateToDateTime();
+                            wr.SuspDate = DataUtil.IntDateToDateTime(ptr.SuspDT);
                         if (ptr.AdjDT > 0)
-                            wr.AdjDate = ptr.AdjDT.IntDateToDateTime();
+                            wr.AdjDate = DataUtil.IntDateToDateTime(ptr.AdjDT);
                         dtCurrent.AddPenCurrentRow(wr);
                         dtrTot += ptr.TxnAMT;
                         cnt++;

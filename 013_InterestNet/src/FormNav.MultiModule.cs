@@ -12,7 +12,7 @@ namespace InterestNet
             // If another user changed the file, the data is reloaded, a recompute is required and
             // the method returns false without switching views. Callers should read false as
             // "nothing was shown".
-            modData = this.CheckAndReloaddsQUAMERAModuleAndGeneral();
+            modData = this.CheckAndReloaddsDMIModuleAndGeneral();
 
             if (modData == true)
             {
@@ -91,7 +91,7 @@ namespace InterestNet
 
             // This is an inner join, so only modules that have a NetMods row are listed. A module
             // with no NetMods row is left out.
-            var joinedResult = from modrow in _IC.QUAMERAModule.Module
+            var joinedResult = from modrow in _IC.DMIModule.Module
                                join netmodrow in _ind.INLocalRW.NetMods on modrow.ModNo equals netmodrow.ModNo
                                select new { modrow, netmodrow };
 
@@ -196,7 +196,7 @@ namespace InterestNet
                 _ind.INLocalRW = (TypedDataSets.dsLocalRW)iDataSet;
             }
             // FileInfo must hold at least one row, because indexing an empty table throws.
-            TypedDataSets.dsGeneral.FileInfoRow FIR = _IC.QUAMERAGeneral.FileInfo[0];
+            TypedDataSets.dsGeneral.FileInfoRow FIR = _IC.DMIGeneral.FileInfo[0];
             if (FIR != null)
             {
                 // The date is assigned only when it differs, so an unchanged date adds no edit for
@@ -206,11 +206,11 @@ namespace InterestNet
                     FIR.RunToNet = _IC.MultiModuleProcessing.RunToDate;
                 }
 
-                if (_IC.QUAMERAGeneral.FileInfo.GetChanges() != null)
+                if (_IC.DMIGeneral.FileInfo.GetChanges() != null)
                 {
                     // The same dataset is passed for both parameters.
-                    System.Data.DataSet DS = _IC.QUAMERAGeneral;
-                    System.Data.DataSet DS2 = _IC.QUAMERAGeneral;
+                    System.Data.DataSet DS = _IC.DMIGeneral;
+                    System.Data.DataSet DS2 = _IC.DMIGeneral;
                     int iRtn = DataVdb.vdbDataLayer.SaveDataChanges(_IC.CurrentDataFile.FilePath, ref DS, ref DS2);
 
                     if (iRtn != 0)
@@ -294,10 +294,10 @@ namespace InterestNet
                 _IC.RestrictedModuleRng.Visible = true;
                 _IC.RestrictedModuleRng.Dock = System.Windows.Forms.DockStyle.Fill;
                 _IC.RestrictedModuleRng.SelJur = _IC.MultiModuleSelection.SelectedJurisdiction;
-                // The control works on copies. Edits stay out of QUAMERAModule until
+                // The control works on copies. Edits stay out of DMIModule until
                 // RestrictedModuleRng_SaveModuleRestrictions merges them.
-                _IC.RestrictedModuleRng.Modules = (TypedDataSets.dsModule.ModuleDataTable)_IC.QUAMERAModule.Module.Copy();
-                _IC.RestrictedModuleRng.RestrictedModRng = (TypedDataSets.dsModule.RestrictedModRngDataTable)_IC.QUAMERAModule.RestrictedModRng.Copy();
+                _IC.RestrictedModuleRng.Modules = (TypedDataSets.dsModule.ModuleDataTable)_IC.DMIModule.Module.Copy();
+                _IC.RestrictedModuleRng.RestrictedModRng = (TypedDataSets.dsModule.RestrictedModRngDataTable)_IC.DMIModule.RestrictedModRng.Copy();
                 _IC.RestrictedModuleRng.LoadControls(_IC);
                 this.currentMidTopCtrl = _IC.RestrictedModuleRng;
                 result = true;
@@ -360,9 +360,9 @@ namespace InterestNet
             {
                 // Edited restrictions are merged into the shared module dataset before the file is
                 // saved, so the saved file includes them.
-                _IC.QUAMERAModule.RestrictedModRng.Merge(_IC.RestrictedModuleRng.RestrictedModRng);
-                System.Data.DataSet DS = _IC.QUAMERAModule;
-                System.Data.DataSet DS2 = _IC.QUAMERAGeneral;
+                _IC.DMIModule.RestrictedModRng.Merge(_IC.RestrictedModuleRng.RestrictedModRng);
+                System.Data.DataSet DS = _IC.DMIModule;
+                System.Data.DataSet DS2 = _IC.DMIGeneral;
                 int iRtn = DataVdb.vdbDataLayer.SaveDataChanges(_IC.CurrentDataFile.FilePath, ref DS, ref DS2);
                 if (iRtn != 0)
                 {
@@ -412,13 +412,13 @@ namespace InterestNet
         }
 
         /// <summary>
-        /// Reloading fresh copies from QUAMERAModule discards every edit made since the last save.
+        /// Reloading fresh copies from DMIModule discards every edit made since the last save.
         /// </summary>
         private void RestrictedModuleRng_CancelModuleRestrictions(bool leave)
         {
             _IC.RestrictedModuleRng.SelJur = _IC.MultiModuleSelection.SelectedJurisdiction;
-            _IC.RestrictedModuleRng.Modules = (TypedDataSets.dsModule.ModuleDataTable)_IC.QUAMERAModule.Module.Copy();
-            _IC.RestrictedModuleRng.RestrictedModRng = (TypedDataSets.dsModule.RestrictedModRngDataTable)_IC.QUAMERAModule.RestrictedModRng.Copy();
+            _IC.RestrictedModuleRng.Modules = (TypedDataSets.dsModule.ModuleDataTable)_IC.DMIModule.Module.Copy();
+            _IC.RestrictedModuleRng.RestrictedModRng = (TypedDataSets.dsModule.RestrictedModRngDataTable)_IC.DMIModule.RestrictedModRng.Copy();
             _IC.RestrictedModuleRng.LoadControls(_IC);
 
             if (leave)
@@ -480,7 +480,7 @@ namespace InterestNet
                     if (_ind.INLocalRW.NetMods.Count > 0 && _ind.INLocalRW.NetMods.Select("Identifier=" + _IC.CurrentFileID.ToString()).Length > 0)
                         rptRow.ModNo = (int)_ind.INLocalRW.NetMods.Select("Identifier=" + _IC.CurrentFileID.ToString())[0]["ModNo"];
                     else
-                        rptRow.ModNo = _IC.QUAMERAModule.Module[0].ModNo;
+                        rptRow.ModNo = _IC.DMIModule.Module[0].ModNo;
                 }
                 // A new SetReportRun is created per report. ViewDialogOnce carries forward from
                 // the previous report, so the view dialog choice persists across the batch.

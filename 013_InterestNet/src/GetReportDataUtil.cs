@@ -1027,8 +1027,8 @@ namespace InterestNet
             hotenabled = false;
             gattenabled = false;
 
-            var IntNo = _IC.QUAMERAModule.Module.FindByModNo(_modNo).IntNo;
-            var jurCD = _IC.QUAMERAModule.Module.FindByModNo(_modNo).JurCD;
+            var IntNo = _IC.DMIModule.Module.FindByModNo(_modNo).IntNo;
+            var jurCD = _IC.DMIModule.Module.FindByModNo(_modNo).JurCD;
 
             // A custom interest table with this number takes precedence over the jurisdiction
             // table of the same number. Each flag is on when the table's header text for that
@@ -1044,20 +1044,20 @@ namespace InterestNet
                 gattenabled = _ind.JurInt.DecIntTbls.FindByIntNo(IntNo).HdrGATT.Length > 0;
             }
 
-            var taxType = _IC.QUAMERAModule.Module.FindByModNo(_modNo).TaxType;
-            var modStatus = _IC.QUAMERAModule.Module.FindByModNo(_modNo).ModStatus;
-            var gattMeth = _IC.QUAMERAModule.Module.FindByModNo(_modNo).GattMeth;
-            var hotMeth = _IC.QUAMERAModule.Module.FindByModNo(_modNo).HotMeth;
-            var hotResetMeth = _IC.QUAMERAModule.Module.FindByModNo(_modNo).ResetHot;
-            var hotDate = _IC.QUAMERAModule.Module.FindByModNo(_modNo).Hot2DT;
-            var txnSOL = _IC.QUAMERAModule.Module.FindByModNo(_modNo).TxnSOL;
-            var MaskedTin = DataUtil.MaskTin(_IC.QUAMERAModule.Module.FindByModNo(_modNo).IDNo);
+            var taxType = _IC.DMIModule.Module.FindByModNo(_modNo).TaxType;
+            var modStatus = _IC.DMIModule.Module.FindByModNo(_modNo).ModStatus;
+            var gattMeth = _IC.DMIModule.Module.FindByModNo(_modNo).GattMeth;
+            var hotMeth = _IC.DMIModule.Module.FindByModNo(_modNo).HotMeth;
+            var hotResetMeth = _IC.DMIModule.Module.FindByModNo(_modNo).ResetHot;
+            var hotDate = _IC.DMIModule.Module.FindByModNo(_modNo).Hot2DT;
+            var txnSOL = _IC.DMIModule.Module.FindByModNo(_modNo).TxnSOL;
+            var MaskedTin = DataUtil.MaskTin(_IC.DMIModule.Module.FindByModNo(_modNo).IDNo);
             var sJurAbbr = _ind.JurInt.JurisDef.FindByJurCD(_jurCD).Abbr;
-            var MaskedTpName = DataUtil.MaskTPName(_IC.QUAMERAModule.TIN.FindByIDNo(_IC.QUAMERAModule.Module.FindByModNo(_modNo).IDNo).TPName);
+            var MaskedTpName = DataUtil.MaskTPName(_IC.DMIModule.TIN.FindByIDNo(_IC.DMIModule.Module.FindByModNo(_modNo).IDNo).TPName);
             // The tax year is padded to four digits and the month to two, so year 5 and month 3
             // give "0005/03".
-            var Taxperiod = _IC.QUAMERAModule.Module.FindByModNo(_modNo).TaxYear.ToString().PadLeft(4, '0') + "/" + _IC.QUAMERAModule.Module.FindByModNo(_modNo).TaxMonth.ToString().PadLeft(2, '0');
-            var ModDesc = _IC.QUAMERAModule.Module.FindByModNo(_modNo).ModDesc;
+            var Taxperiod = _IC.DMIModule.Module.FindByModNo(_modNo).TaxYear.ToString().PadLeft(4, '0') + "/" + _IC.DMIModule.Module.FindByModNo(_modNo).TaxMonth.ToString().PadLeft(2, '0');
+            var ModDesc = _IC.DMIModule.Module.FindByModNo(_modNo).ModDesc;
             _rf.Hdr2 = sJurAbbr + " - " + MaskedTin + " " + MaskedTpName;
             // The module description is added after " - " only when it is non-empty.
             _rf.Hdr3 = _ind.StaticINData.TaxType.FindByTaxType(taxType).sDesc + (ModDesc.Length> 0 ? " - " + ModDesc  : "") +  " Tax Period: " + Taxperiod;
@@ -1111,9 +1111,9 @@ namespace InterestNet
             var sJurAbbr = _ind.JurInt.JurisDef.FindByJurCD(_jurCD).Abbr;
             // The taxpayer name is looked up in the main TIN table using the QuickCalc module's ID
             // number, so that number must also exist there.
-            var MaskedTpName = DataUtil.MaskTPName(_IC.QUAMERAModule.TIN.FindByIDNo(_IC.QuickCalc.QCModule.FindByModNo(_modNo).IDNo).TPName);
-            var Taxperiod = _IC.QuickCalc.QCModule.FindByModNo(_modNo).TaxYear.ToString().PadLeft(4, '0') + "/" + _IC.QUAMERAModule.Module.FindByModNo(_modNo).TaxMonth.ToString().PadLeft(2, '0');
-            var ModDesc = _IC.QUAMERAModule.Module.FindByModNo(_modNo).ModDesc;
+            var MaskedTpName = DataUtil.MaskTPName(_IC.DMIModule.TIN.FindByIDNo(_IC.QuickCalc.QCModule.FindByModNo(_modNo).IDNo).TPName);
+            var Taxperiod = _IC.QuickCalc.QCModule.FindByModNo(_modNo).TaxYear.ToString().PadLeft(4, '0') + "/" + _IC.DMIModule.Module.FindByModNo(_modNo).TaxMonth.ToString().PadLeft(2, '0');
+            var ModDesc = _IC.DMIModule.Module.FindByModNo(_modNo).ModDesc;
             _rf.Hdr2 = sJurAbbr + " - " + MaskedTin + " " + MaskedTpName;
             _rf.Hdr3 = _ind.StaticINData.TaxType.FindByTaxType(taxType).sDesc + (ModDesc.Length> 0 ? " - " + ModDesc  : "") +  " Tax Period: " + Taxperiod;
             _rf.GattMeth = gattenabled ? (gattMeth == 3 ? "Super GATT" : gattMeth == 2 ? "Do Not Retain Character (Old)" : "Retain Character (New)") : "N/A";
@@ -1192,7 +1192,7 @@ namespace InterestNet
 
             if (_rr == ReportRequester.QuickCalc)
             {
-                var IntNo = _IC.QUAMERAModule.Module.FindByModNo(_modNo).IntNo;
+                var IntNo = _IC.DMIModule.Module.FindByModNo(_modNo).IntNo;
 
                 if (_ind.CustInt.DecIntTbls.FindByIntNo(IntNo) != null)
                 {
@@ -1216,8 +1216,8 @@ namespace InterestNet
                 }
                 else
                 {
-                    _rf.GattDate = _IC.QUAMERAModule.Module.FindByModNo(_modNo).GattOn == 0 || !gattenabled ? "Gatt is OFF" : DataUtil.IntDateToDateTime(_IC.QUAMERAModule.Module.FindByModNo(_modNo).GattDT).ToShortDateString() + " Amount:  " + _IC.QUAMERAModule.Module.FindByModNo(_modNo).GattAmount.ToString("$###,###,##0");
-                    _rf.HotDate = _IC.QUAMERAModule.Module.FindByModNo(_modNo).HotOn == 0 || !hotenabled ? "LCU Interest is OFF" : DataUtil.IntDateToDateTime(_IC.QUAMERAModule.Module.FindByModNo(_modNo).HotDT).ToShortDateString() + " Amount:  " + _IC.QUAMERAModule.Module.FindByModNo(_modNo).HotAmount.ToString("$###,###,##0");
+                    _rf.GattDate = _IC.DMIModule.Module.FindByModNo(_modNo).GattOn == 0 || !gattenabled ? "Gatt is OFF" : DataUtil.IntDateToDateTime(_IC.DMIModule.Module.FindByModNo(_modNo).GattDT).ToShortDateString() + " Amount:  " + _IC.DMIModule.Module.FindByModNo(_modNo).GattAmount.ToString("$###,###,##0");
+                    _rf.HotDate = _IC.DMIModule.Module.FindByModNo(_modNo).HotOn == 0 || !hotenabled ? "LCU Interest is OFF" : DataUtil.IntDateToDateTime(_IC.DMIModule.Module.FindByModNo(_modNo).HotDT).ToShortDateString() + " Amount:  " + _IC.DMIModule.Module.FindByModNo(_modNo).HotAmount.ToString("$###,###,##0");
                 }
 
             }
@@ -1241,7 +1241,7 @@ namespace InterestNet
             }
             else
             {
-                var IntNo = _IC.QUAMERAModule.Module.FindByModNo(_modNo).IntNo;
+                var IntNo = _IC.DMIModule.Module.FindByModNo(_modNo).IntNo;
 
                 if(_ind.CustInt.DecIntTbls.FindByIntNo(IntNo) != null)
                 {
@@ -1254,16 +1254,16 @@ namespace InterestNet
                     gattenabled = _ind.JurInt.DecIntTbls.FindByIntNo(IntNo).HdrGATT.Length > 0;
                 }
 
-                _rf.GattDate = _IC.QUAMERAModule.Module.FindByModNo(_modNo).GattOn == 0 || !gattenabled ? "Gatt is OFF" : DataUtil.IntDateToDateTime(_IC.QUAMERAModule.Module.FindByModNo(_modNo).GattDT).ToShortDateString() + " Amount:  " + _IC.QUAMERAModule.Module.FindByModNo(_modNo).GattAmount.ToString("$###,###,##0");
-                _rf.HotDate = _IC.QUAMERAModule.Module.FindByModNo(_modNo).HotOn == 0 || !hotenabled ? "LCU Interest is OFF" : DataUtil.IntDateToDateTime(_IC.QUAMERAModule.Module.FindByModNo(_modNo).HotDT).ToShortDateString() + " Amount:  " + _IC.QUAMERAModule.Module.FindByModNo(_modNo).HotAmount.ToString("$###,###,##0");
+                _rf.GattDate = _IC.DMIModule.Module.FindByModNo(_modNo).GattOn == 0 || !gattenabled ? "Gatt is OFF" : DataUtil.IntDateToDateTime(_IC.DMIModule.Module.FindByModNo(_modNo).GattDT).ToShortDateString() + " Amount:  " + _IC.DMIModule.Module.FindByModNo(_modNo).GattAmount.ToString("$###,###,##0");
+                _rf.HotDate = _IC.DMIModule.Module.FindByModNo(_modNo).HotOn == 0 || !hotenabled ? "LCU Interest is OFF" : DataUtil.IntDateToDateTime(_IC.DMIModule.Module.FindByModNo(_modNo).HotDT).ToShortDateString() + " Amount:  " + _IC.DMIModule.Module.FindByModNo(_modNo).HotAmount.ToString("$###,###,##0");
             }
 
             // Netting dates come from the main module table, so EasyInterest, which keeps its
             // module elsewhere, leaves them unset.
             if(_rr != ReportRequester.EasyInterest)
             {
-                _rf.NetOver = DataUtil.IntDateToDateTime(_IC.QUAMERAModule.Module.FindByModNo(_modNo).NetOverDT);
-                _rf.NetUnder = DataUtil.IntDateToDateTime(_IC.QUAMERAModule.Module.FindByModNo(_modNo).NetUnderDT);
+                _rf.NetOver = DataUtil.IntDateToDateTime(_IC.DMIModule.Module.FindByModNo(_modNo).NetOverDT);
+                _rf.NetUnder = DataUtil.IntDateToDateTime(_IC.DMIModule.Module.FindByModNo(_modNo).NetUnderDT);
             }
         }
 
@@ -1289,8 +1289,8 @@ namespace InterestNet
                 // also need loaded main modules and main transcripts, except report 102.
                 if(_IC.QuickCalc.QCModule == null ||
                    _IC.QuickCalc.QCTranscripts == null ||
-                   _IC.QUAMERAModule.Module.Rows.Count == 0 ||
-                   (_repNo != 102 && _IC.QUAMERAModule.Transcript.Rows.Count == 0) ||
+                   _IC.DMIModule.Module.Rows.Count == 0 ||
+                   (_repNo != 102 && _IC.DMIModule.Transcript.Rows.Count == 0) ||
                    _IC.QuickCalc.QuickCalcHdr.Rows.Count == 0)
                 {
                     AbortReport = true;
@@ -1310,7 +1310,7 @@ namespace InterestNet
             else if(_rr == ReportRequester.MainModule || _rr == ReportRequester.PenalyReports)
             {
                 // Main-module and penalty reports need both modules and transcripts loaded.
-                if(_IC.QUAMERAModule.Transcript.Rows.Count == 0 || _IC.QUAMERAModule.Module.Rows.Count == 0)
+                if(_IC.DMIModule.Transcript.Rows.Count == 0 || _IC.DMIModule.Module.Rows.Count == 0)
                 {
                     AbortReport = true;
                 }
@@ -1339,7 +1339,7 @@ namespace InterestNet
             {
                 // Any requester not listed above is treated as analyze mode, where loaded modules
                 // are the minimum.
-                if(_IC.QUAMERAModule.Module.Rows.Count == 0)
+                if(_IC.DMIModule.Module.Rows.Count == 0)
                 {
                     AbortReport = true;
                 }
@@ -1352,7 +1352,7 @@ namespace InterestNet
                         var item = (dsLocalRW.NetModsRow)row;
 
                         //Abort if one module in the file is missing.
-                        if (_IC.QUAMERAModule.Module.FindByModNo(item.ModNo) == null)
+                        if (_IC.DMIModule.Module.FindByModNo(item.ModNo) == null)
                         {
                             AbortReport = true;
                             break;
@@ -1361,7 +1361,7 @@ namespace InterestNet
 
                     // Select builds its filter from the module number, for example "ModNo = 7". An
                     // empty result array means the module has no transcripts.
-                    if(repList.Contains(_repNo) && _IC.QUAMERAModule.Transcript.Select("ModNo = " + _modNo.ToString()).Length == 0)
+                    if(repList.Contains(_repNo) && _IC.DMIModule.Transcript.Select("ModNo = " + _modNo.ToString()).Length == 0)
                         AbortReport = true;
                 }
             }
@@ -2185,12 +2185,12 @@ namespace InterestNet
             {
                 // Transcript reports need at least one transcript row for the selected module. No
                 // computation output is required.
-                if(_IC.QUAMERAModule.Transcript.Select("ModNo=" + _modNo.ToString()).Length > 0)
+                if(_IC.DMIModule.Transcript.Select("ModNo=" + _modNo.ToString()).Length > 0)
                     HasData = true;
             }
             else if(_repNo == 5000 || _repNo == 5020 || _repNo == 5030)
             {
-                if(_IC.QUAMERAModule.Transcript.Select("ModNo=" + _modNo.ToString()).Length > 0)
+                if(_IC.DMIModule.Transcript.Select("ModNo=" + _modNo.ToString()).Length > 0)
                     HasData = true;
             }
             else if (_repNo == 5050)
@@ -2203,7 +2203,7 @@ namespace InterestNet
             else if(_repNo == 1001 || _repNo == 2010)
             {
                 // Module status and module comments need only one loaded module.
-                if(_IC.QUAMERAModule.Module.Count > 0)
+                if(_IC.DMIModule.Module.Count > 0)
                     HasData = true;
             }
 
@@ -2248,7 +2248,7 @@ namespace InterestNet
             {
                 // Account analysis takes its run method from the jurisdiction definition of the
                 // module's jurisdiction, not from a per-run setting.
-                _runMeth = _ind.JurInt.JurisDef.FindByJurCD(_IC.QUAMERAModule.Module.FindByModNo(_modNo).JurCD).RMNo;
+                _runMeth = _ind.JurInt.JurisDef.FindByJurCD(_IC.DMIModule.Module.FindByModNo(_modNo).JurCD).RMNo;
                 _runToDate = _IC.AccountAnalysis.RunToDate;
             }
             else if(_rr == ReportRequester.FTDPenalty)
@@ -2276,7 +2276,7 @@ namespace InterestNet
         private bool SetReportVariables()
         {
             int major;
-            var FIRow = _IC.QUAMERAGeneral?.FileInfo.Rows;
+            var FIRow = _IC.DMIGeneral?.FileInfo.Rows;
 
             if (null != FIRow && FIRow.Count > 0)
             {
@@ -2341,13 +2341,13 @@ namespace InterestNet
                     // non-empty. For example, title "CP 568 Letter" and client "ABC" give "CP 568
                     // Letter - ABC", and an empty client name leaves just the title.
                     if (_repNo != 110)
-                        _rf.Hdr1 = _rf.RptTitle + (_IC.QUAMERAGeneral.FileInfo.FindBynVersion(major).ClientName.Length > 0 ? " - " + _IC.QUAMERAGeneral.FileInfo.FindBynVersion(major).ClientName : "");
+                        _rf.Hdr1 = _rf.RptTitle + (_IC.DMIGeneral.FileInfo.FindBynVersion(major).ClientName.Length > 0 ? " - " + _IC.DMIGeneral.FileInfo.FindBynVersion(major).ClientName : "");
                     else
-                        _rf.Hdr1 = "Form " + (_IC.FTDPenaltyGeneralCtrl.PenaltyNo == 104001 ? "941 " : (_IC.FTDPenaltyGeneralCtrl.PenaltyNo == 104002 ? "943 " : "945 ")) + _rf.RptTitle + (_IC.QUAMERAGeneral.FileInfo.FindBynVersion(major).ClientName.Length > 0 ? " - " + _IC.QUAMERAGeneral.FileInfo.FindBynVersion(major).ClientName : "");
+                        _rf.Hdr1 = "Form " + (_IC.FTDPenaltyGeneralCtrl.PenaltyNo == 104001 ? "941 " : (_IC.FTDPenaltyGeneralCtrl.PenaltyNo == 104002 ? "943 " : "945 ")) + _rf.RptTitle + (_IC.DMIGeneral.FileInfo.FindBynVersion(major).ClientName.Length > 0 ? " - " + _IC.DMIGeneral.FileInfo.FindBynVersion(major).ClientName : "");
 
                     // The module row for ModNo must exist, because both Hdr2 forms below read its
                     // tax year, month and description without a null test.
-                    var mod = _IC.QUAMERAModule.Module.FindByModNo(ModNo);
+                    var mod = _IC.DMIModule.Module.FindByModNo(ModNo);
 
                     // Report 110 leaves the form name out of Hdr2 because Hdr1 already carries it.
                     // The month is padded to two digits, so TaxMonth 3 prints as "03". The
@@ -2386,7 +2386,7 @@ namespace InterestNet
                     string sRunSetDesc = _IC.QuickCalc.QuickCalcHdr.FindByModNoQCNo(_modNo, _IC.QuickCalc.CurrentQCNo).RunSetDesc;
                     // QuickCalc titles are prefixed with the run-set description in brackets, for
                     // example "[QCalcs: Base] ", except report 5050.
-                    _rf.Hdr1 = (_repNo != 5050 ? "[QCalcs: " + sRunSetDesc + "] " : "") + _ind.StaticINData.ReportList.FindByRepRec(_repNo).RepName + (_IC.QUAMERAGeneral.FileInfo.FindBynVersion(major).ClientName.Length > 0 ? " - " + _IC.QUAMERAGeneral.FileInfo.FindBynVersion(major).ClientName : "");
+                    _rf.Hdr1 = (_repNo != 5050 ? "[QCalcs: " + sRunSetDesc + "] " : "") + _ind.StaticINData.ReportList.FindByRepRec(_repNo).RepName + (_IC.DMIGeneral.FileInfo.FindBynVersion(major).ClientName.Length > 0 ? " - " + _IC.DMIGeneral.FileInfo.FindBynVersion(major).ClientName : "");
                     _rf.NettingOn = _nettingOn;
                     _rf.CommentsOn = _comments;
                     _rf.RunTo = new System.DateTime(Convert.ToInt32(_runToDate.ToString().Substring(0, 4)), Convert.ToInt32(_runToDate.ToString().Substring(4, 2)), Convert.ToInt32(_runToDate.ToString().Substring(6, 2)));
@@ -2397,7 +2397,7 @@ namespace InterestNet
                 {
                     // Reports 2001 and 2002 carry only the client name in Hdr1, with no report
                     // name. An empty client name therefore leaves Hdr1 empty.
-                    _rf.Hdr1 = (_repNo == 2002 || _repNo == 2001 ? _IC.QUAMERAGeneral.FileInfo.FindBynVersion(major).ClientName : _ind.StaticINData.ReportList.FindByRepRec(_repNo).RepName + (_IC.QUAMERAGeneral.FileInfo.FindBynVersion(major).ClientName.Length > 0 ? " - " + _IC.QUAMERAGeneral.FileInfo.FindBynVersion(major).ClientName : ""));
+                    _rf.Hdr1 = (_repNo == 2002 || _repNo == 2001 ? _IC.DMIGeneral.FileInfo.FindBynVersion(major).ClientName : _ind.StaticINData.ReportList.FindByRepRec(_repNo).RepName + (_IC.DMIGeneral.FileInfo.FindBynVersion(major).ClientName.Length > 0 ? " - " + _IC.DMIGeneral.FileInfo.FindBynVersion(major).ClientName : ""));
                     _rf.NettingOn = _nettingOn;
                     _rf.CommentsOn = _comments;
                     _rf.RunTo = new System.DateTime(Convert.ToInt32(_runToDate.ToString().Substring(0, 4)), Convert.ToInt32(_runToDate.ToString().Substring(4, 2)), Convert.ToInt32(_runToDate.ToString().Substring(6, 2)));

@@ -20,8 +20,8 @@ namespace InterestNet
 			{
 				// The workspace dataset is created only when it does not exist yet. Rows from
 				// earlier imports are kept and new rows are added beside them.
-				if (_IC.QUAMERAPenFTD == null)
-					_IC.QUAMERAPenFTD = new dsPenFTD();
+				if (_IC.DMIPenFTD == null)
+					_IC.DMIPenFTD = new dsPenFTD();
 				// A fresh scratch dataset is used for each module, so rows left over from another
 				// module's import cannot be matched by the key lookups.
 				tmp.PenFTD = new TypedDataSets.dsPenFTD();
@@ -56,7 +56,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenFTDCalcRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenFTD.PenFTDCalc.ImportRow(TempPenFTDCalcRow2);
+					_IC.DMIPenFTD.PenFTDCalc.ImportRow(TempPenFTDCalcRow2);
 				}
 				// Same copy pattern as the calc rows. The key here also includes Counter, so
 				// several notices per calculation are kept apart.
@@ -78,7 +78,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenFTDNoticeRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenFTD.PenFTDNotice.ImportRow(TempPenFTDNoticeRow2);
+					_IC.DMIPenFTD.PenFTDNotice.ImportRow(TempPenFTDNoticeRow2);
 				}
 				// Same copy pattern, keyed additionally by TxnNo.
 				foreach (DataRow dr in _fileData.PenFTD.PenFTDCredit.Select(@"ModNo=" + impModNo.ToString()))
@@ -97,7 +97,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenFTDCreditRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenFTD.PenFTDCredit.ImportRow(TempPenFTDCreditRow2);
+					_IC.DMIPenFTD.PenFTDCredit.ImportRow(TempPenFTDCreditRow2);
 				}
 				// Same copy pattern, keyed additionally by LiabDT. The date is passed back to Find
 				// exactly as read from the row, so the lookup matches.
@@ -117,7 +117,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenFTDLiabilityRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenFTD.PenFTDLiability.ImportRow(TempPenFTDLiabilityRow2);
+					_IC.DMIPenFTD.PenFTDLiability.ImportRow(TempPenFTDLiabilityRow2);
 				}
 				// Same copy pattern. The key has six parts, and only ModNo is changed.
 				foreach (DataRow dr in _fileData.PenFTD.PenFTDDesg.Select(@"ModNo=" + impModNo.ToString()))
@@ -136,7 +136,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenFTDDesgRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenFTD.PenFTDDesg.ImportRow(TempPenFTDDesgRow2);
+					_IC.DMIPenFTD.PenFTDDesg.ImportRow(TempPenFTDDesgRow2);
 				}
 				// Same copy pattern, keyed by ModNo, PenNo and CalcNo.
 				foreach (DataRow dr in _fileData.PenFTD.PenFTDFormDetail.Select(@"ModNo=" + impModNo.ToString()))
@@ -155,7 +155,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenFTDFormDetailRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenFTD.PenFTDFormDetail.ImportRow(TempPenFTDFormDetailRow2);
+					_IC.DMIPenFTD.PenFTDFormDetail.ImportRow(TempPenFTDFormDetailRow2);
 				}
 				// Same copy pattern. The key is ModNo and PenNo, so there is one general form row
 				// per penalty.
@@ -175,7 +175,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenFTDFormGeneralRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenFTD.PenFTDFormGeneral.ImportRow(TempPenFTDFormGeneralRow2);
+					_IC.DMIPenFTD.PenFTDFormGeneral.ImportRow(TempPenFTDFormGeneralRow2);
 				}
 				// Same copy pattern, with one designation letter row per penalty.
 				foreach (DataRow dr in _fileData.PenFTD.PenFTDDesgLetter.Select(@"ModNo=" + impModNo.ToString()))
@@ -194,7 +194,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenFTDDesgLetterRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenFTD.PenFTDDesgLetter.ImportRow(TempPenFTDDesgLetterRow2);
+					_IC.DMIPenFTD.PenFTDDesgLetter.ImportRow(TempPenFTDDesgLetterRow2);
 				}
 			}
 		}
@@ -214,8 +214,8 @@ namespace InterestNet
 			{
 				// The workspace dataset is created lazily, as for the FTD tables, and existing
 				// rows are kept.
-				if (_IC.QUAMERAPenEstPayCorp == null)
-					_IC.QUAMERAPenEstPayCorp = new dsPenEstPayCorp();
+				if (_IC.DMIPenEstPayCorp == null)
+					_IC.DMIPenEstPayCorp = new dsPenEstPayCorp();
 				// A fresh scratch dataset is used per module. Each table in it holds at most one
 				// row at a time.
 				tmp.EstPayCorp = new TypedDataSets.dsPenEstPayCorp();
@@ -245,7 +245,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenEstCorpCalcRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenEstPayCorp.PenEstCorpCalc.ImportRow(TempPenEstCorpCalcRow2);
+					_IC.DMIPenEstPayCorp.PenEstCorpCalc.ImportRow(TempPenEstCorpCalcRow2);
 				}
 				// Payments are keyed by ModNo and TxnNo, with no PenNo.
 				foreach (DataRow dr in _fileData.EstPayCorp.PenEstCorpPayments.Select(@"ModNo=" + impModNo.ToString()))
@@ -263,7 +263,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenEstCorpPaymentsRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.ImportRow(TempPenEstCorpPaymentsRow2);
+					_IC.DMIPenEstPayCorp.PenEstCorpPayments.ImportRow(TempPenEstCorpPaymentsRow2);
 				}
 				// Same copy pattern, keyed by ModNo and TxnNo.
 				foreach (DataRow dr in _fileData.EstPayCorp.PenEstCorpCredElec.Select(@"ModNo=" + impModNo.ToString()))
@@ -280,7 +280,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenEstCorpCredElecRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenEstPayCorp.PenEstCorpCredElec.ImportRow(TempPenEstCorpCredElecRow2);
+					_IC.DMIPenEstPayCorp.PenEstCorpCredElec.ImportRow(TempPenEstCorpCredElecRow2);
 				}
 				// Same copy pattern, keyed by ModNo and TxnNo.
 				foreach (DataRow dr in _fileData.EstPayCorp.PenEstCorpExistPen.Select(@"ModNo=" + impModNo.ToString()))
@@ -297,7 +297,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenEstCorpExistPenRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenEstPayCorp.PenEstCorpExistPen.ImportRow(TempPenEstCorpExistPenRow2);
+					_IC.DMIPenEstPayCorp.PenEstCorpExistPen.ImportRow(TempPenEstCorpExistPenRow2);
 				}
 				// Same copy pattern, keyed by ModNo and TxnNo.
 				foreach (DataRow dr in _fileData.EstPayCorp.PenEstCorpWith.Select(@"ModNo=" + impModNo.ToString()))
@@ -314,7 +314,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenEstCorpWithRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenEstPayCorp.PenEstCorpWith.ImportRow(TempPenEstCorpWithRow2);
+					_IC.DMIPenEstPayCorp.PenEstCorpWith.ImportRow(TempPenEstCorpWithRow2);
 				}
 				// Same copy pattern, keyed by ModNo and Counter.
 				foreach (DataRow dr in _fileData.EstPayCorp.PenEstCorpDisRelief.Select(@"ModNo=" + impModNo.ToString()))
@@ -331,7 +331,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenEstCorpDisReliefRow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenEstPayCorp.PenEstCorpDisRelief.ImportRow(TempPenEstCorpDisReliefRow2);
+					_IC.DMIPenEstPayCorp.PenEstCorpDisRelief.ImportRow(TempPenEstCorpDisReliefRow2);
 				}
 				// SchedA is keyed by ModNo alone, so each module has at most one row and this loop
 				// runs at most once.
@@ -353,7 +353,7 @@ namespace InterestNet
 					// imported row has its row state set to added so that it is regarded as a new row
 					TempPenEstCorpSchedARow2.SetAdded();
 					// imported row is then imported to the current appln dataset
-					_IC.QUAMERAPenEstPayCorp.PenEstCorpSchedA.ImportRow(TempPenEstCorpSchedARow2);
+					_IC.DMIPenEstPayCorp.PenEstCorpSchedA.ImportRow(TempPenEstCorpSchedARow2);
 				}
 			}
 		}

@@ -17,7 +17,7 @@ namespace InterestNet
             {
                 // The workspace set is created on first use, so the ImportRow calls below always
                 // have a target.
-                if (_IC.QUAMERAPenEstPayInd == null) { _IC.QUAMERAPenEstPayInd = new TypedDataSets.dsPenEstPayInd(); }
+                if (_IC.DMIPenEstPayInd == null) { _IC.DMIPenEstPayInd = new TypedDataSets.dsPenEstPayInd(); }
 
                 // A fresh scratch set on every call. Rows are renumbered here instead of in
                 // _fileData, so the imported file data keeps its original module numbers.
@@ -54,7 +54,7 @@ namespace InterestNet
                     newRow.SetAdded();
                     // ImportRow keeps the Added state, which is why it is set on the scratch copy
                     // before the row is copied in.
-                    _IC.QUAMERAPenEstPayInd.PenEstIndCalc.ImportRow(newRow);
+                    _IC.DMIPenEstPayInd.PenEstIndCalc.ImportRow(newRow);
                 }
 
                 // Same copy, renumber and mark-as-added steps as the calculation rows. Payment
@@ -71,7 +71,7 @@ namespace InterestNet
                     var newRow = tmp.EstPayInd.PenEstIndPayments.FindByModNoTxnNo(newModNo, r.TxnNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenEstPayInd.PenEstIndPayments.ImportRow(newRow);
+                    _IC.DMIPenEstPayInd.PenEstIndPayments.ImportRow(newRow);
                 }
 
                 // Keyed by ModNo and TxnNo, like the payment rows.
@@ -86,7 +86,7 @@ namespace InterestNet
                     var newRow = tmp.EstPayInd.PenEstIndCredElec.FindByModNoTxnNo(newModNo, r.TxnNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenEstPayInd.PenEstIndCredElec.ImportRow(newRow);
+                    _IC.DMIPenEstPayInd.PenEstIndCredElec.ImportRow(newRow);
                 }
 
                 foreach (DataRow mRow in _fileData.EstPayInd.PenEstIndExistPen.Select("ModNo=" + impModNo))
@@ -100,7 +100,7 @@ namespace InterestNet
                     var newRow = tmp.EstPayInd.PenEstIndExistPen.FindByModNoTxnNo(newModNo, r.TxnNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenEstPayInd.PenEstIndExistPen.ImportRow(newRow);
+                    _IC.DMIPenEstPayInd.PenEstIndExistPen.ImportRow(newRow);
                 }
 
                 foreach (DataRow mRow in _fileData.EstPayInd.PenEstIndWith.Select("ModNo=" + impModNo))
@@ -114,7 +114,7 @@ namespace InterestNet
                     var newRow = tmp.EstPayInd.PenEstIndWith.FindByModNoTxnNo(newModNo, r.TxnNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenEstPayInd.PenEstIndWith.ImportRow(newRow);
+                    _IC.DMIPenEstPayInd.PenEstIndWith.ImportRow(newRow);
                 }
 
                 // Keyed by ModNo and Counter instead of a transaction number.
@@ -129,7 +129,7 @@ namespace InterestNet
                     var newRow = tmp.EstPayInd.PenEstIndDisRelief.FindByModNoCounter(newModNo, r.Counter);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenEstPayInd.PenEstIndDisRelief.ImportRow(newRow);
+                    _IC.DMIPenEstPayInd.PenEstIndDisRelief.ImportRow(newRow);
                 }
 
                 // This table is keyed by ModNo alone, so a module has at most one row here.
@@ -145,7 +145,7 @@ namespace InterestNet
                     var newRow = tmp.EstPayInd.PenEstIndSchedAI.FindByModNo(newModNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenEstPayInd.PenEstIndSchedAI.ImportRow(newRow);
+                    _IC.DMIPenEstPayInd.PenEstIndSchedAI.ImportRow(newRow);
                 }
             }
         }
@@ -159,7 +159,7 @@ namespace InterestNet
         {
             if (_fileData.PenFTFP != null)
             {
-                if (_IC.QUAMERAPenFTFP == null) { _IC.QUAMERAPenFTFP = new TypedDataSets.dsPenFTFP(); }
+                if (_IC.DMIPenFTFP == null) { _IC.DMIPenFTFP = new TypedDataSets.dsPenFTFP(); }
 
                 // The scratch set is replaced on each call, so rows left from an earlier import do
                 // not carry over.
@@ -183,7 +183,7 @@ namespace InterestNet
                     // rows.
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFTFP.PenFTFPCalc.ImportRow(newRow);
+                    _IC.DMIPenFTFP.PenFTFPCalc.ImportRow(newRow);
                 }
 
                 // Assessment, payment and existing-penalty rows add TxnNo to the calculation key.
@@ -199,7 +199,7 @@ namespace InterestNet
                     var newRow = tmp.PenFTFP.PenFTFPAssess.FindByModNoPenNoCalcNoTxnNo(newModNo, r.PenNo, r.CalcNo, r.TxnNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFTFP.PenFTFPAssess.ImportRow(newRow);
+                    _IC.DMIPenFTFP.PenFTFPAssess.ImportRow(newRow);
                 }
 
                 foreach (DataRow mRow in _fileData.PenFTFP.PenFTFPPay.Select("ModNo=" + impModNo))
@@ -213,7 +213,7 @@ namespace InterestNet
                     var newRow = tmp.PenFTFP.PenFTFPPay.FindByModNoPenNoCalcNoTxnNo(newModNo, r.PenNo, r.CalcNo, r.TxnNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFTFP.PenFTFPPay.ImportRow(newRow);
+                    _IC.DMIPenFTFP.PenFTFPPay.ImportRow(newRow);
                 }
 
                 foreach (DataRow mRow in _fileData.PenFTFP.PenFTFPExist.Select("ModNo=" + impModNo))
@@ -227,7 +227,7 @@ namespace InterestNet
                     var newRow = tmp.PenFTFP.PenFTFPExist.FindByModNoPenNoCalcNoTxnNo(newModNo, r.PenNo, r.CalcNo, r.TxnNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFTFP.PenFTFPExist.ImportRow(newRow);
+                    _IC.DMIPenFTFP.PenFTFPExist.ImportRow(newRow);
                 }
 
                 // Notice, installment and bankruptcy rows use a Counter as the last key part
@@ -243,7 +243,7 @@ namespace InterestNet
                     var newRow = tmp.PenFTFP.PenFTFPNotice.FindByModNoPenNoCalcNoCounter(newModNo, r.PenNo, r.CalcNo, r.Counter);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFTFP.PenFTFPNotice.ImportRow(newRow);
+                    _IC.DMIPenFTFP.PenFTFPNotice.ImportRow(newRow);
                 }
 
                 foreach (DataRow mRow in _fileData.PenFTFP.PenFTFPInstall.Select("ModNo=" + impModNo))
@@ -257,7 +257,7 @@ namespace InterestNet
                     var newRow = tmp.PenFTFP.PenFTFPInstall.FindByModNoPenNoCalcNoCounter(newModNo, r.PenNo, r.CalcNo, r.Counter);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFTFP.PenFTFPInstall.ImportRow(newRow);
+                    _IC.DMIPenFTFP.PenFTFPInstall.ImportRow(newRow);
                 }
 
                 foreach (DataRow mRow in _fileData.PenFTFP.PenFTFPBankrupt.Select("ModNo=" + impModNo))
@@ -271,7 +271,7 @@ namespace InterestNet
                     var newRow = tmp.PenFTFP.PenFTFPBankrupt.FindByModNoPenNoCalcNoCounter(newModNo, r.PenNo, r.CalcNo, r.Counter);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFTFP.PenFTFPBankrupt.ImportRow(newRow);
+                    _IC.DMIPenFTFP.PenFTFPBankrupt.ImportRow(newRow);
                 }
             }
         }
@@ -285,7 +285,7 @@ namespace InterestNet
         {
             if (_fileData.PenFraud != null)
             {
-                if (_IC.QUAMERAPenFraud == null) { _IC.QUAMERAPenFraud = new TypedDataSets.dsPenFraud(); }
+                if (_IC.DMIPenFraud == null) { _IC.DMIPenFraud = new TypedDataSets.dsPenFraud(); }
 
                 // A new scratch set each time keeps renumbering out of the file data.
                 tmp.PenFraud = new TypedDataSets.dsPenFraud();
@@ -305,7 +305,7 @@ namespace InterestNet
                     // Moves the row from Modified to Unchanged so that SetAdded will accept it.
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFraud.PenFraudCalc.ImportRow(newRow);
+                    _IC.DMIPenFraud.PenFraudCalc.ImportRow(newRow);
                 }
 
                 // Tax-adjustment, total-tax, interest and existing rows are keyed by ModNo, PenNo,
@@ -321,7 +321,7 @@ namespace InterestNet
                     var newRow = tmp.PenFraud.PenFraudTaxAdj.FindByModNoPenNoCalcNoTxnNo(newModNo, r.PenNo, r.CalcNo, r.TxnNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFraud.PenFraudTaxAdj.ImportRow(newRow);
+                    _IC.DMIPenFraud.PenFraudTaxAdj.ImportRow(newRow);
                 }
 
                 foreach (DataRow mRow in _fileData.PenFraud.PenFraudTotalTax.Select("ModNo=" + impModNo))
@@ -335,7 +335,7 @@ namespace InterestNet
                     var newRow = tmp.PenFraud.PenFraudTotalTax.FindByModNoPenNoCalcNoTxnNo(newModNo, r.PenNo, r.CalcNo, r.TxnNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFraud.PenFraudTotalTax.ImportRow(newRow);
+                    _IC.DMIPenFraud.PenFraudTotalTax.ImportRow(newRow);
                 }
 
                 foreach (DataRow mRow in _fileData.PenFraud.PenFraudIntComp.Select("ModNo=" + impModNo))
@@ -349,7 +349,7 @@ namespace InterestNet
                     var newRow = tmp.PenFraud.PenFraudIntComp.FindByModNoPenNoCalcNoTxnNo(newModNo, r.PenNo, r.CalcNo, r.TxnNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFraud.PenFraudIntComp.ImportRow(newRow);
+                    _IC.DMIPenFraud.PenFraudIntComp.ImportRow(newRow);
                 }
 
                 foreach (DataRow mRow in _fileData.PenFraud.PenFraudExist.Select("ModNo=" + impModNo))
@@ -363,7 +363,7 @@ namespace InterestNet
                     var newRow = tmp.PenFraud.PenFraudExist.FindByModNoPenNoCalcNoTxnNo(newModNo, r.PenNo, r.CalcNo, r.TxnNo);
                     newRow.AcceptChanges();
                     newRow.SetAdded();
-                    _IC.QUAMERAPenFraud.PenFraudExist.ImportRow(newRow);
+                    _IC.DMIPenFraud.PenFraudExist.ImportRow(newRow);
                 }
             }
         }

@@ -69,7 +69,7 @@ namespace InterestNet
             }
 
             // The export is named after _fileName with a .QUAMERA extension; an existing file
-            // with that name is handled by CreateQUAMERAFileExport.
+            // with that name is handled by CreateDMIFileExport.
             var quameraFilePath = FBD.SelectedPath + "\\" + _fileName + ".QUAMERA";
             // Stored before the export runs so the module removal step can refer to the new file.
             _exportFilePath = quameraFilePath;   //Set this so it can be used in the Remove Export Modules operations
@@ -104,7 +104,7 @@ namespace InterestNet
                 // Create Temporary Local File
                 //     Create File on Local Drive
 
-                using (var quameraFileExport = new CreateQUAMERAFileExport(quameraFilePath))
+                using (var quameraFileExport = new CreateDMIFileExport(quameraFilePath))
                 {
                     // ret records the stage reached, so an exception is returned as -5 (file
                     // setup), -6 (copying), -7 (comment rebuild), -8 (module removal) or -9
@@ -142,7 +142,7 @@ namespace InterestNet
 
                     // Iterates every module in the current file and keeps those whose ModNo is in
                     // _selectedModules; selected numbers with no matching module are skipped.
-                    foreach (dsModule.ModuleRow moduleRow in _IC.QUAMERAModule.Module)
+                    foreach (dsModule.ModuleRow moduleRow in _IC.DMIModule.Module)
                     {
                         if (_selectedModules.Contains(moduleRow.ModNo))
                         {
@@ -159,7 +159,7 @@ namespace InterestNet
                             moduleRow.AcceptChanges();
 
                             //    * Add Module Transcript
-                            foreach (var r in _IC.QUAMERAModule.Transcript.Select("ModNo=" + moduleRow.ModNo))
+                            foreach (var r in _IC.DMIModule.Transcript.Select("ModNo=" + moduleRow.ModNo))
                             {
                                 var transcriptRow = (dsModule.TranscriptRow)r;
 
@@ -172,7 +172,7 @@ namespace InterestNet
                             }
 
                             //    * Add Module IntNet Comments
-                            foreach (var r in _IC.QUAMERAModule.ModComm.Select("ModNo=" + moduleRow.ModNo))
+                            foreach (var r in _IC.DMIModule.ModComm.Select("ModNo=" + moduleRow.ModNo))
                             {
                                 var modCommRow = (dsModule.ModCommRow)r;
 
@@ -197,7 +197,7 @@ namespace InterestNet
                             {
                                 // Assumes every module's IDNo has a TIN row in the current file; a
                                 // null here throws, and the catch returns -6.
-                                dsModule.TINRow tinRow = _IC.QUAMERAModule.TIN.FindByIDNo(moduleRow.IDNo);
+                                dsModule.TINRow tinRow = _IC.DMIModule.TIN.FindByIDNo(moduleRow.IDNo);
 
                                 tinRow.AcceptChanges();
                                 tinRow.SetAdded();
@@ -208,17 +208,17 @@ namespace InterestNet
                             //    * Add Module NetTIN Info (Don't duplicate NetTIN row)
 
 
-                            if (_IC.QUAMERAModule.NetTINs.Select("cTIN='" + moduleRow.IDNo + "'").Length > 0)
+                            if (_IC.DMIModule.NetTINs.Select("cTIN='" + moduleRow.IDNo + "'").Length > 0)
                             {
                                 // Only the SerialNo of the first matching NetTINs row is used;
                                 // other rows for the same cTIN are not copied.
-                                var netTINSerialNo = _IC.QUAMERAModule.NetTINs.Select("cTIN='" + moduleRow.IDNo + "'")[0]["SerialNo"].ToString();
+                                var netTINSerialNo = _IC.DMIModule.NetTINs.Select("cTIN='" + moduleRow.IDNo + "'")[0]["SerialNo"].ToString();
 
                                 // Skips the copy when a previously exported module with the same
                                 // IDNo already added this NetTINs row.
                                 if (dsTmpModule.NetTINs.FindBySerialNocTIN(netTINSerialNo, moduleRow.IDNo) == null)
                                 {
-                                    dsModule.NetTINsRow netTINRow = _IC.QUAMERAModule.NetTINs.FindBySerialNocTIN(netTINSerialNo, moduleRow.IDNo);
+                                    dsModule.NetTINsRow netTINRow = _IC.DMIModule.NetTINs.FindBySerialNocTIN(netTINSerialNo, moduleRow.IDNo);
 
                                     netTINRow.AcceptChanges();
                                     netTINRow.SetAdded();
@@ -227,7 +227,7 @@ namespace InterestNet
                                 }
                             }
                             //    * Add Module SOL Profile Extensions
-                            foreach (var r in _IC.QUAMERAModule.SOLProfileExt.Select("ModNo=" + moduleRow.ModNo))
+                            foreach (var r in _IC.DMIModule.SOLProfileExt.Select("ModNo=" + moduleRow.ModNo))
                             {
                                 var rSOLProfileExtRow = (dsModule.SOLProfileExtRow)r;
 
@@ -237,7 +237,7 @@ namespace InterestNet
                                 rSOLProfileExtRow.AcceptChanges();
                             }
                             //    * Add Module SOL Profile Transactions
-                            foreach (var r in _IC.QUAMERAModule.SOLProfileTxns.Select("ModNo=" + moduleRow.ModNo))
+                            foreach (var r in _IC.DMIModule.SOLProfileTxns.Select("ModNo=" + moduleRow.ModNo))
                             {
                                 var rSOLProfileTxnsRow = (dsModule.SOLProfileTxnsRow)r;
 
@@ -247,7 +247,7 @@ namespace InterestNet
                                 rSOLProfileTxnsRow.AcceptChanges();
                             }
                             //    * Add Module Penalty Summary Info
-                            foreach (var r in _IC.QUAMERAModule.PenaltySummary.Select("ModNo=" + moduleRow.ModNo))
+                            foreach (var r in _IC.DMIModule.PenaltySummary.Select("ModNo=" + moduleRow.ModNo))
                             {
                                 var penaltySummaryRow = (dsModule.PenaltySummaryRow)r;
 
@@ -475,7 +475,7 @@ namespace InterestNet
                             {
                                 using (ComputeResultsControl RC = new ComputeResultsControl(_IC))
                                 {
-                                    RC.Identifier = _IC.QUAMERAGeneral.FileInfo[0].Identifier;
+                                    RC.Identifier = _IC.DMIGeneral.FileInfo[0].Identifier;
                                     RC.ClearSavedResults();
                                 }
                             }
@@ -523,49 +523,49 @@ namespace InterestNet
         {
             TypedDataSets.dsPenEstPayCorp tmpDS = new dsPenEstPayCorp();
 
-            if (_IC.QUAMERAPenEstPayCorp != null)
+            if (_IC.DMIPenEstPayCorp != null)
             {
                 // SetAdded needs Unchanged rows, so the whole source dataset is accepted first;
                 // this also commits any edits pending in it.
-                _IC.QUAMERAPenEstPayCorp.AcceptChanges();
+                _IC.DMIPenEstPayCorp.AcceptChanges();
 
-                foreach (var r in _IC.QUAMERAPenEstPayCorp.PenEstCorpCalc.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayCorp.PenEstCorpCalc.Select("ModNo=" + ModNo))
                 {
                     var penEstCorpCalcRow = (dsPenEstPayCorp.PenEstCorpCalcRow)r;
                     penEstCorpCalcRow.SetAdded();
                     tmpDS.PenEstCorpCalc.ImportRow(penEstCorpCalcRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayCorp.PenEstCorpPayments.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayCorp.PenEstCorpPayments.Select("ModNo=" + ModNo))
                 {
                     var penEstCorpPaymentsRow = (dsPenEstPayCorp.PenEstCorpPaymentsRow)r;
                     penEstCorpPaymentsRow.SetAdded();
                     tmpDS.PenEstCorpPayments.ImportRow(penEstCorpPaymentsRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayCorp.PenEstCorpCredElec.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayCorp.PenEstCorpCredElec.Select("ModNo=" + ModNo))
                 {
                     var rPenEstCorpCredElecRow = (dsPenEstPayCorp.PenEstCorpCredElecRow)r;
                     rPenEstCorpCredElecRow.SetAdded();
                     tmpDS.PenEstCorpCredElec.ImportRow(rPenEstCorpCredElecRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayCorp.PenEstCorpExistPen.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayCorp.PenEstCorpExistPen.Select("ModNo=" + ModNo))
                 {
                     var rPenEstCorpExistPenRow = (dsPenEstPayCorp.PenEstCorpExistPenRow)r;
                     rPenEstCorpExistPenRow.SetAdded();
                     tmpDS.PenEstCorpExistPen.ImportRow(rPenEstCorpExistPenRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayCorp.PenEstCorpWith.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayCorp.PenEstCorpWith.Select("ModNo=" + ModNo))
                 {
                     var rPenEstCorpWithRow = (dsPenEstPayCorp.PenEstCorpWithRow)r;
                     rPenEstCorpWithRow.SetAdded();
                     tmpDS.PenEstCorpWith.ImportRow(rPenEstCorpWithRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayCorp.PenEstCorpDisRelief.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayCorp.PenEstCorpDisRelief.Select("ModNo=" + ModNo))
                 {
                     var rPenEstCorpDisReliefRow = (dsPenEstPayCorp.PenEstCorpDisReliefRow)r;
                     rPenEstCorpDisReliefRow.SetAdded();
                     tmpDS.PenEstCorpDisRelief.ImportRow(rPenEstCorpDisReliefRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayCorp.PenEstCorpSchedA.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayCorp.PenEstCorpSchedA.Select("ModNo=" + ModNo))
                 {
                     var rPenEstCorpSchedARow = (dsPenEstPayCorp.PenEstCorpSchedARow)r;
                     rPenEstCorpSchedARow.SetAdded();
@@ -583,47 +583,47 @@ namespace InterestNet
         {
             TypedDataSets.dsPenEstPayInd tmpDS = new dsPenEstPayInd();
 
-            if (_IC.QUAMERAPenEstPayInd != null)
+            if (_IC.DMIPenEstPayInd != null)
             {
-                _IC.QUAMERAPenEstPayInd.AcceptChanges();
+                _IC.DMIPenEstPayInd.AcceptChanges();
 
-                foreach (var r in _IC.QUAMERAPenEstPayInd.PenEstIndCalc.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayInd.PenEstIndCalc.Select("ModNo=" + ModNo))
                 {
                     var penEstIndCalcRow = (dsPenEstPayInd.PenEstIndCalcRow)r;
                     penEstIndCalcRow.SetAdded();
                     tmpDS.PenEstIndCalc.ImportRow(penEstIndCalcRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayInd.PenEstIndPayments.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayInd.PenEstIndPayments.Select("ModNo=" + ModNo))
                 {
                     var penEstIndPaymentsRow = (dsPenEstPayInd.PenEstIndPaymentsRow)r;
                     penEstIndPaymentsRow.SetAdded();
                     tmpDS.PenEstIndPayments.ImportRow(penEstIndPaymentsRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayInd.PenEstIndCredElec.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayInd.PenEstIndCredElec.Select("ModNo=" + ModNo))
                 {
                     var rPenEstIndCredElecRow = (dsPenEstPayInd.PenEstIndCredElecRow)r;
                     rPenEstIndCredElecRow.SetAdded();
                     tmpDS.PenEstIndCredElec.ImportRow(rPenEstIndCredElecRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayInd.PenEstIndExistPen.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayInd.PenEstIndExistPen.Select("ModNo=" + ModNo))
                 {
                     var rPenEstIndExistPenRow = (dsPenEstPayInd.PenEstIndExistPenRow)r;
                     rPenEstIndExistPenRow.SetAdded();
                     tmpDS.PenEstIndExistPen.ImportRow(rPenEstIndExistPenRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayInd.PenEstIndWith.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayInd.PenEstIndWith.Select("ModNo=" + ModNo))
                 {
                     var rPenEstIndWithRow = (dsPenEstPayInd.PenEstIndWithRow)r;
                     rPenEstIndWithRow.SetAdded();
                     tmpDS.PenEstIndWith.ImportRow(rPenEstIndWithRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayInd.PenEstIndDisRelief.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayInd.PenEstIndDisRelief.Select("ModNo=" + ModNo))
                 {
                     var rPenEstIndDisReliefRow = (dsPenEstPayInd.PenEstIndDisReliefRow)r;
                     rPenEstIndDisReliefRow.SetAdded();
                     tmpDS.PenEstIndDisRelief.ImportRow(rPenEstIndDisReliefRow);
                 }
-                foreach (var r in _IC.QUAMERAPenEstPayInd.PenEstIndSchedAI.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenEstPayInd.PenEstIndSchedAI.Select("ModNo=" + ModNo))
                 {
                     dsPenEstPayInd.PenEstIndSchedAIRow rPenEstIndSchedAIRow = (dsPenEstPayInd.PenEstIndSchedAIRow)r;
                     rPenEstIndSchedAIRow.SetAdded();
@@ -641,35 +641,35 @@ namespace InterestNet
         {
             TypedDataSets.dsPenFraud tmpDS = new dsPenFraud();
 
-            if (_IC.QUAMERAPenFraud != null)
+            if (_IC.DMIPenFraud != null)
             {
-                _IC.QUAMERAPenFraud.AcceptChanges();
+                _IC.DMIPenFraud.AcceptChanges();
 
-                foreach (var r in _IC.QUAMERAPenFraud.PenFraudCalc.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenFraud.PenFraudCalc.Select("ModNo=" + ModNo))
                 {
                     var penFraudCalcRow = (dsPenFraud.PenFraudCalcRow)r;
                     penFraudCalcRow.SetAdded();
                     tmpDS.PenFraudCalc.ImportRow(penFraudCalcRow);
                 }
-                foreach (var r in _IC.QUAMERAPenFraud.PenFraudTaxAdj.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenFraud.PenFraudTaxAdj.Select("ModNo=" + ModNo))
                 {
                     var penFraudTaxAdjRow = (dsPenFraud.PenFraudTaxAdjRow)r;
                     penFraudTaxAdjRow.SetAdded();
                     tmpDS.PenFraudTaxAdj.ImportRow(penFraudTaxAdjRow);
                 }
-                foreach (var r in _IC.QUAMERAPenFraud.PenFraudTotalTax.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenFraud.PenFraudTotalTax.Select("ModNo=" + ModNo))
                 {
                     var rPenFraudTotalTaxRow = (dsPenFraud.PenFraudTotalTaxRow)r;
                     rPenFraudTotalTaxRow.SetAdded();
                     tmpDS.PenFraudTotalTax.ImportRow(rPenFraudTotalTaxRow);
                 }
-                foreach (var r in _IC.QUAMERAPenFraud.PenFraudIntComp.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenFraud.PenFraudIntComp.Select("ModNo=" + ModNo))
                 {
                     var rPenFraudIntCompRow = (dsPenFraud.PenFraudIntCompRow)r;
                     rPenFraudIntCompRow.SetAdded();
                     tmpDS.PenFraudIntComp.ImportRow(rPenFraudIntCompRow);
                 }
-                foreach (var r in _IC.QUAMERAPenFraud.PenFraudExist.Select("ModNo=" + ModNo))
+                foreach (var r in _IC.DMIPenFraud.PenFraudExist.Select("ModNo=" + ModNo))
                 {
                     var rPenFraudExistRow = (dsPenFraud.PenFraudExistRow)r;
                     rPenFraudExistRow.SetAdded();

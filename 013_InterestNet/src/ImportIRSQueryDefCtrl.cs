@@ -231,7 +231,7 @@ namespace InterestNet
             var ip = (IRSPeriodCellType) sprdQuery_Sheet1.Columns[sprdQuery_Sheet1.ActiveColumnIndex].CellType;
             if (ip != null)
             {
-                switch (ip.PeriodError)
+                switch ((int)ip.PeriodError)
                 {
                     case -1:
                             MessageBox.Show("Invalid Date Format");

@@ -105,7 +105,7 @@ namespace InterestNet
 				{
 					// Only the first module's jurisdiction is looked up. LoadControl must have
 					// been called first, and a null list throws on Count.
-					string jurCode = InterestNetSingleton.IntNetAppObj.Instance.JurInt.JurisDef.FindByJurCD(_IC.QUAMERAModule.Module.FindByModNo(selectedMods[0]).JurCD).sDesc;
+					string jurCode = InterestNetSingleton.IntNetAppObj.Instance.JurInt.JurisDef.FindByJurCD(_IC.DMIModule.Module.FindByModNo(selectedMods[0]).JurCD).sDesc;
 					// This only changes the combo box. The grid is not refreshed here.
 					cmbJuris.SelectedItem = jurCode;
 				}

@@ -95,13 +95,13 @@ namespace InterestNet
             TypedDataSets.dsModule.TranscriptDataTable newdt = new TypedDataSets.dsModule.TranscriptDataTable();
             // Only current rows are copied into a fresh typed table, so deleted rows are left out
             // and the queries below work on a copy.
-            newdt.Merge(new DataView(_IC.QUAMERAModule.Transcript, "", "", DataViewRowState.CurrentRows).ToTable());
+            newdt.Merge(new DataView(_IC.DMIModule.Transcript, "", "", DataViewRowState.CurrentRows).ToTable());
             bool note = false;
 
             int mod2 = 0;
             // date is the last day of the period's month, e.g. TaxYear 2019, TaxMonth 6 gives
             // 2019-06-30; TaxYear 0 gives DateTime.MinValue.
-            var b = _IC.QUAMERAModule.Module.Where(mdrow => mdrow.ModNo == _modNo)
+            var b = _IC.DMIModule.Module.Where(mdrow => mdrow.ModNo == _modNo)
                 .Select(mdrow => new {
                             ModNo = mdrow.ModNo,
                             TaxYear = mdrow.TaxYear,
@@ -130,8 +130,8 @@ namespace InterestNet
             // module for the next year with the same ID is used. When several match, the first row
             // returned is taken. Quotes are doubled so IDs or descriptions containing an
             // apostrophe keep the filter expression valid.
-            var c = _IC.QUAMERAModule.Module.Select("IDNo = '" + Mdrow.IDNo.Replace("'", "''") + "' and TaxType = 2 and TaxYear = " + (Mdrow.TaxYear + 1) + " and ModDesc = '" + Mdrow.ModDesc.Replace("'", "''") + "'");
-            var d = _IC.QUAMERAModule.Module.Select("IDNo = '" + Mdrow.IDNo.Replace("'", "''") + "' and TaxType = 2 and TaxYear = " + (Mdrow.TaxYear + 1));
+            var c = _IC.DMIModule.Module.Select("IDNo = '" + Mdrow.IDNo.Replace("'", "''") + "' and TaxType = 2 and TaxYear = " + (Mdrow.TaxYear + 1) + " and ModDesc = '" + Mdrow.ModDesc.Replace("'", "''") + "'");
+            var d = _IC.DMIModule.Module.Select("IDNo = '" + Mdrow.IDNo.Replace("'", "''") + "' and TaxType = 2 and TaxYear = " + (Mdrow.TaxYear + 1));
             if (c.Count() > 0)
             {
                 TypedDataSets.dsModule.ModuleRow Mdrow2 = (TypedDataSets.dsModule.ModuleRow)c[0];

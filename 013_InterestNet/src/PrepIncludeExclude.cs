@@ -102,12 +102,12 @@ namespace InterestNet
         {
             // FileInfo must hold at least one row. The first row's client name is put on every
             // report row.
-            var taxpayer = _IC.QUAMERAGeneral.FileInfo[0].ClientName;
+            var taxpayer = _IC.DMIGeneral.FileInfo[0].ClientName;
 
             // ToTable copies the transcript into a typed table, so the queries below read a copy
             // rather than the module's own table.
             dsModule.TranscriptDataTable txnTableX = new dsModule.TranscriptDataTable();
-            txnTableX.Merge(new DataView(_IC.QUAMERAModule.Transcript).ToTable());
+            txnTableX.Merge(new DataView(_IC.DMIModule.Transcript).ToTable());
 
             // Only the requested module's rows are kept, so RecMod always equals ModNo here.
             var clientDetail = from txnrow in txnTableX
@@ -179,7 +179,7 @@ namespace InterestNet
             // dropped, and a duplicate match repeats the row.
             var listdetail = from rrow in
                                  (from txnrow in dataDetail
-                                  from mdrow in _IC.QUAMERAModule.Module
+                                  from mdrow in _IC.DMIModule.Module
                                   where txnrow.rec_mod == mdrow.ModNo
                                   from ttrow in _ind.StaticINData.TaxType
                                   where (mdrow.TaxType == ttrow.TaxType)

@@ -87,7 +87,7 @@ namespace InterestNet {
                 // transaction code or tax type is dropped, and duplicate reference rows repeat the
                 // move.
                 var res = (from RunCompsOut.Moves10Row mvrow in mvDT
-                           from QUAMERAModule.ModuleRow mdrow in _IC.QUAMERAModule.Module
+                           from QUAMERAModule.ModuleRow mdrow in _IC.DMIModule.Module
                            where mvrow.ModNo == mdrow.ModNo
                            from StaticINData.ModStatusRow msrow in _ind.StaticINData.ModStatus
                            where mdrow.ModStatus == msrow.ModStat
@@ -127,7 +127,7 @@ namespace InterestNet {
                 // This branch builds the same columns as the consolidated one, plus "consolidated"
                 // taken from ConsTag.
                 var res = (from RunCompsOut.Moves9Row mvrow in mvDT
-                           from QUAMERAModule.ModuleRow mdrow in _IC.QUAMERAModule.Module
+                           from QUAMERAModule.ModuleRow mdrow in _IC.DMIModule.Module
                            where mvrow.ModNo == mdrow.ModNo
                            from StaticINData.ModStatusRow msrow in _ind.StaticINData.ModStatus
                            where mdrow.ModStatus == msrow.ModStat

@@ -124,7 +124,7 @@ namespace InterestNet
     private DataTable LoadReportTable()
     {
       DataTable dtd = new DataTable();
-      string appVer = _ind.NVersion;
+      int appVer = _ind.NVersion;
 
       // QuickCalc results come from QSum and all other requesters use TranSum, so every query
       // below reads one typed table.

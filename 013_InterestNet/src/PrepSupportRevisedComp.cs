@@ -401,7 +401,7 @@ namespace InterestNet
             }
             else
             {
-                foreach (DataRow r in _IC.QUAMERAModule.Transcript.Select("ModNo=" + _modNo.ToString()))
+                foreach (DataRow r in _IC.DMIModule.Transcript.Select("ModNo=" + _modNo.ToString()))
                 {
                     TypedDataSets.dsModule.TranscriptRow ttrow = (TypedDataSets.dsModule.TranscriptRow)r;
                     _txn.ImportRow(ttrow);

@@ -285,7 +285,7 @@ namespace InterestNet
         {
             if (_penNo == 101001)
             {
-                if (_sasp.IC.QUAMERAPenEstPayCorp.PenEstCorpSchedA.GetChanges() != null ||
+                if (_sasp.IC.DMIPenEstPayCorp.PenEstCorpSchedA.GetChanges() != null ||
                     _IC.EstimatedPaymentParts124._epss.ExceptionOverride)
                 {
                     _sasp.PostChangesToCalc();
@@ -294,7 +294,7 @@ namespace InterestNet
             }
             else
             {
-                if (_sasp.IC.QUAMERAPenEstPayInd.PenEstIndSchedAI.GetChanges() != null ||
+                if (_sasp.IC.DMIPenEstPayInd.PenEstIndSchedAI.GetChanges() != null ||
                     _IC.EstimatedPaymentParts124._epss.ExceptionOverride)
                 {
                     _sasp.PostChangesToCalc();
@@ -309,16 +309,16 @@ namespace InterestNet
         {
             if (_penNo == 101001)
             {
-                if (_IC.QUAMERAPenEstPayCorp.PenEstCorpSchedA.GetChanges() != null)
+                if (_IC.DMIPenEstPayCorp.PenEstCorpSchedA.GetChanges() != null)
                 {
-                    _IC.QUAMERAPenEstPayCorp.PenEstCorpSchedA.RejectChanges();
+                    _IC.DMIPenEstPayCorp.PenEstCorpSchedA.RejectChanges();
                 }
             }
             else
             {
-                if (_IC.QUAMERAPenEstPayInd.PenEstIndSchedAI.GetChanges() != null)
+                if (_IC.DMIPenEstPayInd.PenEstIndSchedAI.GetChanges() != null)
                 {
-                    _IC.QUAMERAPenEstPayInd.PenEstIndSchedAI.RejectChanges();
+                    _IC.DMIPenEstPayInd.PenEstIndSchedAI.RejectChanges();
                 }
             }
 

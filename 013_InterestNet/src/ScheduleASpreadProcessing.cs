@@ -755,5 +755,132 @@ namespace InterestNet
             }
             _loadMis = false;
         }
+
+        /// <summary>
+        /// Builds the map SaveData uses for the Form 2220 Schedule A grid of the current form
+        /// year: each input row of a part maps its period columns (a) to (d) to the
+        /// PenEstCorpSchedA fields ending in 1 to 4. The rows follow the LoadGrid layouts
+        /// (2007 on, 2003 to 2006, 2000 to 2002).
+        /// </summary>
+        void Load2220DataMaps()
+        {
+            _fieldMaps = new PenaltySystemData.FieldMapsDataTable();
+            if (_formYear >= 2007)
+            {
+                AddFieldMaps(1, 1, 1, "ATaxIncP");
+                AddFieldMaps(1, 1, 4, "AExtraP");
+                AddFieldMaps(1, 1, 7, "AAMTP");
+                AddFieldMaps(1, 1, 8, "AOthTaxP");
+                AddFieldMaps(1, 1, 10, "ACredP");
+                AddFieldMaps(2, 1, 1, "STaxIncA");
+                AddFieldMaps(2, 1, 2, "STaxIncB");
+                AddFieldMaps(2, 1, 3, "STaxIncC");
+                AddFieldMaps(2, 1, 4, "STaxIncD");
+                AddFieldMaps(2, 1, 6, "STaxIncE");
+                AddFieldMaps(2, 1, 7, "STaxIncF");
+                AddFieldMaps(2, 1, 8, "STaxIncG");
+                AddFieldMaps(2, 1, 15, "SExtraP");
+                AddFieldMaps(2, 1, 24, "SAMTP");
+                AddFieldMaps(2, 1, 25, "SOthTaxP");
+                AddFieldMaps(2, 1, 27, "SCredP");
+                AddFieldMaps(3, 1, 4, "SReqInstP");
+            }
+            else if (_formYear >= 2003)
+            {
+                AddFieldMaps(1, 1, 1, "ATaxIncP");
+                AddFieldMaps(1, 1, 5, "AAMTP");
+                AddFieldMaps(1, 1, 6, "AOthTaxP");
+                AddFieldMaps(1, 1, 8, "ACredP");
+                AddFieldMaps(2, 1, 1, "STaxIncA");
+                AddFieldMaps(2, 1, 2, "STaxIncB");
+                AddFieldMaps(2, 1, 3, "STaxIncC");
+                AddFieldMaps(2, 1, 4, "STaxIncD");
+                AddFieldMaps(2, 1, 6, "STaxIncE");
+                AddFieldMaps(2, 1, 7, "STaxIncF");
+                AddFieldMaps(2, 1, 8, "STaxIncG");
+                AddFieldMaps(2, 1, 22, "SAMTP");
+                AddFieldMaps(2, 1, 23, "SOthTaxP");
+                AddFieldMaps(2, 1, 25, "SCredP");
+                AddFieldMaps(3, 1, 4, "SReqInstP");
+            }
+            else
+            {
+                // Before 2003 the "other taxes" line is the only tax input and is kept in the AMT
+                // fields.
+                AddFieldMaps(1, 1, 1, "ATaxIncP");
+                AddFieldMaps(1, 1, 5, "AAMTP");
+                AddFieldMaps(1, 1, 7, "ACredP");
+                AddFieldMaps(2, 1, 1, "STaxIncA");
+                AddFieldMaps(2, 1, 2, "STaxIncB");
+                AddFieldMaps(2, 1, 3, "STaxIncC");
+                AddFieldMaps(2, 1, 4, "STaxIncD");
+                AddFieldMaps(2, 1, 6, "STaxIncE");
+                AddFieldMaps(2, 1, 7, "STaxIncF");
+                AddFieldMaps(2, 1, 8, "STaxIncG");
+                AddFieldMaps(2, 1, 22, "SAMTP");
+                AddFieldMaps(2, 1, 24, "SCredP");
+                AddFieldMaps(3, 1, 2, "SReqInstP");
+            }
+        }
+
+        /// <summary>
+        /// Builds the map SaveData uses for the Form 2210 Schedule AI grid of the current form
+        /// year, mapping the input rows to the PenEstIndSchedAI fields ending in 1 to 4. The rows
+        /// follow the LoadGrid layouts (2019 on, 2018, 2000 to 2017).
+        /// </summary>
+        void Load2210DataMaps()
+        {
+            _fieldMaps = new PenaltySystemData.FieldMapsDataTable();
+            AddFieldMaps(1, 2, 0, "TaxIncP");
+            AddFieldMaps(1, 2, 3, "DedP");
+            AddFieldMaps(1, 2, 6, "StanDedP");
+            if (_formYear >= 2018)
+            {
+                if (_formYear >= 2019)
+                {
+                    AddFieldMaps(1, 2, 8, "QualBusIncDedP");
+                }
+                AddFieldMaps(1, 2, 11, "ExOverP");
+                AddFieldMaps(1, 2, 15, "OthTaxP");
+                AddFieldMaps(1, 2, 17, "CredP");
+                AddFieldMaps(1, 2, 23, "ReqInstP");
+            }
+            else
+            {
+                AddFieldMaps(1, 2, 13, "OthTaxP");
+                AddFieldMaps(1, 2, 15, "CredP");
+                AddFieldMaps(1, 2, 21, "ReqInstP");
+            }
+            AddFieldMaps(2, 2, 0, "SelfP");
+            AddFieldMaps(2, 2, 2, "SSWageP");
+        }
+
+        /// <summary>
+        /// Maps grid columns 3 to 6 of a zero-based grid row to fieldPrefix + 1 to 4, stored with
+        /// one-based row and column numbers.
+        /// </summary>
+        void AddFieldMaps(int partNo, int corpInd, int gridRow, string fieldPrefix)
+        {
+            for (int col = _val1; col <= _val4; col++)
+            {
+                _fieldMaps.AddFieldMapsRow(partNo, _formYear, corpInd, gridRow + 1, col + 1, fieldPrefix + (col - _val1 + 1));
+            }
+        }
+
+        /// <summary>
+        /// Unboxes a value as a double, as the other spread processors do; a null or non-double
+        /// value gives 0.
+        /// </summary>
+        private double GetCellDouble(object val)
+        {
+            try
+            {
+                return (double)val;
+            }
+            catch
+            {
+                return 0;
+            }
+        }
     }
 }

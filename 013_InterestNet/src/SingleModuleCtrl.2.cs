@@ -41,7 +41,7 @@ namespace InterestNet
                 }
                 else
                 {
-                    if (bdz == null)
+                    if (CheckForChanges == null)
                     {
                         return;
                     }
@@ -55,9 +55,9 @@ namespace InterestNet
                         int vleft = GridTrans.GetViewportLeftColumn(0);
                         //---------
                         _modEditRefresh = false;
-                        // DataChanged is true only when bdz(true) returns true and the save button
-                        // is enabled.
-                        DataChanged = bdz(true) && btnTransSave.Enabled;
+                        // DataChanged is true only when CheckForChanges(true) returns true and the
+                        // save button is enabled.
+                        DataChanged = CheckForChanges(true) && btnTransSave.Enabled;
                         // This branch runs only when the module has transcript rows and no unsaved
                         // edits are pending. Otherwise a prompt decides whether to save, discard
                         // or stay on the old module.
@@ -134,7 +134,7 @@ namespace InterestNet
                                 // positive, the type is not in the listed codes, and column 11 is
                                 // zero. The fifth is true when the type is not 70 and column 7 has
                                 // a value.
-                                bdv((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 0].Value,
+                                SyncControls((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 0].Value,
                                         (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 1].Value,
                                         (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 2].Value,
                                         GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {c_adjsort, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 11].Value == 0,
@@ -147,11 +147,11 @@ namespace InterestNet
                         {
                             //must save
                             DialogResult lres = DMICustomMessageBox.DMIMessageBox.Show(this, "Changes exist for " + label1.Text.Trim() + ". Save changes?", "Unsaved Module Changes", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
-                            // Yes saves the module being left through bdx. A true result turns the
-                            // answer into Cancel, so the user stays on that module.
+                            // Yes saves the module being left through SaveTranscriptChanges. A true
+                            // result turns the answer into Cancel, so the user stays on that module.
                             if (lres == DialogResult.Yes)
                             {
-                                bool bres = bdx(OldModNo);
+                                bool bres = SaveTranscriptChanges(OldModNo);
                                 //if invalid amount or Rate was entered cancel the module change
                                 if (bres)
                                 {
@@ -160,8 +160,8 @@ namespace InterestNet
                             }
                             else if (lres == DialogResult.No)
                             {
-                                // No calls bdy before the new module is loaded.
-                                bdy();
+                                // No calls CancelTranscriptChanges before the new module is loaded.
+                                CancelTranscriptChanges();
                             }
 
                             if (lres != DialogResult.Cancel)
@@ -202,7 +202,7 @@ namespace InterestNet
                                     SetEntryCell();
                                     GridTrans_EnterCell(GridTrans, new FarPoint.Win.Spread.EnterCellEventArgs(svdummy, GridTrans.ActiveSheet.ActiveRowIndex, GridTrans.ActiveSheet.ActiveColumnIndex));
 
-                                    bdv((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 0].Value,
+                                    SyncControls((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 0].Value,
                                             (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 1].Value,
                                             (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 2].Value,
                                             GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {c_adjsort, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 11].Value == 0,
@@ -218,7 +218,7 @@ namespace InterestNet
                                 _selectedModule = OldModNo;
                                 // The field is restored directly rather than through this setter,
                                 // so the setter does not run again and re-prompt.
-                                bdu(OldModNo);
+                                CancelNewMod(OldModNo);
                             }
                         }
                         else
@@ -276,8 +276,8 @@ namespace InterestNet
                     }
                 }
 
-                // This runs only for a nonzero module when bdz is set, because both other paths
-                // return earlier.
+                // This runs only for a nonzero module when CheckForChanges is set, because both
+                // other paths return earlier.
                 _loading = true;
                 ClearResults(false);
                 _loading = false;
@@ -382,9 +382,9 @@ namespace InterestNet
                 }
             }
 
-            if (beb != null)
+            if (checklcu != null)
             {
-                beb(_selectedModule);
+                checklcu(_selectedModule);
             }
 
             // An SOL date is accepted only for the codes listed. Any other code gets a warning and
@@ -740,13 +740,13 @@ namespace InterestNet
         // event widgets:
         private void button1_Click(object sender, EventArgs e)
         {
-            bds(this);
+            Clcked(this);
         }
 
         private void btnProcess_Click(object sender, System.EventArgs e)
         {
             btnProcess.Focus();
-            bdt();
+            Process();
         }
 
         // XRAM(000024) 012116 added: Reopen Spread(ComboDropDown) - Set Cell Value

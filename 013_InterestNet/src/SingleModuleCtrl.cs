@@ -34,6 +34,20 @@ namespace InterestNet
         private const int c_adjsort = 14;
         private const int c_tranType = 15;
 
+        /// <summary>
+        /// The same grid columns by TransTable column name.
+        /// </summary>
+        private enum _TRANSCRIPTS
+        {
+            ModNo = c_mod,
+            TxnNo = c_trn,
+            RefNo = c_ref,
+            Code = c_cd,
+            TCDesc = c_desc,
+            Amount = c_amt,
+            SOLDT = c_sol
+        }
+
         private bool Sort_Asc = true;
         /// <summary>
         /// Defaults to column 2, which is c_ref, so the grid first sorts by that column.

@@ -122,7 +122,7 @@ namespace InterestNet
                         _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).TranType = trans_advanced_row != null ? trans_advanced_row.TranTypeCD : tc_row.TranType;
 
                         // make sure it is sorted correctly when change tran code between mixed(+/-)
-                        if (4 == _sortColumn || _sortColumn == (int)_ind._TRANSCRIPTS.Code)
+                        if (4 == _sortColumn || _sortColumn == (int)_TRANSCRIPTS.Code)
                         {
                             TranFilterChg = true;
                             SortColumnTranGrid(_sortColumn);
@@ -148,19 +148,19 @@ namespace InterestNet
                             {
                                 _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode = 1;
                                 _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclDesc = "D";
-                                bdw.Invoke("D", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
+                                UpdateExclControl.Invoke("D", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
                             }
                             else if (tc_row.Interest == 902)
                             {
                                 _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode = 1;
                                 _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclDesc = "O";
-                                bdw.Invoke("O", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
+                                UpdateExclControl.Invoke("O", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
                             }
                             else
                             {
                                 _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode = 0;
                                 _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclDesc = " ";
-                                bdw.Invoke(" ", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
+                                UpdateExclControl.Invoke(" ", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
                             }
                             GridTrans.Update();
                         }
@@ -219,7 +219,7 @@ namespace InterestNet
                         GridTrans_Sheet1.Cells[e.Row, c_exd].Value = sname.Length > 0 ? sname.Substring(0, 1) : "";
                         _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclDesc = sname.Substring(0, 1);
                         GridTrans.Update();
-                        bdw.Invoke(sname, _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
+                        UpdateExclControl.Invoke(sname, _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
                         DataChanged = true;
                         btnTransAddLine.Focus();
                         GridTrans.Focus();
@@ -250,8 +250,8 @@ namespace InterestNet
                     _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).TCDesc = DataUtil.TranCodeFiter(_selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).Code).sDesc;
                 }
             }
-            if (beb != null)
-                beb(_selectedModule);
+            if (checklcu != null)
+                checklcu(_selectedModule);
         }
 
         private void GridTrans_CellClick(object sender, CellClickEventArgs e)
@@ -273,17 +273,17 @@ namespace InterestNet
             SortClick = false;
             // The current code and description are captured so the close-up handler can detect a
             // real change or restore them.
-            if (e.Column == (int)_ind._TRANSCRIPTS.Code)
+            if (e.Column == (int)_TRANSCRIPTS.Code)
             {
-                preCode = GridTrans_Sheet1.Cells[e.Row, (int)_ind._TRANSCRIPTS.Code].Value;
-                preMsg = GridTrans_Sheet1.Cells[e.Row, (int)_ind._TRANSCRIPTS.TCDesc].Value;
+                preCode = GridTrans_Sheet1.Cells[e.Row, (int)_TRANSCRIPTS.Code].Value;
+                preMsg = GridTrans_Sheet1.Cells[e.Row, (int)_TRANSCRIPTS.TCDesc].Value;
             }
-            if (e.Column == (int)_ind._TRANSCRIPTS.TCDesc)
+            if (e.Column == (int)_TRANSCRIPTS.TCDesc)
             {
                 selTranCode = null;
                 selTranDesc = null;
-                preCode = GridTrans_Sheet1.Cells[e.Row, (int)_ind._TRANSCRIPTS.Code].Value;
-                preMsg = GridTrans_Sheet1.Cells[e.Row, (int)_ind._TRANSCRIPTS.TCDesc].Value;
+                preCode = GridTrans_Sheet1.Cells[e.Row, (int)_TRANSCRIPTS.Code].Value;
+                preMsg = GridTrans_Sheet1.Cells[e.Row, (int)_TRANSCRIPTS.TCDesc].Value;
                 ComboBoxCellType cbct = new ComboBoxCellType();
                 cbct.Editable = false;
 
@@ -341,7 +341,7 @@ namespace InterestNet
                 preDate = DataUtil.LoadPreDate(GridTrans_Sheet1.Cells[e.Row, e.Column].Value, preDate);
                 
             }
-            if (e.Column == (int)_ind._TRANSCRIPTS.RefNo)
+            if (e.Column == (int)_TRANSCRIPTS.RefNo)
             {
                 preRef = GridTrans_Sheet1.Cells[e.Row, e.Column].Value;
             }
@@ -414,8 +414,8 @@ namespace InterestNet
                 if (!DataUtil.InList(trow.TranType, 50, 60, 62, 64, 66, 70)) bal += trow.Amount;
                 trow.Balance = (double)bal;
             }
-            if (beb != null)
-                beb(_selectedModule);
+            if (checklcu != null)
+                checklcu(_selectedModule);
             VerifyChanges();
             if (Sort_Asc)
             {
@@ -442,8 +442,8 @@ namespace InterestNet
                 if (!DataUtil.InList(trow.TranType, 50, 60, 62, 64, 66, 70)) bal += trow.Amount;
                 trow.Balance = (double)bal;
             }
-            if (beb != null)
-                beb(_selectedModule);
+            if (checklcu != null)
+                checklcu(_selectedModule);
         }
 
         private void VerifyChanges()
@@ -554,32 +554,32 @@ namespace InterestNet
             // The fourth flag is true only for a positive amount that is excluded from neither the
             // skipped types nor c_adjsort, with an exclusion code of 0. The fifth is true for a
             // non-Limit row that has an SOL date.
-            bdv((int)GridTrans.ActiveSheet.Cells[row, (int)_ind._TRANSCRIPTS.ModNo].Value,
-                        (int)GridTrans.ActiveSheet.Cells[row, (int)_ind._TRANSCRIPTS.TxnNo].Value,
-                        (int)GridTrans.ActiveSheet.Cells[row, (int)_ind._TRANSCRIPTS.RefNo].Value,
-                        GridTrans.ActiveSheet.Cells[row, (int)_ind._TRANSCRIPTS.Amount].Value != null &&
-                                        (double)GridTrans.ActiveSheet.Cells[row, (int)_ind._TRANSCRIPTS.Amount].Value > 0
+            SyncControls((int)GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.ModNo].Value,
+                        (int)GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.TxnNo].Value,
+                        (int)GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.RefNo].Value,
+                        GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.Amount].Value != null &&
+                                        (double)GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.Amount].Value > 0
                                         && !DataUtil.InList((int)GridTrans.ActiveSheet.Cells[row, c_tranType].Value, c_adjsort, 50, 60, 62, 64, 66, 70) && (int)GridTrans.ActiveSheet.Cells[row, c_exc].Value == 0,
-                        (int)GridTrans.ActiveSheet.Cells[row, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[row, (int)_ind._TRANSCRIPTS.SOLDT].Value != null,
-                        (int)GridTrans.ActiveSheet.Cells[row, (int)_ind._TRANSCRIPTS.Code].Value);
+                        (int)GridTrans.ActiveSheet.Cells[row, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.SOLDT].Value != null,
+                        (int)GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.Code].Value);
 
             // The remembered row becomes the reference for the next sort-driven cell entry.
-            _currentTxnNo = (int)GridTrans.ActiveSheet.Cells[row, (int)_ind._TRANSCRIPTS.TxnNo].Value;
+            _currentTxnNo = (int)GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.TxnNo].Value;
             _preSortRow = row;
-            if (e.Column == (int)_ind._TRANSCRIPTS.Code)
+            if (e.Column == (int)_TRANSCRIPTS.Code)
             {
-                preCode = GridTrans_Sheet1.Cells[e.Row, (int)_ind._TRANSCRIPTS.Code].Value;
-                preMsg = GridTrans_Sheet1.Cells[e.Row, (int)_ind._TRANSCRIPTS.TCDesc].Value;
+                preCode = GridTrans_Sheet1.Cells[e.Row, (int)_TRANSCRIPTS.Code].Value;
+                preMsg = GridTrans_Sheet1.Cells[e.Row, (int)_TRANSCRIPTS.TCDesc].Value;
             }
 
             // This setup mirrors CellClick so keyboard entry into the cell gets the same drop-down
             // as a click.
-            if (e.Column == (int)_ind._TRANSCRIPTS.TCDesc)
+            if (e.Column == (int)_TRANSCRIPTS.TCDesc)
             {
                 selTranCode = null;
                 selTranDesc = null;
-                preCode = GridTrans_Sheet1.Cells[e.Row, (int)_ind._TRANSCRIPTS.Code].Value;
-                preMsg = GridTrans_Sheet1.Cells[e.Row, (int)_ind._TRANSCRIPTS.TCDesc].Value;
+                preCode = GridTrans_Sheet1.Cells[e.Row, (int)_TRANSCRIPTS.Code].Value;
+                preMsg = GridTrans_Sheet1.Cells[e.Row, (int)_TRANSCRIPTS.TCDesc].Value;
                 ComboBoxCellType cbct = new ComboBoxCellType();
                 cbct.Editable = false;
                 
@@ -631,7 +631,7 @@ namespace InterestNet
             {
                 preDate = DataUtil.LoadPreDate(GridTrans_Sheet1.Cells[e.Row, e.Column].Value, preDate);
             }
-            if (e.Column == (int)_ind._TRANSCRIPTS.RefNo)
+            if (e.Column == (int)_TRANSCRIPTS.RefNo)
             {
                 preRef = GridTrans_Sheet1.Cells[e.Row, e.Column].Value;
             }
@@ -674,7 +674,7 @@ namespace InterestNet
 
             if (SaveIsValid)
             {
-            Boolean CoralieChanges = bdx(_selectedModule);
+            Boolean CoralieChanges = SaveTranscriptChanges(_selectedModule);
             // _loading keeps the refresh from toggling the sort direction.
             _loading = true;
             RefreshTrans(_sortColumn);
@@ -682,14 +682,14 @@ namespace InterestNet
             // The active row's details are pushed again after the refresh, but only when a row is
             // active.
             if (GridTrans.ActiveSheet.ActiveRowIndex > -1)
-                bdv((int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_ind._TRANSCRIPTS.ModNo].Value,
-                        (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_ind._TRANSCRIPTS.TxnNo].Value,
-                        (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_ind._TRANSCRIPTS.RefNo].Value,
-                        (GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_ind._TRANSCRIPTS.Amount].Value != null
-                                        && (double)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_ind._TRANSCRIPTS.Amount].Value > 0
+                SyncControls((int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.ModNo].Value,
+                        (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.TxnNo].Value,
+                        (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.RefNo].Value,
+                        (GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.Amount].Value != null
+                                        && (double)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.Amount].Value > 0
                                         && !DataUtil.InList((int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, c_adjsort, 50, 60, 62, 64, 66, 70) && (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_exc].Value == 0),
-                        (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_ind._TRANSCRIPTS.SOLDT].Value != null,
-                        (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_ind._TRANSCRIPTS.Code].Value);
+                        (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.SOLDT].Value != null,
+                        (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.Code].Value);
             // DataChanged is cleared only when the save call returns false.
             if (!CoralieChanges)
             {

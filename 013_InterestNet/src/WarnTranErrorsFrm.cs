@@ -203,7 +203,7 @@ namespace InterestNet
             Location = new Point(Owner.Location.X + 270, Owner.Location.Y + 170);
 
             // With either block feature on, the user can only return and correct the errors.
-            if (_ind.Features.Contains(IntNetAppObj.FeatureType.BlockRefund) || _ind.Features.Contains(IntNetAppObj.FeatureType.BlockCredit))
+            if (_ind.Features.Contains(FeatureType.BlockRefund) || _ind.Features.Contains(FeatureType.BlockCredit))
             {
                 btnIgnore.Visible = false;
             }

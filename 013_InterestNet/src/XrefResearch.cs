@@ -90,11 +90,11 @@ namespace InterestNet
                 int dateCheck = 0;
                 int checkCount = 0;
 
-                // With no QUAMERAProc loaded no values are checked, so every row passes these
+                // With no DMIProc loaded no values are checked, so every row passes these
                 // three checks.
-                if (_IC.QUAMERAProc != null)
+                if (_IC.DMIProc != null)
                 {
-                    var rows = _IC.QUAMERAProc.TranVal.Select("ModNo=" + t.ModNo + " and TxnNo=" + t.TxnNo + " and ValCD in (6173,5159)");
+                    var rows = _IC.DMIProc.TranVal.Select("ModNo=" + t.ModNo + " and TxnNo=" + t.TxnNo + " and ValCD in (6173,5159)");
 
                     if (rows.Count() > 0)
                     {
@@ -104,7 +104,7 @@ namespace InterestNet
                         checkCount += 1;
                     }
 
-                    rows = _IC.QUAMERAProc.TranVal.Select("ModNo=" + t.ModNo + " and TxnNo=" + t.TxnNo + " and ValCD in (6176,5170)");
+                    rows = _IC.DMIProc.TranVal.Select("ModNo=" + t.ModNo + " and TxnNo=" + t.TxnNo + " and ValCD in (6176,5170)");
 
                     if (rows.Count() > 0)
                     {
@@ -112,7 +112,7 @@ namespace InterestNet
                         checkCount += 1;
                     }
 
-                    rows = _IC.QUAMERAProc.TranVal.Select("ModNo=" + t.ModNo + " and TxnNo=" + t.TxnNo + " and ValCD in (6177,5171)");
+                    rows = _IC.DMIProc.TranVal.Select("ModNo=" + t.ModNo + " and TxnNo=" + t.TxnNo + " and ValCD in (6177,5171)");
 
                     if (rows.Count() > 0)
                     {
@@ -227,9 +227,9 @@ namespace InterestNet
 				    dateCheck = 0;
 				    checkCount = 0;
 
-				    if (_IC.QUAMERAProc != null)
+				    if (_IC.DMIProc != null)
 				    {
-				        var rows = _IC.QUAMERAProc.TranVal.Select("ModNo=" + ot.ModNo + " and TxnNo=" + ot.TxnNo + " and ValCD in (6173,5159)");
+				        var rows = _IC.DMIProc.TranVal.Select("ModNo=" + ot.ModNo + " and TxnNo=" + ot.TxnNo + " and ValCD in (6173,5159)");
 
 				        if (rows.Count() > 0)
 				        {
@@ -237,7 +237,7 @@ namespace InterestNet
 				            checkCount += 1;
 				        }
 
-				        rows = _IC.QUAMERAProc.TranVal.Select("ModNo=" + ot.ModNo + " and TxnNo=" + ot.TxnNo + " and ValCD in (6176,5170)");
+				        rows = _IC.DMIProc.TranVal.Select("ModNo=" + ot.ModNo + " and TxnNo=" + ot.TxnNo + " and ValCD in (6176,5170)");
 
 				        if (rows.Count() > 0)
 				        {
@@ -245,7 +245,7 @@ namespace InterestNet
 				            checkCount += 1;
 				        }
 
-				        rows = _IC.QUAMERAProc.TranVal.Select("ModNo=" + ot.ModNo + " and TxnNo=" + ot.TxnNo + " and ValCD in (6177,5171)");
+				        rows = _IC.DMIProc.TranVal.Select("ModNo=" + ot.ModNo + " and TxnNo=" + ot.TxnNo + " and ValCD in (6177,5171)");
 
 				        if (rows.Count() > 0)
 				        {

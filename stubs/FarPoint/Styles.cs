@@ -18,7 +18,7 @@ namespace FarPoint.Win.Spread
     public enum SplitBoxAlignment { Leading, Trailing }
     public enum OperationMode { Normal, ReadOnly, RowMode, SingleSelect, MultiSelect, ExtendedSelect }
     [Flags] public enum SelectionBlockOptions { None = 0, Cells = 1, Rows = 2, Columns = 4, Sheet = 8 }
-    [Flags] public enum SelectionStyles { None = 0, SelectionColors = 1, SelectionRenderer = 2, Both = 3 }
+    [Flags] public enum SelectionStyles { None = 0, SelectionNone = 0, SelectionColors = 1, SelectionRenderer = 2, Both = 3 }
     public enum TextTipPolicy { Off, Fixed, Floating, FixedFocus, FloatingFocus }
     public enum HeaderAutoText { Blank, Numbers, Letters }
     [Flags] public enum ButtonDrawModes { Always = 0, CurrentCell = 1, CurrentColumn = 2, CurrentRow = 4, AlwaysPrimaryButton = 8 }

@@ -143,7 +143,7 @@ namespace InterestNet.DataProcessingLib
                                 return -4;
                             }
                         // Refreshes the application-wide flag from the option just set to 0.
-                        _ind.QUAMERABackups = dsRW.SystemOptions.FindByOptionCode(1040).OptionValue == 1;
+                        _ind.DMIBackups = dsRW.SystemOptions.FindByOptionCode(1040).OptionValue == 1;
                     }
 
                 if (dsRW.SystemVersion.Count == 0)

@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using DMI;
-using DMIMessageBox;
 using System.Data.SqlClient;
 
 namespace SolWin

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using SolWin;
-using AASUtils;
 using System.IO;
 using System.Data;
 using ReportingUtils;
 using System.Xaml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using AASDB;
 using SOLTrackingPlugInLib;
 using DataVdb;
 
@@ -209,7 +207,7 @@ namespace SolWin
             if (fileData[2] != null)
                 fileAndID.proc.Merge((System.Data.DataSet)fileData[2]);
 
-            AASUtils.ResultTables rs = new AASUtils.ResultTables();
+            ResultTables rs = new ResultTables();
 
             using (SoltaZoMain sol = new SoltaZoMain())
             {

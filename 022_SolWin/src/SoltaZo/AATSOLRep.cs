@@ -5,12 +5,9 @@ using System.Text.RegularExpressions;
 using System.Data;
 using System.Windows.Forms;
 using VistaDB.DDA;
-using DMI.Utilities;
-using DMIGlobalToolBar;
 using IxdaRix;
 using DMICustomMessageBox;
 using TypedDataSets;
-using IntNetCommonObjects;
 
 namespace SoltaZo
 {
@@ -23,7 +20,7 @@ namespace SoltaZo
 		// common variables
 		private IntNetCtrls _IC = null;
 		private IntNetAppObj _ind = null;
-		private RunColumn _run = null;
+		private RunColumn _run;
 		private Panel _pnlOpt = null;
 		private List<int> _moduleList = null;
 		private int _runTo = 0;

@@ -1,8 +1,5 @@
-using DMI;
-using DMIMessageBox;
 using FarPoint.Win.Spread;
 using System.Data.SqlClient;
-using SpreadTools;
 using SOLTrackingPlugInLib;
 
 
