@@ -19,6 +19,12 @@ namespace InterestNet
         /// </summary>
         public int SetAll()
         {
+            // Windows ACLs do not exist under Mono on Unix (the calls below throw there); the file keeps the
+            // rights it has.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                return 0;
+            }
             try
             {
                 WindowsIdentity currentUser = WindowsIdentity.GetCurrent();
