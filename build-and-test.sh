@@ -5,4 +5,9 @@ cd "$(dirname "$0")"
 dotnet build InterestNet.slnx -nologo -v q
 RUNNER=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 export MONO_IOMAP=all
-timeout 2400 xvfb-run -a mono "$RUNNER" bin/Tests.dll -parallel none -noshadow "$@"
+run() { timeout 1200 xvfb-run -a mono "$RUNNER" bin/Tests.dll -parallel none -noshadow "$@"; }
+if [ $# -gt 0 ]; then run "$@"; exit; fi
+# The KB and TranscriptDisplay programs run their own window loops inside the test process: they get a process of
+# their own, apart from the other window tests.
+run -noclass Tests.KBTests
+run -class Tests.KBTests

@@ -21,9 +21,14 @@
  *  - 104001..104003 failure to deposit: FtdRoft liabilities, in due-date order, are met by
  *    FtdCredits deposits in date order; the part deposited 1-5 days late costs 2%, 6-15 days 5%,
  *    later or never 10%.
- * Results go to pen_res.csv as pencode, pnum, pen_amt ("@|~pen_res.csv\r\n" records
- * "~@|pen_res.csv", fields tab-separated, records ending "\r\n"), returned as a BSTR; the return
- * value is 0. The other result tables are not written. */
+ * Results go to pen_res.csv, one record per calculation, as pencode, pnum, pen_amt, icode, pen_date,
+ * susp_date, adj_date ("@|~pen_res.csv\r\n" records "~@|pen_res.csv", fields tab-separated,
+ * records ending "\r\n"), returned as a BSTR; the return value is 0. icode, susp_date and adj_date
+ * are the TCCD, SuspDT and AdjDT of the calculation's first included PenTranscript row (0 when it
+ * has none: the closing element's defaults); pen_date is the date the penalty is computed to:
+ * the receipt date (100001), the through date (100002, 100003), the assessment date (estimated
+ * tax, accuracy-related) or the due date of its first listed liability (failure to deposit).
+ * The other result tables are not written. */
 #include "common.h"
 
 typedef struct { int32_t begdate, enddate; double rateUnder; } rpunderint;
@@ -245,9 +250,12 @@ static double ftd_penalty(int code, int num, const rpftd_roft *roft, const rpftd
     return pen;
 }
 
-static void put(text_t *t, int code, int num, double amt)
+static void put(text_t *t, int code, int num, double amt, int32_t at)
 {
-    tprintf(t, "%d\t%d\t%.2f\r\n", code, num, round2(amt));
+    const rppentranscript *r = g_tr;
+    while (!is_end(r) && (r->PenCode != code || r->PNum != num || r->Exclude))
+        r++;
+    tprintf(t, "%d\t%d\t%.2f\t%d\t%d\t%d\t%d\r\n", code, num, round2(amt), r->TCCD, at, r->SuspDT, r->AdjDT);
 }
 
 EXPORT int32_t INPenalty_func(const rpunderint *UnderInt, const rpftp_not *FtpNot, const void *FtpCalc,
@@ -276,9 +284,9 @@ EXPORT int32_t INPenalty_func(const rpunderint *UnderInt, const rpftp_not *FtpNo
             int months = 0;
             while (months < 5 && pm->irec > add_months(due, months))
                 months++;
-            put(&t, code, num, net > 0 ? net * 0.05 * months : 0);
+            put(&t, code, num, net > 0 ? net * 0.05 * months : 0, pm->irec);
         } else if (code == 100002)
-            put(&t, code, num, ftp(code, num, tax_of(code, num), 0, pm->idue, pm->ithru));
+            put(&t, code, num, ftp(code, num, tax_of(code, num), 0, pm->idue, pm->ithru), pm->ithru);
     }
 
     for (const rpftp_not *n = FtpNot; n->npencode; n++) {
@@ -289,7 +297,7 @@ EXPORT int32_t INPenalty_func(const rpunderint *UnderInt, const rpftp_not *FtpNo
             if (pm->npencode == 100003 && pm->ncalcno == n->ncalcno)
                 thru = pm->ithru;
         put(&t, 100003, n->ncalcno,
-            ftp(100003, n->ncalcno, n->PenAmt, n->AssDt, ymd_of(day_no(n->AssDt) + 21), thru));
+            ftp(100003, n->ncalcno, n->PenAmt, n->AssDt, ymd_of(day_no(n->AssDt) + 21), thru), thru);
     }
 
     for (const rpestcorp_calc *c = EstCorpCalc; c->pencode; c++) {
@@ -297,7 +305,7 @@ EXPORT int32_t INPenalty_func(const rpunderint *UnderInt, const rpftp_not *FtpNo
             continue;
         double base = c->pyrtax > 0 && c->pyrtax < c->currtax ? c->pyrtax : c->currtax;
         int32_t end = c->assdate ? c->assdate : add_months(c->perdt[3], 3);
-        put(&t, c->pencode, 1, est_penalty(base * 0.25, c->perdt, end, EstCorpOther, UnderInt));
+        put(&t, c->pencode, 1, est_penalty(base * 0.25, c->perdt, end, EstCorpOther, UnderInt), end);
     }
 
     for (const rpestind_calc *c = EstIndCalc; c->PenNo; c++) {
@@ -307,7 +315,7 @@ EXPORT int32_t INPenalty_func(const rpunderint *UnderInt, const rpftp_not *FtpNo
         if (c->PYrTax > 0 && c->PYrTax < base)
             base = c->PYrTax;
         int32_t end = c->AssDt ? c->AssDt : add_months(c->PerDt[3], 3);
-        put(&t, c->PenNo, 1, est_penalty(base * 0.25, c->PerDt, end, EstIndOther, UnderInt));
+        put(&t, c->PenNo, 1, est_penalty(base * 0.25, c->PerDt, end, EstIndOther, UnderInt), end);
     }
 
     for (const rpacc_calc *a = AccCalc; a->PenNo; a++) {
@@ -320,7 +328,7 @@ EXPORT int32_t INPenalty_func(const rpunderint *UnderInt, const rpftp_not *FtpNo
             for (const rpacc_adjtaxitc *x = AccAdjTaxItc; x->npencode; x++)
                 if (x->npencode == a->PenNo && x->ncalcno == a->Calcno)
                     base += x->namt;
-        put(&t, a->PenNo, a->Calcno, a->OvrAdj ? a->OAdjAmt : base * a->PenRate / 100.0);
+        put(&t, a->PenNo, a->Calcno, a->OvrAdj ? a->OAdjAmt : base * a->PenRate / 100.0, a->PnAssDt);
     }
 
     for (const rpftd_roft *r = FtdRoft; r->pencode; r++) {
@@ -328,7 +336,7 @@ EXPORT int32_t INPenalty_func(const rpunderint *UnderInt, const rpftp_not *FtpNo
         while (seen < r && (seen->pencode != r->pencode || seen->ncalcno != r->ncalcno))
             seen++;
         if (seen == r && r->pencode >= 104001 && r->pencode <= 104003 && runs(RunPen, r->pencode))
-            put(&t, r->pencode, r->ncalcno, ftd_penalty(r->pencode, r->ncalcno, FtdRoft, FtdCredits));
+            put(&t, r->pencode, r->ncalcno, ftd_penalty(r->pencode, r->ncalcno, FtdRoft, FtdCredits), r->ndue);
     }
 
     tprintf(&t, "~@|pen_res.csv\r\n");

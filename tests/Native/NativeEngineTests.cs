@@ -111,6 +111,7 @@ namespace Tests
             Assert.Equal(0, rc);
             // Failure to file: 6000 unpaid at the due date, 3 months (or part) late at 5%.
             Assert.Equal(900.0, pout.pen_res.Single(r => r.pencode == 100001).pen_amt, 2);
+            Assert.Equal(20170710, pout.pen_res.Single(r => r.pencode == 100001).pen_date);   // computed to the receipt
             // Accuracy-related: 20% of the 5000 adjustment.
             Assert.Equal(1000.0, pout.pen_res.Single(r => r.pencode == 102001 && r.pnum == 2).pen_amt, 2);
         }

@@ -134,8 +134,8 @@ namespace Tests
             return m;
         }
 
-        /// <summary>What the window writes into Startup.txt as it closes (MainformClosing, whose report-viewer part is
-        /// WPF and does not load here): window and report positions, then the client file.</summary>
+        /// <summary>What the window writes into Startup.txt as it closes (MainformClosing, see LeavingTheWindow...):
+        /// window and report positions, then the client file.</summary>
         static void Closed(string file) => File.WriteAllText(SolDir + "Startup.txt", "0\n0\n0\n0\n889\n945\n" + file);
 
         static SheetView Grid(Mainform m) => ((FpSpread)m.Controls.Find("GridSOL", true)[0]).ActiveSheet;
@@ -145,6 +145,25 @@ namespace Tests
             var ds = new DataSet();
             Assert.Equal(0, vdbDataLayer.LoadVDBtoDS(ds, SolDir + "_SysData.dat", table));
             return ds.Tables[table].Rows.Cast<DataRow>().SingleOrDefault();
+        }
+
+        [Fact]
+        public void LeavingTheWindowWritesStartupForTheBatchRun() => InHost(nameof(Leave));
+
+        public static void Leave()
+        {
+            using (var cf = new ClientFiles())
+            {
+                string file = Start(cf);
+                Mainform m = Open(file);
+                m.btnAddLine.PerformClick();
+                m.btnSaveChgs.PerformClick();
+                m.MainformClosing();   // 013 on leaving the SOL window (FormNav.20.cs)
+                Assert.EndsWith("\n" + file, File.ReadAllText(SolDir + "Startup.txt"));
+                var batch = (SOLBatchInterface)Assembly.LoadFrom(Bin + "SOLWin.dll").CreateInstance("SolWin.SOLBatchRun");
+                Assert.True(batch.ProcessSOLData(1), batch.RunStatus);
+                Assert.Empty(Seen);
+            }
         }
 
         [Fact]

@@ -2098,6 +2098,13 @@ namespace SolWin
             var dtDet = rGenerator.Det;
             dtDet.PrimaryKey = null;
 
+            return ShowReport(dtDet, dtHdr, rpt, reportID);
+        }
+
+        // Kept apart from RunReport so that a missing report file is reported where WPF cannot be
+        // loaded (Mono): the viewer's type is needed only when this method runs.
+        private ReportingUtils.WPFRptViewer ShowReport(DataTable dtDet, DataTable dtHdr, string rpt, string reportID)
+        {
             ReportingUtils.WPFRptViewer wpfRptViewer = new ReportingUtils.WPFRptViewer(dtDet, dtHdr, rpt, reportID);
 
             //Hide the progress meter

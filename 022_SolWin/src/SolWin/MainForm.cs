@@ -492,7 +492,8 @@ namespace SolWin
 			int iCount = alReports.Count;
 			for (int i = 0; i < iCount; i++)
 			{
-				ReportingUtils.WPFRptViewer frm = (ReportingUtils.WPFRptViewer)alReports[i];
+				// Taken as a Form, so that closing runs where the WPF viewer's type cannot be loaded (Mono).
+				Form frm = (Form)alReports[i];
 				frm.Close();
 				frm.Dispose();
 			}

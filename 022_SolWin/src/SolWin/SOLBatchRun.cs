@@ -286,11 +286,18 @@ namespace SolWin
             // The primary key is cleared from the detail table before it goes to the viewer.
             Det.PrimaryKey = null;
 
+            ShowReport(Det, Hdr, file, hdrX);
+
+            return retVal;
+        }
+
+        // Kept apart from RunSOLREP so that the analysis and report data are made where WPF cannot
+        // be loaded (Mono): the viewer's type is needed only when this method runs.
+        private void ShowReport(DataTable Det, DataTable Hdr, string file, string hdrX)
+        {
             WPFRptViewer rw = new WPFRptViewer(Det, Hdr, file, hdrX);
             rw.RunIt();
             _rpt = rw;
-
-            return retVal;
         }
 
         /// <summary>
