@@ -1,7 +1,8 @@
 // Built by mcs and run by InterestNet.csproj after the build, in bin/, with this folder as argument. Makes under
 // MimeLix/CommonCentralData/, the tree that belongs under CommonApplicationData, the data files the program reads
 // and does not create itself: StaticINData.dat, JurInt.VISF, CustomFeatures.dat, Goyanur.DLK, GoyanurB.DLK and
-// DMI.SAC, each from the .sql file of the same name (DMI.SAC from DMISAC.sql).
+// DMI.SAC, each from the .sql file of the same name (DMI.SAC from DMISAC.sql), with the system password the program
+// opens them with (from updateInf.dll in bin/, given to this program as it is signed with the build key).
 using System;
 using System.IO;
 using System.Linq;
@@ -9,13 +10,15 @@ using VistaDB.Provider;
 
 static class MakeData
 {
+    static string password;
+
     /// <summary>Creates the database file and runs the script (its "--" comment lines left out) in it.</summary>
     static void Make(string file, string sqlFile)
     {
         string sql = string.Join("\n", File.ReadAllLines(sqlFile).Where(l => !l.TrimStart().StartsWith("--")));
         File.Delete(file);
         using (var conn = new VistaDBConnection("Data Source = '" + file + "'"))
-        using (var cmd = new VistaDBCommand("CREATE DATABASE \"" + file + "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false;\n" + sql, conn))
+        using (var cmd = new VistaDBCommand("CREATE DATABASE \"" + file + "\", PASSWORD \"" + password + "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false;\n" + sql, conn))
         {
             cmd.ExecuteNonQuery();
         }
@@ -24,6 +27,10 @@ static class MakeData
     static void Main(string[] args)
     {
         string src = args[0] + "/";
+        var passwords = new processINF.SerialLoaderRO(".");
+        if (!passwords.Unload())
+            throw new InvalidOperationException("updateInf.dll gives no passwords to this program");
+        password = passwords.sIR;
         string central = "MimeLix/CommonCentralData/";
         Directory.CreateDirectory(central);
         Make(central + "StaticINData.dat", src + "StaticINData.sql");

@@ -39,3 +39,20 @@ INSERT INTO [DecRunMeth] ([RMNo], [sDesc], [Comments]) VALUES (12, 'Total intere
 INSERT INTO [DecRunMeth] ([RMNo], [sDesc], [Comments]) VALUES (13, 'Total interest based on CB making the dates with netting', '');
 INSERT INTO [DecRunMeth] ([RMNo], [sDesc], [Comments]) VALUES (14, 'Total interest based on CB making the dates without netting', '');
 INSERT INTO [DecRunMeth] ([RMNo], [sDesc], [Comments]) VALUES (15, 'Total interest based on FF making the dates without netting', '');
+-- Exclusion codes: the transaction exclusion screen needs the row of code 0 (not excluded).
+CREATE TABLE [DecExclude] ([ExclCD] INT NOT NULL, [ExclDesc] VARCHAR(60) NOT NULL);
+ALTER TABLE [DecExclude] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([ExclCD]);
+INSERT INTO [DecExclude] ([ExclCD], [ExclDesc]) VALUES (0, '');
+-- Module status codes as AATModNetStat sets them from the underpayment and overpayment states (code 2 is not set).
+CREATE TABLE [ModStatus] ([ModStat] INT NOT NULL, [StatDesc] VARCHAR(60) NOT NULL, [AbbrDesc] VARCHAR(20) NOT NULL);
+ALTER TABLE [ModStatus] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([ModStat]);
+INSERT INTO [ModStatus] ([ModStat], [StatDesc], [AbbrDesc]) VALUES (0, 'Closed', 'C');
+INSERT INTO [ModStatus] ([ModStat], [StatDesc], [AbbrDesc]) VALUES (1, 'Unsettled', 'U');
+INSERT INTO [ModStatus] ([ModStat], [StatDesc], [AbbrDesc]) VALUES (3, 'Open', 'O');
+INSERT INTO [ModStatus] ([ModStat], [StatDesc], [AbbrDesc]) VALUES (4, 'Underpayment Closed, Overpayment Open', 'C/O');
+INSERT INTO [ModStatus] ([ModStat], [StatDesc], [AbbrDesc]) VALUES (5, 'Underpayment Open, Overpayment Closed', 'O/C');
+INSERT INTO [ModStatus] ([ModStat], [StatDesc], [AbbrDesc]) VALUES (6, 'Underpayment Use, Overpayment Open', 'U/O');
+INSERT INTO [ModStatus] ([ModStat], [StatDesc], [AbbrDesc]) VALUES (7, 'Underpayment Open, Overpayment Use', 'O/U');
+INSERT INTO [ModStatus] ([ModStat], [StatDesc], [AbbrDesc]) VALUES (8, 'Use', 'U/U');
+INSERT INTO [ModStatus] ([ModStat], [StatDesc], [AbbrDesc]) VALUES (9, 'Underpayment Closed, Overpayment Use', 'C/U');
+INSERT INTO [ModStatus] ([ModStat], [StatDesc], [AbbrDesc]) VALUES (10, 'Underpayment Use, Overpayment Closed', 'U/C');

@@ -25,6 +25,12 @@ namespace InterestNet
         /// </summary>
         private void EasyInterestParent_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            // Mono validates the panel again while it is being disposed (its parent removes it);
+            // .NET does not, and the module's data is already released then.
+            if (Disposing)
+            {
+                return;
+            }
             EasyInterestModuleCtrl ctrl = this.easyInterestModule;
             // only show dialog box if save & cancel is enabled
             if (easyInterestModule.SaveEnabled == true && easyInterestModule.CancelEnabled == true)

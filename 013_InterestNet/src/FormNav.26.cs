@@ -455,6 +455,8 @@ namespace InterestNet
             fm.Mode = FileMaintMode.Copy;
             fm.FilePath = path;
             _IC.MainFrm.pnlRight.Controls.Add(fm);
+            // Over the Select File screen, which it overlaps.
+            fm.BringToFront();
             // Centred across pnlRight, with the control's txtOffice width as the top offset.
             // Example: panel 800 and control 400 give x = 200.
             fm.Location = new Point(_IC.MainFrm.pnlRight.Width / 2 - fm.Width / 2, fm.txtOffice.Width);
@@ -753,6 +755,8 @@ namespace InterestNet
             fm.Mode = FileMaintMode.Edit;
             fm.FilePath = path;
             _IC.MainFrm.pnlRight.Controls.Add(fm);
+            // Over the Select File screen, which it overlaps.
+            fm.BringToFront();
             fm.Location = new Point(_IC.MainFrm.pnlRight.Width / 2 - fm.Width / 2, fm.txtOffice.Width);
             fm.Visible = true;
             fm.Focus();
@@ -771,6 +775,8 @@ namespace InterestNet
             fm.Mode = FileMaintMode.Add;
             fm.FilePath = path;
             _IC.MainFrm.pnlRight.Controls.Add(fm);
+            // Over the Select File screen, which it overlaps.
+            fm.BringToFront();
             fm.Location = new Point(_IC.MainFrm.pnlRight.Width / 2 - fm.Width / 2, fm.txtOffice.Width);
             fm.Visible = true;
             fm.Focus();

@@ -85,7 +85,7 @@ namespace Tests
             if (!File.Exists(common + dit))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(common + dit));
-                File.Copy(AppDomain.CurrentDomain.BaseDirectory + "HelpSystem" + dit, common + dit);
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HelpSystem") + dit, common + dit);
             }
             try
             {
