@@ -15,9 +15,9 @@ namespace Tests
         public DataVdbTests()
         {
             Directory.CreateDirectory(_dir);
-            vdbDataLayer.IRPW = "ir-now"; vdbDataLayer.OIRPW = "ir-old";
-            vdbDataLayer.BCPW = "bc-now"; vdbDataLayer.OBCPW = "bc-old";
-            vdbDataLayer.CRPW = "f48-now"; vdbDataLayer.OPW = "f48-old";
+            vdbDataLayer.IRPW = "InterestNet-System"; vdbDataLayer.OIRPW = "ir-old";
+            vdbDataLayer.BCPW = "InterestNet-Client"; vdbDataLayer.OBCPW = "bc-old";
+            vdbDataLayer.CRPW = "InterestNet-Help"; vdbDataLayer.OPW = "f48-old";
         }
 
         public void Dispose()
@@ -98,7 +98,7 @@ namespace Tests
         {
             vdbDataLayer.IRPW = "ir-old";
             string file = MakeStartup(_dir + "/IntNetStartup.dat", "1");
-            vdbDataLayer.IRPW = "ir-now";
+            vdbDataLayer.IRPW = "InterestNet-System";
             Assert.Equal(0, vdbDataLayer.LoadVDBtoDS(new DataSet(), file));
             vdbDataLayer.IRPW = "ir-old"; vdbDataLayer.OIRPW = "other";
             Assert.Equal(-47, vdbDataLayer.LoadVDBtoDS(new DataSet(), file));

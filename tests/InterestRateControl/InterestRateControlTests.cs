@@ -36,8 +36,8 @@ namespace Tests
         public InterestRateControlTests()
         {
             Directory.CreateDirectory(_dir);
-            vdbDataLayer.IRPW = "ir-now"; vdbDataLayer.OIRPW = "ir-old";
-            vdbDataLayer.BCPW = "bc-now"; vdbDataLayer.OBCPW = "bc-old";
+            vdbDataLayer.IRPW = "InterestNet-System"; vdbDataLayer.OIRPW = "ir-old";
+            vdbDataLayer.BCPW = "InterestNet-Client"; vdbDataLayer.OBCPW = "bc-old";
             Db(_dir + "/JurInt.VISF", Rates(8));
             Db(_dir + "/CustInt.VISF", vdbDataLayer.CreateCustIntVISFTables() + ";" + T("VersionControl", "IntNet V,DMI48 V", "DMI48", "'',''") +
                 Table(123456, 1, "My IRS") + Period(123456, 20240101, 20991231, 6));

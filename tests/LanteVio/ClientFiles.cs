@@ -18,10 +18,11 @@ namespace Tests
         public ClientFiles()
         {
             Directory.CreateDirectory(Dir);
-            // Set before the programs run, so they do not ask updateInf.dll for the passwords.
-            vdbDataLayer.IRPW = "ir-now"; vdbDataLayer.OIRPW = "ir-old";
-            vdbDataLayer.BCPW = "bc-now"; vdbDataLayer.OBCPW = "bc-old";
-            vdbDataLayer.CRPW = "f48-now"; vdbDataLayer.OPW = "f48-old";
+            // Set before the programs run, so they do not ask updateInf.dll for the passwords: the build's own
+            // (build/UpdateInf), which the machine-wide files the programs share are made with.
+            vdbDataLayer.IRPW = "InterestNet-System"; vdbDataLayer.OIRPW = "ir-old";
+            vdbDataLayer.BCPW = "InterestNet-Client"; vdbDataLayer.OBCPW = "bc-old";
+            vdbDataLayer.CRPW = "InterestNet-Help"; vdbDataLayer.OPW = "f48-old";
             if (!File.Exists(LocalRW))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(LocalRW));

@@ -14,8 +14,8 @@ namespace Tests
         public SystemSizingTests()
         {
             Directory.CreateDirectory(_dir);
-            vdbDataLayer.IRPW = "ir-now"; vdbDataLayer.BCPW = "bc-now";
-            vdbDataLayer.CRPW = "f48-now"; vdbDataLayer.OPW = "f48-old";
+            vdbDataLayer.IRPW = "InterestNet-System"; vdbDataLayer.BCPW = "InterestNet-Client";
+            vdbDataLayer.CRPW = "InterestNet-Help"; vdbDataLayer.OPW = "f48-old";
             Assert.Equal(0, new createStartup(_dir + "\\IntNetStartup.dat", "StartupData").CreateStartupFile());
         }
 

@@ -24,8 +24,8 @@ namespace Tests
             Directory.CreateDirectory(dir);
             try
             {
-                vdbDataLayer.IRPW = "ir-now"; vdbDataLayer.OIRPW = "ir-old";
-                vdbDataLayer.BCPW = "bc-now"; vdbDataLayer.OBCPW = "bc-old";
+                vdbDataLayer.IRPW = "InterestNet-System"; vdbDataLayer.OIRPW = "ir-old";
+                vdbDataLayer.BCPW = "InterestNet-Client"; vdbDataLayer.OBCPW = "bc-old";
                 string file = dir + "/Typed.DMI";
                 var info = new DataTable();
                 Assert.Equal(0, vdbDataLayer.CreateNewVdb(file, true, new ArrayList { "dsGeneral", "dsModule" }, ref info));
