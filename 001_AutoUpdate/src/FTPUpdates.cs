@@ -1373,10 +1373,8 @@ namespace AutoUpdate
             this._privilegesError = false;
             try
             {
-                var sb = new StringBuilder();
-                sb.Append(pathCheck.Substring(0, pathCheck.IndexOf(':')));
-                sb.Append(":");
-                var space = this.GetTotalFreeSpace(sb.ToString());
+                // The drive of the path ("C:" on Windows, "/" where paths have no drive letter).
+                var space = this.GetTotalFreeSpace(Path.GetPathRoot(pathCheck).TrimEnd('\\'));
                 return Convert.ToInt64((space / 1000000));
             }
             catch
