@@ -8,7 +8,9 @@ export MONO_IOMAP=all
 run() { timeout 1200 xvfb-run -a mono "$RUNNER" bin/Tests.dll -parallel none -noshadow "$@"; }
 if [ $# -gt 0 ]; then run "$@"; exit; fi
 # The main program's start tests run first, on the machine's data folders as a first start finds them; the KB and
-# TranscriptDisplay programs run their own window loops inside the test process: each group gets a process of its own.
+# TranscriptDisplay programs run their own window loops inside the test process (two such loops in one process
+# take each other's X events): each gets a process of its own.
 run -class Tests.InterestNetStartTests
 run -noclass Tests.InterestNetStartTests -noclass Tests.KBTests
-run -class Tests.KBTests
+run -method Tests.KBTests.KBOpensTheDocumentAtItsPageFindsAWordAndASecondLaunchMovesIt
+run -method Tests.KBTests.TranscriptDisplayLogsAnUnexpectedErrorThroughErrorLogger
