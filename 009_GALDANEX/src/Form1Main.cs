@@ -211,6 +211,7 @@ namespace GALDANEX
                 () => new cProgram1b(this, UC).Go(n, ref text),
                 () => new cProgram2(this, UC).Go(n, ref text, FpS, lcid),
                 () => new cProgram3(this, UC, lcid).Go(n, ref text, FpS),
+                () => new cLoadTbls(this, UC).Go(n, ref text, FpS),
                 () => new cLoadMFdata(this, UC).Go(n, ref text, FpS),
                 () => new cStep00205(this, UC).Go(n, ref text, FpS),
                 () => new cStep00300(this, UC).Go(n, ref text, lcid),

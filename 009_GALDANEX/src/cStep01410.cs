@@ -80,9 +80,9 @@ namespace GALDANEX {
               lnperiod = 0;
               lcein = "";
             }
-            // This row has ten values but the sign-error row below has eleven, with an extra blank
-            // after the code; both must fit the crsSign column layout.
-            CrsSign.Rows.Add(App.VALInt(rr["tempmod"]), App.VALInt(rr["temptran"]), App.VALDouble(rr["amount"]), lccode, App.VALInt(rr["ipage"]), 20, lcein, lctaxtype, lnperiod, App.VALInt(rr["LineNumberPage"]));
+            // The code goes to trancode as a number and to tranchar as read, as in the crsSign
+            // column layout.
+            CrsSign.Rows.Add(App.VALInt(rr["tempmod"]), App.VALInt(rr["temptran"]), App.VALDouble(rr["amount"]), App.VALInt(lccode), lccode, App.VALInt(rr["ipage"]), 20, lcein, lctaxtype, lnperiod, App.VALInt(rr["LineNumberPage"]));
             llerror = true;
             break; //This error can not be tested further correctly
           }
@@ -100,7 +100,7 @@ namespace GALDANEX {
               lnperiod = 0;
               lcein = "";
             }
-            CrsSign.Rows.Add(App.VALInt(rr["tempmod"]), App.VALInt(rr["temptran"]), App.VALDouble(rr["amount"]), lccode, App.VALInt(rr["ipage"]), 20, lcein, lctaxtype, lnperiod, App.VALInt(rr["LineNumberPage"]));
+            CrsSign.Rows.Add(App.VALInt(rr["tempmod"]), App.VALInt(rr["temptran"]), App.VALDouble(rr["amount"]), App.VALInt(lccode), lccode, App.VALInt(rr["ipage"]), 20, lcein, lctaxtype, lnperiod, App.VALInt(rr["LineNumberPage"]));
           }
         }
       }

@@ -28,11 +28,12 @@ namespace Tests
         readonly Form _host = new Form();
 
         // Page 1: header, account, name and address (the city misread as ANYT0WN, which the OCR corrections
-        // table mends), one module with a status line and a payment; page 2: a status line whose cycle is unknown.
+        // table mends), one module (type 01, period 202312, balance) with a status line and a payment carrying a
+        // labelled value; page 2: a status line whose cycle is unknown.
         const string Transcript = "PAGE NO-0001                    TRANSCRIPT\r\nACCOUNT NO 12-3456789          RUN DATE 01/15/2024\r\n" +
             "NAME CTRL-ACME   TYP-C\r\nTAX MODULE REQUESTED\r\nACME SUPPLY CO\r\n123 MAIN ST\r\nANYT0WN     NY 10001\r\n" +
-            "PRIOR NAME CONTROL-NONE\r\nENTITY MODULE\r\n*TAX PERIOD-202312 FORM 941 *\r\nMF STAT-12 01152024 0.00 202403\r\n" +
-            "670 06012023 1,000.00- 202324 28221-999-12345-3\r\nPAGE NO-0002\r\nACCOUNT NO 12-3456789          RUN DATE 01/15/2024\r\n" +
+            "PRIOR NAME CONTROL-NONE\r\nENTITY MODULE\r\n*TAX PERIOD-01 202312 *\r\nMF MOD BAL-1,000.00-\r\nMF STAT-12 01152024 0.00 202403\r\n" +
+            "670 06012023 1,000.00- 202324 28221-999-12345-3\r\nMICRO SER NO-12345\r\nPAGE NO-0002\r\nACCOUNT NO 12-3456789          RUN DATE 01/15/2024\r\n" +
             "MF STAT-22 02012024 0.00 202499\r\n";
 
         public GaldanexTests()
@@ -43,11 +44,14 @@ namespace Tests
             Directory.CreateDirectory(User);
             Directory.CreateDirectory(Uc);
             Directory.CreateDirectory(Docs + "/Input Text Files");
-            Db(Static, "CREATE TABLE [Cycles] ([CycleNo] INT NOT NULL); INSERT INTO Cycles VALUES (202403);" +
-                "CREATE TABLE [TaxType] ([TaxType] INT NOT NULL, [DefIntTbl] VARCHAR (10) NOT NULL); CREATE TABLE [DecFreeze] ([FrCD] VARCHAR (5) NOT NULL);" +
-                "CREATE TABLE [TranCode] ([TranCD] INT NOT NULL); CREATE TABLE [valcodes] ([ValCD] INT NOT NULL, [ValForm] VARCHAR (10) NOT NULL);");
+            Db(Static, "CREATE TABLE [Cycles] ([CycleNo] INT NOT NULL); INSERT INTO Cycles VALUES (202403); INSERT INTO Cycles VALUES (202324);" +
+                "CREATE TABLE [TaxType] ([TaxType] INT NOT NULL, [DefIntTbl] VARCHAR (10) NOT NULL); INSERT INTO TaxType VALUES (1, 'INT001'); CREATE TABLE [DecFreeze] ([FrCD] VARCHAR (5) NOT NULL);" +
+                "CREATE TABLE [TranCode] ([TranCD] INT NOT NULL, [DBCR] INT NOT NULL); INSERT INTO TranCode VALUES (670, 2);" +
+                "CREATE TABLE [valcodes] ([ValCD] INT NOT NULL, [ValForm] VARCHAR (10) NOT NULL); INSERT INTO valcodes VALUES (4000, 'I6'); INSERT INTO valcodes VALUES (4001, 'N17');" +
+                "INSERT INTO valcodes VALUES (4004, 'I4'); INSERT INTO valcodes VALUES (5001, 'C10');");
             Db(Internal + "/TPSInternalData.dat", "CREATE TABLE [OCRErrors] ([ErrorNo] INT NOT NULL, [ErrorString] VARCHAR (20) NOT NULL, [Corrstring] VARCHAR (20) NOT NULL);" +
-                "INSERT INTO OCRErrors VALUES (1, 'ANYT0WN', 'ANYTOWN'); CREATE TABLE [pipecodes] ([ValCD] INT NOT NULL, [pipecode] VARCHAR (20) NOT NULL);");
+                "INSERT INTO OCRErrors VALUES (1, 'ANYT0WN', 'ANYTOWN'); CREATE TABLE [pipecodes] ([ValCD] INT NOT NULL, [sLabel] VARCHAR (20) NOT NULL);" +
+                "INSERT INTO pipecodes VALUES (5001, 'MICRO SER NO-');");
             using (var c = new CreateTPSUserData(User + "/TPSUserData.dat"))
                 Assert.Equal(0, c.CreateTPSUD(PW));
             Db(User + "/TPSUserData.dat", "INSERT INTO DecClient VALUES (1, 'Acme', 1, 0); INSERT INTO DecTins VALUES (1, '12-3456789');", false);
@@ -131,6 +135,25 @@ namespace Tests
             Assert.Contains("\"12-3456789\" 4010 \"ANYTOWN\"", p.TPSDataStrings.stinval);
             Assert.Equal("1 12 202403 20240115 0.00 \"\" 0 \"\" 0 1 \"0.00\"\r\n1 22 202499 20240201 0.00 \"\" 0 \"\" 0 2 \"0.00\"\r\n", p.TPSDataStrings.stdmfstat);
             Assert.Equal("Acme", p.FileName);
+            Assert.StartsWith("1 \"12-3456789\" 1 2023 12 ", p.TPSDataStrings.smodule);
+            Assert.Contains("1 4025 \"-1000.00\"\r\n", p.TPSDataStrings.smodata);
+            Assert.StartsWith("1 1 \"F\" 670 20230601 -1000.00 ", p.TPSDataStrings.str000000);
+            Assert.Contains("1 1 4001 \"28221999123453\"\r\n", p.TPSDataStrings.strdata);
+            Assert.Contains("1 1 5001 \"12345\"\r\n", p.TPSDataStrings.strdata);
+        }
+
+        [Fact]
+        public void LetterInAmountIsTheLoadStepsErrorAndNoStopsThere()
+        {
+            var seen = new List<string>();
+            bool created = false;
+            TPSPlugIn p = Process(Transcript.Replace("1,000.00- 202324", "1,X00.00- 202324"), c => c == "Ignore Errors?" ? "No" : null, seen, a => created = true);
+
+            Assert.StartsWith("Ignore Errors?", Assert.Single(seen));
+            Assert.Contains("Transaction Detail - 1 Errors", Grid(p));
+            Assert.Contains("Amount field has characters in it. - Amount '1X00.00-'", Grid(p));
+            Assert.False(created);
+            Assert.Null(p.TPSDataStrings);
         }
 
         [Fact]
