@@ -709,7 +709,7 @@ namespace DataVdb
         }
         /// <summary>
         /// Same temp file and rename flow as CreateNewVdb, but it is created with the IR password
-        /// and only the CustInt schema. No seed rows are written.
+        /// and the CustInt schema plus VersionControl, whose one row has blank versions.
         /// </summary>
         public static int CreateNewCustIntVISF(string sFile, bool bPerformFinalRename)
         {
@@ -736,6 +736,14 @@ namespace DataVdb
                         vCommand.ExecuteNonQuery();
 
                         vCommand.CommandText = CreateCustIntVISFTables();
+                        vCommand.ExecuteNonQuery();
+
+                        // The version row the interest rate plug-in stamps with its version on each save.
+                        vCommand.CommandText = "CREATE TABLE [VersionControl] ([IntNet] VARCHAR (10) NOT NULL ENCRYPTED, [DMI48] VARCHAR (10) NOT NULL ENCRYPTED); " +
+                            "ALTER TABLE [VersionControl] ADD CONSTRAINT [VersionControlIndex] PRIMARY KEY ([IntNet], [DMI48]); " +
+                            "INSERT INTO [VersionControl] ([IntNet], [DMI48]) VALUES (@IntNet, @DMI48);";
+                        vCommand.Parameters.AddWithValue("@IntNet", "");
+                        vCommand.Parameters.AddWithValue("@DMI48", "");
                         vCommand.ExecuteNonQuery();
                     }
                 }
