@@ -220,6 +220,8 @@ namespace InterestNet {
 			else
 				_IC.MainformMenu.ReleaseLable = "InterestNet - Release " + _ind.ExecutingAssemblyVersion;
 			CurrentDataFileInitialization();
+			_IC.smh = new SetMouseHover(_IC);
+			_IC.smh.validateFloaters += ValidateFloaters;
 			// currentParent starts as the data file control, and the closing logic reads its Tag
 			// and type.
 			currentParent = _IC.CurrentDataFile;        //Sets the Database Control as the current control
