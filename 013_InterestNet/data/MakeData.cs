@@ -1,8 +1,9 @@
 // Built by mcs and run by InterestNet.csproj after the build, in bin/, with this folder as argument. Makes under
 // MimeLix/CommonCentralData/, the tree that belongs under CommonApplicationData, the data files the program reads
 // and does not create itself: StaticINData.dat, JurInt.VISF, CustomFeatures.dat, Goyanur.DLK, GoyanurB.DLK and
-// DMI.SAC, each from the .sql file of the same name (DMI.SAC from DMISAC.sql), with the system password the program
-// opens them with (from updateInf.dll in bin/, given to this program as it is signed with the build key).
+// DMI.SAC, each from the .sql file of the same name (DMI.SAC from DMISAC.sql), and GALDANEX/TPSInternalData.dat, the
+// transcript plug-in's own tables, with the system password the program (and, handed on, the plug-in) opens them
+// with (from updateInf.dll in bin/, given to this program as it is signed with the build key).
 using System;
 using System.IO;
 using System.Linq;
@@ -39,5 +40,7 @@ static class MakeData
         Make(central + "Goyanur.DLK", src + "Goyanur.sql");
         Make(central + "GoyanurB.DLK", src + "GoyanurB.sql");
         Make(central + "DMI.SAC", src + "DMISAC.sql");
+        Directory.CreateDirectory(central + "GALDANEX");
+        Make(central + "GALDANEX/TPSInternalData.dat", src + "TPSInternalData.sql");
     }
 }

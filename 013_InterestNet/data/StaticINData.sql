@@ -2,19 +2,20 @@
 -- tax (MFT) codes of the returns (the estimated-tax and deposit lists in IntNetAppObj use them), with the
 -- due date of the return as months and day after the end of the tax period. Penalty numbers are those of
 -- PenaltyType; run methods are those CommonSettingsUtil toggles. Tables without rows here are left empty.
-CREATE TABLE [TaxType] ([TaxType] INT NOT NULL, [sDesc] VARCHAR(50) NOT NULL, [DueMonth] INT NOT NULL, [DueDay] INT NOT NULL, [JurCD] INT NOT NULL);
+-- DefIntTbl is the IntNo of the default interest table of the jurisdiction in JurInt.VISF (1001, the IRS table).
+CREATE TABLE [TaxType] ([TaxType] INT NOT NULL, [sDesc] VARCHAR(50) NOT NULL, [DueMonth] INT NOT NULL, [DueDay] INT NOT NULL, [JurCD] INT NOT NULL, [DefIntTbl] INT NOT NULL);
 ALTER TABLE [TaxType] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([TaxType]);
-INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD]) VALUES (1, 'Form 941', 1, 30, 1);
-INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD]) VALUES (2, 'Form 1120', 4, 15, 1);
-INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD]) VALUES (5, 'Form 1041', 4, 15, 1);
-INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD]) VALUES (6, 'Form 1065', 3, 15, 1);
-INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD]) VALUES (10, 'Form 940', 1, 31, 1);
-INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD]) VALUES (11, 'Form 943', 1, 31, 1);
-INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD]) VALUES (16, 'Form 945', 1, 31, 1);
-INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD]) VALUES (30, 'Form 1040', 4, 15, 1);
-INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD]) VALUES (34, 'Form 990-T', 5, 15, 1);
-INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD]) VALUES (44, 'Form 990-PF', 5, 15, 1);
-INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD]) VALUES (67, 'Form 990', 5, 15, 1);
+INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD], [DefIntTbl]) VALUES (1, 'Form 941', 1, 30, 1, 1001);
+INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD], [DefIntTbl]) VALUES (2, 'Form 1120', 4, 15, 1, 1001);
+INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD], [DefIntTbl]) VALUES (5, 'Form 1041', 4, 15, 1, 1001);
+INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD], [DefIntTbl]) VALUES (6, 'Form 1065', 3, 15, 1, 1001);
+INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD], [DefIntTbl]) VALUES (10, 'Form 940', 1, 31, 1, 1001);
+INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD], [DefIntTbl]) VALUES (11, 'Form 943', 1, 31, 1, 1001);
+INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD], [DefIntTbl]) VALUES (16, 'Form 945', 1, 31, 1, 1001);
+INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD], [DefIntTbl]) VALUES (30, 'Form 1040', 4, 15, 1, 1001);
+INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD], [DefIntTbl]) VALUES (34, 'Form 990-T', 5, 15, 1, 1001);
+INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD], [DefIntTbl]) VALUES (44, 'Form 990-PF', 5, 15, 1, 1001);
+INSERT INTO [TaxType] ([TaxType], [sDesc], [DueMonth], [DueDay], [JurCD], [DefIntTbl]) VALUES (67, 'Form 990', 5, 15, 1, 1001);
 CREATE TABLE [DecPenalty] ([PenCD] INT NOT NULL, [sDesc] VARCHAR(60) NOT NULL);
 ALTER TABLE [DecPenalty] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([PenCD]);
 INSERT INTO [DecPenalty] ([PenCD], [sDesc]) VALUES (100001, 'Failure to File (IRC 6651(a)(1))');
@@ -185,3 +186,21 @@ INSERT INTO [GATTReductionCDs] ([GATTRedCD], [GATTRedDesc]) VALUES (2, 'PST');
 INSERT INTO [GATTReductionCDs] ([GATTRedCD], [GATTRedDesc]) VALUES (3, 'Both');
 CREATE TABLE [SuspensionCDs] ([SuspCD] INT NOT NULL, [SuspDesc] VARCHAR(60) NOT NULL);
 ALTER TABLE [SuspensionCDs] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([SuspCD]);
+-- Tables GALDANEX (the transcript processing plug-in) reads. Cycles: the transcript cycles it accepts,
+-- none listed. DecFreeze: the freeze codes it accepts (letter then dash, or dash then letter), none listed.
+-- ValCodes: the form of each transaction value code (I integer, N number, C text of that length, D date);
+-- rows for the codes its steps add themselves: cycle 4000, DLN 4001 (text with its dashes), reversed
+-- transaction code 4002, page 4004 and the cross-reference parts 5169 (TIN), 5170 (type), 5171 (period).
+CREATE TABLE [Cycles] ([CycleNo] INT NOT NULL, [StartDate] INT NOT NULL, [EndDate] INT NOT NULL);
+ALTER TABLE [Cycles] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([CycleNo]);
+CREATE TABLE [DecFreeze] ([FrCD] VARCHAR(5) NOT NULL);
+ALTER TABLE [DecFreeze] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([FrCD]);
+CREATE TABLE [ValCodes] ([ValCD] INT NOT NULL, [ValForm] VARCHAR(10) NOT NULL, [ValDesc] VARCHAR(60) NOT NULL);
+ALTER TABLE [ValCodes] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([ValCD]);
+INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (4000, 'I6', 'Cycle');
+INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (4001, 'N17', 'DLN');
+INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (4002, 'C4', 'Reversed transaction code');
+INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (4004, 'I4', 'Page');
+INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (5169, 'C11', 'Cross reference TIN');
+INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (5170, 'I2', 'Cross reference tax type');
+INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (5171, 'C7', 'Cross reference tax period');

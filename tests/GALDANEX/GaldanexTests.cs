@@ -19,7 +19,7 @@ namespace Tests
     /// </summary>
     public sealed class GaldanexTests : IDisposable
     {
-        const string PW = "tps-pw";
+        const string PW = "InterestNet-System";   // the system password 013 hands on, which the shipped data files are made with
         static readonly string Common = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/MimeLix/";
         static readonly string Static = Common + "CommonCentralData/StaticINData.dat", Internal = Common + "CommonCentralData/GALDANEX";
         static readonly string User = Common + "CommonLocalData/GALDANEX", Docs = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "/MimeLix/GALDANEX";
@@ -140,6 +140,22 @@ namespace Tests
             Assert.StartsWith("1 1 \"F\" 670 20230601 -1000.00 ", p.TPSDataStrings.str000000);
             Assert.Contains("1 1 4001 \"28221999123453\"\r\n", p.TPSDataStrings.strdata);
             Assert.Contains("1 1 5001 \"12345\"\r\n", p.TPSDataStrings.strdata);
+        }
+
+        /// <summary>On the decode files 013's build ships (bin/MimeLix/CommonCentralData) a module runs to the host.</summary>
+        [Fact]
+        public void ShippedDataFilesCarryAModuleToTheHost()
+        {
+            string shipped = AppDomain.CurrentDomain.BaseDirectory + "/MimeLix/CommonCentralData/";
+            File.Copy(shipped + "StaticINData.dat", Static, true);
+            File.Copy(shipped + "GALDANEX/TPSInternalData.dat", Internal + "/TPSInternalData.dat", true);
+            var seen = new List<string>();
+            bool? addToCurrent = null;
+            TPSPlugIn p = Process(Transcript.Substring(0, Transcript.IndexOf("670 ")), c => c == "Import Transcript Data" ? "No" : null, seen, a => addToCurrent = a);
+
+            Assert.StartsWith("Import Transcript Data", seen.Last());
+            Assert.False(addToCurrent);
+            Assert.StartsWith("1 \"12-3456789\" 1 2023 12 ", p.TPSDataStrings.smodule);
         }
 
         [Fact]
