@@ -295,7 +295,6 @@ namespace InterestNet
                 else
                 {
                     sprdPenSel_Sheet1.Cells[i, colReport].CellType = new TextCellType();
-                    sprdPenSel_Sheet1.Cells[i, colReport].Value = null;
                 }
                 sprdPenSel_Sheet1.Cells[i, colReport].Locked = !hasResult;
                 // A new line has no penalty yet; its description is chosen from the combo.

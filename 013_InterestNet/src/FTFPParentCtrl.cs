@@ -19,6 +19,12 @@ namespace InterestNet
 
         private void FTFPParentCtrl_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            // Mono validates the panel again while it is being disposed (its parent removes it);
+            // .NET does not, and the penalty's data is already released then.
+            if (Disposing)
+            {
+                return;
+            }
             // The penalty list is both the one asked to save or discard and the one refocused when
             // the user stays.
             AccRSelectPenaltyCtrl sender2 = ftfpSelectPenalty;

@@ -34,6 +34,12 @@ namespace InterestNet
         /// </summary>
         private void FailureToDepositParent_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            // Mono validates the panel again while it is being disposed (its parent removes it);
+            // .NET does not, and the penalty's data is already released then.
+            if (Disposing)
+            {
+                return;
+            }
             FTDGeneral ftd = this.ftdGeneral1;
             if (ftd.btnSave.Enabled)
             {

@@ -1,6 +1,9 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using InterestNet;
 using TypedDataSets;
 using Xunit;
@@ -70,6 +73,50 @@ namespace Tests
                 // Semi-weekly: Wednesday pay by the next Wednesday, Saturday pay by the next Friday.
                 Assert.Equal(new DateTime(2019, 1, 16), procs.DepositDueDate(new DateTime(2019, 1, 9), 1, 1, out holiday));
                 Assert.Equal(new DateTime(2019, 1, 18), procs.DepositDueDate(new DateTime(2019, 1, 12), 1, 1, out holiday));
+            }
+        }
+
+        /// <summary>
+        /// Each penalty screen is opened from the menu, given unsaved edits and left for the next
+        /// one. Mono validates a screen again while it is being disposed, after its data is released.
+        /// </summary>
+        [Fact]
+        public void PenaltyScreensWithUnsavedEditsAreLeftForTheNextScreen()
+        {
+            new InterestNetStartTests();
+            using (var main = InterestNetStartTests.NewMain())
+            using (var answer = new Timer { Interval = 100 })
+            {
+                main.Show();
+                string path = InterestNetStartTests.NewClientFile("PENALTY CLIENT");
+                main.OpenFile(ref path);
+                // Message boxes (the licence's, a save prompt) get the reply: edits discarded, the last saved.
+                DialogResult reply = DialogResult.No;
+                string shown = "";
+                answer.Tick += (s, e) =>
+                {
+                    Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (d != null) { shown += d.Text + "|"; d.DialogResult = reply; }
+                };
+                answer.Start();
+                object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                MethodInfo select = nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                IntNetCtrls IC = main.IC;
+                // An edit turns Save and Cancel on, with the focus in the penalty list.
+                Action<AccRSelectPenaltyCtrl> edit = list => { list.SaveEnabled = list.CancelEnabled = true; list.Focus(); };
+                Assert.True((bool)select.Invoke(nav, new object[] { "EstPay" }));
+                Assert.True((bool)select.Invoke(nav, new object[] { "FailPF" }));
+                edit(IC.FTFPSelectPenalty);
+                Assert.True((bool)select.Invoke(nav, new object[] { "AccRelated" }));
+                edit(IC.AccRSelectPenalty);
+                Assert.True((bool)select.Invoke(nav, new object[] { "FailDpt" }));
+                IC.FTDPenaltyGeneralCtrl.btnSave.Enabled = true;
+                reply = DialogResult.Yes;
+                Assert.True((bool)select.Invoke(nav, new object[] { "SelectFile" }));
+                Assert.True(main.pnlRight.Controls.OfType<CurrentDataFileCtrl>().Single().Visible);
+                // A new corporate module's installment dates agree with its twelve-month period.
+                Assert.DoesNotContain("WARNING", shown);
+                File.Delete(path);
             }
         }
     }
