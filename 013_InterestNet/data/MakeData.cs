@@ -2,8 +2,9 @@
 // MimeLix/CommonCentralData/, the tree that belongs under CommonApplicationData, the data files the program reads
 // and does not create itself: StaticINData.dat, JurInt.VISF, CustomFeatures.dat, Goyanur.DLK, GoyanurB.DLK and
 // DMI.SAC, each from the .sql file of the same name (DMI.SAC from DMISAC.sql), and GALDANEX/TPSInternalData.dat, the
-// transcript plug-in's own tables, with the system password the program (and, handed on, the plug-in) opens them
-// with (from updateInf.dll in bin/, given to this program as it is signed with the build key).
+// transcript plug-in's own tables, and MimeLix/CommonLocalData/IntNet/IRS/IN_WebServEP.dat, the IRS service endpoints,
+// with the system password the program (and, handed on, the plug-in) opens them with (from updateInf.dll in bin/,
+// given to this program as it is signed with the build key).
 using System;
 using System.IO;
 using System.Linq;
@@ -42,5 +43,7 @@ static class MakeData
         Make(central + "DMI.SAC", src + "DMISAC.sql");
         Directory.CreateDirectory(central + "GALDANEX");
         Make(central + "GALDANEX/TPSInternalData.dat", src + "TPSInternalData.sql");
+        Directory.CreateDirectory("MimeLix/CommonLocalData/IntNet/IRS");
+        Make("MimeLix/CommonLocalData/IntNet/IRS/IN_WebServEP.dat", src + "IN_WebServEP.sql");
     }
 }

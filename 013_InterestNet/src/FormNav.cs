@@ -279,6 +279,8 @@ namespace InterestNet
                 ImportPDMI.UserInit = "";
                 ImportPDMI.UserComments = "";
                 ImportPDMI.FtmDataSet = _IC.ParentTranProc.TPSDataStrings;
+                // The first production endpoint row, as the master-file import screen selects it.
+                ImportPDMI.ServerOption = new IRSGetData.IRSWebServiceCenter().GetEndpoints().DefaultView.Cast<DataRowView>().FirstOrDefault(s => s["Production"].ToString() == "1");
                 // AddToCurrentFile chooses between importing into a new file and merging into the
                 // open one.
                 if (AddToCurrentFile == false)
