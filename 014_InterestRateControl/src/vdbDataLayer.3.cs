@@ -1,18 +1,15 @@
 using System;
 using System.Text;
-using InterestRatesPlugInLib;
 using VistaDB;
 using VistaDB.DDA;
 using VistaDB.Provider;
 using VistaDB.Diagnostic;
-using ReportingUtils;
-using DMIMessageBoxLib;
 
-namespace InterestRateControl
+namespace DataVdb
 {
     public static partial class vdbDataLayer
     {
-        public static int SaveDataChanges(string sFile, ref System.Data.DataSet dsMain, ref System.Data.DataSet dsTblInfo, string[] sTables)
+        public static int SaveDataChanges(string sFile, ref System.Data.DataSet dsMain, ref System.Data.DataSet dsTblInfo, params string[] sTables)
         {
             int iRet;
             bool bTableFound;
@@ -643,7 +640,7 @@ namespace InterestRateControl
         /// Replaces the file contents of each named table with the rows in dsMain, then bumps the
         /// table's counter and adds the replaced row count to DBInfo.
         /// </summary>
-        public static int OverWriteTables(string sFile, ref System.Data.DataSet dsMain, ref System.Data.DataSet dsTblInfo, string[] tblNames)
+        public static int OverWriteTables(string sFile, ref System.Data.DataSet dsMain, ref System.Data.DataSet dsTblInfo, params string[] tblNames)
         {
             int iRet;
             string strTableName;

@@ -5,10 +5,9 @@ using System.Data.Common;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
-using VistaDB.Extensions;
 using VistaDB.Provider;
 
-namespace InterestRateControl
+namespace DataVdb
 {
     public static partial class vdbDataLayer
     {
@@ -22,7 +21,7 @@ namespace InterestRateControl
         /// <returns></returns>
         public static int OverWriteTables(string sFile,
                                           ref DataSet dsMain,
-                                          string[] tblNames)
+                                          params string[] tblNames)
         {
             /*** Check if the file exists ***/
             int Rtn = 0;
