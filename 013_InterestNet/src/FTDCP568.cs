@@ -183,20 +183,10 @@ namespace InterestNet
             base.Dispose(disposing);
         }
 
-        private static Label NewLabel(string name, string text, int x, int y)
-        {
-            Label l = new Label();
-            l.AutoSize = true;
-            l.Name = name;
-            l.Text = text;
-            l.Location = new Point(x, y);
-            return l;
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            this.lblHeading = NewLabel("lblHeading", "CP 568 Letter", 8, 8);
+            this.lblHeading = FTDGeneral.NewLabel("lblHeading", "CP 568 Letter", 8, 8);
             this.lblHeading.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold);
             this.txtTPName = new TextBox();
             this.txtTPName.Name = "txtTPName";
@@ -247,13 +237,13 @@ namespace InterestNet
             this.btnClose.Size = new Size(90, 23);
             this.btnClose.Click += new EventHandler(this.btnClose_Click);
             this.Controls.AddRange(new Control[] { this.lblHeading,
-                NewLabel("lblTPName", "Taxpayer", 8, 35), this.txtTPName,
-                NewLabel("lblLetterDate", "Letter Date", 8, 61), this.ddbLetterDate,
-                NewLabel("lblNoticeDate", "Notice Date", 8, 87), this.ddbNoticeDate,
-                NewLabel("lblNoticeAmt", "Notice Amount", 8, 113), this.ntbNoticeAmt,
-                NewLabel("lblSignor", "Signer", 8, 139), this.txtSignor,
-                NewLabel("lblSignTitle", "Title", 8, 165), this.txtSignTitle,
-                NewLabel("lblLetterText", "Additional text", 380, 16), this.txtLetterText,
+                FTDGeneral.NewLabel("lblTPName", "Taxpayer", 8, 35), this.txtTPName,
+                FTDGeneral.NewLabel("lblLetterDate", "Letter Date", 8, 61), this.ddbLetterDate,
+                FTDGeneral.NewLabel("lblNoticeDate", "Notice Date", 8, 87), this.ddbNoticeDate,
+                FTDGeneral.NewLabel("lblNoticeAmt", "Notice Amount", 8, 113), this.ntbNoticeAmt,
+                FTDGeneral.NewLabel("lblSignor", "Signer", 8, 139), this.txtSignor,
+                FTDGeneral.NewLabel("lblSignTitle", "Title", 8, 165), this.txtSignTitle,
+                FTDGeneral.NewLabel("lblLetterText", "Additional text", 380, 16), this.txtLetterText,
                 this.chkIncludeCalc, this.btnView, this.btnClose });
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;

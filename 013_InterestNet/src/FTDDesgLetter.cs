@@ -203,16 +203,6 @@ namespace InterestNet
             return t;
         }
 
-        private static Label NewLabel(string name, string text, int x, int y)
-        {
-            Label l = new Label();
-            l.AutoSize = true;
-            l.Name = name;
-            l.Text = text;
-            l.Location = new Point(x, y);
-            return l;
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();
@@ -228,7 +218,7 @@ namespace InterestNet
             this.btnLtrClose.Location = new Point(30, 3);
             this.btnLtrClose.Size = new Size(27, 23);
             this.btnLtrClose.Click += new EventHandler(this.btnLtrClose_Click);
-            Label heading = NewLabel("lblHeading", "Designation Letter Information", 62, 8);
+            Label heading = FTDGeneral.NewLabel("lblHeading", "Designation Letter Information", 62, 8);
             heading.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold);
 
             this.txtTPName = NewText("txtTPName", 100, 32, 220);
@@ -258,16 +248,16 @@ namespace InterestNet
             this.cmbNotice.SelectedIndexChanged += new EventHandler(this.Field_Changed);
 
             this.Controls.AddRange(new Control[] { this.btnLtrSave, this.btnLtrClose, heading,
-                NewLabel("lblTPName", "Taxpayer", 8, 35), this.txtTPName,
-                NewLabel("lblAddr", "Address", 8, 59), this.txtAddr1, this.txtAddr2,
-                NewLabel("lblCity", "City/State/Zip", 8, 107), this.txtCity, this.txtState, this.txtZip,
-                NewLabel("lblPhone", "Phone", 8, 131), this.txtPhone,
-                NewLabel("lblLetterDate", "Letter Date", 8, 155), this.ddbLetterDate,
-                NewLabel("lblIRSAddr", "IRS Address", 345, 35), this.txtIRSAddr1, this.txtIRSAddr2,
-                NewLabel("lblIRSCity", "City/State/Zip", 345, 83), this.txtIRSCity, this.txtIRSState, this.txtIRSZip,
-                NewLabel("lblNotice", "Notice Date", 345, 107), this.cmbNotice,
-                NewLabel("lblSignor", "Signer", 345, 131), this.txtSignor,
-                NewLabel("lblSignTitle", "Title", 345, 155), this.txtSignTitle });
+                FTDGeneral.NewLabel("lblTPName", "Taxpayer", 8, 35), this.txtTPName,
+                FTDGeneral.NewLabel("lblAddr", "Address", 8, 59), this.txtAddr1, this.txtAddr2,
+                FTDGeneral.NewLabel("lblCity", "City/State/Zip", 8, 107), this.txtCity, this.txtState, this.txtZip,
+                FTDGeneral.NewLabel("lblPhone", "Phone", 8, 131), this.txtPhone,
+                FTDGeneral.NewLabel("lblLetterDate", "Letter Date", 8, 155), this.ddbLetterDate,
+                FTDGeneral.NewLabel("lblIRSAddr", "IRS Address", 345, 35), this.txtIRSAddr1, this.txtIRSAddr2,
+                FTDGeneral.NewLabel("lblIRSCity", "City/State/Zip", 345, 83), this.txtIRSCity, this.txtIRSState, this.txtIRSZip,
+                FTDGeneral.NewLabel("lblNotice", "Notice Date", 345, 107), this.cmbNotice,
+                FTDGeneral.NewLabel("lblSignor", "Signer", 345, 131), this.txtSignor,
+                FTDGeneral.NewLabel("lblSignTitle", "Title", 345, 155), this.txtSignTitle });
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = Color.Gainsboro;

@@ -845,7 +845,7 @@ namespace InterestNet
             base.Dispose(disposing);
         }
 
-        private static Label NewLabel(string name, string text, int x, int y)
+        internal static Label NewLabel(string name, string text, int x, int y)
         {
             Label l = new Label();
             l.AutoSize = true;
@@ -855,7 +855,7 @@ namespace InterestNet
             return l;
         }
 
-        private static Button NewButton(string name, string text, int x, int y, int w, EventHandler click)
+        internal static Button NewButton(string name, string text, int x, int y, int w, EventHandler click)
         {
             Button b = new Button();
             b.Name = name;

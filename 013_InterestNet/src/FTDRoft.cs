@@ -340,27 +340,6 @@ namespace InterestNet
             base.Dispose(disposing);
         }
 
-        private static Label NewLabel(string name, string text, int x, int y)
-        {
-            Label l = new Label();
-            l.AutoSize = true;
-            l.Name = name;
-            l.Text = text;
-            l.Location = new Point(x, y);
-            return l;
-        }
-
-        private static Button NewButton(string name, string text, int x, int y, int w, EventHandler click)
-        {
-            Button b = new Button();
-            b.Name = name;
-            b.Text = text;
-            b.Location = new Point(x, y);
-            b.Size = new Size(w, 23);
-            b.Click += click;
-            return b;
-        }
-
         private void InitializeComponent()
         {
             this.SuspendLayout();
@@ -368,12 +347,12 @@ namespace InterestNet
             this.pnlTop.Dock = DockStyle.Top;
             this.pnlTop.Name = "pnlTop";
             this.pnlTop.Size = new Size(846, 30);
-            this.btnRoftSave = NewButton("btnRoftSave", "S", 1, 3, 27, new EventHandler(this.btnRoftSave_Click));
-            this.btnRoftCancel = NewButton("btnRoftCancel", "X", 30, 3, 27, new EventHandler(this.btnRoftCancel_Click));
-            this.lblHeading = NewLabel("lblHeading", "Record of Federal Tax Liability", 62, 9);
+            this.btnRoftSave = FTDGeneral.NewButton("btnRoftSave", "S", 1, 3, 27, new EventHandler(this.btnRoftSave_Click));
+            this.btnRoftCancel = FTDGeneral.NewButton("btnRoftCancel", "X", 30, 3, 27, new EventHandler(this.btnRoftCancel_Click));
+            this.lblHeading = FTDGeneral.NewLabel("lblHeading", "Record of Federal Tax Liability", 62, 9);
             this.lblHeading.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold);
-            this.lblPeriod = NewLabel("lblPeriod", "Period Ending:", 300, 9);
-            this.lblBasePer = NewLabel("lblBasePer", "Base Period:", 480, 9);
+            this.lblPeriod = FTDGeneral.NewLabel("lblPeriod", "Period Ending:", 300, 9);
+            this.lblBasePer = FTDGeneral.NewLabel("lblBasePer", "Base Period:", 480, 9);
             this.pnlTop.Controls.AddRange(new Control[] { this.btnRoftSave, this.btnRoftCancel, this.lblHeading, this.lblPeriod, this.lblBasePer });
 
             this.grdLiab = new FpSpread();
@@ -388,23 +367,23 @@ namespace InterestNet
             this.grdLiab_Sheet1.RowCount = 0;
             ((ISupportInitialize)this.grdLiab).EndInit();
             ((ISupportInitialize)this.grdLiab_Sheet1).EndInit();
-            this.btnAdd = NewButton("btnAdd", "Add", 8, 346, 70, new EventHandler(this.btnAdd_Click));
-            this.btnDelete = NewButton("btnDelete", "Delete", 84, 346, 70, new EventHandler(this.btnDelete_Click));
-            this.btnImport = NewButton("btnImport", "Import", 160, 346, 70, new EventHandler(this.btnImport_Click));
+            this.btnAdd = FTDGeneral.NewButton("btnAdd", "Add", 8, 346, 70, new EventHandler(this.btnAdd_Click));
+            this.btnDelete = FTDGeneral.NewButton("btnDelete", "Delete", 84, 346, 70, new EventHandler(this.btnDelete_Click));
+            this.btnImport = FTDGeneral.NewButton("btnImport", "Import", 160, 346, 70, new EventHandler(this.btnImport_Click));
             this.txtTaxDue = new IxdaRix.NumericTextBox();
             this.txtTaxDue.Name = "txtTaxDue";
             this.txtTaxDue.Location = new Point(400, 40);
             this.txtTaxDue.Size = new Size(120, 20);
             this.txtTaxDue.TextChanged += new EventHandler(this.txtTaxDue_TextChanged);
-            this.lblCredits = NewLabel("lblCredits", "Credits Available:", 300, 70);
-            this.lblMonths = NewLabel("lblMonths", "", 300, 95);
-            this.lblTotal = NewLabel("lblTotal", "", 300, 120);
+            this.lblCredits = FTDGeneral.NewLabel("lblCredits", "Credits Available:", 300, 70);
+            this.lblMonths = FTDGeneral.NewLabel("lblMonths", "", 300, 95);
+            this.lblTotal = FTDGeneral.NewLabel("lblTotal", "", 300, 120);
 
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.BackColor = Color.Gainsboro;
             this.Controls.AddRange(new Control[] { this.grdLiab, this.btnAdd, this.btnDelete, this.btnImport,
-                NewLabel("lblTaxDue", "Net Tax Due", 300, 43), this.txtTaxDue, this.lblCredits, this.lblMonths, this.lblTotal });
+                FTDGeneral.NewLabel("lblTaxDue", "Net Tax Due", 300, 43), this.txtTaxDue, this.lblCredits, this.lblMonths, this.lblTotal });
             this.Controls.Add(this.pnlTop);
             this.Name = "FTDRoft";
             this.Size = new Size(846, 430);

@@ -653,16 +653,6 @@ namespace InterestNet
             base.Dispose(disposing);
         }
 
-        private Label NewLabel(string name, string text, int x, int y)
-        {
-            Label l = new Label();
-            l.AutoSize = true;
-            l.Name = name;
-            l.Text = text;
-            l.Location = new Point(x, y);
-            return l;
-        }
-
         private IxdaRix.DMIDateBox NewDate(string name, int x, int y)
         {
             IxdaRix.DMIDateBox d = new IxdaRix.DMIDateBox();
@@ -685,7 +675,7 @@ namespace InterestNet
             return c;
         }
 
-        private TextBox NewAmount(string name, int x, int y)
+        internal static TextBox NewAmount(string name, int x, int y)
         {
             TextBox t = new TextBox();
             t.Name = name;
@@ -739,7 +729,7 @@ namespace InterestNet
             this.pnlPenEdit = new Panel();
             this.pnlPenEdit.Dock = DockStyle.Fill;
             this.pnlPenEdit.Name = "pnlPenEdit";
-            this.lblheading = NewLabel("lblheading", "Penalty Detail", 13, 9);
+            this.lblheading = FTDGeneral.NewLabel("lblheading", "Penalty Detail", 13, 9);
             this.lblheading.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold);
 
             this.pnlDetailDisplay = new Panel();
@@ -749,13 +739,13 @@ namespace InterestNet
             this.pnlDetailDisplay.AutoScroll = true;
 
             // dates
-            this.lblReturnDue = NewLabel("lblReturnDue", "Return Due Date", 5, 8);
+            this.lblReturnDue = FTDGeneral.NewLabel("lblReturnDue", "Return Due Date", 5, 8);
             this.ddbReturnDue = NewDate("ddbReturnDue", 130, 5);
-            this.lblExtendedDue = NewLabel("lblExtendedDue", "Extended Due Date", 5, 32);
+            this.lblExtendedDue = FTDGeneral.NewLabel("lblExtendedDue", "Extended Due Date", 5, 32);
             this.ddbExtendedDue = NewDate("ddbExtendedDue", 130, 29);
-            this.lblReturnReceived = NewLabel("lblReturnReceived", "Return Received", 5, 56);
+            this.lblReturnReceived = FTDGeneral.NewLabel("lblReturnReceived", "Return Received", 5, 56);
             this.ddbReturnReceived = NewDate("ddbReturnReceived", 130, 53);
-            this.lblRunTo = NewLabel("lblRunTo", "Compute Through", 5, 80);
+            this.lblRunTo = FTDGeneral.NewLabel("lblRunTo", "Compute Through", 5, 80);
             this.ddbRunTo = NewDate("ddbRunTo", 130, 77);
             // flags
             this.chkIncomeTaxReturn = NewCheck("chkIncomeTaxReturn", "Income Tax Return", 240, 6);
@@ -764,25 +754,25 @@ namespace InterestNet
             this.chkInstallments = NewCheck("chkInstallments", "Installment Agreement", 400, 6);
             this.chkBankrupt = NewCheck("chkBankrupt", "Bankruptcy", 400, 30);
             this.chkOverride = NewCheck("chkOverride", "Override Assessment", 400, 54);
-            this.lblOverrideDate = NewLabel("lblOverrideDate", "Assessment Date", 560, 8);
+            this.lblOverrideDate = FTDGeneral.NewLabel("lblOverrideDate", "Assessment Date", 560, 8);
             this.ddbOverrideDate = NewDate("ddbOverrideDate", 670, 5);
-            this.lblOverrideAmt = NewLabel("lblOverrideAmt", "Assessment Amount", 560, 32);
+            this.lblOverrideAmt = FTDGeneral.NewLabel("lblOverrideAmt", "Assessment Amount", 560, 32);
             this.ntbOverrideAmt = new IxdaRix.NumericTextBox();
             this.ntbOverrideAmt.Name = "ntbOverrideAmt";
             this.ntbOverrideAmt.Location = new Point(670, 29);
             this.ntbOverrideAmt.Size = new Size(110, 20);
             this.ntbOverrideAmt.TextChanged += new EventHandler(this.Field_Changed);
             // amounts from linked transactions
-            this.lblAssessment = NewLabel("lblAssessment", "Assessments", 5, 110);
+            this.lblAssessment = FTDGeneral.NewLabel("lblAssessment", "Assessments", 5, 110);
             this.txtAssessment = NewAmount("txtAssessment", 130, 107);
             this.btnAssess = NewButton("btnAssess", "...", 245, 106, 25, new EventHandler(this.btnAssess_Click));
-            this.lblPayments = NewLabel("lblPayments", "Payments", 5, 134);
+            this.lblPayments = FTDGeneral.NewLabel("lblPayments", "Payments", 5, 134);
             this.txtPayments = NewAmount("txtPayments", 130, 131);
             this.btnPayments = NewButton("btnPayments", "...", 245, 130, 25, new EventHandler(this.btnPayments_Click));
-            this.lblExisting = NewLabel("lblExisting", "Existing Penalties", 5, 158);
+            this.lblExisting = FTDGeneral.NewLabel("lblExisting", "Existing Penalties", 5, 158);
             this.txtExisting = NewAmount("txtExisting", 130, 155);
             this.btnExisting = NewButton("btnExisting", "...", 245, 154, 25, new EventHandler(this.btnExisting_Click));
-            this.lblWarning = NewLabel("lblWarning", "Warning: the return due date differs from the assessment date.", 290, 110);
+            this.lblWarning = FTDGeneral.NewLabel("lblWarning", "Warning: the return due date differs from the assessment date.", 290, 110);
             this.lblWarning.ForeColor = Color.Red;
             this.lblWarning.Cursor = Cursors.Hand;
             this.lblWarning.Visible = false;
@@ -813,7 +803,7 @@ namespace InterestNet
             this.pnlProcess.Name = "pnlProcess";
             this.pnlProcess.Size = new Size(879, 50);
             this.btnProcess = NewButton("btnProcess", "Process", 16, 22, 75, new EventHandler(this.btnProcess_Click));
-            this.lblResults = NewLabel("lblResults", "Results", 728, 7);
+            this.lblResults = FTDGeneral.NewLabel("lblResults", "Results", 728, 7);
             this.txtResult = new TextBox();
             this.txtResult.Name = "txtResult";
             this.txtResult.ReadOnly = true;

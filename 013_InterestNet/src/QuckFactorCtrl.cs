@@ -388,29 +388,6 @@ namespace InterestNet
             base.Dispose(disposing);
         }
 
-        private Label NewLabel(string name, string text, int x, int y)
-        {
-            Label l = new Label();
-            l.Name = name;
-            l.Text = text;
-            l.AutoSize = true;
-            l.Location = new Point(x, y);
-            return l;
-        }
-
-        private TextBox NewResult(string name, int x, int y)
-        {
-            TextBox t = new TextBox();
-            t.Name = name;
-            t.ReadOnly = true;
-            t.BackColor = Color.White;
-            t.TextAlign = HorizontalAlignment.Right;
-            t.Location = new Point(x, y);
-            t.Size = new Size(110, 20);
-            t.TabStop = false;
-            return t;
-        }
-
         private IxdaRix.DMIDateBox NewDate(string name, int x, int y)
         {
             IxdaRix.DMIDateBox d = new IxdaRix.DMIDateBox();
@@ -443,7 +420,7 @@ namespace InterestNet
             this.pnlHandle.Dock = DockStyle.Top;
             this.pnlHandle.Name = "pnlHandle";
             this.pnlHandle.Size = new Size(848, 29);
-            this.lblTitle = NewLabel("lblTitle", "Quick Factor", 8, 6);
+            this.lblTitle = FTDGeneral.NewLabel("lblTitle", "Quick Factor", 8, 6);
             this.lblTitle.Font = new Font(this.Font, FontStyle.Bold);
             this.btnClose = new Button();
             this.btnClose.Name = "btnClose";
@@ -470,30 +447,30 @@ namespace InterestNet
             this.pnlInput = new Panel();
             this.pnlInput.Dock = DockStyle.Fill;
             this.pnlInput.Name = "pnlInput";
-            this.lblJuris = NewLabel("lblJuris", "Jurisdiction", 8, 10);
+            this.lblJuris = FTDGeneral.NewLabel("lblJuris", "Jurisdiction", 8, 10);
             this.cmbJuris = new ComboBox();
             this.cmbJuris.Name = "cmbJuris";
             this.cmbJuris.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbJuris.Location = new Point(110, 7);
             this.cmbJuris.Size = new Size(180, 21);
             this.cmbJuris.SelectedIndexChanged += new EventHandler(this.Input_Changed);
-            this.lblIntTbl = NewLabel("lblIntTbl", "Interest Table", 8, 36);
+            this.lblIntTbl = FTDGeneral.NewLabel("lblIntTbl", "Interest Table", 8, 36);
             this.cmbIntTbl = new ComboBox();
             this.cmbIntTbl.Name = "cmbIntTbl";
             this.cmbIntTbl.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbIntTbl.Location = new Point(110, 33);
             this.cmbIntTbl.Size = new Size(180, 21);
             this.cmbIntTbl.SelectedIndexChanged += new EventHandler(this.Input_Changed);
-            this.lblAmount = NewLabel("lblAmount", "Amount", 8, 62);
+            this.lblAmount = FTDGeneral.NewLabel("lblAmount", "Amount", 8, 62);
             this.ntbAmount = NewAmount("ntbAmount", 110, 59);
             this.ntbAmount.AllowNegitiveValues = true;
-            this.lblStart = NewLabel("lblStart", "Start Date", 8, 88);
+            this.lblStart = FTDGeneral.NewLabel("lblStart", "Start Date", 8, 88);
             this.ddbStartDate = NewDate("ddbStartDate", 110, 85);
-            this.lblEnd = NewLabel("lblEnd", "End Date", 8, 114);
+            this.lblEnd = FTDGeneral.NewLabel("lblEnd", "End Date", 8, 114);
             this.ddbEndDate = NewDate("ddbEndDate", 110, 111);
-            this.lblOther = NewLabel("lblOther", "Other Date", 8, 140);
+            this.lblOther = FTDGeneral.NewLabel("lblOther", "Other Date", 8, 140);
             this.ddbOtherDate = NewDate("ddbOtherDate", 110, 137);
-            this.lblTaxPrd = NewLabel("lblTaxPrd", "Tax Year / Month", 8, 166);
+            this.lblTaxPrd = FTDGeneral.NewLabel("lblTaxPrd", "Tax Year / Month", 8, 166);
             this.nudTaxYear = new NumericUpDown();
             this.nudTaxYear.Name = "nudTaxYear";
             this.nudTaxYear.Maximum = 9999;
@@ -517,11 +494,11 @@ namespace InterestNet
             this.chkGATTOn.Text = "GATT On";
             this.chkGATTOn.Location = new Point(8, 16);
             this.chkGATTOn.CheckedChanged += new EventHandler(this.Input_Changed);
-            this.lblGATTDate = NewLabel("lblGATTDate", "Date", 8, 43);
+            this.lblGATTDate = FTDGeneral.NewLabel("lblGATTDate", "Date", 8, 43);
             this.ddbGATTDate = NewDate("ddbGATTDate", 110, 40);
-            this.lblGATTAmt = NewLabel("lblGATTAmt", "Amount", 8, 65);
+            this.lblGATTAmt = FTDGeneral.NewLabel("lblGATTAmt", "Amount", 8, 65);
             this.ntbGATTAmount = NewAmount("ntbGATTAmount", 110, 62);
-            this.lblGATTMeth = NewLabel("lblGATTMeth", "Method", 8, 87);
+            this.lblGATTMeth = FTDGeneral.NewLabel("lblGATTMeth", "Method", 8, 87);
             this.cmbGATTMeth = new ComboBox();
             this.cmbGATTMeth.Name = "cmbGATTMeth";
             this.cmbGATTMeth.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -545,18 +522,18 @@ namespace InterestNet
             this.chkHotReset.Text = "Reset";
             this.chkHotReset.Location = new Point(120, 16);
             this.chkHotReset.CheckedChanged += new EventHandler(this.Input_Changed);
-            this.lblHotDate = NewLabel("lblHotDate", "Date", 8, 43);
+            this.lblHotDate = FTDGeneral.NewLabel("lblHotDate", "Date", 8, 43);
             this.ddbHotDate = NewDate("ddbHotDate", 110, 40);
-            this.lblHotAmt = NewLabel("lblHotAmt", "Amount", 8, 65);
+            this.lblHotAmt = FTDGeneral.NewLabel("lblHotAmt", "Amount", 8, 65);
             this.ntbHotAmount = NewAmount("ntbHotAmount", 110, 62);
-            this.lblHotMeth = NewLabel("lblHotMeth", "Method", 8, 87);
+            this.lblHotMeth = FTDGeneral.NewLabel("lblHotMeth", "Method", 8, 87);
             this.cmbHotMeth = new ComboBox();
             this.cmbHotMeth.Name = "cmbHotMeth";
             this.cmbHotMeth.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbHotMeth.Location = new Point(110, 84);
             this.cmbHotMeth.Size = new Size(130, 21);
             this.cmbHotMeth.SelectedIndexChanged += new EventHandler(this.Input_Changed);
-            this.lblHotDate2 = NewLabel("lblHotDate2", "Reset Date", 8, 111);
+            this.lblHotDate2 = FTDGeneral.NewLabel("lblHotDate2", "Reset Date", 8, 111);
             this.ddbHotDate2 = NewDate("ddbHotDate2", 110, 108);
             this.gbLCU.Controls.AddRange(new Control[] { this.chkHotOn, this.chkHotReset, this.lblHotDate, this.ddbHotDate, this.lblHotAmt, this.ntbHotAmount, this.lblHotMeth, this.cmbHotMeth, this.lblHotDate2, this.ddbHotDate2 });
 
@@ -565,27 +542,27 @@ namespace InterestNet
             this.gbResults.Text = "Results";
             this.gbResults.Location = new Point(565, 4);
             this.gbResults.Size = new Size(270, 246);
-            this.txtDefInt = NewResult("txtDefInt", 150, 16);
-            this.txtOverInt = NewResult("txtOverInt", 150, 38);
-            this.txtPrinciple = NewResult("txtPrinciple", 150, 60);
-            this.txtTotal = NewResult("txtTotal", 150, 82);
-            this.txtUnderPay = NewResult("txtUnderPay", 150, 110);
-            this.txtOverPay = NewResult("txtOverPay", 150, 132);
-            this.txtTaxMot = NewResult("txtTaxMot", 150, 154);
-            this.txtUnderPayLC = NewResult("txtUnderPayLC", 150, 176);
-            this.txtOverPayLC = NewResult("txtOverPayLC", 150, 198);
-            this.txtTaxMotLC = NewResult("txtTaxMotLC", 150, 220);
+            this.txtDefInt = FTFPPenaltyDetailCtrl.NewAmount("txtDefInt", 150, 16);
+            this.txtOverInt = FTFPPenaltyDetailCtrl.NewAmount("txtOverInt", 150, 38);
+            this.txtPrinciple = FTFPPenaltyDetailCtrl.NewAmount("txtPrinciple", 150, 60);
+            this.txtTotal = FTFPPenaltyDetailCtrl.NewAmount("txtTotal", 150, 82);
+            this.txtUnderPay = FTFPPenaltyDetailCtrl.NewAmount("txtUnderPay", 150, 110);
+            this.txtOverPay = FTFPPenaltyDetailCtrl.NewAmount("txtOverPay", 150, 132);
+            this.txtTaxMot = FTFPPenaltyDetailCtrl.NewAmount("txtTaxMot", 150, 154);
+            this.txtUnderPayLC = FTFPPenaltyDetailCtrl.NewAmount("txtUnderPayLC", 150, 176);
+            this.txtOverPayLC = FTFPPenaltyDetailCtrl.NewAmount("txtOverPayLC", 150, 198);
+            this.txtTaxMotLC = FTFPPenaltyDetailCtrl.NewAmount("txtTaxMotLC", 150, 220);
             this.gbResults.Controls.AddRange(new Control[] {
-                NewLabel("lblDefInt", "Deficiency Interest", 8, 19), this.txtDefInt,
-                NewLabel("lblOverInt", "Overpayment Interest", 8, 41), this.txtOverInt,
-                NewLabel("lblPrinciple", "Principal", 8, 63), this.txtPrinciple,
-                NewLabel("lblTotal", "Total", 8, 85), this.txtTotal,
-                NewLabel("lblUnderPay", "Underpayment Factor", 8, 113), this.txtUnderPay,
-                NewLabel("lblOverPay", "Overpayment Factor", 8, 135), this.txtOverPay,
-                NewLabel("lblTaxMot", "Tax Motivated Factor", 8, 157), this.txtTaxMot,
-                NewLabel("lblUnderPayLC", "Underpayment Factor (LCU)", 8, 179), this.txtUnderPayLC,
-                NewLabel("lblOverPayLC", "Overpayment Factor (LCU)", 8, 201), this.txtOverPayLC,
-                NewLabel("lblTaxMotLC", "Tax Motivated Factor (LCU)", 8, 223), this.txtTaxMotLC });
+                FTDGeneral.NewLabel("lblDefInt", "Deficiency Interest", 8, 19), this.txtDefInt,
+                FTDGeneral.NewLabel("lblOverInt", "Overpayment Interest", 8, 41), this.txtOverInt,
+                FTDGeneral.NewLabel("lblPrinciple", "Principal", 8, 63), this.txtPrinciple,
+                FTDGeneral.NewLabel("lblTotal", "Total", 8, 85), this.txtTotal,
+                FTDGeneral.NewLabel("lblUnderPay", "Underpayment Factor", 8, 113), this.txtUnderPay,
+                FTDGeneral.NewLabel("lblOverPay", "Overpayment Factor", 8, 135), this.txtOverPay,
+                FTDGeneral.NewLabel("lblTaxMot", "Tax Motivated Factor", 8, 157), this.txtTaxMot,
+                FTDGeneral.NewLabel("lblUnderPayLC", "Underpayment Factor (LCU)", 8, 179), this.txtUnderPayLC,
+                FTDGeneral.NewLabel("lblOverPayLC", "Overpayment Factor (LCU)", 8, 201), this.txtOverPayLC,
+                FTDGeneral.NewLabel("lblTaxMotLC", "Tax Motivated Factor (LCU)", 8, 223), this.txtTaxMotLC });
 
             this.pnlInput.Controls.AddRange(new Control[] { this.lblJuris, this.cmbJuris, this.lblIntTbl, this.cmbIntTbl,
                 this.lblAmount, this.ntbAmount, this.lblStart, this.ddbStartDate, this.lblEnd, this.ddbEndDate,
