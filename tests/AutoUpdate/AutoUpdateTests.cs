@@ -30,7 +30,7 @@ namespace Tests
                 + "ALTER TABLE [Security_Access_Codes] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([Code]);"
                 + "INSERT INTO Security_Access_Codes VALUES ('LVIN', '" + Url + "', '', '', 'dl');"
                 + "CREATE TABLE Interest_Update_TimeStamp (Year Int, Month Int, Day Int, Hour Int, Min Int, Sec Int)");
-            Sql(Root + "/SYS.DLK", "CREATE TABLE UserLicenseData (SerialNumber varchar(12) NOT NULL); INSERT INTO UserLicenseData VALUES ('000011112222')");
+            Sql(Root + "/Sys.DLK", "CREATE TABLE UserLicenseData (SerialNumber varchar(12) NOT NULL); INSERT INTO UserLicenseData VALUES ('000011112222')");
             // The installed update program and what it loads; 013 adds DaltaVelLib.dll (GetAuto below).
             foreach (var f in new[] { "DaltaVel.exe", "DMICustomMessageBox.dll", "ZipForge.dll", "DotNetZip.dll" })
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f), Root + "/" + f, true);

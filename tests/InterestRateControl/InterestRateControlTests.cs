@@ -79,7 +79,7 @@ namespace Tests
             JurInt = Load(new TypedDataSets.JurInt(), _dir + "/JurInt.VISF"), CustInt = Load(new TypedDataSets.CustInt(), _dir + "/CustInt.VISF"),
             CurrentModules = new TypedDataSets.dsModule(), CurrentGeneral = new TypedDataSets.dsGeneral(),
             TaxTypes = Load(new TypedDataSets.StaticINData(), _dir + "/StaticINData.dat").TaxType,
-            ExecutingAssemblyVersion = "7.0.0.0", LicenseValid = true, NVersion = 8,
+            ExecutingAssemblyVersion = typeof(InterestRatePlugIn).Assembly.GetName().Version.ToString(), LicenseValid = true, NVersion = 8,
         };
 
         // 013's InterestRatesSystem: the control is created by name from the DLL beside the host, loaded, then docked.
@@ -196,8 +196,8 @@ namespace Tests
                 zip.OpenArchive(FileMode.Create);
                 zip.Password = vdbDataLayer.OIRPW;   // the import falls back to it on ZipForge's wrong-password error
                 zip.AddFiles("JurInt.VISF");
-                zip.AddFromString("EXPFILE.TXT", "me,ABC,A Person,Office,01/15/2024,Rates of January,5.11");
-                zip.AddFromString("Verfile.txt", "1,5.11\r\n2,5.11\r\n");
+                zip.AddFromString("EXPFILE.TXT", "me,ABC,A Person,Office,01/15/2024,Rates of January,7.2");
+                zip.AddFromString("Verfile.txt", "1,7.2\r\n2,7.2\r\n");
                 zip.AddFromString("DMI48_Interest_TimeStamp.txt", "2024_01_15_10_30_05");
                 zip.CloseArchive();
             }
