@@ -216,7 +216,7 @@ namespace Tests
         }
 
         [Fact]
-        public void RatesReportExportsToPdf()
+        public void RatesReportExportsToPdfAndPrintsToTheQueue()
         {
             // The screen's Report button opens 020's WPF viewer, which Mono cannot load, so the report runner the
             // button uses is asked for its PDF output, with a header and detail as the button builds them.
@@ -229,7 +229,7 @@ namespace Tests
             rpt.dtDet.Columns.Add("RptLink", typeof(int));
             rpt.dtDet.Columns.Add("Date_Range");
             rpt.dtDet.Rows.Add(1, "01/01/2024 - 12/31/2099");
-            File.WriteAllText(rpt.ReportFileName = _dir + "/Rpt_InterestRates.rpt", "layout");
+            rpt.ReportFileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Reports/Rpt_InterestRates.rpt");   // the shipped layout
             var outPanel = new Panel();
             outPanel.Controls.Add(new RadioButton { Name = "rdoPDF", Checked = true });
             rpt.ReportOutPanel = outPanel;
@@ -241,6 +241,16 @@ namespace Tests
             });
             using (var doc = UglyToad.PdfPig.PdfDocument.Open(_dir + "/rates.pdf"))
                 Assert.Contains("01/01/2024 - 12/31/2099", string.Join(" ", doc.GetPages().Select(g => g.Text)));
+
+            // The Printer choice: the print dialog's OK prints to the default queue (README: cups-pdf, into ~/PDF of the user).
+            string home = File.ReadAllLines("/etc/passwd").Select(l => l.Split(':')).First(f => f[0] == Environment.UserName)[5];
+            var before = Directory.Exists(home + "/PDF") ? Directory.GetFiles(home + "/PDF") : new string[0];
+            rpt.ReportOutPanel = new Panel { Controls = { new RadioButton { Name = "rdoPrint", Checked = true } } };
+            Assert.Equal(new[] { "Print" }, Modal(() => rpt.RunReport(), f => f.AcceptButton.PerformClick()));
+            string printed = null;
+            for (int i = 0; i < 60 && printed == null; i++, System.Threading.Thread.Sleep(500))
+                printed = Directory.Exists(home + "/PDF") ? Directory.GetFiles(home + "/PDF").Except(before).FirstOrDefault() : null;
+            Assert.NotNull(printed);
         }
 
         [Fact]
