@@ -220,8 +220,8 @@ namespace InterestNet {
                             where mRow.IDNo == tinrow.IDNo                              // for that TIN
                             orderby mRow.IDNo, ttrow.sDesc, mRow.ModDesc, mRow.TaxYear, mRow.TaxMonth, txnrow.RefNo
                             select new {
-                                ID = mRow.IDNo,
-                                Name = tinrow.TPName,
+                                IDNo = mRow.IDNo,
+                                TaxPayerDesc = tinrow.TPName,
                                 TaxType = ttrow.sDesc + (mRow.ModDesc.Length > 0 ? " - " + mRow.ModDesc : ""),
                                 Period = mRow.TaxYear.ToString().PadLeft(4, '0') + "/" + mRow.TaxMonth.ToString().PadLeft(2, '0'),
                                 Reference = (int)txnrow.RefNo,
