@@ -230,7 +230,7 @@ namespace InterestNet
                                     if (fld == 4)
                                         ir.rlcu = Convert.ToDouble(array[fld]);
                                     if (fld == 5)
-                                        ir.rover = Convert.ToInt32(array[fld]);
+                                        ir.rover = Convert.ToDouble(array[fld]);
                                     if (fld == 6)
                                         ir.rgatt = Convert.ToDouble(array[fld]);
                                     if (fld == 7)
