@@ -149,10 +149,17 @@ namespace InterestNet
                 _ind.JurInt = new JurInt();
                 rcJur = vdbDataLayer.LoadVDBtoDS(_ind.JurInt, _ind.CommonData + @"\JurInt.VISF");
             }
-            // Without CustInt.VISF the custom tables stay empty, as after an interest rate edit.
+            // CustInt.VISF, the custom interest tables, is created empty when it is not there yet (the
+            // first start), as opening a client file creates it in LoadFendeNex.
             _ind.CustInt = new CustInt();
-            if (rc == 0 && File.Exists(_ind.CommonData + @"\CustInt.VISF"))
+            vdbDataLayer.ReadOnly = false;
+            if (rc == 0 && !File.Exists(_ind.CommonData + @"\CustInt.VISF"))
             {
+                rc = vdbDataLayer.CreateNewCustIntVISF(_ind.CommonData + @"\CustInt.VISF", true);
+            }
+            if (rc == 0)
+            {
+                vdbDataLayer.ReadOnly = true;
                 vdbDataLayer.LoadVDBtoDS(_ind.CustInt, _ind.CommonData + @"\CustInt.VISF");
             }
             vdbDataLayer.ReadOnly = false;

@@ -398,17 +398,23 @@ namespace InterestNet
                 "Hot2DT", m.Hot2DT, "NetOverDT", m.NetOverDT, "NetUnderDT", m.NetUnderDT, "OtherDT", m.OtherDT);
 
             DataSet rates = m.IntNo >= 100000 ? (DataSet)_ind.CustInt : (DataSet)_ind.JurInt;
+            // The engine reads the rate rows' table by its name INTjjj_nnnn: jurisdiction (three digits) and number.
+            int jurCD = m.JurCD;
             if (rates != null && rates.Tables.Contains("DecIntTbls"))
             {
                 DataRow dec = Rows(rates.Tables["DecIntTbls"], "IntNo=" + m.IntNo).FirstOrDefault();
                 if (dec != null)
+                {
                     Add(ci.DecRate, "JurCD", dec["JurCD"], "IntNo", m.IntNo, "SpecCDs", dec["SpecCDs"]);
+                    jurCD = Convert.ToInt32(dec["JurCD"]);
+                }
             }
+            string intTable = "INT" + jurCD.ToString().PadLeft(3, '0') + "_" + m.IntNo;
             if (rates != null && rates.Tables.Contains("InterestTbls"))
             {
                 foreach (DataRow r in rates.Tables["InterestTbls"].Select("IntNo=" + m.IntNo, "BegDate", DataViewRowState.CurrentRows))
                 {
-                    Add(ci.InDatFtm, "IntTable", m.IntNo, "FromDate", r["BegDate"], "ToDate", r["EndDate"], "EstCode", r["Est"],
+                    Add(ci.InDatFtm, "IntTable", intTable, "FromDate", r["BegDate"], "ToDate", r["EndDate"], "EstCode", r["Est"],
                         "Rate1", r["RUnder"], "Rate2", r["RLCU"], "Rate3", r["ROver"], "Rate4", r["RGATT"], "CompCode", r["CompCD"],
                         "DaysYr", r["DaysCD"], "CompCdOp", r["CompOP"]);
                     Add(ci.underint, "begdate", r["BegDate"], "enddate", r["EndDate"], "rateUnder", r["RUnder"]);

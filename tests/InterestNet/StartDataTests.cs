@@ -1,0 +1,70 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using DataVdb;
+using InterestNet;
+using InterestNetSingleton;
+using VistaDB.Provider;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Jobs that rest on the start data alone: the program started as InterestNetStartTests starts it, on the files
+    /// shipped under bin/MimeLix and what the first start makes itself.
+    /// </summary>
+    public class StartDataTests
+    {
+        static readonly string Central = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/MimeLix/CommonCentralData/";
+
+        public StartDataTests()
+        {
+            vdbDataLayer.IRPW = vdbDataLayer.OIRPW = "InterestNet-System";
+            vdbDataLayer.BCPW = vdbDataLayer.OBCPW = vdbDataLayer.OldDMI = "InterestNet-Client";
+            vdbDataLayer.CRPW = vdbDataLayer.OPW = "InterestNet-Help";
+        }
+
+        /// <summary>
+        /// The first start makes the custom interest file; opening a client file whose module uses a custom table of
+        /// its own (as a file from another machine holds it) then copies that table into it.
+        /// </summary>
+        [Fact]
+        public void OpeningAFileSyncsItsCustomTableIntoTheFileTheStartMade()
+        {
+            using (var main = InterestNetStartTests.NewMain())
+            {
+                main.Show();
+                Assert.True(File.Exists(Central + "CustInt.VISF"));
+                string path = InterestNetStartTests.NewClientFile("CUSTOM RATES");
+                int err = 0;
+                using (VistaDBConnection c = vdbDataLayer.OpenVDB(ref err, path, "ExclusiveReadWrite", vdbDataLayer.BCPW, ""))
+                    new VistaDBCommand(vdbDataLayer.CreateCustIntVISFTables() + ";INSERT INTO TblInfo (TblName, UpdateCnt) VALUES ('DecIntTbls', 1);" +
+                        "INSERT INTO TblInfo (TblName, UpdateCnt) VALUES ('InterestTbls', 1);INSERT INTO DecIntTbls VALUES (1, 777777, 'Under', 'LCU', 'Over', 'GATT', '0', 0, 0, 0, 0, 0, 'File table', '', '', 20240101, 900);" +
+                        "INSERT INTO InterestTbls VALUES (777777, 20240101, 20991231, 0, 5.5, 7.5, 4.5, 3, 0, 0, 0);" +
+                        "UPDATE Module SET IntNo = 777777;", c).ExecuteNonQuery();
+                main.OpenFile(ref path);
+                Assert.Equal(path, main.FileName);
+                var custInt = new DataSet();
+                Assert.Equal(0, vdbDataLayer.LoadVDBtoDS(custInt, Central + "CustInt.VISF"));
+                Assert.Equal("File table", custInt.Tables["DecIntTbls"].Rows.Find(777777)["sDesc"]);
+                Assert.Equal("File table", IntNetAppObj.Instance.CustInt.DecIntTbls.FindByIntNo(777777).sDesc);
+                main.Close();
+                File.Delete(path);
+            }
+        }
+
+        /// <summary>The short code list (TCList 1) new free-version modules use: the 5000 series, then the netting entry.</summary>
+        [Fact]
+        public void ShortCodeListOffersTheFiveThousandSeries()
+        {
+            using (var main = InterestNetStartTests.NewMain())
+            {
+                var list = new TransCodeStringArrays(IntNetAppObj.Instance.StaticINData);
+                list.loadTransCodeStringArrays(1, false, true, true, true);
+                Assert.Equal(new[] { "0", "5000", "5005", "5010", "5020", "5050", "5060", "5065", "-9999" }, list.TCList);
+                Assert.Equal("Tax Assessment", list.TCDescList[1]);
+            }
+        }
+    }
+}
