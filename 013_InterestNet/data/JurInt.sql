@@ -4,10 +4,11 @@
 -- year: underpayments; large corporate underpayments (underpayment + 2 from 1991, before that the underpayment
 -- rate); corporate overpayments (underpayment - 1 from 1987, before that the underpayment rate); corporate
 -- overpayments above $10,000 (GATT, underpayment - 2.5 from 1995, before that the overpayment rate). Interest is
--- simple before 1983 (code 1) and compounds daily from 1983 (code 0); years count their actual days (code 0).
+-- simple before 1983 (code 1) and compounds daily from 1983 (code 0); years count their actual days (code 0). The
+-- column headers fit the custom tables (CustInt) a table is copied into.
 CREATE TABLE [JurisDef] ([JurCD] INT NOT NULL, [sDesc] VARCHAR(50) NOT NULL, [RMNo] INT NOT NULL, [Abbr] VARCHAR(10) NOT NULL);
 ALTER TABLE [JurisDef] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([JurCD]);
-CREATE TABLE [DecIntTbls] ([JurCD] INT NOT NULL, [IntNo] INT NOT NULL, [HdrUnd] VARCHAR(30) NOT NULL, [HdrLCU] VARCHAR(30) NOT NULL, [HdrOvr] VARCHAR(30) NOT NULL, [HdrGATT] VARCHAR(30) NOT NULL, [CalcOff] VARCHAR(10) NOT NULL, [Diff1] FLOAT NOT NULL, [Diff2] FLOAT NOT NULL, [Diff3] FLOAT NOT NULL, [Diff4] FLOAT NOT NULL, [ByQtr] INT NOT NULL, [sDesc] VARCHAR(60) NOT NULL, [Comm] VARCHAR(250) NOT NULL, [SpecCDs] VARCHAR(50) NOT NULL, [IntFileDate] INT NOT NULL, [IntFileTime] INT NOT NULL);
+CREATE TABLE [DecIntTbls] ([JurCD] INT NOT NULL, [IntNo] INT NOT NULL, [HdrUnd] VARCHAR(20) NOT NULL, [HdrLCU] VARCHAR(20) NOT NULL, [HdrOvr] VARCHAR(20) NOT NULL, [HdrGATT] VARCHAR(20) NOT NULL, [CalcOff] VARCHAR(10) NOT NULL, [Diff1] FLOAT NOT NULL, [Diff2] FLOAT NOT NULL, [Diff3] FLOAT NOT NULL, [Diff4] FLOAT NOT NULL, [ByQtr] INT NOT NULL, [sDesc] VARCHAR(60) NOT NULL, [Comm] VARCHAR(250) NOT NULL, [SpecCDs] VARCHAR(50) NOT NULL, [IntFileDate] INT NOT NULL, [IntFileTime] INT NOT NULL);
 ALTER TABLE [DecIntTbls] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([IntNo]);
 CREATE TABLE [InterestTbls] ([IntNo] INT NOT NULL, [BegDate] INT NOT NULL, [EndDate] INT NOT NULL, [Est] INT NOT NULL, [RUnder] FLOAT NOT NULL, [RLCU] FLOAT NOT NULL, [ROver] FLOAT NOT NULL, [RGATT] FLOAT NOT NULL, [CompCD] INT NOT NULL, [DaysCD] INT NOT NULL, [CompOP] INT NOT NULL);
 ALTER TABLE [InterestTbls] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([IntNo], [BegDate]);
@@ -19,7 +20,7 @@ CREATE TABLE [IntDYYR] ([JurCD] INT NOT NULL, [DaysCD] INT NOT NULL, [sDesc] VAR
 ALTER TABLE [IntDYYR] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([JurCD], [DaysCD]);
 INSERT INTO [IntDYYR] ([JurCD], [DaysCD], [sDesc]) VALUES (1, 0, 'Actual days (365 or 366)');
 INSERT INTO [JurisDef] ([JurCD], [sDesc], [RMNo], [Abbr]) VALUES (1, 'Federal', 1, 'FED');
-INSERT INTO [DecIntTbls] ([JurCD], [IntNo], [HdrUnd], [HdrLCU], [HdrOvr], [HdrGATT], [CalcOff], [Diff1], [Diff2], [Diff3], [Diff4], [ByQtr], [sDesc], [Comm], [SpecCDs], [IntFileDate], [IntFileTime]) VALUES (1, 1001, 'Underpayment', 'Large Corp. Underpayment', 'Overpayment', 'Overpayment > $10,000', '', 0, 0, 0, 0, 1, 'IRS Interest Rates (365 day)', 'IRS quarterly interest rates', '', 20251201, 0);
+INSERT INTO [DecIntTbls] ([JurCD], [IntNo], [HdrUnd], [HdrLCU], [HdrOvr], [HdrGATT], [CalcOff], [Diff1], [Diff2], [Diff3], [Diff4], [ByQtr], [sDesc], [Comm], [SpecCDs], [IntFileDate], [IntFileTime]) VALUES (1, 1001, 'Underpayment', 'Large Corp. Under.', 'Overpayment', 'Overpay. > $10,000', '', 0, 0, 0, 0, 1, 'IRS Interest Rates (365 day)', 'IRS quarterly interest rates', '', 20251201, 0);
 INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 19540101, 19750630, 0, 6, 6, 6, 6, 1, 0, 1);
 INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 19750701, 19760131, 0, 9, 9, 9, 9, 1, 0, 1);
 INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 19760201, 19780131, 0, 7, 7, 7, 7, 1, 0, 1);

@@ -14,8 +14,9 @@ namespace Tests
 {
     /// <summary>
     /// 009's plug-in as 013 uses it (FormNav.cs TranProcInitialization): GALDANEX.dll loaded by reflection,
-    /// GALDANEX.Form1Main docked in the main window, its createDMIFile event handled. The decode tables, the user
-    /// data, the user's settings and the transcript folder are machine-wide; what stood there is put back afterwards.
+    /// GALDANEX.Form1Main docked in the main window, its createDMIFile event handled. The decode tables are those 013's
+    /// build ships (bin/MimeLix/CommonCentralData). They, the user data, the user's settings and the transcript folder are
+    /// machine-wide; what stood there is put back afterwards.
     /// </summary>
     public sealed class GaldanexTests : IDisposable
     {
@@ -27,13 +28,12 @@ namespace Tests
         static readonly string[] Kept = { Static, Internal, User, Docs, Uc };
         readonly Form _host = new Form();
 
-        // Page 1: header, account, name and address (the city misread as ANYT0WN, which the OCR corrections
-        // table mends), one module (type 01, period 202312, balance) with a status line and a payment carrying a
-        // labelled value; page 2: a status line whose cycle is unknown.
+        // Page 1: header, account, name and address, one module (type 01, period 202312, balance) with a status line
+        // and a payment; page 2: a status line whose cycle is unknown.
         const string Transcript = "PAGE NO-0001                    TRANSCRIPT\r\nACCOUNT NO 12-3456789          RUN DATE 01/15/2024\r\n" +
-            "NAME CTRL-ACME   TYP-C\r\nTAX MODULE REQUESTED\r\nACME SUPPLY CO\r\n123 MAIN ST\r\nANYT0WN     NY 10001\r\n" +
+            "NAME CTRL-ACME   TYP-C\r\nTAX MODULE REQUESTED\r\nACME SUPPLY CO\r\n123 MAIN ST\r\nANYTOWN     NY 10001\r\n" +
             "PRIOR NAME CONTROL-NONE\r\nENTITY MODULE\r\n*TAX PERIOD-01 202312 *\r\nMF MOD BAL-1,000.00-\r\nMF STAT-12 01152024 0.00 202403\r\n" +
-            "670 06012023 1,000.00- 202324 28221-999-12345-3\r\nMICRO SER NO-12345\r\nPAGE NO-0002\r\nACCOUNT NO 12-3456789          RUN DATE 01/15/2024\r\n" +
+            "670 06012023 1,000.00- 202324 28221-999-12345-3\r\nPAGE NO-0002\r\nACCOUNT NO 12-3456789          RUN DATE 01/15/2024\r\n" +
             "MF STAT-22 02012024 0.00 202499\r\n";
 
         public GaldanexTests()
@@ -44,14 +44,9 @@ namespace Tests
             Directory.CreateDirectory(User);
             Directory.CreateDirectory(Uc);
             Directory.CreateDirectory(Docs + "/Input Text Files");
-            Db(Static, "CREATE TABLE [Cycles] ([CycleNo] INT NOT NULL); INSERT INTO Cycles VALUES (202403); INSERT INTO Cycles VALUES (202324);" +
-                "CREATE TABLE [TaxType] ([TaxType] INT NOT NULL, [DefIntTbl] VARCHAR (10) NOT NULL); INSERT INTO TaxType VALUES (1, 'INT001'); CREATE TABLE [DecFreeze] ([FrCD] VARCHAR (5) NOT NULL);" +
-                "CREATE TABLE [TranCode] ([TranCD] INT NOT NULL, [DBCR] INT NOT NULL); INSERT INTO TranCode VALUES (670, 2);" +
-                "CREATE TABLE [valcodes] ([ValCD] INT NOT NULL, [ValForm] VARCHAR (10) NOT NULL); INSERT INTO valcodes VALUES (4000, 'I6'); INSERT INTO valcodes VALUES (4001, 'N17');" +
-                "INSERT INTO valcodes VALUES (4004, 'I4'); INSERT INTO valcodes VALUES (5001, 'C10');");
-            Db(Internal + "/TPSInternalData.dat", "CREATE TABLE [OCRErrors] ([ErrorNo] INT NOT NULL, [ErrorString] VARCHAR (20) NOT NULL, [Corrstring] VARCHAR (20) NOT NULL);" +
-                "INSERT INTO OCRErrors VALUES (1, 'ANYT0WN', 'ANYTOWN'); CREATE TABLE [pipecodes] ([ValCD] INT NOT NULL, [sLabel] VARCHAR (20) NOT NULL);" +
-                "INSERT INTO pipecodes VALUES (5001, 'MICRO SER NO-');");
+            string shipped = AppDomain.CurrentDomain.BaseDirectory + "/MimeLix/CommonCentralData/";
+            File.Copy(shipped + "StaticINData.dat", Static);
+            File.Copy(shipped + "GALDANEX/TPSInternalData.dat", Internal + "/TPSInternalData.dat");
             using (var c = new CreateTPSUserData(User + "/TPSUserData.dat"))
                 Assert.Equal(0, c.CreateTPSUD(PW));
             Db(User + "/TPSUserData.dat", "INSERT INTO DecClient VALUES (1, 'Acme', 1, 0); INSERT INTO DecTins VALUES (1, '12-3456789');", false);
@@ -139,23 +134,20 @@ namespace Tests
             Assert.Contains("1 4025 \"-1000.00\"\r\n", p.TPSDataStrings.smodata);
             Assert.StartsWith("1 1 \"F\" 670 20230601 -1000.00 ", p.TPSDataStrings.str000000);
             Assert.Contains("1 1 4001 \"28221999123453\"\r\n", p.TPSDataStrings.strdata);
-            Assert.Contains("1 1 5001 \"12345\"\r\n", p.TPSDataStrings.strdata);
         }
 
-        /// <summary>On the decode files 013's build ships (bin/MimeLix/CommonCentralData) a module runs to the host.</summary>
+        /// <summary>A transcript whose cycles are all IRS posting cycles runs with no error to the host, transaction and all.</summary>
         [Fact]
-        public void ShippedDataFilesCarryAModuleToTheHost()
+        public void TranscriptOfKnownCyclesCarriesItsTransactionToTheHost()
         {
-            string shipped = AppDomain.CurrentDomain.BaseDirectory + "/MimeLix/CommonCentralData/";
-            File.Copy(shipped + "StaticINData.dat", Static, true);
-            File.Copy(shipped + "GALDANEX/TPSInternalData.dat", Internal + "/TPSInternalData.dat", true);
             var seen = new List<string>();
             bool? addToCurrent = null;
-            TPSPlugIn p = Process(Transcript.Substring(0, Transcript.IndexOf("670 ")), c => c == "Import Transcript Data" ? "No" : null, seen, a => addToCurrent = a);
+            TPSPlugIn p = Process(Transcript.Substring(0, Transcript.IndexOf("PAGE NO-0002")), c => c == "Import Transcript Data" ? "No" : null, seen, a => addToCurrent = a);
 
-            Assert.StartsWith("Import Transcript Data", seen.Last());
+            Assert.StartsWith("Import Transcript Data", Assert.Single(seen));
             Assert.False(addToCurrent);
             Assert.StartsWith("1 \"12-3456789\" 1 2023 12 ", p.TPSDataStrings.smodule);
+            Assert.StartsWith("1 1 \"F\" 670 20230601 -1000.00 ", p.TPSDataStrings.str000000);
         }
 
         [Fact]

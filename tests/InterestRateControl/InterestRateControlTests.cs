@@ -14,7 +14,11 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>014's plug-in loaded and driven as 013 does it (FormNav.cs InterestRatesSystem, FormNav.2.cs sync).</summary>
+    /// <summary>
+    /// 014's plug-in loaded and driven as 013 does it (FormNav.cs InterestRatesSystem, FormNav.2.cs sync), on the
+    /// rate, decode and update-stamp files 013's build ships (bin/MimeLix/CommonCentralData) and the custom interest
+    /// file as the program's first start makes it, which holds one custom table of the user's.
+    /// </summary>
     public sealed class InterestRateControlTests : IDisposable
     {
         readonly string _dir = Path.Combine(Path.GetTempPath(), "irc" + Guid.NewGuid().ToString("N"));
@@ -38,11 +42,13 @@ namespace Tests
             Directory.CreateDirectory(_dir);
             vdbDataLayer.IRPW = "InterestNet-System"; vdbDataLayer.OIRPW = "ir-old";
             vdbDataLayer.BCPW = "InterestNet-Client"; vdbDataLayer.OBCPW = "bc-old";
-            Db(_dir + "/JurInt.VISF", Rates(8));
-            Db(_dir + "/CustInt.VISF", vdbDataLayer.CreateCustIntVISFTables() + ";" + T("VersionControl", "IntNet V,DMI48 V", "DMI48", "'',''") +
-                Table(123456, 1, "My IRS") + Period(123456, 20240101, 20991231, 6));
-            Db(_dir + "/StaticINData.dat", T("TaxType", "TaxType I,JurCD I,DefIntTbl I", "TaxType", "1,1,1001"));
-            Db(_dir + "/DMI.SAC", T("Interest_Update_TimeStamp", "Year I,Month I,Day I,Hour I,Min I,Sec I", "Year", "2020,1,1,0,0,0"));
+            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MimeLix/CommonCentralData/");
+            foreach (string f in new[] { "JurInt.VISF", "StaticINData.dat", "DMI.SAC" })
+                File.Copy(shipped + f, _dir + "/" + f);
+            Assert.Equal(0, vdbDataLayer.CreateNewCustIntVISF(_dir + "/CustInt.VISF", true));
+            int err = 0;
+            using (VistaDBConnection c = vdbDataLayer.OpenVDB(ref err, _dir + "/CustInt.VISF", "ExclusiveReadWrite", vdbDataLayer.IRPW, ""))
+                new VistaDBCommand(Table(123456, 1, "My IRS") + Period(123456, 20240101, 20991231, 6), c).ExecuteNonQuery();
         }
 
         public void Dispose()
@@ -130,11 +136,11 @@ namespace Tests
         public void ScreenListsStandardAndCustomTablesWithTheirRates()
         {
             InterestRatePlugIn p = Screen();
-            Assert.Equal(new[] { "IRS - Standard", "NY  - NY Std" }, Combo(p));
-            Assert.Equal(new object[] { "01/01/2024", " . . . ", 8.0, 10.0, 7.0, 6.0 }, Row(p, 1));
+            Assert.Equal(new[] { "FED - IRS Interest Rates (365 day)" }, Combo(p));
+            Assert.Equal(new object[] { "01/01/2024", "03/31/2024", 8.0, 10.0, 7.0, 5.5 }, Row(p, 160));
 
             F<RadioButton>(p, "radioCustom").Checked = true;
-            Assert.Equal(new[] { "IRS - My IRS" }, Combo(p));
+            Assert.Equal(new[] { "FED - My IRS" }, Combo(p));
             Assert.Equal(6.0, Row(p, 0)[2]);
         }
 
@@ -144,10 +150,10 @@ namespace Tests
             InterestRatePlugIn p = Screen();
             F<RadioButton>(p, "radioCustom").Checked = true;
             Modal(() => Click(p, "btnTblAdd"), f => { F<TextBox>(f, "txtAbbr").Text = "Added"; F<TextBox>(f, "txtDesc").Text = "added"; Click(f, "btnSave"); });
-            Assert.Contains("IRS - Added", Combo(p));
+            Assert.Contains("FED - Added", Combo(p));
             int intNo = (int)F<ComboBox>(p, "cmbIntTbl").SelectedValue;
             string cust = _dir + "/CustInt.VISF";
-            Assert.Equal(20230101, Saved(cust, intNo)[0]["BegDate"]);   // where the jurisdiction's default table starts
+            Assert.Equal(19540101, Saved(cust, intNo)[0]["BegDate"]);   // where the jurisdiction's default table starts
 
             Modal(() => Click(p, "btnRateAdd"), f =>
             {
@@ -212,7 +218,7 @@ namespace Tests
             Assert.True(File.Exists(_dir + "/JurInt.OLDVER"));
             Assert.Equal(9.25, Saved(_dir + "/JurInt.VISF", 1001)[1]["RUnder"]);
             Assert.Equal(9.25, Row(p, 1)[2]);
-            Assert.Equal(new object[] { 2024, 1, 15, 10, 30, 5 }, Load(new DataSet(), _dir + "/DMI.SAC").Tables[0].Rows[0].ItemArray);
+            Assert.Equal(new object[] { 2024, 1, 15, 10, 30, 5 }, Load(new DataSet(), _dir + "/DMI.SAC").Tables["Interest_Update_TimeStamp"].Rows[0].ItemArray);
         }
 
         [Fact]

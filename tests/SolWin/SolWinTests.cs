@@ -13,7 +13,6 @@ using SolWin;
 using SOLTrackingPlugInLib;
 using TypedDataSets;
 using UglyToad.PdfPig;
-using VistaDB.Provider;
 using Xunit;
 
 namespace Tests
@@ -61,8 +60,9 @@ namespace Tests
         static void Move(string from, string to) { if (File.Exists(from)) File.Move(from, to); else if (Directory.Exists(from)) Directory.Move(from, to); }
 
         /// <summary>
-        /// As 013 at start, the passwords from updateInf.dll; the central table of transaction codes the analysis reads;
-        /// a client file "Acme.DMI", one module of 12/2020 with a 500.00 payment (code 670) whose SOL is 04/15/2025.
+        /// As 013 at start, the passwords from updateInf.dll; the central tables the analysis reads, as 013's build ships
+        /// them (bin/MimeLix/CommonCentralData); a client file "Acme.DMI", one module of 12/2020 with a 500.00 payment
+        /// (code 670) whose SOL is 04/15/2025.
         /// </summary>
         static string Start(ClientFiles cf)
         {
@@ -70,11 +70,8 @@ namespace Tests
             Assert.True(pw.Unload());
             vdbDataLayer.IRPW = pw.sIR; vdbDataLayer.OIRPW = pw.osIR; vdbDataLayer.BCPW = pw.sBC; vdbDataLayer.OBCPW = pw.osBC;
             Directory.CreateDirectory(Central);
-            File.WriteAllText(Central + "vtbltypes.txt", "");
-            using (var c = new VistaDBConnection())
-            using (var k = new VistaDBCommand("CREATE DATABASE \"" + Central + "StaticINData.dat\", PASSWORD \"" + pw.sIR + "\";"
-                + "CREATE TABLE [TranCode] ([TranCD] INT NOT NULL, [sDesc] VARCHAR(50) NOT NULL); INSERT INTO [TranCode] VALUES (670, 'Payment');", c))
-                k.ExecuteNonQuery();
+            foreach (string f in new[] { "StaticINData.dat", "vtbltypes.txt" })
+                File.Copy(Bin + "MimeLix/CommonCentralData/" + f, Central + f);
             return cf.Make("Acme.DMI", (m, p) =>
             {
                 m.TIN.AddTINRow("12-3456789", "Acme Corp", 0);
