@@ -550,7 +550,7 @@ namespace AutoUpdate
             var status = AutoUpdateSingleton.Instance;
             this.bAutoCheckStatus = status.TurnOnAutoChecking;
             this.bValidLicense = status.ValidLicense;
-            vdbDataLayer.LoadVDBtoDS(this.dsSAC, this._rootpath + "\\SYS.DLK");
+            vdbDataLayer.LoadVDBtoDS(this.dsSAC, this._rootpath + "\\Sys.DLK");
             var serialNumber = this.dsSAC.Tables["UserLicenseData"].Rows[0]["SerialNumber"].ToString().Trim();
             var isSiteLicense = this.checkIsSiteLicense(serialNumber);
             if (isSiteLicense)
@@ -1088,7 +1088,7 @@ namespace AutoUpdate
                             passParams.Append(this._frmMain.Height + " ");
                             passParams.Append(this._frmMain.Width + " 0");
 
-                            vdbDataLayer.LoadVDBtoDS(this.dsSAC, this._rootpath + "\\SYS.DLK");
+                            vdbDataLayer.LoadVDBtoDS(this.dsSAC, this._rootpath + "\\Sys.DLK");
                             var serialNumber = this.dsSAC.Tables["UserLicenseData"].Rows[0]["SerialNumber"].ToString().Trim();
                             var license = serialNumber.Equals("963813683700") ? " 2" : " 1";
                             passParams.Append(license);
@@ -1165,7 +1165,7 @@ namespace AutoUpdate
                             passParams.Append(this._frmMain.Height + " ");
                             passParams.Append(this._frmMain.Width + " 1");
 
-                            vdbDataLayer.LoadVDBtoDS(this.dsSAC, this._rootpath + "\\SYS.DLK");
+                            vdbDataLayer.LoadVDBtoDS(this.dsSAC, this._rootpath + "\\Sys.DLK");
                             var serialNumber = this.dsSAC.Tables["UserLicenseData"].Rows[0]["SerialNumber"].ToString().Trim();
                             var license = serialNumber.Equals("963813683700") ? " 2" : " 1";
                             passParams.Append(license);

@@ -16,24 +16,34 @@ namespace Tests
 {
     public class AutoUpdateTests
     {
-        static readonly string Root = Dir("root"), Site = Dir("site"), DL = Dir("site/dl");
+        static readonly string Root = Dir("root"), Site = Dir("site"), DL = Dir("site/updates");
         static readonly string Url = Serve(Site);
         static readonly string SuTemp = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "/QUAMERA/suTemp";
         static readonly string Bits = Environment.Is64BitProcess ? "64" : "32";
 
+        /// <summary>
+        /// The root 013 hands the update check is its central data folder: here a copy of it as the first start leaves
+        /// it, the start data 013's build ships (bin/MimeLix/CommonCentralData: DMI.SAC, the update program and what it
+        /// loads) and the licence file the start writes on the free-version choice. The update site (Site_Uri in
+        /// DMI.SAC) is a setting, pointed at the loopback server.
+        /// </summary>
         static AutoUpdateTests()
         {
-            // 013 sets the file passwords at start-up (from updateInf.dll).
-            DataVdb.vdbDataLayer.IRPW = DataVdb.vdbDataLayer.IRPW ?? "irpw";
-            // The update site (Site_Uri) is a setting in QUAMERA.SAC, pointed at the loopback server.
-            Sql(Root + "/DMI.SAC", "CREATE TABLE Security_Access_Codes (Code varchar(4) NOT NULL, Site_Uri varchar(99), Site_UserName varchar(9), Site_PW varchar(9), Site_DownLoad_Dir varchar(9));"
-                + "ALTER TABLE [Security_Access_Codes] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([Code]);"
-                + "INSERT INTO Security_Access_Codes VALUES ('LVIN', '" + Url + "', '', '', 'dl');"
-                + "CREATE TABLE Interest_Update_TimeStamp (Year Int, Month Int, Day Int, Hour Int, Min Int, Sec Int)");
-            Sql(Root + "/SYS.DLK", "CREATE TABLE UserLicenseData (SerialNumber varchar(12) NOT NULL); INSERT INTO UserLicenseData VALUES ('000011112222')");
-            // The installed update program and what it loads; 013 adds DaltaVelLib.dll (GetAuto below).
-            foreach (var f in new[] { "DaltaVel.exe", "DMICustomMessageBox.dll", "ZipForge.dll", "DotNetZip.dll" })
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, f), Root + "/" + f, true);
+            // The build's passwords (build/UpdateInf), set as the start sets them from updateInf.dll.
+            DataVdb.vdbDataLayer.IRPW = DataVdb.vdbDataLayer.OIRPW = "InterestNet-System";
+            DataVdb.vdbDataLayer.BCPW = DataVdb.vdbDataLayer.OBCPW = DataVdb.vdbDataLayer.OldDMI = "InterestNet-Client";
+            DataVdb.vdbDataLayer.CRPW = DataVdb.vdbDataLayer.OPW = "InterestNet-Help";
+            InterestNetStartTests.NewMain().Dispose();
+            string central = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/MimeLix/CommonCentralData/";
+            foreach (string f in Directory.GetFiles(central))
+                File.Copy(f, Root + "/" + Path.GetFileName(f), true);
+            int err = 0;
+            using (VistaDBConnection c = DataVdb.vdbDataLayer.OpenVDB(ref err, Root + "/DMI.SAC", "ExclusiveReadWrite", DataVdb.vdbDataLayer.IRPW, ""))
+            using (var cmd = new VistaDBCommand("UPDATE Security_Access_Codes SET Site_Uri = @uri", c))
+            {
+                cmd.Parameters.AddWithValue("@uri", Url);
+                cmd.ExecuteNonQuery();
+            }
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DaltaVelLib.dll"), Dir("lib") + "/DaltaVelLib.dll", true);
             Zip(DL + "/DaltaVelLib.zip", Dir("lib"), "DaltaVelLib.dll");
         }
@@ -56,17 +66,6 @@ namespace Tests
                 }
             }) { IsBackground = true }.Start();
             return url;
-        }
-
-        static void Sql(string file, string script)
-        {
-            File.Delete(file);
-            using (var conn = new VistaDBConnection())
-            using (var cmd = new VistaDBCommand { Connection = conn })
-            {
-                cmd.CommandText = "CREATE DATABASE \"" + file + "\", PASSWORD \"" + DataVdb.vdbDataLayer.IRPW + "\", PAGE SIZE 8, LCID 1033, CASE SENSITIVE false;" + script;
-                cmd.ExecuteNonQuery();
-            }
         }
 
         static void Zip(string zip, string dir, string mask)
@@ -159,7 +158,7 @@ namespace Tests
             var tmp = Dir("mismatch");
             File.WriteAllText(DL + "/short.zip", "abc");
             string shown = null;
-            var args = new[] { Url + "/dl/short.zip", "short.zip", tmp, "4", "0", "0", "300", "400", "0", "1" };
+            var args = new[] { Url + "/updates/short.zip", "short.zip", tmp, "4", "0", "0", "300", "400", "0", "1" };
             var ctx = SynchronizationContext.Current;
             // As under DaltaVel's own message loop, the download's completion comes back to the window's thread.
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
