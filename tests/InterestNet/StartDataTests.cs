@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
 using DataVdb;
 using InterestNet;
 using InterestNetSingleton;
+using TypedDataSets;
 using VistaDB.Provider;
 using Xunit;
 
@@ -64,6 +66,32 @@ namespace Tests
                 list.loadTransCodeStringArrays(1, false, true, true, true);
                 Assert.Equal(new[] { "0", "5000", "5005", "5010", "5020", "5050", "5060", "5065", "-9999" }, list.TCList);
                 Assert.Equal("Tax Assessment", list.TCDescList[1]);
+            }
+        }
+
+        static dsModule OneModule(int modStatus)
+        {
+            var m = new dsModule();
+            dsModule.ModuleRow mod = m.Module.NewModuleRow();
+            mod.ModNo = 1; mod.IDNo = "12-3456789"; mod.TaxType = 2; mod.TaxYear = 2023; mod.TaxMonth = 12; mod.JurCD = 1; mod.ModStatus = modStatus;
+            m.Module.AddModuleRow(mod);
+            dsModule.TranscriptRow t = m.Transcript.NewTranscriptRow();
+            t.ModNo = 1; t.TxnNo = 1; t.RefNo = 10; t.TranCD = 150; t.TxnDT = 20240415; t.TxnAMT = 1000; t.TranType = 10;
+            m.Transcript.AddTranscriptRow(t);
+            return m;
+        }
+
+        /// <summary>Compare Files: each module's status splits into its underpayment and overpayment parts.</summary>
+        [Fact]
+        public void ComparedModulesShowTheirStatusAndReason()
+        {
+            using (var main = InterestNetStartTests.NewMain())
+            using (var compare = new PrepTranscriptCompare(main.IC) { FileAData = OneModule(4), FileBData = OneModule(3),
+                SelectedAModules = new List<int> { 1 }, SelectedBModules = new List<int> { 1 }, FileNameA = "A.DMI", FileNameB = "B.DMI" })
+            {
+                Assert.True(compare.PrepartData(true));
+                DataRow row = compare.dtDet.Rows[0];
+                Assert.Equal(new object[] { "Closed", "Open" }, new[] { row["mod_status"], row["modstat2"] });
             }
         }
     }
