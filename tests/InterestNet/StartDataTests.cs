@@ -69,6 +69,17 @@ namespace Tests
             }
         }
 
+        /// <summary>A row of the table: the named values, the other columns 0 or empty.</summary>
+        static void Row(DataTable t, params object[] nv)
+        {
+            DataRow r = t.NewRow();
+            foreach (DataColumn c in t.Columns)
+                r[c] = c.DataType == typeof(string) ? (object)"" : Convert.ChangeType(0, c.DataType);
+            for (int i = 0; i < nv.Length; i += 2)
+                r[(string)nv[i]] = nv[i + 1];
+            t.Rows.Add(r);
+        }
+
         static dsModule OneModule(int modStatus)
         {
             var m = new dsModule();
@@ -92,6 +103,30 @@ namespace Tests
                 Assert.True(compare.PrepartData(true));
                 DataRow row = compare.dtDet.Rows[0];
                 Assert.Equal(new object[] { "Closed", "Open" }, new[] { row["mod_status"], row["modstat2"] });
+            }
+        }
+
+        /// <summary>A penalty run hands the engine its module's rate table under the name the engine parses.</summary>
+        [Fact]
+        public void PenaltyRunHandsTheEngineTheModulesRateTable()
+        {
+            using (var main = InterestNetStartTests.NewMain())
+            {
+                var IC = new IntNetCtrls { DMIModule = OneModule(3), DMIPenFTFP = new dsPenFTFP() };
+                IC.DMIModule.Module[0].IntNo = 1001;
+                var summary = new dsModule.PenaltySummaryDataTable();
+                Row(summary, "ModNo", 1, "PenNo", 100002, "RetDueDT", 20240415, "RunToDT", 20240915);
+                var calcs = new PenaltySystemData.CalcNosDataTable();
+                Row(calcs, "CalcNo", 1, "PenNo", 100002);
+                Row(IC.DMIPenFTFP.PenFTFPCalc, "ModNo", 1, "PenNo", 100002, "CalcNo", 1, "On", 1);
+                var ci = new PenaltyCompIn();
+                using (var load = new loadPenaltyIn(ref IC) { ModNo = 1, CalcNos = calcs, PenaltySummary = summary, RetDueDate = new DateTime(2024, 4, 15) })
+                    Assert.Equal(0, load.LoadPenCompIn(ref ci));
+
+                PenaltyCompCSharpToC.rpinttbls[] rates = new PenaltyCompCSharpToC().PrepIntDat(ci.InDatFtm);
+                PenaltyCompCSharpToC.rpinttbls q = rates.Single(r => r.beg_date == 20240401);
+                Assert.Equal(new[] { 1, 1001 }, new[] { q.jur, q.tblno });
+                Assert.Equal(8.0, q.runder);
             }
         }
     }
