@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using DataVdb;
 using InterestNet;
 using InterestNetSingleton;
@@ -127,6 +129,24 @@ namespace Tests
                 PenaltyCompCSharpToC.rpinttbls q = rates.Single(r => r.beg_date == 20240401);
                 Assert.Equal(new[] { 1, 1001 }, new[] { q.jur, q.tblno });
                 Assert.Equal(8.0, q.runder);
+            }
+        }
+
+        /// <summary>The lists two screens offer: the issues of a quick calc run set, Easy Interest's reports.</summary>
+        [Fact]
+        public void RunSetIssuesAndEasyInterestReportsAreListed()
+        {
+            using (var main = InterestNetStartTests.NewMain())
+            using (var runSet = new QuickCalcRunSetEditCtrl(main.IC))
+            {
+                typeof(QuickCalcRunSetEditCtrl).GetMethod("LoadIssueList", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(runSet, null);
+                var issues = (DataTable)((ListBox)runSet.Controls.Find("lbIssues", true).Single()).DataSource;
+                Assert.Equal(new object[] { 1, "CLAIM", 2, "MAXIMUM VALUE", 3, "ZERO BALANCE" }, issues.Rows.Cast<DataRow>().SelectMany(r => new[] { r["IssueNo"], r["IssueDesc"] }));
+
+                object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                var reports = (DataTable)nav.GetType().GetMethod("ReportSelection_GetReportList", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(nav, new object[] { CalcTypes.EasyInterest });
+                Assert.Equal(new object[] { 490, 501, 510, 530 }, reports.Rows.Cast<DataRow>().Select(r => r["RepRec"]));
             }
         }
     }
