@@ -103,14 +103,15 @@ namespace Tests
             Row(pin.PenTransFtm, "PenCode", 100001, "PNum", 1, "ModNo", 1, "TxnNo", 1, "TxnDT", 20170417, "Amount", 10000.0);
             Row(pin.PenTransFtm, "PenCode", 100001, "PNum", 1, "ModNo", 1, "TxnNo", 2, "TxnDT", 20170401, "Amount", -4000.0);
             Row(pin.acc_calc, "PenNo", 102001, "Calcno", 2, "On", 1, "PenRate", 20.0);
-            Row(pin.acc_adjtaxitc, "npencode", 102001, "ncalcno", 2, "namt", 5000.0);
+            Row(pin.acc_adjtaxitc, "ntype", 1, "npencode", 102001, "ncalcno", 2, "namt", 5000.0);
             var pout = new PenaltyCompOut();
 
             int rc = new PenaltyCompCSharpToC().RunComps(pin, new int[100], (a, b, c, d, e, f, g, h) => { }, pout, 0);
 
             Assert.Equal(0, rc);
-            // Failure to file: 6000 unpaid at the due date, 3 months (or part) late at 5%.
-            Assert.Equal(900.0, pout.pen_res.Single(r => r.pencode == 100001).pen_amt, 2);
+            // Failure to file: 6000 unpaid at the due date, 3 months (or part) late at 5%, each month
+            // less the 0.5% failure to pay penalty of that month.
+            Assert.Equal(810.0, pout.pen_res.Single(r => r.pencode == 100001).pen_amt, 2);
             Assert.Equal(20170710, pout.pen_res.Single(r => r.pencode == 100001).pen_date);   // computed to the receipt
             // Accuracy-related: 20% of the 5000 adjustment.
             Assert.Equal(1000.0, pout.pen_res.Single(r => r.pencode == 102001 && r.pnum == 2).pen_amt, 2);
