@@ -335,9 +335,10 @@ namespace InterestNet
             _activeCalcs.Clear();
             foreach (DataRow d in _IC.DMIPenFTD.PenFTDCalc.Select("ModNo=" + _modNo + " and PenNo=" + _penaltyNo, "CalcNo", DataViewRowState.CurrentRows))
                 _activeCalcs.ImportRow(d);
+            _activeCalcs.AcceptChanges();
+            // The first calculation stays new, so that a save inserts it.
             if (_activeCalcs.Count == 0)
                 _activeCalcs.AddPenFTDCalcRow(NewCalc(1, "Calculation 1"));
-            _activeCalcs.AcceptChanges();
             if (_activeCalcs.FindByModNoPenNoCalcNo(_modNo, _penaltyNo, _calcNo) == null || _lastModNo != _modNo)
                 _calcNo = _activeCalcs[0].CalcNo;
             FillCalcList();
@@ -771,6 +772,8 @@ namespace InterestNet
                 if (ch != null)
                     _IC.DMIPenFTD.Merge(ch);
             }
+            // The calculations are in the data set now; a later save merges only later edits.
+            _activeCalcs.AcceptChanges();
             if (_penalties != null && _penalties.GetChanges() != null)
                 _IC.DMIModule.PenaltySummary.Merge(_penalties.GetChanges());
             if (_penalties != null) _penalties.AcceptChanges();

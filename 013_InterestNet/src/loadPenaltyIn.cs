@@ -408,7 +408,7 @@ namespace InterestNet
             {
                 foreach (DataRow r in rates.Tables["InterestTbls"].Select("IntNo=" + m.IntNo, "BegDate", DataViewRowState.CurrentRows))
                 {
-                    Add(ci.InDatFtm, "IntTable", m.IntNo, "FromDate", r["BegDate"], "ToDate", r["EndDate"], "EstCode", r["Est"],
+                    Add(ci.InDatFtm, "IntTable", "INT" + m.JurCD.ToString().PadLeft(3, '0') + "_" + m.IntNo, "FromDate", r["BegDate"], "ToDate", r["EndDate"], "EstCode", r["Est"],
                         "Rate1", r["RUnder"], "Rate2", r["RLCU"], "Rate3", r["ROver"], "Rate4", r["RGATT"], "CompCode", r["CompCD"],
                         "DaysYr", r["DaysCD"], "CompCdOp", r["CompOP"]);
                     Add(ci.underint, "begdate", r["BegDate"], "enddate", r["EndDate"], "rateUnder", r["RUnder"]);
