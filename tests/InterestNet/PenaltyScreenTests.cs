@@ -1,0 +1,209 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DataVdb;
+using InterestNet;
+using InterestNetSingleton;
+using TypedDataSets;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The penalty screens from the program's start: a client file with a module and its
+    /// transactions is opened, the screen is chosen from the menu, the transactions are linked
+    /// through the add-transactions control, the penalty is computed and saved, and its report's
+    /// preparation gets the engine's detail rows.
+    /// </summary>
+    public sealed class PenaltyScreenTests : IDisposable
+    {
+        readonly Mainform2 _main;
+        readonly Timer _answer = new Timer { Interval = 100 };
+        readonly string _path;
+        readonly object _nav;
+        string _shown = "";
+        int _modNo, _expiry;
+
+        public PenaltyScreenTests()
+        {
+            new InterestNetStartTests();
+            _main = InterestNetStartTests.NewMain();
+            _main.Show();
+            _path = InterestNetStartTests.NewClientFile("PENALTY CLIENT");
+            string p = _path;
+            _main.OpenFile(ref p);
+            // The free version has expired; the test runs with a licence of its own, in memory.
+            _expiry = IntNetAppObj.Instance.DateExpiration;
+            IntNetAppObj.Instance.DateExpiration = 20991231;
+            _answer.Tick += (s, e) =>
+            {
+                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (d == null) return;
+                object text = d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d);
+                _shown += d.Text + ": " + text + "|";
+                d.DialogResult = DialogResult.OK;
+            };
+            _answer.Start();
+            _nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_main);
+        }
+
+        public void Dispose()
+        {
+            IntNetAppObj.Instance.DateExpiration = _expiry;
+            _answer.Dispose();
+            _main.Dispose();
+            File.Delete(_path);
+        }
+
+        IntNetCtrls IC => _main.IC;
+
+        static object Call(object o, string method, params object[] args) =>
+            o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
+
+        void Menu(string item) => Assert.True((bool)Call(_nav, "MainformMenu_SelectionClick", item), item);
+
+        /// <summary>A module of the client with its transactions (code, date, amount), saved as the module screen saves it.</summary>
+        void AddModule(int taxType, int year, int month, params object[] txns)
+        {
+            dsModule m = IC.DMIModule;
+            if (m.TIN.FindByIDNo("123-45-6789") == null)
+            {
+                dsModule.TINRow tin = m.TIN.NewTINRow();
+                tin.IDNo = "123-45-6789";
+                tin.TPName = "JOHN Q TAXPAYER";
+                m.TIN.AddTINRow(tin);
+            }
+            dsModule.ModuleRow mod = m.Module.NewModuleRow();
+            mod.ModNo = _modNo = m.Module.Count == 0 ? 1 : m.Module.Max(r => r.ModNo) + 1; mod.IDNo = "123-45-6789"; mod.TaxType = taxType; mod.TaxYear = year; mod.TaxMonth = month;
+            mod.JurCD = 1; mod.IntNo = 1001;
+            m.Module.AddModuleRow(mod);
+            for (int i = 0; i < txns.Length; i += 3)
+            {
+                dsModule.TranscriptRow t = m.Transcript.NewTranscriptRow();
+                t.ModNo = _modNo; t.TxnNo = i / 3 + 1; t.RefNo = i / 3 + 1; t.TranCD = (int)txns[i]; t.TxnDT = (int)txns[i + 1]; t.TxnAMT = Convert.ToDouble(txns[i + 2]);
+                m.Transcript.AddTranscriptRow(t);
+            }
+            DataSet ds = m, g = IC.DMIGeneral;
+            Assert.Equal(0, vdbDataLayer.SaveDataChanges(IC.CurrentDataFile.FilePath, ref ds, ref g));
+            m.AcceptChanges();
+        }
+
+        /// <summary>Every offered transaction is moved to the selected list and the link is saved.</summary>
+        void LinkAll()
+        {
+            Call(IC.AddTxnToPenalty, "btnAddAll_Click", null, EventArgs.Empty);
+            Call(IC.AddTxnToPenalty, "btnTransSave_Click", null, EventArgs.Empty);
+        }
+
+        /// <summary>A penalty of the selection list is turned on as a click on its check box does.</summary>
+        static void TurnOn(AccRSelectPenaltyCtrl sel, int pen, int calc)
+        {
+            var sprd = (FarPoint.Win.Spread.FpSpread)sel.GetType().GetField("sprdPenSel", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(sel);
+            PenaltySystemData.PenaltyActiveRow a = sel.ActivePenalties.Single(r => r.PenNo == pen && r.CalcNo == calc);
+            int row = sel.ActivePenalties.Rows.IndexOf(a);
+            Call(sel, "sprdPenSel_EnterCell", sprd, new FarPoint.Win.Spread.EnterCellEventArgs(new FarPoint.Win.Spread.SpreadView(sprd), row, 3));
+            a.Active = true;
+            Call(sel, "sprdPenSel_ButtonClicked", sprd, new FarPoint.Win.Spread.EditorNotifyEventArgs(new FarPoint.Win.Spread.SpreadView(sprd), new FarPoint.Win.FpCheckBox { Checked = true }, row, 3));
+        }
+
+        static T Saved<T>(T ds, string file) where T : DataSet
+        {
+            foreach (DataTable t in ds.Tables)
+                Assert.Equal(0, vdbDataLayer.LoadVDBtoDS(ds, file, t.TableName));
+            return ds;
+        }
+
+        [Fact]
+        public void FailureToFileAndPay()
+        {
+            // Tax of a return due 15 April 2019 and received 10 June; two payments after it.
+            AddModule(30, 2018, 12, 150, 20190610, 1000.0, 670, 20190715, -400.0, 670, 20190801, -100.0);
+            Menu("FailPF");
+            IC.PenaltyModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "FailurToPayFileModuleSelection_GridClick", IC.PenaltyModuleSelection);
+            foreach (int pen in new[] { 100001, 100002 })
+            {
+                TurnOn(IC.FTFPSelectPenalty, pen, 1);
+                IC.FTFPPenaltyDetail.ReturnReceived = 20190610;
+                IC.FTFPPenaltyDetail.RunTo = 20191015;
+                Call(_nav, "FTFPPenaltyDetail_addTxn", PenTranType.ftfpAssess);
+                LinkAll();
+                Call(_nav, "FTFPPenaltyDetail_addTxn", PenTranType.ftfpPay);
+                LinkAll();
+            }
+            Call(_nav, "FTFPPenaltyProcessing_process", false);
+
+            // Failure to file: two months (15 April to 10 June) of 5% of 1,000 less the 0.5% failure
+            // to pay of each month; failure to pay: 0.5% a month of what is unpaid at each month's
+            // start through 15 October (1,000 three months, 600 one, 500 two).
+            Assert.Equal(90.0, IC.FTFPSelectPenalty.ActivePenalties.FindByModNoPenNoCalcNo(_modNo, 100001, 1).Result, 2);
+            Assert.Equal(23.0, IC.FTFPSelectPenalty.ActivePenalties.FindByModNoPenNoCalcNo(_modNo, 100002, 1).Result, 2);
+            // The suggested transactions carry the penalties' own codes.
+            Assert.Equal(new[] { "160:90", "270:23" }, IC.PenaltyData.PenSuggest.Where(r => r.TranAmount != 0).Select(r => r.TranCode.Trim() + ":" + r.TranAmount));
+
+            IC.FTFPSelectPenalty.btnSave_Click(null, null);
+            var saved = Saved(new dsPenFTFP(), IC.CurrentDataFile.FilePath);
+            Assert.Equal(2, saved.PenFTFPCalc.Count(c => c.On == 1));
+            Assert.Equal(new[] { 1, 1, 2, 2, 3, 3 }, saved.PenFTFPAssess.Select(r => r.TxnNo).Concat(saved.PenFTFPPay.Select(r => r.TxnNo)).OrderBy(n => n));
+
+            using (var ftf = new PrepFTFa1(IC) { ModNo = _modNo, PenNo = 100001, CalcNo = 1, PenSum = IC.FTFPSelectPenalty._ftfpp.Penalties })
+            {
+                Assert.True(ftf.PrepartData());
+                DataRow[] months = ftf.dtDet.Select("section=1");
+                Assert.Equal(new[] { 50.0, 50.0 }, months.Select(r => (double)r["mnthpen"]));
+                Assert.Equal(new[] { 10.0, 90.0 }, new[] { (double)months[0]["ftppen"], (double)months[0]["totpen"] });
+                Assert.Equal(160, ftf.dtDet.Select("section=2").Single()["icode"]);
+            }
+            using (var ftp = new PrepFTP(IC) { ModNo = _modNo, PenNo = 100002, CalcNo = 1, PenSum = IC.FTFPSelectPenalty._ftfpp.Penalties })
+            {
+                Assert.True(ftp.PrepartData());
+                Assert.Equal(23.0, ftp.dtDet.Select("section=4 and subsection=2").Sum(r => (double)r["penbalance"]), 2);
+                Assert.Equal(270, ftp.dtDet.Select("section=5").Single()["icode"]);
+            }
+            Assert.Equal("", _shown);
+        }
+
+        [Fact]
+        public void FailureToDeposit()
+        {
+            // Form 941 for the first quarter of 2019, a monthly depositor: three deposits.
+            AddModule(1, 2019, 3, 650, 20190215, -1000.0, 650, 20190320, -1000.0, 650, 20190501, -1000.0);
+            Menu("FailDpt");
+            IC.PenaltyModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "FTDPenaltyModuleSelection_GridClick", IC.PenaltyModuleSelection);
+            // The liabilities of the quarter, one a month.
+            Call(_nav, "ModOptionFTD_Clicked", "ROFTL", 1);
+            var roft = IC.FTDPenaltyRoftCtrl;
+            var grid = (DataTable)roft.GetType().GetField("_dtGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(roft);
+            foreach (int d in new[] { 20190110, 20190210, 20190310 })
+                grid.Rows.Add(DataUtil.IntDateToDateTime(d), 1000.0);
+            roft.DataChanged = true;
+            Call(roft, "btnRoftSave_Click", null, EventArgs.Empty);
+            // The deposits, linked as credits; their save saves the penalty.
+            Call(_nav, "ModOptionFTD_Clicked", "CREDITS", 1);
+            LinkAll();
+            Call(_nav, "FTDPenaltyGeneralCtrl_process", 1);
+
+            // February's deposit 5 days late costs 2% of 1,000; March's 16 days late 10%.
+            PenaltyCompOut res = IC.FTDPenaltyGeneralCtrl.CompRegularResults;
+            Assert.Equal("104001:120:180", string.Join(",", res.pen_res.Select(r => r.pencode + ":" + r.pen_amt + ":" + r.icode)));
+            IC.FTDPenaltyGeneralCtrl.btnSave_Click(null, null);
+            var saved = Saved(new dsPenFTD(), IC.CurrentDataFile.FilePath);
+            Assert.Equal("Calculation 1", saved.PenFTDCalc.Single().CalcDesc);
+            Assert.Equal(3000.0, saved.PenFTDLiability.Sum(l => l.LiabAMT));
+            Assert.Equal(3, saved.PenFTDCredit.Count);
+
+            // The calculation report, as the report selection prepares it.
+            Call(_nav, "ModOptionFTD_Clicked", "REPORTS", 2);
+            var rpt = (SetReportRun)Call(_nav, "CreateReportObject", IC.ReportSelection.pnlOpt, 10);
+            Assert.Equal(3, rpt.dtDet.Select("section=1").Length);
+            Assert.Equal(new[] { 650, 650, 650 }, rpt.dtDet.Select("section=2").Select(r => (int)r["crtc"]));
+            Assert.Equal(new[] { 20.0, 100.0 }, rpt.dtDet.Select("section=3 and penamt > 0").Select(r => (double)r["penamt"]));
+            Assert.Equal("180:120", string.Join(",", rpt.dtDet.Select("section=6").Select(r => r["crtc"] + ":" + r["penamt"])));
+            Assert.Equal("", _shown);
+        }
+    }
+}
