@@ -973,7 +973,11 @@ namespace FarPoint.Win.Spread
         internal object GetValue(Part p, int r, int c)
         {
             if (p == Part.Body && _view != null && c < BoundColumns)
-                return r >= 0 && r < _view.Count ? _view[r][c] : null;
+            {
+                // An empty field of the data source reads as an empty cell: null.
+                object o = r >= 0 && r < _view.Count ? _view[r][c] : null;
+                return o is DBNull ? null : o;
+            }
             CellData d = AreaOf(p).Cell(r, c, false);
             if (d != null && d.Value != null) return d.Value;
             return null;
