@@ -50,7 +50,8 @@
  *    date (end of the grace period), then one row a month with its tax, payments, the balance at
  *    its start, rate, total rate, penalty and running penalty.
  *  - estpay.csv (corporate) / estpayind.csv (individual): rectype 0 the tax lines, 1 one row an
- *    installment (due date, amount due, paid in its period, credit elect), 2 one row for each
+ *    installment (due date, amount due, paid in its period, credit elect) and a fifth for the
+ *    payments after the last installment up to the end of the penalty, 2 one row for each
  *    part of an underpayment in a span of one rate and one year (dates, days, rate, penalty).
  *  - frdacc.csv: per accuracy-related calculation its dates, rate, adjustments, total tax and
  *    penalty (no interest component).
@@ -401,6 +402,15 @@ static double est_penalty(text_t *o, int ind, double req, const int32_t *due, in
             tprintf(o, "0\t0\t0\t0\t0\t0\t%d\t%.2f\t%.2f\t%.2f\t%d\t0\t0\t0\t0\t0\t0\t0\t0\t1\t0\t0\r\n", due[i], req, inper,
                     i == 0 ? celect : 0, i + 1);
     }
+    /* The fifth column: payments after the last installment, up to the end of the penalty. */
+    double after = 0;
+    for (int j = 0; j < n; j++)
+        if (p[j].date > due[3] && p[j].date <= end)
+            after += p[j].amt;
+    if (ind)
+        tprintf(o, "0\t0\t0\t0\t0\t0\t0\t0\t0\t0\t0\t0\t%.2f\t5\t%d\t0\t0\t0\t0\t0\t0\t0\t0\t1\r\n", after, end);
+    else
+        tprintf(o, "0\t0\t0\t0\t0\t0\t%d\t0\t%.2f\t0\t5\t0\t0\t0\t0\t0\t0\t0\t0\t1\t0\t0\r\n", end, after);
     double left[4] = {req, req, req, req}, pen = 0;
     for (int i = 0, j = 0; i < 4; i++) {
         while (left[i] > 0.005) {
