@@ -53,8 +53,8 @@ namespace Tests
         public void Dispose()
         {
             IntNetAppObj.Instance.DateExpiration = _expiry;
-            _answer.Dispose();
             _main.Dispose();
+            _answer.Dispose();
             File.Delete(_path);
         }
 
@@ -204,6 +204,69 @@ namespace Tests
             Assert.Equal(new[] { 20.0, 100.0 }, rpt.dtDet.Select("section=3 and penamt > 0").Select(r => (double)r["penamt"]));
             Assert.Equal("180:120", string.Join(",", rpt.dtDet.Select("section=6").Select(r => r["crtc"] + ":" + r["penamt"])));
             Assert.Equal("", _shown);
+        }
+
+        /// <summary>
+        /// Estimated payment penalty of the module: the screen's calculation takes the tax of the
+        /// transcript, the payments are linked in part 4, the penalty is computed and saved, and
+        /// the report's preparation (with the form lines) gets the rows of each underpaid span.
+        /// </summary>
+        DataTable EstimatedPayment(int penNo, double penalty, int penDate)
+        {
+            Menu("EstPay");
+            IC.EstimatedPayModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            Assert.Equal(penNo, IC.EstimatedPaymentParts124._epss.PenNo);
+            Call(_nav, "EstimatedPaymentParts124_Part4AddTxn", 4);
+            LinkAll();
+            Call(_nav, "EstimatedPaymentParts124_process", false);
+
+            Assert.Equal(penNo + ":" + penalty + ":" + penDate, string.Join(",", IC.CompPenOut.pen_res.Select(r => r.pencode + ":" + r.pen_amt + ":" + r.pen_date)));
+            Assert.Equal("170:" + penalty, string.Join(",", IC.PenaltyData.PenSuggest.Where(r => r.TranAmount != 0).Select(r => r.TranCode.Trim() + ":" + r.TranAmount)));
+
+            Call(IC.EstimatedPaymentParts124, "btnTransSave_Click", null, EventArgs.Empty);
+            DataSet saved = Saved(penNo == 101001 ? (DataSet)new dsPenEstPayCorp() : new dsPenEstPayInd(), IC.CurrentDataFile.FilePath);
+            string pre = penNo == 101001 ? "PenEstCorp" : "PenEstInd";
+            Assert.Single(saved.Tables[pre + "Calc"].Select("ModNo=" + _modNo));
+            Assert.Equal(new[] { 2, 3, 4 }, saved.Tables[pre + "Payments"].Select("ModNo=" + _modNo).Select(r => (int)r["TxnNo"]).OrderBy(n => n));
+
+            DataTable det;
+            if (penNo == 101001)
+                using (var prep = new PrepEstPayCorp(IC) { ModNo = _modNo, PenNo = penNo, FormYear = IC.EstimatedPaymentParts124._epss.FormYear, TaxYearEnd = IC.EstimatedPaymentParts124._epss.TaxYearEnd })
+                {
+                    Assert.True(prep.PrepartData());
+                    det = prep.dtDet;
+                }
+            else
+                using (var prep = new PrepEstPayInd(IC) { ModNo = _modNo, PenNo = penNo, FormYear = IC.EstimatedPaymentParts124._epss.FormYear, TaxYearEnd = IC.EstimatedPaymentParts124._epss.TaxYearEnd })
+                {
+                    Assert.True(prep.PrepartData());
+                    det = prep.dtDet;
+                }
+            // The spans add up to the penalty (each rounded to the cent).
+            Assert.InRange(det.Select("icode = 0").Sum(r => (double)r["nresult"]), penalty - .05, penalty + .05);
+            Assert.Equal("", _shown);
+            return det;
+        }
+
+        [Fact]
+        public void EstimatedPaymentCorporate()
+        {
+            // Form 1120 for 2019, 40,000 of tax: installments of 10,000 paid on time, a month late,
+            // a quarter late and not at all (to 15 March 2020).
+            AddModule(2, 2019, 12, 150, 20200415, 40000.0, 660, 20190415, -10000.0, 660, 20190715, -10000.0, 660, 20191215, -10000.0);
+            DataTable det = EstimatedPayment(101001, 294.24, 20200315);
+            Assert.Equal(170, det.Select("icode <> 0").Single()["icode"]);
+        }
+
+        [Fact]
+        public void EstimatedPaymentIndividual()
+        {
+            // Form 1040 for 2019, 12,000 of tax: 90% of it in installments of 2,700; the last is
+            // unpaid into 2020, a leap year.
+            AddModule(30, 2019, 12, 150, 20200415, 12000.0, 660, 20190415, -2700.0, 660, 20190715, -2700.0, 660, 20200115, -2700.0);
+            DataTable det = EstimatedPayment(101002, 90.88, 20200415);
+            Assert.Contains(det.Select("icode = 0"), r => (int)r["daysinyr"] == 366);
         }
     }
 }
