@@ -43,7 +43,8 @@
  *    102001 (fraud), 350 103001 (negligence), 240 the other accuracy-related ones, 180 failure to
  *    deposit; 5060 for all when the module uses the short code list (TCList 1). pen_date is the
  *    receipt date (100001), the through date (100002, 100003), the assessment date (estimated
- *    tax, accuracy-related) or the due date of the first liability (failure to deposit).
+ *    tax; for accuracy-related the latest tax adjustment's date when none is set) or the due date
+ *    of the first liability (failure to deposit).
  *  - ftf_a1.csv: month_code 0 (rate), 1 (one row a month: init_pen, the failure to pay
  *    reduction a2_pen, penalty), 2 (received / through / due / extended due dates, total).
  *  - ftp_a2.csv (100002), ftp_a3.csv (100003, with pnum): month_code 0 the balance at the due
@@ -517,10 +518,14 @@ static void est_ind(const rpestind_calc *c, const rpest_other *other)
 static void accuracy(const rpacc_calc *a, const rpacc_adjtaxitc *x, const rppenmain *pm)
 {
     double adj = 0, tot = 0;
+    int32_t last = 0;
     for (; x->npencode; x++)
         if (x->npencode == a->PenNo && x->ncalcno == a->Calcno) {
-            if (x->ntype == 1)
+            if (x->ntype == 1) {
                 adj += x->namt;
+                if (x->idate > last)
+                    last = x->idate;
+            }
             else if (x->ntype == 2)
                 tot += x->namt;
         }
@@ -532,7 +537,7 @@ static void accuracy(const rpacc_calc *a, const rpacc_adjtaxitc *x, const rppenm
     while (m->npencode && (m->npencode != a->PenNo || m->ncalcno != a->Calcno))
         m++;
     double pen = adj * a->PenRate / 100.0;
-    int32_t at = a->PnAssDt ? a->PnAssDt : m->ithru;
+    int32_t at = a->PnAssDt ? a->PnAssDt : last ? last : m->ithru;
     tprintf(&g_out[T_FRDACC], "%d\t%d\t%d\t%d\t0\t%d\t%d\t%.4f\t%.2f\t%.2f\t%.2f\t0\t0\t0\t0\t%.2f\r\n", a->PenNo, a->Calcno, m->idue,
             m->iext, m->ithru, at, a->PenRate, adj, tot, round2(pen), round2(pen));
     put(a->PenNo, a->Calcno, pen, at);
