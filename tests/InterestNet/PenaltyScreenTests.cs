@@ -268,5 +268,47 @@ namespace Tests
             DataTable det = EstimatedPayment(101002, 90.88, 20200415);
             Assert.Contains(det.Select("icode = 0"), r => (int)r["daysinyr"] == 366);
         }
+
+        [Fact]
+        public void FraudPenalty()
+        {
+            // Form 1040 for 2018: the return's tax and two deficiency assessments after examination.
+            AddModule(30, 2018, 12, 150, 20190415, 5000.0, 300, 20200610, 2000.0, 300, 20200810, 1000.0);
+            Menu("AccRelated");
+            IC.PenaltyModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "AccRPenaltyModuleSelection_GridClick", IC.PenaltyModuleSelection);
+            var sel = IC.AccRSelectPenalty;
+            var sprd = (FarPoint.Win.Spread.FpSpread)sel.GetType().GetField("sprdPenSel", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(sel);
+            // A line is added and the fraud penalty chosen in it.
+            Call(sel, "btnAddLine_Click", null, EventArgs.Empty);
+            var combo = new FarPoint.Win.FpCombo();
+            combo.Items.Add("Fraud");
+            combo.ItemData.Add("102001");
+            combo.SelectedIndex = 0;
+            Call(sel, "sprdPenSel_ComboCloseUp", sprd, new FarPoint.Win.Spread.EditorNotifyEventArgs(new FarPoint.Win.Spread.SpreadView(sprd), combo, sel.ActivePenalties.Count - 1, 4));
+            TurnOn(sel, 102001, 1);
+            Assert.Equal(75.0, IC.AccRPenaltyDetail.Rate);
+            Call(_nav, "AccRPenaltyDetail_addTxn", PenTranType.fraudTaxAdj);
+            LinkAll();
+            Call(_nav, "AccRPenaltyProcessing_process", false);
+
+            // 75% of the 3,000 of deficiencies, suggested as a fraud penalty assessed with the last one.
+            Assert.Equal("102001:2250:320:20200810", string.Join(",", IC.CompPenOut.pen_res.Select(r => r.pencode + ":" + r.pen_amt + ":" + r.icode + ":" + r.pen_date)));
+            Assert.Equal("320:2250", string.Join(",", IC.PenaltyData.PenSuggest.Where(r => r.TranAmount != 0).Select(r => r.TranCode.Trim() + ":" + r.TranAmount)));
+
+            sel.btnSave_Click(null, null);
+            var saved = Saved(new dsPenFraud(), IC.CurrentDataFile.FilePath);
+            Assert.Equal(1, saved.PenFraudCalc.Single().On);
+            Assert.Equal(new[] { 2, 3 }, saved.PenFraudTaxAdj.Select(r => r.TxnNo).OrderBy(n => n));
+
+            using (var prep = new PrepFraudAccuracy(IC) { ModNo = _modNo, PenNo = 102001, CalcNo = 1, RMNo = sel._arp.RMNo, Penalties = sel._arp.Penalties })
+            {
+                Assert.True(prep.PrepartData());
+                DataRow calc = prep.dtDet.Select("section=2").Single();
+                Assert.Equal(new object[] { 75.0, 3000.0, 2250.0 }, new[] { calc["rate"], calc["adj_tot"], calc["penres"] });
+                Assert.Equal(320, prep.dtDet.Select("section=3").Single()["icode"]);
+            }
+            Assert.Equal("", _shown);
+        }
     }
 }
