@@ -1,7 +1,7 @@
 // Built by mcs and run by InterestNet.csproj after the build, in bin/, with this folder as argument. Makes under
 // MimeLix/CommonCentralData/, the tree that belongs under CommonApplicationData, the data files the program reads
 // and does not create itself: StaticINData.dat, JurInt.VISF, CustomFeatures.dat, Goyanur.DLK, GoyanurB.DLK and
-// DMI.SAC, each from the .sql file of the same name (DMI.SAC from DMISAC.sql), and GALDANEX/TPSInternalData.dat, the
+// DMI.SAC and SysDataAAS.dat, each from the .sql file of the same name (DMI.SAC from DMISAC.sql), and GALDANEX/TPSInternalData.dat, the
 // transcript plug-in's own tables, and MimeLix/CommonLocalData/IntNet/IRS/IN_WebServEP.dat, the IRS service endpoints,
 // with the system password the program (and, handed on, the plug-in) opens them with (from updateInf.dll in bin/,
 // given to this program as it is signed with the build key).
@@ -41,6 +41,7 @@ static class MakeData
         Make(central + "Goyanur.DLK", src + "Goyanur.sql");
         Make(central + "GoyanurB.DLK", src + "GoyanurB.sql");
         Make(central + "DMI.SAC", src + "DMISAC.sql");
+        Make(central + "SysDataAAS.dat", src + "SysDataAAS.sql");
         Directory.CreateDirectory(central + "GALDANEX");
         Make(central + "GALDANEX/TPSInternalData.dat", src + "TPSInternalData.sql");
         Directory.CreateDirectory("MimeLix/CommonLocalData/IntNet/IRS");

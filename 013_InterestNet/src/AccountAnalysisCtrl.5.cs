@@ -1,26 +1,187 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+#if AAS_OTHER_VERSION
+using Advantage;
+using DMIUpdate;
+using DMIUtilitites;
+using DomainObjects;
+#endif
 using IxdaRix;
-using DataVdb;
-using TypedDataSets;
+#if AAS_OTHER_VERSION
+using DMITableAdapters;
+using dmiDataAdapterThreadsafe;
+using DMI_LAP;
+#endif
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
+#if AAS_OTHER_VERSION
+using InterestNet.Mapping;
+#endif
 using LAP;
+#if AAS_OTHER_VERSION
+using LAP.DataModel;
+#endif
 using Microsoft.VisualBasic;
+#if AAS_OTHER_VERSION
+using DMIMessageBoxLib;
+#endif
 using System.Text.RegularExpressions;
+#if AAS_OTHER_VERSION
+using DMIDatabaseLib;
+#endif
 using dmiZip;
 using Font = System.Drawing.Font;
+#if AAS_OTHER_VERSION
+using Point = DMIUtilitites.Point;
+#endif
 
 
 namespace InterestNet
 {
     public partial class AccountAnalysisCtrl : UserControl
     {
+#if AAS_OTHER_VERSION
+		/// <summary>
+		/// These fixed rows only exist until the first load. FillSprdStrt, FillSprdModTSK and
+		/// FillSprdWrapUp clear the sheets and rebuild them from the module set.
+		/// </summary>
+		public AccountAnalysisCtrl()
+		{
+			InitializeComponent();
+
+            sprdStrtTasks_Sheet1.AddRows(0, 1);
+            sprdStrtTasks_Sheet1.Cells[0, 0].Text = "Start";
+            sprdStrtTasks_Sheet1.Cells[0, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+            sprdStrtTasks_Sheet1.Cells[0, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+            sprdStrtTasks_Sheet1.Cells[0, 0].Locked = true;
+            sprdStrtTasks_Sheet1.Cells[0, 0].Enabled = true;
+            ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[0, 1].CellType).Minimum = 0;
+            ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[0, 1].CellType).Maximum = 1;
+            ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[0, 1].CellType).DecimalPlaces = 0;
+            sprdStrtTasks_Sheet1.Cells[0, 1].Value = 0;
+            sprdStrtTasks_Sheet1.Cells[0, 1].Tag = 0;
+
+            // Adds four rows to whatever the designer left. The designer sets RowCount to 0, so
+            // rows 0 to 3 exist.
+            sprdModTasks_Sheet1.RowCount = sprdModTasks_Sheet1.RowCount + 4;
+            sprdModTasks_Sheet1.Cells[0, 0].Text = "1.  Activity";
+            sprdModTasks_Sheet1.Cells[0, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+            sprdModTasks_Sheet1.Cells[0, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+            sprdModTasks_Sheet1.Cells[0, 0].Locked = true;
+            sprdModTasks_Sheet1.Cells[0, 0].Enabled = true;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[0, 1].CellType).Minimum = 0;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[0, 1].CellType).Maximum = 1;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[0, 1].CellType).DecimalPlaces = 0;
+            sprdModTasks_Sheet1.Cells[0, 1].Value = 0;
+            sprdModTasks_Sheet1.Cells[0, 1].Tag = 0;
+
+            sprdModTasks_Sheet1.Cells[1, 0].Text = "2.  Attachments, Adjustments, Loans & Notes";
+            sprdModTasks_Sheet1.Cells[1, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+            sprdModTasks_Sheet1.Cells[1, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+            sprdModTasks_Sheet1.Cells[1, 0].Locked = true;
+            sprdModTasks_Sheet1.Cells[1, 0].Enabled = true;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[1, 1].CellType).Minimum = 0;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[1, 1].CellType).Maximum = 1;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[1, 1].CellType).DecimalPlaces = 0;
+            sprdModTasks_Sheet1.Cells[1, 1].Value = 0;
+            sprdModTasks_Sheet1.Cells[1, 1].Tag = 0;
+
+            sprdModTasks_Sheet1.Cells[2, 0].Text = "3.  Module Summary";
+            sprdModTasks_Sheet1.Cells[2, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+            sprdModTasks_Sheet1.Cells[2, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+            sprdModTasks_Sheet1.Cells[2, 0].Locked = true;
+            sprdModTasks_Sheet1.Cells[2, 0].Enabled = true;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[2, 1].CellType).Minimum = 0;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[2, 1].CellType).Maximum = 1;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[2, 1].CellType).DecimalPlaces = 0;
+            sprdModTasks_Sheet1.Cells[2, 1].Value = 0;
+            sprdModTasks_Sheet1.Cells[2, 1].Tag = 0;
+
+            sprdModTasks_Sheet1.Cells[3, 0].Text = "4.  Witholding Summaries";
+            sprdModTasks_Sheet1.Cells[3, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+            sprdModTasks_Sheet1.Cells[3, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+            sprdModTasks_Sheet1.Cells[3, 0].Locked = true;
+            sprdModTasks_Sheet1.Cells[3, 0].Enabled = true;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[3, 1].CellType).Minimum = 0;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[3, 1].CellType).Maximum = 1;
+            ((DMINumberCellType)sprdModTasks_Sheet1.Cells[3, 1].CellType).DecimalPlaces = 0;
+            sprdModTasks_Sheet1.Cells[3, 1].Value = 0;
+            sprdModTasks_Sheet1.Cells[3, 1].Tag = 0;
+
+            // Wrap-Ups
+            sprdWPTasks_Sheet1.RowCount = sprdWPTasks_Sheet1.RowCount + 6;
+            sprdWPTasks_Sheet1.Cells[0, 0].Text = "1. Review Status";
+            sprdWPTasks_Sheet1.Cells[0, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+            sprdWPTasks_Sheet1.Cells[0, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+            sprdWPTasks_Sheet1.Cells[0, 0].Locked = true;
+            sprdWPTasks_Sheet1.Cells[0, 0].Enabled = true;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[0, 1].CellType).Minimum = 0;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[0, 1].CellType).Maximum = 1;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[0, 1].CellType).DecimalPlaces = 0;
+            sprdWPTasks_Sheet1.Cells[0, 1].Value = 0;
+            sprdWPTasks_Sheet1.Cells[0, 1].Tag = 0;
+
+            sprdWPTasks_Sheet1.Cells[1, 0].Text = "2.  Journal Entries";
+            sprdWPTasks_Sheet1.Cells[1, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+            sprdWPTasks_Sheet1.Cells[1, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+            sprdWPTasks_Sheet1.Cells[1, 0].Locked = true;
+            sprdWPTasks_Sheet1.Cells[1, 0].Enabled = true;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[1, 1].CellType).Minimum = 0;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[1, 1].CellType).Maximum = 1;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[1, 1].CellType).DecimalPlaces = 0;
+            sprdWPTasks_Sheet1.Cells[1, 1].Value = 0;
+            sprdWPTasks_Sheet1.Cells[1, 1].Tag = 0;
+
+            sprdWPTasks_Sheet1.Cells[2, 0].Text = "3.  Posting Log";
+            sprdWPTasks_Sheet1.Cells[2, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+            sprdWPTasks_Sheet1.Cells[2, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+            sprdWPTasks_Sheet1.Cells[2, 0].Locked = true;
+            sprdWPTasks_Sheet1.Cells[2, 0].Enabled = true;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[2, 1].CellType).Minimum = 0;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[2, 1].CellType).Maximum = 1;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[2, 1].CellType).DecimalPlaces = 0;
+            sprdWPTasks_Sheet1.Cells[2, 1].Value = 0;
+            sprdWPTasks_Sheet1.Cells[2, 1].Tag = 0;
+
+            sprdWPTasks_Sheet1.Cells[3, 0].Text = "4.  Withholding Detail";
+            sprdWPTasks_Sheet1.Cells[3, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+            sprdWPTasks_Sheet1.Cells[3, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+            sprdWPTasks_Sheet1.Cells[3, 0].Locked = true;
+            sprdWPTasks_Sheet1.Cells[3, 0].Enabled = true;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[3, 1].CellType).Minimum = 0;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[3, 1].CellType).Maximum = 1;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[3, 1].CellType).DecimalPlaces = 0;
+            sprdWPTasks_Sheet1.Cells[3, 1].Value = 0;
+            sprdWPTasks_Sheet1.Cells[3, 1].Tag = 0;
+
+            sprdWPTasks_Sheet1.Cells[4, 0].Text = "5.  Pre-Tax Summary";
+            sprdWPTasks_Sheet1.Cells[4, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+            sprdWPTasks_Sheet1.Cells[4, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+            sprdWPTasks_Sheet1.Cells[4, 0].Locked = true;
+            sprdWPTasks_Sheet1.Cells[4, 0].Enabled = true;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[4, 1].CellType).Minimum = 0;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[4, 1].CellType).Maximum = 1;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[4, 1].CellType).DecimalPlaces = 0;
+            sprdWPTasks_Sheet1.Cells[4, 1].Value = 0;
+            sprdWPTasks_Sheet1.Cells[4, 1].Tag = 0;
+
+            sprdWPTasks_Sheet1.Cells[5, 0].Text = "6.  Client Output";
+            sprdWPTasks_Sheet1.Cells[5, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+            sprdWPTasks_Sheet1.Cells[5, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+            sprdWPTasks_Sheet1.Cells[5, 0].Locked = true;
+            sprdWPTasks_Sheet1.Cells[5, 0].Enabled = true;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[5, 1].CellType).Minimum = 0;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[5, 1].CellType).Maximum = 1;
+            ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[5, 1].CellType).DecimalPlaces = 0;
+            sprdWPTasks_Sheet1.Cells[5, 1].Value = 0;
+            sprdWPTasks_Sheet1.Cells[5, 1].Tag = 0;
+
+		}
+#endif
 
         /// <summary>
         /// Set true only by a completed save and false by a confirmed cancel. The host reads it
@@ -28,8 +189,14 @@ namespace InterestNet
         /// </summary>
         public bool btnSaveClicked;
 
+#if AAS_OTHER_VERSION
+        // 6 is Accounting and 26 is Calc
+        ModuleSet MdSetAccount = new ModuleSet(6);
+        ModuleSet MdSetCalc = new ModuleSet(26);
+#endif
+
+        INNUser user = INNUser.GetInstance();
         private bool retrieved;
-        private double dblAvailable, dblDesired, dbRowHeight, rowheight;
         /// <summary>
         /// The year used for loading, either the user's virtual year or else the current year.
         /// </summary>
@@ -48,17 +215,73 @@ namespace InterestNet
 
         public string CurModule { get => _curModule; set => _curModule = value; }
 
+#if AAS_OTHER_VERSION
         /// <summary>
-        /// Recomputes the layout of both module lists from the sizer labels, as LoadReview does.
+        /// Recomputes the layout. It uses the space between the bottom of the available-modules
+        /// list and the bottom of the comment box, less 8, shared across three rows. All exceptions
+        /// are swallowed, so a layout failure leaves the previous sizes.
         /// </summary>
         private void RefreshData()
         {
             retrieved = false;
-            FormatModGrids(sprdSelect_Sheet1);
-            FormatModGrids(sprdSelected_Sheet1);
+           
+            ReCalcHeightWidth(sprdSelected_Sheet1);
+            ReCalcHeightWidth(sprdSelect_Sheet1);
+
+            try
+            {
+                dblAvailable = dblScreenHeight - 150;
+
+                pnlRvwSelModTsk.Width = this.pnlModSelect.Width;
+                dblAvailable = ((txtComment.Location.Y + txtComment.Height) - (sprdSelect.Location.Y + sprdSelect.Height)) - 8;
+                rowheight = dblAvailable / 3;
+                dbRowHeight = rowheight;
+
+                // Sizer label widths split the available list: 25%, 50%, and the rest less 20.
+                // Example: a list width of 400 gives 100, 200 and 80.
+                col154sizer.Width = (int)(.25 * sprdSelect.Width);
+                col210sizer.Width = (int)(.50 * sprdSelect.Width);
+                col200h20sizer.Width = sprdSelect.Width - col154sizer.Width - col210sizer.Width - 20;
+
+                // Wrap-up, then module, then set-up. This order follows the shown calls.
+                // dbRowHeight is set above, so these see the new row height.
+                InitWrapUpSprd();
+                InitModuleSprd();
+                InitStartupSprd();
+
+                if (sprdSelected_Sheet1.RowCount > 0)
+                {
+                    dblHeight = sprdSelected_Sheet1.RowCount * rowheight;
+
+                    // Both lists are 28.33% of the control height plus 5. For example, a height of
+                    // 302 gives 90. The width divisor is 2.25 when something is selected and 2
+                    // otherwise.
+                    sprdSelect.Size = new Size((int)(this.Width / 2.25),
+                                               (int)((this.Height * 0.2833) + 5));
+                    sprdSelected.Size = new Size(sprdSelect.Width,
+                                                 (int)((this.Height * 0.2833) + 5));
+                }
+                else
+                {
+                    sprdSelect.Size = new Size((int)(this.Width / 2),
+                                               (int)((this.Height * 0.2833) + 5));
+                    sprdSelected.Size = new Size(sprdSelect.Width,
+                                                (int)((this.Height * 0.2833) + 5));
+                }
+                // Overrides the width chosen in either branch above, so the list is always Width /
+                // 2.25 wide after this.
+                sprdSelect.Width = (int)(this.Width / 2.25);
+                txtComment.Size = new Size((int)(sprdSelect.Width * 0.85),
+                                           (int)(this.Height * 0.283));
+                pnlModSelect.Width = (int)(sprdModTasks.Width * 0.825);
+
+            }
+            catch {; }
         }
+#endif
         #endregion
 
+#if AAS_OTHER_VERSION
         #region ScrollBar Wheel Handling
 
         [System.Runtime.InteropServices.DllImport("user32.dll")]
@@ -148,7 +371,7 @@ namespace InterestNet
                     // wheel input from the left list only when the right list can actually scroll.
                     if (hoverWindow == sprdSelected.Handle ||
                                                                       (hoverWindow == sprdSelect.Handle &&
-                         (sprdSelected.VerticalScrollBar.Maximum + 1) > sprdSelected.VerticalScrollBar.PageSize))
+                         (sprdSelected.VerticalScrollBar.Values.Maximum + 1) > sprdSelected.VerticalScrollBar.PageSize))
                         return SendMessage((IntPtr)MyMouseHookStruct.hWnd, (int)MyMouseHookStruct.wHitTestCode, (int)wParam, (int)prm.param);
                     else
                         return CallNextHookEx(hMouseHook, nCode, wParam, lParam);
@@ -162,7 +385,7 @@ namespace InterestNet
             }
             catch (Exception ex)
             {
-                System.Diagnostics.Trace.WriteLine("AccountAnalysisCtrl.cs  MouseHookProc()  Exception = " + ex.Message);
+                DMI_ErrorLog.ErrorLog.GetInstance().WriteErrorLog("AccountAnalysisCtrl.cs  MouseHookProc()  Exception = " + ex.Message);
                 // Any failure is logged and the message is still passed on, so the rest of the
                 // hook chain keeps working.
                 return CallNextHookEx(hMouseHook, nCode, wParam, lParam);
@@ -187,50 +410,104 @@ namespace InterestNet
                 UnhookWindowsHookEx(hMouseHook);
         }
         #endregion
+#endif
 
         #region Events
-		/// <summary>
-		/// Rebuilds the module list layout on entry, once a review has been loaded into them.
-		/// </summary>
+#if AAS_OTHER_VERSION
 		private void AccountAnalysisCtrl_Enter(object sender, System.EventArgs e)
 		{
-            if (_selectedMods != null)
+			ModuleSet MdSet = user.GetModuleSet(curModule);
+			
+            // Rebuilds the layout on entry only when the width is not 845, the width set by a
+            // save, and the module does not require a selection.
+            if (this.Width != 845 && !(MdSet.requiredSelection))
+            {
+                ReCalcHeightWidth(sprdSelected_Sheet1);
+                ReCalcHeightWidth(sprdSelect_Sheet1);   
                 RefreshData();
+                ddbStart.Visible = true;
+                ddbEnd.Visible = true;
+                txtComment.Visible = true;
+                // Sets the fixed width and undocks, then widens to the control. The tab strip then
+                // stays at the control's width without filling it.
+                tbAAS.Width = 845;
+                tbAAS.Dock = DockStyle.None;
+                sprdSelect.Visible = true;
+                sprdSelected.Visible = true;
+                tbAAS.Width = this.Width;
+                ddbStart.BringToFront();
+                ddbEnd.BringToFront();
+                sprdSelect.BringToFront();
+                sprdSelected.BringToFront();
+                lblAvailable.BringToFront();
+                lblSelected.BringToFront();
+                btnSave.Visible = true; 
+                btnCancel.Visible = true;
+                pnlOpt.Visible = false;
+            }
         }
+#endif
 
-        /// <summary>
-        /// Leaving the panel with unsaved analysis changes asks to save them. Yes saves and No
-        /// drops them, and either closes the panel, handing on the control that was clicked.
-        /// Cancel (or a save refused by the date checks) keeps the panel, and the host is told
-        /// where the unsaved changes are.
-        /// </summary>
         public void AccountAnalysisCtrl_Validating(object sender, CancelEventArgs e)
         {
-            if (!btnSave.Enabled)
-                return;
-            Control clicked = findOpt != null ? findOpt(Control.MousePosition) : null;
-            DialogResult answer = DMICustomMessageBox.DMIMessageBox.Show(this, "The current analysis data has changed.  Save? ", "Unsaved Changes", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-            if (answer == DialogResult.Yes)
+            try
             {
-                btnSave_Click(clicked, null);
-                // A save stopped by a date check keeps the panel and its changes.
-                if (btnSave.Enabled)
+                // Only the last date check decides isValid. A filled end date replaces the start
+                // date's result, and isValid is not used afterwards.
+                bool isValid = ddbStart.ValidateAndNotify();
+
+                if (ddbEnd.Text != "  /  /    ")
+                    isValid = ddbEnd.ValidateAndNotify();
+
+                // A missing description cancels and returns before the other checks. A missing
+                // analyst name cancels but falls through, so the start date check can add a second
+                // prompt.
+                if (string.IsNullOrEmpty(txtRevewDesc.Text))
                 {
-                    if (CancelExit != null) CancelExit(this);
+                    DMIMsgBoxDlg d = new DMIMsgBoxDlg(this.Width, this.Height, "Account Analysis", "Please enter a Review Description.",
+                                                       false, false, true, user.GetCss());
                     e.Cancel = true;
+                    // The dialog result is preset to Yes, so focus moves to the field unless the
+                    // dialog changes it.
+                    d.DialogResult = DialogResult.Yes;
+                    d.ShowDialog();
+
+                    if (d.DialogResult == DialogResult.Yes)
+                    {
+                        this.txtRevewDesc.Focus();
+                    }
+
+                    return;
                 }
+
+                if (string.IsNullOrEmpty(txtReviewerName.Text))
+                {
+                    DMIMsgBoxDlg d = new DMIMsgBoxDlg(this.Width, this.Height, "Account Analysis", "Please enter an Analyst Name.",
+                                                       false, false, true, user.GetCss());
+                    e.Cancel = true;
+                    d.DialogResult = DialogResult.Yes;
+                    d.ShowDialog();
+
+                    if (d.DialogResult == DialogResult.Yes)
+                    {
+                        this.txtReviewerName.Focus();
+                    }
+                }
+
+                // Only a truly empty text is caught here. The empty-mask text is left to
+                // ValidateAndNotify above.
+                if (ddbStart.Text == "") // We'll let ddbStart.ValidateAndNotify() give the date validation error message
+                {
+                    DMIMsgBoxDlg d = new DMIMsgBoxDlg(this.Width, this.Height, "Account Analysis", "Please enter a Start Date.",
+                                                       false, false, true, user.GetCss());
+                    this.ddbStart.Focus();
+                    e.Cancel = true;
+                    d.ShowDialog();
+                    return;
+                }
+
             }
-            else if (answer == DialogResult.No)
-            {
-                _IC.DMIAcctAnal.RejectChanges();
-                btnSave.Enabled = false;
-                if (Close != null) Close(clicked);
-            }
-            else
-            {
-                if (CancelExit != null) CancelExit(this);
-                e.Cancel = true;
-            }
+            catch (Exception) { }
         }
 
         /// <summary>
@@ -320,147 +597,310 @@ namespace InterestNet
             toggleSelectList();
         }
 
+#if AAS_OTHER_VERSION
         /// <summary>
-        /// Floats or docks the panel through the host, which also swaps the label's glyph.
+        /// Toggles docking at the bottom. Docked hides the header buttons and title and fixes the
+        /// height at 301. Floating shows them again. The label's glyph is swapped to match the new
+        /// state.
         /// </summary>
         private void lblFloat_Click(object sender, System.EventArgs e)
         {
-            if (floatdock != null) floatdock();
+            this.Dock = (this.Dock == System.Windows.Forms.DockStyle.Bottom) ? System.Windows.Forms.DockStyle.None : System.Windows.Forms.DockStyle.Bottom;
+            ((OMBtnUpdate)InnControlMaster.GetInstance().CurScrn.GetCtrl(" UpdateButton1")).Enabled = true;
+
+            if (this.Dock != DockStyle.None)
+            {
+                btnSave.Visible = false;
+                btnCancel.Visible = false;
+                btnClose.Visible = false;
+                lblTitle.Visible = false;
+                this.Height = 301;
+            }
+            else
+            {
+                btnSave.Visible = true;
+                btnCancel.Visible = true;
+                btnClose.Visible = true;
+                lblTitle.Visible = true;
+            }
+
+            // lblFloat uses the Wingdings font, so these two characters show as two different
+            // glyphs, one for each dock state.
+            this.lblFloat.Text = (this.lblFloat.Text == "\x0035") ? "\x0036" : "\x0035";
         }
+#endif
         private void lblFloat_MouseHover(object sender, System.EventArgs e) { this.Cursor = Cursors.Hand; }
         private void lblFloat_MouseLeave(object sender, System.EventArgs e) { this.Cursor = Cursors.Default; }
 
+#if AAS_OTHER_VERSION
 		/// <summary>
-		/// Undocks and closes the panel. The floater calls it when its window is closed.
+		/// Re-enables the host screen's update button and undocks before closing.
 		/// </summary>
-		public void btnClose_Click(object sender, System.EventArgs e) 
+		private void btnClose_Click(object sender, System.EventArgs e) 
 		{
+            ((OMBtnUpdate)InnControlMaster.GetInstance().CurScrn.GetCtrl(" UpdateButton1")).Enabled = true;
             Dock = DockStyle.None;
-            if (Close != null) Close(null);
+            Close();
 		}
 
 		/// <summary>
-		/// Drops the unsaved analysis changes and closes the panel, on Yes only. A caller that
-		/// passes the string "Not Closing" has already asked the user; it is not asked again and
-		/// the panel stays open. btnSaveClicked is cleared, so it is false after a cancel.
+		/// The panel closes only on Yes. btnSaveClicked is cleared after Close, so it is already
+		/// false when a caller checks it after this cancel.
 		/// </summary>
 		private void btnCancel_Click(object sender, System.EventArgs e) 
 		{
-			if(sender is string || DMICustomMessageBox.DMIMessageBox.Show(this, "Are you sure you want to lose any changes to the current analysis?",
-				"Account Analysis: Dirty Check", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) 
+			if(DMIMsgBoxDlg.ShowYesNo(this.Width, this.Height, "Account Analysis: Dirty Check",
+				"Are you sure you want to lose any changes to the current analysis?", user.GetCss()) == DialogResult.Yes) 
 			{
-				_IC.DMIAcctAnal.RejectChanges();
-				btnSave.Enabled = false;
+				this.Close();
 				btnSaveClicked = false;
-				if (!(sender is string) && Close != null) this.Close(null);
 			}
 		}
 		/// <summary>
-		/// Checks the dates, writes the review fields into the current review and saves every
-		/// pending account analysis change to the client file, then closes the panel. A caller
-		/// that passes the string "Not Closing" keeps the panel open; a control passed as sender
-		/// (the one clicked when leaving) is handed on to the host.
+		/// Commits the three task sheets and then checks the dates before saving. Activating and
+		/// editing each status cell first makes the grid commit a pending combo edit before it is
+		/// read.
 		/// </summary>
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
-            if (ddbStart.IntDateYYYYMMDD > 0)
+            sprdStrtTasks.ActiveSheet.SetActiveCell(0, 1);
+            sprdStrtTasks.ActiveSheet.SetActiveCell(0, 1, true);
+            FarPoint.Win.Spread.CellType.ComboBoxCellType o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)sprdStrtTasks.ActiveSheet.Cells[0, 1].CellType;
+            // Index 1 on the header combo turns off the N/A rows. Every other row showing "N/A" is
+            // reset to value 0 and index 0. On the set-up and wrap-up sheets the loop starts at
+            // row 1, so the header row itself is left alone.
+            if (o.SelectedIndex == 1)
             {
-                // An empty end date takes the start date. An end before the start stops the save.
-                if (ddbEnd.IntDateYYYYMMDD == 0)
+                int cntr = 0;
+                for (int intRow = 1; intRow < sprdStrtTasks.ActiveSheet.RowCount; intRow++)
                 {
-                    ddbEnd.IntDateYYYYMMDD = ddbStart.IntDateYYYYMMDD;
+                    o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)sprdStrtTasks.ActiveSheet.Cells[intRow, 1].CellType;
+                    if (sprdStrtTasks.ActiveSheet.Cells[intRow, 1].Text == "N/A")
+                    {
+                        sprdStrtTasks.ActiveSheet.Cells[intRow, 1].Value = 0;
+                        o.SelectedIndex = 0;
+                        cntr++;
+                    }
+
                 }
-                else if (ddbEnd.IntDateYYYYMMDD < ddbStart.IntDateYYYYMMDD)
+            }
+
+            // This sheet is checked at column 0 and its loop starts at row 0, unlike the other two
+            // sheets.
+            sprdModTasks.ActiveSheet.SetActiveCell(0, 0);
+            sprdModTasks.ActiveSheet.SetActiveCell(0, 0, true);
+            o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)sprdModTasks.ActiveSheet.Cells[0, 0].CellType;
+            if (o.SelectedIndex == 1)
+            {
+              int  cntr = 0;
+                for (int intRow = 0; intRow < sprdModTasks.ActiveSheet.RowCount; intRow++)
                 {
-                    DMICustomMessageBox.DMIMessageBox.Show(this, "End Date Has to Be Grater than or Equal to Start Date.", "Invalid End Date.",
-                        MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)sprdModTasks.ActiveSheet.Cells[intRow, 1].CellType;
+                    if (sprdModTasks.ActiveSheet.Cells[intRow, 1].Text == "N/A")
+                    {
+                        sprdModTasks.ActiveSheet.Cells[intRow, 1].Value = 0;
+                        o.SelectedIndex = 0;
+                        cntr++;
+                    }
+                }
+            }
+            
+            sprdWPTasks.ActiveSheet.SetActiveCell(0, 1);
+            sprdWPTasks.ActiveSheet.SetActiveCell(0, 1, true);
+            o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)sprdWPTasks.ActiveSheet.Cells[0, 1].CellType;
+            if (o.SelectedIndex == 1)
+            {    
+                int cntr = 0; 
+                for (int intRow = 1; intRow < sprdWPTasks.ActiveSheet.RowCount; intRow++)
+                {
+                    o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)sprdWPTasks.ActiveSheet.Cells[intRow, 1].CellType; 
+                    if (sprdWPTasks.ActiveSheet.Cells[intRow, 1].Text == "N/A")
+                    {
+                        sprdWPTasks.ActiveSheet.Cells[intRow, 1].Value = 0;
+                        o.SelectedIndex = 0;
+                        cntr++;
+                    }
+                }
+            }
+
+            if((ddbStart.Text != "") &&
+               (ddbStart.Text != "  /  /    "))
+            {
+                // An empty end date takes the start date. Otherwise DateTime.Parse reads both
+                // dates in the current culture, and an end before the start stops the save.
+                if (ddbEnd.Text == "")
+                {
+                    ddbEnd.Text = ddbStart.Text;
+                }
+                else if (DateTime.Parse(ddbEnd.Text) < DateTime.Parse(ddbStart.Text))
+                {
+                    DMIMsgBoxDlg d = new DMIMsgBoxDlg(this.Width, this.Height,
+                        "Invalid End Date.", "End Date Has to Be Grater than or Equal to Start Date.",
+                        false, false, true, user.GetCss());
+                    d.DialogResult = DialogResult.Cancel;
+                    d.ShowDialog();
+                    if (d.DialogResult == DialogResult.Yes)
+                        this.ddbEnd.Focus();
                     return;
                 }
             }
             else
             {
                 ddbStart.Focus();
-                DMICustomMessageBox.DMIMessageBox.Show(this, "End Date has to be after Start Date.", "Invalid Start Date.",
-                    MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                DMIMsgBoxDlg d = new DMIMsgBoxDlg(this.Width, this.Height,
+                    "Invalid Start Date.", "End Date has to be after Start Date.",
+                    false, false, true, user.GetCss());
+                d.ShowDialog();
                 return;
             }
 
-            UpdateOtherText();
-            DataSet acctAnalSet = _IC.DMIAcctAnal;
-            DataSet saveSet = _IC.DMIGeneral;
-            int result = vdbDataLayer.SaveDataChanges(_IC.CurrentDataFile.FilePath, ref acctAnalSet, ref saveSet);
-            if (result != 0)
-            {
-                DMICustomMessageBox.DMIMessageBox.Show(this, "Error updating Account Analysis data.  Please call Support.  Error code: " + result,
-                    "Data Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                return;
-            }
-            btnSave.Enabled = false;
+            // Runs the same prompts as leaving the control. The Cancel flag of this new args
+            // object is not read afterwards.
+            AccountAnalysisCtrl_Validating(sender, new CancelEventArgs());
+            SaveButton.Enabled = true;
             btnSaveClicked = true;
-            if (sender is string)
-                return;
+            MdSetCalc.UpdateLinkedModulesOnly();
             this.Dock = DockStyle.None;
-            if (Close != null) this.Close(sender == btnSave ? null : sender as Control);
+            // 845 is the width that AccountAnalysisCtrl_Enter checks to decide whether to rebuild
+            // the layout.
+            this.Width = 845;
+            this.Close();
         }
 
-        /// <summary>
-        /// Chooses every selected module and removes them as btnRemove does.
-        /// </summary>
+        private void btnAdd_Click(object sender, System.EventArgs e)
+        {
+            // iSelected starts at the row count, so the "nothing selected" branch is reached only
+            // when the list is empty and no row was added.
+            int iSelected = sprdSelect_Sheet1.RowCount;
+            for (int iRow = 0; iRow < this.sprdSelect_Sheet1.RowCount; iRow++)
+            {
+                if (this.sprdSelect_Sheet1.Cells[iRow, 0].Locked == false)
+                {
+                    // An unlocked row is added. Its column 3 Tag is the index into
+                    // MdSetCalc.Modules set by toggleSelectList.
+                    this.MdSetCalc.Get(int.Parse(this.sprdSelect_Sheet1.Cells[iRow, 3].Tag.ToString())).showOnScreen = true;
+                    iSelected++;
+                }
+            }
+
+            RefreshData();
+
+            if (iSelected == 0)
+            {
+                ddbEnd.Visible = false;
+                ddbStart.Visible = false;
+                txtComment.Visible = false;
+                tbAAS.Dock = DockStyle.Fill;
+
+                sprdSelect.Visible = false;
+                sprdSelected.Visible = false;
+                lblAvailable.Visible = false;
+                lblSelected.Visible = false;
+                btnSave.Visible = false;
+                btnCancel.Visible = false;
+                pnlOpt.Visible = true;
+            }
+            else
+            {
+                sprdSelect.Size = new Size((int)(this.Width / 2.5), (int)((this.Height * 0.2833) + 5));
+                sprdSelected.Size = new Size(sprdSelect.Width, (int)((this.Height * 0.2833) + 5));
+                sprdSelect.Width = (int)(this.Width / 2.5);
+                txtComment.Size = new Size((int)(sprdSelect.Width * 0.85), (int)(this.Height * 0.283));
+                pnlModSelect.Width = (int)(sprdModTasks.Width * 0.825);
+            }
+        }
         private void btmRemoveAll_Click(object sender, System.EventArgs e)
         {
-            selectedMod.Clear();
-            foreach (AccAnalData.SelectedModulesRow cSlmods in _selectedMods)
-                selectedMod.Add(cSlmods.ModNo);
-            btnRemove_Click(sender, e);
+            // Every selected row is unshown and flagged for an analysis refresh, locked rows
+            // included. Then the panel switches to the output-option view.
+            for (int iRow = 0; iRow < this.sprdSelected_Sheet1.RowCount; iRow++)
+            {
+                this.MdSetCalc.Get(int.Parse(this.sprdSelected_Sheet1.Cells[iRow, 3].Tag.ToString())).showOnScreen = false;
+                this.MdSetCalc.Get(int.Parse(this.sprdSelected_Sheet1.Cells[iRow, 3].Tag.ToString())).refreshAnalysisData = true;
+            }
+            ddbEnd.Visible = false;
+            ddbStart.Visible = false;
+            txtComment.Visible = false;
+            tbAAS.Dock = DockStyle.Fill;
+
+            sprdSelect.Visible = false;
+            sprdSelected.Visible = false;
+            lblAvailable.Visible = false;
+            lblSelected.Visible = false;
+
+            btnSave.Visible = false;
+            btnCancel.Visible = false;
+            pnlOpt.Visible = true;
         }
-        /// <summary>
-        /// Moves the modules chosen in the selected list back to the available list. Their
-        /// periods and module tasks leave the review (UpdateAccAnalTables).
-        /// </summary>
         private void btnRemove_Click(object sender, System.EventArgs e)
         {
-            foreach (int iModNo in selectedMod)
+            int iSelected = 0;
+            for (int iRow = 0; iRow < this.sprdSelected_Sheet1.RowCount; iRow++)
             {
-                AccAnalData.SelectedModulesRow cSlmods = _selectedMods.FindByReviewNoModNo(_currentReviewNo, iModNo);
-                AccAnalData.SelectModulesRow cSModules = _selectMods.NewSelectModulesRow();
-                cSModules.ReviewNo = cSlmods.ReviewNo;
-                cSModules.ModNo = cSlmods.ModNo;
-                cSModules.IDNo = cSlmods.IDNo;
-                cSModules.SortKey = cSlmods.SortKey;
-                cSModules.TaxType = cSlmods.TaxType;
-                cSModules.Period = cSlmods.Period;
-                cSModules.ModDesc = cSlmods.ModDesc;
-                cSModules.Selected = cSlmods.Selected;
-                cSModules.View = cSlmods.View;
-                _selectMods.AddSelectModulesRow(cSModules);
-                cSlmods.Delete();
+                if (this.sprdSelected_Sheet1.Cells[iRow, 0].Locked == false)
+                {
+                    // Only rows that are unlocked, not required and still unsaved are removed.
+                    // Locked rows are counted instead.
+                    if ((sender == this.btnRemove) && (!this.MdSetCalc.Get(int.Parse(this.sprdSelected_Sheet1.Cells[iRow, 3].Tag.ToString())).requiredSelection) &&
+                         (this.MdSetCalc.Get(int.Parse(this.sprdSelected_Sheet1.Cells[iRow, 3].Tag.ToString())).analysisUnsaved))
+                    {
+                        this.MdSetCalc.Get(int.Parse(this.sprdSelected_Sheet1.Cells[iRow, 3].Tag.ToString())).showOnScreen = false;
+                        this.MdSetCalc.Get(int.Parse(this.sprdSelected_Sheet1.Cells[iRow, 3].Tag.ToString())).refreshAnalysisData = true;
+                    }
+                }
+                else
+                    iSelected++;
             }
-            _selectMods.AcceptChanges();
-            _selectedMods.AcceptChanges();
-            selectedMod.Clear();
-            this.sprdSelected_Sheet1.ClearSelection();
-            this.sprdSelect_Sheet1.SortRows(3, true, false);
-            btnRemove.Enabled = false;
+
             RefreshData();
-            UpdateAccAnalTables();
-            SetRviewModSelect();
-            ProcessViewAllChange();
-            DataChanged();
+
+            // When every selected row is locked, nothing removable remains, and the panel switches
+            // to the output-option view.
+            if (iSelected == this.sprdSelected_Sheet1.RowCount)
+            {
+                ddbEnd.Visible = false;
+                ddbStart.Visible = false;
+                txtComment.Visible = false;
+                tbAAS.Dock = DockStyle.Fill;
+                sprdSelect.Visible = false;
+                sprdSelected.Visible = false;
+                lblAvailable.Visible = false;
+                lblSelected.Visible = false;
+                btnSave.Visible = false;
+                btnCancel.Visible = false;
+                pnlOpt.Visible = true;
+            }
+            else
+            {
+                sprdSelect.Size = new Size((int)(this.Width / 2.5), (int)((this.Height * 0.2833) + 5));
+                sprdSelected.Size = new Size(sprdSelect.Width, (int)((this.Height * 0.2833) + 5));
+                sprdSelect.Width = (int)(this.Width / 2.5);
+                txtComment.Size = new Size((int)(sprdSelect.Width * 0.85), (int)(this.Height * 0.283));
+                pnlModSelect.Width = (int)(sprdModTasks.Width * 0.825);
+            }
         }
-        /// <summary>
-        /// Chooses every available module and adds them as btnAdd does.
-        /// </summary>
         private void btnAddAll_Click(object sender, System.EventArgs e)
         {
-            selectMod.Clear();
-            foreach (AccAnalData.SelectModulesRow cSModules in _selectMods)
-                selectMod.Add(cSModules.ModNo);
-            btnAdd_Click(sender, e);
+            for (int iRow = 0; iRow < this.sprdSelect_Sheet1.RowCount; iRow++)
+            {
+                if (this.sprdSelect_Sheet1.Cells[iRow, 0].Locked == false)
+                {
+                    this.MdSetCalc.Get(int.Parse(this.sprdSelect_Sheet1.Cells[iRow, 3].Tag.ToString())).showOnScreen = true;
+                }
+            }
+
+            RefreshData();
+            sprdSelect.Size = new Size((int)(this.Width / 2.5), (int)((this.Height * 0.2833) + 5));
+            sprdSelected.Size = new Size(sprdSelect.Width, (int)((this.Height * 0.2833) + 5));
+            sprdSelect.Width = (int)(this.Width / 2.5);
+            txtComment.Size = new Size((int)(sprdSelect.Width * 0.85), (int)(this.Height * 0.283));
+            pnlModSelect.Width = (int)(sprdModTasks.Width * 0.825);
         }
 
         /// <summary>
-        /// Selects or unselects every period in the period selector. The grids are disabled while
-        /// this runs and are always re-enabled in finally, even after a swallowed exception.
+        /// Sets every status combo to index 1. For non-analysts the "1. Review Status" wrap-up row
+        /// is skipped. The match is on that exact text. The grids are disabled while this runs and
+        /// are always re-enabled in finally, even after a swallowed exception.
         /// </summary>
         private void btnCheckAll_Click(object sender, System.EventArgs e)
         {
@@ -470,7 +910,36 @@ namespace InterestNet
                 this.sprdStrtTasks.Enabled = false;
                 this.sprdModTasks.Enabled = false;
                 this.sprdWPTasks.Enabled = false;
-                _reviewModSelect.SelectUnselect();
+                dmiReviewInit r = new dmiReviewInit();
+                r.ID = user.UserId;
+                for (int iRow = 0; iRow < this.sprdStrtTasks.ActiveSheet.RowCount; iRow++)
+                {
+                    FarPoint.Win.Spread.CellType.ComboBoxCellType o = (FarPoint.Win.Spread.CellType.ComboBoxCellType) sprdStrtTasks.ActiveSheet.Cells[iRow, 1].CellType;
+                       o.SelectedIndex = 1;
+                }
+                for (int iRow = 0; iRow < this.sprdModTasks.ActiveSheet.RowCount; iRow++)
+                {
+                    // The module sheet is set at column 0 here, while the other sheets use column
+                    // 1.
+                    FarPoint.Win.Spread.CellType.ComboBoxCellType o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)sprdModTasks.ActiveSheet.Cells[iRow, 0].CellType;
+                    o.SelectedIndex = 1;
+                }
+                for (int iRow = 0; iRow < this.sprdWPTasks.ActiveSheet.RowCount; iRow++)
+                {
+                    if (this.UserIsAnalyst)
+                    {
+                        FarPoint.Win.Spread.CellType.ComboBoxCellType o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)this.sprdWPTasks.ActiveSheet.Cells[iRow, 1].CellType;
+                        o.SelectedIndex = 1;
+                    }
+                    else
+                    {
+                        if (this.sprdWPTasks.ActiveSheet.Cells[iRow, 0].Text != "1. Review Status")
+                        {
+                            FarPoint.Win.Spread.CellType.ComboBoxCellType o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)this.sprdWPTasks.ActiveSheet.Cells[iRow, 1].CellType;
+                            o.SelectedIndex = 1;
+                        }
+                    }
+                }
             }
             catch 
             {
@@ -484,96 +953,183 @@ namespace InterestNet
             }
 
         }
+#endif
 
         /// <summary>
         /// The two lists keep only one selection between them. Selecting in one clears the other.
-        /// The modules chosen in a list are what Add (or Remove) moves, and the button is enabled
-        /// while any are chosen.
         /// </summary>
         private void sprdSelect_SelectionChanged(object sender, FarPoint.Win.Spread.SelectionChangedEventArgs e)
 		{
 			if(sprdSelected.Visible == true)
 				sprdSelected.ActiveSheet.RemoveSelection(0);
-			selectedMod.Clear();
-			btnRemove.Enabled = false;
-			selectMod.Clear();
-			foreach (FarPoint.Win.Spread.Row r in sprdSelect_Sheet1.Rows)
-				if (sprdSelect_Sheet1.IsSelected(r.Index, _cIDNo))
-					selectMod.Add(Convert.ToInt32(sprdSelect_Sheet1.Cells[r.Index, _cModNo].Value));
-			btnAdd.Enabled = selectMod.Count > 0;
 		}
 
 		private void sprdSelected_SelectionChanged(object sender, FarPoint.Win.Spread.SelectionChangedEventArgs e)
 		{
 			if(sprdSelect.Visible == true)
 				sprdSelect.ActiveSheet.RemoveSelection(0);
-			selectMod.Clear();
-			btnAdd.Enabled = false;
-			selectedMod.Clear();
-			foreach (FarPoint.Win.Spread.Row r in sprdSelected_Sheet1.Rows)
-				if (sprdSelected_Sheet1.IsSelected(r.Index, _cIDNo))
-					selectedMod.Add(Convert.ToInt32(sprdSelected_Sheet1.Cells[r.Index, _cModNo].Value));
-			btnRemove.Enabled = selectedMod.Count > 0;
 		}
+#if AAS_OTHER_VERSION
 
         /// <summary>
-        /// Edits of the review fields mark the analysis changed; loading a review does not.
-        /// UpdateOtherText writes them into the review.
+        /// Each comment edit calls UpdateLinkedModulesOnly on the calculation set.
         /// </summary>
         private void txtComment_TextChanged(object sender, System.EventArgs e)
         {
-            if (!_loading) DataChanged();
+            this.MdSetCalc.UpdateLinkedModulesOnly();
         }
-        private void txtRevewDesc_TextChanged(object sender, System.EventArgs e) { if (!_loading) DataChanged(); }
-        private void txtReviewerName_TextChanged(object sender, System.EventArgs e) { if (!_loading) DataChanged(); }
-        private void txtQAName_TextChanged(object sender, System.EventArgs e) { if (!_loading) DataChanged(); }
-        private void ddbStart_TextChanged(object sender, System.EventArgs e) { if (!_loading) DataChanged(); }
-        private void ddbEnd_TextChanged(object sender, System.EventArgs e) { if (!_loading) DataChanged(); }
-        private void ddbQAdt_TextChanged(object sender, System.EventArgs e) { if (!_loading) DataChanged(); }
+#endif
 
+#if AAS_OTHER_VERSION
+        /* Sprd Start controlls */
+        private void sprdStrtTasks_CellClick(object sender, FarPoint.Win.Spread.CellClickEventArgs e)
+        {
+            // A click on the status column activates the cell and enters edit mode, so the combo
+            // opens with one click.
+            if (e.Column == this.sprdStrtTasks_Sheet1.Columns.Get(1).Index)
+            {
+                this.sprdStrtTasks.ActiveSheet.SetActiveCell(e.Row, e.Column);
+                this.sprdStrtTasks.ActiveSheet.SetActiveCell(e.Row, e.Column, true);
+            }
+        }
         /// <summary>
-        /// A status picked in the status column (2) of the set-up task grid is shown in regular type, as
-        /// set by hand, and stored by updateReviewed.
+        /// The first row is the header row. Choosing N/A there marks every other row N/A, with
+        /// value 0 and Tag "N/A", which updateReviewed reads back. Choosing Yes gives each other
+        /// row a new combo cell with value 0. Any change to a status cell then refreshes the
+        /// reviewed flags.
         /// </summary>
         private void sprdStrtTasks_ComboCloseUp(object sender, EditorNotifyEventArgs e)
         {
-            if (e.Column == 2)
+            if ((e.Column == 1) && (e.Row == 0))
             {
-                this.sprdStrtTasks.ActiveSheet.Cells[e.Row, e.Column].Value = StatusList[((FarPoint.Win.FpCombo)e.EditingControl).SelectedIndex];
-                SetCellFont(this.sprdStrtTasks.ActiveSheet.Cells[e.Row, e.Column], false);
+                if (this.sprdStrtTasks.ActiveSheet.ActiveCell.Text == "N/A")
+                {
+                    for (int intRow = 1; intRow < this.sprdStrtTasks.ActiveSheet.RowCount; intRow++)
+                    {
+                        ((DMINumberCellType)this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].CellType).Minimum = 0;
+                        ((DMINumberCellType)this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].CellType).Maximum = 1;
+                        ((DMINumberCellType)this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].CellType).DecimalPlaces = 0;
+                        this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].Value = 0;
+                        this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].Tag = "N/A";
+                    }
+                }
+                else if (this.sprdStrtTasks.ActiveSheet.ActiveCell.Text == "Yes")
+                {
+                    for (int intRow = 1; intRow < this.sprdStrtTasks.ActiveSheet.RowCount; intRow++)
+                    {
+                        FarPoint.Win.Spread.CellType.ComboBoxCellType b = new FarPoint.Win.Spread.CellType.ComboBoxCellType();
+                        this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].CellType = b;
+                        ((DMINumberCellType)this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].CellType).Minimum = 0;
+                        ((DMINumberCellType)this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].CellType).Maximum = 1;
+                        ((DMINumberCellType)this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].CellType).DecimalPlaces = 0;
+                        this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].Value = 0;
+                    }
+                }
+
+                updateReviewed();
+            }
+            else if ((e.Column == 1) && (e.Row > 0))
+            {
                 updateReviewed();
             }
         }
 
 
+        private void sprdModTasks_CellClick(object sender, FarPoint.Win.Spread.CellClickEventArgs e)
+        {
+            if (e.Column == this.sprdModTasks_Sheet1.Columns.Get(1).Index)
+            {
+                this.sprdModTasks.ActiveSheet.SetActiveCell(e.Row, e.Column);
+                this.sprdModTasks.ActiveSheet.SetActiveCell(e.Row, e.Column, true);
+            }
+        }
         /// <summary>
-        /// A status picked in the status column (3) of the module task grid is shown in regular type, as
-        /// set by hand, and stored by updateReviewed.
+        /// Same header-row rule as the set-up sheet, applied to module tasks.
         /// </summary>
         private void sprdModTasks_ComboCloseUp(object sender, EditorNotifyEventArgs e)
         {
-            if (e.Column == 3)
+            if ((e.Column == 1) && (e.Row == 0))
             {
-                this.sprdModTasks.ActiveSheet.Cells[e.Row, e.Column].Value = StatusList[((FarPoint.Win.FpCombo)e.EditingControl).SelectedIndex];
-                SetCellFont(this.sprdModTasks.ActiveSheet.Cells[e.Row, e.Column], false);
+                if (this.sprdModTasks.ActiveSheet.ActiveCell.Text == "N/A")
+                {
+                    for (int intRow = 1; intRow < this.sprdModTasks.ActiveSheet.RowCount; intRow++)
+                    {
+                        ((DMINumberCellType)this.sprdModTasks.ActiveSheet.Cells[intRow, 1].CellType).Minimum = 0;
+                        ((DMINumberCellType)this.sprdModTasks.ActiveSheet.Cells[intRow, 1].CellType).Maximum = 1;
+                        ((DMINumberCellType)this.sprdModTasks.ActiveSheet.Cells[intRow, 1].CellType).DecimalPlaces = 0;
+                        this.sprdModTasks.ActiveSheet.Cells[intRow, 1].Value = 0;
+                        this.sprdModTasks.ActiveSheet.Cells[intRow, 1].Tag = "N/A";
+                    }
+                }
+                else if (this.sprdModTasks.ActiveSheet.ActiveCell.Text == "Yes")
+                {
+                    for (int intRow = 1; intRow < this.sprdModTasks.ActiveSheet.RowCount; intRow++)
+                    {
+                        FarPoint.Win.Spread.CellType.ComboBoxCellType b = new FarPoint.Win.Spread.CellType.ComboBoxCellType();
+                        this.sprdModTasks.ActiveSheet.Cells[intRow, 1].CellType = b;
+                        ((DMINumberCellType)this.sprdModTasks.ActiveSheet.Cells[intRow, 1].CellType).Minimum = 0;
+                        ((DMINumberCellType)this.sprdModTasks.ActiveSheet.Cells[intRow, 1].CellType).Maximum = 1;
+                        ((DMINumberCellType)this.sprdModTasks.ActiveSheet.Cells[intRow, 1].CellType).DecimalPlaces = 0;
+                        this.sprdModTasks.ActiveSheet.Cells[intRow, 1].Value = 0;
+                    }
+                }
+                updateReviewed();
+
+            }
+            else if ((e.Column == 1) && (e.Row > 0))
+            {
                 updateReviewed();
             }
         }
 
 
+        private void sprdWPTasks_CellClick(object sender, FarPoint.Win.Spread.CellClickEventArgs e)
+        {
+            if (e.Column == this.sprdWPTasks_Sheet1.Columns.Get(1).Index)
+            {
+                this.sprdWPTasks.ActiveSheet.SetActiveCell(e.Row, e.Column);
+                this.sprdWPTasks.ActiveSheet.SetActiveCell(e.Row, e.Column, true);
+            }
+        }
         /// <summary>
-        /// A status picked in the status column (2) of the wrap-up task grid is shown in regular type, as
-        /// set by hand, and stored by updateReviewed.
+        /// Same header-row rule as the set-up sheet, applied to wrap-up tasks.
         /// </summary>
         private void sprdWPTasks_ComboCloseUp(object sender, EditorNotifyEventArgs e)
         {
-            if (e.Column == 2)
+            if ((e.Column == 1) && (e.Row == 0))
             {
-                this.sprdWPTasks.ActiveSheet.Cells[e.Row, e.Column].Value = StatusList[((FarPoint.Win.FpCombo)e.EditingControl).SelectedIndex];
-                SetCellFont(this.sprdWPTasks.ActiveSheet.Cells[e.Row, e.Column], false);
+                if (this.sprdWPTasks.ActiveSheet.ActiveCell.Text == "N/A")
+                {
+                    for (int intRow = 1; intRow < this.sprdWPTasks.ActiveSheet.RowCount; intRow++)
+                    {
+                        ((DMINumberCellType)this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].CellType).Minimum = 0;
+                        ((DMINumberCellType)this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].CellType).Maximum = 1;
+                        ((DMINumberCellType)this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].CellType).DecimalPlaces = 0;
+                        this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].Value = 0;
+                        this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].Tag = "N/A";
+                    }
+                }
+                else if (this.sprdWPTasks.ActiveSheet.ActiveCell.Text == "Yes")
+                {
+                    for (int intRow = 1; intRow < this.sprdWPTasks.ActiveSheet.RowCount; intRow++)
+                    {
+                        FarPoint.Win.Spread.CellType.ComboBoxCellType b = new FarPoint.Win.Spread.CellType.ComboBoxCellType();
+                        this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].CellType = b;
+                        ((DMINumberCellType)this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].CellType).Minimum = 0;
+                        ((DMINumberCellType)this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].CellType).Maximum = 1;
+                        ((DMINumberCellType)this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].CellType).DecimalPlaces = 0;
+                        this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].Value = 0;
+                    }
+                }
+                updateReviewed();
+
+            }
+            else if ((e.Column == 1) && (e.Row > 0))
+            {
                 updateReviewed();
             }
         }
+#endif
 
         private void sprdParams_CellClick(object sender, FarPoint.Win.Spread.CellClickEventArgs e)
         {
@@ -586,54 +1142,455 @@ namespace InterestNet
             }
         }
 
+#if AAS_OTHER_VERSION
+        /// <summary>
+        /// Row 0 drives rows below it. Month End sets rows 0 and 1, Quarter End sets only row 0,
+        /// and Year End sets rows 0 to 2. Other rows keep their value.
+        /// </summary>
+        private void sprdParams_ComboCloseUp(object sender, FarPoint.Win.Spread.EditorNotifyEventArgs e)
+        {
+            if (e.Row == 0)
+            {
+                if (this.sprdParams.ActiveSheet.ActiveCell.Text == "Month End")
+                {
+                    this.sprdParams.ActiveSheet.Cells[0, 5].Value = "Month End";
+                    this.sprdParams.ActiveSheet.Cells[1, 5].Value = "Month End";
+                }
+                else if (this.sprdParams.ActiveSheet.ActiveCell.Text == "Quarter End")
+                {
+                    this.sprdParams.ActiveSheet.Cells[0, 5].Value = "Quarter End";
+                }
+                else if (this.sprdParams.ActiveSheet.ActiveCell.Text == "Year End")
+                {
+                    this.sprdParams.ActiveSheet.Cells[0, 5].Value = "Year End";
+                    this.sprdParams.ActiveSheet.Cells[1, 5].Value = "Year End";
+                    this.sprdParams.ActiveSheet.Cells[2, 5].Value = "Year End";
+                }
+            }
+        }
+#endif
         #endregion Events
 
+#if AAS_OTHER_VERSION
         #region Helper_Functions
         /// <summary>
-        /// The date box reports every entry here; "OK" is a valid date. Otherwise the box's own
-        /// reason is the dialog caption. A valid run-to date marks the review changed.
+        /// Shown when the date box reports an invalid date. The box's own reason is the dialog
+        /// caption.
         /// </summary>
-        private void ddbStart_DmiInvalidDate(object sender, DMIDateBox.DmiInvalidDateArgs e)
+        private void ddbStart_DmiInvalidDate(object sender, EventArgs e)
         {
-            if (e.Message == "OK") return;
             this.ddbStart.Focus();
-            DMICustomMessageBox.DMIMessageBox.Show(this, "Please enter or select a Start Date.", e.Message, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            DMIMsgBoxDlg d = new DMIMsgBoxDlg(this.Width, this.Height, ((DMIDateBox)sender).InvalidDateReason,
+                "Please enter or select a Start Date.", false, false, true, user.GetCss());
+            d.DialogResult = DialogResult.Cancel;
+            d.ShowDialog();
         }
-        private void ddbEnd_DmiInvalidDate(object sender, DMIDateBox.DmiInvalidDateArgs e)
+        private void ddbEnd_DmiInvalidDate(object sender, EventArgs e)
         {
-            if (e.Message == "OK") return;
             this.ddbEnd.Focus();
-            DMICustomMessageBox.DMIMessageBox.Show(this, "Please enter or select an End Date.", e.Message, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            DMIMsgBoxDlg d = new DMIMsgBoxDlg(this.Width, this.Height, ((DMIDateBox)sender).InvalidDateReason,
+                "Please enter or select an End Date.", false, false, true, user.GetCss());
+            d.DialogResult = DialogResult.Cancel;
+            d.ShowDialog();
         }
-        private void ddbQAdt_DmiInvalidDate(object sender, DMIDateBox.DmiInvalidDateArgs e)
+        private void ddbQAdt_DmiInvalidDate(object sender, EventArgs e)
         {
-            if (e.Message == "OK") return;
             this.ddbQAdt.Focus();
-            DMICustomMessageBox.DMIMessageBox.Show(this, "Please enter or select a QA Date.", e.Message, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-        }
-        private void ddbRunTo_DmiInvalidDate(object sender, DMIDateBox.DmiInvalidDateArgs e)
-        {
-            if (e.Message == "OK")
-            {
-                if (!_loading) DataChanged();
-                return;
-            }
-            this.ddbRunTo.Focus();
-            DMICustomMessageBox.DMIMessageBox.Show(this, "Please enter or select a Run To Date.", e.Message, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            DMIMsgBoxDlg d = new DMIMsgBoxDlg(this.Width, this.Height, ((DMIDateBox)sender).InvalidDateReason,
+                "Please enter or select a QA Date.", false, false, true, user.GetCss());
+            d.DialogResult = DialogResult.Cancel;
+            d.ShowDialog();
         }
 
         /// <summary>
-        /// A View All change made by the user is applied to the module lists and marks the review
-        /// changed (ViewMod). While a review loads, LoadReview applies it itself.
+        /// Rebuilds both module lists from MdSetCalc. Column 3 Tag holds the module's index in
+        /// MdSetCalc.Modules, and the add and remove handlers read it back. Cells are written by
+        /// row index, so the sheet must already allow these rows.
         /// </summary>
         private void toggleSelectList()
         {
-            if (_loading)
-                return;
-            ProcessViewAllChange();
-            DataChanged();
+            // we are in view all view
+            if (this.chkViewAll.Checked)
+            {
+                int row = 0;
+                for (int i = 0; i < MdSetCalc.Modules.Count; i++)
+                {
+                    // View All lists every module except the current one. The current module goes
+                    // into the first row of the selected list, locked and bold, so it cannot be
+                    // removed.
+                    if (!curModuleObjName.Contains(MdSetCalc.Modules[i].ModObjName))
+                    {
+                        this.sprdSelect_Sheet1.Cells[row, 0].Value = MdSetCalc.Modules[i].ModName;
+                        this.sprdSelect_Sheet1.Cells[row, 3].Tag = i;
+                        this.sprdSelect_Sheet1.Cells[row, 3].Value = true;
+                        row++;
+                    }
+                    else
+                    {
+                        this.sprdSelected_Sheet1.Cells[0, 0].Value = MdSetCalc.Modules[i].ModName;
+                        this.sprdSelected_Sheet1.Cells[0, 0].Locked = true;
+                        this.sprdSelected_Sheet1.Cells[0, 0].Enabled = false;
+                        this.sprdSelected_Sheet1.Cells[0, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+                        this.sprdSelected_Sheet1.Cells[0, 0].Font = new Font("Calibri", 11, FontStyle.Bold);
+                        this.sprdSelected_Sheet1.Cells[0, 1].Value = true;
+                        this.sprdSelected_Sheet1.Cells[0, 3].Tag = i;
+                        this.sprdSelected_Sheet1.Cells[0, 3].Value = true;
+                    }
+                }
+            }
+            else // we are in regular view
+            {
+                int row = 0;
+                // for this.sprdSelected_Sheet1:
+                for (int i = 0; i < MdSetCalc.Modules.Count; i++)
+                {
+                    // if mod is selected to show (mod is in sprdSelected)
+                    if (MdSetCalc.Modules[i].showOnScreen && !MdSetCalc.Modules[i].requiredSelection)
+                    {
+                        this.sprdSelected_Sheet1.Cells[row, 0].Value = MdSetCalc.Modules[i].ModName;
+                        this.sprdSelected_Sheet1.Cells[row, 3].Tag = i;
+                        this.sprdSelected_Sheet1.Cells[row, 3].Value = true;
+                        row++;
+                    }
+               }
+                // else for sprdSelected_Sheet1:
+                if (row == 0)
+                {
+                    this.sprdSelected_Sheet1.Cells[0, 0].Value = MdSetCalc.Modules[MdSetCalc.GetStart()].ModName;
+                    this.sprdSelected_Sheet1.Cells[0, 0].Locked = true;
+                    this.sprdSelected_Sheet1.Cells[0, 0].Enabled = false;
+                    this.sprdSelected_Sheet1.Cells[0, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+                    this.sprdSelected_Sheet1.Cells[0, 0].Font = new Font("Calibri", 11, FontStyle.Bold);
+                    this.sprdSelected_Sheet1.Cells[0, 1].Value = true;
+
+                    MdSetCalc.Modules[MdSetCalc.GetStart()].showOnScreen = true;
+                }
+                
+                // Now do for the sprdSelect_Sheet1
+                row = 0;
+
+                for (int i = 0; i < MdSetCalc.Modules.Count; i++)
+                {
+                    // A module is available only if it is not already shown, not required, and its
+                    // ModObjName does not contain ".M".
+                    if (MdSetCalc.Modules[i].showOnScreen == false &&
+                        MdSetCalc.Modules[i].requiredSelection == false &&
+                        MdSetCalc.Modules[i].ModObjName.Contains(".M") == false)
+                    {
+                        this.sprdSelect_Sheet1.Cells[row, 0].Value = MdSetCalc.Modules[i].ModName;
+                        this.sprdSelect_Sheet1.Cells[row, 3].Tag = i;
+                        this.sprdSelect_Sheet1.Cells[row, 3].Value = false;
+                        row++;
+                    }
+                }
+            }
+
+            // The selected list is read-only. Column 0 holds the name; the remaining columns are
+            // hidden, and column 3 holds the module-index tag.
+            sprdSelected.ActiveSheet.RemoveSelection(0);
+            sprdSelected.ActiveSheet.OperationMode = OperationMode.ReadOnly;
+            sprdSelected.ActiveSheet.Columns[1].Visible = false;
+            sprdSelected.ActiveSheet.Columns[1].Width = 18;
+            sprdSelected.ActiveSheet.Columns[2].Visible = false;
+            sprdSelected.ActiveSheet.Columns[3].Visible = false;
+            sprdSelected.ActiveSheet.Columns[4].Visible = false;
+
+            // Hide check box column
+            sprdSelect.ActiveSheet.Columns[1].Visible = false;
+            sprdSelect.ActiveSheet.Columns[1].Width = 18;
+            sprdSelect.ActiveSheet.Columns[2].Visible = false;
+            sprdSelect.ActiveSheet.Columns[3].Visible = false;
+            sprdSelect.ActiveSheet.Columns[4].Visible = false;
+
+            ReCalcHeightWidth(sprdSelected_Sheet1);
+            ReCalcHeightWidth(sprdSelect_Sheet1);
         }
 
+        private void FillSprdStrt()
+        {
+            Regex regex;
+            regex = new Regex(@"\d+", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+
+            // Clear spreadsheet.  Required after Account Analysis has been viewed once.
+            this.sprdStrtTasks_Sheet1.Rows.Clear();
+
+            int testRow = 0;
+            // Sprd Strt tasks.
+            this.sprdStrtTasks_Sheet1.RowCount = this.sprdStrtTasks_Sheet1.RowCount + MdSetAccount.GetStrtTasks().Count;
+            for (int intRow = 0; intRow < MdSetAccount.GetStrtTasks().Count; intRow++)
+            {
+                this.sprdStrtTasks_Sheet1.Rows.Get(intRow + testRow).Visible = false;
+                sprdStrtTasks_Sheet1.Cells[intRow + testRow, 0].Text = MdSetAccount.GetStrtTasks()[intRow].Descr;
+                sprdStrtTasks_Sheet1.Cells[intRow + testRow, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+                // Bold when the text before the first '.' contains a digit. For example "1.
+                // Activity" is bold, while a description with no number before its first period
+                // stays regular.
+                if(regex.IsMatch(sprdStrtTasks_Sheet1.Cells[intRow + testRow, 0].Text.Split(new char[] {'.'})[0]))
+                    sprdStrtTasks_Sheet1.Cells[intRow + testRow, 0].Font = new Font("Calibri", 11, FontStyle.Bold);
+                sprdStrtTasks_Sheet1.Cells[intRow + testRow, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+                sprdStrtTasks_Sheet1.Cells[intRow + testRow, 0].Locked = true;
+                sprdStrtTasks_Sheet1.Cells[intRow + testRow, 0].Enabled = false;
+                ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].CellType).Minimum = 0;
+                ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].CellType).Maximum = 1;
+                ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].CellType).DecimalPlaces = 0;
+                sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].Value = 0;
+                sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].Tag = 0;
+                // Encoding of the status cell. Tag 0 means not reviewed, Tag 1 means reviewed, and
+                // Tag 2 means reviewed but not applicable. Value is 1 only for reviewed tasks that
+                // are not N/A. Rows start hidden and are shown only when the task is reviewed.
+                if (MdSetAccount.GetStrtTasks()[intRow].IsReviewed == true)
+                {
+                    this.sprdStrtTasks_Sheet1.Rows.Get(intRow + testRow).Visible = true;
+                    this.sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].Value = 1;
+                    this.sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].Tag = 1;
+                    if (MdSetAccount.GetStrtTasks()[intRow].IsNA == true)
+                    {
+                        ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].CellType).Minimum = 0;
+                        ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].CellType).Maximum = 1;
+                        ((DMINumberCellType)sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].CellType).DecimalPlaces = 0;
+                        this.sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].Value = 0;
+                        this.sprdStrtTasks_Sheet1.Cells[intRow + testRow, 1].Tag = 2;
+                    }
+                }
+                
+                this.sprdStrtTasks_Sheet1.Rows.Get(intRow + testRow).Height = (float)dbRowHeight;
+                // When the first task is reviewed and applicable, every later row is hidden and
+                // the loop stops. Rows after the first are then left with no text, font or status,
+                // because they were only just added.
+                if (intRow == 0 && testRow == 0 && MdSetAccount.GetStrtTasks()[intRow].IsReviewed == true && MdSetAccount.GetStrtTasks()[intRow].IsNA == false)
+                {
+                    for (int i = 1; i < this.sprdStrtTasks_Sheet1.RowCount; i++)
+                        this.sprdStrtTasks_Sheet1.Rows.Get(i).Visible = false;
+                    break;
+                }
+            }
+
+            // Row 0's status cell is always in edit mode, so the header combo is ready without a
+            // click.
+            this.sprdStrtTasks_Sheet1.SetEditModePermanent(0, 1);
+        }
+        private void FillSprdModTSK()
+        {
+            Regex regex;
+            regex = new Regex(@"\d+", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+
+            // Clear spreadsheet.  Required after Account Analysis has been viewed once.
+            this.sprdModTasks_Sheet1.Rows.Clear();
+
+            // Module specific tasks tasks.
+            this.sprdModTasks_Sheet1.RowCount = this.sprdModTasks_Sheet1.RowCount + MdSetAccount.GetModTasks().Count;
+            for (int intRow = 0; intRow < MdSetAccount.GetModTasks().Count; intRow++)
+            {
+                this.sprdModTasks_Sheet1.Rows.Get(intRow).Visible = false;
+                sprdModTasks_Sheet1.Cells[intRow, 0].Text = MdSetAccount.GetModTasks()[intRow].Descr;
+                sprdModTasks_Sheet1.Cells[intRow, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+                if (regex.IsMatch(sprdModTasks_Sheet1.Cells[intRow, 0].Text.Split(new char[] { '.' })[0]))
+                    sprdModTasks_Sheet1.Cells[intRow, 0].Font = new Font("Calibri", 11, FontStyle.Bold);
+                sprdModTasks_Sheet1.Cells[intRow, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+                sprdModTasks_Sheet1.Cells[intRow, 0].Locked = true;
+                sprdModTasks_Sheet1.Cells[intRow, 0].Enabled = false;
+                ((DMINumberCellType)sprdModTasks_Sheet1.Cells[intRow, 1].CellType).Minimum = 0;
+                ((DMINumberCellType)sprdModTasks_Sheet1.Cells[intRow, 1].CellType).Maximum = 1;
+                ((DMINumberCellType)sprdModTasks_Sheet1.Cells[intRow, 1].CellType).DecimalPlaces = 0;
+                sprdModTasks_Sheet1.Cells[intRow, 1].Value = 0;
+                sprdModTasks_Sheet1.Cells[intRow, 1].Tag = 0;
+                if (MdSetAccount.GetModTasks()[intRow].IsReviewed == true)
+                {
+                    this.sprdModTasks_Sheet1.Rows.Get(intRow).Visible = true;
+                    this.sprdModTasks_Sheet1.Cells[intRow, 1].Value = 1;
+                    this.sprdModTasks_Sheet1.Cells[intRow, 1].Tag = 1;
+                    if (MdSetAccount.GetModTasks()[intRow].IsNA == true)
+                    {
+                        ((DMINumberCellType)sprdModTasks_Sheet1.Cells[intRow, 1].CellType).Minimum = 0;
+                        ((DMINumberCellType)sprdModTasks_Sheet1.Cells[intRow, 1].CellType).Maximum = 1;
+                        ((DMINumberCellType)sprdModTasks_Sheet1.Cells[intRow, 1].CellType).DecimalPlaces = 0;
+                        this.sprdModTasks_Sheet1.Cells[intRow, 1].Value = 0;
+                        this.sprdModTasks_Sheet1.Cells[intRow, 1].Tag = 2;
+                    }
+
+                }
+                
+                this.sprdModTasks_Sheet1.Rows.Get(intRow).Height = (float)dbRowHeight;
+
+                // Same early stop as the set-up sheet. A reviewed, applicable first task hides the
+                // rest, and the remaining rows stay unfilled.
+                if (intRow == 0 && MdSetAccount.GetModTasks()[intRow].IsReviewed == true && MdSetAccount.GetModTasks()[intRow].IsNA == false)
+                {
+                    for (int i = 1; i < this.sprdModTasks_Sheet1.RowCount; i++)
+                        this.sprdModTasks_Sheet1.Rows.Get(i).Visible = false;
+                    break;
+                }
+            }
+            this.sprdModTasks_Sheet1.SetEditModePermanent(0, 1);
+        }
+        private void FillSprdWrapUp()
+        {
+            int cnt = 0;
+
+            Regex regex;
+            regex = new Regex(@"\d+", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+
+            // Clear spreadsheet.  Required after Account Analysis has been viewed once.
+            
+            this.sprdWPTasks_Sheet1.Rows.Clear();
+
+            // Wrap up tasks.
+            if (UserIsAnalyst == false)
+            {
+                // Non-analysts do not get the first six wrap-up tasks. The sheet is sized six rows
+                // shorter, and each row reads the task six places further on. For example, with 10
+                // tasks a non-analyst sees 4 rows, holding tasks 6 to 9.
+                cnt = 6;
+            }
+            // If the module set holds fewer wrap-up tasks than cnt, this count is negative.
+            this.sprdWPTasks_Sheet1.RowCount = this.sprdWPTasks_Sheet1.RowCount + (MdSetAccount.GetWPTasks().Count-cnt);
+            for (int intRow = 0; intRow < MdSetAccount.GetWPTasks().Count-cnt; intRow++)
+            {
+                this.sprdWPTasks_Sheet1.Rows.Get(intRow).Visible = false;
+                sprdWPTasks_Sheet1.Cells[intRow, 0].Text = MdSetAccount.GetWPTasks()[intRow+cnt].Descr;
+                sprdWPTasks_Sheet1.Cells[intRow, 0].Font = new Font("Calibri", 11, FontStyle.Regular);
+                if (regex.IsMatch(sprdWPTasks_Sheet1.Cells[intRow, 0].Text.Split(new char[] { '.' })[0]))
+                    sprdWPTasks_Sheet1.Cells[intRow, 0].Font = new Font("Calibri", 11, FontStyle.Bold);
+                sprdWPTasks_Sheet1.Cells[intRow, 0].HorizontalAlignment = CellHorizontalAlignment.Left;
+                sprdWPTasks_Sheet1.Cells[intRow, 0].Locked = true;
+                sprdWPTasks_Sheet1.Cells[intRow, 0].Enabled = false;
+                ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[intRow, 1].CellType).Minimum = 0;
+                ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[intRow, 1].CellType).Maximum = 1;
+                ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[intRow, 1].CellType).DecimalPlaces = 0;
+                sprdWPTasks_Sheet1.Cells[intRow, 1].Value = 0;
+                sprdWPTasks_Sheet1.Cells[intRow, 1].Tag = 0;
+                if (MdSetAccount.GetWPTasks()[intRow+cnt].IsReviewed == true)
+                {
+                    this.sprdWPTasks_Sheet1.Rows.Get(intRow).Visible = true;
+                    this.sprdWPTasks_Sheet1.Cells[intRow, 1].Value = 1;
+                    this.sprdWPTasks_Sheet1.Cells[intRow, 1].Tag = 1;
+                    if (MdSetAccount.GetWPTasks()[intRow+cnt].IsNA == true)
+                    {
+                        ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[intRow, 1].CellType).Minimum = 0;
+                        ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[intRow, 1].CellType).Maximum = 1;
+                        ((DMINumberCellType)sprdWPTasks_Sheet1.Cells[intRow, 1].CellType).DecimalPlaces = 0;
+                        this.sprdWPTasks_Sheet1.Cells[intRow, 1].Value = 0;
+                        this.sprdWPTasks_Sheet1.Cells[intRow, 1].Tag = 2;
+                    }
+                }
+                
+                this.sprdWPTasks_Sheet1.Rows.Get(intRow).Height = (float)dbRowHeight;
+
+                // Same early stop. Here "first" means the first task after the offset cnt.
+                if (intRow == 0 && MdSetAccount.GetWPTasks()[intRow+cnt].IsReviewed == true && MdSetAccount.GetWPTasks()[intRow+cnt].IsNA == false)
+                {
+                    for (int i = 1; i < this.sprdWPTasks_Sheet1.RowCount; i++)
+                        this.sprdWPTasks_Sheet1.Rows.Get(i).Visible = false;
+
+                    break;
+                }
+            }
+            this.sprdWPTasks_Sheet1.SetEditModePermanent(0, 1);
+        }
+        private void FillSprdParams()
+        {
+             this.sprdParams_Sheet1.Rows.Clear();
+             // Rows.Clear leaves RowCount at 0, so this makes one row per parameter. Any ordernum
+             // at or beyond that count addresses a row that was not added.
+             this.sprdParams_Sheet1.RowCount = this.sprdParams_Sheet1.RowCount + MdSetAccount.GetParams().Count;
+            int rw = 0;
+            int clr = 0;
+            //Write parameters columns by order
+            for (int i = 0; i < 9; i++)
+            {
+                for (int intRow = 0; intRow < MdSetAccount.GetParams().Count; intRow++)
+                {
+                    if (MdSetAccount.GetParams()[intRow].ordernum == i)
+                    {
+                        this.sprdParams_Sheet1.Cells[i, 1].Text = MdSetAccount.GetParams()[intRow].ordernum.ToString();
+                        this.sprdParams_Sheet1.Cells[i, 2].Text = MdSetAccount.GetParams()[intRow].ReltdTsk;
+                        this.sprdParams_Sheet1.Cells[i, 3].Text = MdSetAccount.GetParams()[intRow].Descr;
+                        this.sprdParams_Sheet1.Cells[i, 4].Text = MdSetAccount.GetParams()[intRow].paramVal;
+                        this.sprdParams_Sheet1.Cells[i, 0].Text = MdSetAccount.GetParams()[intRow].Code;
+                        setSprdParamsCombox(i, 4, MdSetAccount.GetParams()[intRow].Code, MdSetAccount.GetParams()[intRow].paramVal);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets up combo boxes on sprdParams
+        /// </summary>
+        private void setSprdParamsCombox(int row, int col, string code, string val)
+        {
+            // The code text decides the editor. "DATE" gives a period-end list, "PRIOR" or
+            // "REVERSE" gives External/Internal, and "DISPLAY" or "PMTSUM" gives line styles. A
+            // code that matches more than one test gets the editor of the last match.
+            if (code.Contains("DATE"))
+            {
+                FarPoint.Win.Spread.CellType.ComboBoxCellType c = new FarPoint.Win.Spread.CellType.ComboBoxCellType();
+                this.sprdParams_Sheet1.Cells[row, col].CellType = c;
+                string[] datelist = { "Month End", "Quarter End", "Year End" };
+                c.Items = datelist;
+                c.Editable = true;
+                c.EditorValue = EditorValue.Variant;
+                c.MaxDrop = 4;
+                try
+                {
+                    // FindIndex returns -1 when val is not in the list, so a stored value outside
+                    // the list selects nothing. The catch handles only an exception thrown by the
+                    // cell type.
+                    c.SelectedIndex = Array.FindIndex(datelist, element => element == val);
+                }
+                catch (Exception ex)
+                {
+                    // Falls back to the first list entry, "Month End".
+                    this.sprdParams_Sheet1.Cells[row, col].Value = datelist[0];
+                    DMI_ErrorLog.ErrorLog.GetInstance().WriteErrorLog("AccountAnalysisCtrl  setSprdParams Combox()  Error setting index: " + ex.Message);
+                }
+            }
+
+            if (code.Contains("PRIOR") || code.Contains("REVERSE"))
+            {
+                FarPoint.Win.Spread.CellType.ComboBoxCellType c = new FarPoint.Win.Spread.CellType.ComboBoxCellType();
+                this.sprdParams_Sheet1.Cells[row, col].CellType = c;
+                string[] datelist = { "External", "Internal" };
+                c.Items = datelist;
+                c.Editable = true;
+                c.EditorValue = EditorValue.Variant;
+                c.MaxDrop = 2;
+                try
+                {
+                    c.SelectedIndex = Array.FindIndex(datelist, element => element == val);
+                }
+                catch (Exception ex)
+                {
+                    // Fallback selection chosen from the code alone: "USEACC" picks External and
+                    // "EXTERNAL" picks Internal.
+                    if (code.Contains("USEACC"))   c.SelectedIndex = 0;
+                    if (code.Contains("EXTERNAL")) c.SelectedIndex = 1;
+                    DMI_ErrorLog.ErrorLog.GetInstance().WriteErrorLog("AccountAnalysisCtrl  setSprdParams Combox()  Error setting index: " + ex.Message);
+
+                }
+            }
+
+            if (code.Contains("DISPLAY") || code.Contains("PMTSUM"))
+            {
+                FarPoint.Win.Spread.CellType.ComboBoxCellType c = new FarPoint.Win.Spread.CellType.ComboBoxCellType();
+                this.sprdParams_Sheet1.Cells[row, col].CellType = c;
+                string[] datelist = { "Single Line", "Double Line", "None" };
+                c.Items = datelist;
+                c.Editable = true;
+                c.EditorValue = EditorValue.Variant;
+                c.MaxDrop = 4;
+                try
+                {
+                    c.SelectedIndex = Array.FindIndex(datelist, element => element == val);
+                }
+                catch (Exception ex)
+                {
+                    // Falls back to the first list entry, "Single Line".
+                    this.sprdParams_Sheet1.Cells[row, col].Value = datelist[0];
+                    DMI_ErrorLog.ErrorLog.GetInstance().WriteErrorLog("AccountAnalysisCtrl  setSprdParams Combox()  Error setting index: " + ex.Message);
+                }
+
+            }
+        }
         #region Sizing functions
         /// <summary>
         /// Works out the per-row height for the given sheet. The starting count is the total rows
@@ -742,11 +1699,154 @@ namespace InterestNet
 
         #region Load_Data
         /// <summary>
-        /// Loads the current review into every tab (LoadControl).
+        /// Loads the review for the current account and year into every tab, then docks the panel
+        /// and sets the title. It reads ParentForm and Parent, so it must run after the control is
+        /// parented.
         /// </summary>
         public void Display()
         {
-            LoadControl();
+            double dblHeight = this.ParentForm.Height;
+            double dblWidth = this.ParentForm.Width;
+            this.Width = tbAAS.Width = (int)(Parent.Width);
+            // The selection lists are reset only when no selection is required, or when the dock
+            // state matches the auto-display flag. Otherwise the earlier lists are kept.
+            if ((!(MdSetCalc.getSelectionRequired())) || (this.Dock == DockStyle.None && !user.reconAutoDisplayed) || (this.Dock == DockStyle.Bottom && user.reconAutoDisplayed))
+            {
+                sprdSelect_Sheet1.Reset();
+                sprdSelect_Sheet1.ColumnCount = 6;
+                sprdSelect_Sheet1.RowCount = 0;
+                sprdSelect_Sheet1.RowHeader.Visible = false;
+
+                sprdSelected_Sheet1.Reset();
+                sprdSelected_Sheet1.ColumnCount = 6;
+                sprdSelected_Sheet1.RowCount = 0;
+                sprdSelected_Sheet1.RowHeader.Visible = false;
+
+                this.VYear = user.VirYear;
+                // A virtual year of empty, "0" or null means none is set, and the current year is
+                // used. Int32.Parse below throws if the result is not numeric.
+                if (VYear == "" || VYear == "0" || VYear == null)
+                    this.VYear = user.CurYear;
+                lblTitle.Text = "Review Parameters - " + user.CurAcct + " - " + VYear;
+            }
+
+            #region Initialize Spreads.  Column Widths
+            this.sprdModTasks.HorizontalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.Never;
+            this.sprdWPTasks.HorizontalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.Never;
+            this.sprdStrtTasks.HorizontalScrollBarPolicy = FarPoint.Win.Spread.ScrollBarPolicy.Never;
+
+            this.sprdModTasks_Sheet1.ColumnHeader.Visible = false;
+            this.sprdStrtTasks_Sheet1.ColumnHeader.Visible = false;
+            this.sprdWPTasks_Sheet1.ColumnHeader.Visible = false;
+
+            this.sprdModTasks_Sheet1.ColumnHeader.Rows[0].Height = this.sprdModTasks_Sheet1.ColumnHeader.Rows[0].GetPreferredHeight();
+            this.sprdStrtTasks_Sheet1.ColumnHeader.Rows[0].Height = this.sprdStrtTasks_Sheet1.ColumnHeader.Rows[0].GetPreferredHeight();
+            this.sprdWPTasks_Sheet1.ColumnHeader.Rows[0].Height = this.sprdWPTasks_Sheet1.ColumnHeader.Rows[0].GetPreferredHeight();
+
+            #endregion Initialize
+
+            this.VYear = this.user.VirYear;
+            if (this.VYear == "" || this.VYear == "0" || this.VYear == null)
+                this.VYear = this.user.CurYear;
+            DSAccountAnalysis.GetAnalysisParamsDataTable dt = new DSAccountAnalysis.GetAnalysisParamsDataTable();
+            DBAccountAnalysis.GetAnalysisParamsDataTable da = new DBAccountAnalysis.GetAnalysisParamsDataTable();
+
+            da.Fill(dt, this.user.CurAcct, Int32.Parse(this.VYear));
+
+            // The saved header is loaded only while undocked. When docked, the fields keep what
+            // they held. A missing row blanks every field, using the date mask's empty text.
+            if (dt.Rows.Count >= 1 && this.Dock == DockStyle.None)
+            {
+                this.ddbStart.Text = dt.Rows[0][dt.abPeriodStartDateColumn.ToString()].ToString();
+                this.ddbEnd.Text = dt.Rows[0][dt.abPeriodEndDateColumn.ToString()].ToString();
+                this.txtRevewDesc.Text = dt.Rows[0][dt.abReviewDescColumn.ToString()].ToString();
+                this.txtReviewerName.Text = dt.Rows[0][dt.abLeadNameColumn.ToString()].ToString();
+                this.txtQAName.Text = dt.Rows[0][dt.abQANameColumn.ToString()].ToString();
+                this.ddbQAdt.Text = dt.Rows[0][dt.abQADateColumn.ToString()].ToString();
+                this.txtComment.Text = dt.Rows[0][dt.abReviewCommColumn.ToString()].ToString();
+            }
+            else if (this.Dock == DockStyle.None)
+            {
+                // This is the text an empty DMIDateBox with mask "00/00/0000" and prompt ' '
+                // shows. Other code compares against this exact string to detect an empty date.
+                this.ddbStart.Text = "  /  /    ";
+                this.ddbEnd.Text = "  /  /    ";
+                this.txtRevewDesc.Text = "";
+                this.txtReviewerName.Text = "";
+                this.txtQAName.Text = "";
+                this.ddbQAdt.Text = "  /  /    ";
+                this.txtComment.Text = "";
+            }
+
+            MdSetAccount.Report = "Account Analysis Report";
+            MdSetAccount.connStr = this.user.ConnStr;        
+            // Both module sets must be loaded before loadGridsFromMdSet, which fills every grid
+            // from them.
+            MdSetAccount.GetPropertyData(user.CurAcct, Int32.Parse(VYear));
+            MdSetCalc.connStr = this.user.ConnStr; 
+            MdSetCalc.GetPropertyData(user.CurAcct, Int32.Parse(VYear));
+
+            loadGridsFromMdSet();
+
+            if (this.Height > 349) chkViewAll.Visible = true; else chkViewAll.Visible = false;
+
+            ReCalcHeightWidth(sprdSelected_Sheet1);
+            ReCalcHeightWidth(sprdSelect_Sheet1);
+
+            retrieved = true;
+            // Docking happens after the grids are filled. The title and module lookup below read
+            // the docked state indirectly through the active control.
+            this.Dock = DockStyle.Bottom;
+            // Each assignment changes the width, so each one raises its own resize and layout pass
+            // before the final screen width is set.
+            this.Width = 11767;
+            this.Width = (int)dblScreenWidth - 10;
+            this.Width = (int)dblScreenWidth;
+            // -1 leaves no tab selected until the user picks one.
+            this.tbAAS.SelectedIndex = -1;
+
+            Control ctrl = ((InnControlMaster.ScreenHandler)InnControlMaster.GetInstance().CurScrn.GetCtrl(" ScreenHandler")).activeCtrl;
+
+            if (ctrl is ComingPastDueCtrl)
+                if (!currModule && CurModule == "")
+                    if (((ComingPastDueCtrl)ctrl).pnlSelection.Visible == true)
+                        CurModule = ((ComingPastDueCtrl)ctrl).ReqModule;
+
+            // With no current module, or "CD741-12401", the entry screen may be switched. Analysts
+            // are switched to the multiple-module entry point, and CurModule is cleared again so
+            // the title below shows no module.
+            if (!currModule && (CurModule == "" || CurModule == "CD741-12401"))
+            {
+                ModuleSet MdSetacctg = user.GetModuleSet("CD141-11901");
+                if (ctrl == MdSetacctg.CtrlInstance("Multiple Items"))
+                {
+                    CurModule = "CD141-12201";
+                    ((OMBtnEntry)InnControlMaster.GetInstance().CurScrn.GetCtrl(" Entry1")).switchToCtrl(
+                        MdSetacctg.CtrlInstance("Multiple Items"));
+                }
+                if (this.UserIsAnalyst)
+                {
+                    ModuleSet MdSet = user.GetModuleSet(CurModule);
+                    ((OMBtnEntry)InnControlMaster.GetInstance().CurScrn.GetCtrl(" Entry1")).switchToCtrl(
+                        MdSet.Ctrl["MultipleModuleEntryPoint"]);
+                    CurModule = "";
+                }
+            }
+            int rowIndex = FindRowBasedOnValueInTag(CurModule);
+            lblTitle.Text = "Review Parameters - " + user.CurAcct + " - " + VYear;
+
+            if (CurModule == "")
+            {
+                lblTitle.Text = ""; 
+                if (ctrl is Inndex)
+                    lblTitle.Text = "Client Review Parameters - " + user.CurAcct + " - " + VYear;
+            }
+            else if (rowIndex > 0 && rowIndex <= sprdModTasks_Sheet1.RowCount)
+            {
+                int rowIndStrt = FindRowBasedOnValueInTag(sprdModTasks_Sheet1.Cells[rowIndex - 1, 2].Text);
+                string txt = "Review Parameters - " + user.CurAcct + " - " + VYear;
+                lblTitle.Text = txt + "  -  " + sprdStrtTasks_Sheet1.Cells[rowIndStrt, 0].Text;
+            }
         }
 
         /// <summary>
@@ -775,7 +1875,7 @@ namespace InterestNet
                         // A match on a locked or disabled module row is redirected to the first
                         // unlocked, enabled row with a tag. If there is none, the matched row is
                         // returned.
-                        if (sprdModTasks_Sheet1.Cells[i, 0].Locked == false && sprdModTasks_Sheet1.Cells[i, 0].CanFocus == true)
+                        if (sprdModTasks_Sheet1.Cells[i, 0].Locked == false && sprdModTasks_Sheet1.Cells[i, 0].Enabled == true)
                             return i;
                         else
                         {
@@ -783,7 +1883,7 @@ namespace InterestNet
                             {
                                 if (sprdModTasks_Sheet1.Cells[y, 4].Tag != null &&
                                     sprdModTasks_Sheet1.Cells[y, 0].Locked == false &&
-                                    sprdModTasks_Sheet1.Cells[y, 0].CanFocus == true)
+                                    sprdModTasks_Sheet1.Cells[y, 0].Enabled == true)
                                     return y;
                             }
                             return i;
@@ -806,60 +1906,112 @@ namespace InterestNet
             return 0;
         }
         /// <summary>
-        /// Fills every grid and both module lists from the current review (LoadReview).
+        /// Fills every grid and then rebuilds both module lists from scratch. The lists are emptied
+        /// here, so toggleSelectList must come last.
         /// </summary>
         private void loadGridsFromMdSet()
         {
-            LoadReview(false);
+            FillSprdStrt();
+            FillSprdModTSK();
+            FillSprdWrapUp();
+            FillSprdParams();
+
+            sprdSelected.Visible = true;
+            sprdSelect.Visible = true;
+            sprdSelected.ActiveSheet.RemoveSelection(0);
+
+            sprdSelected.ActiveSheet.Columns[1].Visible = false;
+            sprdSelected.ActiveSheet.Columns[1].Width = 18;
+            sprdSelected.ActiveSheet.Columns[2].Visible = false;
+            sprdSelected.ActiveSheet.Columns[3].Visible = false;
+            sprdSelected.ActiveSheet.Columns[4].Visible = false;
+
+            // Hide check box column
+            sprdSelect.ActiveSheet.Columns[1].Visible = false;
+            sprdSelect.ActiveSheet.Columns[1].Width = 18;
+            sprdSelect.ActiveSheet.Columns[2].Visible = false;
+            sprdSelect.ActiveSheet.Columns[3].Visible = false;
+            sprdSelect.ActiveSheet.Columns[4].Visible = false;
+            
+            sprdSelect_Sheet1.RowCount = 0;
+            sprdSelected_Sheet1.RowCount = 0;
+
+            toggleSelectList();
         }
 
 
         #endregion Load_Data
 
         #region Save_Data
-        /// <summary>
-        /// Stores the statuses shown in the three task grids into the review's general and module
-        /// tasks. A status that differs from the stored one is saved with source 0 (set by hand);
-        /// for a module task the period's task list and its rolled-up status follow it.
-        /// </summary>
         public void updateReviewed()
         {
-            bool changed = false;
-            foreach (SheetView sheet in new SheetView[] { sprdStrtTasks_Sheet1, sprdWPTasks_Sheet1 })
+            string tag = string.Empty;
+
+            for (int intRow = 0; intRow < MdSetAccount.GetStrtTasks().Count; intRow++)
             {
-                foreach (FarPoint.Win.Spread.Row r in sheet.Rows)
+                try
                 {
-                    dsAcctAnal.GeneralTasksRow gt = _IC.DMIAcctAnal.GeneralTasks.FindByReviewNoTaskNo(_currentReviewNo, Convert.ToInt32(sheet.Cells[r.Index, 0].Value));
-                    int statCD = Convert.ToInt32(StatusData[Array.IndexOf(StatusList, Convert.ToString(sheet.Cells[r.Index, 2].Value))]);
-                    if (gt.StatCD != statCD)
-                    {
-                        gt.StatCD = statCD;
-                        gt.StatSource = 0;
-                        changed = true;
-                    }
+                    // Seeds the result before calcValue runs. A visible row starts at "" and a
+                    // hidden row at "0". calcValue may replace either with "True".
+                    if (this.sprdStrtTasks_Sheet1.Rows.Get(intRow).Visible == true) tag = ""; else tag = "0";
+                    calcValue(intRow, sprdStrtTasks_Sheet1.Cells[intRow, 1].Value.ToString().Trim(), sprdStrtTasks_Sheet1.Cells[intRow, 1].Tag.ToString().Trim(),
+                        ref tag, 0, sprdStrtTasks_Sheet1);
+                    MdSetAccount.GetStrtTasks()[intRow].IsReviewed = bool.Parse(tag);
                 }
+                catch
+                {}
             }
 
-            foreach (FarPoint.Win.Spread.Row r in sprdModTasks_Sheet1.Rows)
+            for (int intRow = 0; intRow < MdSetAccount.GetModTasks().Count; intRow++)
             {
-                int modNo = Convert.ToInt32(sprdModTasks_Sheet1.Cells[r.Index, 0].Value);
-                int taskNo = Convert.ToInt32(sprdModTasks_Sheet1.Cells[r.Index, 1].Value);
-                string status = Convert.ToString(sprdModTasks_Sheet1.Cells[r.Index, 3].Value);
-                dsAcctAnal.ModuleTasksRow mt = _IC.DMIAcctAnal.ModuleTasks.FindByReviewNoTaskNoModNo(_currentReviewNo, taskNo, modNo);
-                int statCD = Convert.ToInt32(StatusData[Array.IndexOf(StatusList, status)]);
-                if (mt.StatCD != statCD)
+                try
                 {
-                    mt.StatCD = statCD;
-                    mt.StatSource = 0;
-                    _modTasks.FindByModNoTaskNo(modNo, taskNo).Status = status;
-                    _modTasks.FindByModNoTaskNo(modNo, taskNo).StatSource = 0;
-                    CheckModuleStatus(modNo);
-                    changed = true;
+                    if (this.sprdModTasks_Sheet1.Rows.Get(intRow).Visible == true) tag = ""; else tag = "0";
+                    calcValue(intRow, sprdModTasks_Sheet1.Cells[intRow, 1].Value.ToString().Trim(), sprdModTasks_Sheet1.Cells[intRow, 1].Tag.ToString().Trim(),
+                        ref tag, 0, sprdModTasks_Sheet1);
+                    MdSetAccount.GetModTasks()[intRow].IsReviewed = bool.Parse(tag);
                 }
+                catch
+                {}
             }
 
-            if (changed)
-                DataChanged();
+            // For non-analysts the first six wrap-up tasks are not on the sheet (see
+            // FillSprdWrapUp), so sheet rows and task indexes differ. cnt holds the offset between
+            // them. Here the try covers only the assignment, so an exception from calcValue or
+            // from a null cell Value is not caught in this loop.
+            for (int intRow = 0; intRow < MdSetAccount.GetWPTasks().Count - ((UserIsAnalyst == false) ? 7 : 0); intRow++)
+            {
+                int cnt = UserIsAnalyst == false ? 6 : 0;
+                if (intRow <= 1 && UserIsAnalyst == false)
+                    cnt = 0;
+                else if (intRow <= 6 && UserIsAnalyst == false)
+                    cnt++;
+                if (this.sprdWPTasks_Sheet1.Rows.Get(intRow).Visible == true) tag = ""; else tag = "0";
+                calcValue(intRow + (UserIsAnalyst == false ? -cnt : cnt), sprdWPTasks_Sheet1.Cells[intRow, 1].Value.ToString().Trim(), sprdWPTasks_Sheet1.Cells[intRow, 1].Tag.ToString().Trim(),
+                    ref tag, 1, sprdWPTasks_Sheet1);
+                try { MdSetAccount.GetWPTasks()[intRow+cnt].IsReviewed = bool.Parse(tag); }
+                catch (Exception e) { DMI_ErrorLog.ErrorLog.GetInstance().WriteErrorLog("IndexOutOfBounds " + intRow); }
+            }
+
+            for (int intRow = 0; intRow < MdSetAccount.GetParams().Count; intRow++)
+            {
+                if (this.sprdParams_Sheet1.Rows.Get(intRow).Visible == true) tag = ""; else tag = "0";
+
+                try
+                {
+                    // Column 1 holds the sort order written by FillSprdParams. It is used here as
+                    // an index into GetParams(), so the right parameter is updated only where the
+                    // sort order equals the list position. Rows whose text does not parse are
+                    // skipped by the catch.
+                    int i = int.Parse(this.sprdParams_Sheet1.Cells[intRow, 1].Text);
+                    MdSetAccount.GetParams()[i].paramVal = this.sprdParams_Sheet1.Cells[intRow, 4].Text;
+                }
+                catch {; }
+            }
+
+            // Pushes every IsReviewed and paramVal set above back from the module set in one call.
+            // Keep it after all four loops.
+            this.MdSetAccount.UpdateModuleFromSpreadsheet();
         }
 
         /// <summary>
@@ -888,104 +2040,62 @@ namespace InterestNet
         }
         #endregion Save_Data
 
-        #region Review_State
-        /// <summary>
-        /// Marks the analysis as changed. Save stays enabled until a save, a cancel or a reload.
-        /// </summary>
-        public void DataChanged()
-        {
-            btnSave.Enabled = true;
-        }
-
-        /// <summary>
-        /// Writes the Analysis Parameters fields (dates, description, names, comment), the run-to
-        /// date and View All into the current review.
-        /// </summary>
-        private void UpdateOtherText()
-        {
-            dsAcctAnal.ReviewRow rv = _IC.DMIAcctAnal.Review.FindByReviewNo(_currentReviewNo);
-            rv.StartDT = ddbStart.IntDateYYYYMMDD;
-            rv.EndDT = ddbEnd.IntDateYYYYMMDD;
-            rv.ReviewDesc = txtRevewDesc.Text;
-            rv.ReviewerName = txtReviewerName.Text;
-            rv.QAName = txtQAName.Text;
-            rv.QADT = ddbQAdt.IntDateYYYYMMDD;
-            rv.Comment = txtComment.Text;
-            rv.RunToDT = ddbRunTo.IntDateYYYYMMDD;
-            rv.ViewMod = chkViewAll.Checked ? 1 : 0;
-        }
-
-        /// <summary>
-        /// A status set by an analysis tool (flag true, StatSource 1) is shown in italics, one set
-        /// by hand in regular type.
-        /// </summary>
-        private void SetCellFont(Cell cell, bool flag)
-        {
-            cell.Font = new Font("Arial", 9, flag ? FontStyle.Italic : FontStyle.Regular);
-        }
-
-        /// <summary>
-        /// Rolls the module's task statuses up into the period's status, by the rule LoadReview
-        /// uses, and shows it in the period selector, whose current period is this module.
-        /// </summary>
-        private void CheckModuleStatus(int ModNo)
-        {
-            bool issue = false;
-            bool done = false;
-            foreach (DataRow dr in _modTasks.Select("ModNo=" + ModNo))
-            {
-                AccAnalData.ModTaskListRow mt = (AccAnalData.ModTaskListRow)dr;
-                if (mt.Status == "Issue")
-                {
-                    issue = true;
-                    break;
-                }
-                if (mt.Status == "Done")
-                {
-                    done = true;
-                    continue;
-                }
-                if (mt.Status != "N/A")
-                    done = false;
-            }
-            string status = issue ? "Issue" : done ? "Done" : "Open";
-            _selectedMods.FindByReviewNoModNo(_currentReviewNo, ModNo).Status = status;
-            _reviewModSelect.SetStatus(status);
-        }
-
-        /// <summary>
-        /// True once the current review holds work: a selected period or a general task whose
-        /// status has left the starting code 1.
-        /// </summary>
-        private bool PartialReviewExistsInControl()
-        {
-            return _selectedMods.Count > 0 ||
-                   _IC.DMIAcctAnal.GeneralTasks.Select("ReviewNo=" + _currentReviewNo + " and StatCD <> 1").Length > 0;
-        }
-
-        /// <summary>
-        /// Applies View All. When it is off, modules whose View flag is 0 are hidden in the
-        /// available list and in the period selector.
-        /// </summary>
-        private void ProcessViewAllChange()
-        {
-            foreach (FarPoint.Win.Spread.Row r in sprdSelect_Sheet1.Rows)
-                r.Visible = chkViewAll.Checked || Convert.ToInt32(sprdSelect_Sheet1.Cells[r.Index, _View].Value) != 0;
-            _reviewModSelect.SetView(chkViewAll.Checked);
-        }
-        #endregion Review_State
-
         #endregion Helper_Functions
 
         #region ToolTips
         /// <summary>
-        /// Reloads the module task grid for the period shown in the period selector.
+        /// All Modules with auto-display resets both lists and writes "ALL Modules" into the first
+        /// row. All Modules otherwise reloads every module's tasks. Current Module reloads only
+        /// CurModule's tasks. Both reload paths replace MdSetAccount, so references to the old set
+        /// go stale.
         /// </summary>
         private void rdoALLMods_CheckedChanged(object sender, EventArgs e)
         {
-            _reviewModSelect_selectMod(_reviewModSelect.CurrentMod);
+            int row = 0;
+            if (rdoALLMods.Checked && user.reconAutoDisplayed)
+            {
+                sprdSelect_Sheet1.Reset();
+                sprdSelect_Sheet1.ColumnCount = 6;
+                sprdSelect_Sheet1.RowCount = 0;
+                sprdSelect_Sheet1.RowHeader.Visible = false;
+
+                sprdSelected_Sheet1.Reset();
+                sprdSelected_Sheet1.ColumnCount = 6;
+                sprdSelected_Sheet1.RowCount = 0;
+                sprdSelected_Sheet1.RowHeader.Visible = false;
+
+                sprdSelected_Sheet1.ColumnCount = 6;
+                for (int i = 0; i < MdSetAccount.Modules.Count; i++)
+                {
+                    // row is never advanced, so the same cell is written once per module.
+                    sprdSelect_Sheet1.Cells[row, 0].Value = "ALL Modules";
+                }
+            }
+            else if (rdoALLMods.Checked)
+            {
+                sprdModTasks_Sheet1.Rows.Clear();
+                MdSetAccount = new ModuleSet();
+                MdSetAccount.connStr = MdSetCalc.connStr;        
+                MdSetAccount.Report = "Account Analysis Report";
+                MdSetAccount.GetPropertyData(user.CurAcct, Int32.Parse(VYear));
+                FillSprdModTSK();
+            }
+            else
+            {
+                // The sheet is disabled around the clear, so no edit events run against rows being
+                // removed.
+                sprdModTasks_Sheet1.Enabled = false;
+                sprdModTasks_Sheet1.Rows.Clear();
+                sprdModTasks_Sheet1.Enabled = true;
+                MdSetAccount = new ModuleSet();
+                MdSetAccount.connStr = MdSetCalc.connStr;        
+                MdSetAccount.Report = "Account Analysis Report";
+                MdSetAccount.GetPropertyData(user.CurAcct, Int32.Parse(VYear),CurModule);
+                FillSprdModTSK();
+            }
         }
         #endregion ToolTips
+#endif
 
         #region Component Designer generated code
         private void InitializeComponent()
@@ -2054,6 +3164,85 @@ namespace InterestNet
         }
         #endregion
 
+#if AAS_OTHER_VERSION
+        private System.Windows.Forms.Panel pnlHead;
+        private System.Windows.Forms.Label lblFloat;
+        private System.Windows.Forms.Button btnClose;
+        private System.Windows.Forms.Label lblTitle;
+        private System.Windows.Forms.Button btnCancel;
+        private System.Windows.Forms.Button btnSave;
+        private System.Windows.Forms.Panel pnlBody;
+        private System.Windows.Forms.TabControl tbAAS;
+        private System.Windows.Forms.TabPage SetUpTasks;
+        private FarPoint.Win.Spread.FpSpread sprdStrtTasks;
+        private FarPoint.Win.Spread.SheetView sprdStrtTasks_Sheet1;
+        private System.Windows.Forms.Panel pnlModSelect;
+        private System.Windows.Forms.Panel pnlReviewSelect;
+        private System.Windows.Forms.TabPage ModuleTasks;
+        private System.Windows.Forms.Panel panel1;
+        private System.Windows.Forms.RadioButton rdoCurrMod;
+        private System.Windows.Forms.RadioButton rdoALLMods;
+        private FarPoint.Win.Spread.FpSpread sprdModTasks;
+        private FarPoint.Win.Spread.SheetView sprdModTasks_Sheet1;
+        private System.Windows.Forms.Panel pnlMdSlModTsk;
+        private System.Windows.Forms.Panel pnlRvwSelModTsk;
+        private System.Windows.Forms.TabPage WrapUpTasks;
+        private FarPoint.Win.Spread.FpSpread sprdWPTasks;
+        private FarPoint.Win.Spread.SheetView sprdWPTasks_Sheet1;
+        private System.Windows.Forms.Panel pnlMdSlWP;
+        private System.Windows.Forms.Panel pnlRvwSlWP;
+        private System.Windows.Forms.TabPage ReviewParams;
+        private System.Windows.Forms.RichTextBox txtComment;
+        private System.Windows.Forms.CheckBox chkSetTaskStatus;
+        private System.Windows.Forms.Button btmRemoveAll;
+        private System.Windows.Forms.Button btnRemove;
+        private System.Windows.Forms.Button btnAddAll;
+        private System.Windows.Forms.Button btnAdd;
+        private FarPoint.Win.Spread.FpSpread sprdSelected;
+        private FarPoint.Win.Spread.SheetView sprdSelected_Sheet1;
+        private FarPoint.Win.Spread.FpSpread sprdSelect;
+        private FarPoint.Win.Spread.SheetView sprdSelect_Sheet1;
+        private System.Windows.Forms.CheckBox chkViewAll;
+        private System.Windows.Forms.TextBox txtQAName;
+        private IxdaRix.DMIDateBox ddbQAdt;
+        private System.Windows.Forms.Label lblQAdt;
+        private System.Windows.Forms.TextBox txtReviewerName;
+        private System.Windows.Forms.TextBox txtRevewDesc;
+        private IxdaRix.DMIDateBox ddbEnd;
+        private IxdaRix.DMIDateBox ddbStart;
+        private System.Windows.Forms.Label lblEndDt;
+        private System.Windows.Forms.Label lblAvailable;
+        private System.Windows.Forms.Label lblSelected;
+        private System.Windows.Forms.Label lblReviewDesc;
+        private System.Windows.Forms.Label lblReviewerName;
+        private System.Windows.Forms.Label lblQAname;
+        private System.Windows.Forms.Label lblComment;
+        private System.Windows.Forms.Label lblstartdt;
+        private System.Windows.Forms.TabPage Utilities;
+        private System.Windows.Forms.Label col154sizer;
+        private System.Windows.Forms.Label col210sizer;
+        private System.Windows.Forms.Label col200h20sizer;
+        private System.Windows.Forms.Label col30sizer;
+        private System.Windows.Forms.Label col40sizer;
+        private System.Windows.Forms.Label col70h20sizer;
+        private System.Windows.Forms.Label col222sizer;
+        private System.Windows.Forms.Label col25sizer;
+        private System.Windows.Forms.Label col35sizer;
+        private IxdaRix.DMIDateBox ddbSOLWindow;
+        private System.Windows.Forms.Label lblSolWindow;
+        private System.Windows.Forms.Label lblSysDef;
+        private FarPoint.Win.Spread.FpSpread sprdParams;
+        private FarPoint.Win.Spread.SheetView sprdParams_Sheet1;
+        private System.Windows.Forms.Panel pnlOpt;
+        private System.Windows.Forms.RadioButton rdoPDF;
+        private System.Windows.Forms.RadioButton rdoPrint;
+        private System.Windows.Forms.RadioButton rdoView;
+        private System.Windows.Forms.Label col50h19499sizer;
+        private System.Windows.Forms.Panel pnlBot;
+        private System.Windows.Forms.Button btnCheckAll;
+        private System.Windows.Forms.Label lblRunto;
+        private IxdaRix.DMIDateBox ddbRunTo;
+#endif
 
     }
 }

@@ -175,6 +175,9 @@ namespace InterestNet
 
             sprdSelect.TextTipPolicy = FarPoint.Win.Spread.TextTipPolicy.Fixed;
             sprdSelected.TextTipPolicy = FarPoint.Win.Spread.TextTipPolicy.Fixed;
+            // Besides clearing the other list (SelectionChanged), a selection chooses the modules Add and Remove move.
+            sprdSelect.SelectionChanged += new FarPoint.Win.Spread.SelectionChangedEventHandler(sprdSelect_ModsChosen);
+            sprdSelected.SelectionChanged += new FarPoint.Win.Spread.SelectionChangedEventHandler(sprdSelected_ModsChosen);
 
             // The end date and QA date may be left blank. Other date boxes keep their default
             // setting.

@@ -48,6 +48,22 @@ namespace InterestNetSingleton
 		}
 
 		/// <summary>
+		/// The same object, under the name the Account Analysis panel gives the user (INNUser).
+		/// </summary>
+		public static IntNetAppObj GetInstance()
+		{
+			return _instance;
+		}
+
+		/// <summary>
+		/// No style sheet is kept for dialogs: they take the program's own look.
+		/// </summary>
+		public string GetCss()
+		{
+			return null;
+		}
+
+		/// <summary>
 		/// Created by the static initializer before the first use of Instance. The explicit static
 		/// constructor keeps the type from being marked beforefieldinit, so this runs when the
 		/// class is first touched.

@@ -1,0 +1,116 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DataVdb;
+using FarPoint.Win.Spread;
+using InterestNet;
+using TypedDataSets;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Account Analysis, opened from a module's options on a client file with two modules, as the
+    /// program starts it on the shipped start data (its task and status decodes in SysDataAAS.dat).
+    /// </summary>
+    public class AccountAnalysisTests
+    {
+        static Control Find(Control c, string name) =>
+            c.Name == name ? c : c.Controls.Cast<Control>().Select(k => Find(k, name)).FirstOrDefault(k => k != null);
+
+        /// <summary>The file's module n (the new file's own first, then added) becomes a Form 941 period of the year.</summary>
+        static void SetModule(dsModule ds, int modNo, int year)
+        {
+            DataRow r = ds.Module.FindByModNo(modNo);
+            if (r == null)
+            {
+                r = ds.Module.NewRow();
+                foreach (DataColumn c in ds.Module.Columns)
+                    r[c] = c.DataType == typeof(string) ? (object)"" : Convert.ChangeType(0, c.DataType);
+                r["ModNo"] = modNo;
+                ds.Module.Rows.Add(r);
+            }
+            r["IDNo"] = "12-3456789"; r["TaxType"] = 1; r["TaxYear"] = year; r["TaxMonth"] = 12;
+            r["JurCD"] = 1; r["IntNo"] = 1001; r["ViewSel"] = 1; r["TCList"] = 0; r["ModDesc"] = "Form 941 " + year;
+        }
+
+        [Fact]
+        public void ReviewIsTakenRunAndSavedAndReadsBackOnReopening()
+        {
+            new InterestNetStartTests();
+            string path, shown = "";
+            // Message boxes are answered OK and their captions and texts kept, also while the window closes.
+            using (var answer = new Timer { Interval = 100 })
+            using (var main = InterestNetStartTests.NewMain())
+            {
+                main.Show();
+                path = InterestNetStartTests.NewClientFile("ANALYSIS CLIENT");
+                var mods = new dsModule();
+                var info = new dsGeneral();
+                Assert.Equal(0, vdbDataLayer.LoadVDBtoDS(mods, path, "Module"));
+                Assert.Equal(0, vdbDataLayer.LoadVDBtoDS(info, path, "FileInfo"));
+                SetModule(mods, 1, 2021);
+                SetModule(mods, 2, 2022);
+                DataSet m = mods, g = info;
+                Assert.Equal(0, vdbDataLayer.SaveDataChanges(path, ref m, ref g));
+                main.OpenFile(ref path);
+                answer.Tick += (s, e) =>
+                {
+                    Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                    if (d == null) return;
+                    shown += d.Text + ": " + d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d) + "|";
+                    d.DialogResult = DialogResult.OK;
+                };
+                answer.Start();
+                object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                MethodInfo select = nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                // The module options' Account Analysis link, as a click on it hands it on.
+                Action open = () => typeof(ModuleOptionsCtrl).GetMethod("link_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(main.IC.ModuleOptions, new object[] { Find(main.IC.ModuleOptions, "linkLblAcctAnalysis"), null });
+                Assert.True((bool)select.Invoke(nav, new object[] { "SingleMod" }));
+                open();
+                AccountAnalysisCtrl aa = main.IC.AccountAnalysis;
+                Assert.True(aa != null, shown);
+                Assert.DoesNotContain("Error", shown);
+
+                // A new review lists the set-up tasks; with the description left empty Save gives the program's message.
+                SheetView setUp = ((FpSpread)Find(aa, "sprdStrtTasks")).ActiveSheet;
+                Assert.Equal(new[] { "TA", "Withholding", "Evaluate tax", "Cross-reference research", "Statute of limitations", "Module screen", "Compare netting status" },
+                    Enumerable.Range(0, setUp.RowCount).Select(r => setUp.Cells[r, 3].Text));
+                Find(aa, "txtReviewerName").Text = "Ann Brown";
+                ((Button)Find(aa, "btnSave")).PerformClick();
+                Assert.Contains("Please enter a Review Description.", shown);
+                Assert.Same(aa, main.IC.AccountAnalysis);
+
+                Find(aa, "txtRevewDesc").Text = "Year-end review";
+                ((IxdaRix.DMIDateBox)Find(aa, "ddbStart")).IntDateYYYYMMDD = 20240101;
+                ((Button)Find(aa, "btnAddAll")).PerformClick();
+                Assert.Equal(2, ((FpSpread)Find(aa, "sprdSelected")).ActiveSheet.RowCount);
+                SheetView modTasks = ((FpSpread)Find(aa, "sprdModTasks")).ActiveSheet;
+                Assert.Equal(7, modTasks.RowCount);
+
+                // The tax evaluation (task 110) the set-up grid offers runs on the selected modules, up to its report.
+                shown = "";
+                int evaluate = Enumerable.Range(0, setUp.RowCount).Single(r => Convert.ToInt32(setUp.Cells[r, 0].Value) == 110);
+                typeof(AccountAnalysisCtrl).GetMethod("sprdStrtTasks_CellClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(aa, new object[] { Find(aa, "sprdStrtTasks"), new CellClickEventArgs(null, evaluate, 4, 0, 0, MouseButtons.Left, false, false) });
+                Assert.DoesNotContain("No Modules Selected", shown);
+
+                ((Button)Find(aa, "btnSave")).PerformClick();
+                Assert.Null(main.IC.AccountAnalysis);
+
+                open();
+                aa = main.IC.AccountAnalysis;
+                Assert.Equal("Year-end review", Find(aa, "txtRevewDesc").Text);
+                Assert.Equal("Ann Brown", Find(aa, "txtReviewerName").Text);
+                Assert.Equal(20240101, ((IxdaRix.DMIDateBox)Find(aa, "ddbStart")).IntDateYYYYMMDD);
+                Assert.Equal(2, ((FpSpread)Find(aa, "sprdSelected")).ActiveSheet.RowCount);
+                main.Close();
+            }
+            File.Delete(path);
+        }
+    }
+}
