@@ -1,3 +1,4 @@
+// INNUser, the user the Account Analysis panel (AccountAnalysisCtrl.5.cs) asks for its dialogs' style: the program's app object.
 global using INNUser = InterestNetSingleton.IntNetAppObj;
 using System.Windows.Forms;
 using IxdaRix;
