@@ -92,11 +92,13 @@ namespace Tests
                 SheetView modTasks = ((FpSpread)Find(aa, "sprdModTasks")).ActiveSheet;
                 Assert.Equal(7, modTasks.RowCount);
 
-                // The tax evaluation (task 110) the set-up grid offers runs on the selected modules, up to its report.
+                // The tax evaluation (task 110) the set-up grid offers runs on the selected modules, up to its report, which
+                // the tools always show in the WPF viewer: Mono cannot load it.
                 shown = "";
                 int evaluate = Enumerable.Range(0, setUp.RowCount).Single(r => Convert.ToInt32(setUp.Cells[r, 0].Value) == 110);
-                typeof(AccountAnalysisCtrl).GetMethod("sprdStrtTasks_CellClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(aa, new object[] { Find(aa, "sprdStrtTasks"), new CellClickEventArgs(null, evaluate, 4, 0, 0, MouseButtons.Left, false, false) });
+                Exception viewer = Record.Exception(() => typeof(AccountAnalysisCtrl).GetMethod("sprdStrtTasks_CellClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(aa, new object[] { Find(aa, "sprdStrtTasks"), new CellClickEventArgs(null, evaluate, 4, 0, 0, MouseButtons.Left, false, false) }));
+                Assert.True(viewer == null || viewer.InnerException is TypeLoadException && viewer.InnerException.Message.Contains("PresentationFramework"), viewer?.ToString());
                 Assert.DoesNotContain("No Modules Selected", shown);
 
                 ((Button)Find(aa, "btnSave")).PerformClick();
