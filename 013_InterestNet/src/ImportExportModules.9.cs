@@ -68,9 +68,9 @@ namespace InterestNet
                 }
             }
 
-            // The export is named after _fileName with a .QUAMERA extension; an existing file
+            // The export is named after _fileName with a .DMI extension; an existing file
             // with that name is handled by CreateDMIFileExport.
-            var quameraFilePath = FBD.SelectedPath + "\\" + _fileName + ".QUAMERA";
+            var quameraFilePath = FBD.SelectedPath + "\\" + _fileName + ".DMI";
             // Stored before the export runs so the module removal step can refer to the new file.
             _exportFilePath = quameraFilePath;   //Set this so it can be used in the Remove Export Modules operations
 

@@ -247,7 +247,7 @@ namespace InterestNet
             // Only names whose extension starts with ".DMI" plus one more character are asked for;
             // the exact ".DMI" test below keeps just the data files, since the pattern can also
             // match longer extensions.
-            _files = Directory.GetFiles(searchPath + "\\", "*.DMI?");
+            _files = Directory.GetFiles(searchPath, "*.DMI?");
             if (_files.Count() > 0)
                 {
                 foreach (string fileName in _files)
