@@ -332,8 +332,24 @@ namespace InterestNet
                                             // save can still send the deletions.
                                             _IC.DMIModule.Transcript.FindByModNoTxnNo(ModuleRow.ModNo, txnNo).Delete();
                                         }
-                                        // Merge matches rows by the table's primary key. Rows
-                                        // without a match are added.
+                                        // The file's rows take the open module's number and
+                                        // transaction numbers after its last, and are marked
+                                        // added, as the module import marks its rows, so that
+                                        // the save inserts them.
+                                        int lastTxn = 0;
+                                        foreach (DataRow t in _IC.DMIModule.Transcript.Rows)
+                                        {
+                                            DataRowVersion v = t.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current;
+                                            if ((int)t["ModNo", v] == ModuleRow.ModNo)
+                                                lastTxn = Math.Max(lastTxn, (int)t["TxnNo", v]);
+                                        }
+                                        foreach (TypedDataSets.dsModule.TranscriptRow t in tempTran)
+                                        {
+                                            t.ModNo = ModuleRow.ModNo;
+                                            t.TxnNo = ++lastTxn;
+                                            t.AcceptChanges();
+                                            t.SetAdded();
+                                        }
                                         _IC.DMIModule.Transcript.Merge(tempTran);
                                     }
                                 }
