@@ -1,21 +1,19 @@
 /* Stand-in for DMIGetData.dll (DMIGetData_func2), the master-file import: not the real library.
  *
- * The new data comes, for call code 1, from the master-file text handed over in ret_string_idrs
- * and ret_string_cfol; for any other call code, from the NEW arrays. The text is read line by line
- * (lines end in "\n" or "\r\n"; reading stops at a null byte or a line "END"), words split by
- * blanks:
- *     MOD <tin> <tax type> <period yyyymm>              starts a module
- *     TXN <tran code> <date yyyymmdd> <amount> [comment] adds a transaction to that module
- * other lines are skipped. The new modules are then merged into the current case (CURR arrays):
+ * The new data comes, for call code 1, from the IDRS text IRSGetData gathers from the IRS service
+ * and hands over in ret_string_idrs (read by parse_idrs below; the CFOL text is not read); for any
+ * other call code, from the NEW arrays, which 013 fills from the PDMI file or from transcript
+ * processing (009). The new modules are then merged into the current case (CURR arrays):
  * a new module with the TIN, tax type and period of a current one adds to it those transactions
  * it does not already hold (same code, date and amount), numbered after its last; any other new
  * module is added under the next free module number. Every current row is passed on, and the
  * new rows of the ten other master-file tables follow with their module and transaction numbers
  * moved the same way.
  * The result text holds one section per table, "@|~name.csv\r\n" records "~@|name.csv\r\n",
- * fields tab-separated in the order of the marshalled structs (TINs as 9 digits, T/F flags as
- * "T"/"F"), and comes back as a BSTR through OutFiles. Returns 0, or -11001 when call code 1
- * finds no module in the text. */
+ * fields tab-separated in the order of the marshalled structs (TINs written as the TIN value rows
+ * or the IDRS text write them, else as 9 digits; T/F flags as "T"/"F"), and comes back as a BSTR
+ * through OutFiles. Returns 0, -11001 when call code 1 finds no module in the text, or -20001
+ * when the text does not hold its own lengths. */
 #include "common.h"
 
 typedef struct {
@@ -138,9 +136,42 @@ static const char *tin9(int32_t id)
     return b[k];
 }
 
+/* Digits of a TIN, the first nine, as a number. */
+static int32_t tin_no(const char *s)
+{
+    int32_t v = 0;
+    for (int n = 0; *s && n < 9; s++)
+        if (*s >= '0' && *s <= '9') {
+            v = v * 10 + (*s - '0');
+            n++;
+        }
+    return v;
+}
+
+/* TINs as the suite writes them (the TIN value rows of both sets, the TINs of the master-file
+ * text), found by their number. */
+static char **g_tins;
+static int g_ntins;
+
+static void know_tin(const char *tin)
+{
+    if (!tin[0] || !tin_no(tin))
+        return;
+    g_tins = (char **)realloc(g_tins, (g_ntins + 1) * sizeof *g_tins);
+    g_tins[g_ntins++] = strdup(tin);
+}
+
+static const char *tin_text(int32_t id)
+{
+    for (int i = 0; id && i < g_ntins; i++)
+        if (tin_no(g_tins[i]) == id)
+            return g_tins[i];
+    return tin9(id);
+}
+
 static void put_module(text_t *t, const pmodule *m, int32_t modno)
 {
-    tprintf(t, "%d\t%s\t%d\t%d\t%d\t%d\t%s\t%d\t%.2f\t%s\t%d\t%.2f\t", modno, tin9(m->id_no), m->taxtype,
+    tprintf(t, "%d\t%s\t%d\t%d\t%d\t%d\t%s\t%d\t%.2f\t%s\t%d\t%.2f\t", modno, tin_text(m->id_no), m->taxtype,
             m->taxyear, m->taxmonth, m->mod_status, tf(m->gatt_non), m->gatt_date, m->gatt_amt, tf(m->hot_int),
             m->hot_date, m->hot_amt);
     tprintf(t, "%d\t%d\t%d\t%d\t%d\t%s\t%d\t%d\t%d\t%d\t%d\t%d\t%d\t%d\t%d\t%d\t%s\r\n", m->return_due,
@@ -155,7 +186,7 @@ static void put_tran(text_t *t, const ptr000000 *r, int32_t modno, int32_t trann
             r->code, r->date, r->amount, tf(r->use_incl), r->use_adjdat, r->use_blkdat, r->x_cancel, r->id_num,
             r->tran_type, r->x_recmod, r->x_rectran, field(r->rec_com, sizeof r->rec_com));
     tprintf(t, "%d\t%d\t%d\t%d\t%d\t%s\t%d\t%d\t%d\t%d\t%s\t%s\t%s\t%d\t%s\r\n", r->excl_code, r->carryback,
-            r->cb_year, r->susp_code, r->date_1, tin9(r->xr_taxid), r->xr_year, r->xr_mo, r->xr_typeno,
+            r->cb_year, r->susp_code, r->date_1, tin_text(r->xr_taxid), r->xr_year, r->xr_mo, r->xr_typeno,
             r->statexpdate, field(r->stat_over, 5), field(r->stat_under, 5), field(r->dmiadded, 5), r->datasrce,
             field(r->xr_moddesc, sizeof r->xr_moddesc));
 }
@@ -218,64 +249,107 @@ static void put_others(text_t *t, const char *name, const dataset *s, int mapped
 #undef TRAN
 }
 
-/* Digits of a TIN, the first nine, as a number. */
-static int32_t tin_no(const char *s)
+/* A field of n characters at p, blanks at both ends dropped. */
+static const char *fixed(const char *p, int n, char *out)
 {
-    int32_t v = 0;
-    for (int n = 0; *s && n < 9; s++)
-        if (*s >= '0' && *s <= '9') {
-            v = v * 10 + (*s - '0');
-            n++;
-        }
-    return v;
+    while (n > 0 && *p == ' ')
+        p++, n--;
+    while (n > 0 && p[n - 1] == ' ')
+        n--;
+    memcpy(out, p, (size_t)n);
+    out[n] = 0;
+    return out;
 }
 
-/* Reads one master-file text into the module and transaction lists. */
-static void parse_text(const char *p, pmodule **mods, int *nm, ptr000000 **trs, int *nt)
+static int32_t num(const char *p, int n)
 {
-    char line[512];
-    while (*p) {
-        size_t n = 0;
-        while (p[n] && p[n] != '\n')
-            n++;
-        size_t k = n < sizeof line - 1 ? n : sizeof line - 1;
-        memcpy(line, p, k);
-        line[k] = 0;
-        p += n + (p[n] == '\n');
-        if (k && line[k - 1] == '\r')
-            line[k - 1] = 0;
-        if (!strcmp(line, "END"))
-            break;
-        char tin[64], rest[512] = "";
-        int a, b, c;
-        double amt;
-        if (sscanf(line, "MOD %63s %d %d", tin, &a, &b) == 3) {
-            *mods = (pmodule *)realloc(*mods, (*nm + 2) * sizeof **mods);
-            pmodule *m = &(*mods)[(*nm)++];
-            memset(m, 0, 2 * sizeof *m);
-            m->rec_mod = *nm;
-            m->id_no = tin_no(tin);
-            m->taxtype = a;
-            m->taxyear = b / 100;
-            m->taxmonth = b % 100;
-            m->mod_status = 1;
-            m->viewsel = 1;
-        } else if (*nm && sscanf(line, "TXN %d %d %lf %511[^\n]", &a, &c, &amt, rest) >= 3) {
-            *trs = (ptr000000 *)realloc(*trs, (*nt + 2) * sizeof **trs);
-            ptr000000 *r = &(*trs)[(*nt)++];
-            memset(r, 0, 2 * sizeof *r);
-            r->rec_mod = *nm;
-            r->rec_tran = 1;
-            for (int i = 0; i < *nt - 1; i++)
-                if ((*trs)[i].rec_mod == *nm)
-                    r->rec_tran++;
-            r->code = a;
-            r->date = c;
-            r->amount = amt;
-            r->use_incl = 1;
-            snprintf(r->rec_com, sizeof r->rec_com, "%s", rest);
+    char b[32];
+    return atoi(fixed(p, n < 31 ? n : 31, b));
+}
+
+/* Reads the IDRS text IRSGetData gathers: reply blocks one after another. A block is an
+ * 80-character header (its own length at offset 8 and the block's length, header included, at
+ * 16, four digits each; the response code at 44, two digits) and its records. A record starts
+ * with its length (four digits, counting itself) and its type (four characters):
+ *     0200  entity: TIN (12, as written, e.g. 66-1231231), name (the rest)
+ *     5000  module: TIN (12), MFT (2), tax period yyyymm (6), return due date yyyymmdd (8)
+ *     5200  transaction of the module before it: code (3), date yyyymmdd (8), amount (15),
+ *           cycle (6), DLN (14); cycle and DLN may be blank or left off
+ * Records of other types, and blocks whose response code is not 00, are passed over.
+ * Returns 0, or -20001 when a length does not fit the text. */
+static int parse_idrs(const char *p, pmodule **mods, int *nm, ptr000000 **trs, int *nt, ptinval **tins, int *nti,
+                      ptranval **tvs, int *ntv)
+{
+    size_t len = strlen(p), at = 0;
+    char b[320];
+    while (at + 80 <= len) {
+        const char *blk = p + at;
+        int hdr = num(blk + 8, 4), size = num(blk + 16, 4);
+        if (hdr < 46 || size < hdr || at + (size_t)size > len)
+            return -20001;
+        for (int r = hdr; num(blk + 44, 2) == 0 && blk[44] == '0' && r < size;) {
+            const char *rec = blk + r;
+            int rl = num(rec, 4);
+            if (rl < 8 || r + rl > size)
+                return -20001;
+            char type[5], f[320];
+            fixed(rec + 4, 4, type);
+            memset(f, ' ', sizeof f);
+            memcpy(f, rec + 8, (size_t)(rl - 8 < 300 ? rl - 8 : 300));
+            f[300] = 0;
+            if (!strcmp(type, "0200")) {
+                *tins = (ptinval *)realloc(*tins, (*nti + 2) * sizeof **tins);
+                ptinval *v = &(*tins)[(*nti)++];
+                memset(v, 0, 2 * sizeof *v);
+                v->recno = *nti;
+                fixed(f, 12, v->tin);
+                v->valcd = 6000;
+                snprintf(v->value, sizeof v->value, "%.299s", fixed(f + 12, rl - 8 - 12 > 0 ? rl - 8 - 12 : 0, b));
+            } else if (!strcmp(type, "5000")) {
+                *mods = (pmodule *)realloc(*mods, (*nm + 2) * sizeof **mods);
+                pmodule *m = &(*mods)[(*nm)++];
+                memset(m, 0, 2 * sizeof *m);
+                m->rec_mod = *nm;
+                m->id_no = tin_no(fixed(f, 12, b));
+                m->taxtype = num(f + 12, 2);
+                m->taxyear = num(f + 14, 4);
+                m->taxmonth = num(f + 18, 2);
+                m->return_due = num(f + 20, 8);
+                m->mod_status = 1;
+                m->viewsel = 1;
+                m->juris = 1;
+                m->copyno = 1001;
+                m->datasrce = 1;
+                know_tin(b); /* the module's TIN as the text writes it */
+            } else if (!strcmp(type, "5200") && *nm) {
+                *trs = (ptr000000 *)realloc(*trs, (*nt + 2) * sizeof **trs);
+                ptr000000 *t = &(*trs)[(*nt)++];
+                memset(t, 0, 2 * sizeof *t);
+                t->rec_mod = *nm;
+                t->rec_tran = 1;
+                for (int i = 0; i < *nt - 1; i++)
+                    t->rec_tran += (*trs)[i].rec_mod == *nm;
+                t->code = num(f, 3);
+                t->date = num(f + 3, 8);
+                t->amount = atof(fixed(f + 11, 15, b));
+                t->datasrce = 1;
+                static const int vc[2] = {4000, 4001}, off[2] = {26, 32}, w[2] = {6, 14};
+                for (int k = 0; k < 2; k++)
+                    if (fixed(f + off[k], w[k], b)[0]) {
+                        *tvs = (ptranval *)realloc(*tvs, (*ntv + 2) * sizeof **tvs);
+                        ptranval *v = &(*tvs)[(*ntv)++];
+                        memset(v, 0, 2 * sizeof *v);
+                        v->rec_mod = t->rec_mod;
+                        v->rectran = t->rec_tran;
+                        v->valcd = vc[k];
+                        snprintf(v->value, sizeof v->value, "%.299s", b);
+                    }
+            }
+            r += rl;
         }
+        at += (size_t)size;
     }
+    return 0;
 }
 
 static const char *const TABLES[] = {"module.csv", "tr000000.csv", "modval.csv", "tranval.csv",
@@ -312,20 +386,30 @@ EXPORT int32_t DMIGetData_func2(int32_t tin_cnt, int32_t callcode, const char *r
     static const ptinval notin[1];
     pmodule *tm = NULL;
     ptr000000 *tt = NULL;
-    int ntm = 0, ntt = 0;
+    ptinval *ti = NULL;
+    ptranval *tv = NULL;
+    int ntm = 0, ntt = 0, ntxi = 0, ntxv = 0;
+    g_ntins = 0;
+    g_tins = NULL;
+    for (const ptinval *r = cur.tinval; r->recno || r->tin[0]; r++)
+        know_tin(field(r->tin, sizeof r->tin));
 
     if (callcode == 1) {
-        if (ret_string_idrs)
-            parse_text(ret_string_idrs, &tm, &ntm, &tt, &ntt);
-        if (ret_string_cfol)
-            parse_text(ret_string_cfol, &tm, &ntm, &tt, &ntt);
-        if (!ntm)
-            return -11001;
+        int rc = ret_string_idrs ? parse_idrs(ret_string_idrs, &tm, &ntm, &tt, &ntt, &ti, &ntxi, &tv, &ntxv) : 0;
+        if (rc || !ntm) {
+            for (int i = 0; i < g_ntins; i++)
+                free(g_tins[i]);
+            free(g_tins);
+            free(tm), free(tt), free(ti), free(tv);
+            return rc ? rc : -11001;
+        }
         if (!tt)
             tt = (ptr000000 *)calloc(1, sizeof *tt);
-        dataset txt = {tm, tt, nomv, notv, nost, nono, nomf, noab, noli, nor11, nosr, notin};
+        dataset txt = {tm, tt, nomv, tv ? tv : notv, nost, nono, nomf, noab, noli, nor11, nosr, ti ? ti : notin};
         nw = txt;
     }
+    for (const ptinval *r = nw.tinval; r->recno || r->tin[0]; r++)
+        know_tin(field(r->tin, sizeof r->tin));
 
     int32_t maxmod = 0;
     for (const pmodule *m = cur.mod; m->rec_mod; m++)
@@ -388,8 +472,13 @@ EXPORT int32_t DMIGetData_func2(int32_t tin_cnt, int32_t callcode, const char *r
     }
     free(g_mm);
     free(g_tm);
+    for (int i = 0; i < g_ntins; i++)
+        free(g_tins[i]);
+    free(g_tins);
     free(tm);
     free(tt);
+    free(ti);
+    free(tv);
     to_bstr(&t, OutFiles);
     return 0;
 }
