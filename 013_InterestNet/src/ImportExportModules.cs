@@ -295,6 +295,16 @@ namespace InterestNet
                             {
                                 // When several modules match, only the first is updated.
                                 ModuleRow = (TypedDataSets.dsModule.ModuleRow)dv[0].Row;
+                                // The file's rows take the open module's number and transaction
+                                // numbers after its last, and are added rows, as the module import
+                                // adds its rows, so that the save inserts them.
+                                int lastTxn = 0;
+                                foreach (DataRow t in _IC.DMIModule.Transcript.Rows)
+                                {
+                                    DataRowVersion v = t.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current;
+                                    if ((int)t["ModNo", v] == ModuleRow.ModNo)
+                                        lastTxn = Math.Max(lastTxn, (int)t["TxnNo", v]);
+                                }
                                 {
                                     using (DataView dvv = new DataView(_fileData.module.Transcript))
                                     {
@@ -307,8 +317,11 @@ namespace InterestNet
                                             "Excluded = 0";
                                         foreach (DataRowView rowV in dvv)
                                         {
-                                            TypedDataSets.dsModule.TranscriptRow copyR = (TypedDataSets.dsModule.TranscriptRow)rowV.Row;
-                                            tempTran.ImportRow(copyR);
+                                            TypedDataSets.dsModule.TranscriptRow copyR = tempTran.NewTranscriptRow();
+                                            copyR.ItemArray = rowV.Row.ItemArray;
+                                            copyR.ModNo = ModuleRow.ModNo;
+                                            copyR.TxnNo = ++lastTxn;
+                                            tempTran.AddTranscriptRow(copyR);
                                         }
 
                                     }
@@ -331,24 +344,6 @@ namespace InterestNet
                                             // Delete only marks committed rows as deleted, so the
                                             // save can still send the deletions.
                                             _IC.DMIModule.Transcript.FindByModNoTxnNo(ModuleRow.ModNo, txnNo).Delete();
-                                        }
-                                        // The file's rows take the open module's number and
-                                        // transaction numbers after its last, and are marked
-                                        // added, as the module import marks its rows, so that
-                                        // the save inserts them.
-                                        int lastTxn = 0;
-                                        foreach (DataRow t in _IC.DMIModule.Transcript.Rows)
-                                        {
-                                            DataRowVersion v = t.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current;
-                                            if ((int)t["ModNo", v] == ModuleRow.ModNo)
-                                                lastTxn = Math.Max(lastTxn, (int)t["TxnNo", v]);
-                                        }
-                                        foreach (TypedDataSets.dsModule.TranscriptRow t in tempTran)
-                                        {
-                                            t.ModNo = ModuleRow.ModNo;
-                                            t.TxnNo = ++lastTxn;
-                                            t.AcceptChanges();
-                                            t.SetAdded();
                                         }
                                         _IC.DMIModule.Transcript.Merge(tempTran);
                                     }
