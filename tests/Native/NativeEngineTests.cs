@@ -124,8 +124,15 @@ namespace Tests
             Row(curr.Module, "ModNo", 1, "Idno", "123-45-6789", "taxtype", 30, "taxyear", 2015, "taxmonth", 12, "gatt_non", "F",
                 "hot_int", "F", "viewsel", "T");
             Row(curr.TR000000, "TxnNo", 1, "ModNo", 1, "code", 150, "date", 20160415, "amount", 1000.0, "use_incl", "T");
-            string text = "MOD 123-45-6789 30 201512\r\nTXN 150 20160415 1000.00\r\nTXN 806 20160415 -200.00 withheld\r\n" +
-                          "MOD 98-7654321 1 201603\r\nTXN 150 20160501 55.50\r\nEND\r\n";
+            // IDRS text as IRSGetData gathers it: a reply block a module, each an 80-character header and records.
+            Func<string[], string> block = recs =>
+            {
+                string body = string.Concat(recs.Select(r => (r.Length + 4).ToString("0000") + r));
+                return "DMSDL".PadRight(8) + "0080" + "0000" + (80 + body.Length).ToString("0000") + new string(' ', 24) + "00" + new string(' ', 34) + body;
+            };
+            string text = block(new[] { "5000123-45-6789 3020151220160415", "520015020160415" + "1000.00".PadLeft(15),
+                              "520080620160415" + "-200.00".PadLeft(15) + "201616" + "28221999123453" }) +
+                          block(new[] { "020098-7654321  ACME SUPPLY CO", "500098-7654321  012016030", "520015020160501" + "55.50".PadLeft(15) });
             var d = new DMIGetDataCSharpToC(null);
             IntPtr res = IntPtr.Zero;
 
@@ -146,16 +153,19 @@ namespace Tests
             var outp = new PDMIMasterFileData();
             d.SetTableRowsCsv(outp.Module, "module.csv", result);
             d.SetTableRowsCsv(outp.TR000000, "tr000000.csv", result);
+            d.SetTableRowsCsv(outp.TranVal, "tranval.csv", result);
+            d.SetTableRowsCsv(outp.Tinval, "tinval.csv", result);
 
             Assert.Equal(0, rc);
             // The first module is the case's own; the second is new and takes the next number.
             Assert.Equal(new[] { 1, 2 }, outp.Module.Select(m => m.ModNo).ToArray());
-            Assert.Equal("987654321", outp.Module[1].Idno);
+            Assert.Equal("98-7654321", outp.Module[1].Idno);
             Assert.Equal(2016, outp.Module[1].taxyear);
             // The repeated 150 is dropped, the 806 joins module 1 as transaction 2.
             var tr = outp.TR000000.Select(t => t.ModNo + "/" + t.TxnNo + "/" + t.code + "/" + t.amount).ToArray();
             Assert.Equal(new[] { "1/1/150/1000", "1/2/806/-200", "2/1/150/55.5" }, tr);
-            Assert.Equal("withheld", outp.TR000000[1].comment);
+            Assert.Equal("28221999123453", outp.TranVal.Single(v => v.ModNo == 1 && v.TxnNo == 2 && v.valcd == 4001).sValue);
+            Assert.Equal("ACME SUPPLY CO", outp.Tinval.Single(v => v.Tin == "98-7654321" && v.ValCd == 6000).Value);
         }
     }
 }
