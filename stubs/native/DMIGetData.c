@@ -191,6 +191,17 @@ static void put_tran(text_t *t, const ptr000000 *r, int32_t modno, int32_t trann
             field(r->xr_moddesc, sizeof r->xr_moddesc));
 }
 
+/* A text value of the new set; transcript processing (009) writes its blanks as '^' so that a value
+ * stays one word of its tables' text. */
+static const char *value(const char *s, size_t size, int mapped)
+{
+    char *v = (char *)field(s, size);
+    for (char *c = v; mapped && *c; c++)
+        if (*c == '^')
+            *c = ' ';
+    return v;
+}
+
 /* Rows of the ten other tables; 'mapped' moves module and transaction numbers of the new set. */
 static void put_others(text_t *t, const char *name, const dataset *s, int mapped)
 {
@@ -198,12 +209,12 @@ static void put_others(text_t *t, const char *name, const dataset *s, int mapped
 #define TRAN(m, x) (mapped ? map_tran(m, x) : (x))
     if (!strcmp(name, "modval.csv"))
         for (const pmodval *r = s->modval; r->rec_mod; r++)
-            tprintf(t, "%d\t%d\t%s\r\n", MOD(r->rec_mod), r->valcd, field(r->value, 300));
+            tprintf(t, "%d\t%d\t%s\r\n", MOD(r->rec_mod), r->valcd, value(r->value, 300, mapped));
     if (!strcmp(name, "tranval.csv"))
         for (const ptranval *r = s->tranval; r->rec_mod; r++)
             if (TRAN(r->rec_mod, r->rectran))
                 tprintf(t, "%d\t%d\t%d\t%s\t%s\r\n", MOD(r->rec_mod), TRAN(r->rec_mod, r->rectran), r->valcd,
-                        field(r->value, 300), field(r->origval, 300));
+                        value(r->value, 300, mapped), value(r->origval, 300, mapped));
     if (!strcmp(name, "status.csv"))
         for (const pstatus *r = s->status; r->rec_mod; r++)
             tprintf(t, "%d\t%d\t%d\t%d\t%.2f\t%d\t%d\t%d\t%s\t%s\t%d\r\n", MOD(r->rec_mod), r->statcd, r->statcyc,
@@ -220,7 +231,7 @@ static void put_others(text_t *t, const char *name, const dataset *s, int mapped
         for (const pmfstat *r = s->mfstat; r->rec_mod; r++)
             tprintf(t, "%d\t%d\t%d\t%d\t%.2f\t%s\t%d\t%s\t%d\t%d\t%s\r\n", MOD(r->rec_mod), r->mfstcd, r->mfstcyc,
                     r->mfstdt, r->mfstamt, field(r->mfstind, 6), r->mfselcd, field(r->mfstacd, 6), r->mfextdt,
-                    r->counter, field(r->mfother, 35));
+                    r->counter, value(r->mfother, 35, mapped));
     if (!strcmp(name, "abstract.csv"))
         for (const pabstract *r = s->abstract; r->rec_mod; r++)
             if (TRAN(r->rec_mod, r->rectran))
@@ -243,7 +254,7 @@ static void put_others(text_t *t, const char *name, const dataset *s, int mapped
                         field(r->statecd, 6), r->cramt, field(r->prseccd, 5), r->counter);
     if (!strcmp(name, "tinval.csv"))
         for (const ptinval *r = s->tinval; r->recno || r->tin[0]; r++)
-            tprintf(t, "%d\t%s\t%d\t%s\t%d\r\n", r->recno, field(r->tin, 25), r->valcd, field(r->value, 300),
+            tprintf(t, "%d\t%s\t%d\t%s\t%d\r\n", r->recno, field(r->tin, 25), r->valcd, value(r->value, 300, mapped),
                     r->year);
 #undef MOD
 #undef TRAN
