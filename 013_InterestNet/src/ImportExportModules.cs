@@ -295,6 +295,16 @@ namespace InterestNet
                             {
                                 // When several modules match, only the first is updated.
                                 ModuleRow = (TypedDataSets.dsModule.ModuleRow)dv[0].Row;
+                                // The file's rows take the open module's number and transaction
+                                // numbers after its last, and are added rows, as the module import
+                                // adds its rows, so that the save inserts them.
+                                int lastTxn = 0;
+                                foreach (DataRow t in _IC.DMIModule.Transcript.Rows)
+                                {
+                                    DataRowVersion v = t.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current;
+                                    if ((int)t["ModNo", v] == ModuleRow.ModNo)
+                                        lastTxn = Math.Max(lastTxn, (int)t["TxnNo", v]);
+                                }
                                 {
                                     using (DataView dvv = new DataView(_fileData.module.Transcript))
                                     {
@@ -307,8 +317,11 @@ namespace InterestNet
                                             "Excluded = 0";
                                         foreach (DataRowView rowV in dvv)
                                         {
-                                            TypedDataSets.dsModule.TranscriptRow copyR = (TypedDataSets.dsModule.TranscriptRow)rowV.Row;
-                                            tempTran.ImportRow(copyR);
+                                            TypedDataSets.dsModule.TranscriptRow copyR = tempTran.NewTranscriptRow();
+                                            copyR.ItemArray = rowV.Row.ItemArray;
+                                            copyR.ModNo = ModuleRow.ModNo;
+                                            copyR.TxnNo = ++lastTxn;
+                                            tempTran.AddTranscriptRow(copyR);
                                         }
 
                                     }
@@ -332,8 +345,6 @@ namespace InterestNet
                                             // save can still send the deletions.
                                             _IC.DMIModule.Transcript.FindByModNoTxnNo(ModuleRow.ModNo, txnNo).Delete();
                                         }
-                                        // Merge matches rows by the table's primary key. Rows
-                                        // without a match are added.
                                         _IC.DMIModule.Transcript.Merge(tempTran);
                                     }
                                 }
