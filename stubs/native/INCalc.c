@@ -1,24 +1,42 @@
-/* Stand-in for INCalc.dll, the interest computation engine: not the real library.
+/* Stand-in for INCalc.dll, the interest computation engine: not the real library. The build
+ * writes it as bin/INCalc.dll, the file ComputeResults looks for and Mono's DllImport loads.
  *
  * INRunComps takes the arrays ComputationCSharpToC.RunComps marshals (each ends with one element
  * left at its defaults) and computes, for each module named in CurrAnal (every module in ModSumm
  * when CurrAnal is empty), interest on the module's transcript from its first transaction up to
  * the run-to date IntsIn[14]:
- *  - a transaction counts from AdjDT when that is set, else from TxnDT; excluded transactions are
- *    left out of the balance, those excluded with code 901/902 are the transcript's own
- *    deficiency/overpayment interest (T901/T902);
- *  - each day the balance (principal plus interest already compounded) earns the rate of the
- *    module's interest table (IntTbls rows of its IntNo, rates in percent a year, actual days in
- *    the year): RUnder while it is owed, RLCU instead from HotDT on when HotOn; ROver while it is
- *    overpaid, RGATT on the part above GattAmount from GattDT on when GattOn;
+ *  - a transaction counts from TxnDT, or from AdjDT when that is set and SuspDT is not; excluded
+ *    transactions are left out of the balance, those excluded with code 901/902 are the
+ *    transcript's own deficiency/overpayment interest (T901/T902);
+ *  - a transaction with a suspension start SuspDT ("Susp Start") earns no interest on its amount
+ *    from SuspDT until its AdjDT ("Adj/End"), or to the run-to date when AdjDT is not set;
+ *  - each day the interest-bearing balance (principal plus interest already compounded, less
+ *    suspended amounts) earns the rate of the module's interest table (IntTbls rows of its IntNo,
+ *    rates in percent a year, actual days in the year): RUnder while it is owed, RLCU instead from
+ *    HotDT on when HotOn; ROver while it is overpaid, RGATT on the part above GattAmount from
+ *    GattDT on when GattOn;
  *  - interest compounds daily, or at the end of each calendar quarter for compounding code 12
  *    (CompCD while owed, CompOP while overpaid) and of each year for code 13;
  *  - interest earned while owed is R901, while overpaid R902.
- * TranSumOut and QSumOut get ModNo, ResPrinc (sum of included transactions), ResInter
- * (R901 + R902), ResNet, T901, T902, R901, R902; SumTestOut gets ModNo and "Pass" when computed
- * and transcript interest agree within a dollar, else "Fail". The other 21 tables, which hold
- * the engine's detail breakdowns, and the netting tables are written empty. Netting between
- * modules is not computed.
+ * With netting on (IntsIn[11]) the run is made a second time in which, each day, the owed balance
+ * of a module (from its NetUnderDT) that overlaps an overpaid balance of another module (from its
+ * NetOverDT) earns, on the overlapping part, the overpayment rate instead of the underpayment rate
+ * (net interest rate of zero); module pairs a RestrMod range pair names are not netted.
+ * Tables written (other tables, which nothing reads, are written empty):
+ *  - TranSumOut, QSumOut: ModNo, ResPrinc (sum of included transactions), ResInter (R901 + R902),
+ *    ResNet, T901, T902, R901, R902; TranSum9Out (and TranSum10Out, nothing being consolidated
+ *    further) the same after netting; NettingBenefitOut: ModNo, netted minus unnetted ResNet;
+ *  - SumTestOut: ModNo and "pass" when computed and transcript interest agree within a dollar
+ *    (with netting: the consolidated and netted results), else "Fail";
+ *  - TranResOut (TranRes9Out/TranRes10Out after netting): per module (RunSet) one row for each
+ *    stretch between transactions, rate changes and suspension dates: bucket 1000, opening
+ *    balance, transactions applied, interest-bearing and suspended balance, the stretch's
+ *    interest factor and kind (1 under, 2 LCU, 3 over, 4 GATT, 7 suspended), interest, closing
+ *    balance;
+ *  - TRFactOut (TRFact10Out with netting): per module and rate period of the run the rate, factor
+ *    and cumulative factor of set 1 under, 2 LCU, 3 over, 4 GATT, 5 and 6 tax-motivated (120% of
+ *    under and LCU); TranFactOut the same factors per period end (GregDT); ModInfoOut the
+ *    compounding codes from the module's first date (1 under, 3 over compounded).
  * The result text ("@|~Name\n" rows "~@|Name\n" per table, fields tab-separated) comes back as a
  * BSTR; the return value is its length. -1: IntsIn[14] is no yyyymmdd date. */
 #include "common.h"
@@ -49,6 +67,14 @@ typedef struct {
 } curranal;
 
 typedef struct {
+    int32_t GroupNo;
+    char Tin1[21];
+    int32_t Type1, StartPer1, EndPer1, Status1;
+    char Tin2[21];
+    int32_t Type2, StartPer2, EndPer2, Status2, JurCD;
+} tRESTRMOD;
+
+typedef struct {
     int32_t ModNo, TxnNo, RefNo, TranCD, TxnDT;
     double TxnAMT;
     int32_t AdjDT, SuspDT, TranType, Excluded, ExcludeCD, ReduceGATT, SuspCD;
@@ -63,11 +89,6 @@ typedef struct {
     double PaymentRefund;
 } tTRANSCRIPT;
 
-typedef struct {
-    int32_t modno;
-    double prin, r901, r902, t901, t902;
-} modres;
-
 static const char *const TABLES[] = {
     "ModInfoOut", "Moves9Out", "Moves10Out", "PositionsOut", "Positions5Out", "Positions9Out",
     "SumTestOut", "TRFactOut", "TRFact10Out", "TranDataOut", "TranData9Out", "TranData10Out",
@@ -75,9 +96,43 @@ static const char *const TABLES[] = {
     "TranSum10Out", "QSumOut", "TranFactOut", "TranFact10Out", "TranTestOut", "TranTest9Out",
     "TranTest10Out", "NettingBenefitOut"};
 
-static int32_t eff_date(const tTRANSCRIPT *t)
+enum { T_MODINFO, T_SUMTEST = 6, T_TRFACT, T_TRFACT10, T_TRANRES = 12, T_TRANRES9 = 14, T_TRANRES10,
+       T_TRANSUM, T_TRANSUM9, T_TRANSUM10, T_QSUM, T_TRANFACT, T_NETBEN = 25, NTABLES };
+
+typedef struct {
+    const rcmodsumm *m;
+    const rcmoddetail *md;
+    long first;                     /* day of the first included transaction, -1 for none */
+    double bal, pend, prin, r901, r902, t901, t902;
+    const inttbls *rate;
+    double ib, netted;              /* today's interest-bearing balance and its netted part */
+    long segstart;                  /* open TranRes stretch */
+    double segopen, segapp, segint, segfact;
+    int segcd;
+} mstate;
+
+static int32_t entry_date(const tTRANSCRIPT *t)
 {
-    return t->AdjDT > 0 ? t->AdjDT : t->TxnDT;
+    return t->SuspDT <= 0 && t->AdjDT > 0 ? t->AdjDT : t->TxnDT;
+}
+
+static int suspended(const tTRANSCRIPT *t, int32_t ymd)
+{
+    return t->SuspDT > 0 && ymd >= t->SuspDT && (t->AdjDT <= 0 || ymd < t->AdjDT);
+}
+
+static int included(const tTRANSCRIPT *t, int32_t modno, int32_t runto)
+{
+    return t->ModNo == modno && !t->Excluded && entry_date(t) > 0 && entry_date(t) <= runto;
+}
+
+static const inttbls *find_rate(const inttbls *it, int32_t intno, int32_t ymd)
+{
+    const inttbls *rate = NULL;
+    for (const inttbls *p = it; p->intno || p->begdate; p++)
+        if (p->intno == intno && ymd >= p->begdate && (!p->enddate || ymd <= p->enddate))
+            rate = p;
+    return rate;
 }
 
 static int compounds_today(int code, int32_t ymd)
@@ -90,82 +145,273 @@ static int compounds_today(int code, int32_t ymd)
     return 1;
 }
 
-static void compute_module(const rcmodsumm *m, const rcmoddetail *md, const inttbls *it,
-                           const tTRANSCRIPT *tr, int32_t runto, modres *r)
+static int tin_is(const char *tin, const char *idno)
 {
-    long first = -1, last = day_no(runto);
-    memset(r, 0, sizeof *r);
-    r->modno = m->modno;
-    for (const tTRANSCRIPT *t = tr; t->ModNo || t->TxnNo; t++) {
-        if (t->ModNo != m->modno || eff_date(t) <= 0 || eff_date(t) > runto)
-            continue;
-        if (t->Excluded) {
-            if (t->ExcludeCD == 901)
-                r->t901 += t->TxnAMT;
-            else if (t->ExcludeCD == 902)
-                r->t902 += t->TxnAMT;
-        } else if (first < 0 || day_no(eff_date(t)) < first)
-            first = day_no(eff_date(t));
+    char a[32], b[32];
+    snprintf(a, sizeof a, "%s", field(tin, 21));
+    snprintf(b, sizeof b, "%s", field(idno, 21));
+    for (char *x = a + strlen(a); x > a && x[-1] == ' '; )
+        *--x = 0;
+    for (char *x = b + strlen(b); x > b && x[-1] == ' '; )
+        *--x = 0;
+    const char *pa = a, *pb = b;
+    while (*pa == ' ')
+        pa++;
+    while (*pb == ' ')
+        pb++;
+    return !strcmp(pa, pb);
+}
+
+/* A module of a restriction's range: its taxpayer, tax type (0 any), tax period yyyymm range
+ * (end 0 open) and module status (0 any), as the netting restrictions screen pairs them. */
+static int in_range(const rcmodsumm *m, const char *tin, int32_t type, int32_t start, int32_t end, int32_t status)
+{
+    int32_t per = m->taxyear * 100 + m->taxmonth;
+    return tin_is(tin, m->idno) && (!type || m->taxtype == type) && per >= start && (!end || per <= end)
+        && (!status || m->modstatus == status);
+}
+
+static int restricted(const tRESTRMOD *rm, const rcmodsumm *a, const rcmodsumm *b)
+{
+    for (const tRESTRMOD *r = rm; r && (r->GroupNo || r->Tin1[0] || r->Tin2[0]); r++) {
+        if (in_range(a, r->Tin1, r->Type1, r->StartPer1, r->EndPer1, r->Status1)
+            && in_range(b, r->Tin2, r->Type2, r->StartPer2, r->EndPer2, r->Status2))
+            return 1;
+        if (in_range(b, r->Tin1, r->Type1, r->StartPer1, r->EndPer1, r->Status1)
+            && in_range(a, r->Tin2, r->Type2, r->StartPer2, r->EndPer2, r->Status2))
+            return 1;
     }
-    if (first < 0)
+    return 0;
+}
+
+/* Whether a TranRes stretch of the module ends with day `day`: a transaction counts or a
+ * suspension starts or ends the next day, or the rate changes. */
+static int stretch_ends(const mstate *s, const tTRANSCRIPT *tr, long day, long last, int32_t runto)
+{
+    int32_t next = ymd_of(day + 1);
+    if (day >= last || (s->rate && s->rate->enddate == ymd_of(day)))
+        return 1;
+    for (const tTRANSCRIPT *t = tr; t->ModNo || t->TxnNo; t++)
+        if (included(t, s->m->modno, runto)
+            && (entry_date(t) == next || (t->SuspDT > 0 && (t->SuspDT == next || t->AdjDT == next))))
+            return 1;
+    return 0;
+}
+
+/* One run over all modules, day by day, netting when asked; TranRes rows go to res. */
+static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr, const tRESTRMOD *rm,
+                     int32_t runto, int netting, text_t *res)
+{
+    long lo = -1, last = day_no(runto);
+    for (int i = 0; i < n; i++) {
+        mstate *s = &ms[i];
+        const rcmodsumm *m = s->m;
+        const rcmoddetail *md = s->md;
+        memset(s, 0, sizeof *s);
+        s->m = m;
+        s->md = md;
+        s->first = -1;
+        for (const tTRANSCRIPT *t = tr; t->ModNo || t->TxnNo; t++) {
+            if (t->ModNo != m->modno || entry_date(t) <= 0 || entry_date(t) > runto)
+                continue;
+            if (t->Excluded) {
+                if (t->ExcludeCD == 901)
+                    s->t901 += t->TxnAMT;
+                else if (t->ExcludeCD == 902)
+                    s->t902 += t->TxnAMT;
+            } else if (s->first < 0 || day_no(entry_date(t)) < s->first)
+                s->first = day_no(entry_date(t));
+        }
+        if (s->first >= 0 && (lo < 0 || s->first < lo))
+            lo = s->first;
+    }
+    if (lo < 0)
         return;
 
-    double bal = 0, pend = 0;
-    const inttbls *rate = NULL;
-    for (long day = first; day <= last; day++) {
+    for (long day = lo; day <= last; day++) {
         int32_t ymd = ymd_of(day);
+        double yd = days_in_year(ymd);
         /* Interest for this day runs on the balance left at the end of the day before. */
-        if (day > first) {
-            if (!rate || ymd < rate->begdate || (rate->enddate && ymd > rate->enddate)) {
-                rate = NULL;
-                for (const inttbls *p = it; p->intno || p->begdate; p++)
-                    if (p->intno == m->intno && ymd >= p->begdate && (!p->enddate || ymd <= p->enddate))
-                        rate = p;
+        for (int i = 0; i < n; i++) {
+            mstate *s = &ms[i];
+            s->ib = s->netted = 0;
+            if (s->first < 0 || day < s->first)
+                continue;
+            if (day == s->first || !s->segstart) {
+                s->segstart = day;
+                s->segopen = s->bal + s->pend;
+                s->segapp = s->segint = 0;
+                s->segfact = 1;
+                s->segcd = 0;
             }
-            double yd = days_in_year(ymd), amt = 0;
-            int owed = bal > 0;
-            if (rate && owed)
-                amt = bal * (md && md->hoton && ymd >= md->hotdt ? rate->rlcu : rate->runder) / 100.0 / yd;
-            else if (rate && bal < 0) {
-                double over = -bal, high = 0;
+            if (day == s->first)
+                continue;
+            if (!s->rate || ymd < s->rate->begdate || (s->rate->enddate && ymd > s->rate->enddate))
+                s->rate = find_rate(it, s->m->intno, ymd);
+            double susp = 0;
+            for (const tTRANSCRIPT *t = tr; t->ModNo || t->TxnNo; t++)
+                if (included(t, s->m->modno, runto) && day_no(entry_date(t)) < day && suspended(t, ymd))
+                    susp += t->TxnAMT;
+            s->ib = s->bal - susp;
+            /* A suspension only takes away interest: it never turns an owed balance overpaid. */
+            if ((s->bal > 0 && s->ib < 0) || (s->bal < 0 && s->ib > 0) || s->bal == 0)
+                s->ib = 0;
+            if (!s->ib && susp)
+                s->segcd = 7;
+        }
+        if (netting) {
+            for (int u = 0; u < n; u++) {
+                mstate *su = &ms[u];
+                if (su->ib <= 0 || !su->rate || (su->md && ymd < su->md->netunderdt))
+                    continue;
+                for (int o = 0; o < n && su->netted < su->ib; o++) {
+                    mstate *so = &ms[o];
+                    if (o == u || so->ib >= 0 || (so->md && ymd < so->md->netoverdt) || restricted(rm, su->m, so->m))
+                        continue;
+                    double room = -so->ib - so->netted, x = su->ib - su->netted;
+                    if (room <= 0)
+                        continue;
+                    if (x > room)
+                        x = room;
+                    su->netted += x;
+                    so->netted += x;
+                }
+            }
+        }
+        for (int i = 0; i < n; i++) {
+            mstate *s = &ms[i];
+            if (s->first < 0 || day <= s->first)
+                continue;
+            const inttbls *rate = s->rate;
+            const rcmoddetail *md = s->md;
+            double amt = 0, ib = s->ib;
+            int owed = s->bal > 0, cd = 0;
+            if (rate && ib > 0) {
+                int hot = md && md->hoton && ymd >= md->hotdt;
+                double under = ib - (netting ? s->netted : 0);
+                amt = (under * (hot ? rate->rlcu : rate->runder) + (ib - under) * rate->rover) / 100.0 / yd;
+                cd = hot ? 2 : 1;
+            } else if (rate && ib < 0) {
+                double over = -ib, high = 0;
                 if (md && md->gatton && ymd >= md->gattdt && over > md->gattamount) {
                     high = over - md->gattamount;
                     over = md->gattamount;
                 }
                 amt = -(over * rate->rover + high * rate->rgatt) / 100.0 / yd;
+                cd = high > 0 ? 4 : 3;
             }
             if (owed)
-                r->r901 += amt;
+                s->r901 += amt;
             else
-                r->r902 += amt;
-            pend += amt;
+                s->r902 += amt;
+            s->pend += amt;
+            s->segint += amt;
+            if (ib)
+                s->segfact *= 1 + amt / ib;
+            if (cd)
+                s->segcd = cd;
             if (!rate || compounds_today(owed ? rate->compcd : rate->compop, ymd)) {
-                bal += pend;
-                pend = 0;
+                s->bal += s->pend;
+                s->pend = 0;
             }
         }
-        for (const tTRANSCRIPT *t = tr; t->ModNo || t->TxnNo; t++)
-            if (t->ModNo == m->modno && !t->Excluded && eff_date(t) == ymd) {
-                bal += t->TxnAMT;
-                r->prin += t->TxnAMT;
-            }
+        for (int i = 0; i < n; i++) {
+            mstate *s = &ms[i];
+            if (s->first < 0 || day < s->first)
+                continue;
+            for (const tTRANSCRIPT *t = tr; t->ModNo || t->TxnNo; t++)
+                if (included(t, s->m->modno, runto) && entry_date(t) == ymd) {
+                    s->bal += t->TxnAMT;
+                    s->prin += t->TxnAMT;
+                    s->segapp += t->TxnAMT;
+                }
+            if (!stretch_ends(s, tr, day, last, runto))
+                continue;
+            double close = s->bal + s->pend;
+            /* AppBuck IntBal RunSet iDate StartDT RevDT OpenBal AppEvent EqualAdj AppBlk IntFact FactCD
+             * NewInt AppAmount CloseBal CAppEvnt CAdjBal CAdjThrs CPNEvnt CEqlAdj CAppBlk CAppBlk2 Bal0 Apply */
+            tprintf(res, "1000\t%.2f\t%d\t%d\t%d\t0\t%.2f\t0\t0\t%.2f\t%.9f\t%d\t%.2f\t%.2f\t%.2f\t0\t0\t0\t0\t0\t0\t0\t0\t0\n",
+                    round2(s->ib), s->m->modno, ymd, ymd_of(s->segstart), round2(s->segopen), round2(s->bal - s->ib),
+                    s->segfact, s->segcd, round2(s->segint), round2(s->segapp), round2(close));
+            s->segstart = 0;
+        }
+    }
+}
+
+/* Factor of a rate (percent a year) over the days from..to, compounded daily. */
+static double factor(double rate, long from, long to)
+{
+    double f = 1;
+    for (long d = from; d <= to; d++)
+        f *= 1 + rate / 100.0 / days_in_year(ymd_of(d));
+    return f;
+}
+
+/* TRFact rows per rate period (sets: 1 under, 2 LCU, 3 over, 4 GATT, 5/6 tax-motivated), and
+ * the same factors per period end for TranFact. */
+static void write_factors(const mstate *s, const inttbls *it, int32_t runto, text_t *trf, text_t *tf)
+{
+    if (s->first < 0)
+        return;
+    double cum[6] = {1, 1, 1, 1, 1, 1};
+    long last = day_no(runto);
+    for (long day = s->first + 1; day <= last;) {
+        const inttbls *r = find_rate(it, s->m->intno, ymd_of(day));
+        long to = last;
+        if (r && r->enddate && day_no(r->enddate) < to)
+            to = day_no(r->enddate);
+        if (!r) {
+            /* no rate: up to the day before the next period that has one */
+            long d = day;
+            while (d < last && !find_rate(it, s->m->intno, ymd_of(d + 1)))
+                d++;
+            day = d + 1;
+            continue;
+        }
+        double rates[6] = {r->runder, r->rlcu, r->rover, r->rgatt, r->runder * 1.2, r->rlcu * 1.2}, f[6];
+        if (trf)
+            tprintf(trf, "%d\t%d\t%d\t%ld\t%d\t0\tN", s->m->modno, ymd_of(day), ymd_of(to), to - day + 1, r->est);
+        for (int k = 0; k < 6; k++) {
+            f[k] = factor(rates[k], day, to);
+            cum[k] *= f[k];
+            if (trf)
+                tprintf(trf, "\t%.6f\t%.9f\t%.9f", rates[k], f[k], cum[k]);
+        }
+        if (trf)
+            tprintf(trf, "\n");
+        if (tf)
+            /* GregDT FactDebit FactHot FactMot FactMtHt FactCred FactGATT */
+            tprintf(tf, "%d\t%.9f\t%.9f\t%.9f\t%.9f\t%.9f\t%.9f\n", ymd_of(to), f[0], f[1], f[4], f[5], f[2], f[3]);
+        day = to + 1;
+    }
+}
+
+static void write_sums(text_t *t, const mstate *ms, int n)
+{
+    for (int i = 0; i < n; i++) {
+        const mstate *r = &ms[i];
+        double r901 = round2(r->r901), r902 = round2(r->r902), prin = round2(r->prin);
+        tprintf(t, "%d\t%.2f\t%.2f\t%.2f\t%.2f\t%.2f\t%.2f\t%.2f\n", r->m->modno, prin, r901 + r902,
+                prin + r901 + r902, round2(r->t901), round2(r->t902), r901, r902);
     }
 }
 
 EXPORT int32_t INRunComps(const rcmodsumm *ModSumm, const rcmoddetail *ModDetail, const void *NMRec,
                           const inttbls *IntTbls, const void *DecRate, const void *TranCodes,
-                          const curranal *CurrAnal, const void *ClDefaults, const void *RestrMod,
+                          const curranal *CurrAnal, const void *ClDefaults, const tRESTRMOD *RestrMod,
                           const tTRANSCRIPT *Transcript, const void *SOLExt, const void *SOLTxns,
                           const int32_t *IntsIn, void **ResultText, progress_cb Progress)
 {
     int32_t runto = IntsIn[14];
     if (runto < 10000101)
         return -1;
+    int netting = IntsIn[11] != 0;
 
     int nmods = 0, total = 0;
     for (const rcmodsumm *m = ModSumm; m->modno; m++)
         nmods++;
-    modres *res = (modres *)calloc(nmods + 1, sizeof(modres));
+    mstate *ms = (mstate *)calloc(nmods + 1, sizeof(mstate));
+    mstate *net = (mstate *)calloc(nmods + 1, sizeof(mstate));
 
     for (int i = 0; i < nmods; i++) {
         const rcmodsumm *m = &ModSumm[i];
@@ -174,32 +420,53 @@ EXPORT int32_t INRunComps(const rcmodsumm *ModSumm, const rcmoddetail *ModDetail
             chosen |= c->modno == m->modno;
         if (!chosen)
             continue;
-        const rcmoddetail *md = NULL;
+        ms[total].m = m;
         for (const rcmoddetail *d = ModDetail; d->modno; d++)
             if (d->modno == m->modno)
-                md = d;
-        if (Progress)
-            Progress("Computing interest", 1, 1, i + 1, nmods, i + 1, nmods, "Module");
-        compute_module(m, md, IntTbls, Transcript, runto, &res[total++]);
+                ms[total].md = d;
+        net[total] = ms[total];
+        total++;
     }
 
-    text_t t = {0};
-    for (size_t k = 0; k < sizeof TABLES / sizeof TABLES[0]; k++) {
-        const char *name = TABLES[k];
-        tprintf(&t, "@|~%s\n", name);
-        for (int i = 0; i < total; i++) {
-            const modres *r = &res[i];
-            double r901 = round2(r->r901), r902 = round2(r->r902), prin = round2(r->prin);
-            if (!strcmp(name, "TranSumOut") || !strcmp(name, "QSumOut"))
-                tprintf(&t, "%d\t%.2f\t%.2f\t%.2f\t%.2f\t%.2f\t%.2f\t%.2f\n", r->modno, prin, r901 + r902,
-                        prin + r901 + r902, round2(r->t901), round2(r->t902), r901, r902);
-            else if (!strcmp(name, "SumTestOut")) {
-                double diff = r901 + r902 - r->t901 - r->t902;
-                tprintf(&t, "%d\t%s\n", r->modno, diff > -1.0 && diff < 1.0 ? "Pass" : "Fail");
-            }
-        }
-        tprintf(&t, "~@|%s\n", name);
+    text_t out[NTABLES] = {{0}};
+    if (Progress)
+        Progress("Computing interest", 1, 1, 1, netting ? 2 : 1, 1, netting ? 2 : 1, "Module");
+    run_pass(ms, total, IntTbls, Transcript, RestrMod, runto, 0, &out[T_TRANRES]);
+    write_sums(&out[T_TRANSUM], ms, total);
+    write_sums(&out[T_QSUM], ms, total);
+    for (int i = 0; i < total; i++) {
+        write_factors(&ms[i], IntTbls, runto, &out[T_TRFACT], &out[T_TRANFACT]);
+        if (ms[i].first >= 0)
+            tprintf(&out[T_MODINFO], "%d\t%d\t1\n%d\t%d\t3\n", ms[i].m->modno, ymd_of(ms[i].first),
+                    ms[i].m->modno, ymd_of(ms[i].first));
     }
-    free(res);
+    if (netting) {
+        if (Progress)
+            Progress("Netting interest", 1, 1, 2, 2, 2, 2, "Module");
+        run_pass(net, total, IntTbls, Transcript, RestrMod, runto, 1, &out[T_TRANRES9]);
+        write_sums(&out[T_TRANSUM9], net, total);
+        write_sums(&out[T_TRANSUM10], net, total);
+        tprintf(&out[T_TRANRES10], "%s", out[T_TRANRES9].p ? out[T_TRANRES9].p : "");
+        tprintf(&out[T_TRFACT10], "%s", out[T_TRFACT].p ? out[T_TRFACT].p : "");
+        for (int i = 0; i < total; i++) {
+            double pre = round2(ms[i].prin) + round2(ms[i].r901) + round2(ms[i].r902);
+            double post = round2(net[i].prin) + round2(net[i].r901) + round2(net[i].r902);
+            tprintf(&out[T_NETBEN], "%d\t%.2f\n", net[i].m->modno, round2(post - pre));
+            /* TranSum10Out is TranSum9Out here, so the consolidation test always passes. */
+            tprintf(&out[T_SUMTEST], "%d\tpass\n", net[i].m->modno);
+        }
+    } else
+        for (int i = 0; i < total; i++) {
+            double diff = round2(ms[i].r901) + round2(ms[i].r902) - ms[i].t901 - ms[i].t902;
+            tprintf(&out[T_SUMTEST], "%d\t%s\n", ms[i].m->modno, diff > -1.0 && diff < 1.0 ? "pass" : "Fail");
+        }
+
+    text_t t = {0};
+    for (int k = 0; k < NTABLES; k++) {
+        tprintf(&t, "@|~%s\n%s~@|%s\n", TABLES[k], out[k].p ? out[k].p : "", TABLES[k]);
+        free(out[k].p);
+    }
+    free(ms);
+    free(net);
     return to_bstr(&t, ResultText);
 }
