@@ -305,6 +305,10 @@ namespace InterestNet
         /// </summary>
         private void MultiModuleLoad()
         {
+            // The module lists read the results of the last run as the single module screen keeps
+            // them: empty until a run or the saved results fill them.
+            _IC.RunCompsOut = new RunCompsOut();
+            _IC.RunCompsPrimaryOut = new RunCompsPrimaryOut();
             using (ControlDataUtils cd = new ControlDataUtils(_IC, ControlGroup.MultiModule))
             {
                 cd.LoadMultiModuleParent(_IC.MultiModuleProcessing);

@@ -33,6 +33,9 @@
  *    balance, transactions applied, interest-bearing and suspended balance, the stretch's
  *    interest factor and kind (1 under, 2 LCU, 3 over, 4 GATT, 7 suspended), interest, closing
  *    balance;
+ *  - TranTestOut (TranTest9Out/TranTest10Out): each transaction counted, on the date it counts
+ *    from; TranDataOut (TranData9Out/TranData10Out): the suspended balance at the end of each
+ *    stretch that has one (code 30 owed, 31 overpaid);
  *  - TRFactOut (TRFact10Out with netting): per module and rate period of the run the rate, factor
  *    and cumulative factor of set 1 under, 2 LCU, 3 over, 4 GATT, 5 and 6 tax-motivated (120% of
  *    under and LCU); TranFactOut the same factors per period end (GregDT); ModInfoOut the
@@ -96,8 +99,9 @@ static const char *const TABLES[] = {
     "TranSum10Out", "QSumOut", "TranFactOut", "TranFact10Out", "TranTestOut", "TranTest9Out",
     "TranTest10Out", "NettingBenefitOut"};
 
-enum { T_MODINFO, T_SUMTEST = 6, T_TRFACT, T_TRFACT10, T_TRANRES = 12, T_TRANRES9 = 14, T_TRANRES10,
-       T_TRANSUM, T_TRANSUM9, T_TRANSUM10, T_QSUM, T_TRANFACT, T_NETBEN = 25, NTABLES };
+enum { T_MODINFO, T_SUMTEST = 6, T_TRFACT, T_TRFACT10, T_TRANDATA, T_TRANDATA9, T_TRANDATA10, T_TRANRES,
+       T_TRANRES9 = 14, T_TRANRES10, T_TRANSUM, T_TRANSUM9, T_TRANSUM10, T_QSUM, T_TRANFACT, T_TRANTEST = 22,
+       T_TRANTEST9, T_TRANTEST10, T_NETBEN, NTABLES };
 
 typedef struct {
     const rcmodsumm *m;
@@ -198,9 +202,10 @@ static int stretch_ends(const mstate *s, const tTRANSCRIPT *tr, long day, long l
     return 0;
 }
 
-/* One run over all modules, day by day, netting when asked; TranRes rows go to res. */
+/* One run over all modules, day by day, netting when asked; TranRes, TranData and TranTest rows
+ * go to res, data and test. */
 static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr, const tRESTRMOD *rm,
-                     int32_t runto, int netting, text_t *res)
+                     int32_t runto, int netting, text_t *res, text_t *data, text_t *test)
 {
     long lo = -1, last = day_no(runto);
     for (int i = 0; i < n; i++) {
@@ -324,6 +329,9 @@ static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr
                     s->bal += t->TxnAMT;
                     s->prin += t->TxnAMT;
                     s->segapp += t->TxnAMT;
+                    /* TxnNo ModNo iDate TranType TranCD SpecCD CompType Amount IntRvDT */
+                    tprintf(test, "%d\t%d\t%d\t%d\t%d\t0\t0\t%.2f\t0\n", t->TxnNo, t->ModNo, ymd, t->TranType,
+                            t->TranCD, t->TxnAMT);
                 }
             if (!stretch_ends(s, tr, day, last, runto))
                 continue;
@@ -333,6 +341,11 @@ static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr
             tprintf(res, "1000\t%.2f\t%d\t%d\t%d\t0\t%.2f\t0\t0\t%.2f\t%.9f\t%d\t%.2f\t%.2f\t%.2f\t0\t0\t0\t0\t0\t0\t0\t0\t0\n",
                     round2(s->ib), s->m->modno, ymd, ymd_of(s->segstart), round2(s->segopen), round2(s->bal - s->ib),
                     s->segfact, s->segcd, round2(s->segint), round2(s->segapp), round2(close));
+            /* The suspended balance at the stretch's end (RunSet IntDT Code Amount CloseBal RevDT):
+             * code 30 while owed, 31 while overpaid. */
+            if (s->bal - s->ib)
+                tprintf(data, "%d\t%d\t%d\t%.2f\t%.2f\t0\n", s->m->modno, ymd, s->bal > 0 ? 30 : 31,
+                        round2(s->bal - s->ib), round2(s->bal - s->ib));
             s->segstart = 0;
         }
     }
@@ -375,13 +388,13 @@ static void write_factors(const mstate *s, const inttbls *it, int32_t runto, tex
             f[k] = factor(rates[k], day, to);
             cum[k] *= f[k];
             if (trf)
-                tprintf(trf, "\t%.6f\t%.9f\t%.9f", rates[k], f[k], cum[k]);
+                tprintf(trf, "\t%.6f\t%.12f\t%.12f", rates[k], f[k], cum[k]);
         }
         if (trf)
             tprintf(trf, "\n");
         if (tf)
             /* GregDT FactDebit FactHot FactMot FactMtHt FactCred FactGATT */
-            tprintf(tf, "%d\t%.9f\t%.9f\t%.9f\t%.9f\t%.9f\t%.9f\n", ymd_of(to), f[0], f[1], f[4], f[5], f[2], f[3]);
+            tprintf(tf, "%d\t%.12f\t%.12f\t%.12f\t%.12f\t%.12f\t%.12f\n", ymd_of(to), f[0], f[1], f[4], f[5], f[2], f[3]);
         day = to + 1;
     }
 }
@@ -431,7 +444,7 @@ EXPORT int32_t INRunComps(const rcmodsumm *ModSumm, const rcmoddetail *ModDetail
     text_t out[NTABLES] = {{0}};
     if (Progress)
         Progress("Computing interest", 1, 1, 1, netting ? 2 : 1, 1, netting ? 2 : 1, "Module");
-    run_pass(ms, total, IntTbls, Transcript, RestrMod, runto, 0, &out[T_TRANRES]);
+    run_pass(ms, total, IntTbls, Transcript, RestrMod, runto, 0, &out[T_TRANRES], &out[T_TRANDATA], &out[T_TRANTEST]);
     write_sums(&out[T_TRANSUM], ms, total);
     write_sums(&out[T_QSUM], ms, total);
     for (int i = 0; i < total; i++) {
@@ -443,10 +456,13 @@ EXPORT int32_t INRunComps(const rcmodsumm *ModSumm, const rcmoddetail *ModDetail
     if (netting) {
         if (Progress)
             Progress("Netting interest", 1, 1, 2, 2, 2, 2, "Module");
-        run_pass(net, total, IntTbls, Transcript, RestrMod, runto, 1, &out[T_TRANRES9]);
+        run_pass(net, total, IntTbls, Transcript, RestrMod, runto, 1, &out[T_TRANRES9], &out[T_TRANDATA9], &out[T_TRANTEST9]);
         write_sums(&out[T_TRANSUM9], net, total);
         write_sums(&out[T_TRANSUM10], net, total);
+        /* Nothing is consolidated beyond the netting: the consolidated tables are the netted ones. */
         tprintf(&out[T_TRANRES10], "%s", out[T_TRANRES9].p ? out[T_TRANRES9].p : "");
+        tprintf(&out[T_TRANDATA10], "%s", out[T_TRANDATA9].p ? out[T_TRANDATA9].p : "");
+        tprintf(&out[T_TRANTEST10], "%s", out[T_TRANTEST9].p ? out[T_TRANTEST9].p : "");
         tprintf(&out[T_TRFACT10], "%s", out[T_TRFACT].p ? out[T_TRFACT].p : "");
         for (int i = 0; i < total; i++) {
             double pre = round2(ms[i].prin) + round2(ms[i].r901) + round2(ms[i].r902);

@@ -1,0 +1,315 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using InterestNet;
+using InterestNetSingleton;
+using TypedDataSets;
+using DataVdb;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The interest computations from the program's screens, on a client file and the shipped
+    /// interest tables, computed by the engine the program finds as INCalc.dll.
+    /// </summary>
+    public class InterestComputationTests
+    {
+        static object Nav(Mainform2 main) =>
+            typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+
+        static object Call(object nav, string method, params object[] args) =>
+            nav.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, args);
+
+        static DataRow Row(DataTable t, params object[] nv)
+        {
+            DataRow r = t.NewRow();
+            foreach (DataColumn c in t.Columns)
+                r[c] = c.DataType == typeof(string) ? (object)"" : Convert.ChangeType(0, c.DataType);
+            for (int i = 0; i < nv.Length; i += 2)
+                r[(string)nv[i]] = nv[i + 1];
+            t.Rows.Add(r);
+            return r;
+        }
+
+        /// <summary>
+        /// A new client file (its module 1 as created) with, on the shipped interest table 1001,
+        /// module 2 owing tax of 2022 less a payment, module 3 the same with the tax's interest
+        /// suspended from 1 Jan to 1 Jul 2024, and module 4 overpaid for 2023 by withholding less a refund.
+        /// </summary>
+        static void AddModules(IntNetCtrls IC)
+        {
+            dsModule ds = IC.DMIModule;
+            for (int m = 2; m <= 4; m++)
+                Row(ds.Module, "ModNo", m, "IDNo", "12-3456789", "TaxType", 1, "TaxYear", 2022 + m / 4, "TaxMonth", 12, "ModStatus", 1,
+                    "JurCD", 1, "IntNo", 1001, "ModDesc", "Module " + m);
+            foreach (int m in new[] { 2, 3 })
+            {
+                Row(ds.Transcript, "ModNo", m, "TxnNo", 1, "RefNo", 1, "TranCD", 150, "TxnDT", 20230415, "TxnAMT", 10000.0, "TranType", 10,
+                    "SuspDT", m == 3 ? 20240101 : 0, "AdjDT", m == 3 ? 20240701 : 0);
+                Row(ds.Transcript, "ModNo", m, "TxnNo", 2, "RefNo", 2, "TranCD", 670, "TxnDT", 20231015, "TxnAMT", -4000.0);
+            }
+            Row(ds.Transcript, "ModNo", 4, "TxnNo", 1, "RefNo", 1, "TranCD", 806, "TxnDT", 20240415, "TxnAMT", -8000.0);
+            Row(ds.Transcript, "ModNo", 4, "TxnNo", 2, "RefNo", 2, "TranCD", 846, "TxnDT", 20240601, "TxnAMT", 2000.0);
+            DataSet save = ds, info = IC.DMIGeneral;
+            Assert.Equal(0, vdbDataLayer.SaveDataChanges(IC.CurrentDataFile.FilePath, ref save, ref info));
+            ds.AcceptChanges();
+        }
+
+        /// <summary>
+        /// The check: 10000 owed from 15 Apr 2023 less 4000 paid 15 Oct 2023, run to the end of 2024,
+        /// compounded daily at the underpayment rates of the shipped table 1001 (actual days in the
+        /// year); while suspended, the 10000 earns nothing (nor more than the balance).
+        /// </summary>
+        static double DailyInterest(DateTime suspFrom, DateTime suspTo)
+        {
+            double bal = 0, interest = 0;
+            for (DateTime d = new DateTime(2023, 4, 15); d <= new DateTime(2024, 12, 31); d = d.AddDays(1))
+            {
+                int ymd = d.Year * 10000 + d.Month * 100 + d.Day;
+                if (d > new DateTime(2023, 4, 15))
+                {
+                    double rate = IntNetAppObj.Instance.JurInt.InterestTbls.Single(r => r.IntNo == 1001 && r.BegDate <= ymd && ymd <= r.EndDate).RUnder;
+                    double bearing = d >= suspFrom && d < suspTo ? Math.Max(0, bal - 10000) : bal;
+                    double day = bearing * rate / 100 / (DateTime.IsLeapYear(d.Year) ? 366 : 365);
+                    bal += day;
+                    interest += day;
+                }
+                bal += ymd == 20230415 ? 10000 : ymd == 20231015 ? -4000 : 0;
+            }
+            return Math.Round(interest, 2);
+        }
+
+        static string Amount(double v) => v.ToString("#,###,###,##0.00");
+
+        /// <summary>Captions and texts of the message boxes shown, each answered with OK.</summary>
+        static string shown = "";
+        static Timer answer;
+
+        /// <summary>The main window on a client file, the licence set in memory as a paid one in force.</summary>
+        static Mainform2 Start(out string path)
+        {
+            answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (d == null) return;
+                shown += d.Text + ": " + d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d) + "|";
+                d.DialogResult = DialogResult.OK;
+            };
+            answer.Start();
+            new InterestNetStartTests();
+            Mainform2 main = InterestNetStartTests.NewMain();
+            main.Show();
+            path = InterestNetStartTests.NewClientFile("INTEREST CLIENT");
+            main.OpenFile(ref path);
+            AddModules(main.IC);
+            expiration = IntNetAppObj.Instance.DateExpiration;
+            IntNetAppObj.Instance.DateExpiration = 20991231;
+            return main;
+        }
+
+        static int expiration;
+
+        /// <summary>Closes the window and the file, and gives the licence its date back.</summary>
+        static void Finish(Mainform2 main, string path)
+        {
+            IntNetAppObj.Instance.DateExpiration = expiration;
+            main.Close();
+            main.Dispose();
+            answer.Dispose();
+            File.Delete(path);
+        }
+
+        [Fact]
+        public void SingleModuleShowsInterestAndASuspensionLowersIt()
+        {
+            Mainform2 main = Start(out string path);
+            try
+            {
+                object nav = Nav(main);
+                Assert.Equal(4, main.IC.DMIModule.Module.Count);
+                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "SingleMod"));
+                var results = new Dictionary<int, string>();
+                foreach (int m in new[] { 2, 3 })
+                {
+                    main.IC.ModuleSelection.SelectedModNo = m;
+                    main.IC.ModuleSelection.SelectModule();
+                    main.IC.SingleModule.RunToDate = 20241231;
+                    ((Button)main.IC.SingleModule.Controls.Find("btnProcess", true)[0]).PerformClick();
+                    results[m] = main.IC.SingleModule.txtComputedDefInt.Text + " " + main.IC.SingleModule.txtResult.Text;
+                }
+                double plain = DailyInterest(DateTime.MaxValue, DateTime.MaxValue), suspended = DailyInterest(new DateTime(2024, 1, 1), new DateTime(2024, 7, 1));
+                Assert.True(suspended < plain);
+                Assert.Equal(Amount(plain) + " " + Amount(6000 + plain), results[2]);
+                Assert.Equal(Amount(suspended) + " " + Amount(6000 + suspended), results[3]);
+            }
+            finally
+            {
+                Finish(main, path);
+            }
+        }
+
+        [Fact]
+        public void MultiModuleNetsTheUnderpaidModuleAgainstTheOverpaidOne()
+        {
+            Mainform2 main = Start(out string path);
+            try
+            {
+                object nav = Nav(main);
+                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "MultMod"));
+                Call(nav, "MultiModuleSelection_UpdateMods", new List<int> { 2, 4 });
+                MultiModuleProcessingCtrl proc = main.IC.MultiModuleProcessing;
+                proc.RunToDate = 20241231;
+                var chk = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
+                chk.Checked = true;
+                typeof(MultiModuleProcessingCtrl).GetMethod("chkNettingOn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(proc, new object[] { chk, EventArgs.Empty });
+                ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
+                // Without netting module 2 owes 6000 and its interest, module 4 is owed 6000 and its
+                // interest; netting gives the overlap the overpayment rate, a benefit to the taxpayer.
+                double plain = DailyInterest(DateTime.MaxValue, DateTime.MaxValue);
+                Assert.True(proc.NetBenResult < -10, shown + proc.NetBenResult);
+                Assert.InRange(proc.NettingResult, 0, plain);
+                Assert.Equal(main.IC.RunCompsPrimaryOut.TranSum9Out.Sum(r => r.ResNet) - main.IC.RunCompsPrimaryOut.TranSumOut.Sum(r => r.ResNet), proc.NetBenResult, 2);
+            }
+            finally
+            {
+                Finish(main, path);
+            }
+        }
+
+        [Fact]
+        public void QuickCalcsShowTheInterestOfTheModulesTransactions()
+        {
+            Mainform2 main = Start(out string path);
+            try
+            {
+                object nav = Nav(main);
+                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "SingleMod"));
+                main.IC.ModuleSelection.SelectedModNo = 2;
+                main.IC.ModuleSelection.SelectModule();
+                Call(nav, "ModuleOptions_Clicked", "QUICK CALCS", 2);
+                QuickCalcCtrl qc = main.IC.QuickCalc;
+                // The run set of all the module's transactions, run to the end of 2024, as the
+                // screen hands it on when Process is pressed (its transaction grids are left out).
+                var runTo = (IxdaRix.DMIDateBox)qc.Controls.Find("ddbRunToDate", true)[0];
+                runTo.IntDateYYYYMMDD = 20241231;
+                typeof(QuickCalcCtrl).GetMethod("ddbRunToDate_DmiInvalidDate", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(qc, new object[] { runTo, new IxdaRix.DMIDateBox.DmiInvalidDateArgs("OK") });
+                var module = new dsModule.ModuleDataTable();
+                module.ImportRow(main.IC.DMIModule.Module.FindByModNo(2));
+                var transcripts = new dsModule.TranscriptDataTable();
+                foreach (DataRow t in main.IC.DMIModule.Transcript.Select("ModNo = 2"))
+                    transcripts.ImportRow(t);
+                typeof(QuickCalcCtrl).GetField("_qcModule", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(qc, module);
+                typeof(QuickCalcCtrl).GetField("_qcTranscript", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(qc, transcripts);
+                Call(nav, "QuickCalc_Process");
+                double plain = DailyInterest(DateTime.MaxValue, DateTime.MaxValue);
+                Assert.Equal(Amount(plain) + " " + Amount(6000 + plain), qc.txtComputedDefInt.Text + " " + qc.txtResult.Text);
+            }
+            finally
+            {
+                Finish(main, path);
+            }
+        }
+
+        [Fact]
+        public void EasyInterestShowsTheInterestOfTheEventsEntered()
+        {
+            Mainform2 main = Start(out string path);
+            try
+            {
+                object nav = Nav(main);
+                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "EasyInt"));
+                EasyInterestTransCtrl trans = main.IC.EasyInterestTrans;
+                // The events as typed into the grid: the tax due and a payment.
+                foreach (var e in new[] { new { Cd = 150, Dt = new DateTime(2023, 4, 15), Amt = 10000.0 }, new { Cd = 670, Dt = new DateTime(2023, 10, 15), Amt = -4000.0 } })
+                {
+                    EasyInterestData.EasyIntTranscriptRow r = trans.Txns.NewEasyIntTranscriptRow();
+                    foreach (DataColumn c in trans.Txns.Columns)
+                        if (!c.AllowDBNull || c.DataType != typeof(DateTime))
+                            r[c] = c.DataType == typeof(string) ? (object)"" : c.DataType == typeof(DateTime) ? (object)e.Dt : Convert.ChangeType(0, c.DataType);
+                    r.ModNo = trans.ModNo;
+                    r.TxnNo = r.RefNo = trans.Txns.Count + 1;
+                    r.TranCD = e.Cd;
+                    r.TxnDt = r.AdjDt = e.Dt;
+                    r.TxnAMT = e.Amt;
+                    trans.Txns.AddEasyIntTranscriptRow(r);
+                }
+                trans.RunToDate = 20241231;
+                ((Button)trans.Controls.Find("btnProcess", true)[0]).PerformClick();
+                double plain = DailyInterest(DateTime.MaxValue, DateTime.MaxValue);
+                Assert.Equal(Amount(plain) + " " + Amount(6000 + plain), trans.txtDeferralInterest.Text + " " + trans.txtTotal.Text);
+            }
+            finally
+            {
+                Finish(main, path);
+            }
+        }
+
+        [Fact]
+        public void QuickFactorShowsTheFactorsOfTheInterestTable()
+        {
+            Mainform2 main = Start(out string path);
+            try
+            {
+                object nav = Nav(main);
+                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "SingleMod"));
+                Call(nav, "ModuleOptions_Clicked", "QUICK FACTOR", 2);
+                QuckFactorCtrl qf = main.IC.QuickFactor;
+                qf.IntNo = 1001;
+                qf.Amount = 1000;
+                qf.StartDate = new DateTime(2023, 4, 15);
+                qf.EndDate = new DateTime(2024, 4, 15);
+                ((Button)qf.Controls.Find("btnProcess", true)[0]).PerformClick();
+                // A year from 15 Apr 2023 at the table's 7% through 2023 and 8% in 2024, compounded daily.
+                double factor = Math.Pow(1 + 0.07 / 365, 260) * Math.Pow(1 + 0.08 / 366, 106);
+                Assert.Equal(Math.Round(factor, 9), qf.UnderPay, 9);
+                Assert.True(qf.OverPay > 1 && qf.OverPay < qf.UnderPay);
+                Assert.Equal(Math.Round(1000 * (factor - 1), 2), qf.DefInt, 2);
+            }
+            finally
+            {
+                Finish(main, path);
+            }
+        }
+    
+        /// <summary>
+        /// Netting as the engine gets it from a multi-module run: an underpaid and an overpaid
+        /// module are netted unless a netting restriction pairs their ranges.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void NettingRestrictionKeepsTheModulesApart(bool restricted)
+        {
+            var ds = new RunCompsIn();
+            foreach (int m in new[] { 1, 2 })
+            {
+                Row(ds.ModSumm, "ModNo", m, "TaxType", 1, "TaxYear", 2022 + m, "TaxMonth", 12, "ModStatus", 1, "JurCD", 1, "IDNo", "12-3456789", "IntNo", 1001);
+                Row(ds.ModDetail, "ModNo", m, "NetOverDT", 19540101, "NetUnderDT", 19540101);
+                Row(ds.CurrAnal, "Identifier", "7", "ModNo", m);
+                Row(ds.Transcript, "ModNo", m, "TxnNo", 1, "TranCD", m == 1 ? 150 : 806, "TxnDT", 20240101, "TxnAMT", m == 1 ? 5000.0 : -5000.0);
+            }
+            Row(ds.IntTbls, "JurCD", 1, "IntNo", 1001, "BegDate", 20240101, "EndDate", 20241231, "RUnder", 8.0, "ROver", 7.0);
+            if (restricted)
+                Row(ds.RestrictedModRng, "GroupNo", 1, "Tin1", "12-3456789", "StartPer1", 202312, "EndPer1", 202312, "Tin2", "12-3456789",
+                    "StartPer2", 202412, "JurCD", 1);
+            var ints = new int[100];
+            ints[0] = 1;
+            ints[11] = 1;
+            ints[14] = 20241231;
+            var outp = new RunCompsPrimaryOut();
+            Assert.Equal(0, new ComputationCSharpToC().RunComps(ref ds, ints, (a, b, c, d, e, f, g, h) => { }, outp));
+
+            double under = Math.Round(5000 * (Math.Pow(1 + 0.08 / 366, 365) - 1), 2), over = Math.Round(5000 * (Math.Pow(1 + 0.07 / 366, 365) - 1), 2);
+            Assert.Equal(new[] { 5000 + under, -5000 - over }, outp.TranSumOut.Select(r => r.ResNet));
+            // Netted, the underpayment earns the overpayment rate: the net interest rate is zero.
+            Assert.Equal(new[] { restricted ? 5000 + under : 5000 + over, -5000 - over }, outp.TranSum9Out.Select(r => r.ResNet));
+        }
+    }
+}
