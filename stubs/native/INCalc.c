@@ -9,7 +9,8 @@
  *    transactions are left out of the balance, those excluded with code 901/902 are the
  *    transcript's own deficiency/overpayment interest (T901/T902);
  *  - a transaction with a suspension start SuspDT ("Susp Start") earns no interest on its amount
- *    from SuspDT until its AdjDT ("Adj/End"), or to the run-to date when AdjDT is not set;
+ *    from SuspDT until its AdjDT ("Adj/End"), or to the run-to date when AdjDT is not set (a
+ *    suspension takes the interest-bearing balance to zero at most, never past it);
  *  - each day the interest-bearing balance (principal plus interest already compounded, less
  *    suspended amounts) earns the rate of the module's interest table (IntTbls rows of its IntNo,
  *    rates in percent a year, actual days in the year): RUnder while it is owed, RLCU instead from
@@ -22,12 +23,13 @@
  * of a module (from its NetUnderDT) that overlaps an overpaid balance of another module (from its
  * NetOverDT) earns, on the overlapping part, the overpayment rate instead of the underpayment rate
  * (net interest rate of zero); module pairs a RestrMod range pair names are not netted.
- * Tables written (other tables, which nothing reads, are written empty):
+ * Tables written (the others are written empty: Positions*, TranRes2 and TranFact10 nothing reads;
+ * Moves9Out/Moves10Out, the netting moves posting and its reports read, are not computed):
  *  - TranSumOut, QSumOut: ModNo, ResPrinc (sum of included transactions), ResInter (R901 + R902),
  *    ResNet, T901, T902, R901, R902; TranSum9Out (and TranSum10Out, nothing being consolidated
  *    further) the same after netting; NettingBenefitOut: ModNo, netted minus unnetted ResNet;
- *  - SumTestOut: ModNo and "pass" when computed and transcript interest agree within a dollar
- *    (with netting: the consolidated and netted results), else "Fail";
+ *  - SumTestOut: ModNo and "pass" when computed and transcript interest agree within a dollar,
+ *    else "Fail"; with netting "pass" (the consolidated results are the netted ones);
  *  - TranResOut (TranRes9Out/TranRes10Out after netting): per module (RunSet) one row for each
  *    stretch between transactions, rate changes and suspension dates: bucket 1000, opening
  *    balance, transactions applied, interest-bearing and suspended balance, the stretch's
