@@ -180,7 +180,7 @@ INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLC
 INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20230101, 20230331, 0, 7, 9, 6, 4.5, 0, 0, 0);
 INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20230401, 20230630, 0, 7, 9, 6, 4.5, 0, 0, 0);
 INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20230701, 20230930, 0, 7, 9, 6, 4.5, 0, 0, 0);
-INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20231001, 20231231, 0, 7, 9, 6, 4.5, 0, 0, 0);
+INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20231001, 20231231, 0, 8, 10, 7, 5.5, 0, 0, 0);
 INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20240101, 20240331, 0, 8, 10, 7, 5.5, 0, 0, 0);
 INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20240401, 20240630, 0, 8, 10, 7, 5.5, 0, 0, 0);
 INSERT INTO [InterestTbls] ([IntNo], [BegDate], [EndDate], [Est], [RUnder], [RLCU], [ROver], [RGATT], [CompCD], [DaysCD], [CompOP]) VALUES (1001, 20240701, 20240930, 0, 8, 10, 7, 5.5, 0, 0, 0);

@@ -266,8 +266,8 @@ namespace Tests
                 qf.StartDate = new DateTime(2023, 4, 15);
                 qf.EndDate = new DateTime(2024, 4, 15);
                 ((Button)qf.Controls.Find("btnProcess", true)[0]).PerformClick();
-                // A year from 15 Apr 2023 at the table's 7% through 2023 and 8% in 2024, compounded daily.
-                double factor = Math.Pow(1 + 0.07 / 365, 260) * Math.Pow(1 + 0.08 / 366, 106);
+                // A year from 15 Apr 2023 at the table's 7% to September 2023 and 8% from October, compounded daily.
+                double factor = Math.Pow(1 + 0.07 / 365, 168) * Math.Pow(1 + 0.08 / 365, 92) * Math.Pow(1 + 0.08 / 366, 106);
                 Assert.Equal(Math.Round(factor, 9), qf.UnderPay, 9);
                 Assert.True(qf.OverPay > 1 && qf.OverPay < qf.UnderPay);
                 Assert.Equal(Math.Round(1000 * (factor - 1), 2), qf.DefInt, 2);
