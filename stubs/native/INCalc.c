@@ -17,7 +17,8 @@
  *    HotDT on when HotOn; ROver while it is overpaid, RGATT on the part above GattAmount from
  *    GattDT on when GattOn;
  *  - interest compounds daily, or at the end of each calendar quarter for compounding code 12
- *    (CompCD while owed, CompOP while overpaid) and of each year for code 13;
+ *    (CompCD while owed, CompOP while overpaid) and of each year for code 13; under code 1 (simple
+ *    interest, the IRS rule before 1983) it does not compound until a later row's code does;
  *  - interest earned while owed is R901, while overpaid R902.
  * With netting on (IntsIn[11]) the run is made a second time in which, each day, the owed balance
  * of a module (from its NetUnderDT) that overlaps an overpaid balance of another module (from its
@@ -148,7 +149,7 @@ static int compounds_today(int code, int32_t ymd)
         return next % 10000 / 100 % 3 == 1 && next % 100 == 1;
     if (code == 13)
         return next % 10000 == 101;
-    return 1;
+    return code != 1;
 }
 
 static int tin_is(const char *tin, const char *idno)

@@ -311,5 +311,27 @@ namespace Tests
             // Netted, the underpayment earns the overpayment rate: the net interest rate is zero.
             Assert.Equal(new[] { restricted ? 5000 + under : 5000 + over, -5000 - over }, outp.TranSum9Out.Select(r => r.ResNet));
         }
+
+        /// <summary>Simple interest (compounding code 1, as the shipped table has it before 1983) compounds only from
+        /// the first row whose code compounds.</summary>
+        [Fact]
+        public void SimpleInterestCompoundsOnlyFromTheFirstCompoundingRow()
+        {
+            var ds = new RunCompsIn();
+            Row(ds.ModSumm, "ModNo", 1, "TaxType", 1, "TaxYear", 1980, "TaxMonth", 12, "ModStatus", 1, "JurCD", 1, "IDNo", "12-3456789", "IntNo", 1001);
+            Row(ds.ModDetail, "ModNo", 1);
+            Row(ds.CurrAnal, "Identifier", "7", "ModNo", 1);
+            Row(ds.Transcript, "ModNo", 1, "TxnNo", 1, "TranCD", 150, "TxnDT", 19810101, "TxnAMT", 1000.0);
+            Row(ds.IntTbls, "JurCD", 1, "IntNo", 1001, "BegDate", 19810101, "EndDate", 19821231, "RUnder", 10.0, "CompCD", 1);
+            Row(ds.IntTbls, "JurCD", 1, "IntNo", 1001, "BegDate", 19830101, "EndDate", 19831231, "RUnder", 10.0, "CompCD", 0);
+            var ints = new int[100];
+            ints[0] = 1;
+            ints[14] = 19831231;
+            var outp = new RunCompsPrimaryOut();
+            Assert.Equal(0, new ComputationCSharpToC().RunComps(ref ds, ints, (a, b, c, d, e, f, g, h) => { }, outp));
+            // 1981-1982: 10% a year on the 1000 alone; 1983: the balance with that interest compounds daily.
+            double simple = 1000 * 0.10 * 729 / 365, compounded = (1000 + simple) * (Math.Pow(1 + 0.10 / 365, 365) - 1);
+            Assert.Equal(Math.Round(simple + compounded, 0), Math.Round(outp.TranSumOut.Single().ResInter, 0));
+        }
     }
 }
