@@ -133,6 +133,8 @@ namespace Tests
         {
             string file = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/MimeLix/CommonLocalData/IntNet/IntNetStartup.dat";
             Directory.CreateDirectory(Path.GetDirectoryName(file));
+            // The machine's startup file, which the main program's tests share, is put back afterwards.
+            byte[] machine = File.Exists(file) ? File.ReadAllBytes(file) : null;
             File.Delete(file);
             Assert.Contains("startup file does not exist", RunUtils("\n"));
             // The tool reads the system password from bin/updateInf.dll, written by build/UpdateInf.
@@ -143,7 +145,7 @@ namespace Tests
                 Assert.Contains("successfully turned off", RunUtils("\n\n\n"));
                 Assert.Equal("0", Load(file, "StartupData").Rows[0]["ItemData"]);
             }
-            finally { File.Delete(file); }
+            finally { File.Delete(file); if (machine != null) File.WriteAllBytes(file, machine); }
         }
     }
 }
