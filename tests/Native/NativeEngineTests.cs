@@ -54,7 +54,7 @@ namespace Tests
         {
             // 1000 owed from 15 Apr 2016, 4% compounded daily over the 260 days to 31 Dec 2016;
             // the transcript already assessed 30 of interest (excluded with code 901).
-            var outp = Run(OneModule(4.0, 3.0, 1, 20160415, 1000.0, 0, 0, 20161231, 30.0, 1, 901), 20161231,
+            var outp = Run(OneModule(4.0, 3.0, 0, 20160415, 1000.0, 0, 0, 20161231, 30.0, 1, 901), 20161231,
                 out int rc, out int calls);
 
             Assert.Equal(0, rc);
@@ -88,7 +88,7 @@ namespace Tests
         [Fact]
         public void MissingRunToDateIsRefusedBeforeTheEngine()
         {
-            Run(OneModule(4.0, 3.0, 1, 20160415, 1000.0, 0, 0), 0, out int rc, out int calls);
+            Run(OneModule(4.0, 3.0, 0, 20160415, 1000.0, 0, 0), 0, out int rc, out int calls);
             Assert.Equal(9503, rc);
             Assert.Equal(0, calls);
         }
