@@ -134,7 +134,7 @@ namespace FarPoint.Win.Spread
         private Control _editor;
         private IEditor _editType;
         private int _editRow = -1, _editCol = -1;
-        private bool _ending, _editorSaidStop, _editorSaidCancel;
+        private bool _ending, _editorSaidStop, _editorSaidCancel, _stored;
 
         // mouse
         private int _resizeCol = -1, _resizeStartX;
@@ -146,7 +146,7 @@ namespace FarPoint.Win.Spread
 
         public FpSpread()
         {
-            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.Selectable, true);
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.Selectable | ControlStyles.SupportsTransparentBackColor, true);
             _sheets = new SheetViewCollection(this);
             BackColor = SystemColors.Window;
             Controls.Add(_vbar);
@@ -1286,7 +1286,7 @@ namespace FarPoint.Win.Spread
             Control c = ed.GetEditorControl(a, 1f);
             if (c == null) return false;
             _editType = ed; _editor = c; _editRow = row; _editCol = col;
-            _editorSaidStop = _editorSaidCancel = false;
+            _editorSaidStop = _editorSaidCancel = _stored = false;
             ed.EditingStopped += EditorStopped;
             ed.EditingCanceled += EditorCanceled;
             ed.SetEditorValue(s.GetValue(SheetView.Part.Body, row, col));
@@ -1333,7 +1333,9 @@ namespace FarPoint.Win.Spread
 
         private void EditorStopped(object sender, EventArgs e)
         {
-            if (_ending) { _editorSaidStop = true; return; }
+            // An editor that says it stopped while it is asked to stop has its value in the cell
+            // before its own handlers go on (they read and may set the cell).
+            if (_ending) { _editorSaidStop = true; if (!_stored) _stored = Store(); return; }
             Finish(true, false);
         }
 
@@ -1375,17 +1377,7 @@ namespace FarPoint.Win.Spread
                 }
                 SheetView s = ActiveSheet;
                 int row = _editRow, col = _editCol;
-                bool changed = false;
-                if (commit && s != null)
-                {
-                    object old = s.GetValue(SheetView.Part.Body, row, col);
-                    object val = ed.GetEditorValue();
-                    if (!SameValue(old, val))
-                    {
-                        s.SetValue(SheetView.Part.Body, row, col, val);
-                        changed = true;
-                    }
-                }
+                bool changed = commit && s != null && (_stored || Store());
                 Control c = _editor;
                 bool hadFocus = askEditor && c.ContainsFocus;
                 ed.EditingStopped -= EditorStopped;
@@ -1412,6 +1404,16 @@ namespace FarPoint.Win.Spread
             {
                 _ending = false;
             }
+        }
+
+        /// <summary>Stores the editor's value in the cell being edited; true when it changed the cell.</summary>
+        private bool Store()
+        {
+            SheetView s = ActiveSheet;
+            object val = _editType.GetEditorValue();
+            if (SameValue(s.GetValue(SheetView.Part.Body, _editRow, _editCol), val)) return false;
+            s.SetValue(SheetView.Part.Body, _editRow, _editCol, val);
+            return true;
         }
 
         private static bool SameValue(object a, object b)

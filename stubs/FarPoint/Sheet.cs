@@ -495,7 +495,7 @@ namespace FarPoint.Win.Spread
         public void Remove() { Sheet.Columns.Remove(Idx, Idx2 - Idx + 1); }
     }
 
-    public class Rows : IEnumerable
+    public class Rows : ICollection
     {
         private readonly SheetView _sheet;
         private readonly SheetView.Part _part;
@@ -517,9 +517,13 @@ namespace FarPoint.Win.Spread
             int n = Count;
             for (int i = 0; i < n; i++) yield return Get(i);
         }
+
+        public bool IsSynchronized { get { return false; } }
+        public object SyncRoot { get { return this; } }
+        public void CopyTo(Array array, int index) { foreach (object o in this) array.SetValue(o, index++); }
     }
 
-    public class Columns : IEnumerable
+    public class Columns : ICollection
     {
         private readonly SheetView _sheet;
         private readonly SheetView.Part _part;
@@ -540,6 +544,10 @@ namespace FarPoint.Win.Spread
             int n = Count;
             for (int i = 0; i < n; i++) yield return Get(i);
         }
+
+        public bool IsSynchronized { get { return false; } }
+        public object SyncRoot { get { return this; } }
+        public void CopyTo(Array array, int index) { foreach (object o in this) array.SetValue(o, index++); }
     }
 
     /// <summary>A header or footer band of a sheet.</summary>
@@ -973,7 +981,10 @@ namespace FarPoint.Win.Spread
         internal object GetValue(Part p, int r, int c)
         {
             if (p == Part.Body && _view != null && c < BoundColumns)
-                return r >= 0 && r < _view.Count ? _view[r][c] : null;
+            {
+                object o = r >= 0 && r < _view.Count ? _view[r][c] : null;
+                return o is DBNull ? null : o;
+            }
             CellData d = AreaOf(p).Cell(r, c, false);
             if (d != null && d.Value != null) return d.Value;
             return null;

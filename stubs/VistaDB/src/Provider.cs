@@ -415,7 +415,11 @@ namespace VistaDB.Provider
         public new VistaDBCommand GetUpdateCommand() { return (VistaDBCommand)base.GetUpdateCommand(); }
         public new VistaDBCommand GetDeleteCommand() { return (VistaDBCommand)base.GetDeleteCommand(); }
 
-        protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause) { }
+        /// <summary>
+        /// A parameter the builder takes again for the next row (the null test of a column gives it Int32)
+        /// starts untyped, so SQLite binds the row's value by its own type.
+        /// </summary>
+        protected override void ApplyParameterInfo(DbParameter parameter, DataRow row, StatementType statementType, bool whereClause) { parameter.ResetDbType(); }
         protected override string GetParameterName(int parameterOrdinal) { return "@p" + parameterOrdinal; }
         protected override string GetParameterName(string parameterName) { return "@" + parameterName; }
         protected override string GetParameterPlaceholder(int parameterOrdinal) { return "@p" + parameterOrdinal; }
