@@ -24,7 +24,7 @@ namespace Tests
     /// 013 is: processINF gives the passwords only to such a program, from updateInf.dll beside it. The SOL folder and
     /// the central tables are machine-wide: what stood there is put back afterwards. Client files: LanteVio's ClientFiles.
     /// </summary>
-    public class SolWinTests
+    public partial class SolWinTests
     {
         static readonly string Bin = Path.GetDirectoryName(new Uri(typeof(SolWinTests).Assembly.CodeBase).LocalPath) + "/";
         static readonly string Data = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/MimeLix/";

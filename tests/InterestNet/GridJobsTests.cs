@@ -1,0 +1,192 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DataVdb;
+using FarPoint.Win.Spread;
+using InterestNet;
+using InterestNetSingleton;
+using TypedDataSets;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Jobs of the main program's grids, from its start on a client file: a date typed into a new
+    /// line, Quick Calcs run sets, Compare Files, Schedule A and the penalty screens' lists.
+    /// </summary>
+    public class GridJobsTests
+    {
+        static readonly BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+        static T Field<T>(object o, string name)
+        {
+            Type t = o.GetType();
+            while (t.GetField(name, Any) == null) t = t.BaseType;
+            return (T)t.GetField(name, Any).GetValue(o);
+        }
+        static void Call(object o, string name, params object[] args)
+        {
+            Type t = o.GetType();
+            while (t.GetMethod(name, Any) == null) t = t.BaseType;
+            t.GetMethod(name, Any).Invoke(o, args);
+        }
+
+        /// <summary>A client file as a user has it after adding modules of 12/2020 (type 2) with a 400.00 payment each.</summary>
+        static string ClientFile(int modules)
+        {
+            string file = InterestNetStartTests.NewClientFile("GRID CLIENT");
+            DataSet g = new dsGeneral(), m = new dsModule();
+            Assert.Equal(0, vdbDataLayer.LoadVDBtoDS(g, file, "FileInfo"));
+            Assert.Equal(0, vdbDataLayer.LoadVDBtoDS(m, file, "Module", "Transcript", "TIN"));
+            var dm = (dsModule)m;
+            if (dm.TIN.Select("IDNo = '12-3456789'").Length == 0) dm.TIN.AddTINRow("12-3456789", "ACME", 0);
+            int made = dm.Module.Count;
+            for (int n = made + 1; n <= made + modules; n++)
+                Row(dm.Module, "ModNo", n, "IDNo", "12-3456789", "TaxType", 2, "TaxYear", 2020 - n + 1, "TaxMonth", 12, "JurCD", 1, "IntNo", 1001, "ViewSel", true);
+            foreach (dsModule.ModuleRow mod in dm.Module)
+                Row(dm.Transcript, "ModNo", mod.ModNo, "TxnNo", 900, "RefNo", 900, "TranCD", 5010, "TxnDT", 20210601, "TxnAMT", -400.0);
+            Assert.Equal(0, vdbDataLayer.SaveDataChanges(file, ref m, ref g));
+            return file;
+        }
+
+        static void Row(DataTable t, params object[] nv)
+        {
+            DataRow r = t.NewRow();
+            foreach (DataColumn c in t.Columns)
+                if (!c.AllowDBNull || c.DataType != typeof(DateTime))
+                    r[c] = c.DataType == typeof(string) ? (object)"" : c.DataType == typeof(DateTime) ? (object)DateTime.MinValue : Convert.ChangeType(0, c.DataType);
+            for (int i = 0; i < nv.Length; i += 2)
+                r[(string)nv[i]] = nv[i + 1];
+            t.Rows.Add(r);
+        }
+
+        /// <summary>The main window on the client file, the menu and what its message boxes said (each answered OK).</summary>
+        static Mainform2 Start(int modules, out string file, out Func<string, bool> menu, out List<string> shown)
+        {
+            new InterestNetStartTests();
+            Mainform2 main = InterestNetStartTests.NewMain();
+            main.Show();
+            string path = file = ClientFile(modules);
+            main.OpenFile(ref path);
+            // The licence in memory is current, as a paying user's is.
+            IntNetAppObj.Instance.DateExpiration = (DateTime.Today.Year + 1) * 10000 + 1231;
+            var seen = shown = new List<string>();
+            var answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form d in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    seen.Add(d.Text + ": " + d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d));
+                    d.DialogResult = DialogResult.OK;
+                }
+            };
+            answer.Start();
+            main.Disposed += (s, e) => answer.Dispose();
+            object nav = Field<object>(main, "FormNavigation");
+            MethodInfo select = nav.GetType().GetMethod("MainformMenu_SelectionClick", Any);
+            menu = item => (bool)select.Invoke(nav, new object[] { item });
+            return main;
+        }
+
+        /// <summary>A left click on a cell of the grid, as the mouse gives it.</summary>
+        static void Click(FpSpread grid, int row, int col)
+        {
+            Rectangle r = (Rectangle)grid.GetType().GetMethod("CellRect", Any).Invoke(grid, new object[] { row, col });
+            var at = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+            Call(grid, "OnMouseDown", at);
+            Call(grid, "OnMouseUp", at);
+            Call(grid, "OnClick", at);
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void AModulePickedInThePenaltyModuleListBecomesCurrent()
+        {
+            string file; Func<string, bool> menu; List<string> shown;
+            using (Mainform2 main = Start(2, out file, out menu, out shown))
+            {
+                Assert.True(menu("FailPF"));
+                PenaltyModuleSelectionCtrl list = main.IC.PenaltyModuleSelection;
+                FpSpread grid = Field<FpSpread>(list, "GridMods");
+                int first = list.SelectedModNo, row = Enumerable.Range(0, grid.ActiveSheet.RowCount).First(r => (int)grid.ActiveSheet.Cells[r, 0].Value != first);
+                grid.SetViewportTopRow(0, row);   // the list scrolled to the row
+                Click(grid, row, 3);
+                Assert.Equal(grid.ActiveSheet.Cells[row, 0].Value, list.SelectedModNo);
+                Assert.Equal(list.SelectedModNo, main.IC.FTFPSelectPenalty.ModNo);
+                Assert.Empty(shown);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void AddTranListsTheModulesPaymentsInThePenaltyScreen()
+        {
+            string file; Func<string, bool> menu; List<string> shown;
+            using (Mainform2 main = Start(1, out file, out menu, out shown))
+            {
+                Assert.True(menu("FailPF"));
+                Button payments = Field<Button>(main.IC.FTFPPenaltyDetail, "btnPayments");
+                payments.PerformClick();
+                AddTxnToPenaltyCtrl add = main.IC.AddTxnToPenalty;
+                Assert.True(add.Visible);
+                FpSpread avail = Field<FpSpread>(add, "GridAvailTrans");
+                Assert.Equal(1, avail.ActiveSheet.RowCount);
+                Assert.Empty(shown);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ScheduleAOpensFromTheEstimatedPaymentScreen()
+        {
+            string file; Func<string, bool> menu; List<string> shown;
+            using (Mainform2 main = Start(1, out file, out menu, out shown))
+            {
+                Assert.True(menu("EstPay"));
+                // The module of 12/2020 is picked in the list.
+                FpSpread mods = Field<FpSpread>(main.IC.ParentEstimatedPayment.ModuleSelection, "GridMods");
+                int row = Enumerable.Range(0, mods.ActiveSheet.RowCount).First(r => (int)mods.ActiveSheet.Cells[r, 0].Value != 1);
+                mods.SetViewportTopRow(0, row);
+                Click(mods, row, 3);
+                // An exception is ticked in Part 1 (row 0 of its check boxes).
+                FpSpread part1 = Field<FpSpread>(main.IC.EstimatedPaymentParts124, "sprPart1");
+                Click(part1, 0, 1);
+                ModOptionEstPenaltyCtrl options = main.IC.ModOptionEstPenalty;
+                options.AfterValidateClick(options.pnlModTranOptions.Controls["linkLblTransComm"]);
+                Assert.True(main.IC.ScheduleA.Visible);
+                Assert.Empty(shown);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void CompareFilesComparesTheModulesOfTwoClientFiles()
+        {
+            string one, two; Func<string, bool> menu; List<string> shown;
+            using (Mainform2 main = Start(1, out one, out menu, out shown))
+            {
+                two = ClientFile(1);
+                Assert.True(menu("CompFile"));
+                // A file is picked in each list, all their common modules are selected and compared.
+                foreach (var pick in new[] { Tuple.Create((Control)main.IC.CompareFileListOne, one), Tuple.Create((Control)main.IC.CompareFileListTwo, two) })
+                {
+                    FpSpread files = Field<FpSpread>(pick.Item1, "sprFiles");
+                    int row = Enumerable.Range(0, files.ActiveSheet.RowCount).Single(r => files.ActiveSheet.Cells[r, 1].Text == Path.GetFileNameWithoutExtension(pick.Item2));
+                    files.SetViewportTopRow(0, row);
+                    Click(files, row, 1);
+                }
+                Field<Button>(main.IC.CompareCommonModulesSelect, "btnSelectAll").PerformClick();
+                Assert.Equal(2, main.IC.CompareCommonModulesSelect.ModulesSelected.Count);
+                Field<Button>(main.IC.CompareModulesProcessing, "btnCompare").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(new[] { "No Data: All selected transcripts match." }, shown);
+            }
+            File.Delete(one);
+            File.Delete(two);
+        }
+    }
+}
