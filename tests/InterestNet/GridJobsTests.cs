@@ -35,7 +35,7 @@ namespace Tests
             t.GetMethod(name, Any).Invoke(o, args);
         }
 
-        /// <summary>A client file as a user has it after adding modules of 12/2020 (type 2) with a 400.00 payment each.</summary>
+        /// <summary>A new client file as a user has it after adding modules (tax type 2, 12/2020 and the years before) with two payments each.</summary>
         static string ClientFile(int modules)
         {
             string file = InterestNetStartTests.NewClientFile("GRID CLIENT");
@@ -48,7 +48,10 @@ namespace Tests
             for (int n = made + 1; n <= made + modules; n++)
                 Row(dm.Module, "ModNo", n, "IDNo", "12-3456789", "TaxType", 2, "TaxYear", 2020 - n + 1, "TaxMonth", 12, "JurCD", 1, "IntNo", 1001, "ViewSel", true);
             foreach (dsModule.ModuleRow mod in dm.Module)
+            {
                 Row(dm.Transcript, "ModNo", mod.ModNo, "TxnNo", 900, "RefNo", 900, "TranCD", 5010, "TxnDT", 20210601, "TxnAMT", -400.0);
+                Row(dm.Transcript, "ModNo", mod.ModNo, "TxnNo", 901, "RefNo", 910, "TranCD", 5010, "TxnDT", 20210701, "TxnAMT", -100.0);
+            }
             Assert.Equal(0, vdbDataLayer.SaveDataChanges(file, ref m, ref g));
             return file;
         }
@@ -72,7 +75,8 @@ namespace Tests
             main.Show();
             string path = file = ClientFile(modules);
             main.OpenFile(ref path);
-            // The licence in memory is current, as a paying user's is.
+            // The licence in memory is current, as a paying user's is, until the window goes.
+            int expiry = IntNetAppObj.Instance.DateExpiration;
             IntNetAppObj.Instance.DateExpiration = (DateTime.Today.Year + 1) * 10000 + 1231;
             var seen = shown = new List<string>();
             var answer = new Timer { Interval = 100 };
@@ -85,7 +89,7 @@ namespace Tests
                 }
             };
             answer.Start();
-            main.Disposed += (s, e) => answer.Dispose();
+            main.Disposed += (s, e) => { answer.Dispose(); IntNetAppObj.Instance.DateExpiration = expiry; };
             object nav = Field<object>(main, "FormNavigation");
             MethodInfo select = nav.GetType().GetMethod("MainformMenu_SelectionClick", Any);
             menu = item => (bool)select.Invoke(nav, new object[] { item });
@@ -104,26 +108,79 @@ namespace Tests
         }
 
         [Fact]
-        public void AModulePickedInThePenaltyModuleListBecomesCurrent()
+        public void ADateTypedIntoANewSingleModuleLineIsTaken()
         {
             string file; Func<string, bool> menu; List<string> shown;
-            using (Mainform2 main = Start(2, out file, out menu, out shown))
+            using (Mainform2 main = Start(1, out file, out menu, out shown))
             {
-                Assert.True(menu("FailPF"));
-                PenaltyModuleSelectionCtrl list = main.IC.PenaltyModuleSelection;
-                FpSpread grid = Field<FpSpread>(list, "GridMods");
-                int first = list.SelectedModNo, row = Enumerable.Range(0, grid.ActiveSheet.RowCount).First(r => (int)grid.ActiveSheet.Cells[r, 0].Value != first);
-                grid.SetViewportTopRow(0, row);   // the list scrolled to the row
-                Click(grid, row, 3);
-                Assert.Equal(grid.ActiveSheet.Cells[row, 0].Value, list.SelectedModNo);
-                Assert.Equal(list.SelectedModNo, main.IC.FTFPSelectPenalty.ModNo);
+                Assert.True(menu("SingleMod"));
+                SingleModuleCtrl module = main.IC.SingleModule;
+                Field<Button>(module, "btnTransAddLine").PerformClick();
+                FpSpread grid = Field<FpSpread>(module, "GridTrans");
+                int row = grid.ActiveSheet.ActiveRowIndex;
+                // The date typed into the date cell of the new line, then Enter.
+                grid.ActiveSheet.SetActiveCell(row, 5);
+                grid.StartCellEditing();
+                grid.EditingControl.Text = "03/15/21";
+                grid.StopCellEditing();
+                Assert.Equal(new DateTime(2021, 3, 15), grid.ActiveSheet.Cells[row, 5].Value);
+                Assert.True(module.DataChanged);
                 Assert.Empty(shown);
             }
             File.Delete(file);
         }
 
         [Fact]
-        public void AddTranListsTheModulesPaymentsInThePenaltyScreen()
+        public void QuickCalcsRunSetsAreFilledAndCopied()
+        {
+            string file; Func<string, bool> menu; List<string> shown;
+            using (Mainform2 main = Start(1, out file, out menu, out shown))
+            {
+                Assert.True(menu("SingleMod"));
+                main.IC.ModuleOptions.AfterValidateClick(main.IC.ModuleOptions.pnlModTranOptions.Controls["linkLblQuickCalcs"]);
+                QuickCalcCtrl qc = main.IC.QuickCalc;
+                FpSpread avail = Field<FpSpread>(qc, "GridQCTrans"), set = Field<FpSpread>(qc, "GridTrans");
+                int all = avail.ActiveSheet.RowCount;
+                // One transaction is picked and added to the run set, then the rest.
+                Click(avail, 0, 2);
+                Field<Button>(qc, "btnAdd").PerformClick();
+                Assert.Equal(1, set.ActiveSheet.RowCount);
+                Field<Button>(qc, "btnAddAll").PerformClick();
+                Assert.Equal(all, set.ActiveSheet.RowCount);
+                // The run set is copied under a description of its own.
+                int sets = qc.QuickCalcHdr.Count;
+                Field<Button>(qc, "btnCopy").PerformClick();
+                Field<TextBox>(main.IC.QCRunSetEdit, "txtDesc").Text = "Second look";
+                Field<Button>(main.IC.QCRunSetEdit, "btnSave").PerformClick();
+                Assert.Equal(sets + 1, qc.QuickCalcHdr.Count);
+                Assert.Empty(shown);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void AModulePickedInThePenaltyModuleListBecomesCurrent()
+        {
+            string file; Func<string, bool> menu; List<string> shown;
+            using (Mainform2 main = Start(2, out file, out menu, out shown))
+            {
+                foreach (string screen in new[] { "FailPF", "AccRelated" })
+                {
+                    Assert.True(menu(screen));
+                    PenaltyModuleSelectionCtrl list = main.IC.PenaltyModuleSelection;
+                    FpSpread grid = Field<FpSpread>(list, "GridMods");
+                    int first = list.SelectedModNo, row = Enumerable.Range(0, grid.ActiveSheet.RowCount).First(r => (int)grid.ActiveSheet.Cells[r, 0].Value != first);
+                    grid.SetViewportTopRow(0, row);   // the list scrolled to the row
+                    Click(grid, row, 3);
+                    Assert.True(grid.ActiveSheet.Cells[row, 0].Value.Equals(list.SelectedModNo), screen + " " + first + " " + list.SelectedModNo);
+                }
+                Assert.Empty(shown);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void AddTranAddsOneOfTheModulesPaymentsInThePenaltyScreen()
         {
             string file; Func<string, bool> menu; List<string> shown;
             using (Mainform2 main = Start(1, out file, out menu, out shown))
@@ -134,7 +191,12 @@ namespace Tests
                 AddTxnToPenaltyCtrl add = main.IC.AddTxnToPenalty;
                 Assert.True(add.Visible);
                 FpSpread avail = Field<FpSpread>(add, "GridAvailTrans");
+                Assert.Equal(2, avail.ActiveSheet.RowCount);
+                // One of the payments is picked and added to the penalty.
+                Click(avail, 0, 1);
+                Field<Button>(add, "btnAdd").PerformClick();
                 Assert.Equal(1, avail.ActiveSheet.RowCount);
+                Assert.Equal(1, Field<FpSpread>(add, "GridSelectedTrans").ActiveSheet.RowCount);
                 Assert.Empty(shown);
             }
             File.Delete(file);
@@ -171,7 +233,7 @@ namespace Tests
             {
                 two = ClientFile(1);
                 Assert.True(menu("CompFile"));
-                // A file is picked in each list, all their common modules are selected and compared.
+                // A file is picked in each list, then the module they have in common; the two are compared.
                 foreach (var pick in new[] { Tuple.Create((Control)main.IC.CompareFileListOne, one), Tuple.Create((Control)main.IC.CompareFileListTwo, two) })
                 {
                     FpSpread files = Field<FpSpread>(pick.Item1, "sprFiles");
@@ -179,8 +241,11 @@ namespace Tests
                     files.SetViewportTopRow(0, row);
                     Click(files, row, 1);
                 }
-                Field<Button>(main.IC.CompareCommonModulesSelect, "btnSelectAll").PerformClick();
-                Assert.Equal(2, main.IC.CompareCommonModulesSelect.ModulesSelected.Count);
+                FpSpread common = Field<FpSpread>(main.IC.CompareCommonModulesSelect, "GridMods");
+                int mod = Enumerable.Range(0, common.ActiveSheet.RowCount).Single(r => (int)common.ActiveSheet.Cells[r, 0].Value == 2);
+                common.SetViewportTopRow(0, mod);
+                Click(common, mod, 3);
+                Assert.Equal(new[] { 2 }, main.IC.CompareCommonModulesSelect.ModulesSelected);
                 Field<Button>(main.IC.CompareModulesProcessing, "btnCompare").PerformClick();
                 Application.DoEvents();
                 Assert.Equal(new[] { "No Data: All selected transcripts match." }, shown);
