@@ -71,6 +71,17 @@ namespace Tests
         static Mainform2 Start(int modules, out string file, out Func<string, bool> menu, out List<string> shown)
         {
             new InterestNetStartTests();
+            var seen = shown = new List<string>();
+            var answer = new Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                foreach (Form d in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !(f is ProductLicensingForms.ProductLicensingForm)).ToList())
+                {
+                    seen.Add(d.Text + ": " + d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d));
+                    d.DialogResult = DialogResult.OK;
+                }
+            };
+            answer.Start();
             Mainform2 main = InterestNetStartTests.NewMain();
             main.Show();
             string path = file = ClientFile(modules);
@@ -78,17 +89,6 @@ namespace Tests
             // The licence in memory is current, as a paying user's is, until the window goes.
             int expiry = IntNetAppObj.Instance.DateExpiration;
             IntNetAppObj.Instance.DateExpiration = (DateTime.Today.Year + 1) * 10000 + 1231;
-            var seen = shown = new List<string>();
-            var answer = new Timer { Interval = 100 };
-            answer.Tick += (s, e) =>
-            {
-                foreach (Form d in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                {
-                    seen.Add(d.Text + ": " + d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d));
-                    d.DialogResult = DialogResult.OK;
-                }
-            };
-            answer.Start();
             main.Disposed += (s, e) => { answer.Dispose(); IntNetAppObj.Instance.DateExpiration = expiry; };
             object nav = Field<object>(main, "FormNavigation");
             MethodInfo select = nav.GetType().GetMethod("MainformMenu_SelectionClick", Any);
