@@ -52,6 +52,8 @@ namespace Tests
                 Row(dm.Transcript, "ModNo", mod.ModNo, "TxnNo", 900, "RefNo", 900, "TranCD", 5010, "TxnDT", 20210601, "TxnAMT", -400.0);
                 Row(dm.Transcript, "ModNo", mod.ModNo, "TxnNo", 901, "RefNo", 910, "TranCD", 5010, "TxnDT", 20210701, "TxnAMT", -100.0);
             }
+            foreach (DataRow t in dm.Transcript.Select("TxnDT = 0"))   // the new file's first line, dated as a user dates it
+                t["TxnDT"] = 20210415;
             Assert.Equal(0, vdbDataLayer.SaveDataChanges(file, ref m, ref g));
             return file;
         }
