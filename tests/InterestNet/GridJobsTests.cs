@@ -133,6 +133,28 @@ namespace Tests
         }
 
         [Fact]
+        public void ADateTypedIntoANewEasyInterestLineIsTaken()
+        {
+            string file; Func<string, bool> menu; List<string> shown;
+            using (Mainform2 main = Start(1, out file, out menu, out shown))
+            {
+                Assert.True(menu("EasyInt"));
+                EasyInterestTransCtrl trans = main.IC.EasyInterestTrans;
+                Field<Button>(trans, "btnAddLine").PerformClick();
+                FpSpread grid = Field<FpSpread>(trans, "sprdTrans");
+                int row = grid.ActiveSheet.RowCount - 1;
+                // The date typed into the new event's date cell (column 6), then Enter.
+                grid.ActiveSheet.SetActiveCell(row, 6);
+                grid.StartCellEditing();
+                grid.EditingControl.Text = "03/15/21";
+                grid.StopCellEditing();
+                Assert.Equal(new DateTime(2021, 3, 15), grid.ActiveSheet.Cells[row, 6].Value);
+                Assert.Empty(shown);
+            }
+            File.Delete(file);
+        }
+
+        [Fact]
         public void QuickCalcsRunSetsAreFilledAndCopied()
         {
             string file; Func<string, bool> menu; List<string> shown;
