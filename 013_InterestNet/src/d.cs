@@ -61,6 +61,7 @@ namespace InterestNet {
 	public enum ReportRequester {
 		QuickCalc, MainModule, AnalyzeReports, PenalyReports, EasyInterest, AccountAnalysis, FTDPenalty
 	}
+#if RANDOMNUMRNG_IN_013 // built once, in 008 LanteVio (InterestNet/RandomNumRng.cs), which 013 references
 	/// <summary>
 	/// Paired bounds for generated numbers: positive values fall in 1..99999999 and negative ones
 	/// in -99999999..-1, so zero lies in neither range.
@@ -72,6 +73,7 @@ namespace InterestNet {
 		public const int negativeLow  = -99999999;
 		public const int negativeUpp  = -1;
 	}
+#endif
 	public enum DayCounterErrors {
 		InvalidDate, InvalidNumberOfDays, Success
 	}

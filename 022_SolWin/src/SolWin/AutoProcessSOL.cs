@@ -2106,6 +2106,7 @@ namespace SolWin
         private ReportingUtils.WPFRptViewer ShowReport(DataTable dtDet, DataTable dtHdr, string rpt, string reportID)
         {
             ReportingUtils.WPFRptViewer wpfRptViewer = new ReportingUtils.WPFRptViewer(dtDet, dtHdr, rpt, reportID);
+            ReportPos.Place(wpfRptViewer);
 
             //Hide the progress meter
             if (_main != null)

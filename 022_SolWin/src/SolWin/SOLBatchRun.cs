@@ -296,6 +296,7 @@ namespace SolWin
         private void ShowReport(DataTable Det, DataTable Hdr, string file, string hdrX)
         {
             WPFRptViewer rw = new WPFRptViewer(Det, Hdr, file, hdrX);
+            ReportPos.Place(rw);
             rw.RunIt();
             _rpt = rw;
         }
