@@ -90,7 +90,7 @@ namespace DataSourceUtil
                 while (true)
                 {
                     String suggestedName2 = suggestedName.Replace(nameOnly, nameOnly + (num == 1 ? " - Copy" : " - Copy (" + num.ToString() + ")"));
-                    if (File.Exists(suggestedName2.ToUpper()))
+                    if (File.Exists(suggestedName2))
                     {
                         num++;
                         continue;

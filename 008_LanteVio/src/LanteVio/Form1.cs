@@ -123,7 +123,7 @@ namespace LanteVio
                 while (true)
                 {
                     sFullPath = sNewName.Replace(sNoExt, sNoExt + (i==1? " - Copy": " - Copy (" + i.ToString() + ")"));
-                    if (File.Exists(sFullPath.ToUpper()))
+                    if (File.Exists(sFullPath))
                     {
                         i++;
                     }

@@ -1,0 +1,28 @@
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>008 LanteVio (the data file sanitizer) started on a file that is itself a copy: the sanitized copy's name.</summary>
+    public class LanteVioCopyNameTests
+    {
+        [Fact]
+        public void ACopysCopyIsProposedUnderTheNextFreeNameAndTheSourceStays()
+        {
+            using (var cf = new ClientFiles())
+            {
+                string source = cf.Make("X - Copy.DMI", (m, p) => { });
+                using (var form = new LanteVio.Form1(new[] { source }))
+                {
+                    form.Show();
+                    string copy = Path.Combine(cf.Dir, "X - Copy (2).DMI");
+                    Assert.Equal(copy, form.Controls.Find("txtBoxCopyName", true)[0].Text);
+                    DialogAnswers.PressAndWait(form, "btnProcess");
+                    Assert.True(File.Exists(source));
+                    Assert.True(File.Exists(copy));
+                }
+            }
+        }
+    }
+}
