@@ -37,6 +37,13 @@ using System.IO;
 				_objectID = 0;
 		}
 
+        /// <summary>
+        /// The running KB.EXE, handed in and out by the caller so that it can close it: a request
+        /// starts KB.EXE again (a running one takes the new page and the new start ends), and the
+        /// started process is kept only while none given is running.
+        /// </summary>
+        public Process HelpSystem { get; set; }
+
         public string GetHelpSystemVersion()
         {
             FileVersionInfo FileDets = FileVersionInfo.GetVersionInfo(_root + @"\HelpSystem\KB.EXE");
@@ -85,7 +92,9 @@ using System.IO;
 				// The arguments are separated by spaces and given in this order: document, page,
 				// version. For example, "12 3 7".
 				ProcessStartInfo si = new ProcessStartInfo(cmd,_FileID  + " " + _pageNumber + " " + _nVer);
-				Process.Start(si);
+				Process kb = Process.Start(si);
+				if (HelpSystem == null || HelpSystem.HasExited)
+					HelpSystem = kb;
 				return;
 			}
 			else

@@ -22,9 +22,10 @@ namespace InterestNet {
 
 		private void lnktutorials_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			using (HelpSystemControl hsc = new HelpSystemControl(1500, _IC.MainFrm))
+			using (HelpSystemControl hsc = new HelpSystemControl(1500, _IC.MainFrm) { HelpSystem = _ind.HelpSystem })
 			{
 				hsc.ProcessHelpRequest();
+				_ind.HelpSystem = hsc.HelpSystem;
 			}
 		}
 

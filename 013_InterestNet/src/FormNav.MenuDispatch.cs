@@ -22,9 +22,10 @@ namespace InterestNet
 
             if (item == "HELP")
             {
-                using (HelpSystemControl hs = new HelpSystemControl(_IC.MainFrm.Tag, _IC.MainFrm))
+                using (HelpSystemControl hs = new HelpSystemControl(_IC.MainFrm.Tag, _IC.MainFrm) { HelpSystem = _ind.HelpSystem })
                 {
                     hs.ProcessHelpRequest();
+                    _ind.HelpSystem = hs.HelpSystem;
                 }
                 return true;
             }

@@ -99,9 +99,10 @@ namespace InterestNet
 
             // The help topic comes from the sender's Tag, which for the form itself is the value
             // set in the constructor.
-            using (HelpSystemControl hs = new HelpSystemControl(c.Tag, this))
+            using (HelpSystemControl hs = new HelpSystemControl(c.Tag, this) { HelpSystem = IntNetAppObj.Instance.HelpSystem })
             {
                  hs.ProcessHelpRequest();
+                 IntNetAppObj.Instance.HelpSystem = hs.HelpSystem;
             }
         }
 
