@@ -12,8 +12,9 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Dates typed key by key into a 013 screen's date box (005's DMIDateBox, which asks user32 for its caret), from
-    /// the program's start; the keys are real X key presses (xdotool), sent to the window under the pointer.
+    /// Dates and periods typed key by key into a 013 screen's boxes (005's DMIDateBox and IRSPeriod, which ask user32
+    /// for their caret), from the program's start; the keys are real X key presses (xdotool), sent to the window
+    /// under the pointer.
     /// </summary>
     public class TypedDateTests
     {
@@ -30,6 +31,27 @@ namespace Tests
             Pump(300);
         }
 
+        /// <summary>Answers message boxes with OK and returns their captions and texts.</summary>
+        static System.Windows.Forms.Timer AnswerMessages(List<string> seen)
+        {
+            var answer = new System.Windows.Forms.Timer { Interval = 100 };
+            answer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (box == null) return;
+                seen.Add(box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
+                box.DialogResult = DialogResult.OK;
+            };
+            answer.Start();
+            return answer;
+        }
+
+        static bool Select(Mainform2 main, string item)
+        {
+            object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+            return (bool)nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, new object[] { item });
+        }
+
         [Fact]
         public void DayCounterTakesATypedStartDateAndReportsAnInvalidOne()
         {
@@ -37,21 +59,12 @@ namespace Tests
             using (Mainform2 main = InterestNetStartTests.NewMain())
             {
                 main.Show();
-                object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-                nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, new object[] { "DayCntr" });
+                Select(main, "DayCntr");
                 Form counter = IntNetAppObj.Instance.DayCounterForm;
                 var screen = counter.Controls.OfType<DayCounterUtilityCtrl>().Single();
                 Control start = screen.Controls.Find("mtstartdate", true)[0], days = screen.Controls.Find("txtNumdays", true)[0];
                 var seen = new List<string>();
-                var answer = new System.Windows.Forms.Timer { Interval = 100 };
-                answer.Tick += (s, e) =>
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                    if (box == null) return;
-                    seen.Add(box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
-                    box.DialogResult = DialogResult.OK;
-                };
-                answer.Start();
+                var answer = AnswerMessages(seen);
                 try
                 {
                     Pump(300);
@@ -83,6 +96,55 @@ namespace Tests
                 {
                     answer.Dispose();
                     counter.Dispose();
+                }
+            }
+        }
+
+        /// <summary>The IRS query of the master-file import (a licensed feature: set in memory, as a licence sets it).</summary>
+        [Fact]
+        public void IrsQueryTakesATypedPeriodAndReportsAnInvalidMonth()
+        {
+            new InterestNetStartTests();
+            using (Mainform2 main = InterestNetStartTests.NewMain())
+            {
+                main.Show();
+                IntNetAppObj.Instance.Features.Add(102);
+                var seen = new List<string>();
+                var answer = AnswerMessages(seen);
+                try
+                {
+                    Assert.True(Select(main, "ImpIDRS"));
+                    var grid = (FarPoint.Win.Spread.FpSpread)typeof(ImportIRSQueryDefCtrl).GetField("sprdQuery", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.IC.ImportIRSQueryDef);
+                    Pump(300);
+                    XdoTool("mousemove --sync " + (main.Left + main.Width / 2) + " " + (main.Top + main.Height / 2));
+                    // The row's tax ID and tax type, entered before its periods.
+                    grid.ActiveSheet.Cells[0, 1].Value = "12-3456789";
+                    grid.ActiveSheet.Cells[0, 3].Value = "Form 1120";
+                    Func<Control, IEnumerable<Control>> all = null;
+                    all = c => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(k => all(k)));
+                    Control elsewhere = all(main.IC.ImportPDMIFileDef).OfType<TextBox>().First(t => t.CanFocus);
+                    Action<string, string> type = (keys, period) =>
+                    {
+                        grid.ActiveSheet.SetActiveCell(0, 4);
+                        grid.Focus();
+                        grid.StartCellEditing();
+                        Pump(100);
+                        XdoTool("type --delay 60 " + keys);
+                        Assert.Equal(period, grid.EditingControl.Text);
+                        elsewhere.Focus();   // leaving the cell checks the period
+                        Pump(500);
+                    };
+                    type("2023/12", "2023/12");
+                    Assert.Equal("2023/12", main.IC.ImportIRSQueryDef.ImpQuery[0].perFrom);
+                    Assert.Empty(seen);
+                    type("202313", "2023/13");   // typed over the period shown, the slash kept
+                    Assert.Equal(": Invalid Month", Assert.Single(seen.Distinct()));
+                    Assert.Equal("2023/12", grid.ActiveSheet.Cells[0, 4].Value);
+                }
+                finally
+                {
+                    answer.Dispose();
+                    IntNetAppObj.Instance.Features.Remove(102);
                 }
             }
         }
