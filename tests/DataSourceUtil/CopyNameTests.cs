@@ -55,17 +55,17 @@ namespace Tests
         {
             using (var cf = new ClientFiles())
             {
-                string source = cf.Make("X - Copy.DMI", (m, p) => { });
+                string source = cf.Make("Client - Copy.DMI", (m, p) => { });
                 DataSourceUtil.Form1 form;
                 using (new DialogAnswers(source))
                     form = new DataSourceUtil.Form1();
                 using (form)
                 {
                     form.Show();
-                    Assert.Equal(Path.Combine(cf.Dir, "X - Copy (2).DMI"), form.Controls.Find("txtBoxCopyName", true)[0].Text);
+                    Assert.Equal(Path.Combine(cf.Dir, "Client - Copy (2).DMI"), form.Controls.Find("txtBoxCopyName", true)[0].Text);
                     DialogAnswers.PressAndWait(form, "btnProcess");
                     Assert.True(File.Exists(source));
-                    Assert.True(File.Exists(Path.Combine(cf.Dir, "X - Copy (2).DMI")));
+                    Assert.True(File.Exists(Path.Combine(cf.Dir, "Client - Copy (2).DMI")));
                 }
             }
         }

@@ -23,27 +23,31 @@ namespace Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(common + dit));
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HelpSystem") + dit, common + dit);
             }
-            InterestNetStartTests.NewMain().Dispose();
-            IntNetAppObj.Instance.HelpSystem = null;   // as the program starts: no help window yet
-            string path = InterestNetStartTests.NewClientFile("HELP");
-            Mainform2 main = Mainform2.CreateTopLevelWindow(ref path, false, null, out int code);
             Process kb;
-            // The program's folder ends in a separator, so KB.EXE started as Root\HelpSystem\KB.EXE finds its assemblies
-            // in bin/; this test host's AppDomain.BaseDirectory does not, so they are named to the child here.
-            Environment.SetEnvironmentVariable("MONO_PATH", AppDomain.CurrentDomain.BaseDirectory);
-            try
+            // What opening and closing the file may report (the recent-file list's save) is answered.
+            using (new DialogAnswers())
             {
-                object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-                nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, new object[] { "Help" });
-                kb = IntNetAppObj.Instance.HelpSystem;
-                Assert.NotNull(kb);
-                Assert.False(kb.WaitForExit(2000));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("MONO_PATH", null);
-                main.Close();
-                File.Delete(path);
+                InterestNetStartTests.NewMain().Dispose();
+                IntNetAppObj.Instance.HelpSystem = null;   // as the program starts: no help window yet
+                string path = InterestNetStartTests.NewClientFile("HELP");
+                Mainform2 main = Mainform2.CreateTopLevelWindow(ref path, false, null, out int code);
+                // The program's folder ends in a separator, so KB.EXE started as Root\HelpSystem\KB.EXE finds its
+                // assemblies in bin/; this test host's AppDomain.BaseDirectory does not, so they are named to the child.
+                Environment.SetEnvironmentVariable("MONO_PATH", AppDomain.CurrentDomain.BaseDirectory);
+                try
+                {
+                    object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                    nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, new object[] { "Help" });
+                    kb = IntNetAppObj.Instance.HelpSystem;
+                    Assert.NotNull(kb);
+                    Assert.False(kb.WaitForExit(2000));
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("MONO_PATH", null);
+                    main.Close();
+                    File.Delete(path);
+                }
             }
             Assert.True(kb.WaitForExit(10000));
         }

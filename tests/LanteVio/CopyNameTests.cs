@@ -12,11 +12,11 @@ namespace Tests
         {
             using (var cf = new ClientFiles())
             {
-                string source = cf.Make("X - Copy.DMI", (m, p) => { });
+                string source = cf.Make("Client - Copy.DMI", (m, p) => { });
                 using (var form = new LanteVio.Form1(new[] { source }))
                 {
                     form.Show();
-                    string copy = Path.Combine(cf.Dir, "X - Copy (2).DMI");
+                    string copy = Path.Combine(cf.Dir, "Client - Copy (2).DMI");
                     Assert.Equal(copy, form.Controls.Find("txtBoxCopyName", true)[0].Text);
                     DialogAnswers.PressAndWait(form, "btnProcess");
                     Assert.True(File.Exists(source));
