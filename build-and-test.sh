@@ -9,8 +9,10 @@ run() { timeout 1200 xvfb-run -a mono "$RUNNER" bin/Tests.dll -parallel none -no
 if [ $# -gt 0 ]; then run "$@"; exit; fi
 # The main program's start tests run first, on the machine's data folders as a first start finds them; the KB and
 # TranscriptDisplay programs run their own window loops inside the test process (two such loops in one process
-# take each other's X events): each gets a process of its own.
+# take each other's X events): each gets a process of its own; so does the main program's end with KB.EXE running,
+# which needs no window of the other tests left open.
 run -class Tests.InterestNetStartTests
-run -noclass Tests.InterestNetStartTests -noclass Tests.KBTests
+run -noclass Tests.InterestNetStartTests -noclass Tests.KBTests -noclass Tests.HelpSystemTests
+run -class Tests.HelpSystemTests
 run -method Tests.KBTests.KBOpensTheDocumentAtItsPageFindsAWordAndASecondLaunchMovesIt
 run -method Tests.KBTests.TranscriptDisplayLogsAnUnexpectedErrorThroughErrorLogger
