@@ -134,7 +134,10 @@ namespace Tests
                         elsewhere.Focus();   // leaving the cell checks the period
                         Pump(500);
                     };
-                    type("2023/12", "2023/12");
+                    // A period entered before (the screen reads the cell's period as the box stops, before the grid
+                    // has stored the typed one, so a new row's first period is entered over one already there).
+                    grid.ActiveSheet.Cells[0, 4].Value = "2023/11";
+                    type("202312", "2023/12");
                     Assert.Equal("2023/12", main.IC.ImportIRSQueryDef.ImpQuery[0].perFrom);
                     Assert.Empty(seen);
                     type("202313", "2023/13");   // typed over the period shown, the slash kept
