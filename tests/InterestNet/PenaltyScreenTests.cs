@@ -20,12 +20,13 @@ namespace Tests
     /// </summary>
     public sealed class PenaltyScreenTests : IDisposable
     {
-        readonly Mainform2 _main;
-        readonly Timer _answer = new Timer { Interval = 100 };
+        internal readonly Mainform2 _main;
+        internal readonly Timer _answer = new Timer { Interval = 100 };
         readonly string _path;
-        readonly object _nav;
-        string _shown = "";
-        int _modNo, _expiry;
+        internal readonly object _nav;
+        internal string _shown = "";
+        internal int _modNo;
+        int _expiry;
 
         public PenaltyScreenTests()
         {
@@ -58,15 +59,15 @@ namespace Tests
             File.Delete(_path);
         }
 
-        IntNetCtrls IC => _main.IC;
+        internal IntNetCtrls IC => _main.IC;
 
-        static object Call(object o, string method, params object[] args) =>
+        internal static object Call(object o, string method, params object[] args) =>
             o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
 
-        void Menu(string item) => Assert.True((bool)Call(_nav, "MainformMenu_SelectionClick", item), item);
+        internal void Menu(string item) => Assert.True((bool)Call(_nav, "MainformMenu_SelectionClick", item), item);
 
         /// <summary>A module of the client with its transactions (code, date, amount), saved as the module screen saves it.</summary>
-        void AddModule(int taxType, int year, int month, params object[] txns)
+        internal void AddModule(int taxType, int year, int month, params object[] txns)
         {
             dsModule m = IC.DMIModule;
             if (m.TIN.FindByIDNo("123-45-6789") == null)
@@ -92,14 +93,14 @@ namespace Tests
         }
 
         /// <summary>Every offered transaction is moved to the selected list and the link is saved.</summary>
-        void LinkAll()
+        internal void LinkAll()
         {
             Call(IC.AddTxnToPenalty, "btnAddAll_Click", null, EventArgs.Empty);
             Call(IC.AddTxnToPenalty, "btnTransSave_Click", null, EventArgs.Empty);
         }
 
         /// <summary>A penalty of the selection list is turned on as a click on its check box does.</summary>
-        static void TurnOn(AccRSelectPenaltyCtrl sel, int pen, int calc)
+        internal static void TurnOn(AccRSelectPenaltyCtrl sel, int pen, int calc)
         {
             var sprd = (FarPoint.Win.Spread.FpSpread)sel.GetType().GetField("sprdPenSel", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(sel);
             PenaltySystemData.PenaltyActiveRow a = sel.ActivePenalties.Single(r => r.PenNo == pen && r.CalcNo == calc);

@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using InterestNet;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The screens' reports from the program's start to PDF: the screen's output panel set to PDF, its
+    /// report option run, the save dialog answered with a file name, and the PDF read back for the run's figures.
+    /// </summary>
+    public sealed class ReportTests : IDisposable
+    {
+        readonly PenaltyScreenTests _s = new PenaltyScreenTests();
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "INReports" + Guid.NewGuid().ToString("N").Substring(0, 8));
+
+        public ReportTests() { Directory.CreateDirectory(_dir); }
+
+        public void Dispose()
+        {
+            _s.Dispose();
+            Directory.Delete(_dir, true);
+        }
+
+        IntNetCtrls IC => _s.IC;
+
+        /// <summary>The output panel's PDF choice, as a click on it sets it.</summary>
+        static Panel Pdf(Panel opt)
+        {
+            ((RadioButton)opt.Controls["rdoPDF"]).Checked = true;
+            return opt;
+        }
+
+        /// <summary>Runs the report job, answering each save dialog with a new file of the folder; returns the text of each PDF.</summary>
+        List<string> Export(Action run)
+        {
+            var files = new List<string>();
+            var done = new HashSet<Form>();
+            _s._answer.Stop();
+            var t = new Timer { Interval = 100 };
+            t.Tick += (o, e) =>
+            {
+                Form d = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && !done.Contains(f));
+                if (d == null) return;
+                Func<Control, IEnumerable<Control>> all = null;
+                all = c => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(k => all(k)));
+                Button save = all(d).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Save");
+                if (save == null) { _s._shown += d.Text + ": " + d.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(d) + "|"; d.DialogResult = DialogResult.OK; return; }
+                done.Add(d);
+                files.Add(Path.Combine(_dir, files.Count + ".pdf"));
+                all(d).OfType<ComboBox>().First(b => b.GetType() == typeof(ComboBox) && b.DropDownStyle != ComboBoxStyle.DropDownList).Text = files.Last();
+                d.BeginInvoke((Action)save.PerformClick);
+            };
+            t.Start();
+            try { run(); }
+            finally { t.Dispose(); _s._answer.Start(); }
+            return files.Select(f =>
+            {
+                using (var doc = UglyToad.PdfPig.PdfDocument.Open(f))
+                    return string.Join("\n", doc.GetPages().Select(g => g.Text));
+            }).ToList();
+        }
+
+        [Fact]
+        public void FailureToFileReportExportsItsMonthsToPdf()
+        {
+            // The penalties computed and saved on the screen as the penalty screen test does; the Reports option exports both.
+            _s.FailureToFileAndPay();
+            Pdf(IC.ModOptionFTFP.pnlOpt);
+            List<string> pdfs = Export(() => PenaltyScreenTests.Call(_s._nav, "ModOptionFTFP_Clicked", "Reports", (int)ModuleOptionsCtrl.EnumModuleOptions.FTFP_Other));
+            Assert.Equal("", _s._shown);
+            Assert.Equal(2, pdfs.Count);
+            // Failure to file: two months of 50 on 1,000, less 10 of failure to pay, 90 in all.
+            Assert.Contains("rpt_penftfa1", pdfs[0]);
+            Assert.Contains("| 1000 | 50 | 100 | 10 | 90 |", pdfs[0]);
+            Assert.Contains("Month 2  (05/16/2019 - 06/15/2019)", pdfs[0]);
+            // Failure to pay: 15, 3 and 5 of penalty over the spans, 23 suggested as TC 270.
+            Assert.Contains("rpt_penftp", pdfs[1]);
+            Assert.Contains("| 23 |  |  | 270 |", pdfs[1]);
+        }
+
+        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
+
+        static FarPoint.Win.Spread.CellClickEventArgs Row(FarPoint.Win.Spread.FpSpread grid, int repNo, int col) =>
+            new FarPoint.Win.Spread.CellClickEventArgs(null, Enumerable.Range(0, grid.ActiveSheet.RowCount).First(r => Convert.ToInt32(grid.ActiveSheet.Cells[r, col].Value) == repNo), 1, 0, 0, MouseButtons.Left, false, false);
+
+        [Fact]
+        public void EasyInterestReportExportsItsInterestToPdf()
+        {
+            // Tax of 10,000 due 15 April 2023, 4,000 paid 15 October, run to the end of 2024.
+            _s.Menu("EasyInt");
+            var trans = IC.EasyInterestTrans;
+            foreach (var x in new[] { new object[] { 150, new DateTime(2023, 4, 15), 10000.0 }, new object[] { 670, new DateTime(2023, 10, 15), -4000.0 } })
+            {
+                var r = trans.Txns.NewEasyIntTranscriptRow();
+                r.ModNo = trans.ModNo; r.TxnNo = r.RefNo = trans.Txns.Count + 1; r.TranCD = (int)x[0];
+                r.TranCodeDesc = r.Comment = ""; r.ExclDesc = " "; r.ExclCode = 0; r.TxnDt = r.AdjDt = (DateTime)x[1]; r.TxnAMT = (double)x[2];
+                trans.Txns.AddEasyIntTranscriptRow(r);
+            }
+            trans.RunToDate = 20241231;
+            var rep = IC.EasyInterestReports;
+            Pdf(Field<Panel>(rep, "pnlOpt"));
+            var grid = Field<FarPoint.Win.Spread.FpSpread>(rep, "lbReports");
+            // The yearly interest report computes the run first, then exports its quarters.
+            string pdf = Export(() => PenaltyScreenTests.Call(rep, "lbReports_CellDoubleClick", grid, Row(grid, 490, 0))).Single();
+            Assert.Equal("", _s._shown);
+            // Its last quarter closes on the 6,000 unpaid and the 1,008.45 of interest (the figure the interest tests check daily).
+            Assert.Contains("Rpt_0490", pdf);
+            Assert.Contains("| 139.51 | 7008.45 |", pdf);
+        }
+
+        [Fact]
+        public void SingleModuleReportExportsTheComputedInterestToPdf()
+        {
+            _s.AddModule(30, 2022, 12, 150, 20230415, 10000.0, 670, 20231015, -4000.0);
+            _s.Menu("SingleMod");
+            IC.ModuleSelection.SelectedModNo = _s._modNo;
+            IC.ModuleSelection.SelectModule();
+            IC.SingleModule.RunToDate = 20241231;
+            ((Button)IC.SingleModule.Controls.Find("btnProcess", true)[0]).PerformClick();
+            double interest = double.Parse(IC.SingleModule.txtComputedDefInt.Text, System.Globalization.NumberStyles.Any);
+            PenaltyScreenTests.Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
+            Pdf(IC.ReportSelection.pnlOpt);
+            var grid = Field<FarPoint.Win.Spread.FpSpread>(IC.ReportSelection, "grdReports");
+            string pdf = Export(() => PenaltyScreenTests.Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 490, 0))).Single();
+            Assert.Equal("", _s._shown);
+            Assert.Contains("Rpt_0490", pdf);
+            Assert.Contains("| " + Math.Round(6000 + interest, 2) + " |", pdf);
+        }
+    }
+}
