@@ -74,7 +74,7 @@ namespace Tests
                     XdoTool("type --delay 60 02302024");
                     Assert.Equal("02/30/2024", start.Text);
                     days.Focus();
-                    Pump(500);
+                    for (int i = 0; i < 40 && seen.Count == 0; i++) Pump(250);
                     Assert.Equal(new[] { "Invalid Date: Start date invalid : Invalid date" }, seen);
 
                     start.Focus();
