@@ -54,25 +54,11 @@ namespace Tests
         {
             var probe = new TcpListener(IPAddress.Loopback, 0); probe.Start();
             var url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port; probe.Stop();
-            var l = new HttpListener(); l.Prefixes.Add(url + "/"); l.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    var c = l.GetContext(); var p = dir + c.Request.Url.AbsolutePath;
-                    if (File.Exists(p)) { var b = File.ReadAllBytes(p); c.Response.ContentLength64 = b.Length; c.Response.OutputStream.Write(b, 0, b.Length); }
-                    else c.Response.StatusCode = 404;
-                    c.Response.Close();
-                }
-            }) { IsBackground = true }.Start();
+            UpdateSite.Serve(dir, url);
             return url;
         }
 
-        static void Zip(string zip, string dir, string mask)
-        {
-            File.Delete(zip);
-            using (var z = new ZipForge { FileName = zip, BaseDir = dir }) { z.OpenArchive(FileMode.Create); z.AddFiles(mask); }
-        }
+        static void Zip(string zip, string dir, string mask) => UpdateSite.Zip(zip, dir, mask);
 
         static int Unzip(string path, string file, string entry, string moveTo = null)
         {

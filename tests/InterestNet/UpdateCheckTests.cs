@@ -23,10 +23,7 @@ namespace Tests
         static readonly string Site = Path.Combine(Path.GetTempPath(), "update-site" + Guid.NewGuid().ToString("N").Substring(0, 6));
         static readonly string SuTemp = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "/QUAMERA/suTemp";
 
-        static void Zip(string zip, string dir, string mask)
-        {
-            using (var z = new ZipForge { FileName = zip, BaseDir = dir }) { z.OpenArchive(FileMode.Create); z.AddFiles(mask); }
-        }
+        static void Zip(string zip, string dir, string mask) => UpdateSite.Zip(zip, dir, mask);
 
         static string[] CheckForUpdates(Mainform2 main, Action<FtpUpdate> onDialog)
         {
@@ -62,21 +59,7 @@ namespace Tests
             Zip(dl + "/DirListing.zip", pkg, "DirListing.csv");
             File.Delete(SuTemp + "/installed");
 
-            var site = new HttpListener();
-            site.Prefixes.Add("http://127.0.0.1:8080/");
-            site.Start();
-            new Thread(() =>
-            {
-                while (site.IsListening)
-                {
-                    HttpListenerContext c;
-                    try { c = site.GetContext(); } catch { return; }
-                    string p = Site + c.Request.Url.AbsolutePath;
-                    if (File.Exists(p)) { byte[] b = File.ReadAllBytes(p); c.Response.ContentLength64 = b.Length; c.Response.OutputStream.Write(b, 0, b.Length); }
-                    else c.Response.StatusCode = 404;
-                    c.Response.Close();
-                }
-            }) { IsBackground = true }.Start();
+            HttpListener site = UpdateSite.Serve(Site, "http://127.0.0.1:8080");   // the address the shipped DMI.SAC names
             new InterestNetStartTests();
             // The help system's data, copied beside the program's as the start steps do (the check asks whether the knowledge base is there).
             string help = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HelpSystem/MimeLix"), shared = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/MimeLix";
