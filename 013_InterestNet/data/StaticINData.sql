@@ -190,6 +190,8 @@ INSERT INTO [TranCode] ([TranCD], [sDesc], [DBCR], [TranType], [UsedFor]) VALUES
 INSERT INTO [TranCode] ([TranCD], [sDesc], [DBCR], [TranType], [UsedFor]) VALUES (896, 'Overpayment offset to another agency debt', 1, 0, 'FEDREG');
 INSERT INTO [TranCode] ([TranCD], [sDesc], [DBCR], [TranType], [UsedFor]) VALUES (898, 'Refund offset to another agency debt', 1, 0, 'FEDREG');
 INSERT INTO [TranCode] ([TranCD], [sDesc], [DBCR], [TranType], [UsedFor]) VALUES (971, 'Miscellaneous transaction', 0, 0, 'FEDREG');
+INSERT INTO [TranCode] ([TranCD], [sDesc], [DBCR], [TranType], [UsedFor]) VALUES (1500, 'Netting equalization: overpayment netted', 1, 0, 'FEDREG');
+INSERT INTO [TranCode] ([TranCD], [sDesc], [DBCR], [TranType], [UsedFor]) VALUES (1505, 'Netting equalization: underpayment netted', 2, 0, 'FEDREG');
 INSERT INTO [TranCode] ([TranCD], [sDesc], [DBCR], [TranType], [UsedFor]) VALUES (5000, 'Tax Assessment', 1, 10, 'STTREGSIM');
 INSERT INTO [TranCode] ([TranCD], [sDesc], [DBCR], [TranType], [UsedFor]) VALUES (5005, 'Fuel Tax Credit', 2, 0, 'STTREGSIM');
 INSERT INTO [TranCode] ([TranCD], [sDesc], [DBCR], [TranType], [UsedFor]) VALUES (5010, 'Payment', 2, 0, 'STTREGSIM');

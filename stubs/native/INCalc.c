@@ -23,9 +23,15 @@
  * With netting on (IntsIn[11]) the run is made a second time in which, each day, the owed balance
  * of a module (from its NetUnderDT) that overlaps an overpaid balance of another module (from its
  * NetOverDT) earns, on the overlapping part, the overpayment rate instead of the underpayment rate
- * (net interest rate of zero); module pairs a RestrMod range pair names are not netted.
- * Tables written (the others are written empty: Positions*, TranRes2 and TranFact10 nothing reads;
- * Moves9Out/Moves10Out, the netting moves posting and its reports read, are not computed):
+ * (net interest rate of zero); module pairs a RestrMod range pair names are not netted. The amount
+ * netted between two modules is set, in whole cents, on each day the balances change otherwise than
+ * by interest (a transaction counted the day before, a suspension or posted netting starting or
+ * ending, a netting date) and held until the next, growing as the netted part does (at the
+ * overpayment rate on both sides).
+ * Netting entries the program posts (TC 1500-1699, from the moves below) are not in the balance:
+ * from their SuspDT up to their AdjDT their amount (grown the same way) of the module's balance
+ * counts as netted, with netting on or off, and the netting run nets only the rest.
+ * Tables written (the others are written empty: Positions*, TranRes2 and TranFact10 nothing reads):
  *  - TranSumOut, QSumOut: ModNo, ResPrinc (sum of included transactions), ResInter (R901 + R902),
  *    ResNet, T901, T902, R901, R902; TranSum9Out (and TranSum10Out, nothing being consolidated
  *    further) the same after netting; NettingBenefitOut: ModNo, netted minus unnetted ResNet;
@@ -36,6 +42,12 @@
  *    balance, transactions applied, interest-bearing and suspended balance, the stretch's
  *    interest factor and kind (1 under, 2 LCU, 3 over, 4 GATT, 7 suspended), interest, closing
  *    balance;
+ *  - Moves9Out (Moves10Out, nothing being consolidated further): each amount netted between two
+ *    modules over a stretch of days is a move (MoveNo, MoveType 1, equalization) of two legs,
+ *    MoveID MoveNo.001 on the overpaid module (TC 1500, +amount, the overpayment netted) and
+ *    MoveNo.002 on the underpaid one (TC 1505, -amount), BlkDT its first netted day, AdjDT the
+ *    day after its last; BenAmt, on the underpaid leg, the interest it saves (the amount at the
+ *    underpayment less the overpayment rate, each day, not compounded);
  *  - TranTestOut (TranTest9Out/TranTest10Out): each transaction counted, on the date it counts
  *    from; TranDataOut (TranData9Out/TranData10Out): the suspended balance at the end of each
  *    stretch that has one (code 30 owed, 31 overpaid);
@@ -102,7 +114,7 @@ static const char *const TABLES[] = {
     "TranSum10Out", "QSumOut", "TranFactOut", "TranFact10Out", "TranTestOut", "TranTest9Out",
     "TranTest10Out", "NettingBenefitOut"};
 
-enum { T_MODINFO, T_SUMTEST = 6, T_TRFACT, T_TRFACT10, T_TRANDATA, T_TRANDATA9, T_TRANDATA10, T_TRANRES,
+enum { T_MODINFO, T_MOVES9, T_MOVES10, T_SUMTEST = 6, T_TRFACT, T_TRFACT10, T_TRANDATA, T_TRANDATA9, T_TRANDATA10, T_TRANRES,
        T_TRANRES9 = 14, T_TRANRES10, T_TRANSUM, T_TRANSUM9, T_TRANSUM10, T_QSUM, T_TRANFACT, T_TRANTEST = 22,
        T_TRANTEST9, T_TRANTEST10, T_NETBEN, NTABLES };
 
@@ -112,7 +124,8 @@ typedef struct {
     long first;                     /* day of the first included transaction, -1 for none */
     double bal, pend, prin, r901, r902, t901, t902;
     const inttbls *rate;
-    double ib, netted;              /* today's interest-bearing balance and its netted part */
+    double ib, netted, posted;      /* today's interest-bearing balance, its netted part and the
+                                       part of that posted netting entries net */
     long segstart;                  /* open TranRes stretch */
     double segopen, segapp, segint, segfact;
     int segcd;
@@ -128,9 +141,15 @@ static int suspended(const tTRANSCRIPT *t, int32_t ymd)
     return t->SuspDT > 0 && ymd >= t->SuspDT && (t->AdjDT <= 0 || ymd < t->AdjDT);
 }
 
+/* A netting entry the program posted from a move (TC 1500-1699). */
+static int posted_netting(const tTRANSCRIPT *t)
+{
+    return t->TranCD >= 1500 && t->TranCD <= 1699;
+}
+
 static int included(const tTRANSCRIPT *t, int32_t modno, int32_t runto)
 {
-    return t->ModNo == modno && !t->Excluded && entry_date(t) > 0 && entry_date(t) <= runto;
+    return t->ModNo == modno && !t->Excluded && !posted_netting(t) && entry_date(t) > 0 && entry_date(t) <= runto;
 }
 
 static const inttbls *find_rate(const inttbls *it, int32_t intno, int32_t ymd)
@@ -191,6 +210,41 @@ static int restricted(const tRESTRMOD *rm, const rcmodsumm *a, const rcmodsumm *
     return 0;
 }
 
+/* Whether the balances change on `day` otherwise than by interest: a transaction counted the day
+ * before, a suspension or posted netting starting or ending, a netting date. */
+static int netting_changes(const mstate *ms, int n, const tTRANSCRIPT *tr, int32_t runto, long day)
+{
+    int32_t ymd = ymd_of(day), prev = ymd_of(day - 1);
+    for (int i = 0; i < n; i++) {
+        const rcmoddetail *md = ms[i].md;
+        if (md && (md->netunderdt == ymd || md->netoverdt == ymd))
+            return 1;
+        for (const tTRANSCRIPT *t = tr; t->ModNo || t->TxnNo; t++)
+            if (t->ModNo == ms[i].m->modno && !t->Excluded
+                && ((included(t, t->ModNo, runto) && entry_date(t) == prev)
+                    || (t->SuspDT > 0 && (t->SuspDT == ymd || t->AdjDT == ymd))))
+                return 1;
+    }
+    return 0;
+}
+
+/* The two legs of a move (the netted amount x of overpaid module so against underpaid module su
+ * from day `from` up to the day before `to`) in Moves9 and Moves10. */
+static void write_move(text_t *mv9, text_t *mv10, int no, const mstate *so, const mstate *su, long from, long to,
+                       double x, double ben)
+{
+    for (int leg = 1; leg <= 2; leg++) {
+        int32_t mod = leg == 1 ? so->m->modno : su->m->modno, tc = leg == 1 ? 1500 : 1505;
+        double amt = leg == 1 ? x : -x, b = leg == 1 ? 0 : round2(ben);
+        /* MoveID ModNo TranCD Amount BlkDT AdjDT MoveNo BenAmt MoveType ConsTag */
+        tprintf(mv9, "%d.00%d\t%d\t%d\t%.2f\t%d\t%d\t%d\t%.2f\t1\t\n", no, leg, mod, tc, amt, ymd_of(from), ymd_of(to),
+                no, b);
+        /* ModNo TranCnt MoveType Amount AdjDT BlkDT TranType TranCD SuspCD MoveID MoveNo Cons1 Cons2 ConsTag BenAmt */
+        tprintf(mv10, "%d\t2\t1\t%.2f\t%d\t%d\t0\t%d\t0\t%d.00%d\t%d\t\t\t\t%.2f\n", mod, amt, ymd_of(to), ymd_of(from),
+                tc, no, leg, no, b);
+    }
+}
+
 /* Whether a TranRes stretch of the module ends with day `day`: a transaction counts or a
  * suspension starts or ends the next day, or the rate changes. */
 static int stretch_ends(const mstate *s, const tTRANSCRIPT *tr, long day, long last, int32_t runto)
@@ -206,9 +260,9 @@ static int stretch_ends(const mstate *s, const tTRANSCRIPT *tr, long day, long l
 }
 
 /* One run over all modules, day by day, netting when asked; TranRes, TranData and TranTest rows
- * go to res, data and test. */
+ * go to res, data and test, the netting moves to mv9 and mv10. */
 static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr, const tRESTRMOD *rm,
-                     int32_t runto, int netting, text_t *res, text_t *data, text_t *test)
+                     int32_t runto, int netting, text_t *res, text_t *data, text_t *test, text_t *mv9, text_t *mv10)
 {
     long lo = -1, last = day_no(runto);
     for (int i = 0; i < n; i++) {
@@ -220,7 +274,7 @@ static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr
         s->md = md;
         s->first = -1;
         for (const tTRANSCRIPT *t = tr; t->ModNo || t->TxnNo; t++) {
-            if (t->ModNo != m->modno || entry_date(t) <= 0 || entry_date(t) > runto)
+            if (t->ModNo != m->modno || posted_netting(t) || entry_date(t) <= 0 || entry_date(t) > runto)
                 continue;
             if (t->Excluded) {
                 if (t->ExcludeCD == 901)
@@ -235,6 +289,19 @@ static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr
     }
     if (lo < 0)
         return;
+    /* The amount netted between each pair (underpaid u, overpaid o at u * n + o) when its move
+     * began, its growth since (the netted part earns the overpayment rate on both sides), the day
+     * the move began and the interest it has saved; tg the growth of each posted netting entry. */
+    size_t nn = (size_t)n * n + 1, ntr = 1;
+    for (const tTRANSCRIPT *t = tr; t->ModNo || t->TxnNo; t++)
+        ntr++;
+    double *px = (double *)calloc(nn, sizeof(double)), *pg = (double *)calloc(nn, sizeof(double));
+    double *nx = (double *)calloc(nn, sizeof(double)), *pben = (double *)calloc(nn, sizeof(double));
+    double *tg = (double *)malloc(ntr * sizeof(double));
+    long *pfrom = (long *)calloc(nn, sizeof(long));
+    int moveno = 0;
+    for (size_t k = 0; k < ntr; k++)
+        tg[k] = 1;
 
     for (long day = lo; day <= last; day++) {
         int32_t ymd = ymd_of(day);
@@ -242,7 +309,7 @@ static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr
         /* Interest for this day runs on the balance left at the end of the day before. */
         for (int i = 0; i < n; i++) {
             mstate *s = &ms[i];
-            s->ib = s->netted = 0;
+            s->ib = s->netted = s->posted = 0;
             if (s->first < 0 || day < s->first)
                 continue;
             if (day == s->first || !s->segstart) {
@@ -266,9 +333,36 @@ static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr
                 s->ib = 0;
             if (!s->ib && susp)
                 s->segcd = 7;
+            /* Posted netting: its amount, grown since SuspDT as the netted part grows (at the
+             * overpayment rate). */
+            int k = 0;
+            for (const tTRANSCRIPT *t = tr; t->ModNo || t->TxnNo; t++, k++)
+                if (t->ModNo == s->m->modno && !t->Excluded && posted_netting(t) && t->SuspDT > 0 && ymd >= t->SuspDT
+                    && (t->AdjDT <= 0 || ymd < t->AdjDT)) {
+                    s->posted += (t->TxnAMT < 0 ? -t->TxnAMT : t->TxnAMT) * tg[k];
+                    if (s->rate)
+                        tg[k] *= 1 + s->rate->rover / 100.0 / yd;
+                }
+            if (s->posted > (s->ib < 0 ? -s->ib : s->ib))
+                s->posted = s->ib < 0 ? -s->ib : s->ib;
+            s->netted = s->posted;
         }
         if (netting) {
-            for (int u = 0; u < n; u++) {
+            /* The amounts held since the last change, set anew when the balances change or no
+             * longer hold them. */
+            int redo = netting_changes(ms, n, tr, runto, day);
+            for (int k = 0; k < n * n; k++) {
+                ms[k / n].netted += px[k] * pg[k];
+                ms[k % n].netted += px[k] * pg[k];
+            }
+            for (int i = 0; i < n; i++)
+                redo |= ms[i].netted > (ms[i].ib < 0 ? -ms[i].ib : ms[i].ib) + 0.005;
+            if (redo) {
+                for (int i = 0; i < n; i++)
+                    ms[i].netted = ms[i].posted;
+                memset(nx, 0, (size_t)n * n * sizeof(double));
+            }
+            for (int u = 0; u < n && redo; u++) {
                 mstate *su = &ms[u];
                 if (su->ib <= 0 || !su->rate || (su->md && ymd < su->md->netunderdt))
                     continue;
@@ -277,12 +371,40 @@ static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr
                     if (o == u || so->ib >= 0 || (so->md && ymd < so->md->netoverdt) || restricted(rm, su->m, so->m))
                         continue;
                     double room = -so->ib - so->netted, x = su->ib - su->netted;
-                    if (room <= 0)
-                        continue;
                     if (x > room)
                         x = room;
+                    x = (double)(long long)(x * 100.0) / 100.0;     /* whole cents, as posted */
+                    if (x <= 0)
+                        continue;
                     su->netted += x;
                     so->netted += x;
+                    nx[u * n + o] = x;
+                }
+            }
+            /* A pair still netting what it held goes on with its move. */
+            for (int k = 0; k < n * n && redo; k++) {
+                double held = px[k] * pg[k];
+                if (nx[k] - held > 0.005 || held - nx[k] > 0.01) {
+                    if (px[k] > 0)
+                        write_move(mv9, mv10, ++moveno, &ms[k % n], &ms[k / n], pfrom[k], day, px[k], pben[k]);
+                    px[k] = nx[k];
+                    pg[k] = 1;
+                    pfrom[k] = day;
+                    pben[k] = 0;
+                }
+            }
+            for (int i = 0; i < n && redo; i++)
+                ms[i].netted = ms[i].posted;
+            for (int k = 0; k < n * n; k++) {
+                if (redo) {
+                    ms[k / n].netted += px[k] * pg[k];
+                    ms[k % n].netted += px[k] * pg[k];
+                }
+                const inttbls *r = ms[k / n].rate;
+                const rcmoddetail *md = ms[k / n].md;
+                if (px[k] > 0 && r) {
+                    pben[k] += px[k] * pg[k] * ((md && md->hoton && ymd >= md->hotdt ? r->rlcu : r->runder) - r->rover) / 100.0 / yd;
+                    pg[k] *= 1 + r->rover / 100.0 / yd;
                 }
             }
         }
@@ -296,7 +418,7 @@ static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr
             int owed = s->bal > 0, cd = 0;
             if (rate && ib > 0) {
                 int hot = md && md->hoton && ymd >= md->hotdt;
-                double under = ib - (netting ? s->netted : 0);
+                double under = ib - s->netted;
                 amt = (under * (hot ? rate->rlcu : rate->runder) + (ib - under) * rate->rover) / 100.0 / yd;
                 cd = hot ? 2 : 1;
             } else if (rate && ib < 0) {
@@ -352,6 +474,15 @@ static void run_pass(mstate *ms, int n, const inttbls *it, const tTRANSCRIPT *tr
             s->segstart = 0;
         }
     }
+    for (int k = 0; k < n * n; k++)
+        if (px[k] > 0)
+            write_move(mv9, mv10, ++moveno, &ms[k % n], &ms[k / n], pfrom[k], last + 1, px[k], pben[k]);
+    free(px);
+    free(pg);
+    free(nx);
+    free(tg);
+    free(pben);
+    free(pfrom);
 }
 
 /* Factor of a rate (percent a year) over the days from..to, compounded daily. */
@@ -447,7 +578,7 @@ EXPORT int32_t INRunComps(const rcmodsumm *ModSumm, const rcmoddetail *ModDetail
     text_t out[NTABLES] = {{0}};
     if (Progress)
         Progress("Computing interest", 1, 1, 1, netting ? 2 : 1, 1, netting ? 2 : 1, "Module");
-    run_pass(ms, total, IntTbls, Transcript, RestrMod, runto, 0, &out[T_TRANRES], &out[T_TRANDATA], &out[T_TRANTEST]);
+    run_pass(ms, total, IntTbls, Transcript, RestrMod, runto, 0, &out[T_TRANRES], &out[T_TRANDATA], &out[T_TRANTEST], NULL, NULL);
     write_sums(&out[T_TRANSUM], ms, total);
     write_sums(&out[T_QSUM], ms, total);
     for (int i = 0; i < total; i++) {
@@ -459,7 +590,8 @@ EXPORT int32_t INRunComps(const rcmodsumm *ModSumm, const rcmoddetail *ModDetail
     if (netting) {
         if (Progress)
             Progress("Netting interest", 1, 1, 2, 2, 2, 2, "Module");
-        run_pass(net, total, IntTbls, Transcript, RestrMod, runto, 1, &out[T_TRANRES9], &out[T_TRANDATA9], &out[T_TRANTEST9]);
+        run_pass(net, total, IntTbls, Transcript, RestrMod, runto, 1, &out[T_TRANRES9], &out[T_TRANDATA9], &out[T_TRANTEST9],
+                 &out[T_MOVES9], &out[T_MOVES10]);
         write_sums(&out[T_TRANSUM9], net, total);
         write_sums(&out[T_TRANSUM10], net, total);
         /* Nothing is consolidated beyond the netting: the consolidated tables are the netted ones. */

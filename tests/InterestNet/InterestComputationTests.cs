@@ -96,8 +96,10 @@ namespace Tests
             answer = new Timer { Interval = 200 };
             answer.Tick += (s, e) =>
             {
-                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                Form d = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
                 if (d == null) return;
+                // The post dialog is answered with its Post button (dated today).
+                if (d is PostNettingFrm) { d.BeginInvoke((Action)((Button)d.Controls.Find("btnPost", true)[0]).PerformClick); return; }
                 shown += d.Text + ": " + d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d) + "|";
                 d.DialogResult = DialogResult.OK;
             };
@@ -178,6 +180,48 @@ namespace Tests
             }
             finally
             {
+                Finish(main, path);
+            }
+        }
+
+        [Fact]
+        public void PostedNettingMovesKeepTheNettedInterestOfTheModule()
+        {
+            Mainform2 main = Start(out string path);
+            int version = IntNetAppObj.Instance.NVersion;
+            try
+            {
+                // An edition whose netting licence covers every taxpayer (set in memory, as the licence is).
+                IntNetAppObj.Instance.NVersion = 2;
+                object nav = Nav(main);
+                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "MultMod"));
+                Call(nav, "MultiModuleSelection_UpdateMods", new List<int> { 2, 4 });
+                MultiModuleProcessingCtrl proc = main.IC.MultiModuleProcessing;
+                proc.RunToDate = 20241231;
+                var chk = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
+                chk.Checked = true;
+                typeof(MultiModuleProcessingCtrl).GetMethod("chkNettingOn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(proc, new object[] { chk, EventArgs.Empty });
+                ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
+                double netted = main.IC.RunCompsPrimaryOut.TranSum9Out.Single(r => r.ModNo == 2).ResNet;
+                ((Button)proc.Controls.Find("btnPost", true)[0]).PerformClick();
+                Assert.Contains("have been posted", shown);
+                // Module 4's 8000 overpaid from 15 Apr 2024 nets module 2's 6000 and its interest; the
+                // 2000 refunded on 1 Jun leaves 6000 of it: each stretch a move of two legs, cross-referenced.
+                var legs = main.IC.DMIModule.Transcript.Where(t => t.TranCD == 1500 || t.TranCD == 1505).OrderBy(t => t.SuspDT).ThenBy(t => t.TranCD).ToList();
+                Assert.Equal(new[] { "4:1500:20240416:20240602", "2:1505:20240416:20240602", "4:1500:20240602:20250101", "2:1505:20240602:20250101" },
+                    legs.Select(t => t.ModNo + ":" + t.TranCD + ":" + t.SuspDT + ":" + t.AdjDT));
+                Assert.True(legs[0].TxnAMT > 6000 && legs[0].TxnAMT == -legs[1].TxnAMT && legs[1].XrefTxnNo == legs[0].TxnNo && legs[0].XrefTxnNo == legs[1].TxnNo);
+                // Computed alone, with netting off, the module keeps the netted interest.
+                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "SingleMod"));
+                main.IC.ModuleSelection.SelectedModNo = 2;
+                main.IC.ModuleSelection.SelectModule();
+                main.IC.SingleModule.RunToDate = 20241231;
+                ((Button)main.IC.SingleModule.Controls.Find("btnProcess", true)[0]).PerformClick();
+                Assert.Equal(Amount(netted), main.IC.SingleModule.txtResult.Text);
+            }
+            finally
+            {
+                IntNetAppObj.Instance.NVersion = version;
                 Finish(main, path);
             }
         }
