@@ -229,19 +229,22 @@ INSERT INTO [IssueList] ([IssueNo], [IssueDesc]) VALUES (3, 'ZERO BALANCE');
 -- names, titles and the order they are listed in.
 CREATE TABLE [ReportList] ([RepRec] INT NOT NULL, [RepName] VARCHAR(60) NOT NULL, [RepTitle] VARCHAR(60) NOT NULL, [RepSort] VARCHAR(10) NOT NULL);
 ALTER TABLE [ReportList] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([RepRec]);
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (490, 'Yearly Interest and Penalty', 'Yearly Interest and Penalty', '01');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (501, 'Interest Transaction Listing', 'Interest Transaction Listing', '02');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (510, 'Interest and Penalty Detail', 'Interest and Penalty Detail', '03');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (530, 'Totals', 'Totals', '04');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2001, 'Tax Assessment', 'Tax Assessment', '05');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2002, 'Tax Debt per Dropped Transaction', 'Tax Debt per Dropped Transaction', '06');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (1, 'Penalty Apportionment', 'Penalty Apportionment', '07');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (104, 'Penalty', 'Penalty', '08');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (102, 'State', 'State', '09');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5000, 'Master Report', 'Master Report', '10');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5020, 'Master Quarterly Report', 'Master Quarterly Report', '11');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5030, 'Master Monthly Adjustment Report', 'Master Monthly Adjustment Report', '12');
-INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5050, 'Quick Interest Calculations', 'Quick Interest Calculations', '13');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (490, 'Activity Summary Report', 'Activity Summary Report', '01');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (501, 'Transcript Test Report', 'Transcript Test Report', '02');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (510, 'Supporting Schedules for Revised Computations', 'Supporting Schedules for Revised Computations', '03');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (530, 'Adjustments/Positions', 'Adjustments/Positions', '04');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2001, 'Transcripts Customer Report', 'Transcripts Customer Report', '05');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2002, 'Transcripts Detail', 'Transcripts Detail', '06');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (1, 'Summary of Pooled Results', 'Summary of Pooled Results', '07');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (104, 'All Components of Interest', 'All Components of Interest', '08');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (102, 'Transcript Detail', 'Transcript Detail', '09');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5000, 'Cross Reference Report', 'Cross Reference Report', '10');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5020, 'Excess Reversal Codes Report', 'Excess Reversal Codes Report', '11');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5030, 'Credit Electing Transactions Report', 'Credit Electing Transactions Report', '12');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5050, 'Quick Calc Detail Report', 'Quick Calc Detail Report', '13');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (220, 'Tax Payment Moves Summary', 'Tax Payment Moves Summary', '14');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (1001, 'Transcript Status', 'Transcript Status', '15');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2010, 'Module Comments', 'Module Comments', '16');
 -- Tables GALDANEX (the transcript processing plug-in) reads. Cycles: the IRS master file posting cycles it
 -- accepts, YYYYCC, from 1980 to 2026: cycle CC is the CC-th week of the year, Friday to Thursday, cycle 01 the one
 -- that ends on the year's first Thursday. DecFreeze: the freeze codes it accepts (letter then dash, or dash then letter), none listed.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -110,6 +111,88 @@ namespace Tests
             // Its last quarter closes on the 6,000 unpaid and the 1,008.45 of interest (the figure the interest tests check daily).
             Assert.Contains("Rpt_0490", pdf);
             Assert.Contains("| 139.51 | 7008.45 |", pdf);
+        }
+
+        [Fact]
+        public void NettingReportsExportTheMovesOfTheRunToPdf()
+        {
+            // One module owing 6,000 from 2023, one overpaid 8,000 from 15 Apr 2024, netted to the end of 2024.
+            _s.AddModule(30, 2022, 12, 150, 20230415, 10000.0, 670, 20231015, -4000.0);
+            int under = _s._modNo;
+            _s.AddModule(30, 2023, 12, 806, 20240415, -8000.0);
+            int version = InterestNetSingleton.IntNetAppObj.Instance.NVersion;
+            try
+            {
+                // An edition whose netting licence covers every taxpayer (set in memory, as the licence is).
+                InterestNetSingleton.IntNetAppObj.Instance.NVersion = 2;
+                _s.Menu("MultMod");
+                PenaltyScreenTests.Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { under, _s._modNo });
+                MultiModuleProcessingCtrl proc = IC.MultiModuleProcessing;
+                proc.RunToDate = 20241231;
+                var chk = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
+                chk.Checked = true;
+                PenaltyScreenTests.Call(proc, "chkNettingOn_Click", chk, EventArgs.Empty);
+                ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
+                ((Button)proc.Controls.Find("btnReports", true)[0]).PerformClick();
+                var rep = IC.AnalyzeReports;
+                var reports = Field<FarPoint.Win.Spread.FpSpread>(rep, "grdReports").ActiveSheet;
+                for (int r = 0; r < reports.RowCount; r++)
+                    reports.Cells[r, 0].Value = new[] { 220, 530 }.Contains(Convert.ToInt32(reports.Cells[r, 2].Value));
+                var mods = Field<FarPoint.Win.Spread.FpSpread>(rep, "grdModules").ActiveSheet;
+                for (int r = 0; r < mods.RowCount; r++)
+                    mods.Cells[r, 0].Value = Convert.ToInt32(mods.Cells[r, 1].Value) == under;
+                Pdf(Field<Panel>(rep, "pnlOpt"));
+                List<string> pdfs = Export(() => PenaltyScreenTests.Call(rep, "btnPrint_Click", null, EventArgs.Empty));
+                Assert.Equal("", _s._shown);
+                // The moves summary lists both legs of each equalization; the module's positions show its netted legs.
+                Assert.Contains("Rpt_0222", pdfs[0]);
+                Assert.Contains("| Equalization | Credit |", pdfs[0]);
+                Assert.Contains("Netting equalization: overpayment netted", pdfs[0]);
+                Assert.Contains("Rpt_0530", pdfs[1]);
+                Assert.Contains("Netting equalization: underpayment netted", pdfs[1]);
+            }
+            finally
+            {
+                InterestNetSingleton.IntNetAppObj.Instance.NVersion = version;
+            }
+        }
+
+        [Fact]
+        public void NettingSourceReportBandsEachTaxpayersBenefit()
+        {
+            // A second taxpayer's module overpaid 400,000 from 15 Apr 2024 nets the first's 400,000 owed since 2023.
+            _s.AddModule(30, 2022, 12, 150, 20230415, 500000.0, 670, 20231015, -100000.0);
+            int under = _s._modNo;
+            _s.AddModule(30, 2023, 12, 806, 20240415, -400000.0);
+            IC.DMIModule.Module.FindByModNo(_s._modNo).IDNo = "98-7654321";
+            DataSet ds = IC.DMIModule, g = IC.DMIGeneral;
+            Assert.Equal(0, DataVdb.vdbDataLayer.SaveDataChanges(IC.CurrentDataFile.FilePath, ref ds, ref g));
+            int version = InterestNetSingleton.IntNetAppObj.Instance.NVersion;
+            try
+            {
+                // An edition licensing netting per taxpayer, neither taxpayer licensed: the benefit panel offers the source report.
+                InterestNetSingleton.IntNetAppObj.Instance.NVersion = 1;
+                _s.Menu("MultMod");
+                PenaltyScreenTests.Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { under, _s._modNo });
+                MultiModuleProcessingCtrl proc = IC.MultiModuleProcessing;
+                proc.RunToDate = 20241231;
+                var chk = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
+                chk.Checked = true;
+                PenaltyScreenTests.Call(proc, "chkNettingOn_Click", chk, EventArgs.Empty);
+                ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
+                Assert.True(IC.AnalResultsNetBen.EnableNettingSource);
+                Pdf(Field<Panel>(IC.AnalResultsNetBen, "pnlOpt"));
+                string pdf = Export(() => PenaltyScreenTests.Call(IC.AnalResultsNetBen, "btmSourceReport_Click", null, EventArgs.Empty)).Single();
+                Assert.Equal("", _s._shown);
+                // The move saves 1% a year on 400,000 for 260 days, 2,000 to 5,000: both taxpayers marked in the second band.
+                Assert.Contains("rpt_nettest", pdf);
+                Assert.Contains("123-45-6789 |   | X |   |", pdf);
+                Assert.Contains("98-7654321 |   | X |   |", pdf);
+            }
+            finally
+            {
+                InterestNetSingleton.IntNetAppObj.Instance.NVersion = version;
+            }
         }
 
         [Fact]
