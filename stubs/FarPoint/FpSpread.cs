@@ -134,7 +134,8 @@ namespace FarPoint.Win.Spread
         private Control _editor;
         private IEditor _editType;
         private int _editRow = -1, _editCol = -1;
-        private bool _ending, _editorSaidStop, _editorSaidCancel, _stored;
+        private bool _ending, _editorSaidStop, _editorSaidCancel, _stored, _held;
+        private object _before;
 
         // mouse
         private int _resizeCol = -1, _resizeStartX;
@@ -1286,7 +1287,7 @@ namespace FarPoint.Win.Spread
             Control c = ed.GetEditorControl(a, 1f);
             if (c == null) return false;
             _editType = ed; _editor = c; _editRow = row; _editCol = col;
-            _editorSaidStop = _editorSaidCancel = _stored = false;
+            _editorSaidStop = _editorSaidCancel = _stored = _held = false;
             ed.EditingStopped += EditorStopped;
             ed.EditingCanceled += EditorCanceled;
             ed.SetEditorValue(s.GetValue(SheetView.Part.Body, row, col));
@@ -1309,6 +1310,7 @@ namespace FarPoint.Win.Spread
                 combo.SelectedIndexChanged += ComboSelected;
             }
             c.TextChanged += EditorTextChanged;
+            c.Leave += EditorLeave;
             ed.StartEditing(EventArgs.Empty, selectAll && !typed.HasValue, AutoClipboard);
             Invalidate();
             if (EditModeOn != null && _editor != null) EditModeOn(this, EventArgs.Empty);
@@ -1337,6 +1339,15 @@ namespace FarPoint.Win.Spread
             // before its own handlers go on (they read and may set the cell).
             if (_ending) { _editorSaidStop = true; if (!_stored) _stored = Store(); return; }
             Finish(true, false);
+        }
+
+        // An editor losing focus has its value in the cell before its own leave handling stops the edit
+        // (its handlers read the cell) or cancels it (the cell gets its former value back).
+        private void EditorLeave(object sender, EventArgs e)
+        {
+            if (_held) return;
+            _before = ActiveSheet.GetValue(SheetView.Part.Body, _editRow, _editCol);
+            _held = Store();
         }
 
         private void EditorCanceled(object sender, EventArgs e)
@@ -1377,12 +1388,14 @@ namespace FarPoint.Win.Spread
                 }
                 SheetView s = ActiveSheet;
                 int row = _editRow, col = _editCol;
-                bool changed = commit && s != null && (_stored || Store());
+                bool changed = commit && s != null && ((_stored || Store()) | _held);
+                if (!commit && _held) s.SetValue(SheetView.Part.Body, row, col, _before);
                 Control c = _editor;
                 bool hadFocus = askEditor && c.ContainsFocus;
                 ed.EditingStopped -= EditorStopped;
                 ed.EditingCanceled -= EditorCanceled;
                 c.TextChanged -= EditorTextChanged;
+                c.Leave -= EditorLeave;
                 FpCombo combo = c as FpCombo;
                 if (combo != null)
                 {
