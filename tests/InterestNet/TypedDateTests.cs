@@ -117,15 +117,17 @@ namespace Tests
                     var grid = (FarPoint.Win.Spread.FpSpread)typeof(ImportIRSQueryDefCtrl).GetField("sprdQuery", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.IC.ImportIRSQueryDef);
                     Pump(300);
                     XdoTool("mousemove --sync " + (main.Left + main.Width / 2) + " " + (main.Top + main.Height / 2));
-                    // The row's tax ID and tax type, entered before its periods.
-                    grid.ActiveSheet.Cells[0, 1].Value = "12-3456789";
-                    grid.ActiveSheet.Cells[0, 3].Value = "Form 1120";
+                    // A row added with the screen's Add button, its tax ID and tax type entered before its periods.
+                    ((Button)main.IC.ImportIRSQueryDef.Controls.Find("btnAdd", true)[0]).PerformClick();
+                    Assert.Equal(2, main.IC.ImportIRSQueryDef.ImpQuery.Count);
+                    grid.ActiveSheet.Cells[1, 1].Value = "12-3456789";
+                    grid.ActiveSheet.Cells[1, 3].Value = "Form 1120";
                     Func<Control, IEnumerable<Control>> all = null;
                     all = c => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(k => all(k)));
                     Control elsewhere = all(main.IC.ImportPDMIFileDef).OfType<TextBox>().First(t => t.CanFocus);
                     Action<string, string> type = (keys, period) =>
                     {
-                        grid.ActiveSheet.SetActiveCell(0, 4);
+                        grid.ActiveSheet.SetActiveCell(1, 4);
                         grid.Focus();
                         grid.StartCellEditing();
                         Pump(100);
@@ -134,15 +136,12 @@ namespace Tests
                         elsewhere.Focus();   // leaving the cell checks the period
                         Pump(500);
                     };
-                    // A period entered before (the screen reads the cell's period as the box stops, before the grid
-                    // has stored the typed one, so a new row's first period is entered over one already there).
-                    grid.ActiveSheet.Cells[0, 4].Value = "2023/11";
-                    type("202312", "2023/12");
-                    Assert.Equal("2023/12", main.IC.ImportIRSQueryDef.ImpQuery[0].perFrom);
+                    type("2023/12", "2023/12");   // the new row's first period, its slash typed into the empty box
+                    Assert.Equal("2023/12", main.IC.ImportIRSQueryDef.ImpQuery[1].perFrom);
                     Assert.Empty(seen);
                     type("202313", "2023/13");   // typed over the period shown, the slash kept
                     Assert.Equal(": Invalid Month", Assert.Single(seen.Distinct()));
-                    Assert.Equal("2023/12", grid.ActiveSheet.Cells[0, 4].Value);
+                    Assert.Equal("2023/12", grid.ActiveSheet.Cells[1, 4].Value);
                 }
                 finally
                 {
