@@ -9,6 +9,7 @@ using FarPoint.Win.Spread;
 using InterestNet;
 using TypedDataSets;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -18,21 +19,12 @@ namespace Tests
     /// </summary>
     public class AccountAnalysisTests
     {
-        static Control Find(Control c, string name) =>
-            c.Name == name ? c : c.Controls.Cast<Control>().Select(k => Find(k, name)).FirstOrDefault(k => k != null);
-
         /// <summary>The file's module n (the new file's own first, then added) becomes a Form 941 period of the year.</summary>
         static void SetModule(dsModule ds, int modNo, int year)
         {
             DataRow r = ds.Module.FindByModNo(modNo);
             if (r == null)
-            {
-                r = ds.Module.NewRow();
-                foreach (DataColumn c in ds.Module.Columns)
-                    r[c] = c.DataType == typeof(string) ? (object)"" : Convert.ChangeType(0, c.DataType);
-                r["ModNo"] = modNo;
-                ds.Module.Rows.Add(r);
-            }
+                r = Row(ds.Module, "ModNo", modNo);
             r["IDNo"] = "12-3456789"; r["TaxType"] = 1; r["TaxYear"] = year; r["TaxMonth"] = 12;
             r["JurCD"] = 1; r["IntNo"] = 1001; r["ViewSel"] = 1; r["TCList"] = 0; r["ModDesc"] = "Form 941 " + year;
         }
@@ -65,12 +57,9 @@ namespace Tests
                     d.DialogResult = DialogResult.OK;
                 };
                 answer.Start();
-                object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-                MethodInfo select = nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance);
                 // The module options' Account Analysis link, as a click on it hands it on.
-                Action open = () => typeof(ModuleOptionsCtrl).GetMethod("link_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(main.IC.ModuleOptions, new object[] { Find(main.IC.ModuleOptions, "linkLblAcctAnalysis"), null });
-                Assert.True((bool)select.Invoke(nav, new object[] { "SingleMod" }));
+                Action open = () => Call(main.IC.ModuleOptions, "link_LinkClicked", Find(main.IC.ModuleOptions, "linkLblAcctAnalysis"), null);
+                Assert.True(Menu(main, "SingleMod"));
                 open();
                 AccountAnalysisCtrl aa = main.IC.AccountAnalysis;
                 Assert.True(aa != null, shown);
@@ -96,8 +85,7 @@ namespace Tests
                 // the tools always show in the WPF viewer: Mono cannot load it.
                 shown = "";
                 int evaluate = Enumerable.Range(0, setUp.RowCount).Single(r => Convert.ToInt32(setUp.Cells[r, 0].Value) == 110);
-                Exception viewer = Record.Exception(() => typeof(AccountAnalysisCtrl).GetMethod("sprdStrtTasks_CellClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(aa, new object[] { Find(aa, "sprdStrtTasks"), new CellClickEventArgs(null, evaluate, 4, 0, 0, MouseButtons.Left, false, false) }));
+                Exception viewer = Record.Exception(() => Call(aa, "sprdStrtTasks_CellClick", Find(aa, "sprdStrtTasks"), new CellClickEventArgs(null, evaluate, 4, 0, 0, MouseButtons.Left, false, false)));
                 Assert.True(viewer == null || viewer.InnerException is TypeLoadException && viewer.InnerException.Message.Contains("PresentationFramework"), viewer?.ToString());
                 Assert.DoesNotContain("No Modules Selected", shown);
 

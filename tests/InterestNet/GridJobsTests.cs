@@ -12,6 +12,7 @@ using InterestNet;
 using InterestNetSingleton;
 using TypedDataSets;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -21,20 +22,6 @@ namespace Tests
     /// </summary>
     public class GridJobsTests
     {
-        static readonly BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
-        static T Field<T>(object o, string name)
-        {
-            Type t = o.GetType();
-            while (t.GetField(name, Any) == null) t = t.BaseType;
-            return (T)t.GetField(name, Any).GetValue(o);
-        }
-        static void Call(object o, string name, params object[] args)
-        {
-            Type t = o.GetType();
-            while (t.GetMethod(name, Any) == null) t = t.BaseType;
-            t.GetMethod(name, Any).Invoke(o, args);
-        }
-
         /// <summary>A new client file as a user has it after adding modules (tax type 2, 12/2020 and the years before) with two payments each.</summary>
         static string ClientFile(int modules)
         {
@@ -56,17 +43,6 @@ namespace Tests
                 t["TxnDT"] = 20210415;
             Assert.Equal(0, vdbDataLayer.SaveDataChanges(file, ref m, ref g));
             return file;
-        }
-
-        static void Row(DataTable t, params object[] nv)
-        {
-            DataRow r = t.NewRow();
-            foreach (DataColumn c in t.Columns)
-                if (!c.AllowDBNull || c.DataType != typeof(DateTime))
-                    r[c] = c.DataType == typeof(string) ? (object)"" : c.DataType == typeof(DateTime) ? (object)DateTime.MinValue : Convert.ChangeType(0, c.DataType);
-            for (int i = 0; i < nv.Length; i += 2)
-                r[(string)nv[i]] = nv[i + 1];
-            t.Rows.Add(r);
         }
 
         /// <summary>The main window on the client file, the menu and what its message boxes said (each answered OK).</summary>
@@ -92,9 +68,7 @@ namespace Tests
             int expiry = IntNetAppObj.Instance.DateExpiration;
             IntNetAppObj.Instance.DateExpiration = (DateTime.Today.Year + 1) * 10000 + 1231;
             main.Disposed += (s, e) => { answer.Dispose(); IntNetAppObj.Instance.DateExpiration = expiry; };
-            object nav = Field<object>(main, "FormNavigation");
-            MethodInfo select = nav.GetType().GetMethod("MainformMenu_SelectionClick", Any);
-            menu = item => (bool)select.Invoke(nav, new object[] { item });
+            menu = item => Menu(main, item);
             return main;
         }
 

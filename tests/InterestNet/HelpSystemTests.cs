@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using InterestNet;
 using InterestNetSingleton;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -36,8 +37,7 @@ namespace Tests
                 Environment.SetEnvironmentVariable("MONO_PATH", AppDomain.CurrentDomain.BaseDirectory);
                 try
                 {
-                    object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-                    nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, new object[] { "Help" });
+                    Menu(main, "Help");
                     kb = IntNetAppObj.Instance.HelpSystem;
                     Assert.NotNull(kb);
                     Assert.False(kb.WaitForExit(2000));

@@ -10,6 +10,7 @@ using InterestNetSingleton;
 using TypedDataSets;
 using DataVdb;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -19,23 +20,6 @@ namespace Tests
     /// </summary>
     public class InterestComputationTests
     {
-        static object Nav(Mainform2 main) =>
-            typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-
-        static object Call(object nav, string method, params object[] args) =>
-            nav.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, args);
-
-        static DataRow Row(DataTable t, params object[] nv)
-        {
-            DataRow r = t.NewRow();
-            foreach (DataColumn c in t.Columns)
-                r[c] = c.DataType == typeof(string) ? (object)"" : Convert.ChangeType(0, c.DataType);
-            for (int i = 0; i < nv.Length; i += 2)
-                r[(string)nv[i]] = nv[i + 1];
-            t.Rows.Add(r);
-            return r;
-        }
-
         /// <summary>
         /// A new client file (its module 1 as created) with, on the shipped interest table 1001,
         /// module 2 owing tax of 2022 less a payment, module 3 the same with the tax's interest
@@ -131,9 +115,8 @@ namespace Tests
             Mainform2 main = Start(out string path);
             try
             {
-                object nav = Nav(main);
                 Assert.Equal(4, main.IC.DMIModule.Module.Count);
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "SingleMod"));
+                Assert.True(Menu(main, "SingleMod"));
                 var results = new Dictionary<int, string>();
                 foreach (int m in new[] { 2, 3 })
                 {
@@ -161,7 +144,7 @@ namespace Tests
             try
             {
                 object nav = Nav(main);
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "MultMod"));
+                Assert.True(Menu(main, "MultMod"));
                 Call(nav, "MultiModuleSelection_UpdateMods", new List<int> { 2, 4 });
                 MultiModuleProcessingCtrl proc = main.IC.MultiModuleProcessing;
                 proc.RunToDate = 20241231;
@@ -189,7 +172,7 @@ namespace Tests
             try
             {
                 object nav = Nav(main);
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "SingleMod"));
+                Assert.True(Menu(main, "SingleMod"));
                 main.IC.ModuleSelection.SelectedModNo = 2;
                 main.IC.ModuleSelection.SelectModule();
                 Call(nav, "ModuleOptions_Clicked", "QUICK CALCS", 2);
@@ -223,23 +206,12 @@ namespace Tests
             Mainform2 main = Start(out string path);
             try
             {
-                object nav = Nav(main);
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "EasyInt"));
+                Assert.True(Menu(main, "EasyInt"));
                 EasyInterestTransCtrl trans = main.IC.EasyInterestTrans;
                 // The events as typed into the grid: the tax due and a payment.
                 foreach (var e in new[] { new { Cd = 150, Dt = new DateTime(2023, 4, 15), Amt = 10000.0 }, new { Cd = 670, Dt = new DateTime(2023, 10, 15), Amt = -4000.0 } })
-                {
-                    EasyInterestData.EasyIntTranscriptRow r = trans.Txns.NewEasyIntTranscriptRow();
-                    foreach (DataColumn c in trans.Txns.Columns)
-                        if (!c.AllowDBNull || c.DataType != typeof(DateTime))
-                            r[c] = c.DataType == typeof(string) ? (object)"" : c.DataType == typeof(DateTime) ? (object)e.Dt : Convert.ChangeType(0, c.DataType);
-                    r.ModNo = trans.ModNo;
-                    r.TxnNo = r.RefNo = trans.Txns.Count + 1;
-                    r.TranCD = e.Cd;
-                    r.TxnDt = r.AdjDt = e.Dt;
-                    r.TxnAMT = e.Amt;
-                    trans.Txns.AddEasyIntTranscriptRow(r);
-                }
+                    Row(trans.Txns, "ModNo", trans.ModNo, "TxnNo", trans.Txns.Count + 1, "RefNo", trans.Txns.Count + 1, "TranCD", e.Cd,
+                        "TxnDt", e.Dt, "AdjDt", e.Dt, "TxnAMT", e.Amt);
                 trans.RunToDate = 20241231;
                 ((Button)trans.Controls.Find("btnProcess", true)[0]).PerformClick();
                 double plain = DailyInterest(DateTime.MaxValue, DateTime.MaxValue);
@@ -258,7 +230,7 @@ namespace Tests
             try
             {
                 object nav = Nav(main);
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "SingleMod"));
+                Assert.True(Menu(main, "SingleMod"));
                 Call(nav, "ModuleOptions_Clicked", "QUICK FACTOR", 2);
                 QuckFactorCtrl qf = main.IC.QuickFactor;
                 qf.IntNo = 1001;

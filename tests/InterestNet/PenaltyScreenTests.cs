@@ -9,6 +9,7 @@ using InterestNet;
 using InterestNetSingleton;
 using TypedDataSets;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -48,7 +49,7 @@ namespace Tests
                 d.DialogResult = DialogResult.OK;
             };
             _answer.Start();
-            _nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_main);
+            _nav = Nav(_main);
         }
 
         public void Dispose()
@@ -61,10 +62,7 @@ namespace Tests
 
         internal IntNetCtrls IC => _main.IC;
 
-        internal static object Call(object o, string method, params object[] args) =>
-            o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
-
-        internal void Menu(string item) => Assert.True((bool)Call(_nav, "MainformMenu_SelectionClick", item), item);
+        internal void Menu(string item) => Assert.True(Shared.Menu(_main, item), item);
 
         /// <summary>A module of the client with its transactions (code, date, amount), saved as the module screen saves it.</summary>
         internal void AddModule(int taxType, int year, int month, params object[] txns)

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using InterestNet;
 using TypedDataSets;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -16,17 +17,6 @@ namespace Tests
     /// </summary>
     public class PenaltyTests
     {
-        static DataRow Row(DataTable t, params object[] nv)
-        {
-            DataRow r = t.NewRow();
-            foreach (DataColumn c in t.Columns)
-                r[c] = c.DataType == typeof(string) ? (object)"" : Convert.ChangeType(0, c.DataType);
-            for (int i = 0; i < nv.Length; i += 2)
-                r[(string)nv[i]] = nv[i + 1];
-            t.Rows.Add(r);
-            return r;
-        }
-
         [Fact]
         public void FailureToPayIsComputedFromTheTransactionsLinkedToTheCalculation()
         {
@@ -99,20 +89,18 @@ namespace Tests
                     if (d != null) { shown += d.Text + "|"; d.DialogResult = reply; }
                 };
                 answer.Start();
-                object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-                MethodInfo select = nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance);
                 IntNetCtrls IC = main.IC;
                 // An edit turns Save and Cancel on, with the focus in the penalty list.
                 Action<AccRSelectPenaltyCtrl> edit = list => { list.SaveEnabled = list.CancelEnabled = true; list.Focus(); };
-                Assert.True((bool)select.Invoke(nav, new object[] { "EstPay" }));
-                Assert.True((bool)select.Invoke(nav, new object[] { "FailPF" }));
+                Assert.True(Menu(main, "EstPay"));
+                Assert.True(Menu(main, "FailPF"));
                 edit(IC.FTFPSelectPenalty);
-                Assert.True((bool)select.Invoke(nav, new object[] { "AccRelated" }));
+                Assert.True(Menu(main, "AccRelated"));
                 edit(IC.AccRSelectPenalty);
-                Assert.True((bool)select.Invoke(nav, new object[] { "FailDpt" }));
+                Assert.True(Menu(main, "FailDpt"));
                 IC.FTDPenaltyGeneralCtrl.btnSave.Enabled = true;
                 reply = DialogResult.Yes;
-                Assert.True((bool)select.Invoke(nav, new object[] { "SelectFile" }));
+                Assert.True(Menu(main, "SelectFile"));
                 Assert.True(main.pnlRight.Controls.OfType<CurrentDataFileCtrl>().Single().Visible);
                 // A new corporate module's installment dates agree with its twelve-month period.
                 Assert.DoesNotContain("WARNING", shown);

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using InterestNet;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -70,7 +71,7 @@ namespace Tests
             // The penalties computed and saved on the screen as the penalty screen test does; the Reports option exports both.
             _s.FailureToFileAndPay();
             Pdf(IC.ModOptionFTFP.pnlOpt);
-            List<string> pdfs = Export(() => PenaltyScreenTests.Call(_s._nav, "ModOptionFTFP_Clicked", "Reports", (int)ModuleOptionsCtrl.EnumModuleOptions.FTFP_Other));
+            List<string> pdfs = Export(() => Call(_s._nav, "ModOptionFTFP_Clicked", "Reports", (int)ModuleOptionsCtrl.EnumModuleOptions.FTFP_Other));
             Assert.Equal("", _s._shown);
             Assert.Equal(2, pdfs.Count);
             // Failure to file: two months of 50 on 1,000, less 10 of failure to pay, 90 in all.
@@ -81,8 +82,6 @@ namespace Tests
             Assert.Contains("rpt_penftp", pdfs[1]);
             Assert.Contains("| 23 |  |  | 270 |", pdfs[1]);
         }
-
-        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).GetValue(o);
 
         static FarPoint.Win.Spread.CellClickEventArgs Row(FarPoint.Win.Spread.FpSpread grid, int repNo, int col) =>
             new FarPoint.Win.Spread.CellClickEventArgs(null, Enumerable.Range(0, grid.ActiveSheet.RowCount).First(r => Convert.ToInt32(grid.ActiveSheet.Cells[r, col].Value) == repNo), 1, 0, 0, MouseButtons.Left, false, false);
@@ -105,7 +104,7 @@ namespace Tests
             Pdf(Field<Panel>(rep, "pnlOpt"));
             var grid = Field<FarPoint.Win.Spread.FpSpread>(rep, "lbReports");
             // The yearly interest report computes the run first, then exports its quarters.
-            string pdf = Export(() => PenaltyScreenTests.Call(rep, "lbReports_CellDoubleClick", grid, Row(grid, 490, 0))).Single();
+            string pdf = Export(() => Call(rep, "lbReports_CellDoubleClick", grid, Row(grid, 490, 0))).Single();
             Assert.Equal("", _s._shown);
             // Its last quarter closes on the 6,000 unpaid and the 1,008.45 of interest (the figure the interest tests check daily).
             Assert.Contains("Rpt_0490", pdf);
@@ -122,10 +121,10 @@ namespace Tests
             IC.SingleModule.RunToDate = 20241231;
             ((Button)IC.SingleModule.Controls.Find("btnProcess", true)[0]).PerformClick();
             double interest = double.Parse(IC.SingleModule.txtComputedDefInt.Text, System.Globalization.NumberStyles.Any);
-            PenaltyScreenTests.Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
+            Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
             Pdf(IC.ReportSelection.pnlOpt);
             var grid = Field<FarPoint.Win.Spread.FpSpread>(IC.ReportSelection, "grdReports");
-            string pdf = Export(() => PenaltyScreenTests.Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 490, 0))).Single();
+            string pdf = Export(() => Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 490, 0))).Single();
             Assert.Equal("", _s._shown);
             Assert.Contains("Rpt_0490", pdf);
             Assert.Contains("| " + Math.Round(6000 + interest, 2) + " |", pdf);

@@ -11,6 +11,7 @@ using InterestNetSingleton;
 using TypedDataSets;
 using VistaDB.Provider;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -69,17 +70,6 @@ namespace Tests
                 Assert.Equal(new[] { "0", "5000", "5005", "5010", "5020", "5050", "5060", "5065", "-9999" }, list.TCList);
                 Assert.Equal("Tax Assessment", list.TCDescList[1]);
             }
-        }
-
-        /// <summary>A row of the table: the named values, the other columns 0 or empty.</summary>
-        static void Row(DataTable t, params object[] nv)
-        {
-            DataRow r = t.NewRow();
-            foreach (DataColumn c in t.Columns)
-                r[c] = c.DataType == typeof(string) ? (object)"" : Convert.ChangeType(0, c.DataType);
-            for (int i = 0; i < nv.Length; i += 2)
-                r[(string)nv[i]] = nv[i + 1];
-            t.Rows.Add(r);
         }
 
         static dsModule OneModule(int modStatus)
@@ -143,9 +133,7 @@ namespace Tests
                 var issues = (DataTable)((ListBox)runSet.Controls.Find("lbIssues", true).Single()).DataSource;
                 Assert.Equal(new object[] { 1, "CLAIM", 2, "MAXIMUM VALUE", 3, "ZERO BALANCE" }, issues.Rows.Cast<DataRow>().SelectMany(r => new[] { r["IssueNo"], r["IssueDesc"] }));
 
-                object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-                var reports = (DataTable)nav.GetType().GetMethod("ReportSelection_GetReportList", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(nav, new object[] { CalcTypes.EasyInterest });
+                var reports = (DataTable)Call(Nav(main), "ReportSelection_GetReportList", CalcTypes.EasyInterest);
                 Assert.Equal(new object[] { 490, 501, 510, 530 }, reports.Rows.Cast<DataRow>().Select(r => r["RepRec"]));
             }
         }

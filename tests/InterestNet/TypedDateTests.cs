@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using InterestNet;
 using InterestNetSingleton;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -46,12 +47,6 @@ namespace Tests
             return answer;
         }
 
-        static bool Select(Mainform2 main, string item)
-        {
-            object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-            return (bool)nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, new object[] { item });
-        }
-
         [Fact]
         public void DayCounterTakesATypedStartDateAndReportsAnInvalidOne()
         {
@@ -59,7 +54,7 @@ namespace Tests
             using (Mainform2 main = InterestNetStartTests.NewMain())
             {
                 main.Show();
-                Select(main, "DayCntr");
+                Menu(main, "DayCntr");
                 Form counter = IntNetAppObj.Instance.DayCounterForm;
                 var screen = counter.Controls.OfType<DayCounterUtilityCtrl>().Single();
                 Control start = screen.Controls.Find("mtstartdate", true)[0], days = screen.Controls.Find("txtNumdays", true)[0];
@@ -113,7 +108,7 @@ namespace Tests
                 var answer = AnswerMessages(seen);
                 try
                 {
-                    Assert.True(Select(main, "ImpIDRS"));
+                    Assert.True(Menu(main, "ImpIDRS"));
                     var grid = (FarPoint.Win.Spread.FpSpread)typeof(ImportIRSQueryDefCtrl).GetField("sprdQuery", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.IC.ImportIRSQueryDef);
                     Pump(300);
                     XdoTool("mousemove --sync " + (main.Left + main.Width / 2) + " " + (main.Top + main.Height / 2));

@@ -10,6 +10,7 @@ using AutoUpdate;
 using ComponentAce.Compression.ZipForge;
 using InterestNet;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -38,8 +39,7 @@ namespace Tests
                 onDialog(dlg);
             };
             timer.Start();
-            object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-            nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, new object[] { "CheckforUpds" });
+            Menu(main, "CheckforUpds");
             timer.Dispose();
             return rows;
         }

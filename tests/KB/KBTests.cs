@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using KB;
 using O2S.Components.PDFView4NET;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -51,16 +52,6 @@ namespace Tests
         // On the window's thread. Mono answers InvokeRequired (and so runs Invoke on the calling thread) only once a
         // form is loaded: forms are waited for until then.
         static T On<T>(Control c, Func<T> f) { return (T)c.Invoke(f); }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static object Call(object o, string name, params object[] args)
-        {
-            return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-        }
 
         static void Unhook(Type program)
         {

@@ -5,24 +5,13 @@ using System.Text;
 using InterestNet;
 using TypedDataSets;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
     /// <summary>The three native engines (stubs/native), called through 013's interop classes.</summary>
     public class NativeEngineTests
     {
-        /// <summary>Adds a row with every column at its type's zero, then the given name/value pairs.</summary>
-        static DataRow Row(DataTable t, params object[] nv)
-        {
-            DataRow r = t.NewRow();
-            foreach (DataColumn c in t.Columns)
-                r[c] = c.DataType == typeof(string) ? (object)"" : Convert.ChangeType(0, c.DataType);
-            for (int i = 0; i < nv.Length; i += 2)
-                r[(string)nv[i]] = nv[i + 1];
-            t.Rows.Add(r);
-            return r;
-        }
-
         static RunCompsIn OneModule(double underRate, double overRate, int compCD, params object[] txns)
         {
             var ds = new RunCompsIn();

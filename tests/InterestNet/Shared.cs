@@ -1,0 +1,54 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using InterestNet;
+
+namespace Tests
+{
+    /// <summary>What the tests share: a row of a table, a field or method of a program's class, a control by its name, a pick in the main menu.</summary>
+    static class Shared
+    {
+        internal static readonly BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        /// <summary>A field of o, declared in its class or a base class.</summary>
+        internal static T Field<T>(object o, string name)
+        {
+            Type t = o.GetType();
+            while (t.GetField(name, Any) == null) t = t.BaseType;
+            return (T)t.GetField(name, Any).GetValue(o);
+        }
+
+        /// <summary>Calls a method of o, declared in its class or a base class.</summary>
+        internal static object Call(object o, string name, params object[] args)
+        {
+            Type t = o.GetType();
+            while (t.GetMethod(name, Any) == null) t = t.BaseType;
+            return t.GetMethod(name, Any).Invoke(o, args);
+        }
+
+        /// <summary>The control of that name in c or below it; null where there is none.</summary>
+        internal static Control Find(Control c, string name) =>
+            c.Name == name ? c : c.Controls.Cast<Control>().Select(k => Find(k, name)).FirstOrDefault(k => k != null);
+
+        /// <summary>The main window's navigation, whose handlers the screens' events reach.</summary>
+        internal static object Nav(Mainform2 main) => Field<object>(main, "FormNavigation");
+
+        /// <summary>Picks item in the main menu as a click on it does; false where the program refuses it.</summary>
+        internal static bool Menu(Mainform2 main, string item) => (bool)Call(Nav(main), "MainformMenu_SelectionClick", item);
+
+        /// <summary>Adds a row to t: the named values, the other columns 0, empty or (a date that must be given) DateTime.MinValue.</summary>
+        internal static DataRow Row(DataTable t, params object[] nv)
+        {
+            DataRow r = t.NewRow();
+            foreach (DataColumn c in t.Columns)
+                if (!c.AutoIncrement && (!c.AllowDBNull || c.DataType != typeof(DateTime)))
+                    r[c] = c.DataType == typeof(string) ? (object)"" : c.DataType == typeof(DateTime) ? (object)DateTime.MinValue : Convert.ChangeType(0, c.DataType);
+            for (int i = 0; i < nv.Length; i += 2)
+                r[(string)nv[i]] = nv[i + 1];
+            t.Rows.Add(r);
+            return r;
+        }
+    }
+}
