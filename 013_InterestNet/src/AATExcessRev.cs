@@ -35,25 +35,7 @@ namespace InterestNet
             }
             det.TableName = "1";
             det.AcceptChanges();
-            SetReportRun runner = new SetReportRun(_IC.MainFrm);
-            try
-            {
-                runner.ReleaseString = _ind.ExecutingAssemblyVersion;
-                runner.GetHdrTable();
-                runner.dtDet = det;
-                runner.ReportTitle = "Excess Reversal Codes Report";
-                runner.ReportFileName = _ind.Root + "\\excess_rev.rpt";
-                runner.ReportOutPanel = _pnlOpt;
-                runner.HDR1 = _IC.DMIGeneral.FileInfo.Count > 0 ? _IC.DMIGeneral.FileInfo[0].ClientName : "";
-                runner.HDR2 = "Excess Reversal Codes Report";
-                runner.HDR3 = "(Computed Through " + DataUtil.IntDateToDateTime(_runTo).ToShortDateString() + ")";
-                runner.SetCopyRight = ReportCopyright.ExcessRevCodes;
-                runner.RunReport();
-            }
-            finally
-            {
-                runner.Dispose();
-            }
+            RunReport(det, "Excess Reversal Codes Report", "excess_rev", ReportCopyright.ExcessRevCodes);
             return true;
         }
     }

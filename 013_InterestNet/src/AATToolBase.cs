@@ -135,6 +135,12 @@ namespace InterestNet
             det.Columns.Add("RptLink", typeof(int));
             foreach (DataRow r in det.Rows) r["RptLink"] = 1;
             det.AcceptChanges();
+            RunReport(det, title, program, copyright);
+        }
+
+        /// <summary>Runs the report program (Root\program.rpt) on det, headed with the client's name, the title and the run-to date.</summary>
+        protected void RunReport(DataTable det, string title, string program, ReportingUtils.ReportCopyright copyright)
+        {
             SetReportRun runner = new SetReportRun(_IC.MainFrm);
             try
             {
