@@ -35,7 +35,7 @@ namespace Tests
             new InterestNetStartTests();
             string path, shown = "";
             // Message boxes are answered OK and their captions and texts kept, also while the window closes.
-            using (var answer = new Timer { Interval = 100 })
+            using (var answer = AnswerDialogs(t => shown += t + "|"))
             using (var main = InterestNetStartTests.NewMain())
             {
                 main.Show();
@@ -49,14 +49,6 @@ namespace Tests
                 DataSet m = mods, g = info;
                 Assert.Equal(0, vdbDataLayer.SaveDataChanges(path, ref m, ref g));
                 main.OpenFile(ref path);
-                answer.Tick += (s, e) =>
-                {
-                    Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                    if (d == null) return;
-                    shown += d.Text + ": " + d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d) + "|";
-                    d.DialogResult = DialogResult.OK;
-                };
-                answer.Start();
                 // The module options' Account Analysis link, as a click on it hands it on.
                 Action open = () => Call(main.IC.ModuleOptions, "link_LinkClicked", Find(main.IC.ModuleOptions, "linkLblAcctAnalysis"), null);
                 Assert.True(Menu(main, "SingleMod"));

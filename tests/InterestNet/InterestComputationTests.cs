@@ -77,15 +77,7 @@ namespace Tests
         /// <summary>The main window on a client file, the licence set in memory as a paid one in force.</summary>
         static Mainform2 Start(out string path)
         {
-            answer = new Timer { Interval = 200 };
-            answer.Tick += (s, e) =>
-            {
-                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (d == null) return;
-                shown += d.Text + ": " + d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d) + "|";
-                d.DialogResult = DialogResult.OK;
-            };
-            answer.Start();
+            answer = AnswerDialogs(t => shown += t + "|");
             new InterestNetStartTests();
             Mainform2 main = InterestNetStartTests.NewMain();
             main.Show();

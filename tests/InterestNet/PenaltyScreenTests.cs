@@ -22,7 +22,7 @@ namespace Tests
     public sealed class PenaltyScreenTests : IDisposable
     {
         internal readonly Mainform2 _main;
-        internal readonly Timer _answer = new Timer { Interval = 100 };
+        internal readonly Timer _answer;
         readonly string _path;
         internal readonly object _nav;
         internal string _shown = "";
@@ -40,15 +40,7 @@ namespace Tests
             // The free version has expired; the test runs with a licence of its own, in memory.
             _expiry = IntNetAppObj.Instance.DateExpiration;
             IntNetAppObj.Instance.DateExpiration = 20991231;
-            _answer.Tick += (s, e) =>
-            {
-                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (d == null) return;
-                object text = d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d);
-                _shown += d.Text + ": " + text + "|";
-                d.DialogResult = DialogResult.OK;
-            };
-            _answer.Start();
+            _answer = AnswerDialogs(t => _shown += t + "|");
             _nav = Nav(_main);
         }
 

@@ -7,7 +7,7 @@ using InterestNet;
 
 namespace Tests
 {
-    /// <summary>What the tests share: a row of a table, a field or method of a program's class, a control by its name, a pick in the main menu.</summary>
+    /// <summary>What the tests share: a row of a table, a field or method of a program's class, a control by its name, a pick in the main menu, answers to its dialogs.</summary>
     static class Shared
     {
         internal static readonly BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
@@ -37,6 +37,21 @@ namespace Tests
 
         /// <summary>Picks item in the main menu as a click on it does; false where the program refuses it.</summary>
         internal static bool Menu(Mainform2 main, string item) => (bool)Call(Nav(main), "MainformMenu_SelectionClick", item);
+
+        /// <summary>Answers each modal dialog as it opens with OK, handing on its caption and text; until the timer is disposed.</summary>
+        internal static Timer AnswerDialogs(Action<string> seen)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (d == null) return;
+                seen(d.Text + ": " + d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d));
+                d.DialogResult = DialogResult.OK;
+            };
+            timer.Start();
+            return timer;
+        }
 
         /// <summary>Adds a row to t: the named values, the other columns 0, empty or (a date that must be given) DateTime.MinValue.</summary>
         internal static DataRow Row(DataTable t, params object[] nv)

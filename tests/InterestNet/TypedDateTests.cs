@@ -32,21 +32,6 @@ namespace Tests
             Pump(300);
         }
 
-        /// <summary>Answers message boxes with OK and returns their captions and texts.</summary>
-        static System.Windows.Forms.Timer AnswerMessages(List<string> seen)
-        {
-            var answer = new System.Windows.Forms.Timer { Interval = 100 };
-            answer.Tick += (s, e) =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (box == null) return;
-                seen.Add(box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
-                box.DialogResult = DialogResult.OK;
-            };
-            answer.Start();
-            return answer;
-        }
-
         [Fact]
         public void DayCounterTakesATypedStartDateAndReportsAnInvalidOne()
         {
@@ -59,7 +44,7 @@ namespace Tests
                 var screen = counter.Controls.OfType<DayCounterUtilityCtrl>().Single();
                 Control start = screen.Controls.Find("mtstartdate", true)[0], days = screen.Controls.Find("txtNumdays", true)[0];
                 var seen = new List<string>();
-                var answer = AnswerMessages(seen);
+                var answer = AnswerDialogs(seen.Add);
                 try
                 {
                     Pump(300);
@@ -105,7 +90,7 @@ namespace Tests
                 main.Show();
                 IntNetAppObj.Instance.Features.Add(102);
                 var seen = new List<string>();
-                var answer = AnswerMessages(seen);
+                var answer = AnswerDialogs(seen.Add);
                 try
                 {
                     Assert.True(Menu(main, "ImpIDRS"));
