@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using InterestNet;
 using InterestNetSingleton;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -31,27 +32,6 @@ namespace Tests
             Pump(300);
         }
 
-        /// <summary>Answers message boxes with OK and returns their captions and texts.</summary>
-        static System.Windows.Forms.Timer AnswerMessages(List<string> seen)
-        {
-            var answer = new System.Windows.Forms.Timer { Interval = 100 };
-            answer.Tick += (s, e) =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (box == null) return;
-                seen.Add(box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
-                box.DialogResult = DialogResult.OK;
-            };
-            answer.Start();
-            return answer;
-        }
-
-        static bool Select(Mainform2 main, string item)
-        {
-            object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-            return (bool)nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, new object[] { item });
-        }
-
         [Fact]
         public void DayCounterTakesATypedStartDateAndReportsAnInvalidOne()
         {
@@ -59,12 +39,12 @@ namespace Tests
             using (Mainform2 main = InterestNetStartTests.NewMain())
             {
                 main.Show();
-                Select(main, "DayCntr");
+                Menu(main, "DayCntr");
                 Form counter = IntNetAppObj.Instance.DayCounterForm;
                 var screen = counter.Controls.OfType<DayCounterUtilityCtrl>().Single();
                 Control start = screen.Controls.Find("mtstartdate", true)[0], days = screen.Controls.Find("txtNumdays", true)[0];
                 var seen = new List<string>();
-                var answer = AnswerMessages(seen);
+                var answer = AnswerDialogs(seen.Add);
                 try
                 {
                     Pump(300);
@@ -110,10 +90,10 @@ namespace Tests
                 main.Show();
                 IntNetAppObj.Instance.Features.Add(102);
                 var seen = new List<string>();
-                var answer = AnswerMessages(seen);
+                var answer = AnswerDialogs(seen.Add);
                 try
                 {
-                    Assert.True(Select(main, "ImpIDRS"));
+                    Assert.True(Menu(main, "ImpIDRS"));
                     var grid = (FarPoint.Win.Spread.FpSpread)typeof(ImportIRSQueryDefCtrl).GetField("sprdQuery", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.IC.ImportIRSQueryDef);
                     Pump(300);
                     XdoTool("mousemove --sync " + (main.Left + main.Width / 2) + " " + (main.Top + main.Height / 2));
