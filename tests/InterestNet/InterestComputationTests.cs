@@ -10,6 +10,7 @@ using InterestNetSingleton;
 using TypedDataSets;
 using DataVdb;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -19,23 +20,6 @@ namespace Tests
     /// </summary>
     public class InterestComputationTests
     {
-        static object Nav(Mainform2 main) =>
-            typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-
-        static object Call(object nav, string method, params object[] args) =>
-            nav.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, args);
-
-        static DataRow Row(DataTable t, params object[] nv)
-        {
-            DataRow r = t.NewRow();
-            foreach (DataColumn c in t.Columns)
-                r[c] = c.DataType == typeof(string) ? (object)"" : Convert.ChangeType(0, c.DataType);
-            for (int i = 0; i < nv.Length; i += 2)
-                r[(string)nv[i]] = nv[i + 1];
-            t.Rows.Add(r);
-            return r;
-        }
-
         /// <summary>
         /// A new client file (its module 1 as created) with, on the shipped interest table 1001,
         /// module 2 owing tax of 2022 less a payment, module 3 the same with the tax's interest
@@ -93,17 +77,7 @@ namespace Tests
         /// <summary>The main window on a client file, the licence set in memory as a paid one in force.</summary>
         static Mainform2 Start(out string path)
         {
-            answer = new Timer { Interval = 200 };
-            answer.Tick += (s, e) =>
-            {
-                Form d = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                if (d == null) return;
-                // The post dialog is answered with its Post button (dated today).
-                if (d is PostNettingFrm) { d.BeginInvoke((Action)((Button)d.Controls.Find("btnPost", true)[0]).PerformClick); return; }
-                shown += d.Text + ": " + d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d) + "|";
-                d.DialogResult = DialogResult.OK;
-            };
-            answer.Start();
+            answer = AnswerDialogs(t => shown += t + "|");
             new InterestNetStartTests();
             Mainform2 main = InterestNetStartTests.NewMain();
             main.Show();
@@ -133,9 +107,8 @@ namespace Tests
             Mainform2 main = Start(out string path);
             try
             {
-                object nav = Nav(main);
                 Assert.Equal(4, main.IC.DMIModule.Module.Count);
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "SingleMod"));
+                Assert.True(Menu(main, "SingleMod"));
                 var results = new Dictionary<int, string>();
                 foreach (int m in new[] { 2, 3 })
                 {
@@ -163,7 +136,7 @@ namespace Tests
             try
             {
                 object nav = Nav(main);
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "MultMod"));
+                Assert.True(Menu(main, "MultMod"));
                 Call(nav, "MultiModuleSelection_UpdateMods", new List<int> { 2, 4 });
                 MultiModuleProcessingCtrl proc = main.IC.MultiModuleProcessing;
                 proc.RunToDate = 20241231;
@@ -203,7 +176,20 @@ namespace Tests
                 typeof(MultiModuleProcessingCtrl).GetMethod("chkNettingOn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(proc, new object[] { chk, EventArgs.Empty });
                 ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
                 double netted = main.IC.RunCompsPrimaryOut.TranSum9Out.Single(r => r.ModNo == 2).ResNet;
-                ((Button)proc.Controls.Find("btnPost", true)[0]).PerformClick();
+                // The post dialog answered with its Post button (dated today), its message with OK.
+                answer.Stop();
+                using (var post = new Timer { Interval = 100 })
+                {
+                    post.Tick += (s, e) =>
+                    {
+                        Form d = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                        if (d is PostNettingFrm) d.BeginInvoke((Action)((Button)Find(d, "btnPost")).PerformClick);
+                        else if (d != null) { shown += Field<object>(d, "msgbox_text"); d.DialogResult = DialogResult.OK; }
+                    };
+                    post.Start();
+                    ((Button)proc.Controls.Find("btnPost", true)[0]).PerformClick();
+                }
+                answer.Start();
                 Assert.Contains("have been posted", shown);
                 // Module 4's 8000 overpaid from 15 Apr 2024 nets module 2's 6000 and its interest; the
                 // 2000 refunded on 1 Jun leaves 6000 of it: each stretch a move of two legs, cross-referenced.
@@ -233,7 +219,7 @@ namespace Tests
             try
             {
                 object nav = Nav(main);
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "SingleMod"));
+                Assert.True(Menu(main, "SingleMod"));
                 main.IC.ModuleSelection.SelectedModNo = 2;
                 main.IC.ModuleSelection.SelectModule();
                 Call(nav, "ModuleOptions_Clicked", "QUICK CALCS", 2);
@@ -267,23 +253,12 @@ namespace Tests
             Mainform2 main = Start(out string path);
             try
             {
-                object nav = Nav(main);
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "EasyInt"));
+                Assert.True(Menu(main, "EasyInt"));
                 EasyInterestTransCtrl trans = main.IC.EasyInterestTrans;
                 // The events as typed into the grid: the tax due and a payment.
                 foreach (var e in new[] { new { Cd = 150, Dt = new DateTime(2023, 4, 15), Amt = 10000.0 }, new { Cd = 670, Dt = new DateTime(2023, 10, 15), Amt = -4000.0 } })
-                {
-                    EasyInterestData.EasyIntTranscriptRow r = trans.Txns.NewEasyIntTranscriptRow();
-                    foreach (DataColumn c in trans.Txns.Columns)
-                        if (!c.AllowDBNull || c.DataType != typeof(DateTime))
-                            r[c] = c.DataType == typeof(string) ? (object)"" : c.DataType == typeof(DateTime) ? (object)e.Dt : Convert.ChangeType(0, c.DataType);
-                    r.ModNo = trans.ModNo;
-                    r.TxnNo = r.RefNo = trans.Txns.Count + 1;
-                    r.TranCD = e.Cd;
-                    r.TxnDt = r.AdjDt = e.Dt;
-                    r.TxnAMT = e.Amt;
-                    trans.Txns.AddEasyIntTranscriptRow(r);
-                }
+                    Row(trans.Txns, "ModNo", trans.ModNo, "TxnNo", trans.Txns.Count + 1, "RefNo", trans.Txns.Count + 1, "TranCD", e.Cd,
+                        "TxnDt", e.Dt, "AdjDt", e.Dt, "TxnAMT", e.Amt);
                 trans.RunToDate = 20241231;
                 ((Button)trans.Controls.Find("btnProcess", true)[0]).PerformClick();
                 double plain = DailyInterest(DateTime.MaxValue, DateTime.MaxValue);
@@ -302,7 +277,7 @@ namespace Tests
             try
             {
                 object nav = Nav(main);
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "SingleMod"));
+                Assert.True(Menu(main, "SingleMod"));
                 Call(nav, "ModuleOptions_Clicked", "QUICK FACTOR", 2);
                 QuckFactorCtrl qf = main.IC.QuickFactor;
                 qf.IntNo = 1001;

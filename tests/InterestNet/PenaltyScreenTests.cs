@@ -9,6 +9,7 @@ using InterestNet;
 using InterestNetSingleton;
 using TypedDataSets;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -21,7 +22,7 @@ namespace Tests
     public sealed class PenaltyScreenTests : IDisposable
     {
         internal readonly Mainform2 _main;
-        internal readonly Timer _answer = new Timer { Interval = 100 };
+        internal readonly Timer _answer;
         readonly string _path;
         internal readonly object _nav;
         internal string _shown = "";
@@ -39,16 +40,8 @@ namespace Tests
             // The free version has expired; the test runs with a licence of its own, in memory.
             _expiry = IntNetAppObj.Instance.DateExpiration;
             IntNetAppObj.Instance.DateExpiration = 20991231;
-            _answer.Tick += (s, e) =>
-            {
-                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (d == null) return;
-                object text = d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(d);
-                _shown += d.Text + ": " + text + "|";
-                d.DialogResult = DialogResult.OK;
-            };
-            _answer.Start();
-            _nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_main);
+            _answer = AnswerDialogs(t => _shown += t + "|");
+            _nav = Nav(_main);
         }
 
         public void Dispose()
@@ -61,10 +54,7 @@ namespace Tests
 
         internal IntNetCtrls IC => _main.IC;
 
-        internal static object Call(object o, string method, params object[] args) =>
-            o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
-
-        internal void Menu(string item) => Assert.True((bool)Call(_nav, "MainformMenu_SelectionClick", item), item);
+        internal void Menu(string item) => Assert.True(Shared.Menu(_main, item), item);
 
         /// <summary>A module of the client with its transactions (code, date, amount), saved as the module screen saves it.</summary>
         internal void AddModule(int taxType, int year, int month, params object[] txns)

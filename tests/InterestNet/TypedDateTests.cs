@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using InterestNet;
 using InterestNetSingleton;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -31,27 +32,6 @@ namespace Tests
             Pump(300);
         }
 
-        /// <summary>Answers message boxes with OK and returns their captions and texts.</summary>
-        static System.Windows.Forms.Timer AnswerMessages(List<string> seen)
-        {
-            var answer = new System.Windows.Forms.Timer { Interval = 100 };
-            answer.Tick += (s, e) =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
-                if (box == null) return;
-                seen.Add(box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box));
-                box.DialogResult = DialogResult.OK;
-            };
-            answer.Start();
-            return answer;
-        }
-
-        static bool Select(Mainform2 main, string item)
-        {
-            object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-            return (bool)nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, new object[] { item });
-        }
-
         [Fact]
         public void DayCounterTakesATypedStartDateAndReportsAnInvalidOne()
         {
@@ -59,12 +39,12 @@ namespace Tests
             using (Mainform2 main = InterestNetStartTests.NewMain())
             {
                 main.Show();
-                Select(main, "DayCntr");
+                Menu(main, "DayCntr");
                 Form counter = IntNetAppObj.Instance.DayCounterForm;
                 var screen = counter.Controls.OfType<DayCounterUtilityCtrl>().Single();
                 Control start = screen.Controls.Find("mtstartdate", true)[0], days = screen.Controls.Find("txtNumdays", true)[0];
                 var seen = new List<string>();
-                var answer = AnswerMessages(seen);
+                var answer = AnswerDialogs(seen.Add);
                 try
                 {
                     Pump(300);
@@ -110,22 +90,24 @@ namespace Tests
                 main.Show();
                 IntNetAppObj.Instance.Features.Add(102);
                 var seen = new List<string>();
-                var answer = AnswerMessages(seen);
+                var answer = AnswerDialogs(seen.Add);
                 try
                 {
-                    Assert.True(Select(main, "ImpIDRS"));
+                    Assert.True(Menu(main, "ImpIDRS"));
                     var grid = (FarPoint.Win.Spread.FpSpread)typeof(ImportIRSQueryDefCtrl).GetField("sprdQuery", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.IC.ImportIRSQueryDef);
                     Pump(300);
                     XdoTool("mousemove --sync " + (main.Left + main.Width / 2) + " " + (main.Top + main.Height / 2));
-                    // The row's tax ID and tax type, entered before its periods.
-                    grid.ActiveSheet.Cells[0, 1].Value = "12-3456789";
-                    grid.ActiveSheet.Cells[0, 3].Value = "Form 1120";
+                    // A row added with the screen's Add button, its tax ID and tax type entered before its periods.
+                    ((Button)main.IC.ImportIRSQueryDef.Controls.Find("btnAdd", true)[0]).PerformClick();
+                    Assert.Equal(2, main.IC.ImportIRSQueryDef.ImpQuery.Count);
+                    grid.ActiveSheet.Cells[1, 1].Value = "12-3456789";
+                    grid.ActiveSheet.Cells[1, 3].Value = "Form 1120";
                     Func<Control, IEnumerable<Control>> all = null;
                     all = c => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(k => all(k)));
                     Control elsewhere = all(main.IC.ImportPDMIFileDef).OfType<TextBox>().First(t => t.CanFocus);
                     Action<string, string> type = (keys, period) =>
                     {
-                        grid.ActiveSheet.SetActiveCell(0, 4);
+                        grid.ActiveSheet.SetActiveCell(1, 4);
                         grid.Focus();
                         grid.StartCellEditing();
                         Pump(100);
@@ -134,15 +116,12 @@ namespace Tests
                         elsewhere.Focus();   // leaving the cell checks the period
                         Pump(500);
                     };
-                    // A period entered before (the screen reads the cell's period as the box stops, before the grid
-                    // has stored the typed one, so a new row's first period is entered over one already there).
-                    grid.ActiveSheet.Cells[0, 4].Value = "2023/11";
-                    type("202312", "2023/12");
-                    Assert.Equal("2023/12", main.IC.ImportIRSQueryDef.ImpQuery[0].perFrom);
+                    type("2023/12", "2023/12");   // the new row's first period, its slash typed into the empty box
+                    Assert.Equal("2023/12", main.IC.ImportIRSQueryDef.ImpQuery[1].perFrom);
                     Assert.Empty(seen);
                     type("202313", "2023/13");   // typed over the period shown, the slash kept
                     Assert.Equal(": Invalid Month", Assert.Single(seen.Distinct()));
-                    Assert.Equal("2023/12", grid.ActiveSheet.Cells[0, 4].Value);
+                    Assert.Equal("2023/12", grid.ActiveSheet.Cells[1, 4].Value);
                 }
                 finally
                 {
