@@ -125,12 +125,12 @@ namespace Tests
                 // An edition whose netting licence covers every taxpayer (set in memory, as the licence is).
                 InterestNetSingleton.IntNetAppObj.Instance.NVersion = 2;
                 _s.Menu("MultMod");
-                PenaltyScreenTests.Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { under, _s._modNo });
+                Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { under, _s._modNo });
                 MultiModuleProcessingCtrl proc = IC.MultiModuleProcessing;
                 proc.RunToDate = 20241231;
                 var chk = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
                 chk.Checked = true;
-                PenaltyScreenTests.Call(proc, "chkNettingOn_Click", chk, EventArgs.Empty);
+                Call(proc, "chkNettingOn_Click", chk, EventArgs.Empty);
                 ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
                 ((Button)proc.Controls.Find("btnReports", true)[0]).PerformClick();
                 var rep = IC.AnalyzeReports;
@@ -141,7 +141,7 @@ namespace Tests
                 for (int r = 0; r < mods.RowCount; r++)
                     mods.Cells[r, 0].Value = Convert.ToInt32(mods.Cells[r, 1].Value) == under;
                 Pdf(Field<Panel>(rep, "pnlOpt"));
-                List<string> pdfs = Export(() => PenaltyScreenTests.Call(rep, "btnPrint_Click", null, EventArgs.Empty));
+                List<string> pdfs = Export(() => Call(rep, "btnPrint_Click", null, EventArgs.Empty));
                 Assert.Equal("", _s._shown);
                 // The moves summary lists both legs of each equalization; the module's positions show its netted legs.
                 Assert.Contains("Rpt_0222", pdfs[0]);
@@ -172,16 +172,16 @@ namespace Tests
                 // An edition licensing netting per taxpayer, neither taxpayer licensed: the benefit panel offers the source report.
                 InterestNetSingleton.IntNetAppObj.Instance.NVersion = 1;
                 _s.Menu("MultMod");
-                PenaltyScreenTests.Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { under, _s._modNo });
+                Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { under, _s._modNo });
                 MultiModuleProcessingCtrl proc = IC.MultiModuleProcessing;
                 proc.RunToDate = 20241231;
                 var chk = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
                 chk.Checked = true;
-                PenaltyScreenTests.Call(proc, "chkNettingOn_Click", chk, EventArgs.Empty);
+                Call(proc, "chkNettingOn_Click", chk, EventArgs.Empty);
                 ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
                 Assert.True(IC.AnalResultsNetBen.EnableNettingSource);
                 Pdf(Field<Panel>(IC.AnalResultsNetBen, "pnlOpt"));
-                string pdf = Export(() => PenaltyScreenTests.Call(IC.AnalResultsNetBen, "btmSourceReport_Click", null, EventArgs.Empty)).Single();
+                string pdf = Export(() => Call(IC.AnalResultsNetBen, "btmSourceReport_Click", null, EventArgs.Empty)).Single();
                 Assert.Equal("", _s._shown);
                 // The move saves 1% a year on 400,000 for 260 days, 2,000 to 5,000: both taxpayers marked in the second band.
                 Assert.Contains("rpt_nettest", pdf);
