@@ -2739,3 +2739,27 @@ INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (6009, 'C25', 'Pre
 INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (6010, 'C2', 'Preparer state');
 INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (6011, 'I9', 'Preparer ZIP code');
 INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (6270, 'C70', 'Taxpayer entity text');
+-- The adjustments/positions report (530) lines: the result bucket of the engine's TranResOut (1000, the module's
+-- balance) with its report line (Rep04 1: Rcode 4001) and side (Rep06 1, as uo_flag); the line texts PrepAdjustPosition
+-- names (4001-4005, 1014), and the interest factor kinds of TranResOut's FactCD as the activity summary labels them.
+CREATE TABLE [Bucket] ([BuckNo] INT NOT NULL, [BuckDesc] VARCHAR(60) NOT NULL);
+INSERT INTO [Bucket] ([BuckNo], [BuckDesc]) VALUES (1000, 'Tax and interest');
+CREATE TABLE [ReptBuck] ([Buck] INT NOT NULL, [Rep06] INT NOT NULL, [Rep04] FLOAT NOT NULL);
+ALTER TABLE [ReptBuck] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([Buck]);
+INSERT INTO [ReptBuck] ([Buck], [Rep06], [Rep04]) VALUES (1000, 1, 1);
+CREATE TABLE [ReptCodes] ([Rcode] INT NOT NULL, [Rdesc] VARCHAR(60) NOT NULL);
+ALTER TABLE [ReptCodes] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([Rcode]);
+INSERT INTO [ReptCodes] ([Rcode], [Rdesc]) VALUES (1014, 'Interest not compounded');
+INSERT INTO [ReptCodes] ([Rcode], [Rdesc]) VALUES (4001, 'Balance at');
+INSERT INTO [ReptCodes] ([Rcode], [Rdesc]) VALUES (4002, 'Compounded balance at');
+INSERT INTO [ReptCodes] ([Rcode], [Rdesc]) VALUES (4003, 'Interest balance');
+INSERT INTO [ReptCodes] ([Rcode], [Rdesc]) VALUES (4005, 'Compounded interest');
+CREATE TABLE [FactDec] ([FactCD] INT NOT NULL, [FactDesc] VARCHAR(60) NOT NULL);
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (1, 'Underpay');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (2, 'Underpay LCU');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (3, 'Overpay');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (4, 'Overpay GATT');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (5, 'Motivated');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (6, 'Motivated LCU');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (7, 'Suspended');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (8, 'Super GATT');

@@ -1121,7 +1121,7 @@ namespace InterestNet
                                  && !InList(trrow.AppBuck, new int[] { 5000, 5100 })
                                  && (trrow.IntBal < -0.01 || trrow.IntBal > 0.01)
                                  && trrow.RunSet == _modNo
-                                 select new { trrow.AppBuck, trrow.FactCD, trrow.IntBal, StartDate = DataUtil.IntDateToDateTime(trrow.StartDT).AddDays(1), StartDT = DataUtil.IntDateToDateTime(trrow.StartDT).AddDays(1).Month * 10000 + DataUtil.IntDateToDateTime(trrow.StartDT).AddDays(1).Day * 100 + Convert.ToInt32(DataUtil.IntDateToDateTime(trrow.StartDT).AddDays(1).Year.ToString().Substring(2, 2)), iDate = DataUtil.IntDateToDateTime(trrow.iDate).Month * 10000 + DataUtil.IntDateToDateTime(trrow.iDate).Day * 100 + Convert.ToInt32(DataUtil.IntDateToDateTime(trrow.iDate).Year.ToString().Substring(2, 2)), DateSort = DataUtil.IntDateToDateTime(trrow.StartDT).AddDays(1) };
+                                 select new { trrow.AppBuck, trrow.FactCD, trrow.IntBal, StartDate = DataUtil.IntDateToDateTime(trrow.StartDT).AddDays(1), FromDate = DataUtil.IntDateToDateTime(trrow.StartDT).AddDays(1).Month * 10000 + DataUtil.IntDateToDateTime(trrow.StartDT).AddDays(1).Day * 100 + Convert.ToInt32(DataUtil.IntDateToDateTime(trrow.StartDT).AddDays(1).Year.ToString().Substring(2, 2)), ToDate = DataUtil.IntDateToDateTime(trrow.iDate).Month * 10000 + DataUtil.IntDateToDateTime(trrow.iDate).Day * 100 + Convert.ToInt32(DataUtil.IntDateToDateTime(trrow.iDate).Year.ToString().Substring(2, 2)), DateSort = DataUtil.IntDateToDateTime(trrow.StartDT).AddDays(1) };
 
             // The LINQ-to-table conversion is skipped when the query returns no rows.
             if (_selectedOt020.Count() > 0)
