@@ -12,7 +12,7 @@ namespace Tests
     /// The screens' reports from the program's start to PDF: the screen's output panel set to PDF, its
     /// report option run, the save dialog answered with a file name, and the PDF read back for the run's figures.
     /// </summary>
-    public sealed class ReportTests : IDisposable
+    public sealed partial class ReportTests : IDisposable
     {
         readonly PenaltyScreenTests _s = new PenaltyScreenTests();
         readonly string _dir = Path.Combine(Path.GetTempPath(), "INReports" + Guid.NewGuid().ToString("N").Substring(0, 8));

@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using InterestNet;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The adjustments/positions (530) and revised computation (510) reports of the Easy Interest and
+    /// single module report lists, after the screen's Process, exported to PDF.
+    /// </summary>
+    public sealed partial class ReportTests
+    {
+        [Fact]
+        public void EasyInterestAdjustmentsReportListsTheBalanceOfEachRatePeriod()
+        {
+            // Tax of 10,000 due 15 April 2023, 4,000 paid 15 October, run to the end of 2024, processed on the screen.
+            _s.Menu("EasyInt");
+            var trans = IC.EasyInterestTrans;
+            foreach (var x in new[] { new object[] { 150, new DateTime(2023, 4, 15), 10000.0 }, new object[] { 670, new DateTime(2023, 10, 15), -4000.0 } })
+            {
+                var r = trans.Txns.NewEasyIntTranscriptRow();
+                r.ModNo = trans.ModNo; r.TxnNo = r.RefNo = trans.Txns.Count + 1; r.TranCD = (int)x[0];
+                r.TranCodeDesc = r.Comment = ""; r.ExclDesc = " "; r.ExclCode = 0; r.TxnDt = r.AdjDt = (DateTime)x[1]; r.TxnAMT = (double)x[2];
+                trans.Txns.AddEasyIntTranscriptRow(r);
+            }
+            trans.RunToDate = 20241231;
+            trans.btnProcess_Click(null, null);
+            var rep = IC.EasyInterestReports;
+            Pdf(Field<Panel>(rep, "pnlOpt"));
+            var grid = Field<FarPoint.Win.Spread.FpSpread>(rep, "lbReports");
+            string pdf = Export(() => PenaltyScreenTests.Call(rep, "lbReports_CellDoubleClick", grid, Row(grid, 530, 0))).Single();
+            Assert.Equal("", _s._shown);
+            Assert.Contains("Rpt_0530", pdf);
+            // The balance bearing interest at the underpayment rate from 16 April 2023, and in the last quarter of 2024.
+            Assert.Contains("| Balance at Underpay Rate | 10144.86 | 41623 | 63023 | 3 | 1 |", pdf);
+            Assert.Contains("| Balance at Underpay Rate | 7006.92 | 100224 | 123124 | 3 | 8 |", pdf);
+        }
+
+        [Fact]
+        public void SingleModuleAdjustmentsAndRevisedComputationReportsShowTheRun()
+        {
+            _s.AddModule(30, 2022, 12, 150, 20230415, 10000.0, 670, 20231015, -4000.0);
+            _s.Menu("SingleMod");
+            IC.ModuleSelection.SelectedModNo = _s._modNo;
+            IC.ModuleSelection.SelectModule();
+            IC.SingleModule.RunToDate = 20241231;
+            ((Button)IC.SingleModule.Controls.Find("btnProcess", true)[0]).PerformClick();
+            PenaltyScreenTests.Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
+            Pdf(IC.ReportSelection.pnlOpt);
+            var grid = Field<FarPoint.Win.Spread.FpSpread>(IC.ReportSelection, "grdReports");
+            string adj = Export(() => PenaltyScreenTests.Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 530, 0))).Single();
+            File.Delete(Path.Combine(_dir, "0.pdf"));
+            string rev = Export(() => PenaltyScreenTests.Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 510, 0))).Single();
+            Assert.Equal("", _s._shown);
+            Assert.Contains("| Balance at Underpay Rate | 7006.92 | 100224 | 123124 | 3 | 8 |", adj);
+            // The last quarter's stretch of the module's balance: 139.51 of interest closing on 7,008.45.
+            Assert.Contains("| 1000 | Tax and interest | 6868.94 | 1.53 | 7006.92 | 139.51 | 7008.45 |", rev);
+        }
+    }
+}
