@@ -2123,6 +2123,16 @@ namespace InterestNet
                 }
                 if(_nettingOn && !_consolidate)
                 {
+                    if (_IC.RunCompsOut.TranRes9.Rows.Count == 0)
+                    {
+                        using (_RunComputationCSharpToCObj = new ComputationCSharpToC())
+                        {
+                            VbResult = _RunComputationCSharpToCObj.ConvertStringToTable(_IC.RunCompsPrimaryOut, ref _IC.RunCompsOut, "TranRes9Out");
+                            if (VbResult != 0)
+                                HasData = false;
+                        }
+                    }
+
                     if (_IC.RunCompsOut.Moves9.Rows.Count == 0)
                     {
                         using (_RunComputationCSharpToCObj = new ComputationCSharpToC())
