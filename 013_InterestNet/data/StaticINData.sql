@@ -240,6 +240,9 @@ INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (50
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5020, 'Master Quarterly Report', 'Master Quarterly Report', '11');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5030, 'Master Monthly Adjustment Report', 'Master Monthly Adjustment Report', '12');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5050, 'Quick Interest Calculations', 'Quick Interest Calculations', '13');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (220, 'Tax Payment Moves Summary', 'Tax Payment Moves Summary', '14');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (1001, 'Transcript Status', 'Transcript Status', '15');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2010, 'Module Comments', 'Module Comments', '16');
 -- Tables GALDANEX (the transcript processing plug-in) reads. Cycles: the IRS master file posting cycles it
 -- accepts, YYYYCC, from 1980 to 2026: cycle CC is the CC-th week of the year, Friday to Thursday, cycle 01 the one
 -- that ends on the year's first Thursday. DecFreeze: the freeze codes it accepts (letter then dash, or dash then letter), none listed.
