@@ -10,7 +10,8 @@ namespace Tests
 {
     /// <summary>
     /// The adjustments/positions (530) and revised computation (510) reports of the Easy Interest,
-    /// single module and multi-module report lists, after the screen's Process, exported to PDF.
+    /// single module and multi-module report lists, after the screen's Process, and the multi-module
+    /// informational reports before a run, exported to PDF.
     /// </summary>
     public sealed partial class ReportTests
     {
@@ -90,6 +91,25 @@ namespace Tests
             var last = System.Text.RegularExpressions.Regex.Match(pdf, @"\| Balance at Underpay Rate \| ([0-9.]+) \| 100224 \| 123124 \| 3 \|");
             Assert.True(last.Success, pdf);
             Assert.InRange(double.Parse(last.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 6000, 7006.91);
+        }
+
+        [Fact]
+        public void MultiModuleReportsBeforeARunOfferTheTranscriptStatusAndModuleComments()
+        {
+            _s.AddModule(30, 2022, 12, 150, 20230415, 10000.0, 670, 20231015, -4000.0);
+            _s.Menu("MultMod");
+            PenaltyScreenTests.Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { _s._modNo });
+            // The screen's Reports with nothing computed: the informational reports only.
+            PenaltyScreenTests.Call(_s._nav, "MultiModuleProcessing_RunReports", false);
+            var rep = IC.AnalyzeReports;
+            Pdf(Field<Panel>(rep, "pnlOpt"));
+            FarPoint.Win.Spread.SheetView reports = Field<FarPoint.Win.Spread.FpSpread>(rep, "grdReports").ActiveSheet;
+            Assert.Equal(new[] { "1001 Transcript Status", "2010 Module Comments" }, Enumerable.Range(0, reports.RowCount).Select(r => reports.Cells[r, 2].Value + " " + reports.Cells[r, 1].Value));
+            reports.Cells[0, 0].Value = true;
+            string pdf = Export(() => PenaltyScreenTests.Call(rep, "btnPrint_Click", null, EventArgs.Empty)).Single();
+            Assert.Equal("", _s._shown);
+            Assert.Contains("Rpt_1001", pdf);
+            Assert.Contains("| 123-45-6789 - JOHN Q TAXPAYER | 2022/12 |", pdf);
         }
     }
 }
