@@ -233,6 +233,7 @@ INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (51
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (530, 'Totals', 'Totals', '04');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2001, 'Tax Assessment', 'Tax Assessment', '05');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2002, 'Tax Debt per Dropped Transaction', 'Tax Debt per Dropped Transaction', '06');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2006, 'Included/Excluded Transcripts', 'Included/Excluded Transcripts', '06');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (1, 'Penalty Apportionment', 'Penalty Apportionment', '07');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (104, 'Penalty', 'Penalty', '08');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (102, 'State', 'State', '09');
