@@ -10,8 +10,9 @@ namespace Tests
 {
     /// <summary>
     /// The adjustments/positions (530) and revised computation (510) reports of the Easy Interest,
-    /// single module and multi-module report lists, after the screen's Process, and the multi-module
-    /// informational reports before a run, exported to PDF.
+    /// single module and multi-module report lists, after the screen's Process, the single module's
+    /// dropped-transaction report with comments and the multi-module informational reports before
+    /// a run, exported to PDF.
     /// </summary>
     public sealed partial class ReportTests
     {
@@ -110,6 +111,24 @@ namespace Tests
             Assert.Equal("", _s._shown);
             Assert.Contains("Rpt_1001", pdf);
             Assert.Contains("| 123-45-6789 - JOHN Q TAXPAYER | 2022/12 |", pdf);
+        }
+
+        [Fact]
+        public void SingleModuleDroppedTransactionReportWithCommentsRunsAsIncludedExcludedTranscripts()
+        {
+            _s.AddModule(30, 2022, 12, 150, 20230415, 10000.0, 670, 20231015, -4000.0);
+            _s.Menu("SingleMod");
+            IC.ModuleSelection.SelectedModNo = _s._modNo;
+            IC.ModuleSelection.SelectModule();
+            PenaltyScreenTests.Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
+            Pdf(IC.ReportSelection.pnlOpt);
+            var grid = Field<FarPoint.Win.Spread.FpSpread>(IC.ReportSelection, "grdReports");
+            // The report's Comments box checked makes it report 2006.
+            grid.ActiveSheet.Cells[Row(grid, 2002, 0).Row, 3].Value = true;
+            string pdf = Export(() => PenaltyScreenTests.Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 2002, 0))).Single();
+            Assert.Equal("", _s._shown);
+            Assert.Contains("Included/Excluded Transcripts", pdf);
+            Assert.Contains("| 670 | 10/15/2023 00:00:00 | -4000 |", pdf);
         }
     }
 }
