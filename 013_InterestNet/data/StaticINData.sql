@@ -233,6 +233,7 @@ INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (51
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (530, 'Totals', 'Totals', '04');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2001, 'Tax Assessment', 'Tax Assessment', '05');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2002, 'Tax Debt per Dropped Transaction', 'Tax Debt per Dropped Transaction', '06');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2006, 'Included/Excluded Transcripts', 'Included/Excluded Transcripts', '06');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (1, 'Penalty Apportionment', 'Penalty Apportionment', '07');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (104, 'Penalty', 'Penalty', '08');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (102, 'State', 'State', '09');
@@ -240,6 +241,9 @@ INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (50
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5020, 'Master Quarterly Report', 'Master Quarterly Report', '11');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5030, 'Master Monthly Adjustment Report', 'Master Monthly Adjustment Report', '12');
 INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (5050, 'Quick Interest Calculations', 'Quick Interest Calculations', '13');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (220, 'Tax Payment Moves Summary', 'Tax Payment Moves Summary', '14');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (1001, 'Transcript Status', 'Transcript Status', '15');
+INSERT INTO [ReportList] ([RepRec], [RepName], [RepTitle], [RepSort]) VALUES (2010, 'Module Comments', 'Module Comments', '16');
 -- Tables GALDANEX (the transcript processing plug-in) reads. Cycles: the IRS master file posting cycles it
 -- accepts, YYYYCC, from 1980 to 2026: cycle CC is the CC-th week of the year, Friday to Thursday, cycle 01 the one
 -- that ends on the year's first Thursday. DecFreeze: the freeze codes it accepts (letter then dash, or dash then letter), none listed.
@@ -2739,3 +2743,27 @@ INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (6009, 'C25', 'Pre
 INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (6010, 'C2', 'Preparer state');
 INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (6011, 'I9', 'Preparer ZIP code');
 INSERT INTO [ValCodes] ([ValCD], [ValForm], [ValDesc]) VALUES (6270, 'C70', 'Taxpayer entity text');
+-- The adjustments/positions report (530) lines: the result bucket of the engine's TranResOut (1000, the module's
+-- balance) with its report line (Rep04 1: Rcode 4001) and side (Rep06 1, as uo_flag); the line texts PrepAdjustPosition
+-- names (4001-4005, 1014), and the interest factor kinds of TranResOut's FactCD as the activity summary labels them.
+CREATE TABLE [Bucket] ([BuckNo] INT NOT NULL, [BuckDesc] VARCHAR(60) NOT NULL);
+INSERT INTO [Bucket] ([BuckNo], [BuckDesc]) VALUES (1000, 'Tax and interest');
+CREATE TABLE [ReptBuck] ([Buck] INT NOT NULL, [Rep06] INT NOT NULL, [Rep04] FLOAT NOT NULL);
+ALTER TABLE [ReptBuck] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([Buck]);
+INSERT INTO [ReptBuck] ([Buck], [Rep06], [Rep04]) VALUES (1000, 1, 1);
+CREATE TABLE [ReptCodes] ([Rcode] INT NOT NULL, [Rdesc] VARCHAR(60) NOT NULL);
+ALTER TABLE [ReptCodes] ADD CONSTRAINT [Primary Key] PRIMARY KEY ([Rcode]);
+INSERT INTO [ReptCodes] ([Rcode], [Rdesc]) VALUES (1014, 'Interest not compounded');
+INSERT INTO [ReptCodes] ([Rcode], [Rdesc]) VALUES (4001, 'Balance at');
+INSERT INTO [ReptCodes] ([Rcode], [Rdesc]) VALUES (4002, 'Compounded balance at');
+INSERT INTO [ReptCodes] ([Rcode], [Rdesc]) VALUES (4003, 'Interest balance');
+INSERT INTO [ReptCodes] ([Rcode], [Rdesc]) VALUES (4005, 'Compounded interest');
+CREATE TABLE [FactDec] ([FactCD] INT NOT NULL, [FactDesc] VARCHAR(60) NOT NULL);
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (1, 'Underpay');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (2, 'Underpay LCU');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (3, 'Overpay');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (4, 'Overpay GATT');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (5, 'Motivated');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (6, 'Motivated LCU');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (7, 'Suspended');
+INSERT INTO [FactDec] ([FactCD], [FactDesc]) VALUES (8, 'Super GATT');
