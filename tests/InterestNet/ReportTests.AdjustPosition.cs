@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using InterestNet;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -34,7 +35,7 @@ namespace Tests
             var rep = IC.EasyInterestReports;
             Pdf(Field<Panel>(rep, "pnlOpt"));
             var grid = Field<FarPoint.Win.Spread.FpSpread>(rep, "lbReports");
-            string pdf = Export(() => PenaltyScreenTests.Call(rep, "lbReports_CellDoubleClick", grid, Row(grid, 530, 0))).Single();
+            string pdf = Export(() => Call(rep, "lbReports_CellDoubleClick", grid, Row(grid, 530, 0))).Single();
             Assert.Equal("", _s._shown);
             Assert.Contains("Rpt_0530", pdf);
             // The balance bearing interest at the underpayment rate from 16 April 2023, and in the last quarter of 2024.
@@ -51,12 +52,12 @@ namespace Tests
             IC.ModuleSelection.SelectModule();
             IC.SingleModule.RunToDate = 20241231;
             ((Button)IC.SingleModule.Controls.Find("btnProcess", true)[0]).PerformClick();
-            PenaltyScreenTests.Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
+            Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
             Pdf(IC.ReportSelection.pnlOpt);
             var grid = Field<FarPoint.Win.Spread.FpSpread>(IC.ReportSelection, "grdReports");
-            string adj = Export(() => PenaltyScreenTests.Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 530, 0))).Single();
+            string adj = Export(() => Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 530, 0))).Single();
             File.Delete(Path.Combine(_dir, "0.pdf"));
-            string rev = Export(() => PenaltyScreenTests.Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 510, 0))).Single();
+            string rev = Export(() => Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 510, 0))).Single();
             Assert.Equal("", _s._shown);
             Assert.Contains("| Balance at Underpay Rate | 7006.92 | 100224 | 123124 | 3 | 8 |", adj);
             // The last quarter's stretch of the module's balance: 139.51 of interest closing on 7,008.45.
@@ -71,22 +72,22 @@ namespace Tests
             int under = _s._modNo;
             _s.AddModule(30, 2023, 12, 806, 20240415, -8000.0, 846, 20240601, 2000.0);
             _s.Menu("MultMod");
-            PenaltyScreenTests.Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { under, _s._modNo });
+            Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { under, _s._modNo });
             MultiModuleProcessingCtrl proc = IC.MultiModuleProcessing;
             proc.RunToDate = 20241231;
             var netting = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
             netting.Checked = true;
-            PenaltyScreenTests.Call(proc, "chkNettingOn_Click", netting, EventArgs.Empty);
+            Call(proc, "chkNettingOn_Click", netting, EventArgs.Empty);
             ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
             // The screen's Reports, the adjustments/positions report checked for the underpaid module.
-            PenaltyScreenTests.Call(_s._nav, "MultiModuleProcessing_RunReports", true);
+            Call(_s._nav, "MultiModuleProcessing_RunReports", true);
             var rep = IC.AnalyzeReports;
             Pdf(Field<Panel>(rep, "pnlOpt"));
             FarPoint.Win.Spread.SheetView reports = Field<FarPoint.Win.Spread.FpSpread>(rep, "grdReports").ActiveSheet, mods = Field<FarPoint.Win.Spread.FpSpread>(rep, "grdModules").ActiveSheet;
             reports.Cells[Enumerable.Range(0, reports.RowCount).First(r => Convert.ToInt32(reports.Cells[r, 2].Value) == 530), 0].Value = true;
             for (int r = 0; r < mods.RowCount; r++)
                 mods.Cells[r, 0].Value = Convert.ToInt32(mods.Cells[r, 1].Value) == under;
-            string pdf = Export(() => PenaltyScreenTests.Call(rep, "btnPrint_Click", null, EventArgs.Empty)).Single();
+            string pdf = Export(() => Call(rep, "btnPrint_Click", null, EventArgs.Empty)).Single();
             Assert.Equal("", _s._shown);
             // Netted against the overpayment from 15 April 2024, the last quarter's balance is below the 7,006.92 unnetted.
             var last = System.Text.RegularExpressions.Regex.Match(pdf, @"\| Balance at Underpay Rate \| ([0-9.]+) \| 100224 \| 123124 \| 3 \|");
@@ -99,15 +100,15 @@ namespace Tests
         {
             _s.AddModule(30, 2022, 12, 150, 20230415, 10000.0, 670, 20231015, -4000.0);
             _s.Menu("MultMod");
-            PenaltyScreenTests.Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { _s._modNo });
+            Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { _s._modNo });
             // The screen's Reports with nothing computed: the informational reports only.
-            PenaltyScreenTests.Call(_s._nav, "MultiModuleProcessing_RunReports", false);
+            Call(_s._nav, "MultiModuleProcessing_RunReports", false);
             var rep = IC.AnalyzeReports;
             Pdf(Field<Panel>(rep, "pnlOpt"));
             FarPoint.Win.Spread.SheetView reports = Field<FarPoint.Win.Spread.FpSpread>(rep, "grdReports").ActiveSheet;
             Assert.Equal(new[] { "1001 Transcript Status", "2010 Module Comments" }, Enumerable.Range(0, reports.RowCount).Select(r => reports.Cells[r, 2].Value + " " + reports.Cells[r, 1].Value));
             reports.Cells[0, 0].Value = true;
-            string pdf = Export(() => PenaltyScreenTests.Call(rep, "btnPrint_Click", null, EventArgs.Empty)).Single();
+            string pdf = Export(() => Call(rep, "btnPrint_Click", null, EventArgs.Empty)).Single();
             Assert.Equal("", _s._shown);
             Assert.Contains("Rpt_1001", pdf);
             Assert.Contains("| 123-45-6789 - JOHN Q TAXPAYER | 2022/12 |", pdf);
@@ -120,12 +121,12 @@ namespace Tests
             _s.Menu("SingleMod");
             IC.ModuleSelection.SelectedModNo = _s._modNo;
             IC.ModuleSelection.SelectModule();
-            PenaltyScreenTests.Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
+            Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
             Pdf(IC.ReportSelection.pnlOpt);
             var grid = Field<FarPoint.Win.Spread.FpSpread>(IC.ReportSelection, "grdReports");
             // The report's Comments box checked makes it report 2006.
             grid.ActiveSheet.Cells[Row(grid, 2002, 0).Row, 3].Value = true;
-            string pdf = Export(() => PenaltyScreenTests.Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 2002, 0))).Single();
+            string pdf = Export(() => Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 2002, 0))).Single();
             Assert.Equal("", _s._shown);
             Assert.Contains("Included/Excluded Transcripts", pdf);
             Assert.Contains("| 670 | 10/15/2023 00:00:00 | -4000 |", pdf);
