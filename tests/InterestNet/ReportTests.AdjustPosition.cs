@@ -65,37 +65,6 @@ namespace Tests
         }
 
         [Fact]
-        public void MultiModuleAdjustmentsReportOfANettedRunListsTheNettedBalances()
-        {
-            // The single module test's underpaid module, and an overpaid one of 2023 (8,000 withheld, 2,000 refunded).
-            _s.AddModule(30, 2022, 12, 150, 20230415, 10000.0, 670, 20231015, -4000.0);
-            int under = _s._modNo;
-            _s.AddModule(30, 2023, 12, 806, 20240415, -8000.0, 846, 20240601, 2000.0);
-            _s.Menu("MultMod");
-            Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { under, _s._modNo });
-            MultiModuleProcessingCtrl proc = IC.MultiModuleProcessing;
-            proc.RunToDate = 20241231;
-            var netting = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
-            netting.Checked = true;
-            Call(proc, "chkNettingOn_Click", netting, EventArgs.Empty);
-            ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
-            // The screen's Reports, the adjustments/positions report checked for the underpaid module.
-            Call(_s._nav, "MultiModuleProcessing_RunReports", true);
-            var rep = IC.AnalyzeReports;
-            Pdf(Field<Panel>(rep, "pnlOpt"));
-            FarPoint.Win.Spread.SheetView reports = Field<FarPoint.Win.Spread.FpSpread>(rep, "grdReports").ActiveSheet, mods = Field<FarPoint.Win.Spread.FpSpread>(rep, "grdModules").ActiveSheet;
-            reports.Cells[Enumerable.Range(0, reports.RowCount).First(r => Convert.ToInt32(reports.Cells[r, 2].Value) == 530), 0].Value = true;
-            for (int r = 0; r < mods.RowCount; r++)
-                mods.Cells[r, 0].Value = Convert.ToInt32(mods.Cells[r, 1].Value) == under;
-            string pdf = Export(() => Call(rep, "btnPrint_Click", null, EventArgs.Empty)).Single();
-            Assert.Equal("", _s._shown);
-            // Netted against the overpayment from 15 April 2024, the last quarter's balance is below the 7,006.92 unnetted.
-            var last = System.Text.RegularExpressions.Regex.Match(pdf, @"\| Balance at Underpay Rate \| ([0-9.]+) \| 100224 \| 123124 \| 3 \|");
-            Assert.True(last.Success, pdf);
-            Assert.InRange(double.Parse(last.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 6000, 7006.91);
-        }
-
-        [Fact]
         public void MultiModuleReportsBeforeARunOfferTheTranscriptStatusAndModuleComments()
         {
             _s.AddModule(30, 2022, 12, 150, 20230415, 10000.0, 670, 20231015, -4000.0);

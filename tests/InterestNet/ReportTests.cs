@@ -143,12 +143,15 @@ namespace Tests
                 Pdf(Field<Panel>(rep, "pnlOpt"));
                 List<string> pdfs = Export(() => Call(rep, "btnPrint_Click", null, EventArgs.Empty));
                 Assert.Equal("", _s._shown);
-                // The moves summary lists both legs of each equalization; the module's positions show its netted legs.
-                Assert.Contains("Rpt_0222", pdfs[0]);
-                Assert.Contains("| Equalization | Credit |", pdfs[0]);
-                Assert.Contains("Netting equalization: overpayment netted", pdfs[0]);
-                Assert.Contains("Rpt_0530", pdfs[1]);
-                Assert.Contains("Netting equalization: underpayment netted", pdfs[1]);
+                // The moves summary lists both legs of each equalization; the module's positions show its netted legs and balances.
+                string moves = pdfs.Single(p => p.Contains("Rpt_0222")), positions = pdfs.Single(p => p.Contains("Rpt_0530"));
+                Assert.Contains("| Equalization | Credit |", moves);
+                Assert.Contains("Netting equalization: overpayment netted", moves);
+                Assert.Contains("Netting equalization: underpayment netted", positions);
+                // Netted against the overpayment from 15 April 2024, the last quarter's balance is below the 7,006.92 unnetted.
+                var last = System.Text.RegularExpressions.Regex.Match(positions, @"\| Balance at Underpay Rate \| ([0-9.]+) \| 100224 \| 123124 \| 3 \|");
+                Assert.True(last.Success, positions);
+                Assert.InRange(double.Parse(last.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 6000, 7006.91);
             }
             finally
             {
