@@ -135,15 +135,7 @@ namespace Tests
             Mainform2 main = Start(out string path);
             try
             {
-                object nav = Nav(main);
-                Assert.True(Menu(main, "MultMod"));
-                Call(nav, "MultiModuleSelection_UpdateMods", new List<int> { 2, 4 });
-                MultiModuleProcessingCtrl proc = main.IC.MultiModuleProcessing;
-                proc.RunToDate = 20241231;
-                var chk = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
-                chk.Checked = true;
-                typeof(MultiModuleProcessingCtrl).GetMethod("chkNettingOn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(proc, new object[] { chk, EventArgs.Empty });
-                ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
+                MultiModuleProcessingCtrl proc = NettedRun(main, 2, 4);
                 // Without netting module 2 owes 6000 and its interest, module 4 is owed 6000 and its
                 // interest; netting gives the overlap the overpayment rate, a benefit to the taxpayer.
                 double plain = DailyInterest(DateTime.MaxValue, DateTime.MaxValue);
@@ -166,15 +158,7 @@ namespace Tests
             {
                 // An edition whose netting licence covers every taxpayer (set in memory, as the licence is).
                 IntNetAppObj.Instance.NVersion = 2;
-                object nav = Nav(main);
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "MultMod"));
-                Call(nav, "MultiModuleSelection_UpdateMods", new List<int> { 2, 4 });
-                MultiModuleProcessingCtrl proc = main.IC.MultiModuleProcessing;
-                proc.RunToDate = 20241231;
-                var chk = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
-                chk.Checked = true;
-                typeof(MultiModuleProcessingCtrl).GetMethod("chkNettingOn_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(proc, new object[] { chk, EventArgs.Empty });
-                ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
+                MultiModuleProcessingCtrl proc = NettedRun(main, 2, 4);
                 double netted = main.IC.RunCompsPrimaryOut.TranSum9Out.Single(r => r.ModNo == 2).ResNet;
                 // The post dialog answered with its Post button (dated today), its message with OK.
                 answer.Stop();
@@ -198,7 +182,7 @@ namespace Tests
                     legs.Select(t => t.ModNo + ":" + t.TranCD + ":" + t.SuspDT + ":" + t.AdjDT));
                 Assert.True(legs[0].TxnAMT > 6000 && legs[0].TxnAMT == -legs[1].TxnAMT && legs[1].XrefTxnNo == legs[0].TxnNo && legs[0].XrefTxnNo == legs[1].TxnNo);
                 // Computed alone, with netting off, the module keeps the netted interest.
-                Assert.True((bool)Call(nav, "MainformMenu_SelectionClick", "SingleMod"));
+                Assert.True(Menu(main, "SingleMod"));
                 main.IC.ModuleSelection.SelectedModNo = 2;
                 main.IC.ModuleSelection.SelectModule();
                 main.IC.SingleModule.RunToDate = 20241231;

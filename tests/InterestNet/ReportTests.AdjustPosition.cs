@@ -10,10 +10,9 @@ using static Tests.Shared;
 namespace Tests
 {
     /// <summary>
-    /// The adjustments/positions (530) and revised computation (510) reports of the Easy Interest,
-    /// single module and multi-module report lists, after the screen's Process, the single module's
-    /// dropped-transaction report with comments and the multi-module informational reports before
-    /// a run, exported to PDF.
+    /// The adjustments/positions (530) report of Easy Interest, the single module's reports after its
+    /// Process (activity, adjustments/positions, revised computation, dropped transactions with
+    /// comments) and the multi-module informational reports before a run, exported to PDF.
     /// </summary>
     public sealed partial class ReportTests
     {
@@ -21,17 +20,7 @@ namespace Tests
         public void EasyInterestAdjustmentsReportListsTheBalanceOfEachRatePeriod()
         {
             // Tax of 10,000 due 15 April 2023, 4,000 paid 15 October, run to the end of 2024, processed on the screen.
-            _s.Menu("EasyInt");
-            var trans = IC.EasyInterestTrans;
-            foreach (var x in new[] { new object[] { 150, new DateTime(2023, 4, 15), 10000.0 }, new object[] { 670, new DateTime(2023, 10, 15), -4000.0 } })
-            {
-                var r = trans.Txns.NewEasyIntTranscriptRow();
-                r.ModNo = trans.ModNo; r.TxnNo = r.RefNo = trans.Txns.Count + 1; r.TranCD = (int)x[0];
-                r.TranCodeDesc = r.Comment = ""; r.ExclDesc = " "; r.ExclCode = 0; r.TxnDt = r.AdjDt = (DateTime)x[1]; r.TxnAMT = (double)x[2];
-                trans.Txns.AddEasyIntTranscriptRow(r);
-            }
-            trans.RunToDate = 20241231;
-            trans.btnProcess_Click(null, null);
+            EasyInterestRun().btnProcess_Click(null, null);
             var rep = IC.EasyInterestReports;
             Pdf(Field<Panel>(rep, "pnlOpt"));
             var grid = Field<FarPoint.Win.Spread.FpSpread>(rep, "lbReports");
@@ -44,7 +33,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SingleModuleAdjustmentsAndRevisedComputationReportsShowTheRun()
+        public void SingleModuleReportsShowTheRun()
         {
             _s.AddModule(30, 2022, 12, 150, 20230415, 10000.0, 670, 20231015, -4000.0);
             _s.Menu("SingleMod");
@@ -52,13 +41,24 @@ namespace Tests
             IC.ModuleSelection.SelectModule();
             IC.SingleModule.RunToDate = 20241231;
             ((Button)IC.SingleModule.Controls.Find("btnProcess", true)[0]).PerformClick();
+            double interest = double.Parse(IC.SingleModule.txtComputedDefInt.Text, System.Globalization.NumberStyles.Any);
             Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
             Pdf(IC.ReportSelection.pnlOpt);
             var grid = Field<FarPoint.Win.Spread.FpSpread>(IC.ReportSelection, "grdReports");
             string adj = Export(() => Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 530, 0))).Single();
             File.Delete(Path.Combine(_dir, "0.pdf"));
             string rev = Export(() => Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 510, 0))).Single();
+            File.Delete(Path.Combine(_dir, "0.pdf"));
+            string act = Export(() => Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 490, 0))).Single();
+            File.Delete(Path.Combine(_dir, "0.pdf"));
+            // The dropped-transaction report's Comments box checked makes it report 2006.
+            grid.ActiveSheet.Cells[Row(grid, 2002, 0).Row, 3].Value = true;
+            string incl = Export(() => Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 2002, 0))).Single();
             Assert.Equal("", _s._shown);
+            Assert.Contains("Included/Excluded Transcripts", incl);
+            Assert.Contains("| 670 | 10/15/2023 00:00:00 | -4000 |", incl);
+            Assert.Contains("Rpt_0490", act);
+            Assert.Contains("| " + Math.Round(6000 + interest, 2) + " |", act);
             Assert.Contains("| Balance at Underpay Rate | 7006.92 | 100224 | 123124 | 3 | 8 |", adj);
             // The last quarter's stretch of the module's balance: 139.51 of interest closing on 7,008.45.
             Assert.Contains("| 1000 | Tax and interest | 6868.94 | 1.53 | 7006.92 | 139.51 | 7008.45 |", rev);
@@ -81,24 +81,6 @@ namespace Tests
             Assert.Equal("", _s._shown);
             Assert.Contains("Rpt_1001", pdf);
             Assert.Contains("| 123-45-6789 - JOHN Q TAXPAYER | 2022/12 |", pdf);
-        }
-
-        [Fact]
-        public void SingleModuleDroppedTransactionReportWithCommentsRunsAsIncludedExcludedTranscripts()
-        {
-            _s.AddModule(30, 2022, 12, 150, 20230415, 10000.0, 670, 20231015, -4000.0);
-            _s.Menu("SingleMod");
-            IC.ModuleSelection.SelectedModNo = _s._modNo;
-            IC.ModuleSelection.SelectModule();
-            Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
-            Pdf(IC.ReportSelection.pnlOpt);
-            var grid = Field<FarPoint.Win.Spread.FpSpread>(IC.ReportSelection, "grdReports");
-            // The report's Comments box checked makes it report 2006.
-            grid.ActiveSheet.Cells[Row(grid, 2002, 0).Row, 3].Value = true;
-            string pdf = Export(() => Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 2002, 0))).Single();
-            Assert.Equal("", _s._shown);
-            Assert.Contains("Included/Excluded Transcripts", pdf);
-            Assert.Contains("| 670 | 10/15/2023 00:00:00 | -4000 |", pdf);
         }
     }
 }

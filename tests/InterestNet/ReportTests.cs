@@ -87,10 +87,9 @@ namespace Tests
         static FarPoint.Win.Spread.CellClickEventArgs Row(FarPoint.Win.Spread.FpSpread grid, int repNo, int col) =>
             new FarPoint.Win.Spread.CellClickEventArgs(null, Enumerable.Range(0, grid.ActiveSheet.RowCount).First(r => Convert.ToInt32(grid.ActiveSheet.Cells[r, col].Value) == repNo), 1, 0, 0, MouseButtons.Left, false, false);
 
-        [Fact]
-        public void EasyInterestReportExportsItsInterestToPdf()
+        /// <summary>Easy Interest with tax of 10,000 due 15 April 2023 and 4,000 paid 15 October entered, run to the end of 2024.</summary>
+        EasyInterestTransCtrl EasyInterestRun()
         {
-            // Tax of 10,000 due 15 April 2023, 4,000 paid 15 October, run to the end of 2024.
             _s.Menu("EasyInt");
             var trans = IC.EasyInterestTrans;
             foreach (var x in new[] { new object[] { 150, new DateTime(2023, 4, 15), 10000.0 }, new object[] { 670, new DateTime(2023, 10, 15), -4000.0 } })
@@ -101,6 +100,13 @@ namespace Tests
                 trans.Txns.AddEasyIntTranscriptRow(r);
             }
             trans.RunToDate = 20241231;
+            return trans;
+        }
+
+        [Fact]
+        public void EasyInterestReportExportsItsInterestToPdf()
+        {
+            EasyInterestRun();
             var rep = IC.EasyInterestReports;
             Pdf(Field<Panel>(rep, "pnlOpt"));
             var grid = Field<FarPoint.Win.Spread.FpSpread>(rep, "lbReports");
@@ -124,14 +130,7 @@ namespace Tests
             {
                 // An edition whose netting licence covers every taxpayer (set in memory, as the licence is).
                 InterestNetSingleton.IntNetAppObj.Instance.NVersion = 2;
-                _s.Menu("MultMod");
-                Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { under, _s._modNo });
-                MultiModuleProcessingCtrl proc = IC.MultiModuleProcessing;
-                proc.RunToDate = 20241231;
-                var chk = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
-                chk.Checked = true;
-                Call(proc, "chkNettingOn_Click", chk, EventArgs.Empty);
-                ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
+                MultiModuleProcessingCtrl proc = NettedRun(_s._main, under, _s._modNo);
                 ((Button)proc.Controls.Find("btnReports", true)[0]).PerformClick();
                 var rep = IC.AnalyzeReports;
                 var reports = Field<FarPoint.Win.Spread.FpSpread>(rep, "grdReports").ActiveSheet;
@@ -174,14 +173,7 @@ namespace Tests
             {
                 // An edition licensing netting per taxpayer, neither taxpayer licensed: the benefit panel offers the source report.
                 InterestNetSingleton.IntNetAppObj.Instance.NVersion = 1;
-                _s.Menu("MultMod");
-                Call(_s._nav, "MultiModuleSelection_UpdateMods", new List<int> { under, _s._modNo });
-                MultiModuleProcessingCtrl proc = IC.MultiModuleProcessing;
-                proc.RunToDate = 20241231;
-                var chk = (CheckBox)proc.Controls.Find("chkNettingOn", true)[0];
-                chk.Checked = true;
-                Call(proc, "chkNettingOn_Click", chk, EventArgs.Empty);
-                ((Button)proc.Controls.Find("btnProcess", true)[0]).PerformClick();
+                NettedRun(_s._main, under, _s._modNo);
                 Assert.True(IC.AnalResultsNetBen.EnableNettingSource);
                 Pdf(Field<Panel>(IC.AnalResultsNetBen, "pnlOpt"));
                 string pdf = Export(() => Call(IC.AnalResultsNetBen, "btmSourceReport_Click", null, EventArgs.Empty)).Single();
@@ -195,25 +187,6 @@ namespace Tests
             {
                 InterestNetSingleton.IntNetAppObj.Instance.NVersion = version;
             }
-        }
-
-        [Fact]
-        public void SingleModuleReportExportsTheComputedInterestToPdf()
-        {
-            _s.AddModule(30, 2022, 12, 150, 20230415, 10000.0, 670, 20231015, -4000.0);
-            _s.Menu("SingleMod");
-            IC.ModuleSelection.SelectedModNo = _s._modNo;
-            IC.ModuleSelection.SelectModule();
-            IC.SingleModule.RunToDate = 20241231;
-            ((Button)IC.SingleModule.Controls.Find("btnProcess", true)[0]).PerformClick();
-            double interest = double.Parse(IC.SingleModule.txtComputedDefInt.Text, System.Globalization.NumberStyles.Any);
-            Call(_s._nav, "ModuleOptions_Clicked", "REPORTS", 2);
-            Pdf(IC.ReportSelection.pnlOpt);
-            var grid = Field<FarPoint.Win.Spread.FpSpread>(IC.ReportSelection, "grdReports");
-            string pdf = Export(() => Call(IC.ReportSelection, "grdReports_CellDoubleClick", grid, Row(grid, 490, 0))).Single();
-            Assert.Equal("", _s._shown);
-            Assert.Contains("Rpt_0490", pdf);
-            Assert.Contains("| " + Math.Round(6000 + interest, 2) + " |", pdf);
         }
     }
 }

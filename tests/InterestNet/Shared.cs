@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using InterestNet;
+using Xunit;
 
 namespace Tests
 {
@@ -37,6 +38,20 @@ namespace Tests
 
         /// <summary>Picks item in the main menu as a click on it does; false where the program refuses it.</summary>
         internal static bool Menu(Mainform2 main, string item) => (bool)Call(Nav(main), "MainformMenu_SelectionClick", item);
+
+        /// <summary>Multi-Module on the modules with netting on, processed to the end of 2024.</summary>
+        internal static MultiModuleProcessingCtrl NettedRun(Mainform2 main, params int[] mods)
+        {
+            Assert.True(Menu(main, "MultMod"));
+            Call(Nav(main), "MultiModuleSelection_UpdateMods", mods.ToList());
+            MultiModuleProcessingCtrl proc = main.IC.MultiModuleProcessing;
+            proc.RunToDate = 20241231;
+            var chk = (CheckBox)Find(proc, "chkNettingOn");
+            chk.Checked = true;
+            Call(proc, "chkNettingOn_Click", chk, EventArgs.Empty);
+            ((Button)Find(proc, "btnProcess")).PerformClick();
+            return proc;
+        }
 
         /// <summary>Answers each modal dialog as it opens with OK, handing on its caption and text; until the timer is disposed.</summary>
         internal static Timer AnswerDialogs(Action<string> seen)
