@@ -1364,7 +1364,13 @@ namespace FarPoint.Win.Spread
         {
             if (_editor == null) return true;
             if (_ending) return true;
-            return Finish(commit, true);
+            // A committed edit first takes the focus off the editor, so the editor's own leave handling
+            // (which may stop or cancel the edit) runs before it is asked to stop, as with a click elsewhere;
+            // an editor refusing to stop gets the focus back.
+            bool left = commit && _editor.ContainsFocus && Focus();
+            if (_editor == null || Finish(commit, true)) return true;
+            if (left) _editor.Focus();
+            return false;
         }
 
         private bool Finish(bool commit, bool askEditor)
