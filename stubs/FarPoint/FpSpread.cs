@@ -1366,9 +1366,10 @@ namespace FarPoint.Win.Spread
             if (_ending) return true;
             // A committed edit first takes the focus off the editor, so the editor's own leave handling
             // (which may stop or cancel the edit) runs before it is asked to stop, as with a click elsewhere;
-            // an editor refusing to stop gets the focus back.
+            // an editor refusing to stop gets the focus back, its cell the value it had.
             bool left = commit && _editor.ContainsFocus && Focus();
             if (_editor == null || Finish(commit, true)) return true;
+            if (_held) { ActiveSheet.SetValue(SheetView.Part.Body, _editRow, _editCol, _before); _held = false; }
             if (left) _editor.Focus();
             return false;
         }
