@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using InterestNet;
@@ -94,7 +93,7 @@ namespace Tests
                 try
                 {
                     Assert.True(Menu(main, "ImpIDRS"));
-                    var grid = (FarPoint.Win.Spread.FpSpread)typeof(ImportIRSQueryDefCtrl).GetField("sprdQuery", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main.IC.ImportIRSQueryDef);
+                    var grid = Field<FarPoint.Win.Spread.FpSpread>(main.IC.ImportIRSQueryDef, "sprdQuery");
                     Pump(300);
                     XdoTool("mousemove --sync " + (main.Left + main.Width / 2) + " " + (main.Top + main.Height / 2));
                     // A row added with the screen's Add button, its tax ID and tax type entered before its periods.

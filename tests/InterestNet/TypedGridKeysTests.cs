@@ -1,11 +1,11 @@
 using System;
 using System.Diagnostics;
-using System.Reflection;
 using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using InterestNet;
 using InterestNetSingleton;
 using Xunit;
+using static Tests.Shared;
 
 namespace Tests
 {
@@ -46,10 +46,9 @@ namespace Tests
                 Func<string> dialog = InterestNetStartTests.AnswerNextDialog();
                 try
                 {
-                    object nav = typeof(Mainform2).GetField("FormNavigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
-                    Assert.True((bool)nav.GetType().GetMethod("MainformMenu_SelectionClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(nav, new object[] { "ImpIDRS" }));
+                    Assert.True(Menu(main, "ImpIDRS"));
                     ImportIRSQueryDefCtrl query = main.IC.ImportIRSQueryDef;
-                    var grid = (FpSpread)typeof(ImportIRSQueryDefCtrl).GetField("sprdQuery", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(query);
+                    var grid = Field<FpSpread>(query, "sprdQuery");
                     Pump(300);
                     XdoTool("mousemove --sync " + (main.Left + main.Width / 2) + " " + (main.Top + main.Height / 2));
                     ((Button)query.Controls.Find("btnAdd", true)[0]).PerformClick();
