@@ -693,6 +693,7 @@ namespace InterestNet
 			lbIssues.DataSource = dtIssues;
 			lbIssues.ValueMember = "IssueNo";
 			lbIssues.DisplayMember = "IssueDesc";
+			if(lbIssues.Items.Count > 0) lbIssues.SelectedIndex = 0;
 		}
 
 

@@ -151,6 +151,10 @@ namespace Tests
                 Field<TextBox>(main.IC.QCRunSetEdit, "txtDesc").Text = "Second look";
                 Field<Button>(main.IC.QCRunSetEdit, "btnSave").PerformClick();
                 Assert.Equal(sets + 1, qc.QuickCalcHdr.Count);
+                // A new run set opens on the first issue of the list and is saved under it.
+                Field<Button>(qc, "btnTransAddLine").PerformClick();
+                Field<Button>(main.IC.QCRunSetEdit, "btnSave").PerformClick();
+                Assert.Single(qc.QuickCalcHdr.Where(h => h.IssType == 1 && h.IssNo == 1 && h.RunSetDesc == "CLAIM"));
                 Assert.Empty(shown);
             }
             File.Delete(file);
