@@ -154,7 +154,7 @@ namespace Tests
                 // A new run set opens on the first issue of the list and is saved under it.
                 Field<Button>(qc, "btnTransAddLine").PerformClick();
                 Field<Button>(main.IC.QCRunSetEdit, "btnSave").PerformClick();
-                Assert.Single(qc.QuickCalcHdr.Where(h => h.IssType == 1 && h.IssNo == 1 && h.RunSetDesc == "CLAIM"));
+                Assert.Single(qc.QuickCalcHdr.Where(h => h.IssType == 1 && h.IssNo == 1 && h.RunSetDesc == "CLAIM (Open)"));
                 Assert.Empty(shown);
             }
             File.Delete(file);
