@@ -68,8 +68,7 @@ namespace Tests
             int expiry = IntNetAppObj.Instance.DateExpiration;
             IntNetAppObj.Instance.DateExpiration = (DateTime.Today.Year + 1) * 10000 + 1231;
             // The program's own error handler, as its start joins it: an error shows its dialog, which is answered.
-            var onError = (System.Threading.ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(System.Threading.ThreadExceptionEventHandler),
-                typeof(Mainform2).Assembly.GetType("InterestNet.Program").GetMethod("App_ThreadException", BindingFlags.NonPublic | BindingFlags.Static));
+            var onError = ErrorHandler(typeof(Mainform2).Assembly.GetType("InterestNet.Program"));
             Application.ThreadException += onError;
             main.Disposed += (s, e) => { answer.Dispose(); IntNetAppObj.Instance.DateExpiration = expiry; Application.ThreadException -= onError; };
             menu = item => Menu(main, item);

@@ -21,6 +21,13 @@ namespace Tests
             return (T)t.GetField(name, Any).GetValue(o);
         }
 
+        /// <summary>The program's own App_ThreadException, which its start joins to Application.ThreadException.</summary>
+        internal static System.Threading.ThreadExceptionEventHandler ErrorHandler(Type program)
+        {
+            return (System.Threading.ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(System.Threading.ThreadExceptionEventHandler),
+                program.GetMethod("App_ThreadException", BindingFlags.NonPublic | BindingFlags.Static));
+        }
+
         /// <summary>Calls a method of o, declared in its class or a base class.</summary>
         internal static object Call(object o, string name, params object[] args)
         {

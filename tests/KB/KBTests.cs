@@ -55,8 +55,7 @@ namespace Tests
 
         static void Unhook(Type program)
         {
-            Application.ThreadException -= (ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(ThreadExceptionEventHandler),
-                program.GetMethod("App_ThreadException", BindingFlags.NonPublic | BindingFlags.Static));
+            Application.ThreadException -= ErrorHandler(program);
         }
 
         // The KB data the build made under bin/HelpSystem/MimeLix go where the program reads them.
