@@ -69,5 +69,29 @@ namespace Tests
                 }
             }
         }
+
+        [Fact]
+        public void TheSourcePickedAsItsOwnCopyIsNotLost()
+        {
+            using (var cf = new ClientFiles())
+            {
+                string source = cf.Make("Client.DMI", (m, p) => { });
+                DataSourceUtil.Form1 form;
+                using (new DialogAnswers(source))
+                    form = new DataSourceUtil.Form1();
+                using (form)
+                {
+                    form.Show();
+                    form.Controls.Find("txtBoxCopyName", true)[0].Text = source;
+                    // Mono's overwrite question opens inside the answering timer's tick, so another timer answers it.
+                    using (var yes = new Timer { Interval = 100, Enabled = true })
+                    {
+                        yes.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name == "MessageBoxForm").ToList()) f.DialogResult = DialogResult.Yes; };
+                        DialogAnswers.PressAndWait(form, "btnProcess");
+                    }
+                    Assert.Equal("John Smith", ClientFiles.Load(new TypedDataSets.dsGeneral(), source).FileInfo[0].ClientName);
+                }
+            }
+        }
     }
 }

@@ -130,8 +130,11 @@ namespace DataSourceUtil
                 {
                     // File.Copy without overwrite throws if the target exists. The save dialog has
                     // already confirmed the replace.
-                    if (File.Exists(sfd.FileName)) { File.Delete(sfd.FileName); };
-                    File.Copy(_filename, sfd.FileName);
+                    if (!String.Equals(Path.GetFullPath(sfd.FileName), Path.GetFullPath(_filename), StringComparison.OrdinalIgnoreCase))
+                    {
+                        if (File.Exists(sfd.FileName)) { File.Delete(sfd.FileName); };
+                        File.Copy(_filename, sfd.FileName);
+                    }
                     // From here on the copy is processed and the original file is left as it was.
                     _filename = sfd.FileName;
 
@@ -169,7 +172,11 @@ namespace DataSourceUtil
         {
             // 0 means success, -1 and -2 have their own messages, and any other code is shown to
             // the user.
-            if ((int)e.Result == 0)
+            if (e.Error != null)
+            {
+                MessageBox.Show("An error has occured during processing. Please call support and report this code: " + e.Error.Message);
+            }
+            else if ((int)e.Result == 0)
             {
                 MessageBox.Show("QUAMERA file (" + _filename + ") updated successfully.");
             }
