@@ -191,6 +191,7 @@ namespace InterestNet
           // A load that succeeds but returns no tables is reported as -10003.
           if (dSGeneral.Tables.Count == 0)
           {
+            DataVdb.vdbDataLayer.CloseVDBBatch();
             ErrorCode = -10003;
             return;
           }

@@ -112,6 +112,7 @@ namespace InterestNet {
 			// A file with no tables gives -10003.
 			if (DsProbe.Tables.Count == 0) {
 				//this is really old, empty DMI file!
+				vdbDataLayer.CloseVDBBatch();
 				this.ErrorCode = -10003;
 				return;
 			}
@@ -121,12 +122,14 @@ namespace InterestNet {
 			if (iLoaded != 0) {
 				// A general load failing with 2 gives -9998; a module load failing with 2 gives
 				// -10998.
+				vdbDataLayer.CloseVDBBatch();
 				this.ErrorCode = iLoaded - 10000;
 				return;
 			}
 
 			iLoaded = this.LoadDataSet(this._TmpModule, this._FileName);
 			if (iLoaded != 0) {
+				vdbDataLayer.CloseVDBBatch();
 				this.ErrorCode = iLoaded - 11000;
 				return;
 			}
