@@ -105,9 +105,16 @@ namespace DataVdb
 										sbTblCr.Append(" Float ");
 										break;
 									case "String":
+										if(dtCol.MaxLength < 0){sbTblCr.Append(" Text "); break;}
 										sbTblCr.Append(" VarChar(");
 										sbTblCr.Append(dtCol.MaxLength.ToString());
 										sbTblCr.Append(") ");
+										break;
+									case "DateTime":
+										sbTblCr.Append(" DateTime ");
+										break;
+									case "Boolean":
+										sbTblCr.Append(" Bit ");
 										break;
 									default:
 										break;
@@ -136,8 +143,11 @@ namespace DataVdb
 								sbConstr.Append(dtCol.ColumnName);
 							}
 							sbConstr.Append(")");
-							vdbCommand.CommandText = sbConstr.ToString();
-							vdbCommand.ExecuteNonQuery();
+							if(dtbl.PrimaryKey.Length > 0)
+							{
+								vdbCommand.CommandText = sbConstr.ToString();
+								vdbCommand.ExecuteNonQuery();
+							}
 						}
 					}
 				}
@@ -225,6 +235,7 @@ namespace DataVdb
 						vdbDelIndCmd.Connection = vdbConn;
 						foreach(DataTable dtbl in _ds.Tables)
 						{
+							if(dtbl.PrimaryKey.Length == 0){continue;}
 							System.Text.StringBuilder sbDelInd = new System.Text.StringBuilder();
 							// This index name has to match the constraint name built when the
 							// table was created, the table name followed by "PrimKey"; otherwise
