@@ -174,10 +174,13 @@ namespace DataVdb
                 return iReturn;
             }
 
+            VistaDBTransaction vTrans = null;
             try
             {
                 using (VistaDBCommand vCmd = new VistaDBCommand("", vConn))
                 {
+                    vTrans = vConn.BeginTransaction();
+                    vCmd.Transaction = vTrans;
                     StringBuilder sb = new StringBuilder();
 
                     // Null and empty names are skipped, so callers may pass sparse arrays.
@@ -253,6 +256,9 @@ namespace DataVdb
                     }
                 }
 
+                vTrans.Commit();
+                vTrans = null;
+
                 //Close things up and free up resources more neatly
                 vConn.Close();
                 vConn.Dispose();
@@ -260,6 +266,7 @@ namespace DataVdb
             }
             catch (VistaDBException ex)
             {
+                RollbackOpen(vTrans);
                 Trace.Write("OverWriteTablesError:  ".ToString() + ex.ErrorId.ToString() + 
                     "\n\nMessage:  ".ToString() + ex.Message.ToString() + 
                     "\n\nStack:  ".ToString() + ex.StackTrace.ToString());
@@ -273,6 +280,7 @@ namespace DataVdb
             }
             catch (Exception ex)
             {
+                RollbackOpen(vTrans);
                 Trace.Write("OverWriteTablesError:  ".ToString() + ex.Message.ToString() +
                     "\n\nStack:  ".ToString() + ex.StackTrace.ToString());
                 if (vConn.State != ConnectionState.Closed)
@@ -285,6 +293,20 @@ namespace DataVdb
             }
 
             return 0;
+        }
+        private static void RollbackOpen(VistaDBTransaction vTrans)
+        {
+            if (vTrans == null)
+            {
+                return;
+            }
+            try
+            {
+                vTrans.Rollback();
+            }
+            catch (Exception)
+            {
+            }
         }
         /// <summary>
         /// Returns {column, type} pairs, where type is "I" for unquoted or "S" for quoted. The
