@@ -108,11 +108,12 @@ namespace DataVdb
             // open the file so we can work
             int vdbStatus = 0;
             // Each single quote in the path is doubled before it goes to OpenVDB, so a path with
-            // one quote is passed with two. The change is stored back in _sFile.
-            if (_sFile.Contains("'"))
-                _sFile = _sFile.Replace("'", "''");
+            // one quote is passed with two. The change is made on a local copy, not on _sFile.
+            string sFile = _sFile;
+            if (sFile.Contains("'"))
+                sFile = sFile.Replace("'", "''");
 
-            var cn = vdbDataLayer.OpenVDB(ref vdbStatus, _sFile, "ExclusiveReadWrite", pwCurr, pwOld);
+            var cn = vdbDataLayer.OpenVDB(ref vdbStatus, sFile, "ExclusiveReadWrite", pwCurr, pwOld);
             // The connection returned on a failed open is still closed if needed and disposed
             // before the status goes back.
             if (vdbStatus != 0)
@@ -155,9 +156,9 @@ namespace DataVdb
                         // Read the data of this identifier into memory
                         foreach (DataTable dt in _ds.Tables)
                         {
-                            // Copy takes the rows already in dt as well as its schema. The file's
-                            // rows are loaded on top of them.
-                            var props = dt.Copy();
+                            // Clone takes only the schema of dt, not its rows. The file's
+                            // rows are loaded into it.
+                            var props = dt.Clone();
 
                             using (VistaDBCommand selectCommand = cn.CreateCommand())
                             {
@@ -175,7 +176,7 @@ namespace DataVdb
                                     }
                                 }
                                 // Merge matches rows by dt's primary key. Without one, every row
-                                // of the copy, including those dt already had, is appended again.
+                                // loaded from the file is appended to dt.
                                 _ds.Tables[dt.TableName].Merge(props);
                             }
                         }
