@@ -241,6 +241,8 @@ namespace DataVdb
             {
                 // CREATE TABLE
                 StringBuilder sb = new StringBuilder();
+                if (_tableName == null)
+                { _tableName = _tableNames[0]; }
                 sb.Append("create table " + _tableName + "(");
                 // Columns are expected to be double, Int32 or string. Each gets NOT NULL ENCRYPTED
                 // and a default.
