@@ -200,7 +200,7 @@ namespace DataVdb
 
                 dtInfo.AcceptChanges();
 
-                conn.Close();
+                if (!(bBatch)) conn.Close();
             }
             catch (VistaDBException e)
             {
