@@ -83,7 +83,7 @@ namespace IxdaRix
 
             mybuffer = null;
             mybuffer = new char[7];
-            for (int x = 0; x < Text.Length; x++)
+            for (int x = 0; x < Text.Length && x < 7; x++)
             {
                 if (x == 4)
                 {
@@ -116,7 +116,7 @@ namespace IxdaRix
 
             // For a backspace, pos is two less than the 1-based column, clamped at 0. Any digit at
             // that index becomes '0', and the slash is kept.
-            int pos = (charPos - 2 < 0 ? 0 : charPos - 2);
+            int pos = (charPos - 2 < 0 ? 0 : Math.Min(charPos - 2, 6));
 
             if (e.KeyChar == 8 && mybuffer[pos] != '/')
             {
