@@ -103,8 +103,8 @@ namespace IxdaRix
         }
 
         /// <summary>
-        /// Each call attaches the handlers again, so a control reused across edits collects
-        /// duplicate subscriptions.
+        /// Each call detaches the handlers before attaching them again, so a control reused across
+        /// edits keeps a single subscription to each event.
         /// </summary>
         public override Control GetEditorControl(FarPoint.Win.Spread.Appearance appearance, float zoomFactor)
         {
@@ -128,6 +128,10 @@ namespace IxdaRix
                     Font font2 = new Font(appearance.Font.FontFamily, size, appearance.Font.Style);
                 }
             }
+            _TB.escpressed -= new IRSPeriod.EscPressed(_TB_escpressed);
+            _TB.leaveControl -= new IRSPeriod.LeaveControl(_TB_leaveControl);
+            _TB.textChanged -= new IRSPeriod.TextChangedDlgt(_TB_textChanged);
+            _TB._deletePressed -= new IRSPeriod.deletepressed(_TB__deletePressed);
             _TB.escpressed += new IRSPeriod.EscPressed(_TB_escpressed);
             _TB.leaveControl += new IRSPeriod.LeaveControl(_TB_leaveControl);
             _TB.textChanged += new IRSPeriod.TextChangedDlgt(_TB_textChanged);
@@ -144,10 +148,9 @@ namespace IxdaRix
         {
             if (_TB.SelectionLength > 0)
             {
-                // Copies exactly seven characters, so this relies on the text being full length.
-                // Shorter text would throw.
-                char[] sb = new char[7];
-                for (int x = 0; x < 7; x++)
+                // Copies at most seven characters; shorter text is copied at its own length.
+                char[] sb = new char[Math.Min(7, _TB.Text.Length)];
+                for (int x = 0; x < sb.Length; x++)
                 {
                     sb[x] = _TB.Text[x];
                 }

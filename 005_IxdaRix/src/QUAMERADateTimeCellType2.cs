@@ -319,6 +319,7 @@ namespace IxdaRix
                 _TB.SelectionStart = 0;
                 _TB.SelectionLength = 0;
                 _TB.TextAlign = HorizontalAlignment.Center;
+                _TB.KeyDown -= new KeyEventHandler(_TB_KeyDown);
                 _TB.KeyDown += new KeyEventHandler(_TB_KeyDown);
 
                 
