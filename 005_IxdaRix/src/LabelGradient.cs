@@ -78,10 +78,10 @@ namespace IxdaRix
 
 
         /// <summary>
-        /// The declared default of Raised differs from the field's starting value of Flat, so the
-        /// designer treats Flat as a changed value and writes it out.
+        /// The declared default of Flat matches the field's starting value, so the designer
+        /// writes out any other style as a changed value.
         /// </summary>
-        [Category("Appearance"), DefaultValue(typeof(Border3DStyle), "Raised"), 
+        [Category("Appearance"), DefaultValue(typeof(Border3DStyle), "Flat"), 
                     Description("3D BorderStyle")]
         public Border3DStyle BorderStyle3D
         {
