@@ -62,10 +62,10 @@ namespace IxdaRix
         }
 
         /// <summary>
-        /// The field starts as Flat, while the designer default says Raised, so the designer treats
-        /// Flat as a changed value and serializes it.
+        /// The field starts as Raised, matching the designer default, so the designer serializes
+        /// only other styles.
         /// </summary>
-        protected Border3DStyle _BorderStyle3D = Border3DStyle.Flat;
+        protected Border3DStyle _BorderStyle3D = Border3DStyle.Raised;
 
         [DefaultValue(typeof(Border3DStyle), "Raised")]
         [Category("Appearance"), Description("3D BorderStyle")]
