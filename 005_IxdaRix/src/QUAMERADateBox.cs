@@ -117,6 +117,7 @@ namespace IxdaRix
             // An unrecognised regional pattern falls back to MM/dd/yyyy.
             if (tstCulture.DateTimeFormat.ShortDatePattern == "") tstCulture.DateTimeFormat.ShortDatePattern = DateFormat4;
             System.Threading.Thread.CurrentThread.CurrentCulture = tstCulture;
+            this.dateMask = this.GetMaskForQuameraDateFormat(tstCulture.DateTimeFormat.ShortDatePattern);
             // Turning shortcuts off keeps paste and other clipboard edits from bypassing the
             // digit-by-digit buffer logic.
             this.ShortcutsEnabled = false;
@@ -355,7 +356,8 @@ namespace IxdaRix
 			if ((e.KeyCode != Keys.Back)&&(e.KeyCode != Keys.Left)&&(e.KeyCode != Keys.Right)
 				&&(e.KeyCode != Keys.Delete) && (e.KeyCode != Keys.ShiftKey) && (e.KeyCode != Keys.OemQuestion) 
 				&& (e.KeyCode != Keys.ControlKey) && (e.KeyCode != Keys.C) && (e.KeyCode != Keys.V) && (e.KeyCode != Keys.Escape)
-				&& (e.KeyCode != Keys.Return)  && (e.KeyCode != Keys.Tab) && (e.KeyCode != Keys.Up) && (e.KeyCode != Keys.Down))
+				&& (e.KeyCode != Keys.Return)  && (e.KeyCode != Keys.Tab) && (e.KeyCode != Keys.Up) && (e.KeyCode != Keys.Down)
+				&& (e.KeyCode != Keys.Home) && (e.KeyCode != Keys.End) && (e.KeyCode != Keys.PageUp) && (e.KeyCode != Keys.PageDown))
 			{
 				Console.WriteLine(e.KeyCode.ToString());
 				inChar = ConvertKeyPad(e.KeyValue);
@@ -368,10 +370,10 @@ namespace IxdaRix
 					// MaxLength.
 					if (charPos > (this.MaxLength - 1))
 						charPos = (this.MaxLength - 1);
-					// A first digit other than 0 or 1 is taken as a one-digit leading field and
-					// padded. For example, typing 5 gives "05" and the caret moves on past index
-					// 1.
-					if ((charPos == 0)&&(Char.IsDigit(inChar))&&(inChar != '1')&&(inChar != '0'))
+					// A first digit above 1, or above 3 when the day comes first, is taken as a
+					// one-digit leading field and padded. For example, typing 5 gives "05" and the
+					// caret moves on past index 1.
+					if ((charPos == 0)&&(Char.IsDigit(inChar))&&(inChar != '1')&&(inChar != '0')&&(!this.DayFirst() || (inChar > '3')))
 					{
 					buffer[0] = '0';
 					buffer[1] = inChar;
@@ -384,10 +386,10 @@ namespace IxdaRix
 					inChar = 'z';
 					System.Text.StringBuilder inputBuilder = new System.Text.StringBuilder();
 					// Only the typed prefix is kept. The loop stops at the first slot that is
-					// neither a digit nor '/', which is normally a blank left by OnKeyPress.
+					// neither a digit nor a date separator, which is normally a blank left by OnKeyPress.
 					for (int i = 0; i < this.MaxLength; i++)
 					{
-						if ((!Char.IsDigit(buffer[i]))&&(buffer[i] != '/'))
+						if ((!Char.IsDigit(buffer[i]))&&(buffer[i] != '/')&&(buffer[i] != '.')&&(buffer[i] != '-'))
 							break;
 						inputBuilder.Append(buffer[i]);
 					} // End loop
@@ -1073,9 +1075,9 @@ namespace IxdaRix
                     {
                         s_Date[2] = "20" + s_Date[2];
                     }
-                    // Period output keeps the year and the first field only. For example,
+                    // Period output keeps the year and the month only. For example, month-first
                     // "3/5/2024" gives "2024/03".
-                    StrDate = s_Date[2] + iDateDivider + s_Date[0];
+                    StrDate = s_Date[2] + iDateDivider + (this.DayFirst() ? s_Date[1] : s_Date[0]);
                     return;
                 }
 
@@ -1149,6 +1151,11 @@ namespace IxdaRix
         public System.DateTime QuameraMinDate
         {
             get { return MinDate; }
+        }
+
+        private bool DayFirst()
+        {
+            return System.Threading.Thread.CurrentThread.CurrentCulture.DateTimeFormat.ShortDatePattern.StartsWith("d");
         }
 
         private bool IsDigit(char p)

@@ -130,7 +130,11 @@ namespace IxdaRix
                 e.KeyCode != Keys.Tab &&
                 e.KeyCode != Keys.F2 &&
                 e.KeyCode != Keys.Down &&
-                e.KeyCode != Keys.Up
+                e.KeyCode != Keys.Up &&
+                e.KeyCode != Keys.Home &&
+                e.KeyCode != Keys.End &&
+                e.KeyCode != Keys.PageUp &&
+                e.KeyCode != Keys.PageDown
                 )
             {
                 Console.WriteLine(e.KeyCode.ToString());

@@ -87,6 +87,18 @@ namespace Tests
         }
 
         [Fact]
+        public void DateBoxShowsDatesSetInCodeUnderDayFirstCultures()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            DMIDateBox box = new DMIDateBox { IntDateYYYYMMDD = 20240315 };
+            Assert.Equal("15.03.2024", box.Text);
+
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            DMIDateBox period = new DMIDateBox { PeriodValue = true, IntDateYYYYMMDD = 20100401 };
+            Assert.Equal("2010/04", period.Text);
+        }
+
+        [Fact]
         public void DateCellTypeFormatsAndParsesThroughTheGrid()
         {
             DMIDateTimeCellType type = new DMIDateTimeCellType { DateTimeFormat = DateTimeFormat.UserDefined, UserDefinedFormat = "MM/dd/yyyy" };
