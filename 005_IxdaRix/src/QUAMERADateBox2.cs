@@ -330,6 +330,18 @@ namespace IxdaRix
                 return DateTime.MinValue;
             }
         }
+        // Integer date to Date Time - Note failure resulting in MinValue
+        private DateTime SafeIntToDateTime(int IntDateIn)
+        {
+            try
+            {
+                return CvIntToDateTime(IntDateIn);
+            }
+            catch
+            {
+                return DateTime.MinValue;
+            }
+        }
         // Date Time to Integer - Note failure resulting in zero
         private int CvDateTimeToInt(DateTime DateTimeIn)
         {
@@ -390,8 +402,9 @@ namespace IxdaRix
                 // the month.
                 if (_periodValue)
                 {
-                    // Writes the third part first, then the first part, then "01".
-                    StrDateParts[0] = StrDateParts[0].PadLeft(2, '0');
+                    // Writes the third part first, then the month part, then "01".
+                    int mi = System.Threading.Thread.CurrentThread.CurrentCulture.DateTimeFormat.ShortDatePattern[0] == 'd' ? 1 : 0;
+                    StrDateParts[mi] = StrDateParts[mi].PadLeft(2, '0');
                     if (StrDateParts[1].Length < StringDateFormat[1].Length)
                     {
                         StrDateParts[1] = "0" + StrDateParts[1];
@@ -405,7 +418,7 @@ namespace IxdaRix
                         StrDateParts[2] = "20" + StrDateParts[2];
                     }
 
-                    StrDate = StrDateParts[2] + sep + StrDateParts[0] + sep + "01";
+                    StrDate = StrDateParts[2] + sep + StrDateParts[mi] + sep + "01";
                 }
                 else
                 {
@@ -929,7 +942,7 @@ namespace IxdaRix
                         string strPastedText = CvDateTimeToString(clipdtval).Trim();
                         Clipboard.SetData(DataFormats.Text, strPastedText);
                     }
-                    else if (CvIntToDateTime(VALInt(efficiency)) > DateTime.MinValue)
+                    else if (SafeIntToDateTime(VALInt(efficiency)) > DateTime.MinValue)
                     {
                         DateTime IntToDtval = CvIntToDateTime(Convert.ToInt32(efficiency));
                         base.Text = "";
