@@ -85,12 +85,12 @@ namespace IxdaRix
                 year = Convert.ToInt32(strs[2].Trim());
                 // The cutoff is the culture's TwoDigitYearMax less 2000. With 2029, a year of 29
                 // to 99 becomes 1929 to 1999, and 10 to 28 becomes 2010 to 2028. A typed "05"
-                // parses to 5, which has one digit, so it is not expanded.
-                if (year.ToString().Length == 2 && year >= TwoDigitYearCutoff - 2000)
+                // has two typed digits, so it becomes 2005.
+                if (strs[2].Trim().Length == 2 && year >= TwoDigitYearCutoff - 2000)
                 {
                     year = 1900 + year;
                 }
-                else if (year.ToString().Length == 2 && year < TwoDigitYearCutoff - 2000)
+                else if (strs[2].Trim().Length == 2 && year < TwoDigitYearCutoff - 2000)
                 {
                     year = 2000 + year;
                 }
@@ -134,7 +134,11 @@ namespace IxdaRix
                 }
             }
 
-            // Any part that is not all digits stays 0 here, which DateTime rejects.
+            // Any part that is not all digits stays 0 here and yields DateTime.MinValue.
+            if (year < 1 || month < 1 || day < 1)
+            {
+                return DateTime.MinValue;
+            }
             return (new DateTime(year, month, day));
         }
         private bool InList(int item, int[] list)
@@ -144,7 +148,7 @@ namespace IxdaRix
 
         private bool isInt(string x)
         {
-            bool yes = true;
+            bool yes = x.Length > 0;
             foreach (char c in x)
             {
                 if (!char.IsDigit(c))
@@ -163,7 +167,11 @@ namespace IxdaRix
                 e.KeyCode != Keys.Left &&
                 e.KeyCode != Keys.Right &&
                 e.KeyCode != Keys.Delete &&
-                e.KeyCode != Keys.ShiftKey)
+                e.KeyCode != Keys.ShiftKey &&
+                e.KeyCode != Keys.Home && e.KeyCode != Keys.End &&
+                e.KeyCode != Keys.Enter && e.KeyCode != Keys.Escape &&
+                e.KeyCode != Keys.Up && e.KeyCode != Keys.Down &&
+                e.KeyCode != Keys.Tab)
             {
                 if (e.KeyCode != Keys.OemQuestion &&
                     e.KeyCode != Keys.ControlKey &&

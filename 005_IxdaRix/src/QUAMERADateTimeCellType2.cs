@@ -223,13 +223,13 @@ namespace IxdaRix
             {
                 year = Convert.ToInt32(dateSplit[2].Trim()); // year digit check
                 // The cutoff is the culture's TwoDigitYearMax minus 2000. With 2029 the cutoff is
-                // 29, so "24" gives 2024 and "75" gives 1975. Only years that print as two digits
-                // are mapped, so "5" or "05" stays year 5.
-                if (year.ToString().Length == 2 && year >= TwoDigitYearCutoff - 2000)
+                // 29, so "24" gives 2024 and "75" gives 1975. Only years typed as two digits are
+                // mapped, so "05" gives 2005 and "5" stays year 5.
+                if (dateSplit[2].Trim().Length == 2 && year >= TwoDigitYearCutoff - 2000)
                 {
                     year = 1900 + year;
                 }
-                else if (year.ToString().Length == 2 && year < TwoDigitYearCutoff - 2000)
+                else if (dateSplit[2].Trim().Length == 2 && year < TwoDigitYearCutoff - 2000)
                 {
                     year = 2000 + year;
                 }
@@ -266,7 +266,7 @@ namespace IxdaRix
         }
         private bool isInt(string x)
         {
-            bool ret = true;
+            bool ret = x.Length > 0;
             foreach (char c in x)
             {
                 if (!char.IsDigit(c))

@@ -129,6 +129,8 @@ namespace Tests
             grid.ActiveSheet.Cells[0, 0].Text = "03/05/24";
             Assert.Equal(new DateTime(2024, 3, 5), grid.ActiveSheet.Cells[0, 0].Value);
             Assert.Equal("03/05/2024", grid.ActiveSheet.Cells[0, 0].Text);
+            grid.ActiveSheet.Cells[1, 0].Text = "03/05/05";
+            Assert.Equal(new DateTime(2005, 3, 5), grid.ActiveSheet.Cells[1, 0].Value);
         }
 
         [Fact]
