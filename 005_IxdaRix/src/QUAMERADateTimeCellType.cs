@@ -114,7 +114,7 @@ namespace IxdaRix
         {
             try
             {
-                DateTime dt = Convert.ToDateTime(_TB.Text);
+                DateTime dt = Convert.ToDateTime(_TB.Text, System.Globalization.CultureInfo.InvariantCulture);
                 return dt;
             }
             catch
@@ -306,9 +306,7 @@ namespace IxdaRix
             {
                 // Clearing the box counts as a change when a value was loaded. existDate is set by
                 // every SetEditorValue call, including one with an empty value.
-                if (existDate != null) {
-                    _Change = true;
-                }
+                _Change = existDate != null && (DateTime)existDate != DateTime.MinValue;
                 _TB.Text = "";
             }
             // EditingStopped is raised without a null check, so a handler must be attached.

@@ -123,6 +123,24 @@ namespace Tests
         }
 
         [Fact]
+        public void DateCellTypeStoresMonthFirstTextUnderADayFirstCulture()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            DMIDateTimeCellType type = new DMIDateTimeCellType();
+            bool changed = false;
+            type.dateChange += () => changed = true;
+            FpSpread grid = Grid(type);
+            Edit(grid, 0, "03/15/2024");
+            grid.StopCellEditing();
+            Assert.Equal(new DateTime(2024, 3, 15), grid.ActiveSheet.Cells[0, 0].Value);
+
+            changed = false;
+            Edit(grid, 1, "");
+            grid.StopCellEditing();
+            Assert.False(changed);
+        }
+
+        [Fact]
         public void SecondDateCellTypeParsesTwoDigitYearThroughCells()
         {
             FpSpread grid = Grid(new QUAMERADateTimeCellType2());
