@@ -248,16 +248,17 @@ namespace IxdaRix
                 {
                     if (day < 1 || day > 30) { return DateTime.MinValue; }
                 }
-                if ((year % 400 == 0) || (year % 100 != 0 && year % 4 == 0))
+                if (month == 2 && ((year % 400 == 0) || (year % 100 != 0 && year % 4 == 0)))
                 {
-                    if (day < 1 && day > 29) { return DateTime.MinValue; }
+                    if (day < 1 || day > 29) { return DateTime.MinValue; }
                 }
 
-                if ((year % 400 != 0) && (year % 100 == 0 || year % 4 != 0))
+                if (month == 2 && ((year % 400 != 0) && (year % 100 == 0 || year % 4 != 0)))
                 {
-                    if (day < 1 && day > 28) { return DateTime.MinValue; }
+                    if (day < 1 || day > 28) { return DateTime.MinValue; }
                 }
             }
+            if (month < 1 || day < 1 || year < 1) { return DateTime.MinValue; }
             return new DateTime(year, month, day);
         }
         private bool InList(int item, int[] list)
@@ -515,12 +516,9 @@ namespace IxdaRix
             }
             else
             {
-                // existDate is set in SetEditorValue to a boxed DateTime, so after any
-                // SetEditorValue call, clearing the cell always counts as a change.
-                if (existDate != null)
-                {
-                    _Change = true;
-                }
+                // existDate is set in SetEditorValue to a boxed DateTime. Clearing the cell counts
+                // as a change only when that value was not the empty marker.
+                _Change = existDate is DateTime && (DateTime)existDate != DateTime.MinValue;
                 _TB.Text = "";
             }
             // EditingStopped is raised before dateChange, so handlers of the second see the final

@@ -149,6 +149,8 @@ namespace Tests
             Assert.Equal("03/05/2024", grid.ActiveSheet.Cells[0, 0].Text);
             grid.ActiveSheet.Cells[1, 0].Text = "03/05/05";
             Assert.Equal(new DateTime(2005, 3, 5), grid.ActiveSheet.Cells[1, 0].Value);
+            grid.ActiveSheet.Cells[1, 0].Text = "02/30/2024";
+            Assert.Equal(DateTime.MinValue, grid.ActiveSheet.Cells[1, 0].Value);
         }
 
         [Fact]
