@@ -66,7 +66,7 @@ namespace IxdaRix
                                 // Only strings containing ';' are reformatted; any other non-empty
                                 // value paints as an empty string, because the builder stays
                                 // empty. Parts beyond the fifth are dropped.
-                                stringBuilder.Append(array[i].PadLeft((int)(10.0 - (double)array[i].Length / 2.0), ' ') + "\n");
+                                stringBuilder.Append(array[i].PadLeft(Math.Max(0, (int)(10.0 - (double)array[i].Length / 2.0)), ' ') + "\n");
                                 break;
                             case 1:
                                 // PadLeft(1) changes only an empty part, which becomes a single
@@ -114,9 +114,11 @@ namespace IxdaRix
                     new Font(appearance.Font.FontFamily, emSize, appearance.Font.Style);
                 }
             }
-            // The handlers are added again on every call to GetEditorControl, and the same editor
-            // instance is returned each time, so one editor change can raise the events more than
-            // once.
+            // The handlers are removed and added again on every call to GetEditorControl, so the
+            // same editor instance returned each time holds each handler only once.
+            _TB.escpressed -= _TB_escpressed;
+            _TB.leaveControl -= _TB_leaveControl;
+            _TB.textChanged -= _TB_textChanged;
             _TB.escpressed += _TB_escpressed;
             _TB.leaveControl += _TB_leaveControl;
             _TB.textChanged += _TB_textChanged;
