@@ -5,6 +5,7 @@ using Appearance = FarPoint.Win.Spread.Appearance;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Globalization;
 
 namespace IxdaRix
 {
@@ -86,7 +87,12 @@ namespace IxdaRix
         {
             try
             {
-                DateTime dt = Convert.ToDateTime(_TB.Text);
+                CultureInfo ci = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+                if (_shortYear)
+                {
+                    ci.DateTimeFormat.Calendar.TwoDigitYearMax = 2059;
+                }
+                DateTime dt = Convert.ToDateTime(_TB.Text, ci);
 
                 return dt;
             }
@@ -181,9 +187,14 @@ namespace IxdaRix
             int d = 0;
             int y = 0;
 
-            // Slashes, dashes and outer spaces are removed, so only the digit count decides the
-            // layout: six digits read as mmddyy and eight as mmddyyyy.
+            // Slashes, dashes and outer spaces are removed after month and day are padded to two
+            // digits, so the digit count decides the layout: six digits read as mmddyy and eight as mmddyyyy.
             string datestr = _TB.Text.Replace("/", "").Replace("-", "").Trim();
+            string[] parts = _TB.Text.Trim().Split('/', '-');
+            if (parts.Length == 3)
+            {
+                datestr = parts[0].PadLeft(2, '0') + parts[1].PadLeft(2, '0') + parts[2];
+            }
             Boolean rc;
 
 
