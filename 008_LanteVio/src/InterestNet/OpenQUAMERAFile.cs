@@ -200,6 +200,7 @@ namespace InterestNet
             if (FileInfo.Tables.Count == 0)
             {
                 // This fixed code means the file has no FileInfo table.
+                DataVdb.vdbDataLayer.CloseVDBBatch();
                 ErrorCode = -10003;
                 return;
             }
@@ -208,13 +209,13 @@ namespace InterestNet
             // Each load has its own offset, so ErrorCode shows which step failed. For example,
             // return code 5 from the Proc load gives 5 - 17000 = -16995.
             retcode = LoadDataSet(_TmpGeneral, _FileName);
-            if (retcode != 0) {ErrorCode = retcode - 10000;return;}
+            if (retcode != 0) {DataVdb.vdbDataLayer.CloseVDBBatch();ErrorCode = retcode - 10000;return;}
             retcode = LoadDataSet(_TmpModule, _FileName);
-            if (retcode != 0) {ErrorCode = retcode - 11000;return;}
+            if (retcode != 0) {DataVdb.vdbDataLayer.CloseVDBBatch();ErrorCode = retcode - 11000;return;}
             retcode = LoadDataSet(_TmpProc, _FileName);
-            if (retcode != 0) {ErrorCode = retcode - 17000;return;}
+            if (retcode != 0) {DataVdb.vdbDataLayer.CloseVDBBatch();ErrorCode = retcode - 17000;return;}
             retcode = LoadDataSet(_TmpAcctAnal, _FileName);
-            if (retcode != 0) { ErrorCode = retcode - 21000; return; }
+            if (retcode != 0) { DataVdb.vdbDataLayer.CloseVDBBatch(); ErrorCode = retcode - 21000; return; }
 
             retcode = DataVdb.vdbDataLayer.CloseVDBBatch();
             if (retcode != 0) {ErrorCode = retcode - 3000;return;}
@@ -296,6 +297,7 @@ namespace InterestNet
                 if (retcode != 0) { ErrorCode = retcode - 5000; return; }
                 _localRw = (TypedDataSets.dsLocalRW)dsX;
             }
+            _fileConverted = isConverted;
              _reportProgress.ReportProgress(10);
         }
         /// <summary>
