@@ -10,7 +10,8 @@ namespace LanteVio
    {
        /// <summary>
        /// Maps each of the first tinCount IDs to a dummy that keeps its SSN, EIN or other shape.
-       /// The seed grows by i each pass: for three IDs, the seeds are 1110, 1111 and 1113.
+       /// The seed grows by one each pass and wraps after 9999, so up to 10000 IDs get distinct
+       /// four-digit dummies: for three IDs, the seeds are 1110, 1111 and 1112.
        /// </summary>
        public static Hashtable NewTin(string[] TaxID, int tinCount)
        {
@@ -20,19 +21,19 @@ namespace LanteVio
           
            for (int i = 0; i < tinCount; i++)
            {
-                seed += i;
+                if (i > 0) seed = (seed + 1) % 10000;
                
 
                int x = TestTaxID(TaxID[i]);
                if (x == 1) {
-                     hash2.Add(TaxID[i], "11-111" + seed.ToString());
+                     hash2.Add(TaxID[i], "11-111" + seed.ToString("D4"));
                }
                else if (x==2){
-                   hash2.Add(TaxID[i], "111-11-" + seed.ToString());
+                   hash2.Add(TaxID[i], "111-11-" + seed.ToString("D4"));
              
                }
                else{
-                   hash2.Add(TaxID[i], "11111" + seed.ToString());
+                   hash2.Add(TaxID[i], "11111" + seed.ToString("D4"));
                }
            }
            return hash2;
