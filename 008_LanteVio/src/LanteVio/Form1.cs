@@ -169,11 +169,14 @@ namespace LanteVio
                 {
                     // File.Copy without the overwrite flag throws when the target exists, so a
                     // target the user confirmed is removed first.
-                    if(File.Exists(d.FileName))
+                    if (!String.Equals(Path.GetFullPath(d.FileName), Path.GetFullPath(_filename), StringComparison.OrdinalIgnoreCase))
                     {
-                        File.Delete(d.FileName);
+                        if(File.Exists(d.FileName))
+                        {
+                            File.Delete(d.FileName);
+                        }
+                        File.Copy(_filename, d.FileName);
                     }
-                    File.Copy(_filename, d.FileName);
                     // From here on processing is given the copy's path instead of the original's.
                     _filename = d.FileName;
                 }
@@ -191,6 +194,7 @@ namespace LanteVio
             bgw.WorkerReportsProgress = true;
             // The worker is started from the UI thread, so ProgressChanged and RunWorkerCompleted
             // run there and may touch controls.
+            btnProcess.Enabled = false;
             bgw.RunWorkerAsync();
         }
         #endregion
