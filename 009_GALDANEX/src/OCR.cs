@@ -36,7 +36,7 @@ namespace GALDANEX
             {
                 // The event fires before _text is updated, so a handler reading Text still sees
                 // the old value.
-                if (!_text.Equals(value))
+                if (!string.Equals(_text, value))
                 {
                     if (textChanged != null)
                         textChanged();
