@@ -35,6 +35,7 @@ namespace GALDANEX
             catch
             { }
 
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= SystemEvents_DisplaySettingsChanged;
             if (disposing && components != null)
                 components.Dispose();
             base.Dispose(disposing);
@@ -48,8 +49,8 @@ namespace GALDANEX
         public Report()
         {
             InitializeComponent();
-            // This is a static event, so the form stays referenced by SystemEvents after it is
-            // closed. GetScreenRes800by600 returns early on a disposed form for that reason.
+            // This is a static event, so the handler is removed again in Dispose.
+            // GetScreenRes800by600 still returns early on a disposed form.
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += SystemEvents_DisplaySettingsChanged;
             ReportFocusTimer.Tick += ReportFocusTimer_Tick;
         }

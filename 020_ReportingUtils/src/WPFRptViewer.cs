@@ -255,6 +255,7 @@ namespace ReportingUtils
             }
             catch { }
 
+            SystemEvents.DisplaySettingsChanged -= new EventHandler(SystemEvents_DisplaySettingsChanged);
             if (disposing && components != null)
             {
                 components.Dispose();

@@ -35,8 +35,8 @@ namespace ReportingUtils
         {
             InitializeComponent();
 
-            // SystemEvents is static, so this subscription keeps the form reachable until it is
-            // removed. The three-argument constructor does not subscribe.
+            // SystemEvents is static, so this subscription is removed again in Dispose. The
+            // three-argument constructor does not subscribe.
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged += new EventHandler(this.SystemEvents_DisplaySettingsChanged);
 
             // The timer fires once, 300 ms after RunIt shows the form, so the small-screen check
@@ -232,6 +232,7 @@ namespace ReportingUtils
             }
             catch { }
 
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= new EventHandler(this.SystemEvents_DisplaySettingsChanged);
             if (disposing && (components != null))
             {
                 components.Dispose();
