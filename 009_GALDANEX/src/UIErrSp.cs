@@ -811,10 +811,10 @@ namespace GALDANEX
                     if (ss > 0) { FpS_Sheet1.Cells[i, ErrorLineStart].Value = ss; }
                 }
 
-                // The end test uses EndLine, which is StartLine - OffSet. For a positive OffSet it
-                // lies above StartLine's threshold on the lower side: for example, StartLine 100
-                // and OffSet 3 give EndLine 97, so end lines from 97 upward move by 3.
-                if (ErrEnd >= EndLine) {
+                // The end test uses StartLine for a positive OffSet, and otherwise EndLine, which
+                // is StartLine - OffSet: for example, StartLine 100 and OffSet 3 move end lines
+                // from 100 upward by 3.
+                if (ErrEnd >= ((OffSet > 0) ? StartLine : EndLine)) {
                     Int32 ssx = ErrEnd = ErrEnd + OffSet;
                     if (ssx > 0) { FpS_Sheet1.Cells[i, ErrorLineEnd].Value = ssx; }
                 }
