@@ -83,7 +83,7 @@ namespace GALDANEX
         /// </summary>
         static String uMainWindowPosition = "100|100|1024|768|Normal";
         /// <summary>
-        /// A zero size passes WindowHasGoodSize, so GeometryFromString applies it as given.
+        /// A zero size fails WindowHasGoodSize, so GeometryFromString keeps the form's own size.
         /// </summary>
         static String uFRWindowPosition = "100|100|0|0|Normal";
         static String uReportWindowPosition = "200|100|800|600|Normal";
@@ -449,12 +449,11 @@ namespace GALDANEX
         }
 
         /// <summary>
-        /// Points to COMMONCENTRALDATA, while GetTPSUserDataFile builds its path under
-        /// COMMONLOCALDATA, so the two paths differ.
+        /// Points to COMMONLOCALDATA, the same folder in which GetTPSUserDataFile builds its path.
         /// </summary>
         public string GetUserDataBaseLocation()
         {
-            string cStr = GetUserConfigWindowsFolder() + @"\" + Paths.MIMELIX+ @"\" + Paths.COMMONCENTRALDATA  + @"\" + Paths.GALDANEX + @"\";
+            string cStr = GetUserConfigWindowsFolder() + @"\" + Paths.MIMELIX+ @"\" + Paths.COMMONLOCALDATA  + @"\" + Paths.GALDANEX + @"\";
             return  cStr;
         }
 
@@ -576,6 +575,9 @@ namespace GALDANEX
         {
             // Compared only with the primary screen, so a size that fits only a larger secondary
             // monitor is rejected.
+            if (size.Width <= 0 || size.Height <= 0)
+                return false;
+
             if (size.Height > Screen.PrimaryScreen.WorkingArea.Height)
                 return false;
 
