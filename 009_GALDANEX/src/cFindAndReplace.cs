@@ -138,9 +138,9 @@ namespace GALDANEX
             int n5 = rtb.GetFirstCharIndexFromLine(n1);
             Point cursor = rtb.GetPositionFromCharIndex(n5);
 
-            // A RowHeight of 0 from GetLineHeight makes this integer division throw
-            // DivideByZeroException.
-            int n4 = (int)(dbltemp * 0.5) / RowHeight;
+            // A RowHeight of 0 or less from GetLineHeight gives no offset, so line n1 itself is
+            // used.
+            int n4 = RowHeight > 0 ? (int)(dbltemp * 0.5) / RowHeight : 0;
             int n6 = rtb.GetFirstCharIndexFromLine((n1 - n4) < 0 ? 0 : (n1 - n4));
             rtb.SelectionLength = 0;
             rtb.SelectionStart = n6;
@@ -197,9 +197,9 @@ namespace GALDANEX
             {  //only one replace
                 SearchStart = RTB.Find(CBSearchText.Text, Loc, Options);
 
-                // Find leaves SelectionLength at 0 when nothing matched, so this is the test for a
+                // Find returns -1 when nothing matched, so this is the test for a
                 // hit.
-                if (RTB.SelectionLength != 0)
+                if (SearchStart > -1)
                 {
                     int SearchLength = RTB.SelectionLength;
 
@@ -225,13 +225,13 @@ namespace GALDANEX
                 {
                     {
                         SearchStart = RTB.Find(CBSearchText.Text, Loc, Options);
-                        if (RTB.SelectionLength != 0)
+                        if (SearchStart > -1)
                         {
                             int SearchLength = RTB.SelectionLength;
                             RTB.SelectedText = CBReplaceText.Text;
-                            // The loop's Loc++ then moves one character past this point before the
-                            // next search.
-                            Loc = SearchStart + SearchLength;
+                            // The loop's Loc++ then moves to the first character after the
+                            // inserted text before the next search.
+                            Loc = SearchStart + CBReplaceText.Text.Length - 1;
                             Count = Count + 1;
                         }
                         else
