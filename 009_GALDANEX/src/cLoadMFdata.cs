@@ -41,8 +41,9 @@ namespace GALDANEX
         }
 
         /// <summary>
-        /// Returns "Stop" if an account number has no rundate entry in tbltemp2, or if the user
-        /// chooses not to ignore the errors found; otherwise it returns "OK".
+        /// Returns "Stop" if an account number has no rundate entry in tbltemp2, if the scan ends
+        /// on an exception, or if the user chooses not to ignore the errors found; otherwise it
+        /// returns "OK".
         /// </summary>
         public string Go(int fileNumber, ref string TextFile, UIErrSp FpS)
         {
@@ -296,9 +297,10 @@ namespace GALDANEX
             }
             catch (Exception ex)
             {
-                // Any exception ends the scan at row x; the rows loaded before it are kept and the
-                // error handling below still runs.
+                // Any exception ends the scan at row x; the rows loaded before it are kept, the
+                // error handling below still runs, and the step returns "Stop".
                 MessageBox.Show("LoadMFdata: " + ex.Message + "  RowIdx = " + x);
+                ErrorsDetected = true;
 
             }
 

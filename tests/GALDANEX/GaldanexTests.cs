@@ -150,6 +150,56 @@ namespace Tests
             Assert.StartsWith("1 1 \"F\" 670 20230601 -1000.00 ", p.TPSDataStrings.str000000);
         }
 
+        /// <summary>Code 150 lines with an amount without a dot, with a trailing minus, or with either with-return wording.</summary>
+        [Fact]
+        public void Code150LinesKeepTheirAmountsAndCycles()
+        {
+            string page1 = Transcript.Substring(0, Transcript.IndexOf("PAGE NO-0002"));
+            TPSPlugIn p = Process(page1.Replace("28221-999-12345-3\r\n", "28221-999-12345-3\r\n150 04152024 5000 202416\r\n28221-999-12345-4\r\n" +
+                "150 04152024 1,234.00- 202416\r\n28221-999-12345-5\r\n150 04152024 2,500.00 PAYMENT WITH RETURN 202416\r\n28221-999-12345-6\r\n" +
+                "150 04152024 700.00 WTHLDNG TAX CREDIT POSTED WITH RETURN 202416\r\n28221-999-12345-7\r\n"), c => c == "Import Transcript Data" ? "No" : null, new List<string>(), a => { });
+
+            Assert.Contains("2 1 \"F\" 150 20240415 5000.00 ", p.TPSDataStrings.str000000);
+            Assert.Contains("3 1 \"F\" 150 20240415 -1234.00 ", p.TPSDataStrings.str000000);
+            Assert.Contains("4 1 \"F\" 150 20240415 2500.00 ", p.TPSDataStrings.str000000);
+            Assert.Contains("5 1 \"F\" 150 20240415 700.00 ", p.TPSDataStrings.str000000);
+            Assert.Contains("1 4 4000 \"202416\"\r\n", p.TPSDataStrings.strdata);
+            Assert.Contains("1 5 4000 \"202416\"\r\n", p.TPSDataStrings.strdata);
+        }
+
+        /// <summary>A heading line before the first page header holds "TAX P", so no page header precedes it.</summary>
+        [Fact]
+        public void HeadingBeforeTheFirstPageHeaderStillCarriesTheTransaction()
+        {
+            TPSPlugIn p = Process("TAX PAYER COPY\r\n" + Transcript.Substring(0, Transcript.IndexOf("PAGE NO-0002")), c => c == "Import Transcript Data" ? "No" : null, new List<string>(), a => { });
+
+            Assert.StartsWith("1 1 \"F\" 670 20230601 -1000.00 ", p.TPSDataStrings.str000000);
+        }
+
+        /// <summary>A location street line followed by a gap, then the location city line.</summary>
+        [Fact]
+        public void LocationStreetKeepsItsLastCharacter()
+        {
+            TPSPlugIn p = Process(Transcript.Substring(0, Transcript.IndexOf("PAGE NO-0002")).Replace("ANYTOWN     NY 10001\r\n",
+                "ANYTOWN     NY 10001\r\n456 OAK AVE          TC150\r\nSPRINGFIELD 62701 IL LOCATION ADDRESS\r\n"), c => c == "Import Transcript Data" ? "No" : null, new List<string>(), a => { });
+
+            Assert.Contains("\"12-3456789\" 4014 \"456^OAK^AVE\"", p.TPSDataStrings.stinval);
+        }
+
+        /// <summary>The last line is a status line whose cycle would be on the next line, which is missing.</summary>
+        [Fact]
+        public void StatusLineCutShortStopsAtTheLoadStep()
+        {
+            var seen = new List<string>();
+            bool created = false;
+            TPSPlugIn p = Process(Transcript.Substring(0, Transcript.IndexOf("PAGE NO-0002")) + "MF STAT-12 01152024 EXT DT-01152024", c => null, seen, a => created = true);
+
+            Assert.Contains(seen, s => s.Contains("LoadMFdata: "));
+            Assert.DoesNotContain(seen, s => s.StartsWith("Import Transcript Data"));
+            Assert.False(created);
+            Assert.Null(p.TPSDataStrings);
+        }
+
         [Fact]
         public void LetterInAmountIsTheLoadStepsErrorAndNoStopsThere()
         {
