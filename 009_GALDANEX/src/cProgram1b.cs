@@ -57,10 +57,11 @@ namespace GALDANEX
                         // Each line is trimmed once for every correction row, so leading and
                         // trailing spaces are gone even when nothing matches.
                         p1[x] = p1[x].Trim();
-                        int z = 0;
+                        int z = ErrString.Length == 0 ? -1 : 0;
+                        int start = 0;
                         // Each pass replaces only the first match and then searches again in the
-                        // corrected line. A correction string that contains its own error string
-                        // would therefore never end.
+                        // corrected line. When the correction string contains its own error string,
+                        // the search resumes after the inserted text.
                         while (z != -1)     // continue until no more erroneous patterns are found
                         {
                             z = -1;
@@ -74,7 +75,7 @@ namespace GALDANEX
                                 // be stored in upper case to match. A corrected line stays
                                 // upper-cased.
                                 string d = p1[x].Trim().ToUpper(); // input string, could be from original file
-                                z = d.IndexOf(ErrString);       // look for pattern
+                                z = d.IndexOf(ErrString, Math.Min(start, d.Length));       // look for pattern
 
                                 if (z != -1)                        // found it
                                 {
@@ -82,6 +83,7 @@ namespace GALDANEX
                                     ec++;
                                     string dbg = ec + ": ErrNo" + No.ToString() + ":\"" + p1[x] + "\" to \"" + d + "\"";
                                     p1[x] = d;
+                                    start = Corrstring.Contains(ErrString) ? z + Corrstring.Length : 0;
                                 }
                             }
                         }                                   // now do it again with new input string (d), continue until z=-1                      
