@@ -397,10 +397,8 @@ namespace GALDANEX
                                             //Changes (Location address added to the middle of the file)
                                             if (App.TPSSubstring(line5, line5.Length - 16, 16) == "LOCATION ADDRESS")
                                             {
-                                                // The cut is at one character before the first
-                                                // five-space run, so the character just before the
-                                                // gap is dropped as well.
-                                                LocationAddressFirstLine = App.TPSSubstring(line4, 0, line4.IndexOf("     ") > -1 ? line4.IndexOf("     ") - 1 : line4.Length).Trim();
+                                                // The cut is at the first five-space run.
+                                                LocationAddressFirstLine = App.TPSSubstring(line4, 0, line4.IndexOf("     ") > -1 ? line4.IndexOf("     ") : line4.Length).Trim();
                                                 // The text before " LOCATION" holds the location
                                                 // city, zip and state. The minus one removes the
                                                 // space that comes before the tag.
@@ -477,7 +475,7 @@ namespace GALDANEX
                                             {                                                
                                                 return "Stop";
                                             }
-                                            LocationAddressFirstLine = App.TPSSubstring(line5, 0, line5.IndexOf("     ") > -1 ? line5.IndexOf("     ") - 1 : line5.Length).Trim();
+                                            LocationAddressFirstLine = App.TPSSubstring(line5, 0, line5.IndexOf("     ") > -1 ? line5.IndexOf("     ") : line5.Length).Trim();
                                             // If line6 does not contain "LOCATION", IndexOf
                                             // returns -1 and the length becomes -2. What happens
                                             // then depends on App.TPSSubstring.
@@ -524,7 +522,7 @@ namespace GALDANEX
                                              {
                                                  return "Stop";
                                              }
-                                            LocationAddressFirstLine = App.TPSSubstring(line6, 0, line6.IndexOf("     ") > -1 ? line6.IndexOf("     ") - 1 : line6.Length).Trim();
+                                            LocationAddressFirstLine = App.TPSSubstring(line6, 0, line6.IndexOf("     ") > -1 ? line6.IndexOf("     ") : line6.Length).Trim();
                                             LocationAddressONOEIN = App.TPSSubstring(line7, 0, line7.IndexOf("LOCATION") - 1).Trim();
 
                                             commaIndex1 = LocationAddressONOEIN.LastIndexOf(',');
@@ -569,7 +567,7 @@ namespace GALDANEX
 
 
                                         //CHANGES(Location address added to the middle of the file)
-                                        LocationAddressFirstLine = App.TPSSubstring(line7, 0, line7.IndexOf("     ") > -1 ? line7.IndexOf("     ") - 1 : line7.Length).Trim();
+                                        LocationAddressFirstLine = App.TPSSubstring(line7, 0, line7.IndexOf("     ") > -1 ? line7.IndexOf("     ") : line7.Length).Trim();
                                         LocationAddressONOEIN = App.TPSSubstring(line8, 0, line8.IndexOf("LOCATION") - 1).Trim();
 
 
