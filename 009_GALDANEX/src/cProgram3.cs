@@ -93,7 +93,7 @@ namespace GALDANEX
             }
            
             // Add the Page Break Lines
-            for (; i < lcResult.Length; i++)
+            for (i = Math.Max(i, 0); i < lcResult.Length; i++)
             {
                 if (lcResult[i].Length >= 10)
                 {
@@ -233,12 +233,12 @@ namespace GALDANEX
                         li = ln.IndexOf("PAYMENT WITH RETURN");
                         if (li > -1)
                         {
-                            crstext2.Rows[l]["clines"] = GALDANEX.App.TPSSubstring(ln, 0, li - 1) + GALDANEX.App.TPSSubstring(ln, 0, li + 20 - 1);
+                            crstext2.Rows[l]["clines"] = GALDANEX.App.TPSSubstring(ln, 0, li - 1) + GALDANEX.App.TPSSubstring(ln, li + 20 - 1);
                         }
                         li = ln.IndexOf("WTHLDNG TAX CREDIT POSTED WITH RETURN");
                         if (li > -1)
                         {
-                            crstext2.Rows[l]["clines"] = GALDANEX.App.TPSSubstring(ln, 0, li - 1) + GALDANEX.App.TPSSubstring(ln, 0, li + 20 - 1);
+                            crstext2.Rows[l]["clines"] = GALDANEX.App.TPSSubstring(ln, 0, li - 1) + GALDANEX.App.TPSSubstring(ln, li + 37);
                         }
                         ln = (crstext2.Rows[l]["clines"]).ToString().Trim();
                         // The cycle is the last space-separated token. li is used again at the cut
@@ -343,9 +343,9 @@ namespace GALDANEX
                         // has the dot at index 4, so li is 5 and the first 7 characters,
                         // "1234.56", are kept.
                         li = lca.IndexOf(".") + 1;
-                        if ((lca.Length - li) > 2)
+                        if (li > 0 && (lca.Length - li) > 2)
                         {
-                            lca = GALDANEX.App.Left(lca, li + 2);
+                            lca = GALDANEX.App.Left(lca, li + 2) + (lca.EndsWith("-") ? "-" : "");
                         }
                         crstext2.Rows[l]["camt"] = lca;
                         crstext2.Rows[l]["clines"] = "";
