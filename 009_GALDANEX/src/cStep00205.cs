@@ -74,9 +74,8 @@ namespace GALDANEX
                     if (lctmp != ContentsOfCell)
                         tblrow["rundate"] = lctmp;
                     // Rearranges MM/DD/YYYY into YYYYMMDD, e.g. "01/25/2016" becomes "20160125".
-                    // This is built from ContentsOfCell, the text before the letter replacements,
-                    // not from lctmp.
-                    lcdate = App.TPSSubstring(ContentsOfCell, 6, 4) + App.TPSSubstring(ContentsOfCell, 0, 2) + App.TPSSubstring(ContentsOfCell, 3, 2);
+                    // This is built from lctmp, the text after the letter replacements.
+                    lcdate = App.TPSSubstring(lctmp, 6, 4) + App.TPSSubstring(lctmp, 0, 2) + App.TPSSubstring(lctmp, 3, 2);
                     llanswer = App.check_date(lcdate);
                     // Empty run dates are skipped above, so they are never flagged.
                     if (!llanswer) tblrow["err1"] = 100;
