@@ -391,18 +391,19 @@ namespace GALDANEX
 						if (lcpipeform == "C250")
 						{
 							lcstring = "";
+							lnvar = 0;
 							foreach (System.Data.DataRow rowPipe in crspipe.Rows)
 							{
 								if (App.VALInt(rowPipe["tempmod"]) == lnrecmod && App.VALInt(rowPipe["temptran"]) == lnrectran && rowPipe["pipecode"].ToString().Trim() == lcpipe)
 								{
-									// lnvar is a field never reset here, so its count carries over
-									// from earlier rows and earlier values.
+									// lnvar is reset above, so it counts only this value's group.
 									lnvar = lnvar + 1;
 								}
 							}
 
 							if (lnvar > 1)
 							{
+								crspipe2.Clear();
 								foreach (System.Data.DataRow rowPipe in crspipe.Rows)
 								{
 									if (App.VALInt(rowPipe["tempmod"]) == lnrecmod && App.VALInt(rowPipe["temptran"]) == lnrectran && rowPipe["pipecode"].ToString().Trim() == lcpipe)
@@ -412,8 +413,8 @@ namespace GALDANEX
 									}
 								}
 
-                                // crspipe2 is never cleared in this loop, so rows from earlier
-                                // C250 groups remain in the joined text.
+                                // crspipe2 is cleared before each group is imported, so only
+                                // this group's rows are joined.
                                 foreach (System.Data.DataRow rowPipe in crspipe2.Rows)
 								{
 									lcstring = lcstring + rowPipe["cvalue"].ToString().Trim() + " ";
@@ -435,8 +436,13 @@ namespace GALDANEX
 									{
 										if (U != Y)
 										{
-											row.Delete();
+											rowPipe.Delete();
 											tmppipe.AcceptChanges();
+											if (U < Y)
+											{
+												Y--;
+											}
+											U--;
 										}
 									}
 								}
