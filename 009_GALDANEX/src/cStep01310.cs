@@ -151,6 +151,7 @@ namespace GALDANEX
                         lnxryear = mf.Length > 2 ? App.VALInt(App.Left(mf[2], 4)) : 0;
                         lnxrmo = mf.Length > 2 ? App.VALInt(App.Right(mf[2], 2)) : 0;
 
+                        lcxrtypeno = mf.Length > 1 ? mf[1] : "";
                         lcxryear = mf.Length > 2 ? App.Left(mf[2], 4) : "";
                         lcxrmo = mf.Length > 2 ? App.Right(mf[2], 2) : "";
                     }
@@ -160,6 +161,7 @@ namespace GALDANEX
                         lcxrtaxid = mf[0];
                         lnxryear = mf.Length > 1 ? App.VALInt(App.Left(mf[1],4)) : 0;
                         lnxrmo = mf.Length > 1 ? App.VALInt(App.Right(mf[1],2)) : 0;
+                        lcxrtypeno = "";
                         lcxryear = mf.Length > 1 ? App.Left(mf[1], 4) : "";
                         lcxrmo = mf.Length > 1 ? App.Right(mf[1], 2) : "";
                     }
@@ -167,6 +169,9 @@ namespace GALDANEX
                     {
                         mf = lcvalue.Split(' ');
                         lcxrtaxid = mf[0];
+                        lcxrtypeno = "";
+                        lcxryear = "";
+                        lcxrmo = "";
                     }
 
                     // In a tax id only digits, '-', 'V' and 'W' are allowed. Any other character
@@ -437,6 +442,7 @@ namespace GALDANEX
                     // month. For example, 10+1+2+1+4+2 = 20.
                     if (lcxrtaxid.Length > 0 && lcxrtypeno.Length > 0 && lcxryear.Length > 0 && lcxrmo.Length > 0)
                     {
+                        bool lltaxiderror = llerror;
                         if(lcxrtaxid.Length + 1 
                             + (lnxrtypeno < 10 ? lnxrtypeno.ToString().Length + 1 : lnxrtypeno.ToString().Length)
                             + 1 
@@ -446,14 +452,16 @@ namespace GALDANEX
                         {
                             llerror = true;
                         }
-                        // Type 1 with a zero year and month is accepted. Setting llerror to false
-                        // here also clears a flag raised by the length check just above for the
-                        // same entry.
+                        // Type 1 with a zero year and month is accepted. Its length is checked
+                        // again against the period text, and tax id errors are kept.
                         if (!(lnxryear >= 1954 && lnxryear <= DateTime.Now.Year && lnxrmo >= 1 && lnxrmo <= 12))
                         {
                             if (lnxryear == 0 && lnxrmo == 0 && lnxrtypeno == 1)
                             {
-                                llerror = false;
+                                llerror = lltaxiderror
+                                    || lcxrtaxid.Length + 1
+                                    + (lnxrtypeno < 10 ? lnxrtypeno.ToString().Length + 1 : lnxrtypeno.ToString().Length)
+                                    + 1 + lcxryear.Length + lcxrmo.Length != lcvalue.Length;
                             }
                             else
                             {
@@ -475,7 +483,8 @@ namespace GALDANEX
                         {
                             if (lnxryear == 0 && lnxrmo == 0 && lnxrtypeno == 1)
                             {
-                                llerror = false;
+                                llerror = (lnxrtypeno < 10 ? lnxrtypeno.ToString().Length + 1 : lnxrtypeno.ToString().Length)
+                                    + 1 + lcxryear.Length + lcxrmo.Length != lcvalue.Length;
                             }
                             else
                             {
