@@ -129,7 +129,7 @@ namespace GALDANEX
                 }
                 // Code 4002 is added only for four-character codes ending in "R". For example,
                 // "291R" qualifies but "291" does not.
-                if ((lccode.Trim().Length == 4) && App.Right(lccode, 1) == "R")
+                if ((lccode.Trim().Length == 4) && App.Right(lccode.Trim(), 1) == "R")
                 {
                     object[] v = { lnrecmod,
                                         lnrectran, 4002,
