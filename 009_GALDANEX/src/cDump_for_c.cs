@@ -242,7 +242,7 @@ namespace GALDANEX
                     }
 
                     //Char D
-                    else if (lcformat == "D")
+                    else if (App.Left(lcformat, 1) == "D")
                     {
                         foreach (DataRow dr2 in tblTrData.Rows)
                         {

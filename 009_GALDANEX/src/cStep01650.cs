@@ -249,7 +249,7 @@ namespace GALDANEX
                                 mydt8.Delete();
                             }
                         }
-                        else if (lcform1 == "D")
+                        else if (App.Left(lcform1, 1) == "D")
                         {
                             // MMDDYYYY text becomes "MM/DD/YYYY": "12312020" gives "12/31/2020",
                             // which is parsed with the current culture.
