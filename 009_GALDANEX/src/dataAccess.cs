@@ -443,6 +443,12 @@ namespace GALDANEX
             //establish an initial connection
             using (VistaDBConnection oConn = OpenVDB(ref retVal, GetDataSourceFromConnString(connString), "ExclusiveReadWrite", PW))
             {
+                if (oConn == null)
+                {
+                    msg += "\nCould not open database connection.";
+                    return;
+                }
+
                 //open a transaction at the table level
                 VistaDBTransaction tn = oConn.BeginTransaction(IsolationLevel.ReadCommitted);
 
@@ -476,6 +482,7 @@ namespace GALDANEX
                                 // The command builder needs the target table to have a primary key
                                 // to build UPDATE and DELETE. Without one this throws and the
                                 // whole save rolls back.
+                                da.AcceptChangesDuringUpdate = false;
                                 da.Update(tbl);
 
                                 da.InsertCommand.Dispose();
@@ -484,16 +491,14 @@ namespace GALDANEX
                             }
                         }
 
-                        // Accepted per table before the commit. If a later table fails, earlier
-                        // tables lose their pending changes in memory even though the database
-                        // rolled them back.
-                        tbl.AcceptChanges();
+                        // Changes are accepted only after the commit, so a rollback leaves every
+                        // table's pending changes in memory.
                     }
                     catch (Exception outerException)
                     {
                         msg += "\nFailed to update table " + tableName + ":\n" + outerException.Message;
                         // The rollback happens here and is tried again below. A second rollback on
-                        // a finished transaction throws, and the empty catch absorbs it.
+                        // a finished transaction throws, and the catch below absorbs it.
                         tn.Rollback();
                         break;
                     }
@@ -504,13 +509,17 @@ namespace GALDANEX
                     if (msg == "")
                     {
                         tn.Commit();
+                        ds.AcceptChanges();
                     }
                     else
                     {
                         tn.Rollback();
                     }
                 }
-                catch { }
+                catch (Exception commitException)
+                {
+                    if (msg == "") msg = "\nFailed to commit changes:\n" + commitException.Message;
+                }
                 oConn.Close();
             }
         }
@@ -690,11 +699,11 @@ namespace GALDANEX
                         delCmd.Parameters.Add(param);
 
                         // The key parameters are added after the @new_ parameters. The WHERE
-                        // clause binds to Default (current) key values, so editing a key column
-                        // locally updates the row that already has the new key, not the old one.
+                        // clause binds to the Original key values, so editing a key column
+                        // locally updates the row that had the old key.
                         param = new VistaDBParameter("@" + colName, dType);
                         param.SourceColumn = colName;
-                        param.SourceVersion = DataRowVersion.Default;
+                        param.SourceVersion = DataRowVersion.Original;
                         updCmd.Parameters.Add(param);
                     }
                     catch (Exception se)
@@ -773,11 +782,11 @@ namespace GALDANEX
                             // Text and date keys are quoted, with single quotes doubled, for the
                             // DataTable.Select filter expression. Other types are put in as their
                             // ToString form.
-                            whr.Append(keyFields[i] + " = '" + drs[v][keyFields[i]].ToString().Replace("'", "''") + "' AND ");
+                            whr.Append(keyFields[i] + " = '" + drs[v][keyFields[i], DataRowVersion.Original].ToString().Replace("'", "''") + "' AND ");
                         }
                         else
                         {
-                            whr.Append(keyFields[i] + " = " + drs[v][keyFields[i]] + " AND ");
+                            whr.Append(keyFields[i] + " = " + drs[v][keyFields[i], DataRowVersion.Original] + " AND ");
                         }
                     }
 
@@ -789,7 +798,7 @@ namespace GALDANEX
                     //into an addition and not an update.
 
                     DataRow[] drsAdds = ds2.Tables[0].Select(whr.ToString());
-                    if (drsAdds.Length == 0) dr.SetAdded();
+                    if (drsAdds.Length == 0) { dr.AcceptChanges(); dr.SetAdded(); }
                 }
 
                 //recreate the dataset of 
@@ -834,6 +843,7 @@ namespace GALDANEX
                     tn.Rollback();
                     msg = "The data was not saved.\n" + msg;
                     oConn.Close();
+                    tbl.TableName = TableName;
                     return;
                 }
 
