@@ -97,7 +97,7 @@ namespace InterestNet
                 if (answ.GetType() == typeof(int))
                 {
                     rws = null;
-                    rws = _IC.DMIModule.Transcript.Select("ModNo=" + mod.ToString() + "and TxnDT=" + answ.ToString() +
+                    rws = _IC.DMIModule.Transcript.Select("ModNo=" + mod.ToString() + " and TxnDT=" + answ.ToString() +
                         " and TranCD=460");
                     if (rws.Length > 0 && (_IC.DMIProc != null) && (_IC.DMIProc.TranVal.Count > 0))
                     {

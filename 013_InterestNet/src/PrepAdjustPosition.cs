@@ -547,7 +547,7 @@ namespace InterestNet
                 // Single quotes are doubled so IDs or descriptions that contain a quote still form
                 // a valid filter expression. The cross-reference module is found by ID, tax type,
                 // year, month and description, and the first match is used.
-                string fndFilter = "IDNo='" + dmiXrow.XrefTaxID.Replace("'", "''") + "' and TaxType=" + dmiXrow.XrefTaxType + " and TaxYear=" + dmiXrow.XrefYR + " and TaxMonth=" + dmiXrow.XrefMO + "and ModDesc='" + dmiXrow.XrefModDesc.Replace("'", "''") + "'";
+                string fndFilter = "IDNo='" + dmiXrow.XrefTaxID.Replace("'", "''") + "' and TaxType=" + dmiXrow.XrefTaxType + " and TaxYear=" + dmiXrow.XrefYR + " and TaxMonth=" + dmiXrow.XrefMO + " and ModDesc='" + dmiXrow.XrefModDesc.Replace("'", "''") + "'";
                 if (_IC.DMIModule.Module.Select(fndFilter).Length > 0)
                 {
                     fnd = (TypedDataSets.dsModule.ModuleRow)_IC.DMIModule.Module.Select(fndFilter)[0];
@@ -920,7 +920,7 @@ namespace InterestNet
                 DateTime ed2;
 
                 TypedDataSets.dsModule.ModuleRow fnd = null;
-                var fndtest = _IC.DMIModule.Module.Select("IDNo='" + dmiXrow.XrefTaxID.Replace("'", "''") + "' and TaxType=" + dmiXrow.XrefTaxType + " and TaxYear=" + dmiXrow.XrefYR + " and TaxMonth=" + dmiXrow.XrefMO + "and ModDesc='" + dmiXrow.XrefModDesc.Replace("'", "''") + "'");
+                var fndtest = _IC.DMIModule.Module.Select("IDNo='" + dmiXrow.XrefTaxID.Replace("'", "''") + "' and TaxType=" + dmiXrow.XrefTaxType + " and TaxYear=" + dmiXrow.XrefYR + " and TaxMonth=" + dmiXrow.XrefMO + " and ModDesc='" + dmiXrow.XrefModDesc.Replace("'", "''") + "'");
                 if (fndtest.Count() > 0)
                 {
                     fnd = (TypedDataSets.dsModule.ModuleRow)fndtest[0];

@@ -334,7 +334,7 @@ namespace InterestNet
             if (_selectedModule > 0)
             {
                 // Netting codes are offered only when the module has rows with TranType 70 or 80.
-                DataTable tcTable = new DataView(_fileTranscripts, "ModNo=" + _selectedModule.ToString() + "and TranType in (70,80)", "", DataViewRowState.CurrentRows).ToTable();
+                DataTable tcTable = new DataView(_fileTranscripts, "ModNo=" + _selectedModule.ToString() + " and TranType in (70,80)", "", DataViewRowState.CurrentRows).ToTable();
                 TypedDataSets.dsModule.ModuleRow rowMod = _IC.DMIModule.Module.FindByModNo(_selectedModule);
                 _showNettingCodes = tcTable.Rows.Count > 0;
 
