@@ -547,7 +547,7 @@ namespace InterestNet
 
             if (tax.Select("ModNo = " + modNo.ToString() + " and rep_code=1 and TranCD in (294,295) and AdjDT = '" + dt.Month.ToString() + "/" + dt.Day.ToString() + "/" + dt.Year + "'").Length > 0)
             {
-              AccAnalData.AnalysisTaxRow row10 = (AccAnalData.AnalysisTaxRow)tax.Select("ModNo = " + modNo.ToString() + " and rep_code=1 and TranCD = 295 and AdjDT = '" + dt.Month.ToString() + "/" + dt.Day.ToString() + "/" + dt.Year + "'")[0];
+              AccAnalData.AnalysisTaxRow row10 = (AccAnalData.AnalysisTaxRow)tax.Select("ModNo = " + modNo.ToString() + " and rep_code=1 and TranCD in (294,295) and AdjDT = '" + dt.Month.ToString() + "/" + dt.Day.ToString() + "/" + dt.Year + "'", "TranCD desc")[0];
               cb.row10 = row10.TxnAMT * -1;
             }
             cb.row11 = cb.row9 + cb.row10;
