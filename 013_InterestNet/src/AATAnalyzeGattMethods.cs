@@ -434,9 +434,9 @@ namespace InterestNet
                                 // status error check...
                                 if (computes.Success != 0)
                                 {
-                                    // Returning here skips the RejectChanges after the using
-                                    // block, so this method's edits stay in DMIModule and no
+                                    // The dataset is rolled back before returning, and no
                                     // report runs. Rows already added stay in _gattanal.
+                                    _IC.DMIModule.RejectChanges();
                                     return false;
                                 }
                                 else
