@@ -134,9 +134,9 @@ namespace InterestNet
 
                             computeResults.RunComps(ref crResults, false);
                             // A failed computation returns false at once. Rows gathered so far are
-                            // not reported, and any 999888 row already added stays in Transcript
-                            // until a later pass removes it.
-                            if (computeResults.Success != 0) { return false; }
+                            // not reported, and any 999888 row already added is removed from
+                            // Transcript first.
+                            if (computeResults.Success != 0) { RemoveTempRows(); return false; }
                             resBase = DataUtil.RoundDouble(computeResults.NetResult, 2);
                         }
                         foreach (dsModule.TranscriptRow transWork in modifiedTrans)
@@ -184,7 +184,7 @@ namespace InterestNet
                                 ArrayList crResults = null;
 
                                 computeResults.RunComps(ref crResults, false);
-                                if (computeResults.Success != 0) { return false; }
+                                if (computeResults.Success != 0) { RemoveTempRows(); return false; }
                                 res1Day = DataUtil.RoundDouble(computeResults.NetResult, 2);
                             }
 
@@ -203,7 +203,7 @@ namespace InterestNet
                                 ArrayList crResults = null;
 
                                 computeResults.RunComps(ref crResults, false);
-                                if (computeResults.Success != 0) { return false; }
+                                if (computeResults.Success != 0) { RemoveTempRows(); return false; }
                                 res5Day = DataUtil.RoundDouble(computeResults.NetResult, 2);
                             }
 
@@ -322,6 +322,18 @@ namespace InterestNet
                 return true;
             }
 
+        }
+        private void RemoveTempRows()
+        {
+            foreach (int modNo in _moduleList)
+            {
+                dsModule.TranscriptRow tempRow = _IC.DMIModule.Transcript.FindByModNoTxnNo(modNo, 999888);
+                if (tempRow != null)
+                {
+                    tempRow.Delete();
+                    _IC.DMIModule.Transcript.AcceptChanges();
+                }
+            }
         }
         bool InList(int item, int[] list)
         {
