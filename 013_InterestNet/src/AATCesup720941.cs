@@ -134,9 +134,9 @@ namespace InterestNet
                                 {
                                     // A row counts as already suspended when a 1011 row has the
                                     // same posting date, AdjDT equal to that date, SuspDT equal to
-                                    // the due date, and an amount that cancels this one to within
-                                    // 0.01.
-                                    if (Math.Abs(existingSusp.TxnAMT + drTran.TxnAMT) < 0.01 && existingSusp.TxnDT == drTran.TxnDT && existingSusp.AdjDT == adjdate && existingSusp.SuspDT == suspdate)
+                                    // the due date, and an amount that cancels this one's magnitude
+                                    // to within 0.01.
+                                    if (Math.Abs(existingSusp.TxnAMT + Math.Abs(drTran.TxnAMT)) < 0.01 && existingSusp.TxnDT == drTran.TxnDT && existingSusp.AdjDT == adjdate && existingSusp.SuspDT == suspdate)
                                     {
                                         suspfound = 1;
                                         break;
