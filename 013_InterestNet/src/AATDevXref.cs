@@ -314,6 +314,10 @@ namespace InterestNet
                                 {
                                     transfer_ok = false;
                                 }
+                                else if (tr1.XrefTxnNo > 0 && tr1.XrefTxnNo != tr2.TxnNo)
+                                {
+                                    transfer_ok = false;
+                                }
                                 else if (tr2.XrefTaxID.Trim().Length > 0 && tr2.XrefTaxID.Trim() != midrow.IDNo1.Trim())
                                 {
                                     transfer_ok = false;
@@ -330,9 +334,9 @@ namespace InterestNet
                                 {
                                     transfer_ok = false;
                                 }
-                                // Each accepted candidate overwrites tr1's fields. If several
-                                // qualify, the last one in Select order stands, while changes
-                                // counts each of them.
+                                // An accepted candidate writes tr1's fields. Once tr1 holds a
+                                // non-zero XrefTxnNo, only that same transaction is accepted
+                                // again.
                                 if (transfer_ok == true)
                                 {
                                     tr1.XrefTaxID = midrow.IDNo2;
