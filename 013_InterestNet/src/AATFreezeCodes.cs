@@ -5,6 +5,7 @@ using System.Linq;
 using System.Data;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 using InterestNetSingleton;
 
@@ -204,9 +205,10 @@ namespace InterestNet
                         string edt = AdvEstRow[0]["sValue"].ToString();
                         // Only an 8-digit value is read, as yyyyMMdd; for example "20190315" gives
                         // 15 March 2019. Any other value leaves the advance date unset.
-                        if (IsNumeric(edt) && edt.Trim().Length == 8)
+                        DateTime advDt;
+                        if (IsNumeric(edt) && edt.Trim().Length == 8 && DateTime.TryParseExact(edt.Trim(), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out advDt))
                         {
-                            lastTC560Ad = new DateTime(Convert.ToInt32(edt.Substring(0,4)), Convert.ToInt32(edt.Substring(4,2)), Convert.ToInt32(edt.Substring(6,2)));
+                            lastTC560Ad = advDt;
                         }
 
                     }
@@ -311,8 +313,13 @@ namespace InterestNet
             run.SetCopyRight = ReportingUtils.ReportCopyright.Corp_2003;
 
             // SAVE
-            run.dtHdr.WriteXmlSchema(@"C:\temp\FreezeCodesHdr.xml");
-            run.dtDet.WriteXmlSchema(@"C:\temp\FreezeCodesDet.xml");
+            try
+            {
+                run.dtHdr.WriteXmlSchema(@"C:\temp\FreezeCodesHdr.xml");
+                run.dtDet.WriteXmlSchema(@"C:\temp\FreezeCodesDet.xml");
+            }
+            catch (System.IO.IOException) { }
+            catch (UnauthorizedAccessException) { }
 
             run.RunReport();
             run.Dispose();

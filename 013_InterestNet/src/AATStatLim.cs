@@ -219,7 +219,7 @@ namespace InterestNet
                             if (rows.Count() > 0 && IsNumeric(rows[0]["sValue"].ToString()) && rows[0]["sValue"].ToString().Length == 8)
                             {
                                 string ss = rows[0]["sValue"].ToString();
-                                ASSED = new DateTime(Convert.ToInt32(ss.Substring(0, 4)), Convert.ToInt32(ss.Substring(4, 2)), Convert.ToInt32(ss.Substring(6, 2)));
+                                DateTime.TryParseExact(ss, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out ASSED);
                             }
                             break;
                         }

@@ -81,6 +81,17 @@ namespace Tests
                 Assert.True(viewer == null || viewer.InnerException is TypeLoadException && viewer.InnerException.Message.Contains("PresentationFramework"), viewer?.ToString());
                 Assert.DoesNotContain("No Modules Selected", shown);
 
+                // The freeze code report, on a module whose latest 560 holds an advance date that is no calendar date, runs to its viewer.
+                dsModule dm = main.IC.DMIModule;
+                if (main.IC.DMIProc == null) main.IC.DMIProc = new dsProc();
+                Row(dm.Transcript, "ModNo", 1, "TxnNo", 803, "RefNo", 803, "TranCD", 560, "TxnDT", 20220415, "TxnAMT", 0.0);
+                main.IC.DMIProc.TranVal.AddTranValRow(1, 803, 5039, "20221345", "");
+                using (var freeze = new AATFreezeCodes(main.IC) { Run = RunColumn.Run1, ModuleList = new System.Collections.Generic.List<int> { 1 }, RunTo = 20241231, PnlOpt = (Panel)Find(aa, "pnlOpt") })
+                    viewer = Record.Exception(() => freeze.RunTool());
+                Assert.True(viewer == null || viewer is TypeLoadException && viewer.Message.Contains("PresentationFramework"), viewer?.ToString());
+                dm.RejectChanges();
+                main.IC.DMIProc.RejectChanges();
+
                 ((Button)Find(aa, "btnSave")).PerformClick();
                 Assert.Null(main.IC.AccountAnalysis);
 

@@ -300,15 +300,16 @@ namespace SoltaZo
 						if (_IC.DMIProc.TranVal.Select("ModNo=" + row.ModNo + " and TxnNo=" + tranRows.TxnNo + " and ValCD in (6023,5039)").Length > 0)
 						{
 							string asedValue = _IC.DMIProc.TranVal.Select("ModNo=" + row.ModNo + " and TxnNo=" + tranRows.TxnNo + " and ValCD in (6023,5039)")[0]["sValue"].ToString();
-							// Values below 19450101 are ignored. A non-numeric value throws in
+							// Values below 19450101 or not a yyyyMMdd date are ignored. A non-numeric value throws in
 							// Convert.ToInt32.
-							if (Convert.ToInt32(asedValue) >= 19450101)
+							DateTime asedDt;
+							if (Convert.ToInt32(asedValue) >= 19450101 && DateTime.TryParseExact(asedValue, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out asedDt))
 							{
 								AccAnalData.ASEDsRow aseRow = _aseds.NewASEDsRow();
 								aseRow.ModNo = row.ModNo;
 								aseRow.TxnNo = tranRows.TxnNo;
 								aseRow.TxnDT = DataUtil.IntDateToDateTime(tranRows.TxnDT);
-								aseRow.ASEDDt = new DateTime(Convert.ToInt32(asedValue.Substring(0, 4)), Convert.ToInt32(asedValue.Substring(4, 2)), Convert.ToInt32(asedValue.Substring(6, 2)));
+								aseRow.ASEDDt = asedDt;
 								_aseds.AddASEDsRow(aseRow);
 							}
 						}
