@@ -120,6 +120,7 @@ namespace InterestNet
             int noSuccessful = 0;
             foreach (int modID in this._moduleList)
             {
+                _resulttmp.Clear();
                 // Only headers with IssType 1 are used. Each one becomes a result row with nettres
                 // 0 until it is computed. The filter is built from ints, so no quoting is needed.
                 foreach (DataRow drow in _IC.DMIQuickCalc.QuickCalcsHdr.Select("ModNo=" + modID.ToString() + " and IssType =1"))
@@ -407,7 +408,7 @@ namespace InterestNet
                     gtotal = 0;
                     gtotalopen = 0;
                     gtotalclosed = 0;
-                    foreach (AccAnalData.FullAnalysisRow rptrow in _report.Select("ModNo=" + vmod.ModNo + " and sec_code=80 and sub_code=3 and cnt_code=99"))
+                    foreach (AccAnalData.FullAnalysisRow rptrow in _report.Select("ModNo=" + vmod.ModNo + " and sec_code=80 and sub_code=2 and cnt_code=99"))
                     {
                         gtotal = rptrow.amt_1;
                         gtotalopen = rptrow.amt_3;
@@ -543,6 +544,7 @@ namespace InterestNet
             for (int i = 0; i < distcnt; i++)
             {
                 sumcnt++;
+                sumamt = 0;
                 // Apostrophes are doubled so that a description containing one does not break the
                 // filter expression.
                 foreach (DataRow drow in _report.Select("sec_code=80 and sub_code=2 and char_1='" + distinctIssue.ElementAt(i).char_1.Replace("'", "''") + "' and amt_2<>0"))
