@@ -579,7 +579,7 @@ namespace InterestNet
                     TypedDataSets.dsProc.TranValRow tpv = (TypedDataSets.dsProc.TranValRow)this._IC.DMIProc.TranVal.Select("ModNo=" + modNo.ToString() + " and TxnNo=" + txnNo.ToString() + " and ValCD in (6026,4000)")[0];
                     cycleNo = (tpv != null ? Convert.ToInt32(tpv.sValue) : 0);
                 }
-                if ((cycleNo != 0))
+                if ((cycleNo != 0) && this._ind.StaticINData.Cycles.FindByCycleNo(cycleNo) != null)
                 {
                     base20 = DataUtil.IntDateToDateTime(this._ind.StaticINData.Cycles.FindByCycleNo(cycleNo).StartDate);
                 }
@@ -591,7 +591,7 @@ namespace InterestNet
                 if (this._IC.DMIProc.ModVal.Select("ModNo=" + modNo.ToString() + " and ValCD in (6022,4034)").Length > 0)
                 {
                     TypedDataSets.dsProc.ModValRow mv = (TypedDataSets.dsProc.ModValRow)this._IC.DMIProc.ModVal.Select("ModNo=" + modNo.ToString() + " and ValCD in (6022,4034)")[0];
-                    if (Convert.ToInt32(mv.sValue) >= 19540101)
+                    if (this.IsNumeric(mv.sValue) && Convert.ToInt32(mv.sValue) >= 19540101)
                     {
                         asedInWindow = new DateTime(Convert.ToInt32(mv.sValue.Substring(0, 4)), Convert.ToInt32(mv.sValue.Substring(4, 2)), Convert.ToInt32(mv.sValue.Substring(6, 2)));
                     }
