@@ -355,8 +355,9 @@ namespace InterestNet
                 }
             }
             StatLimStartDataTable table2 = new StatLimStartDataTable();
-            // Every rep_code 1 row is checked. Each module has two such rows, RDD and "From 872".
-            foreach (DataRow row5 in dataView3.Select("rep_code=1", "mod_sort"))
+            // Each module's RDD row is checked once; its "From 872" row is the module's other
+            // rep_code 1 row, so the placeholders are not added twice.
+            foreach (DataRow row5 in dataView3.Select("rep_code=1 and cTitle='RDD'", "mod_sort"))
             {
                 StatLimTaxRow row2 = (StatLimTaxRow)row5;
                 if (dataView3.Select("ModNo=" + row2.ModNo + " and rep_code=2").Length == 0)
@@ -374,11 +375,11 @@ namespace InterestNet
             {
                 if (IncludeASSD == 0)
                 {
-                    _tax.AddStatLimTaxRow(row4.ModNo, row4.mod_sort, "", row4.rep_code, 0, false, 0, "", DateTime.MinValue, 0L, false, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, 0, "-998", DateTime.MinValue, DateTime.MinValue, 0, 0, DataUtil.IntDateToDateTime(_runTo), DateTime.MinValue, "");
+                    dataView3.AddStatLimTaxRow(row4.ModNo, row4.mod_sort, "", row4.rep_code, 0, false, 0, "", DateTime.MinValue, 0L, false, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, 0, "-998", DateTime.MinValue, DateTime.MinValue, 0, 0, DataUtil.IntDateToDateTime(_runTo), DateTime.MinValue, "");
                 }
                 else
                 {
-                    _tax.AddStatLimTaxRow(row4.ModNo, row4.mod_sort, "", row4.rep_code, 0, false, 0, "", DateTime.MinValue, 0L, false, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, 0, "-999", DateTime.MinValue, DateTime.MinValue, 0, 0, DataUtil.IntDateToDateTime(_runTo), DateTime.MinValue, "");
+                    dataView3.AddStatLimTaxRow(row4.ModNo, row4.mod_sort, "", row4.rep_code, 0, false, 0, "", DateTime.MinValue, 0L, false, DateTime.MinValue, DateTime.MinValue, DateTime.MinValue, 0, 0, "-999", DateTime.MinValue, DateTime.MinValue, 0, 0, DataUtil.IntDateToDateTime(_runTo), DateTime.MinValue, "");
                 }
             }
             dataView3.AcceptChanges();
