@@ -325,8 +325,12 @@ namespace InterestNet
             // 2019/03.
             foreach (AccAnalData.XRefDevRow row in xref)
             {
-                dsModule.ModuleRow modrow = _IC.DMIModule.Module.FindByModNo(row.ModNo);
-                row.cmod = "Tax ID: " + modrow.IDNo + "   Period: " + modrow.TaxYear.ToString() + "/" + modrow.TaxMonth.ToString().PadLeft(2, '0') + "   Tax Type: " + _ind.StaticINData.TaxType.FindByTaxType(modrow.TaxType).sDesc + "   Mod Desc: " + modrow.ModDesc;
+                dsModule.ModuleRow modrow;
+                if (!row.IsNull("ModNo"))
+                {
+                    modrow = _IC.DMIModule.Module.FindByModNo(row.ModNo);
+                    row.cmod = "Tax ID: " + modrow.IDNo + "   Period: " + modrow.TaxYear.ToString() + "/" + modrow.TaxMonth.ToString().PadLeft(2, '0') + "   Tax Type: " + _ind.StaticINData.TaxType.FindByTaxType(modrow.TaxType).sDesc + "   Mod Desc: " + modrow.ModDesc;
+                }
 
                 modrow = _IC.DMIModule.Module.FindByModNo(row.xrec_mod);
                 row.xcmod = "Tax ID: " + modrow.IDNo + "   Period: " + modrow.TaxYear.ToString() + "/" + modrow.TaxMonth.ToString().PadLeft(2, '0') + "   Tax Type: " + _ind.StaticINData.TaxType.FindByTaxType(modrow.TaxType).sDesc + "   Mod Desc: " + modrow.ModDesc;
