@@ -302,7 +302,7 @@ namespace InterestNet
         {
             try
             {
-                return Convert.ToDouble(numberString, System.Globalization.CultureInfo.InvariantCulture);
+                return Double.Parse(numberString, System.Globalization.NumberStyles.Number | System.Globalization.NumberStyles.AllowParentheses, System.Globalization.CultureInfo.CurrentCulture);
             }
             catch
             {

@@ -287,9 +287,12 @@ namespace Tests
             Assert.Equal("102001:2250:320:20200810", string.Join(",", IC.CompPenOut.pen_res.Select(r => r.pencode + ":" + r.pen_amt + ":" + r.icode + ":" + r.pen_date)));
             Assert.Equal("320:2250", string.Join(",", IC.PenaltyData.PenSuggest.Where(r => r.TranAmount != 0).Select(r => r.TranCode.Trim() + ":" + r.TranAmount)));
 
+            // A negative tax override is typed as the box shows one, in brackets, and saved as it stands.
+            Find(IC.AccRPenaltyDetail, "ntbTaxOverrideAmt").Text = "(500.00)";
             sel.btnSave_Click(null, null);
             var saved = Saved(new dsPenFraud(), IC.CurrentDataFile.FilePath);
             Assert.Equal(1, saved.PenFraudCalc.Single().On);
+            Assert.Equal(-500.0, saved.PenFraudCalc.Single().OverAdjAMT);
             Assert.Equal(new[] { 2, 3 }, saved.PenFraudTaxAdj.Select(r => r.TxnNo).OrderBy(n => n));
 
             using (var prep = new PrepFraudAccuracy(IC) { ModNo = _modNo, PenNo = 102001, CalcNo = 1, RMNo = sel._arp.RMNo, Penalties = sel._arp.Penalties })
