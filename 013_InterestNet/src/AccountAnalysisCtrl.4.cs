@@ -749,10 +749,18 @@ namespace InterestNet
 					if (cTaskResult.ModNo != iLastMod)
 					{
 						//only look one time
-						_reviewModSelect.CurrentMod = cTaskResult.ModNo;
-						CheckModuleStatus(cTaskResult.ModNo);
+						if (iLastMod != -1)
+						{
+							_reviewModSelect.CurrentMod = iLastMod;
+							CheckModuleStatus(iLastMod);
+						}
 						iLastMod = cTaskResult.ModNo;
 					}
+				}
+				if (iLastMod != -1)
+				{
+					_reviewModSelect.CurrentMod = iLastMod;
+					CheckModuleStatus(iLastMod);
 				}
 				_modTasks.AcceptChanges();
 			}
