@@ -685,11 +685,10 @@ namespace InterestNet
                 }
             }
 
-            // This sheet is checked at column 0 and its loop starts at row 0, unlike the other two
-            // sheets.
-            sprdModTasks.ActiveSheet.SetActiveCell(0, 0);
-            sprdModTasks.ActiveSheet.SetActiveCell(0, 0, true);
-            o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)sprdModTasks.ActiveSheet.Cells[0, 0].CellType;
+            // This sheet's loop starts at row 0, unlike the other two sheets.
+            sprdModTasks.ActiveSheet.SetActiveCell(0, 1);
+            sprdModTasks.ActiveSheet.SetActiveCell(0, 1, true);
+            o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)sprdModTasks.ActiveSheet.Cells[0, 1].CellType;
             if (o.SelectedIndex == 1)
             {
               int  cntr = 0;
@@ -728,7 +727,7 @@ namespace InterestNet
             {
                 // An empty end date takes the start date. Otherwise DateTime.Parse reads both
                 // dates in the current culture, and an end before the start stops the save.
-                if (ddbEnd.Text == "")
+                if (ddbEnd.Text == "" || ddbEnd.Text == "  /  /    ")
                 {
                     ddbEnd.Text = ddbStart.Text;
                 }
@@ -754,9 +753,11 @@ namespace InterestNet
                 return;
             }
 
-            // Runs the same prompts as leaving the control. The Cancel flag of this new args
-            // object is not read afterwards.
-            AccountAnalysisCtrl_Validating(sender, new CancelEventArgs());
+            // Runs the same prompts as leaving the control. A cancelled check stops the save.
+            CancelEventArgs cea = new CancelEventArgs();
+            AccountAnalysisCtrl_Validating(sender, cea);
+            if (cea.Cancel)
+                return;
             SaveButton.Enabled = true;
             btnSaveClicked = true;
             MdSetCalc.UpdateLinkedModulesOnly();
@@ -769,14 +770,14 @@ namespace InterestNet
 
         private void btnAdd_Click(object sender, System.EventArgs e)
         {
-            // iSelected starts at the row count, so the "nothing selected" branch is reached only
-            // when the list is empty and no row was added.
-            int iSelected = sprdSelect_Sheet1.RowCount;
+            // iSelected counts the rows added, so the "nothing selected" branch is reached when
+            // no row was added.
+            int iSelected = 0;
             for (int iRow = 0; iRow < this.sprdSelect_Sheet1.RowCount; iRow++)
             {
-                if (this.sprdSelect_Sheet1.Cells[iRow, 0].Locked == false)
+                if (this.sprdSelect_Sheet1.Cells[iRow, 0].Locked == false && this.sprdSelect_Sheet1.IsSelected(iRow, 0))
                 {
-                    // An unlocked row is added. Its column 3 Tag is the index into
+                    // An unlocked, selected row is added. Its column 3 Tag is the index into
                     // MdSetCalc.Modules set by toggleSelectList.
                     this.MdSetCalc.Get(int.Parse(this.sprdSelect_Sheet1.Cells[iRow, 3].Tag.ToString())).showOnScreen = true;
                     iSelected++;
@@ -914,29 +915,28 @@ namespace InterestNet
                 r.ID = user.UserId;
                 for (int iRow = 0; iRow < this.sprdStrtTasks.ActiveSheet.RowCount; iRow++)
                 {
-                    FarPoint.Win.Spread.CellType.ComboBoxCellType o = (FarPoint.Win.Spread.CellType.ComboBoxCellType) sprdStrtTasks.ActiveSheet.Cells[iRow, 1].CellType;
-                       o.SelectedIndex = 1;
+                    FarPoint.Win.Spread.CellType.ComboBoxCellType o = sprdStrtTasks.ActiveSheet.Cells[iRow, 1].CellType as FarPoint.Win.Spread.CellType.ComboBoxCellType;
+                       if (o != null) o.SelectedIndex = 1;
                 }
                 for (int iRow = 0; iRow < this.sprdModTasks.ActiveSheet.RowCount; iRow++)
                 {
-                    // The module sheet is set at column 0 here, while the other sheets use column
-                    // 1.
-                    FarPoint.Win.Spread.CellType.ComboBoxCellType o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)sprdModTasks.ActiveSheet.Cells[iRow, 0].CellType;
-                    o.SelectedIndex = 1;
+                    // The module sheet is set at column 1 here, like the other sheets.
+                    FarPoint.Win.Spread.CellType.ComboBoxCellType o = sprdModTasks.ActiveSheet.Cells[iRow, 1].CellType as FarPoint.Win.Spread.CellType.ComboBoxCellType;
+                    if (o != null) o.SelectedIndex = 1;
                 }
                 for (int iRow = 0; iRow < this.sprdWPTasks.ActiveSheet.RowCount; iRow++)
                 {
                     if (this.UserIsAnalyst)
                     {
-                        FarPoint.Win.Spread.CellType.ComboBoxCellType o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)this.sprdWPTasks.ActiveSheet.Cells[iRow, 1].CellType;
-                        o.SelectedIndex = 1;
+                        FarPoint.Win.Spread.CellType.ComboBoxCellType o = this.sprdWPTasks.ActiveSheet.Cells[iRow, 1].CellType as FarPoint.Win.Spread.CellType.ComboBoxCellType;
+                        if (o != null) o.SelectedIndex = 1;
                     }
                     else
                     {
                         if (this.sprdWPTasks.ActiveSheet.Cells[iRow, 0].Text != "1. Review Status")
                         {
-                            FarPoint.Win.Spread.CellType.ComboBoxCellType o = (FarPoint.Win.Spread.CellType.ComboBoxCellType)this.sprdWPTasks.ActiveSheet.Cells[iRow, 1].CellType;
-                            o.SelectedIndex = 1;
+                            FarPoint.Win.Spread.CellType.ComboBoxCellType o = this.sprdWPTasks.ActiveSheet.Cells[iRow, 1].CellType as FarPoint.Win.Spread.CellType.ComboBoxCellType;
+                            if (o != null) o.SelectedIndex = 1;
                         }
                     }
                 }
@@ -1977,17 +1977,13 @@ namespace InterestNet
 
             // For non-analysts the first six wrap-up tasks are not on the sheet (see
             // FillSprdWrapUp), so sheet rows and task indexes differ. cnt holds the offset between
-            // them. Here the try covers only the assignment, so an exception from calcValue or
-            // from a null cell Value is not caught in this loop.
-            for (int intRow = 0; intRow < MdSetAccount.GetWPTasks().Count - ((UserIsAnalyst == false) ? 7 : 0); intRow++)
+            // them. Here the try covers only the assignment; a null cell Value or Tag is read as
+            // empty text.
+            for (int intRow = 0; intRow < MdSetAccount.GetWPTasks().Count - ((UserIsAnalyst == false) ? 6 : 0); intRow++)
             {
                 int cnt = UserIsAnalyst == false ? 6 : 0;
-                if (intRow <= 1 && UserIsAnalyst == false)
-                    cnt = 0;
-                else if (intRow <= 6 && UserIsAnalyst == false)
-                    cnt++;
                 if (this.sprdWPTasks_Sheet1.Rows.Get(intRow).Visible == true) tag = ""; else tag = "0";
-                calcValue(intRow + (UserIsAnalyst == false ? -cnt : cnt), sprdWPTasks_Sheet1.Cells[intRow, 1].Value.ToString().Trim(), sprdWPTasks_Sheet1.Cells[intRow, 1].Tag.ToString().Trim(),
+                calcValue(intRow, Convert.ToString(sprdWPTasks_Sheet1.Cells[intRow, 1].Value).Trim(), Convert.ToString(sprdWPTasks_Sheet1.Cells[intRow, 1].Tag).Trim(),
                     ref tag, 1, sprdWPTasks_Sheet1);
                 try { MdSetAccount.GetWPTasks()[intRow+cnt].IsReviewed = bool.Parse(tag); }
                 catch (Exception e) { DMI_ErrorLog.ErrorLog.GetInstance().WriteErrorLog("IndexOutOfBounds " + intRow); }
@@ -1999,12 +1995,11 @@ namespace InterestNet
 
                 try
                 {
-                    // Column 1 holds the sort order written by FillSprdParams. It is used here as
-                    // an index into GetParams(), so the right parameter is updated only where the
-                    // sort order equals the list position. Rows whose text does not parse are
+                    // Column 1 holds the sort order written by FillSprdParams. The parameter with
+                    // that sort order is updated. Rows whose text does not parse are
                     // skipped by the catch.
                     int i = int.Parse(this.sprdParams_Sheet1.Cells[intRow, 1].Text);
-                    MdSetAccount.GetParams()[i].paramVal = this.sprdParams_Sheet1.Cells[intRow, 4].Text;
+                    MdSetAccount.GetParams().First(p => p.ordernum == i).paramVal = this.sprdParams_Sheet1.Cells[intRow, 4].Text;
                 }
                 catch {; }
             }
