@@ -502,6 +502,8 @@ namespace InterestNet
         /// </summary>
         public void CalCDueDateAndExtendedDueDate()
         {
+            this._extendedDueDate = 0;
+            this._recievedDate = 0;
             if (this._IC.DMIProc != null)
             {
                 // For each 460 transaction, value code 5031 is preferred over 6228. When there are

@@ -609,6 +609,8 @@ namespace InterestNet
         /// </summary>
         public void CalCDueDateAndExtendedDueDate()
         {
+            _extendedDueDate = 0;
+            _recievedDate = 0;
             if (_IC.DMIProc != null)
             {
                 // For each return transaction the pre-1996 value code is tried before the
