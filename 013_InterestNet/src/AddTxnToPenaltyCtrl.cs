@@ -1228,6 +1228,7 @@ namespace InterestNet
                     _txnSelectedByQuarter.ImportRow(_tr);
                 }
                 _txnSelectedByQuarter.AcceptChanges();
+                GridSelectedTrans.DataSource = _txnSelectedByQuarter;
                 GridSelectedTrans_Sheet1.SortRows(_colRefNoString, true, false);
                 SetGridRowWidthAndLocking();
                 btnRemAll.Enabled = ((_quarterSelect == 0 || _txnSelectedByQuarter.Rows.Count <= 0) ? false : true);
