@@ -99,9 +99,9 @@ namespace InterestNet
             {
                 foreach (string fileName in _files)
                 {
-                    // This is a substring test on the full path, so every file whose path contains
-                    // the list-one name is skipped.
-                    if (_loadFromOne && fileName.Contains(_listOneFileName))
+                    // ListOneFileName is the full path of list one's file, so only the file with
+                    // that same path is skipped.
+                    if (_loadFromOne && String.Equals(fileName, _listOneFileName, StringComparison.OrdinalIgnoreCase))
                     {
                         continue;
                     }
