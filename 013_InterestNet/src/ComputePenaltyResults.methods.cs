@@ -163,7 +163,7 @@ namespace InterestNet {
             // 100003 results are totalled separately for each pnum.
             List<int> lstA3 = new List<int>();
             foreach (TypedDataSets.PenaltyCompOut.pen_resRow prow in _compOut.pen_res) {
-                if (prow.pencode == 100003) {
+                if (prow.pencode == 100003 && !lstA3.Contains(prow.pnum)) {
                     lstA3.Add(prow.pnum);
                 }
             }
@@ -189,7 +189,8 @@ namespace InterestNet {
                 foreach (TypedDataSets.PenaltyCompOut.pen_resRow prow in _compOut.pen_res) {
                     // Codes 102001 through 103005, both ends included, are totalled for each code
                     // and pnum pair.
-                    if (prow.pencode >= 102001 && prow.pencode <= 103005) {
+                    if (prow.pencode >= 102001 && prow.pencode <= 103005 &&
+                        !Enumerable.Range(0, lstF.Count).Any(j => lstF[j] == prow.pencode && lstNum[j] == prow.pnum)) {
                         lstF.Add(prow.pencode);
                         lstNum.Add(prow.pnum);
                     }
