@@ -616,10 +616,10 @@ namespace InterestNet {
 
                 // Error 100 fires here only when all four summary dates are blank or outside
                 // 1954–2099. A single valid date among them is enough to pass.
-                if ((penretdue == DateTime.MinValue || !DataUtil.Between<DateTime>(penretdue, DateTime.Parse("1/1/1954"), DateTime.Parse("12/31/2099"))) &&
-                    (penrectdate == DateTime.MinValue || !DataUtil.Between<DateTime>(penrectdate, DateTime.Parse("1/1/1954"), DateTime.Parse("12/31/2099"))) &&
-                    (threshold == DateTime.MinValue || !DataUtil.Between<DateTime>(threshold, DateTime.Parse("1/1/1954"), DateTime.Parse("12/31/2099"))) &&
-                    (dtExtDue == DateTime.MinValue || !DataUtil.Between<DateTime>(dtExtDue, DateTime.Parse("1/1/1954"), DateTime.Parse("12/31/2099")))) {
+                if ((penretdue == DateTime.MinValue || !DataUtil.Between<DateTime>(penretdue, new DateTime(1954, 1, 1), new DateTime(2099, 12, 31))) &&
+                    (penrectdate == DateTime.MinValue || !DataUtil.Between<DateTime>(penrectdate, new DateTime(1954, 1, 1), new DateTime(2099, 12, 31))) &&
+                    (threshold == DateTime.MinValue || !DataUtil.Between<DateTime>(threshold, new DateTime(1954, 1, 1), new DateTime(2099, 12, 31))) &&
+                    (dtExtDue == DateTime.MinValue || !DataUtil.Between<DateTime>(dtExtDue, new DateTime(1954, 1, 1), new DateTime(2099, 12, 31)))) {
                     return 100;
                 }
             }

@@ -909,12 +909,12 @@ namespace InterestNet
                     return 13;
                 }
 
-                if (enddate < DateTime.Parse("01/01/1954") || enddate > DateTime.Parse("12/31/2100"))
+                if (enddate < new DateTime(1954, 1, 1) || enddate > new DateTime(2100, 12, 31))
                 {
                     return 11;
                 }
 
-                if (startdate < DateTime.Parse("01/01/1954") || startdate > DateTime.Parse("12/31/2100"))
+                if (startdate < new DateTime(1954, 1, 1) || startdate > new DateTime(2100, 12, 31))
                 {
                     return 12;
                 }
@@ -1997,7 +1997,9 @@ namespace InterestNet
                         // Amounts above 0 become TranCD 840 and TranType 12. Zero and negative
                         // amounts become 295 and 10.
                         transRowInCP.TranCD = row.ProFileAMT > 0 ? 840 : 295;
-                        transRowInCP.TxnDT = DataUtil.DateTimeToIntDate(row.ProFileAdjDT);
+                        transRowInCP.TxnDT = row.IsProFileAdjDTNull()
+                            ? DataUtil.DateTimeToIntDate(_IC.SingleModule.SelectedTranscripts.FindByModNoTxnNo(row.ModNo, row.TxnNo).TransDate)
+                            : DataUtil.DateTimeToIntDate(row.ProFileAdjDT);
                         transRowInCP.TxnAMT = row.ProFileAMT;
                         transRowInCP.Excluded = 0;
                         // When the profile line has no adjustment date, the date of the matching
@@ -2442,7 +2444,7 @@ namespace InterestNet
                         // SOLModule and SOLTranscript rather than the shared module set.
                         if (CalcType == CalcTypes.StatuteOfLimitations)
                         {
-                            mrow = SOLModule.FindByModNo(modno);
+                            mrow = SOLModule.FindByModNo(currentrow.ModNo);
 
                             if (mrow == null)
                             {
@@ -2496,14 +2498,14 @@ namespace InterestNet
 
                             #region Module Transcript Setup and Import
 
-                            transrows = SOLTranscript.Select("ModNo = " + modno, "", DataViewRowState.CurrentRows);
+                            transrows = SOLTranscript.Select("ModNo = " + currentrow.ModNo, "", DataViewRowState.CurrentRows);
 
                             foreach (DataRow dr in transrows)
                             {
                                 dsModule.TranscriptRow transrow = (dsModule.TranscriptRow) dr;
 
                                 transrowin = _runCompIn.Transcript.NewTranscriptRow();
-                                transrowin.ModNo = modno;
+                                transrowin.ModNo = currentrow.ModNo;
                                 transrowin.TxnNo = transrow.TxnNo;
                                 transrowin.Added = transrow.Added;
                                 transrowin.TranCD = transrow.TranCD;
@@ -2545,7 +2547,7 @@ namespace InterestNet
 
                             #region SOL Profile Tables Setup and Import
 
-                            DataRow[] solrows = _IC.DMIModule.SOLProfileTxns.Select("ModNo = " + modno, "", DataViewRowState.CurrentRows);
+                            DataRow[] solrows = _IC.DMIModule.SOLProfileTxns.Select("ModNo = " + currentrow.ModNo, "", DataViewRowState.CurrentRows);
 
                             foreach (DataRow dr in solrows)
                             {
@@ -2563,7 +2565,7 @@ namespace InterestNet
                                 _runCompIn.SOLProfileTxns.AddSOLProfileTxnsRow(solRowIn);
                             }
 
-                            DataRow[] solrows2 = _IC.DMIModule.SOLProfileExt.Select("ModNo = " + modno, "", DataViewRowState.CurrentRows);
+                            DataRow[] solrows2 = _IC.DMIModule.SOLProfileExt.Select("ModNo = " + currentrow.ModNo, "", DataViewRowState.CurrentRows);
 
                             foreach (DataRow dr in solrows2)
                             {
@@ -3109,7 +3111,7 @@ namespace InterestNet
                         {
                             dsRunMethods.RunMethsRow s = (dsRunMethods.RunMethsRow)dr;
 
-                            _runCompIn.NMRec.AddNMRecRow(RMNo, s.CompMeth, s.CompType, s.Order, s.Bucket, s.Excess, s.SubBuck);
+                            _runCompIn.NMRec.AddNMRecRow(1, s.CompMeth, s.CompType, s.Order, s.Bucket, s.Excess, s.SubBuck);
 
                         }
 

@@ -312,7 +312,7 @@ namespace InterestNet
                 // stays open until 12/31/2099. For example, starts of 1/1/2020 (flag 1), 7/1/2020
                 // (flag 1) and 1/1/2021 (flag 2) give end dates of 6/30/2020, 12/31/2099 and
                 // 12/31/2099. This assumes the ModInfo rows arrive in start-date order.
-                DateTime newDt = i + 1 == _modInfoData.Count() || uoFlagThis != uoFlagNext ? DateTime.Parse("12/31/2099") : _modInfoData[i+1].startdate.AddDays(-1);
+                DateTime newDt = i + 1 == _modInfoData.Count() || uoFlagThis != uoFlagNext ? new DateTime(2099, 12, 31) : _modInfoData[i+1].startdate.AddDays(-1);
                 _modInfoData[i].enddate = newDt;
             }
             
