@@ -694,9 +694,8 @@ namespace InterestNet
         /// </summary>
         private void UpdateModuleTrans()
         {
-            // Holds TxnNo only. The profile checks below match on TxnNo alone, whatever the ModNo
-            // of the profile row.
-            List<int> deleteList = new List<int>();
+            // Holds ModNo and TxnNo pairs. The profile checks below match on both keys.
+            List<KeyValuePair<int, int>> deleteList = new List<KeyValuePair<int, int>>();
             
             if (_tds.TransTable.GetChanges() != null)
             {
@@ -714,7 +713,7 @@ namespace InterestNet
                         {
                             _DMIds.Transcript.FindByModNoTxnNo(content.ModNo, content.TxnNo).Delete();
                         }
-                        deleteList.Add(content.TxnNo);
+                        deleteList.Add(new KeyValuePair<int, int>(content.ModNo, content.TxnNo));
                         content.Delete();
 
                     }
@@ -976,11 +975,14 @@ namespace InterestNet
                     }
 
                     // Profile rows of a transaction deleted in the TransTable pass are removed as
-                    // well. Here no exception is caught, so the _DMIds profile row must exist.
-                    if (deleteList.Contains(content.TxnNo) == true)
+                    // well. The _DMIds profile row is deleted only if it exists.
+                    if (deleteList.Contains(new KeyValuePair<int, int>(content.ModNo, content.TxnNo)) == true)
                     {
 
-                        _DMIds.SOLProfileExt.FindByModNoTxnNo(content.ModNo, content.TxnNo).Delete();
+                        if (_DMIds.SOLProfileExt.FindByModNoTxnNo(content.ModNo, content.TxnNo) != null)
+                        {
+                            _DMIds.SOLProfileExt.FindByModNoTxnNo(content.ModNo, content.TxnNo).Delete();
+                        }
                         content.Delete();
                     }
                     else if (_DMIds.SOLProfileExt.FindByModNoTxnNo(content.ModNo, content.TxnNo) == null)
@@ -1040,11 +1042,14 @@ namespace InterestNet
                     }
 
                     // Rows of a transaction deleted in the TransTable pass are removed. The _DMIds
-                    // row must exist, since no exception is caught here.
-                    if (deleteList.Contains(content.TxnNo) == true)
+                    // row is deleted only if it exists.
+                    if (deleteList.Contains(new KeyValuePair<int, int>(content.ModNo, content.TxnNo)) == true)
                     {
 
-                        _DMIds.SOLProfileTxns.FindByModNoTxnNoProfileTxnNo(content.ModNo, content.TxnNo, content.ProfileTxnNo).Delete();
+                        if (_DMIds.SOLProfileTxns.FindByModNoTxnNoProfileTxnNo(content.ModNo, content.TxnNo, content.ProfileTxnNo) != null)
+                        {
+                            _DMIds.SOLProfileTxns.FindByModNoTxnNoProfileTxnNo(content.ModNo, content.TxnNo, content.ProfileTxnNo).Delete();
+                        }
                         content.Delete();
                     }
                     else if (_DMIds.SOLProfileTxns.FindByModNoTxnNoProfileTxnNo(content.ModNo, content.TxnNo, content.ProfileTxnNo) == null)
