@@ -337,6 +337,7 @@ namespace InterestNet
         /// </summary>
         public int SaveNewFile()
         {
+            bool bBatchOpen = false;
             try
             {
                 //// --- Create the Structure and save
@@ -435,6 +436,7 @@ namespace InterestNet
                 {
                     return -300 + nRet;
                 }
+                bBatchOpen = true;
                 foreach (string stbl in alTables)
                 {
                     DataSet saveDs;
@@ -484,9 +486,12 @@ namespace InterestNet
                     nRet = DataVdb.vdbDataLayer.SaveDataChanges(tempname, ref saveDs, ref dtmp);
                     if (nRet != 0)
                     {
+                        bBatchOpen = false;
+                        DataVdb.vdbDataLayer.CloseVDBBatch();
                         return -400 + nRet;
                     }
                 } // End for loop
+                bBatchOpen = false;
                 nRet = DataVdb.vdbDataLayer.CloseVDBBatch();
                 if (nRet != 0)
                 {
@@ -499,6 +504,11 @@ namespace InterestNet
             }
             catch (Exception ex)
             {
+                if (bBatchOpen)
+                {
+                    bBatchOpen = false;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
+                }
                 System.Diagnostics.Trace.Write("ConvertDataError:  " + ex.Message.ToString() + "\n\nStack:  " + ex.StackTrace.ToString());
                 DataUtil.TraceWrite(ex);
                 return -9999;
