@@ -22,6 +22,7 @@ namespace InterestNet
         private InterestNetSingleton.IntNetAppObj _ind;
         IntNetCtrls _IC;
         private int _tinCnt;
+        private bool _prepFailed;
 
         /// <summary>
         /// Each array is rebuilt in PrepareInputStructures and passed positionally to
@@ -220,7 +221,8 @@ namespace InterestNet
         /// data, call the native library once, then split the returned text into DSOut tables.
         /// Return values: 0 on success. A remote-service failure returns its code minus 10000. -1
         /// means the native call or the reading of its text threw. Any other nonzero value is the
-        /// native result passed through. Rows are appended to DSOut, and nothing is cleared first.
+        /// native result passed through. -1 is also returned, without calling the native library,
+        /// when preparing the inputs threw. Rows are appended to DSOut, and nothing is cleared first.
         /// </summary>
         public int RunDMIGetData(PDMIMasterFileData DSInCurr, PDMIMasterFileData DSInNew, ImpPDMIMasterParams pars, PDMIMasterFileData DSOut)
         {
@@ -230,6 +232,10 @@ namespace InterestNet
             // PrepareInputStructures fills every CURR and NEW array plus ValCodes from the two
             // data sets and static data.
             PrepareInputStructures(DSInCurr, DSInNew);
+            if (_prepFailed)
+            {
+                return -1;
+            }
 
             // These three values go to IRSGetData as its query, employee number and terminal ID.
             // The null checks make sure they arrive as "" rather than null.
@@ -278,8 +284,8 @@ namespace InterestNet
                     }
 
                     // Encoding.ASCII replaces any character above 0x7F with '?'.
-                    byte[] byteIdrs = Encoding.ASCII.GetBytes(irsd.IDRS_AllData);
-                    byte[] byteCFOL = Encoding.ASCII.GetBytes(irsd.CFOL_Alldata);
+                    byte[] byteIdrs = Encoding.ASCII.GetBytes(irsd.IDRS_AllData + "\0");
+                    byte[] byteCFOL = Encoding.ASCII.GetBytes(irsd.CFOL_Alldata + "\0");
 
                     try
                     {
@@ -407,6 +413,7 @@ namespace InterestNet
         /// </summary>
         private void PrepareInputStructures(PDMIMasterFileData DSCurr, PDMIMasterFileData DSNew)
         {
+            _prepFailed = false;
             try
             {
                 #region Preparing Current Module Structure & Arrays
@@ -542,6 +549,7 @@ namespace InterestNet
             catch (Exception ex)
             {
                 DMICustomMessageBox.DMIMessageBox.Show("Error while preparing input structures for DMIGetData DLL... " + ex.Message, "Processing Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                _prepFailed = true;
             }
         }
 
