@@ -134,6 +134,16 @@ namespace InterestNet
 			}
 			catch
 			{
+				try
+				{
+					if(!File.Exists(_ind.CommonData + "\\DaltaVelLib.dll") && File.Exists(_ind.CommonData + "\\DaltaVelLib.OLDVER"))
+					{
+						File.Move(_ind.CommonData + "\\DaltaVelLib.OLDVER", _ind.CommonData + "\\DaltaVelLib.dll");
+					}
+				}
+				catch
+				{
+				}
 				return -3;
 			}
 

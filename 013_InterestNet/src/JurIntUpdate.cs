@@ -252,6 +252,16 @@ namespace InterestNet
 				DMIMessageBox.Show(iLeft, iTop, ex.Message, "Local System Access Error", MessageBoxButtons.OK,
 					MessageBoxIcon.Error);
 
+				try
+				{
+					if (!File.Exists(_ind.CommonData + "\\JurInt.VISF") && File.Exists(_ind.CommonData + "\\JurInt.OLDVERFTP"))
+					{
+						File.Move(_ind.CommonData + "\\JurInt.OLDVERFTP", _ind.CommonData + "\\JurInt.VISF");
+					}
+				}
+				catch
+				{
+				}
 				return -3;
 			}
 
