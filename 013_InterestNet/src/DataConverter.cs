@@ -797,7 +797,7 @@ namespace InterestNet
 					{
 						DataSet chds = _TmpPenEstPayInd;
 						DataSet gds = _TmpGeneral;
-						iRC = DataVdb.vdbDataLayer.SaveDataChanges(_filePath, ref chds, ref gds, "PenEstIndCalc");
+						iRC = DataVdb.vdbDataLayer.SaveDataChanges(_filePath, ref chds, ref gds, "PenEstIndCalc", "PenEstIndFuel");
 						if (iRC != 0)
 						{
 							DMICustomMessageBox.DMIMessageBox.Show(this._IC.MainFrm,
@@ -1271,7 +1271,7 @@ namespace InterestNet
                         {
                             DataSet chds = _TmpProc;
                             DataSet gds = _TmpGeneral;
-                            iRC = DataVdb.vdbDataLayer.SaveDataChanges(_filePath, ref chds, ref gds, "ModVal", "TINVal");
+                            iRC = DataVdb.vdbDataLayer.SaveDataChanges(_filePath, ref chds, ref gds, "ModVal", "TINVal", "TranVal");
                             if (iRC != 0)
                             {
                                 DMICustomMessageBox.DMIMessageBox.Show(this._IC.MainFrm,
@@ -1293,7 +1293,7 @@ namespace InterestNet
                     {
                         DataSet chds = _TmpProc;
                         DataSet gds = _TmpGeneral;
-                        iRC = DataVdb.vdbDataLayer.SaveDataChanges(_filePath, ref chds, ref gds, "ModVal", "TINVal");
+                        iRC = DataVdb.vdbDataLayer.SaveDataChanges(_filePath, ref chds, ref gds, "ModVal", "TINVal", "TranVal");
                         if (iRC != 0)
                         {
                             DMICustomMessageBox.DMIMessageBox.Show(this._IC.MainFrm,
