@@ -1208,6 +1208,7 @@ namespace InterestNet
                 LogZipForgeEx(exc);
                 MessageBox.Show("An error occurred during file extraction.  Please contact support and provide the contents of this message:  " + exc.Message, "File Extraction Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 zp.BaseDir = "";
+                zp.CloseArchive();
                 returnVal = -1;
             }
             return returnVal;
