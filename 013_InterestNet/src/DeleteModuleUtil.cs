@@ -413,9 +413,16 @@ namespace InterestNet
         {
             if (_IC.DMIModule != null)
             {
-                // Marks every pending change in the set as accepted, so the save below sends only
-                // the deletes made here. Edits already pending in this set are not written by that
-                // save.
+                // Edits already pending in this set are saved first. Every change is then marked
+                // accepted, so the save below sends only the deletes made here.
+                if (_IC.DMIModule.HasChanges())
+                {
+                    int pendingRet = UpdateDateSet(_IC.DMIModule);
+                    if (pendingRet != 0)
+                    {
+                        return pendingRet;
+                    }
+                }
                 _IC.DMIModule.AcceptChanges();
                 try
                 {
