@@ -926,7 +926,7 @@ namespace InterestNet
                     TypedDataSets.dsModule.TranscriptRow t = mTrans.NewTranscriptRow();
                     t.Comment = (r.IsCommentNull()) ? "" : r.Comment;
                     t.TxnAMT = r.TxnAMT;
-                    t.AdjDT = DataUtil.DateTimeToIntDate(r.AdjDt);
+                    t.AdjDT = (r.IsAdjDtNull()) ? 0 : DataUtil.DateTimeToIntDate(r.AdjDt);
                     t.TxnDT = DataUtil.DateTimeToIntDate(r.TxnDt);
                     t.TranCD = r.TranCD;
                     t.RefNo = r.RefNo;
