@@ -670,18 +670,18 @@ namespace InterestNet
                             }
                             if (trc.Interest == 901)
                             {
-                                _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 1;
-                                _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = "D";
+                                _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 1;
+                                _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = "D";
                             }
                             else if (trc.Interest == 902)
                             {
-                                _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 1;
-                                _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = "O";
+                                _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 1;
+                                _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = "O";
                             }
                             else
                             {
-                                _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 0;
-                                _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = " ";
+                                _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 0;
+                                _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = " ";
                             }
                             this._IC.EasyInterestModule.CancelEnabled = true;
                             this._IC.EasyInterestModule.SaveEnabled = true;
@@ -726,9 +726,9 @@ namespace InterestNet
             // cells with specific cell types seem to randomly choose between an int and a double
             try
             {
-                // This is an unboxing cast, so only a boxed double is read; null, an int or a
-                // decimal value all give 0.
-                return (double)value;
+                // A boxed double, int or decimal is converted; null or text that can't convert
+                // gives 0.
+                return Convert.ToDouble(value);
             }
             catch
             {
@@ -809,18 +809,18 @@ namespace InterestNet
                     }
                     if (trc.Interest ==  901)
                     {
-                        _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 1;
-                        _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = "D";
+                        _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 1;
+                        _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = "D";
                     }
                     else if (trc.Interest == 902)
                     {
-                        _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 1;
-                        _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = "O";
+                        _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 1;
+                        _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = "O";
                     }
                     else
                     {
-                        _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 0;
-                        _txns.FindByModNoTxnNo(1, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = " ";
+                        _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclCode = 0;
+                        _txns.FindByModNoTxnNo((int)sprdTrans_Sheet1.Cells[e.Row, _mn].Value, (int)sprdTrans_Sheet1.Cells[e.Row, _tn].Value).ExclDesc = " ";
                     }
                     this._IC.EasyInterestModule.CancelEnabled = true;
                     this._IC.EasyInterestModule.SaveEnabled = true;
