@@ -463,8 +463,10 @@ namespace InterestNet
             _farmFish = 0;
             _noPriorRet = 0;
 
-            // The start is the end minus the period length plus one day. For example, an end of 31
-            // Dec 2019 with 12 months gives a start of 1 Jan 2019.
+            // The default is a 12-month period, as for corporations; a period length left from
+            // an earlier module is not carried over. The start is the end minus the period length
+            // plus one day. For example, an end of 31 Dec 2019 gives a start of 1 Jan 2019.
+            _perMonths = 12;
             _taxYearStart = _taxYearEnd.AddMonths(-_perMonths).AddDays(1);
             SetSeptYear();
             // Code 1 makes SetFormYearsInd also set _formYear, which the combo text and the
@@ -558,7 +560,7 @@ namespace InterestNet
             dsPenEstPayInd.PenEstIndCalcRow newPenEstIndCalcRow = _IC.DMIPenEstPayInd.PenEstIndCalc.NewPenEstIndCalcRow();
 
             newPenEstIndCalcRow.ModNo = _modNo;
-            // The default calc row always assumes a 12-month period, whatever _perMonths is.
+            // The default calc row records the 12-month period set above.
             newPenEstIndCalcRow.PenNo = 101002;
             newPenEstIndCalcRow.CurrentTax = totalTaxOnFile;
             newPenEstIndCalcRow.InstDueDT1 = DataUtil.DateTimeToIntDate(_calcInstDate1);
@@ -567,7 +569,7 @@ namespace InterestNet
             newPenEstIndCalcRow.InstDueDT4 = DataUtil.DateTimeToIntDate(_calcInstDate4);
             newPenEstIndCalcRow.InstDueDT6 = DataUtil.DateTimeToIntDate(_calcInstDate6);
             newPenEstIndCalcRow.FormYR = _formYear;
-            newPenEstIndCalcRow.MonthsInPeriod = 12;
+            newPenEstIndCalcRow.MonthsInPeriod = _perMonths;
 
             _IC.DMIPenEstPayInd.PenEstIndCalc.AddPenEstIndCalcRow(newPenEstIndCalcRow);
 
@@ -636,6 +638,11 @@ namespace InterestNet
                 formYear = Math.Min(_maxFormYear, _defaultFormYear);
                 _formYears.Add(formYear);
                 rangeBase = true;
+
+                if (code == 1)
+                {
+                    _formYear = formYear;
+                }
             }
 
             if (_perMonths < 12 && _taxYearStart.Year != _taxYearEnd.Year)
@@ -643,6 +650,11 @@ namespace InterestNet
                 _defaultFormYear = _taxYearStart.Year;
                 formYear = Math.Min(_maxFormYear, _defaultFormYear);
                 _formYears.Add(formYear);
+
+                if (code == 1)
+                {
+                    _formYear = formYear;
+                }
             }
 
             // Code 2 keeps the saved form year selectable even when it is outside the computed

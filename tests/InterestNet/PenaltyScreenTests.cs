@@ -261,6 +261,26 @@ namespace Tests
         }
 
         [Fact]
+        public void EstimatedPaymentIndividualDefaultsToAFullYear()
+        {
+            // Two Forms 1040 for 2019: the first is made a five-month period and saved; the second
+            // then gets the default calculation of a full year.
+            AddModule(30, 2019, 12, 150, 20200415, 12000.0);
+            int first = _modNo;
+            AddModule(30, 2019, 12, 150, 20200415, 8000.0);
+            Menu("EstPay");
+            IC.EstimatedPayModuleSelection.SelectedModNo = first;
+            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            IC.EstimatedPaymentProc.txtMonthsInPeriod.Text = "5";
+            IC.EstimatedPaymentParts124._epss.ChangeMonthsInPeriod();
+            Call(IC.EstimatedPaymentParts124, "btnTransSave_Click", null, EventArgs.Empty);
+            IC.EstimatedPayModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            dsPenEstPayInd.PenEstIndCalcRow calc = IC.DMIPenEstPayInd.PenEstIndCalc.FindByModNoPenNo(_modNo, 101002);
+            Assert.Equal(new[] { 12, 20190415, 20190615 }, new[] { calc.MonthsInPeriod, calc.InstDueDT1, calc.InstDueDT2 });
+        }
+
+        [Fact]
         public void FraudPenalty()
         {
             // Form 1040 for 2018: the return's tax and two deficiency assessments after examination.
