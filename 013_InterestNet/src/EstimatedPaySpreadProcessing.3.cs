@@ -350,7 +350,7 @@ namespace InterestNet
                     if (this._perMonths == 4)
                         this._calcInstDate2 = DateTime.MinValue;
                     else if (this._perMonths == 5)
-                        this._calcInstDate2 = new DateTime(this._taxYearStart.AddMonths(6).Year, this._taxYearStart.AddMonths(6).Month, 15);
+                        this._calcInstDate2 = new DateTime(this._taxYearStart.AddMonths(4).Year, this._taxYearStart.AddMonths(4).Month, 15);
                     else
                         this._calcInstDate2 = new DateTime(this._taxYearStart.AddMonths(5).Year, this._taxYearStart.AddMonths(5).Month, 15);
                 }

@@ -251,6 +251,22 @@ namespace Tests
         }
 
         [Fact]
+        public void EstimatedPaymentCorporateFiveMonthShortYear()
+        {
+            // Form 1120 for a short year of five months, August to December 2019, not the first
+            // one: the second installment falls in the period's last month, as for a full year.
+            AddModule(2, 2019, 12, 150, 20200415, 40000.0);
+            Menu("EstPay");
+            IC.EstimatedPayModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            IC.EstimatedPaymentProc.txtMonthsInPeriod.Text = "5";
+            IC.EstimatedPaymentParts124._epss.ChangeMonthsInPeriod();
+            IC.EstimatedPaymentProc.chkInitShortYear.Checked = false;
+            var calc = Field<dsPenEstPayCorp.PenEstCorpCalcRow>(IC.EstimatedPaymentParts124._epss, "_penEstCompCalc");
+            Assert.Equal(new[] { 20191115, 20191215, 0, 0 }, new[] { calc.InstDueDT1, calc.InstDueDT2, calc.InstDueDT3, calc.InstDueDT4 });
+        }
+
+        [Fact]
         public void EstimatedPaymentIndividual()
         {
             // Form 1040 for 2019, 12,000 of tax: 90% of it in installments of 2,700; the last is
