@@ -243,8 +243,8 @@ namespace InterestNet
                     {
                         // Row 3 changes the code already stored rather than reading a partner box.
                         // Ticking it adds 4 to a non-zero code, and ticking it with no code set
-                        // gives 2. Unticking subtracts 4 only when the current code is 2 or 12. In
-                        // every other case calCode stays 0.
+                        // gives 2. Unticking subtracts 4 from a paired code and turns 2 or 12 into
+                        // 0 or 10. In every other case calCode stays 0.
                         lastCellVal = _penEstCompCalc.ExcNo;
 
                         if (firstCellVal == 1 && lastCellVal != 0)
@@ -257,9 +257,13 @@ namespace InterestNet
                         }
                         else if (firstCellVal == 0)
                         {
-                            if (InList(lastCellVal, 2, 12))
+                            if (InList(lastCellVal, 5, 7, 8, 15, 17, 18))
                             {
                                 calCode = lastCellVal - 4;
+                            }
+                            else if (InList(lastCellVal, 2, 12))
+                            {
+                                calCode = lastCellVal - 2;
                             }
                             else if (firstCellVal == 0 && lastCellVal == 0)
                             {

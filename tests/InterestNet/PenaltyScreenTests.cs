@@ -267,6 +267,30 @@ namespace Tests
         }
 
         [Fact]
+        public void EstimatedPaymentCorporateExceptionsOf1985()
+        {
+            // Form 1120 for 1985: exception 1 (row 0) is ticked, then the paired exception of row
+            // 3 is ticked and unticked again, which leaves exception 1 alone (code 3); row 3
+            // alone (code 2) unticked leaves none.
+            AddModule(2, 1985, 12, 150, 19860315, 40000.0);
+            Menu("EstPay");
+            IC.EstimatedPayModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            var epss = IC.EstimatedPaymentParts124._epss;
+            var part1 = Field<FarPoint.Win.Spread.FpSpread>(IC.EstimatedPaymentParts124, "sprPart1").ActiveSheet;
+            var calc = Field<dsPenEstPayCorp.PenEstCorpCalcRow>(epss, "_penEstCompCalc");
+            Assert.Equal(1985, epss.FormYear);
+            var codes = new System.Collections.Generic.List<int>();
+            foreach (var click in new[] { (0, true), (3, true), (3, false), (0, false), (3, true), (3, false) })
+            {
+                part1.Cells[click.Item1, 1].Value = click.Item2;
+                epss.Part1OptionSelected(click.Item1, 1);
+                codes.Add(calc.ExcNo);
+            }
+            Assert.Equal(new[] { 3, 7, 3, 0, 2, 0 }, codes);
+        }
+
+        [Fact]
         public void EstimatedPaymentIndividual()
         {
             // Form 1040 for 2019, 12,000 of tax: 90% of it in installments of 2,700; the last is
