@@ -785,17 +785,20 @@ namespace InterestNet
                                 if (col != adj)
                                 {
                                     otherAmt = this.GetCellDouble(this._estPayForm.sprPart4_Sheet1.Cells[row, adj].Value) * -1;
-                                    // In this branch the target field depends on the edited
-                                    // quarter, not on each column's position. When the edited
-                                    // column is the deferred one, every other column is written to
-                                    // OverWithAMT6.
-                                    if (quartertochange == 6)
+                                    // Maps a grid position to a quarter field as in the corporate
+                                    // branch: the deferred position goes to 6, positions before it
+                                    // keep their number, and positions after it move down one.
+                                    if ((i + 1) == _defper)
                                     {
                                         toWith = 6;
                                     }
-                                    else
+                                    else if ((i + 1) < _defper || _defper == 0)
                                     {
                                         toWith = i + 1;
+                                    }
+                                    else
+                                    {
+                                        toWith = i;
                                     }
                                     if (toWith == 1)
                                     {
