@@ -103,7 +103,8 @@ namespace InterestNet
                 // set at construction.
                 this.GridMods_Sheet1.Columns[2].Width = 140f;
                 this.GridMods_Sheet1.ClearSelection();
-                this.app(btnSelect.Enabled);
+                CheckToEnableProcessDlgt handler = this.app;
+                if (handler != null) handler(btnSelect.Enabled);
             }			
 		}
 
@@ -115,7 +116,8 @@ namespace InterestNet
                 this.chkViewAll_Click(sender, e);
                 this.GridMods_Sheet1.Columns[2].Width = 140f;
                 this.GridMods_Sheet1.ClearSelection();
-                this.app(btnSelect.Enabled);
+                CheckToEnableProcessDlgt handler = this.app;
+                if (handler != null) handler(btnSelect.Enabled);
             }
 		}
 
@@ -127,7 +129,8 @@ namespace InterestNet
                 this.chkViewAll_Click(sender, e);
                 this.GridMods_Sheet1.Columns[2].Width = 140f;
                 this.GridMods_Sheet1.ClearSelection();
-                this.app(btnSelect.Enabled);
+                CheckToEnableProcessDlgt handler = this.app;
+                if (handler != null) handler(btnSelect.Enabled);
             }
 		}
 
@@ -141,7 +144,8 @@ namespace InterestNet
 		{
 			// The base handler runs first so the reported state follows the new selection.
 			base.GridMods_SelectionChanged(sender, e);
-            this.app(btnSelect.Enabled);
+            CheckToEnableProcessDlgt handler = this.app;
+            if (handler != null) handler(btnSelect.Enabled);
 		}
 	}
 }
