@@ -1062,10 +1062,10 @@ namespace InterestNet
                 liabLeft = 0d;
             }
 
-            // An existing row with the same credit, due date, period end and designation type
-            // absorbs the new amount. A specific and an automatic designation of the same pair
-            // stay as separate rows.
-            DataRow[] existing = _dtDesgUnsorted.Select("TxnNo = " + txnNo.ToString() + " AND DateDue = '" + dueDate.ToString() + "' AND HardAmtInd = " + (rdoSpecific.Checked ? "1" : "0") + " AND PerEnd = '" + perEnd.ToString() + "'", "", DataViewRowState.CurrentRows);
+            // An existing row with the same credit, due date, period end (or shortfall makeup) and
+            // designation type absorbs the new amount. A specific and an automatic designation of
+            // the same pair stay as separate rows.
+            DataRow[] existing = _dtDesgUnsorted.Select("TxnNo = " + txnNo.ToString() + " AND DateDue = '" + dueDate.ToString() + "' AND HardAmtInd = " + (rdoSpecific.Checked ? "1" : "0") + (shortInd != 0 ? " AND ShortInd <> 0" : " AND PerEnd = '" + perEnd.ToString() + "'"), "", DataViewRowState.CurrentRows);
             if (existing.Length > 0)
             {
                 // DesgAmt is negative, so subtracting the positive amount grows it: -300 and 200
@@ -1090,7 +1090,7 @@ namespace InterestNet
                 newRow["HardAmtInd"] = rdoSpecific.Checked ? 1 : 0;
                 newRow["ShortInd"] = shortInd;
                 newRow["TxnNo"] = txnNo;
-                newRow["SortDate"] = grdCredits_Sheet1.Cells[credRow, _colCredOverDT].Value != null ? newRow["OverDate"] : newRow["TxnDate"];
+                newRow["SortDate"] = grdCredits_Sheet1.Cells[credRow, _colCredOverDT].Value != null && grdCredits_Sheet1.Cells[credRow, _colCredOverDT].Value != DBNull.Value ? newRow["OverDate"] : newRow["TxnDate"];
                 _dtDesgUnsorted.Rows.Add(newRow);
             }
             _dtDesgUnsorted.AcceptChanges();
@@ -1168,12 +1168,12 @@ namespace InterestNet
             int hardInd = (int)grdDesignations_Sheet1.Cells[row, _colDesgHardInd].Value;
 
             // Only the first matching row is deleted. The match uses the credit, designation type,
-            // due date and period end; for shortfalls the row's PerEnd must be DBNull.
+            // due date and period end; for shortfalls the row must be a shortfall designation.
             foreach (DataRow desg in _dtDesgUnsorted.Rows)
             {
                 if (desg.RowState != DataRowState.Deleted && Convert.ToInt32(desg["TxnNo"]) == txnNo && Convert.ToInt32(desg["HardAmtInd"]) == hardInd && Convert.ToDateTime(desg["DateDue"]) == dueDate)
                 {
-                    bool perEndMatch = shortInd == 0 ? Convert.ToDateTime(desg["PerEnd"]) == perEnd : desg["PerEnd"] == DBNull.Value;
+                    bool perEndMatch = shortInd == 0 ? Convert.ToDateTime(desg["PerEnd"]) == perEnd : Convert.ToInt32(desg["ShortInd"]) != 0;
                     if (perEndMatch)
                     {
                         desg.Delete();
