@@ -160,7 +160,7 @@ namespace InterestNet {
                     System.Data.DataRow[] rows = _IC.DMIProc.TINVal.Select("(ValCD=4009 OR ValCD=6008) and Period=" + period.ToString(), "Period DESC, ValCD");
                     if (rows.Length > 0) {
                         newR.Addr1 = rows[0]["sValue"].ToString();
-                        if (rows.Length > 1) {
+                        if (rows.Length > 1 && rows[1]["ValCD"].ToString() == rows[0]["ValCD"].ToString()) {
                             newR.Addr2 = rows[1]["sValue"].ToString();
                         }
                     }
