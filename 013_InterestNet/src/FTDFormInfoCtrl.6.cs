@@ -408,14 +408,14 @@ namespace InterestNet
 
         /// <summary>
         /// Writes one edited cell to the matching column of the working detail or general row,
-        /// using the field map to find the column name. A null value becomes an empty string first,
-        /// so the text and date paths never dereference null.
+        /// using the field map to find the column name. A null value becomes zero for numeric types
+        /// and an empty string otherwise, so the text and date paths never dereference null.
         /// </summary>
         private void SaveDataToTmpTables(int Col, int Row, object Val, string dataType)
         {
             Boolean rtnVal = true;
 
-            if (Val == null) Val = "";
+            if (Val == null) Val = (dataType == "I" || dataType == "N") ? (object)0 : "";
 
             if (tbControl.SelectedTab == PgCalculationInfo)
             {
