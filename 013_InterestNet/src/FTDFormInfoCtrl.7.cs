@@ -535,6 +535,7 @@ namespace InterestNet
 						5,
 						7,
 						10,
+						12,
 						14,
 						17,
 						20
@@ -1104,6 +1105,12 @@ namespace InterestNet
 				if (e.Column == 5 && e.Row == e.NewRow && e.NewRow < sprdCalculate_Sheet1.RowCount)
 				{
 					e.NewRow++;
+				}
+				if (e.NewRow >= sprdCalculate_Sheet1.RowCount)
+				{
+					e.NewRow = e.Row;
+					e.NewColumn = e.Column;
+					return;
 				}
 			}
 		}

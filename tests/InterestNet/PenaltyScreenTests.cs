@@ -197,6 +197,34 @@ namespace Tests
             Assert.Equal("", _shown);
         }
 
+        [Fact]
+        public void FailureToDepositFormInformationOf943()
+        {
+            // Form 943 for 2010 with one deposit; in its IRS form information an amount is typed
+            // into line 12 of the calculation and the number of employees is cleared.
+            int taxType = IntNetAppObj.Instance.StaticINData.TaxType.First(t => t.sDesc.Contains("943")).TaxType;
+            AddModule(taxType, 2010, 12, 650, 20100215, -1000.0);
+            Menu("FailDpt");
+            IC.PenaltyModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "FTDPenaltyModuleSelection_GridClick", IC.PenaltyModuleSelection);
+            Assert.Equal(104002, IC.FTDPenaltyGeneralCtrl.PenaltyNo);
+            Call(_nav, "ModOptionFTD_Clicked", "IRS FORM INFO", 2);
+            FTDFormInfoCtrl info = IC.FTDPenaltyFormInfo;
+            var calc = Field<FarPoint.Win.Spread.FpSpread>(info, "sprdCalculate");
+            calc.ActiveSheet.Cells[11, 5].Value = 1234.56;
+            Call(info, "sprdCalculate_Change", calc, new FarPoint.Win.Spread.ChangeEventArgs(new FarPoint.Win.Spread.SpreadView(calc), 11, 5));
+            Field<TabControl>(info, "tbControl").SelectedTab = Field<TabPage>(info, "PgGeneralInfo");
+            var general = Field<FarPoint.Win.Spread.FpSpread>(info, "sprdGeneral");
+            int row = Enumerable.Range(0, general.ActiveSheet.RowCount).First(r => Convert.ToInt32(general.ActiveSheet.Cells[r, 0].Value) == 14);
+            general.ActiveSheet.Cells[row, 2].Value = null;
+            Call(info, "sprdGeneral_Change", general, new FarPoint.Win.Spread.ChangeEventArgs(new FarPoint.Win.Spread.SpreadView(general), row, 2));
+            Call(info, "btnSave_Click", null, EventArgs.Empty);
+
+            var saved = Saved(new dsPenFTD(), IC.CurrentDataFile.FilePath);
+            Assert.Equal(1234.56, saved.PenFTDFormDetail.Single().EICPayments);
+            Assert.Equal(0, saved.PenFTDFormGeneral.Single().NumEmp);
+        }
+
         /// <summary>
         /// Estimated payment penalty of the module: the screen's calculation takes the tax of the
         /// transcript, the payments are linked in part 4, the penalty is computed and saved, and
