@@ -86,12 +86,13 @@ namespace InterestNet
          xMCHolidays.SelectDate(new DateTime(_year, _month, GetDay()));
          xMCHolidays.ClearSelection();  // Clear the current selection
 
-         // Reads the jurisdiction from cmbJurs, which at this point still shows the first row
-         // bound to the list.
+         // Reads the jurisdiction from cmbJurs, which at this point shows the requested
+         // jurisdiction.
+         this.cmbJurs.SelectedValue = _ind.JurInt.JurisDef.FindByJurCD(_jurCD).Abbr;
          SetHolidays();
 
          // Cleared before the combo values are set, so the handlers below do run. Selecting the
-         // jurisdiction runs SetHolidays again, and selecting the year refreshes the note in
+         // same jurisdiction again changes nothing, and selecting the year refreshes the note in
          // label2.
          _loading = false;
 
