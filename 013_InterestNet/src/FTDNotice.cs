@@ -322,6 +322,8 @@ namespace InterestNet
             // kept.
             foreach (dsPenFTD.PenFTDNoticeRow rw in _dtFTDNotice)
             {
+                if (rw.RowState == DataRowState.Deleted)
+                    continue;
                 if (_dtNoticeGrid.Select("Counter = " + rw.Counter).Length == 0)
                 {
                     rw.Delete();
