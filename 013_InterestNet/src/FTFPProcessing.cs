@@ -297,10 +297,9 @@ namespace InterestNet
             _penaltyDetail.FTFRelatedFraud = _penaltyFTFP.PenFTFPCalc.FindByModNoPenNoCalcNo(_modNo, _penNo, _calcNo).FraudInd == 1;
             _penaltyDetail.PenaltySuspensions = _penaltyFTFP.PenFTFPCalc.FindByModNoPenNoCalcNo(_modNo, _penNo, _calcNo).PenSusp == 1;
 
-            // The control is reloaded from the cached due and extended dates, which replaces the
-            // extended date taken from the summary row just above.
+            // The control is reloaded from the cached due date and the summary row's extended date.
             _penaltyDetail.ReturnDue = _dueDate;
-            _penaltyDetail.ExtendedDue = _extendedDueDate;
+            _penaltyDetail.ExtendedDue = _penalty.ExtRetDueDT;
             _penaltyDetail.ReturnReceived = _penalty.RetRecDT;
             _penaltyDetail.RunTo = _penalty.RunToDT;
             _runTo = _penalty.RunToDT;
@@ -570,11 +569,11 @@ namespace InterestNet
                 }
 
 
-                // the extend date  must be < due date, only relevant for penalty 100001
+                // a set extended due date must not be before the due date, only relevant for penalty 100001
 
-                if (_havedueintdate > _penaltyDetail.ExtendedDue && _penaltyDetail.PenNo == 100001)
+                if (_penaltyDetail.ExtendedDue > 0 && _havedueintdate > _penaltyDetail.ExtendedDue && _penaltyDetail.PenNo == 100001)
                 {
-                    DMIMessageBox.Show(_IC.MainFrm, _msg + "a Return Due Date prior to the Extended Due Date.\n" +
+                    DMIMessageBox.Show(_IC.MainFrm, _msg + "a Return Due Date after the Extended Due Date.\n" +
                                        "\nThe penalty may not be activated until the data is corrected.", "Cannot Activate Penalty",
                                        MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return false;

@@ -158,6 +158,25 @@ namespace Tests
         }
 
         [Fact]
+        public void FailureToFileKeepsTheStoredExtendedDueDate()
+        {
+            // Return due 15 April 2019; the module's data give an extension to 15 July, the
+            // penalty stores one to 15 October.
+            AddModule(30, 2018, 12, 150, 20190610, 1000.0);
+            if (IC.DMIProc == null) IC.DMIProc = new dsProc();
+            Row(IC.DMIProc.ModVal, "ModNo", _modNo, "ValCD", 6025, "sValue", "20190715");
+            Row(IC.DMIModule.PenaltySummary, "ModNo", _modNo, "PenNo", 100001, "RetDueDT", 20190415, "ExtRetDueDT", 20191015, "RunToDT", 20191015);
+            DataSet ds = IC.DMIModule, g = IC.DMIGeneral;
+            Assert.Equal(0, vdbDataLayer.SaveDataChanges(IC.CurrentDataFile.FilePath, ref ds, ref g));
+            IC.DMIModule.AcceptChanges();
+            Menu("FailPF");
+            IC.PenaltyModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "FailurToPayFileModuleSelection_GridClick", IC.PenaltyModuleSelection);
+            TurnOn(IC.FTFPSelectPenalty, 100001, 1);
+            Assert.Equal(20191015, IC.FTFPPenaltyDetail.ExtendedDue);
+        }
+
+        [Fact]
         public void FailureToDeposit()
         {
             // Form 941 for the first quarter of 2019, a monthly depositor: three deposits.
