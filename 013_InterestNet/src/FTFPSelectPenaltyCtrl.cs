@@ -291,6 +291,10 @@ namespace InterestNet
                 _active[e.Row].PenNo = Convert.ToInt32(penCode);
                 //assign calc number for new pentaly
                 int calc = (int)_active.Compute("count(CalcNo)", "PenNo=" + penCode.ToString());
+                //step down past calc numbers already used by other rows
+                PenaltySystemData.PenaltyActiveRow used = _active.FindByModNoPenNoCalcNo(_active[e.Row].ModNo, _active[e.Row].PenNo, calc);
+                while (calc > 1 && used != null && used != _active[e.Row])
+                    used = _active.FindByModNoPenNoCalcNo(_active[e.Row].ModNo, _active[e.Row].PenNo, --calc);
                 _active[e.Row].CalcNo = calc;
 
                 TextCellType tx = new TextCellType();
