@@ -11,9 +11,8 @@ namespace InterestNet
             // InvalidCastException.
             foreach (ControlFloater cff in this)
             {
-                // Matches by ToString text, so two distinct containers with equal text are
-                // indistinguishable; the first wins.
-                if (cff.DockState.Container.ToString() == container.ToString())
+                // Matches by reference, so each container resolves to its own floater.
+                if (cff.DockState.Container == container)
                 {
                     return cff;
                 }
