@@ -173,13 +173,13 @@ namespace InterestNet
         }
 
         /// <summary>
-        /// Returns true only when _IC.PenaltyModuleSelection exists and the filtered module list
+        /// Returns true only when _IC.EstimatedPayModuleSelection exists and the filtered module list
         /// has pending changes.
         /// </summary>
         private bool EstimatedPayModuleSelection_CheckForChanges()
         {
             bool changes = false;
-            if (_IC.PenaltyModuleSelection is not null && _IC.EstimatedPayModuleSelection.FilteredModList.GetChanges() != null)
+            if (_IC.EstimatedPayModuleSelection is not null && _IC.EstimatedPayModuleSelection.FilteredModList.GetChanges() != null)
             {
                 changes = true;
             }
