@@ -46,7 +46,7 @@ namespace InterestNet {
 			// registered. The user then gets a message instead of a mailto launch.
 			object dflt = Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Clients\Mail", "", "none");
 
-			if (dflt.ToString() != "none")
+			if (dflt != null && dflt.ToString() != "none")
 			{
 				LinkLabel ll = (LinkLabel)sender;
 
@@ -70,7 +70,7 @@ namespace InterestNet {
 		{
 			object dflt = Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Clients\Mail", "", "none");
 
-			if (dflt.ToString() != "none")
+			if (dflt != null && dflt.ToString() != "none")
 			{
 				LinkLabel ll = (LinkLabel)sender;
 
