@@ -787,10 +787,9 @@ namespace InterestNet
                                     this._IC.ModuleEdit = null;
                                 }
 
-                                // Unlike the sibling transaction panels, this test does not
-                                // exclude a floating TransSOL. If the SOL panel is floating while
-                                // another panel is current, it is added to the bottom panel again.
-                                if (!this.currentOptionControl.Equals(this._IC.TransSOL))
+                                // As with the sibling transaction panels, nothing happens when
+                                // the SOL panel is already current or floating.
+                                if (!this.currentOptionControl.Equals(this._IC.TransSOL) && !this.IsControlFloating(this._IC.TransSOL))
                                 {
                                     this._IC.ParentSingleModule.pnlMidBottom.Controls.Remove(this.currentOptionControl);
                                     this._IC.ParentSingleModule.pnlMidBottom.Visible = false;
