@@ -349,7 +349,7 @@ namespace InterestNet
 
             // Comments are saved only from boxes that are visible on the form.
             badData1 = this._IC.ModuleEdit.rtbComments.Visible;
-            badData2 = this._IC.ModuleEdit.rtbInternalComments.Visible = true;
+            badData2 = this._IC.ModuleEdit.rtbInternalComments.Visible;
 
             //save everything
             if (sAction == "A" || sAction == "C")
@@ -1203,6 +1203,7 @@ namespace InterestNet
             DataSet sendDataSet = _IC.DMIModule;
             DataSet addGeneralDataSet = _IC.DMIGeneral;
             result = DataVdb.vdbDataLayer.SaveDataChanges(_IC.CurrentDataFile.FilePath, ref sendDataSet, ref addGeneralDataSet);
+            if (result != 0) return result;
 
             if (_IC.DMIGeneral.FileInfo.GetChanges() != null)
             {
