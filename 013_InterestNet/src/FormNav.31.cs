@@ -389,9 +389,9 @@ namespace InterestNet
             //
             if (currentParent is EstimatedPaymentParent)
             {
-                // A corporate estimated-payment change alone triggers the reload. An individual
-                // change triggers it only when module data also changed.
-                if (dataPenEstPayCorp == true || (dataPenEstPayInd == true && dataModule == true))
+                // A corporate or individual estimated-payment change, or a module data change,
+                // triggers the reload.
+                if (dataPenEstPayCorp == true || dataPenEstPayInd == true || dataModule == true)
                 {
                     // Pending estimated-payment edits are cancelled before the parent is reloaded.
                     _IC.EstimatedPaymentParts124._epss.CancelChanges(false);
