@@ -104,6 +104,8 @@ namespace InterestNet
                                 if (_IC.ParentFailureToDeposit.penModSelect.SelectedModNo == 0)
                                 {
                                      DMICustomMessageBox.DMIMessageBox.Show(_IC.MainFrm, "No modules currently exist for editing.", "No Module", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                     if (ExistingCtrlIsModule) _IC.ModuleEdit = null;
+                                     _IC.ParentFailureToDeposit.ResumeLayout();
                                      return;
                                 }
                                 else
@@ -117,6 +119,8 @@ namespace InterestNet
                                 if (_IC.ParentFailureToDeposit.penModSelect.SelectedModNo == 0)
                                 {
                                      DMICustomMessageBox.DMIMessageBox.Show(_IC.MainFrm, "No modules currently exist for copying.", "No Module", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                     if (ExistingCtrlIsModule) _IC.ModuleEdit = null;
+                                     _IC.ParentFailureToDeposit.ResumeLayout();
                                      return;
                                 }
                                 else
