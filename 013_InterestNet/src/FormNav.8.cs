@@ -157,7 +157,7 @@ namespace InterestNet
                         mRow.ViewSel = Convert.ToInt32(r["ViewSel"]);
                     }
                 }
-                this._IC.EstimatedPayModuleSelection.ModuleList.AcceptChanges();
+                this._IC.PenaltyModuleSelection.ModuleList.AcceptChanges();
                 if (hasChanges) {
                     DataSet ds = this._IC.DMIModule;
                     DataSet ds2 = this._IC.DMIGeneral;
@@ -467,6 +467,9 @@ namespace InterestNet
             if (this._IC.FTFPSelectPenalty._ftfpp != null) {
                 this._IC.FTFPSelectPenalty._ftfpp.PenaltyFTFP = new dsPenFTFP();
                 this._IC.FTFPSelectPenalty._ftfpp.PenaltyFTFP.Merge(this._IC.DMIPenFTFP);
+            }
+            if (this._IC.FTFPSelectPenalty._ftfpp == null) {
+                return;
             }
             CheckReturnDueDate(this._IC.FTFPSelectPenalty._ftfpp.PenNo, this._IC.FTFPSelectPenalty._ftfpp.CalcNo, this._IC.FTFPSelectPenalty._ftfpp.ModNo, false);
             // Only the non-discretionary failure-to-pay penalty (100002) shows the return-due-date
