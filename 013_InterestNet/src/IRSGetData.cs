@@ -744,7 +744,7 @@ namespace InterestNet
                         // idrs_req stays 0 and the CFOL request is tried.
                         if (load_loop == 2 && idrs_data_cnt == 80)
                             data_size = 40;
-                        if (load_loop == 2 && idrs_data_cnt > 80 && ret_str.Substring(101, 15).Equals("00000000000000"))
+                        if (load_loop == 2 && idrs_data_cnt > 80 && ret_str.Substring(101, 14).Equals("00000000000000"))
                             data_size = 40;
                     }
 
@@ -883,7 +883,7 @@ namespace InterestNet
 
                         f_streamoutputtest2 (modd.taxid, modd.taxyear, modd.taxmonth, modd.taxtype, load_loop, rtn_lap, request_string, ret_str, 5.61, ret_str_size);
 
-                        if (rtnErr < 0) {return (-3000 + rtnErr);}
+                        if (rtn_lap < 0) {return (-3000 + rtn_lap);}
 
                         if (ret_str.Length == 0) { cfol_data_size = 2; }
                         else
@@ -1692,7 +1692,7 @@ namespace InterestNet
                     errpos = i + 1;
                     // The error text runs from just after the last run of five spaces up to, but
                     // not including, the final character.
-                    error_text = data.Substring(errpos, error_size - errpos);
+                    error_text = (errpos < error_size) ? data.Substring(errpos, error_size - errpos) : "";
                     error_flg++;
                     break;
                 }
