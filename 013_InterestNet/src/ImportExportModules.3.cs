@@ -414,7 +414,7 @@ namespace InterestNet
 				if (checkTable == 0)
 				{
 					ArrayList newTables = new ArrayList();
-					newTables.Add("dsQuickCalc");
+					newTables.Add(_IC.DMIAcctAnal.DataSetName);
 					rt = vdbDataLayer.AddDataSetToVDB(_IC.CurrentDataFile.FilePath, newTables);
 					if (rt != 0) 
 					{
