@@ -75,7 +75,7 @@ namespace InterestNet
         /// </summary>
         private string GetTable(string inStr, string startSeq, string endSeq)
         {
-            int end1 = 0;
+            int end1 = inStr.Length;
             int end2 = 0;
             // Find the start and end of the first table
             for (int i = offset; i < inStr.Length - startSeq.Length; i++)
@@ -105,7 +105,7 @@ namespace InterestNet
         /// </summary>
         private string GetTableB48(string inStr, string startSeq)
         {
-            int end1 = 0;
+            int end1 = inStr.Length;
             int end2 = 0;
             // Find the start and end of the first table
             for (int i = offsetb48; i < inStr.Length - (startSeq.Length - 1); i++)
