@@ -371,7 +371,7 @@ namespace InterestNet
 
                     }
                     // replace the e48 file extension with a dmi file extension
-                    String destination_FilePath = filePath.Replace(".E48",".DMI");
+                    String destination_FilePath = Path.ChangeExtension(filePath, ".DMI");
                     
                     TypedDataSets.dsModule tmpModuleDataset = null;
                     TypedDataSets.CustInt tmpCustIntDataset = null;
