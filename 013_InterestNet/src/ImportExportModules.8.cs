@@ -68,9 +68,9 @@ namespace InterestNet
             newArray[newArray.Length-2] = 0x0D;
             newArray[newArray.Length-1] = 0x18;
 
-            UTF7Encoding encoding1 = new UTF7Encoding();
-            // UTF-7 is used because the data is plain ASCII apart from the marker bytes; a '+' in
-            // the text would start a UTF-7 shift sequence and change what is decoded.
+            Encoding encoding1 = Encoding.GetEncoding(28591);
+            // Each byte is decoded as exactly one character, so a '+' or any other byte in the
+            // text is kept as it is.
             string strarray = encoding1.GetString(newArray);
 
             int sCount = 0;
