@@ -399,7 +399,7 @@ namespace InterestNet
                 // An ID ending in W or V, in either case, may only take tax types 51, 52, 77, 78
                 // or 53. The check below enforces the reverse, so a suffix is required exactly
                 // when the type is in that list.
-                if (taxDesc.Length > 0)
+                if (taxDesc.Length > 0 && !_impMasterQuery[e.Row].IstaxidNull())
                 {
                     if (_impMasterQuery[e.Row].taxid.Substring(_impMasterQuery[e.Row].taxid.Length-1, 1).ToUpper() == "W" ||
                         _impMasterQuery[e.Row].taxid.Substring(_impMasterQuery[e.Row].taxid.Length-1, 1).ToUpper() == "V")
@@ -418,7 +418,7 @@ namespace InterestNet
 
                 // One of those five types with an ID that has no W or V suffix is rejected, and
                 // the description is restored.
-                if (taxDesc.Length > 0 &&
+                if (taxDesc.Length > 0 && !_impMasterQuery[e.Row].IstaxidNull() &&
                     _impMasterQuery[e.Row].taxid.Substring(_impMasterQuery[e.Row].taxid.Length-1, 1).ToUpper() != "W" &&
                         _impMasterQuery[e.Row].taxid.Substring(_impMasterQuery[e.Row].taxid.Length-1, 1).ToUpper() != "V" &&
                     InList(taxtype, new int[] { 51, 52, 77, 78, 53 }))
