@@ -389,8 +389,8 @@ namespace InterestNet
         }
         private void txtEmpNo_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // Blocks every non-digit key, including control keys such as Backspace.
-            if (!Char.IsDigit(e.KeyChar))
+            // Blocks every non-digit key, except control keys such as Backspace.
+            if (!Char.IsDigit(e.KeyChar) && !Char.IsControl(e.KeyChar))
             {
                 e.Handled = true;
             }
