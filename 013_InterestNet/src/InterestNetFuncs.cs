@@ -181,6 +181,7 @@ namespace InterestNet
                 // stepped and i the business days found. The start date itself is never counted,
                 // so a Friday start with 1 business day ends on the following Monday unless that
                 // Monday is a holiday.
+                if (total > 0)
                 do
                 {
                     rec += 1;
