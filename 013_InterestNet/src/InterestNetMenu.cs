@@ -1683,7 +1683,8 @@ namespace InterestNet
                     lg.State = mss.expand;
                     if (ctrl.Parent.Parent is Panel)
                     {
-                        ctrl.Parent.Parent.Size = mss.controlSize;
+                        if (ctrl.Parent.Parent.Name == "pnlMain") ctrl.Parent.Size = mss.controlSize;
+                        else ctrl.Parent.Parent.Size = mss.controlSize;
                     }
                 }
             }
