@@ -351,7 +351,7 @@ namespace InterestNet
                             // Only the first row for an ID is kept. Whichever of the taxpayer
                             // (1001) and spouse (1002) tables is processed first decides the name
                             // and the UserAdded value.
-                            if (_TmpModule.TIN.FindByIDNo(drow["F10idno"].ToString()) == null)
+                            if (_TmpModule.TIN.FindByIDNo(drow["F10idno"].ToString().Replace("'", "")) == null)
                             {
                                 TypedDataSets.dsModule.TINRow newTINRow = _TmpModule.TIN.NewTINRow();
                                 newTINRow.IDNo = drow["F10idno"].ToString().Replace("'", "");
@@ -365,7 +365,7 @@ namespace InterestNet
                     {
                         foreach (DataRow drow in dtbl.Rows)
                         {
-                            if (_TmpModule.TIN.FindByIDNo(drow["F10sidno"].ToString()) == null)
+                            if (_TmpModule.TIN.FindByIDNo(drow["F10sidno"].ToString().Replace("'", "")) == null)
                             {
                                 TypedDataSets.dsModule.TINRow newTINRow = _TmpModule.TIN.NewTINRow();
                                 newTINRow.IDNo = drow["F10sidno"].ToString().Replace("'", "");
