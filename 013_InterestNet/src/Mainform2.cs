@@ -338,6 +338,11 @@ namespace InterestNet
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                Microsoft.Win32.SystemEvents.DisplaySettingsChanged -=
+                new EventHandler(SystemEvents_DisplaySettingsChanged);
+            }
             base.Dispose(disposing);
         }
 
