@@ -438,7 +438,7 @@ namespace InterestNet
             if (verifyModuleChanges != null && verifyModuleChanges() == false)
             {
                 // On refusal the box is turned back. The rebind below is skipped.
-                chkViewAll.Checked = ViewAll == 1 ? false : true;
+                ViewAll = ViewAll == 1 ? 0 : 1;
                 return;
             }
 
