@@ -79,6 +79,7 @@ namespace InterestNet
             // done.
             dsGeneral altTbls = new dsGeneral();
             int rc = 0;
+            _altTables.Clear();
 
             rc = LoadDataSet(altTbls, _FileName);
             // On a load failure nothing in memory has been touched yet. The code is kept in
@@ -211,36 +212,42 @@ namespace InterestNet
                     rc = DataVdb.vdbDataLayer.LoadVDBtoDS(dsAltTables, _IC.CurrentDataFile.FilePath, r.TableName);
                     // Clear comes before Merge so rows deleted by another user disappear. Merge
                     // alone would keep them and only add or update rows.
+                    if (rc != 0) break;
                     _IC.DMIGeneral.Tables[r.TableName].Clear();
                     _IC.DMIGeneral.Merge(dsAltTables);
                 }
                 else if (r.DataSetName == "dsModule")
                 {
                     rc = DataVdb.vdbDataLayer.LoadVDBtoDS(dsAltTables, _IC.CurrentDataFile.FilePath, r.TableName);
+                    if (rc != 0) break;
                     _IC.DMIModule.Tables[r.TableName].Clear();
                     _IC.DMIModule.Merge(dsAltTables);
                 }
                 else if (r.DataSetName == "dsPenEstPayCorp")
                 {
                     rc = DataVdb.vdbDataLayer.LoadVDBtoDS(dsAltTables, _IC.CurrentDataFile.FilePath, r.TableName);
+                    if (rc != 0) break;
                     _IC.DMIPenEstPayCorp.Tables[r.TableName].Clear();
                     _IC.DMIPenEstPayCorp.Merge(dsAltTables);
                 }
                 else if (r.DataSetName == "dsPenEstPayInd")
                 {
                     rc = DataVdb.vdbDataLayer.LoadVDBtoDS(dsAltTables, _IC.CurrentDataFile.FilePath, r.TableName);
+                    if (rc != 0) break;
                     _IC.DMIPenEstPayInd.Tables[r.TableName].Clear();
                     _IC.DMIPenEstPayInd.Merge(dsAltTables);
                 }
                 else if (r.DataSetName == "dsPenFraud")
                 {
                     rc = DataVdb.vdbDataLayer.LoadVDBtoDS(dsAltTables, _IC.CurrentDataFile.FilePath, r.TableName);
+                    if (rc != 0) break;
                     _IC.DMIPenFraud.Tables[r.TableName].Clear();
                     _IC.DMIPenFraud.Merge(dsAltTables);
                 }
                 else if (r.DataSetName == "dsPenFTD")
                 {
                     rc = DataVdb.vdbDataLayer.LoadVDBtoDS(dsAltTables, _IC.CurrentDataFile.FilePath, r.TableName);
+                    if (rc != 0) break;
                     _IC.DMIPenFTD.Tables[r.TableName].Clear();
                     _IC.DMIPenFTD.Merge(dsAltTables);
                 }
@@ -248,30 +255,35 @@ namespace InterestNet
                 else if (r.DataSetName == "dsPenFTFP")
                 {
                     rc = DataVdb.vdbDataLayer.LoadVDBtoDS(dsAltTables, _IC.CurrentDataFile.FilePath, r.TableName);
+                    if (rc != 0) break;
                     _IC.DMIPenFTFP.Tables[r.TableName].Clear();
                     _IC.DMIPenFTFP.Merge(dsAltTables);
                 }
                 else if (r.DataSetName == "dsProc")
                 {
                     rc = DataVdb.vdbDataLayer.LoadVDBtoDS(dsAltTables, _IC.CurrentDataFile.FilePath, r.TableName);
+                    if (rc != 0) break;
                     _IC.DMIProc.Tables[r.TableName].Clear();
                     _IC.DMIProc.Merge(dsAltTables);
                 }
                 else if (r.DataSetName == "dsQuickCalc")
                 {
                     rc = DataVdb.vdbDataLayer.LoadVDBtoDS(dsAltTables, _IC.CurrentDataFile.FilePath, r.TableName);
+                    if (rc != 0) break;
                     _IC.DMIQuickCalc.Tables[r.TableName].Clear();
                     _IC.DMIQuickCalc.Merge(dsAltTables);
                 }
                 else if (r.DataSetName == "dsAcctAnal")
                 {
                     rc = DataVdb.vdbDataLayer.LoadVDBtoDS(dsAltTables, _IC.CurrentDataFile.FilePath, r.TableName);
+                    if (rc != 0) break;
                     _IC.DMIAcctAnal.Tables[r.TableName].Clear();
                     _IC.DMIAcctAnal.Merge(dsAltTables);
                 }
                 else if (r.DataSetName == "CustInt")
                 {
                     rc = DataVdb.vdbDataLayer.LoadVDBtoDS(dsAltTables, _IC.CurrentDataFile.FilePath, r.TableName);
+                    if (rc != 0) break;
                     _IC.DMICustInt.Tables[r.TableName].Clear();
                     _IC.DMICustInt.Merge(dsAltTables);
                 }
