@@ -287,6 +287,7 @@ namespace InterestNet
         iRetValue = LoadDataSet(_TmpGeneral, _FileName);
         if (iRetValue != 0)
         {
+          DataVdb.vdbDataLayer.CloseVDBBatch();
           ErrorCode = iRetValue - 10000;
           return;
         }
@@ -311,6 +312,7 @@ namespace InterestNet
         iRetValue = LoadDataSet(_TmpCustInt, _FileName);
         if (iRetValue != 0)
         {
+          DataVdb.vdbDataLayer.CloseVDBBatch();
           ErrorCode = iRetValue - 22000;
           return;
         }
@@ -318,6 +320,7 @@ namespace InterestNet
         iRetValue = LoadDataSet(_TmpModule, _FileName);
         if (iRetValue != 0)
         {
+          DataVdb.vdbDataLayer.CloseVDBBatch();
           ErrorCode = iRetValue - 11000;
           return;
         }
@@ -356,6 +359,7 @@ namespace InterestNet
         iRetValue = LoadDataSet((Cnt < 7000001 ? _TmpPenFTD2 : _TmpPenFTD), _FileName);
         if (iRetValue != 0)
         {
+          DataVdb.vdbDataLayer.CloseVDBBatch();
           ErrorCode = iRetValue - 12000;
           return;
         }
@@ -390,6 +394,7 @@ namespace InterestNet
         iRetValue = LoadDataSet((Cnt < 7000001 ? _TmpPenEstPayCorp2 : _TmpPenEstPayCorp), _FileName);
         if (iRetValue != 0)
         {
+          DataVdb.vdbDataLayer.CloseVDBBatch();
           ErrorCode = iRetValue - 13000;
           return;
         }
@@ -424,6 +429,7 @@ namespace InterestNet
         iRetValue = LoadDataSet((Cnt < 7000001 ? _TmpPenEstPayInd2 : _TmpPenEstPayInd), _FileName);
         if (iRetValue != 0)
         {
+          DataVdb.vdbDataLayer.CloseVDBBatch();
           ErrorCode = iRetValue - 14000;
           return;
         }
@@ -458,6 +464,7 @@ namespace InterestNet
         iRetValue = LoadDataSet((Cnt < 7000001 ? _TmpPenFTFP2 : _TmpPenFTFP), _FileName);
         if (iRetValue != 0)
         {
+          DataVdb.vdbDataLayer.CloseVDBBatch();
           ErrorCode = iRetValue - 15000;
           return;
         }
@@ -481,6 +488,7 @@ namespace InterestNet
         iRetValue = LoadDataSet(_TmpPenFraud, _FileName);
         if (iRetValue != 0)
         {
+          DataVdb.vdbDataLayer.CloseVDBBatch();
           ErrorCode = iRetValue - 16000;
           return;
         }
@@ -488,6 +496,7 @@ namespace InterestNet
         iRetValue = LoadDataSet(_TmpProc, _FileName);
         if (iRetValue != 0)
         {
+          DataVdb.vdbDataLayer.CloseVDBBatch();
           ErrorCode = iRetValue - 17000;
           return;
         }
@@ -513,6 +522,7 @@ namespace InterestNet
         iRetValue = LoadDataSet(_TmpQuickCalc, _FileName);
         if (iRetValue != 0)
         {
+          DataVdb.vdbDataLayer.CloseVDBBatch();
           ErrorCode = iRetValue - 18000;
           return;
         }
@@ -520,6 +530,7 @@ namespace InterestNet
         iRetValue = LoadDataSet(_TmpAcctAnal, _FileName);
         if (iRetValue != 0)
         {
+          DataVdb.vdbDataLayer.CloseVDBBatch();
           ErrorCode = iRetValue - 21000;
           return;
         }
