@@ -182,6 +182,7 @@ namespace InterestNet
 					// layer code, so the caller can tell which load failed. Conversion failures
 					// use 2000 and close failures use 3000.
 					_errorCode = rc - 10000;
+					DataVdb.vdbDataLayer.CloseVDBBatch();
 					return null;
 				}
 				

@@ -152,6 +152,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 10000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -159,6 +160,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 11000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -166,6 +168,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 12000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -173,6 +176,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 13000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -180,6 +184,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 14000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -187,6 +192,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 15000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -194,6 +200,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 16000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -201,6 +208,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 17000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -208,6 +216,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 18000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -215,6 +224,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 21000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -222,6 +232,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 22000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
             }
@@ -234,6 +245,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 10000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -244,6 +256,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 11000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
 
@@ -251,6 +264,7 @@ namespace SolWin
                 if (errorCode != 0)
                 {
                     _errorCode = errorCode - 17000;
+                    DataVdb.vdbDataLayer.CloseVDBBatch();
                     return null;
                 }
             }
