@@ -429,19 +429,19 @@ namespace InterestNet
 					_schASpreadLines.FindByLineNum("line9c").ValueFour = _schASpreadLines.FindByLineNum("line22").ValueFour + _schACorp.SExtraP4;
 				}
 				// set up line 23
-				calcError = CalcTax(1, _formYear, _schASpreadLines.FindByLineNum("line22").ValueOne, _schACorp.APSCorp, 0);
+				calcError = CalcTax(1, _formYear, _schASpreadLines.FindByLineNum(_formYear >= 2007 ? "line9c" : "line22").ValueOne, _schACorp.APSCorp, 0);
 				if (!calcError)
 				{
 					_schASpreadLines.FindByLineNum("line23").ValueOne = _taxAmount;
-					calcError = CalcTax(1, _formYear, _schASpreadLines.FindByLineNum("line22").ValueTwo, _schACorp.APSCorp, 0);
+					calcError = CalcTax(1, _formYear, _schASpreadLines.FindByLineNum(_formYear >= 2007 ? "line9c" : "line22").ValueTwo, _schACorp.APSCorp, 0);
 					if (!calcError)
 					{
 						_schASpreadLines.FindByLineNum("line23").ValueTwo = _taxAmount;
-						calcError = CalcTax(1, _formYear, _schASpreadLines.FindByLineNum("line22").ValueThree, _schACorp.APSCorp, 0);
+						calcError = CalcTax(1, _formYear, _schASpreadLines.FindByLineNum(_formYear >= 2007 ? "line9c" : "line22").ValueThree, _schACorp.APSCorp, 0);
 						if (!calcError)
 						{
 							_schASpreadLines.FindByLineNum("line23").ValueThree = _taxAmount;
-							calcError = CalcTax(1, _formYear, _schASpreadLines.FindByLineNum("line22").ValueFour, _schACorp.APSCorp, 0);
+							calcError = CalcTax(1, _formYear, _schASpreadLines.FindByLineNum(_formYear >= 2007 ? "line9c" : "line22").ValueFour, _schACorp.APSCorp, 0);
 							if (!calcError)
 							{
 								_schASpreadLines.FindByLineNum("line23").ValueFour = _taxAmount;
@@ -1542,10 +1542,10 @@ namespace InterestNet
 					}
 
 					// set up 13
-					_schASpreadLines.FindByLineNum("line13").ValueOne = _schASpreadLines.FindByLineNum("line34").ValueOne;
-					_schASpreadLines.FindByLineNum("line13").ValueTwo = _schASpreadLines.FindByLineNum("line34").ValueTwo;
-					_schASpreadLines.FindByLineNum("line13").ValueThree = _schASpreadLines.FindByLineNum("line34").ValueThree;
-					_schASpreadLines.FindByLineNum("line13").ValueFour = _schASpreadLines.FindByLineNum("line34").ValueFour;
+					_schASpreadLines.FindByLineNum("line13").ValueOne = _schASpreadLines.FindByLineNum(_formYear == 2000 ? "line35" : "line34").ValueOne;
+					_schASpreadLines.FindByLineNum("line13").ValueTwo = _schASpreadLines.FindByLineNum(_formYear == 2000 ? "line35" : "line34").ValueTwo;
+					_schASpreadLines.FindByLineNum("line13").ValueThree = _schASpreadLines.FindByLineNum(_formYear == 2000 ? "line35" : "line34").ValueThree;
+					_schASpreadLines.FindByLineNum("line13").ValueFour = _schASpreadLines.FindByLineNum(_formYear == 2000 ? "line35" : "line34").ValueFour;
 					// set up 15
 
 					_schASpreadLines.FindByLineNum("line15").ValueOne = _schASpreadLines.FindByLineNum("line12").ValueOne + _schASpreadLines.FindByLineNum("line13").ValueOne + _schAInd.OthTaxP1;

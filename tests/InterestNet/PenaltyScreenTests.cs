@@ -347,6 +347,46 @@ namespace Tests
             Assert.Contains(det.Select("icode = 0"), r => (int)r["daysinyr"] == 366);
         }
 
+        /// <summary>Schedule A of the estimated payment screen computed for the given form year and seasonal or self-employment amounts.</summary>
+        PenaltySystemData.SchASpreadLinesDataTable ScheduleA(int penNo, int formYear, Action<dsPenEstPayCorp.PenEstCorpSchedARow> corp, Action<dsPenEstPayInd.PenEstIndSchedAIRow> ind)
+        {
+            var c = new dsPenEstPayCorp().PenEstCorpSchedA.NewPenEstCorpSchedARow();
+            var i = new dsPenEstPayInd().PenEstIndSchedAI.NewPenEstIndSchedAIRow();
+            corp(c);
+            ind(i);
+            using (var p = new PenaltyPayFuncs { IC = IC, PenNo = penNo, FormYear = formYear, SchACorp = c, SchAInd = i })
+            {
+                Assert.Equal(0, p.CalcScheduleA(IC.EstimatedPaymentParts124));
+                return p.SchASpreadLines;
+            }
+        }
+
+        [Fact]
+        public void ScheduleATaxesTheWholeIncomeOfEachPeriod()
+        {
+            AddModule(2, 2019, 12, 150, 20200415, 40000.0);
+            Menu("EstPay");
+            IC.EstimatedPayModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            // Seasonal method of a 2019 personal service corporation: 80,000 of annualized income
+            // and 20,000 of extraordinary items in the first period, taxed together at 35%.
+            var corp = ScheduleA(101001, 2019, c =>
+            {
+                c.STaxIncA1 = c.STaxIncB1 = c.STaxIncC1 = 25000.0;
+                c.STaxIncE4 = c.STaxIncF4 = c.STaxIncG4 = 100000.0;
+                c.STaxIncD1 = 20000.0;
+                c.SExtraP1 = 20000.0;
+                c.APSCorp = 1;
+            }, i => { });
+            Assert.Equal(100000.0, corp.FindByLineNum("line9c").ValueOne, 2);
+            Assert.Equal(35000.0, corp.FindByLineNum("line23").ValueOne, 2);
+            // A 2000 individual's first period: the tax of 10,000 of self-employment income is
+            // both of its parts, social security and Medicare.
+            var ind = ScheduleA(101002, 2000, c => { }, i => i.SelfP1 = 10000.0);
+            Assert.Equal(ind.FindByLineNum("line32").ValueOne + ind.FindByLineNum("line34").ValueOne, ind.FindByLineNum("line13").ValueOne, 2);
+            Assert.NotEqual(0.0, ind.FindByLineNum("line32").ValueOne);
+        }
+
         [Fact]
         public void EstimatedPaymentIndividualDefaultsToAFullYear()
         {
