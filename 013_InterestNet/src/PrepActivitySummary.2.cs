@@ -29,6 +29,8 @@ namespace InterestNet
             }
 
             TypedDataSets.dsModule.ModuleRow preModuleRow = _IC.DMIModule.Module.FindByModNo(moduleFormatFormat);
+            if (preModuleRow == null)
+                return "";
             // The tax type label is padded with a space on each side so it separates the masked ID
             // from what follows; an unknown tax type adds nothing.
             string taxType = _ind.StaticINData.TaxType.FindByTaxType(preModuleRow.TaxType) != null ? " " + _ind.StaticINData.TaxType.FindByTaxType(preModuleRow.TaxType).sDesc +
