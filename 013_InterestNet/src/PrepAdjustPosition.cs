@@ -485,7 +485,7 @@ namespace InterestNet
 
 
             TypedDataSets.dsModule.TranscriptDataTable _transDecJR = new TypedDataSets.dsModule.TranscriptDataTable();
-            if (_caller is QuckFactorCtrl)
+            if (_caller is QuickCalcCtrl)
             {
                 foreach (DataRow row in _IC.QuickCalc.QCTranscripts.Select("ModNo=" + _modNo))
                 {
@@ -574,6 +574,14 @@ namespace InterestNet
                         if (_caller is QuickCalcCtrl)
                         {
                             foreach (DataRow modChk in _IC.QuickCalc.QCTranscripts.Select("ModNo=" + fnd.ModNo))
+                            {
+                                TypedDataSets.dsModule.TranscriptRow tranrow = (TypedDataSets.dsModule.TranscriptRow)modChk;
+                                modTransDT.ImportRow(tranrow);
+                            }
+                        }
+                        else if (_caller is EasyInterestTransCtrl)
+                        {
+                            foreach (DataRow modChk in _IC.EasyInterestTrans.CalcTrans.Select("ModNo=" + fnd.ModNo))
                             {
                                 TypedDataSets.dsModule.TranscriptRow tranrow = (TypedDataSets.dsModule.TranscriptRow)modChk;
                                 modTransDT.ImportRow(tranrow);
