@@ -356,9 +356,9 @@ namespace InterestNet
             int[] exclCodes = new int[] { 102, 103 };
 
             // Credit rows excluded with code 102 or 103 are dropped; rows excluded with any other
-            // code are kept. This check counts Added rows too and is used only to stop when there
-            // is nothing to report.
-            var newtb = newdt.Where(txnrow => txnrow.ModNo == _modNo && credCodes.Contains(txnrow.TranCD) &&
+            // code are kept. This check leaves out Added rows, like the report query, and is used
+            // only to stop when there is nothing to report.
+            var newtb = newdt.Where(txnrow => txnrow.ModNo == _modNo && txnrow.Added == 0 && credCodes.Contains(txnrow.TranCD) &&
                 ((txnrow.Excluded == 1) ? !exclCodes.Contains(txnrow.ExcludeCD) : true));
             if (newtb.Count() == 0)
             {
@@ -715,7 +715,7 @@ namespace InterestNet
                 foreach (DataRow drk in valdtables)
                 {
                     TypedDataSets.dsModule.TranscriptRow dr = (TypedDataSets.dsModule.TranscriptRow)drk;
-                    if ((Math.Abs(dr.TxnAMT + CreAssignleftover) < .01) || (DataUtil.IntDateToDateTime(dr.AdjDT) == new DateTime(Mdrow.date.AddMonths(14).Year, Mdrow.date.AddMonths(14).Month, 15)))
+                    if ((Math.Abs(dr.TxnAMT + CreAssignleftover) < .01) || (DataUtil.IntDateToDateTime(dr.AdjDT) == new DateTime(Mdrow.date.AddMonths(15).Year, Mdrow.date.AddMonths(15).Month, 15)))
                     {
                         if (dr.Excluded == 0)
                         {    // do the adjustment date - 15th of the month
@@ -889,7 +889,7 @@ namespace InterestNet
                 foreach (DataRow drk in valdtables)
                 {
                     TypedDataSets.dsModule.TranscriptRow dr = (TypedDataSets.dsModule.TranscriptRow)drk;
-                    if ((Math.Abs(dr.TxnAMT - CreAssignleftover) < .01) || (DataUtil.IntDateToDateTime(dr.AdjDT) == new DateTime(Mdrow.date.AddMonths(14).Year, Mdrow.date.AddMonths(14).Month, 15)))
+                    if ((Math.Abs(dr.TxnAMT - CreAssignleftover) < .01) || (DataUtil.IntDateToDateTime(dr.AdjDT) == new DateTime(Mdrow.date.AddMonths(15).Year, Mdrow.date.AddMonths(15).Month, 15)))
                     {
                         if (dr.Excluded == 0)
                         {    // do the adjustment date - 15th of the month
@@ -1000,8 +1000,8 @@ namespace InterestNet
                 foreach (DataRow rc in newdt2.Select("ngroup=3"))
                 {
                     CredElectReportRow grp3Row = (CredElectReportRow)rc;
-                    r3u++;
-                    if (cnt3q4 == r3u || grp3Row.quater660 == 4)
+                    if (grp3Row.quater660 == 4) r3u++;
+                    if (cnt3q4 == r3u)
                     {
                         grp3Row.lbnd3q4ftr = true;
                         break;
@@ -1018,8 +1018,8 @@ namespace InterestNet
                 foreach (DataRow rc in newdt2.Select("ngroup=3"))
                 {
                     CredElectReportRow grp3Row = (CredElectReportRow)rc;
-                    r3u++;
-                    if (cnt3q3 == r3u || grp3Row.quater660 == 3)
+                    if (grp3Row.quater660 == 3) r3u++;
+                    if (cnt3q3 == r3u)
                     {
                         grp3Row.lbnd3q3ftr = true;
                         break;
@@ -1035,8 +1035,8 @@ namespace InterestNet
                 foreach (DataRow rc in newdt2.Select("ngroup=3"))
                 {
                     CredElectReportRow grp3Row = (CredElectReportRow)rc;
-                    r3u++;
-                    if (cnt3q2 == r3u || grp3Row.quater660 == 2)
+                    if (grp3Row.quater660 == 2) r3u++;
+                    if (cnt3q2 == r3u)
                     {
                         grp3Row.lbnd3q2ftr = true;
                         break;
@@ -1052,8 +1052,8 @@ namespace InterestNet
                 foreach (DataRow rc in newdt2.Select("ngroup=3"))
                 {
                     CredElectReportRow grp3Row = (CredElectReportRow)rc;
-                    r3u++;
-                    if (cnt3q1 == r3u || grp3Row.quater660 == 1)
+                    if (grp3Row.quater660 == 1) r3u++;
+                    if (cnt3q1 == r3u)
                     {
                         grp3Row.lbnd3q1ftr = true;
                         break;

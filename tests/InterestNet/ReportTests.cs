@@ -188,5 +188,17 @@ namespace Tests
                 InterestNetSingleton.IntNetAppObj.Instance.NVersion = version;
             }
         }
+
+        [Fact]
+        public void CreditElectReportOfAModuleWhoseCreditsWereAllAddedSaysThereAreNone()
+        {
+            // A 2019 Form 1120 and the next year's; its one credit elect transfer was added by the user.
+            _s.AddModule(2, 2020, 12, 150, 20210415, 1000.0);
+            _s.AddModule(2, 2019, 12, 150, 20200415, 5000.0, 836, 20200415, -2000.0);
+            IC.DMIModule.Transcript.Single(t => t.ModNo == _s._modNo && t.TranCD == 836).Added = 1;
+            using (var prep = new PrepCreditElectTrans(IC) { ModNo = _s._modNo, JurCD = 1, RepNo = 5030 })
+                Assert.False(prep.PrepartData());
+            Assert.Equal("No Data: There are no credit elect transfers in the selected module.|", _s._shown);
+        }
     }
 }
