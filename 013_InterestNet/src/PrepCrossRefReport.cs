@@ -224,7 +224,7 @@ namespace InterestNet
           // transaction is absent, the xr_ fields fall back to 0 or false, and xr_code 0 gives
           // category 3.
           var LoadCrossRefQueryWithCat = from txnrow in LoadCrossRefValQuery
-                                         join xtrow in _IC.DMIModule.Transcript
+                                         join xtrow in transxTable
                                          on new { rec_mod = txnrow.xr_recmod, rec_tran = txnrow.x_rectran } equals new { rec_mod = xtrow.ModNo, rec_tran = xtrow.TxnNo } into outerj
                                          from a in outerj.DefaultIfEmpty()
                                          select new
