@@ -964,7 +964,7 @@ namespace InterestNet
                         rep1Ind.line3tot = (estPay.taxcred3 + estPay.taxcred4) * -1;
                     }
 
-                    rep1Ind.line4 = rep1Ind.line1 + rep1Ind.line2 - rep1Ind.line3tot;
+                    rep1Ind.line4 = rep1Ind.line1 + rep1Ind.line2 + rep1Ind.line3tot;
                     rep1Ind.line5 = estPay.sh_subtot;
                     rep1Ind.line6 = estPay.withhold;
                     // line7 is line4 less withholding. The withholding also appears on its own as
