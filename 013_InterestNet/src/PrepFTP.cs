@@ -117,7 +117,7 @@ namespace InterestNet
                 DMICustomMessageBox.DMIMessageBox.Show(_IC.MainFrm, "The data tables necessary to run this " +
             "report do not exist.", "Missing Data Tables", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             else if ((_penNo == 100002 && _IC.CompPenOut.ftp_a2.Count() == 0) ||
-                (_penNo == 100003 && _IC.CompPenOut.ftp_a3.Count() == 0))
+                (_penNo == 100003 && _IC.CompPenOut.ftp_a3.Select("pnum=" + _calcNo.ToString()).Length == 0))
                 DMICustomMessageBox.DMIMessageBox.Show(_IC.MainFrm, "There is no computed penalty to view.",
             "No Penalty Computed", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             else
