@@ -215,7 +215,7 @@ namespace InterestNet
                                  yrmom = rrow.mdrow.TaxYear.ToString() + "/" + rrow.mdrow.TaxMonth.ToString().PadLeft(2, '0'),
                                  taxtype = rrow.mdrow.TaxType,
                                  type_desc = rrow.ttrow.sDesc,
-                                 bad_data = (badtxty.Contains(rrow.txnrow.tran_type) && rrow.txnrow.use_blkdat == 0) || !(rrow.txnrow.use_blkdat <= (rrow.txnrow.use_adjdat == 0 ? rrow.txnrow.use_adjdat : rrow.txnrow.date) && rrow.txnrow.code_desc.Length != 0) || (rrow.txnrow.date == 0 && rrow.txnrow.use_adjdat == 0),
+                                 bad_data = (badtxty.Contains(rrow.txnrow.tran_type) && rrow.txnrow.use_blkdat == 0) || !(rrow.txnrow.use_blkdat <= (rrow.txnrow.use_adjdat == 0 ? rrow.txnrow.date : rrow.txnrow.use_adjdat) && rrow.txnrow.code_desc.Length != 0) || (rrow.txnrow.date == 0 && rrow.txnrow.use_adjdat == 0),
                                  mainsort = rrow.txnrow.use_includ == false ? 888888888 : rrow.txnrow.exclcode == 0 ? 999999999 : rrow.txnrow.exclcode,
                                  lsuspequal = badtxty.Contains(rrow.txnrow.tran_type)
                              };
