@@ -507,7 +507,7 @@ namespace InterestNet
                                  equals new { tdrow.ModNo, tdrow.TxnNo }
                                  where DataUtil.Between(ttrow.CompType, 301, 305) ||
                                  DataUtil.Between(ttrow.CompType, 311, 313) ||
-                                 DataUtil.Between(ttrow.CompType, 321, 346) ||
+                                 DataUtil.Between(ttrow.CompType, 321, 348) ||
                                  DataUtil.Between(ttrow.CompType, 351, 356) //IER-354 #2
                                  join crow in commQry
                                  on new { ttrow.ModNo, ttrow.TxnNo }
