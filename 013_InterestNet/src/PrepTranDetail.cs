@@ -235,7 +235,7 @@ namespace InterestNet
                 rpt.AcceptChanges();
                 // This re-sort by the user's column does not recompute nbalance, so the balance
                 // column is cumulative only in the order it was built in.
-                report.Merge(new DataView(rpt, "", sortcol
+                report.Merge(new DataView(rpt, "", sortcol.Length == 0 ? "" : sortcol
                                 + (_asc ? " asc " : " desc "), DataViewRowState.CurrentRows).ToTable()); 
             }
             else
