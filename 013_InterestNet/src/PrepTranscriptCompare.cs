@@ -254,6 +254,10 @@ namespace InterestNet
                     // taken in later groups too.
                     modBr = _fileBData.Module.FindByModNo(_selectedBModules[0]);
                 }
+                if (modBr == null)
+                {
+                    continue;
+                }
 
                 //  Compare modules
                 string modStatusA = _ind.StaticINData.ModStatus.FindByModStat(modAr.ModStatus).StatDesc;
@@ -735,9 +739,9 @@ namespace InterestNet
                 }
                 else if (!_includedTransactions && !_interestTransactions && _allOtherTransactions)
                 {
-                    // This keeps rows where at least one present side is either not excluded or
-                    // excluded with a code outside the listed set.
-                    DataRow[] remRows = rptTable.Select("(tr1recno=0 or (lexcl1 = true and excl_code1 in (101,901,902))) and (tr2recno=0 or (lexcl2 = true and excl_code2 in (101,901,902)))");
+                    // This keeps rows where at least one present side is excluded with a code
+                    // outside the listed set.
+                    DataRow[] remRows = rptTable.Select("(tr1recno=0 or lexcl1 = false or excl_code1 in (101,901,902)) and (tr2recno=0 or lexcl2 = false or excl_code2 in (101,901,902))");
                     foreach (AnalyzeReportsData.TransCompareRow repOutRowA in remRows)
                     {
                         repOutRowA.Delete();

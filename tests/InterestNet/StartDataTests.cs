@@ -98,6 +98,29 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// Compare Files, matching modules, "all other" entries only: an A module file B does not hold is
+        /// left out, and of the A entries only the one excluded with an ordinary code is reported.
+        /// </summary>
+        [Fact]
+        public void ComparedFilesLeaveOutUnmatchedModulesAndUnchosenEntries()
+        {
+            dsModule a = OneModule(4), b = OneModule(4);
+            dsModule.ModuleRow mod = a.Module.NewModuleRow();
+            mod.ItemArray = a.Module[0].ItemArray; mod.ModNo = 2; mod.TaxYear = 2022;
+            a.Module.AddModuleRow(mod);
+            Row(a.Transcript, "ModNo", 1, "TxnNo", 2, "RefNo", 11, "TranCD", 670, "TxnDT", 20240501, "TxnAMT", -500.0, "TranType", 10, "Excluded", 1, "ExcludeCD", 21);
+            b.Transcript[0].Delete();
+            b.AcceptChanges();
+            using (var main = InterestNetStartTests.NewMain())
+            using (var compare = new PrepTranscriptCompare(main.IC) { FileAData = a, FileBData = b, AllOtherTransactions = true,
+                SelectedAModules = new List<int> { 1, 2 }, SelectedBModules = new List<int> { 1 }, FileNameA = "A.DMI", FileNameB = "B.DMI" })
+            {
+                Assert.True(compare.PrepartData(true));
+                Assert.Equal(new[] { 2 }, compare.dtDet.Rows.Cast<DataRow>().Select(r => (int)r["tr1recno"]));
+            }
+        }
+
         /// <summary>A penalty run hands the engine its module's rate table under the name the engine parses.</summary>
         [Fact]
         public void PenaltyRunHandsTheEngineTheModulesRateTable()
