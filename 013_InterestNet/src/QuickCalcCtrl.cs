@@ -158,6 +158,7 @@ namespace InterestNet
 						_runToDate = _qcHdr.FindByModNoQCNo(_modNo, _QCNo).RunToDT;
 						ddbRunToDate.IntDateYYYYMMDD = _runToDate;
 						cmbRunMethod.SelectedValue = _qcHdr.FindByModNoQCNo(_modNo, _QCNo).RunMeth;
+						_qcDet.Clear();
 						LoadSpreads("", DataMode.Load);
 					}
 				}
@@ -450,6 +451,12 @@ namespace InterestNet
 					tempMod = _modNo;
 					_modNo = _lastModNo;
 					btnTransSave_Click(null, null);
+					if (btnTransSave.Enabled)
+					{
+						_IC.ModuleSelection.SelectedModNo = _modNo;
+						_IC.ModuleSelection.SelectModule();
+						return false;
+					}
 					_modNo = tempMod;
 				}
 				else
@@ -1185,7 +1192,7 @@ namespace InterestNet
 					{
 						errCount = 1;
 					}
-					else if (month < 1 || month > 13)
+					else if (month < 1 || month > 12)
 					{
 						errCount = 1;
 					}
@@ -2406,6 +2413,10 @@ namespace InterestNet
 				if (f.DialogResult == DialogResult.OK)
 				{
 					this.GridTrans_Sheet1.Cells[e.Row, e.Column].Value = f.selectedDate.ToShortDateString();
+					GridTrans_Sheet1.Cells[e.Row, _or].Value = true;
+					btnTransSave.Enabled = true;
+					ClearResults();
+					SaveRunSetPre();
 				}
 				this.GridTrans_Sheet1.Cells[e.Row, e.Column].BackColor = cl;
 			}
