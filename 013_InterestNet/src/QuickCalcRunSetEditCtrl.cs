@@ -715,10 +715,9 @@ namespace InterestNet
 		/// <param name="e">Contains Event data</param>
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
-			UpdateQChdrRow();
-
 			try
 			{
+				UpdateQChdrRow();
 				// Edit and non-Edit checks differ only in excluding the row's own QCNo.
 				if(_mode != QCRunSetEditMode.Edit)
 				{
@@ -811,6 +810,30 @@ namespace InterestNet
 				_qcTbl.AddQuickCalcsHdrRow(_qcrow);
 			}
 
+			// Detail rows are copied only in Copy mode and only while the host's SaveEnabled flag
+			// is off. Each detail of the source ModNo/QCNo is recreated under the new header key
+			// with its TxnNo, dates and flags unchanged.
+			if((_mode == QCRunSetEditMode.Copy) && !_IC.QuickCalc.SaveEnabled)
+			{
+				int intModCopy = _qchdrCopyrow.ModNo;
+				int intQCCopy = _qchdrCopyrow.QCNo;
+				DataRow[] qcDetRow = _IC.DMIQuickCalc.QuickCalcsDet.Select("ModNo=" + intModCopy  + " and QCNo=" + intQCCopy);
+				foreach(DataRow qcrow in qcDetRow)
+				{
+					TypedDataSets.dsQuickCalc.QuickCalcsDetRow qcdetRowCopy = (TypedDataSets.dsQuickCalc.QuickCalcsDetRow)qcrow;
+					TypedDataSets.dsQuickCalc.QuickCalcsDetRow NewRow = _IC.DMIQuickCalc.QuickCalcsDet.NewQuickCalcsDetRow();
+					NewRow.ModNo = _qcrow.ModNo;
+					NewRow.QCNo =_qcrow.QCNo;
+					NewRow.TxnNo = qcdetRowCopy.TxnNo;
+					NewRow.ExclCD = qcdetRowCopy.ExclCD;
+					NewRow.AdjDT = qcdetRowCopy.AdjDT;
+					NewRow.SuspDT = qcdetRowCopy.SuspDT;
+					NewRow.Include = qcdetRowCopy.Include;
+					NewRow.Override = qcdetRowCopy.Override;
+					_IC.DMIQuickCalc.QuickCalcsDet.AddQuickCalcsDetRow(NewRow);
+				}
+			}
+
 			// Cleared before Close so the Validating handler does not ask to save again.
 			_dataChanged = false;
 			SaveRunSet();
@@ -878,30 +901,6 @@ namespace InterestNet
 				else 
 				{
 					_qcrow.RunSetDesc += (rbAnal.Checked) ? " (Closed)" : "";
-				}
-			}
-
-			// Detail rows are copied only in Copy mode and only while the host's SaveEnabled flag
-			// is off. Each detail of the source ModNo/QCNo is recreated under the new header key
-			// with its TxnNo, dates and flags unchanged.
-			if((_mode == QCRunSetEditMode.Copy) && !_IC.QuickCalc.SaveEnabled)
-			{
-				int intModCopy = _qchdrCopyrow.ModNo;
-				int intQCCopy = _qchdrCopyrow.QCNo;
-				DataRow[] qcDetRow = _IC.DMIQuickCalc.QuickCalcsDet.Select("ModNo=" + intModCopy  + " and QCNo=" + intQCCopy);
-				foreach(DataRow qcrow in qcDetRow)
-				{
-					TypedDataSets.dsQuickCalc.QuickCalcsDetRow qcdetRowCopy = (TypedDataSets.dsQuickCalc.QuickCalcsDetRow)qcrow;
-					TypedDataSets.dsQuickCalc.QuickCalcsDetRow NewRow = _IC.DMIQuickCalc.QuickCalcsDet.NewQuickCalcsDetRow();
-					NewRow.ModNo = _qcrow.ModNo;
-					NewRow.QCNo =_qcrow.QCNo;
-					NewRow.TxnNo = qcdetRowCopy.TxnNo;
-					NewRow.ExclCD = qcdetRowCopy.ExclCD;
-					NewRow.AdjDT = qcdetRowCopy.AdjDT;
-					NewRow.SuspDT = qcdetRowCopy.SuspDT;
-					NewRow.Include = qcdetRowCopy.Include;
-					NewRow.Override = qcdetRowCopy.Override;
-					_IC.DMIQuickCalc.QuickCalcsDet.AddQuickCalcsDetRow(NewRow);
 				}
 			}
 
@@ -977,8 +976,8 @@ namespace InterestNet
 		/// <param name="e">Contains Event data</param>
 		private void rbUseModSet_CheckedChanged(object sender, System.EventArgs e)
 		{
-			gbGATT.Enabled = !rbUseModSet.Enabled;
-			gbLCU.Enabled = !rbUseModSet.Enabled;
+			gbGATT.Enabled = !rbUseModSet.Checked;
+			gbLCU.Enabled = !rbUseModSet.Checked;
 		}
 
 		/// <summary>

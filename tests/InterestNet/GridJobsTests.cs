@@ -148,12 +148,29 @@ namespace Tests
                 Assert.Equal(1, set.ActiveSheet.RowCount);
                 Field<Button>(qc, "btnAddAll").PerformClick();
                 Assert.Equal(all, set.ActiveSheet.RowCount);
-                // The run set is copied under a description of its own.
+                // Saved, then copied with a cleared amount and under the description the module's set already has:
+                // both refused, and the copy cancelled.
+                Field<Button>(qc, "btnTransSave").PerformClick();
                 int sets = qc.QuickCalcHdr.Count;
+                Field<Button>(qc, "btnCopy").PerformClick();
+                Field<RadioButton>(main.IC.QCRunSetEdit, "rbOvrrdModSet").Checked = true;
+                Field<Control>(main.IC.QCRunSetEdit, "ntbGATTAmt").Text = "";
+                Field<Button>(main.IC.QCRunSetEdit, "btnSave").PerformClick();
+                Field<Control>(main.IC.QCRunSetEdit, "ntbGATTAmt").Text = "0";
+                Field<TextBox>(main.IC.QCRunSetEdit, "txtDesc").Text = qc.QuickCalcHdr[0].RunSetDesc;
+                Field<Button>(main.IC.QCRunSetEdit, "btnSave").PerformClick();
+                Field<Button>(main.IC.QCRunSetEdit, "btnCancel").PerformClick();
+                Assert.Equal(new[] { "Invalid Description", "Duplicate Description", "Cancel Changes" }, shown.Select(m => m.Split(':')[0]));
+                shown.Clear();
+                // The run set is copied under a description of its own.
                 Field<Button>(qc, "btnCopy").PerformClick();
                 Field<TextBox>(main.IC.QCRunSetEdit, "txtDesc").Text = "Second look";
                 Field<Button>(main.IC.QCRunSetEdit, "btnSave").PerformClick();
                 Assert.Equal(sets + 1, qc.QuickCalcHdr.Count);
+                // The copy holds the set's transactions; no detail row is left without its run set.
+                dsQuickCalc dqc = main.IC.DMIQuickCalc;
+                Assert.Equal(2 * all, dqc.QuickCalcsDet.Count);
+                Assert.All(dqc.QuickCalcsDet, d => Assert.NotNull(dqc.QuickCalcsHdr.FindByModNoQCNo(d.ModNo, d.QCNo)));
                 // A new run set opens on the first issue of the list and is saved under it.
                 Field<Button>(qc, "btnTransAddLine").PerformClick();
                 Field<Button>(main.IC.QCRunSetEdit, "btnSave").PerformClick();
