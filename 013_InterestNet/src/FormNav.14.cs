@@ -496,11 +496,11 @@ namespace InterestNet
             }
 
             _IC.ModOptionEstPenalty.ReportsEnabled = true;
-            // Forms are enabled only for penalty 101001 or 101002 with a form year of 2000 or
-            // later.
+            // Forms are enabled only for penalty 101001 or 101002 with a form year of 2000 to
+            // 2020.
             if (_IC.EstimatedPaymentParts124._epss.PenNo == 101001 || _IC.EstimatedPaymentParts124._epss.PenNo == 101002)
             {
-                if (_IC.EstimatedPaymentParts124._epss.FormYear >= 2000)
+                if (_IC.EstimatedPaymentParts124._epss.FormYear >= 2000 && _IC.EstimatedPaymentParts124._epss.FormYear <= 2020)
                     _IC.ModOptionEstPenalty.FormsEnabled = true;
                 else
                     _IC.ModOptionEstPenalty.FormsEnabled = false;

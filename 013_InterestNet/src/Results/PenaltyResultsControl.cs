@@ -297,9 +297,9 @@ namespace InterestNet.Results
 
             _penaltyResutls.CurrentList.ActiveSheet.ClearSelection();
 
-            // Forms exist only for 2220 (101001) and 2210 (101002) from form year 2000 on.
+            // Forms exist only for 2220 (101001) and 2210 (101002) for form years 2000 to 2020.
             // RunForms picks its files by the same code and year.
-            if ((_penNo == 101001 || _penNo == 101002) && _formYear >= 2000)
+            if ((_penNo == 101001 || _penNo == 101002) && _formYear >= 2000 && _formYear <= 2020)
             {
                 _penaltyResutls.FormVisible = true;
             }
