@@ -220,13 +220,14 @@ namespace InterestNet
             {
                 foreach (Row r in sprdSelected_Sheet1.Rows)
                 {                    
-                    if (_selectedMod[r.Index].View == 1)
+                    var mod = _selectedMod.FindByReviewNoModNo((int)sprdSelected_Sheet1.Cells[r.Index, _cRevNo].Value, (int)sprdSelected_Sheet1.Cells[r.Index, _cModNo].Value);
+                    if (mod.View == 1)
                     { sprdSelected_Sheet1.Rows[r.Index].Visible = true; }
                     else
                     {
                         sprdSelected_Sheet1.Rows[r.Index].Visible = false;
-                        if (_selectedMod[r.Index].Selected)
-                        { _selectedMod[r.Index].Selected = false; }
+                        if (mod.Selected)
+                        { mod.Selected = false; }
                     }
                 }
             }
@@ -241,7 +242,8 @@ namespace InterestNet
             bool state = false;
             if (_selectedMod.Count > 0)
             {
-                if (_selectedMod.FindByReviewNoModNo(_reviewNo, _currentMod).Selected)
+                var current = _selectedMod.FindByReviewNoModNo(_reviewNo, _currentMod);
+                if ((current != null) && current.Selected)
                 {
                     state = false;
                 }
