@@ -106,14 +106,17 @@ namespace InterestNet
 			}
 			
 			// Resets every row to the base height and turns every period cell from column 3 on
-			// white before either part is drawn. Both parts write into the same rows, so without
-			// this pass a taller row or shaded cell left by the other part would show through.
+			// white, with default cell type and alignment, before either part is drawn.
+			// Both parts write into the same rows, so without this pass a taller row or shaded
+			// cell left by the other part would show through.
 			for (int i2 = 0; i2 <= _scheduleA.sprdSchA_Sheet1.RowCount - 1; i2++)
 			{
 				_scheduleA.sprdSchA_Sheet1.Rows[i2].Height = _gridRowHeight;
 				for (int j = 3; j <= _scheduleA.sprdSchA_Sheet1.ColumnCount - 1; j++)
 				{
 					_scheduleA.sprdSchA_Sheet1.Cells[i2, j].BackColor = Color.FromArgb(255, 255, 255);
+					_scheduleA.sprdSchA_Sheet1.Cells[i2, j].CellType = null;
+					_scheduleA.sprdSchA_Sheet1.Cells[i2, j].HorizontalAlignment = CellHorizontalAlignment.General;
 				}
 			}
 
