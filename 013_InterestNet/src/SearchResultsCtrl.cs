@@ -354,6 +354,7 @@ public partial class SearchResultsCtrl : System.Windows.Forms.UserControl
         public void SetVisible()
         {
             // find correct active row
+            bool found = false;
             foreach (Row r in sprdSearchResults_Sheet1.Rows)
             {
                 // The unboxing casts need both cells to hold boxed ints. A null or other type
@@ -361,12 +362,13 @@ public partial class SearchResultsCtrl : System.Windows.Forms.UserControl
                 if ((int)sprdSearchResults_Sheet1.Cells[r.Index, c_modno].Value == _mod && (int)sprdSearchResults_Sheet1.Cells[r.Index, c_txnNo].Value == _txn)
                 {
                     sprdSearchResults_Sheet1.ActiveRowIndex = r.Index;
+                    found = true;
                     break;
                 }
             }
 
             // if no match found, abort
-            if (sprdSearchResults_Sheet1.ActiveRowIndex < 0)
+            if (!found)
             {
                 return;
             }
@@ -383,7 +385,11 @@ public partial class SearchResultsCtrl : System.Windows.Forms.UserControl
             // Worked example: top row 5, match at row 30, NbrRows 12 gives a difference of 25,
             // which is more than 12. The new top row is 30 - 12 = 18, so the match is the last row
             // shown. With top row 5 and match at 8, the new top row is 8 - 2 = 6.
-            if (currowmatchdiff <= NbrRows)
+            if (currowmatchdiff <= 0)
+            {
+                displayrow = 0;
+            }
+            else if (currowmatchdiff <= NbrRows)
             {
                 displayrow = currowmatchdiff - 1;
             }
