@@ -109,9 +109,17 @@ namespace InterestNet
                 if (_ind.CommonSettings.RunMethToggle.GetChanges() != null)
                 {
                     //Persist to disk
+                    result = 0;
                     using (UpdateIndexedTable uit = new UpdateIndexedTable(_ind.CommonData + @"\CentralRW.dat", _ind.CommonSettings, "RunMethToggle"))
                     {
-                        uit.Update(vdbDataLayer.IRPW, vdbDataLayer.BCPW);
+                        result = uit.Update(vdbDataLayer.IRPW, vdbDataLayer.BCPW);
+                    }
+
+                    if (result != 0)
+                    {
+                        DMIMessageBox.Show("An error occurred saving run methods.  Please contact Support and provide the following error code: " + result.ToString(),
+                            "Database Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
                     }
 
                     //update the app object's _availableRunMeths
@@ -130,6 +138,7 @@ namespace InterestNet
                     }
                 }
 
+                dtRM.AcceptChanges();
                 this.btnCancel.Enabled = false;
                 this.btnSave.Enabled = false;
             }
@@ -160,6 +169,7 @@ namespace InterestNet
                 // only persisted.
                 _ind.MarkAddTxns = _sysOptions.FindByOptionCode(1000).OptionValue == 1;
                 _ind.MaskTaxPayerInfo = _sysOptions.FindByOptionCode(1010).OptionValue == 1;
+                _sysOptions.AcceptChanges();
 
                 this.btnCancel.Enabled = false;
                 this.btnSave.Enabled = false;
@@ -169,6 +179,13 @@ namespace InterestNet
         private void btnCancel_Click(object sender, EventArgs e)
         {
             dtRM.RejectChanges();
+            _sysOptions.RejectChanges();
+            foreach (FarPoint.Win.Spread.Row r in sprdSysOpts_Sheet1.Rows)
+            {
+                ComboBoxCellType ct = (ComboBoxCellType)sprdSysOpts_Sheet1.Cells[r.Index, _cOptVal].CellType;
+                int optionCode = (int)(sprdSysOpts_Sheet1.Cells[r.Index, _cOptCD].Value);
+                sprdSysOpts_Sheet1.Cells[r.Index, _cOptVal].Value = ct.Items[Array.IndexOf(ct.ItemData, _sysOptions.FindByOptionCode(optionCode).OptionValue.ToString())];
+            }
             this.btnCancel.Enabled = false;
             this.btnSave.Enabled = false;
         }
