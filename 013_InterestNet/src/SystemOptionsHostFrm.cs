@@ -487,9 +487,16 @@ namespace InterestNet
 
                 if (_ind.CommonSettings.RunMethToggle.GetChanges() != null)
                 {
+                    int rv = 0;
                     using (UpdateIndexedTable ct = new UpdateIndexedTable(_ind.CommonData + @"\CentralRW.dat", _ind.CommonSettings, "RunMethToggle"))
                     {
-                        ct.Update(vdbDataLayer.IRPW, vdbDataLayer.BCPW);
+                        rv = ct.Update(vdbDataLayer.IRPW, vdbDataLayer.BCPW);
+                    }
+
+                    if (rv != 0)
+                    {
+                        DMIMessageBox.Show("An error occurred saving run method settings.  Please contact Support and provide the following error code: " + rv, "Database Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
                     }
 
                     // AvailableRunMeths is rebuilt only after a successful write, and holds only
@@ -508,6 +515,7 @@ namespace InterestNet
                     }
                 }
 
+                dtRM.AcceptChanges();
                 btnCancel.Enabled = false;
                 btnSave.Enabled = false;
             }
@@ -568,6 +576,12 @@ namespace InterestNet
         private void btnCancel_Click(object sender, EventArgs e)
         {
             dtRM.RejectChanges();
+            // Rebuilds the working option tables and both grids from the stored settings.
+            TabPage selTab = tabCtrl.SelectedTab;
+            sprdSysOpts_Sheet1.RowCount = 0;
+            sprdSysOpts_Sheet1.RemoveColumnHeaderSpanCell(0, _cOptVal);
+            LoadOptions();
+            tabCtrl.SelectedTab = selTab;
             btnCancel.Enabled = false;
             btnSave.Enabled = false;
         }

@@ -803,6 +803,7 @@ namespace FarPoint.Win.Spread
         public void RemoveSpanCell(int row, int column) { _body.Spans.RemoveAll(s => s.Row == row && s.Column == column); Changed(); }
         public CellRange GetSpanCell(int row, int column) { return _body.SpanAt(row, column); }
         public void AddColumnHeaderSpanCell(int row, int column, int rowCount, int columnCount) { _colHeader.AddSpan(row, column, rowCount, columnCount); Changed(); }
+        public void RemoveColumnHeaderSpanCell(int row, int column) { _colHeader.Spans.RemoveAll(s => s.Row == row && s.Column == column); Changed(); }
         public void AddColumnFooterSpanCell(int row, int column, int rowCount, int columnCount) { _footer.AddSpan(row, column, rowCount, columnCount); Changed(); }
         public void AddRowHeaderSpanCell(int row, int column, int rowCount, int columnCount) { _rowHeader.AddSpan(row, column, rowCount, columnCount); Changed(); }
 
