@@ -311,6 +311,8 @@ namespace InterestNet
 					if (whereAmI == 0)
 					{
 						if (!validLinks.Contains(dtRow.TranCD * 1000 + dtRow.XrTranCD) && !validLinks.Contains(dtRow.XrTranCD * 1000 + dtRow.TranCD))
+							whereAmI = 6;
+						else
 							whereAmI = 10;
 					}
 
