@@ -264,7 +264,7 @@ namespace InterestNet
 				    omLoads.Add(omLoad);
                 }
 				
-				if (omLoads.Count > 1)
+				if (omLoads.Count > 0)
 				{
 					_xrefNo++;
 					// Codes above 800 go on side 1 and the rest on side 2. The third argument is 1
