@@ -328,8 +328,8 @@ namespace InterestNet
       foreach (DataRow drSfmuRef in sfmuRef.Rows)
       {
         // Both branches break, so each SF/MU row gets exactly one mainorder assignment. It goes
-        // just before the stub tested when that stub is a liability due on or after the SF/MU
-        // date; otherwise it goes after the current maximum.
+        // just before the first liability due on or after the SF/MU date; when the last stub is
+        // reached without such a liability, it goes after the current maximum.
         foreach (DataRow lbStub in mini.Rows)
         {
           if (Convert.ToDateTime(lbStub["ddue"]) >= Convert.ToDateTime(drSfmuRef["dperdue"]) && Convert.ToInt32(lbStub["sfmuno"]) == 0)
@@ -339,7 +339,7 @@ namespace InterestNet
               sfmuRows[0]["mainorder"] = Convert.ToInt32(lbStub["mainorder"]) - 1;
             break;
           }
-          else
+          else if (lbStub == mini.Rows[mini.Rows.Count - 1])
           {
             var max = mini.Compute("Max(mainorder)", "");
             // 99 is the fallback when Max finds no value; mini already holds rows at this point,
