@@ -209,9 +209,9 @@ namespace InterestNet
                 SSTips_Line6b = DataUtil.RoundDouble(_drFormDet.SSTips * .124, 2);
                 MedWages_Line7a = DataUtil.RoundDouble(_drFormDet.MedWages * .029, 2);
                 TaxableSSMedWagesTips_Line8 = SSWages_Line6a + SSTips_Line6b + MedWages_Line7a;
-                // From 2005 to 2008 the withheld line carries only TaxWithheld. AdjWithheld and
-                // the other adjustments are added through line 9 instead.
-                taxWithheld_Line3 = _drFormDet.TaxWithheld;
+                // From 2005 to 2008 the withheld line carries TaxWithheld plus the SS and Medicare
+                // tax. AdjWithheld and the other adjustments are added through line 9 instead.
+                taxWithheld_Line3 = _drFormDet.TaxWithheld + TaxableSSMedWagesTips_Line8;
                 // Seven adjustment fields make up this total. Leaving one out would change line 10
                 // and the balance check against TotLiab.
                 TaxableRegEEROSSEtc_Line9 = _drFormDet.AdjSick + _drFormDet.AdjFraction + _drFormDet.AdjTips + _drFormDet.AdjWithheld + _drFormDet.AdjSSMed + _drFormDet.AddFedTax + _drFormDet.AddSSMed;

@@ -245,6 +245,44 @@ namespace Tests
         }
 
         /// <summary>
+        /// The IRS form of a failure to deposit calculation (report 200), as the report selection
+        /// prepares it: three liabilities of 1,000 in the period on the ROFTL screen, the deposits
+        /// linked, and the form lines (name, value) entered via the IRS Form Info link.
+        /// </summary>
+        SetReportRun IRSForm(int taxType, int year, int month, int[] liabDates, params object[] formLines)
+        {
+            AddModule(taxType, year, month, 650, liabDates[2], -3000.0);
+            Menu("FailDpt");
+            IC.PenaltyModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "FTDPenaltyModuleSelection_GridClick", IC.PenaltyModuleSelection);
+            Call(_nav, "ModOptionFTD_Clicked", "ROFTL", 1);
+            var roft = IC.FTDPenaltyRoftCtrl;
+            var grid = (DataTable)roft.GetType().GetField("_dtGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(roft);
+            foreach (int d in liabDates)
+                grid.Rows.Add(DataUtil.IntDateToDateTime(d), 1000.0);
+            roft.DataChanged = true;
+            Call(roft, "btnRoftSave_Click", null, EventArgs.Empty);
+            Call(_nav, "ModOptionFTD_Clicked", "CREDITS", 1);
+            LinkAll();
+            FTDGeneral g = IC.FTDPenaltyGeneralCtrl;
+            Row(g.dtFTDFormDetail, new object[] { "ModNo", _modNo, "PenNo", g.PenaltyNo, "CalcNo", g.CalcNo }.Concat(formLines).ToArray());
+            Call(_nav, "ModOptionFTD_Clicked", "REPORTS", 2);
+            return (SetReportRun)Call(_nav, "CreateReportObject", IC.ReportSelection.pnlOpt, 200);
+        }
+
+        [Fact]
+        public void IRSForm941Of2006()
+        {
+            // Withholding 1,470 plus social security (12.4% of 10,000) and Medicare (2.9% of
+            // 10,000) tax: 3,000, the liability, so the form is in balance.
+            SetReportRun rpt = IRSForm(1, 2006, 3, new[] { 20060110, 20060210, 20060310 },
+                "TaxWithheld", 1470.0, "TaxableWages", 10000.0, "MedWages", 10000.0);
+            DataRow form = rpt.dtDet.Rows.Cast<DataRow>().Single();
+            Assert.Equal(new[] { 1240.0, 290.0, 3000.0, 3000.0 }, new[] { "line6b", "line7b", "line6", "line13" }.Select(c => (double)form[c]));
+            Assert.Equal("", _shown);
+        }
+
+        /// <summary>
         /// Estimated payment penalty of the module: the screen's calculation takes the tax of the
         /// transcript, the payments are linked in part 4, the penalty is computed and saved, and
         /// the report's preparation (with the form lines) gets the rows of each underpaid span.
