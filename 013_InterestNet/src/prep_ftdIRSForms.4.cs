@@ -890,9 +890,9 @@ namespace InterestNet
                 // withholding. For example, 6,200.00 + 1,450.00 + 2,250.00 + 1,000.00 = 10,900.00.
                 dblAmt10 = dblAmt1 + dblAmt3 + dblAmt7 + dblAmt9;
                 dblAmt10a = _drFormDet.AdjOther;
-                // A positive AdjOther therefore lowers the net tax here. For example, 10,900.00 -
-                // 400.00 = 10,500.00.
-                dblAmt12 = dblAmt10 - dblAmt10a;
+                // A negative AdjOther therefore lowers the net tax here. For example, 10,900.00 +
+                // (-400.00) = 10,500.00.
+                dblAmt12 = dblAmt10 + dblAmt10a;
                 // The same one-dollar tolerance against the recorded liability applies.
                 if (Math.Abs(dblAmt12 - TotLiab) > 1.00)
                 {

@@ -282,6 +282,23 @@ namespace Tests
             Assert.Equal("", _shown);
         }
 
+        [Fact]
+        public void IRSForm943Of2019()
+        {
+            // Social security 1,240, Medicare 290 and withholding 1,270 less an adjustment of 200:
+            // 3,000, the liability. No general form info (so no company name) and a voucher of
+            // -12.34.
+            SetReportRun rpt = IRSForm(11, 2019, 12, new[] { 20190110, 20190610, 20191210 },
+                "TaxableWages", 10000.0, "MedWages", 10000.0, "TaxWithheld", 1270.0, "AdjOther", 200.0, "VoucherAMT", -12.34);
+            DataRow form = rpt.dtDet.Rows.Cast<DataRow>().Single();
+            Assert.Equal(new[] { 2800.0, 200.0, 3000.0 }, new[] { "line9", "line10", "line11" }.Select(c => (double)form[c]));
+            DataRow voucher = rpt.dtFTDVoucher.Rows.Cast<DataRow>().Single();
+            Assert.Equal(-12.0, (double)voucher["PayDollar"], 2);
+            Assert.Equal("34", voucher["PaymtCents"]);
+            Assert.Equal(" ", voucher["CmpyNm4L1"]);
+            Assert.Equal("", _shown);
+        }
+
         /// <summary>
         /// Estimated payment penalty of the module: the screen's calculation takes the tax of the
         /// transcript, the payments are linked in part 4, the penalty is computed and saved, and
