@@ -54,15 +54,14 @@ namespace InterestNet
                 if (this._IC.FTDPenaltyGeneralCtrl.TIN.Length > 3)
                     dr["TaxId2"] = this._IC.FTDPenaltyGeneralCtrl.TIN.Substring(3);
 
-                // The amount is formatted with exactly two decimals and thousands separators, and
-                // negatives are wrapped in parentheses. The cents are then read from the last two
-                // characters of this text, so the amount must be zero or positive. For a negative
-                // amount the last two characters would include ")".
-                string VoucherAmt = this._drFormDet.VoucherAMT.ToString("#,#0.00;(#,#0.00)");
+                // The size of the amount is formatted with exactly two decimals and thousands
+                // separators, so the cents are the last two characters of this text, also for a
+                // negative amount.
+                string VoucherAmt = Math.Abs(this._drFormDet.VoucherAMT).ToString("#,#0.00;(#,#0.00)");
                 string PaymtCents = VoucherAmt.Substring(VoucherAmt.Length - 2, 2);
-                // Medicare holds the cents as a fraction of a dollar. For 1234.56 the text is
-                // "1,234.56", PaymtCents is "56" and Medicare is 0.56.
-                double Medicare = (Convert.ToDouble(PaymtCents) / 100);
+                // Medicare holds the cents as a fraction of a dollar, with the amount's sign. For
+                // 1234.56 the text is "1,234.56", PaymtCents is "56" and Medicare is 0.56.
+                double Medicare = Math.Sign(this._drFormDet.VoucherAMT) * (Convert.ToDouble(PaymtCents) / 100);
                 // The dollars are found by subtraction rather than truncation, so PayDollar is the
                 // whole-dollar part: 1234.56 - 0.56 = 1234. Because this is double arithmetic, the
                 // result can be off by a tiny fraction. Any rounding or formatting on the report
@@ -87,13 +86,13 @@ namespace InterestNet
                 }
 
                 // Each of the four columns holds a single character of the company name, taken
-                // from positions 0 through 3. The name must be at least four characters long. A
-                // shorter name makes Substring throw ArgumentOutOfRangeException and no voucher
-                // table is returned.
-                dr["CmpyNm4L1"] = this._drFormGen.CompanyName.Substring(0, 1);
-                dr["CmpyNm4L2"] = this._drFormGen.CompanyName.Substring(1, 1);
-                dr["CmpyNm4L3"] = this._drFormGen.CompanyName.Substring(2, 1);
-                dr["CmpyNm4L4"] = this._drFormGen.CompanyName.Substring(3, 1);
+                // from positions 0 through 3. A missing or shorter name is padded with spaces, so
+                // the positions it lacks are left blank.
+                string CmpyNm4 = (this._drFormGen.CompanyName ?? "").PadRight(4);
+                dr["CmpyNm4L1"] = CmpyNm4.Substring(0, 1);
+                dr["CmpyNm4L2"] = CmpyNm4.Substring(1, 1);
+                dr["CmpyNm4L3"] = CmpyNm4.Substring(2, 1);
+                dr["CmpyNm4L4"] = CmpyNm4.Substring(3, 1);
                 // TotPayment keeps the unsplit amount, so the report can show the full figure next
                 // to the dollar and cents boxes.
                 dr["TotPayment"] = this._drFormDet.VoucherAMT;

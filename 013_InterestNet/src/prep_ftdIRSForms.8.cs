@@ -143,12 +143,13 @@ namespace InterestNet
             // preserved for printing.
             dr945Main["PaymtCents"] = strTemp;
             dr945Main["BusName"] = _drFormGen.CompanyName;
-            // Each of the four letters is taken one at a time, so CompanyName must have at least
-            // four characters or Substring throws.
-            dr945Main["CmpyNm4L1"] = _drFormGen.CompanyName.Substring(0, 1);
-            dr945Main["CmpyNm4L2"] = _drFormGen.CompanyName.Substring(1, 1);
-            dr945Main["CmpyNm4L3"] = _drFormGen.CompanyName.Substring(2, 1);
-            dr945Main["CmpyNm4L4"] = _drFormGen.CompanyName.Substring(3, 1);
+            // Each of the four letters is taken one at a time; a shorter or empty CompanyName is
+            // padded with spaces, so the letters it lacks are left blank.
+            string CmpyNm4 = _drFormGen.CompanyName.PadRight(4);
+            dr945Main["CmpyNm4L1"] = CmpyNm4.Substring(0, 1);
+            dr945Main["CmpyNm4L2"] = CmpyNm4.Substring(1, 1);
+            dr945Main["CmpyNm4L3"] = CmpyNm4.Substring(2, 1);
+            dr945Main["CmpyNm4L4"] = CmpyNm4.Substring(3, 1);
             dr945Main["addr1"] = _drFormGen.Addr1 + " " + _drFormGen.Addr2;
 
             // From tax period year 2013 on, the country sits between state and ZIP in the second
