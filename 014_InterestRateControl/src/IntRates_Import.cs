@@ -323,7 +323,7 @@ namespace InterestRateControl
                         DataTable dtINTGUIver = new DataTable();
 
                         DataColumn dcValu = new DataColumn("Code", typeof(int));
-                        DataColumn dcNvea = new DataColumn("nver", typeof(Double));
+                        DataColumn dcNvea = new DataColumn("nver", typeof(String));
 
                         dtINTGUIver.Columns.Add(dcValu);
                         dtINTGUIver.Columns.Add(dcNvea);
@@ -394,7 +394,7 @@ namespace InterestRateControl
                         drinsert["VerIntComp"] = dINTver.ToString("0.00");
                         // VerDMI holds the GUI version for InterestNet and the code 3 string for
                         // other callers. The version parsing later depends on this format.
-                        drinsert["VerDMI"] = _SysVars.CallSys == CallIngSystem.InterestNet ? dGUIver.ToString() : sDMIver;
+                        drinsert["VerDMI"] = _SysVars.CallSys == CallIngSystem.InterestNet ? (dvMiscver.Count > 0 ? dvMiscver[0]["nver"].ToString().Trim() : dGUIver.ToString()) : sDMIver;
                         drinsert["FilePath"] = p;
 
                         _dtImportTable.Rows.Add(drinsert);
