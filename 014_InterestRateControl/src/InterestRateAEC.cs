@@ -48,6 +48,7 @@ namespace InterestRateControl
         private string _TblAbbr;
         private string _IntFileSelected;
         private bool _irs;
+        private int _sourceJurCD;
 
         #endregion
 
@@ -67,6 +68,7 @@ namespace InterestRateControl
 
             // this is the DMI jurCD
             this._jurCD = jurCD;
+            this._sourceJurCD = jurCD;
             this._Action = Action.Trim();
             _SysVars = oSys;
             // These fields share the caller's DataSets. Rows added or deleted here appear in the
@@ -848,7 +850,7 @@ namespace InterestRateControl
             }
 
             // a copy may only change jurisdiction when made from jurisdiction 2
-            if (this._Action == "C" && this._jurCD != 2)
+            if (this._Action == "C" && this._sourceJurCD != 2)
             {
                 return;
             }
