@@ -200,9 +200,9 @@ namespace InterestNet
                     sb.Append(aChar);
             }
 
-            // A trailing empty field is dropped: "a," gives one field. An empty input gives an
+            // A trailing empty field is kept: "a," gives two fields. An empty input gives an
             // empty array.
-            if (sb.Length > 0)
+            if (sb.Length > 0 || fieldBuilder.Count > 0)
                 fieldBuilder.Add(sb.ToString());
 
             //load the string array

@@ -57,7 +57,7 @@ namespace InterestRateControl
             } //next
 
             //add last coumn
-            if (sb.Length > 0)
+            if (sb.Length > 0 || chars.Count > 0)
             {
                 chars.Add(sb.ToString());
             }
