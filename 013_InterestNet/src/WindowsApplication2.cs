@@ -135,12 +135,15 @@ namespace InterestNet {
         }
 
         /// <summary>
-        /// NumericUpDown uses KeyPress instead of KeyDown, and rewrites the carriage return
-        /// character (13) into a tab character (9).
+        /// NumericUpDown uses KeyPress instead of KeyDown: the carriage return character (13) is
+        /// marked handled and a Tab keystroke is sent, as GenKeyDown does.
         /// </summary>
         private static void d_KeyPress( object sender, KeyPressEventArgs e ) {
             if (e.KeyChar == (char)13) {
-                e.KeyChar = (char)9;
+                e.Handled = true;
+                SendKeys.Flush( );
+                SendKeys.SendWait( "{TAB}" );
+                return;
             }
             e.Handled = false;
         }

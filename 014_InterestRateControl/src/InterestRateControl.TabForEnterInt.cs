@@ -74,11 +74,14 @@ namespace InterestRateControl
 
         private static void d_KeyPress(object sender, KeyPressEventArgs e)
         {
-            // NumericUpDown uses KeyPress: Enter is turned into a tab character, and the key is
-            // not marked handled so it still passes on.
+            // NumericUpDown uses KeyPress: Enter is marked handled and a synthetic Tab is sent to
+            // move focus on; any other key is not marked handled so it still passes on.
             if (e.KeyChar == '\r')
             {
-                e.KeyChar = '\t';
+                e.Handled = true;
+                System.Windows.Forms.SendKeys.Flush();
+                System.Windows.Forms.SendKeys.SendWait("{TAB}");
+                return;
             }
             
             e.Handled = false;
