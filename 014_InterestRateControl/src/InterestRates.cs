@@ -380,7 +380,14 @@ namespace InterestRateControl
                 case "E":
                     _IntNo = intNo;
                     LoadDataTables();
-                    cmbIntTbl.SelectedValue = _IntNo;
+                    if (cmbIntTbl.SelectedValue is int && (int)cmbIntTbl.SelectedValue == _IntNo)
+                    {
+                        cmbIntTbl_SelectedIndexChanged(cmbIntTbl, null);
+                    }
+                    else
+                    {
+                        cmbIntTbl.SelectedValue = _IntNo;
+                    }
                     break;
                 case "D":
                     LoadDataTables();
