@@ -182,7 +182,7 @@ namespace InterestNet
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Left;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;
-                // This row spans columns 2 to 4 starting at column 2, across one row.
+                // Its Related Task cell spans this row and the next two, the settings 1040 and 1080 of the same task.
                 sprdParams_Sheet1.AddSpanCell(i, 2, 3, 1);
                 i++;
                 
