@@ -299,6 +299,13 @@ namespace Tests
             Assert.Equal("", _shown);
         }
 
+        /// <summary>The module chosen in the estimated payment screen's module list.</summary>
+        void EstimatedPayModule(int modNo)
+        {
+            IC.EstimatedPayModuleSelection.SelectedModNo = modNo;
+            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+        }
+
         /// <summary>
         /// Estimated payment penalty of the module: the screen's calculation takes the tax of the
         /// transcript, the payments are linked in part 4, the penalty is computed and saved, and
@@ -307,8 +314,7 @@ namespace Tests
         DataTable EstimatedPayment(int penNo, double penalty, int penDate)
         {
             Menu("EstPay");
-            IC.EstimatedPayModuleSelection.SelectedModNo = _modNo;
-            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            EstimatedPayModule(_modNo);
             Assert.Equal(penNo, IC.EstimatedPaymentParts124._epss.PenNo);
             Call(_nav, "EstimatedPaymentParts124_Part4AddTxn", 4);
             LinkAll();
@@ -359,8 +365,7 @@ namespace Tests
             // one: the second installment falls in the period's last month, as for a full year.
             AddModule(2, 2019, 12, 150, 20200415, 40000.0);
             Menu("EstPay");
-            IC.EstimatedPayModuleSelection.SelectedModNo = _modNo;
-            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            EstimatedPayModule(_modNo);
             IC.EstimatedPaymentProc.txtMonthsInPeriod.Text = "5";
             IC.EstimatedPaymentParts124._epss.ChangeMonthsInPeriod();
             IC.EstimatedPaymentProc.chkInitShortYear.Checked = false;
@@ -376,8 +381,7 @@ namespace Tests
             // alone (code 2) unticked leaves none.
             AddModule(2, 1985, 12, 150, 19860315, 40000.0);
             Menu("EstPay");
-            IC.EstimatedPayModuleSelection.SelectedModNo = _modNo;
-            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            EstimatedPayModule(_modNo);
             var epss = IC.EstimatedPaymentParts124._epss;
             var part1 = Field<FarPoint.Win.Spread.FpSpread>(IC.EstimatedPaymentParts124, "sprPart1").ActiveSheet;
             var calc = Field<dsPenEstPayCorp.PenEstCorpCalcRow>(epss, "_penEstCompCalc");
@@ -421,8 +425,7 @@ namespace Tests
         {
             AddModule(2, 2019, 12, 150, 20200415, 40000.0);
             Menu("EstPay");
-            IC.EstimatedPayModuleSelection.SelectedModNo = _modNo;
-            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            EstimatedPayModule(_modNo);
             // Seasonal method of a 2019 personal service corporation: 80,000 of annualized income
             // and 20,000 of extraordinary items in the first period, taxed together at 35%.
             var corp = ScheduleA(101001, 2019, c =>
@@ -451,13 +454,11 @@ namespace Tests
             int first = _modNo;
             AddModule(30, 2019, 12, 150, 20200415, 8000.0);
             Menu("EstPay");
-            IC.EstimatedPayModuleSelection.SelectedModNo = first;
-            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            EstimatedPayModule(first);
             IC.EstimatedPaymentProc.txtMonthsInPeriod.Text = "5";
             IC.EstimatedPaymentParts124._epss.ChangeMonthsInPeriod();
             Call(IC.EstimatedPaymentParts124, "btnTransSave_Click", null, EventArgs.Empty);
-            IC.EstimatedPayModuleSelection.SelectedModNo = _modNo;
-            Call(_nav, "EstimatedPayModuleSelection_GridClick", IC.EstimatedPayModuleSelection);
+            EstimatedPayModule(_modNo);
             dsPenEstPayInd.PenEstIndCalcRow calc = IC.DMIPenEstPayInd.PenEstIndCalc.FindByModNoPenNo(_modNo, 101002);
             Assert.Equal(new[] { 12, 20190415, 20190615 }, new[] { calc.MonthsInPeriod, calc.InstDueDT1, calc.InstDueDT2 });
         }
