@@ -73,8 +73,13 @@ namespace Tests
             }
         }
 
+        static readonly string Page1 = Transcript.Substring(0, Transcript.IndexOf("PAGE NO-0002"));
+
         static T F<T>(object o, string name) =>
             (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+
+        /// <summary>Processes the transcript, answering No to the import question.</summary>
+        TPSPlugIn ImportAnsweringNo(string transcript) => Process(transcript, c => c == "Import Transcript Data" ? "No" : null, new List<string>(), a => { });
 
         /// <summary>
         /// Loads the plug-in as 013 does, picks the company and presses Process. Each message box is answered with
@@ -142,7 +147,7 @@ namespace Tests
         {
             var seen = new List<string>();
             bool? addToCurrent = null;
-            TPSPlugIn p = Process(Transcript.Substring(0, Transcript.IndexOf("PAGE NO-0002")), c => c == "Import Transcript Data" ? "No" : null, seen, a => addToCurrent = a);
+            TPSPlugIn p = Process(Page1, c => c == "Import Transcript Data" ? "No" : null, seen, a => addToCurrent = a);
 
             Assert.StartsWith("Import Transcript Data", Assert.Single(seen));
             Assert.False(addToCurrent);
@@ -154,10 +159,9 @@ namespace Tests
         [Fact]
         public void Code150LinesKeepTheirAmountsAndCycles()
         {
-            string page1 = Transcript.Substring(0, Transcript.IndexOf("PAGE NO-0002"));
-            TPSPlugIn p = Process(page1.Replace("28221-999-12345-3\r\n", "28221-999-12345-3\r\n150 04152024 5000 202416\r\n28221-999-12345-4\r\n" +
+            TPSPlugIn p = ImportAnsweringNo(Page1.Replace("28221-999-12345-3\r\n", "28221-999-12345-3\r\n150 04152024 5000 202416\r\n28221-999-12345-4\r\n" +
                 "150 04152024 1,234.00- 202416\r\n28221-999-12345-5\r\n150 04152024 2,500.00 PAYMENT WITH RETURN 202416\r\n28221-999-12345-6\r\n" +
-                "150 04152024 700.00 WTHLDNG TAX CREDIT POSTED WITH RETURN 202416\r\n28221-999-12345-7\r\n"), c => c == "Import Transcript Data" ? "No" : null, new List<string>(), a => { });
+                "150 04152024 700.00 WTHLDNG TAX CREDIT POSTED WITH RETURN 202416\r\n28221-999-12345-7\r\n"));
 
             Assert.Contains("2 1 \"F\" 150 20240415 5000.00 ", p.TPSDataStrings.str000000);
             Assert.Contains("3 1 \"F\" 150 20240415 -1234.00 ", p.TPSDataStrings.str000000);
@@ -171,7 +175,7 @@ namespace Tests
         [Fact]
         public void HeadingBeforeTheFirstPageHeaderStillCarriesTheTransaction()
         {
-            TPSPlugIn p = Process("TAX PAYER COPY\r\n" + Transcript.Substring(0, Transcript.IndexOf("PAGE NO-0002")), c => c == "Import Transcript Data" ? "No" : null, new List<string>(), a => { });
+            TPSPlugIn p = ImportAnsweringNo("TAX PAYER COPY\r\n" + Page1);
 
             Assert.StartsWith("1 1 \"F\" 670 20230601 -1000.00 ", p.TPSDataStrings.str000000);
         }
@@ -180,8 +184,8 @@ namespace Tests
         [Fact]
         public void LocationStreetKeepsItsLastCharacter()
         {
-            TPSPlugIn p = Process(Transcript.Substring(0, Transcript.IndexOf("PAGE NO-0002")).Replace("ANYTOWN     NY 10001\r\n",
-                "ANYTOWN     NY 10001\r\n456 OAK AVE          TC150\r\nSPRINGFIELD 62701 IL LOCATION ADDRESS\r\n"), c => c == "Import Transcript Data" ? "No" : null, new List<string>(), a => { });
+            TPSPlugIn p = ImportAnsweringNo(Page1.Replace("ANYTOWN     NY 10001\r\n",
+                "ANYTOWN     NY 10001\r\n456 OAK AVE          TC150\r\nSPRINGFIELD 62701 IL LOCATION ADDRESS\r\n"));
 
             Assert.Contains("\"12-3456789\" 4014 \"456^OAK^AVE\"", p.TPSDataStrings.stinval);
         }
@@ -192,7 +196,7 @@ namespace Tests
         {
             var seen = new List<string>();
             bool created = false;
-            TPSPlugIn p = Process(Transcript.Substring(0, Transcript.IndexOf("PAGE NO-0002")) + "MF STAT-12 01152024 EXT DT-01152024", c => null, seen, a => created = true);
+            TPSPlugIn p = Process(Page1 + "MF STAT-12 01152024 EXT DT-01152024", c => null, seen, a => created = true);
 
             Assert.Contains(seen, s => s.Contains("LoadMFdata: "));
             Assert.DoesNotContain(seen, s => s.StartsWith("Import Transcript Data"));

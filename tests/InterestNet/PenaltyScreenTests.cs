@@ -176,22 +176,34 @@ namespace Tests
             Assert.Equal(20191015, IC.FTFPPenaltyDetail.ExtendedDue);
         }
 
+        /// <summary>The module chosen in the failure to deposit screen's module list.</summary>
+        void FailureToDepositModule()
+        {
+            Menu("FailDpt");
+            IC.PenaltyModuleSelection.SelectedModNo = _modNo;
+            Call(_nav, "FTDPenaltyModuleSelection_GridClick", IC.PenaltyModuleSelection);
+        }
+
+        /// <summary>Liabilities of 1,000 on the given dates, entered and saved on the ROFTL screen.</summary>
+        void Liabilities(params int[] dates)
+        {
+            Call(_nav, "ModOptionFTD_Clicked", "ROFTL", 1);
+            var roft = IC.FTDPenaltyRoftCtrl;
+            var grid = (DataTable)roft.GetType().GetField("_dtGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(roft);
+            foreach (int d in dates)
+                grid.Rows.Add(DataUtil.IntDateToDateTime(d), 1000.0);
+            roft.DataChanged = true;
+            Call(roft, "btnRoftSave_Click", null, EventArgs.Empty);
+        }
+
         [Fact]
         public void FailureToDeposit()
         {
             // Form 941 for the first quarter of 2019, a monthly depositor: three deposits.
             AddModule(1, 2019, 3, 650, 20190215, -1000.0, 650, 20190320, -1000.0, 650, 20190501, -1000.0);
-            Menu("FailDpt");
-            IC.PenaltyModuleSelection.SelectedModNo = _modNo;
-            Call(_nav, "FTDPenaltyModuleSelection_GridClick", IC.PenaltyModuleSelection);
+            FailureToDepositModule();
             // The liabilities of the quarter, one a month.
-            Call(_nav, "ModOptionFTD_Clicked", "ROFTL", 1);
-            var roft = IC.FTDPenaltyRoftCtrl;
-            var grid = (DataTable)roft.GetType().GetField("_dtGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(roft);
-            foreach (int d in new[] { 20190110, 20190210, 20190310 })
-                grid.Rows.Add(DataUtil.IntDateToDateTime(d), 1000.0);
-            roft.DataChanged = true;
-            Call(roft, "btnRoftSave_Click", null, EventArgs.Empty);
+            Liabilities(20190110, 20190210, 20190310);
             // The deposits, linked as credits; their save saves the penalty.
             Call(_nav, "ModOptionFTD_Clicked", "CREDITS", 1);
             LinkAll();
@@ -223,9 +235,7 @@ namespace Tests
             // into line 12 of the calculation and the number of employees is cleared.
             int taxType = IntNetAppObj.Instance.StaticINData.TaxType.First(t => t.sDesc.Contains("943")).TaxType;
             AddModule(taxType, 2010, 12, 650, 20100215, -1000.0);
-            Menu("FailDpt");
-            IC.PenaltyModuleSelection.SelectedModNo = _modNo;
-            Call(_nav, "FTDPenaltyModuleSelection_GridClick", IC.PenaltyModuleSelection);
+            FailureToDepositModule();
             Assert.Equal(104002, IC.FTDPenaltyGeneralCtrl.PenaltyNo);
             Call(_nav, "ModOptionFTD_Clicked", "IRS FORM INFO", 2);
             FTDFormInfoCtrl info = IC.FTDPenaltyFormInfo;
@@ -252,16 +262,8 @@ namespace Tests
         SetReportRun IRSForm(int taxType, int year, int month, int[] liabDates, params object[] formLines)
         {
             AddModule(taxType, year, month, 650, liabDates[2], -3000.0);
-            Menu("FailDpt");
-            IC.PenaltyModuleSelection.SelectedModNo = _modNo;
-            Call(_nav, "FTDPenaltyModuleSelection_GridClick", IC.PenaltyModuleSelection);
-            Call(_nav, "ModOptionFTD_Clicked", "ROFTL", 1);
-            var roft = IC.FTDPenaltyRoftCtrl;
-            var grid = (DataTable)roft.GetType().GetField("_dtGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(roft);
-            foreach (int d in liabDates)
-                grid.Rows.Add(DataUtil.IntDateToDateTime(d), 1000.0);
-            roft.DataChanged = true;
-            Call(roft, "btnRoftSave_Click", null, EventArgs.Empty);
+            FailureToDepositModule();
+            Liabilities(liabDates);
             Call(_nav, "ModOptionFTD_Clicked", "CREDITS", 1);
             LinkAll();
             FTDGeneral g = IC.FTDPenaltyGeneralCtrl;
