@@ -424,7 +424,7 @@ namespace DataVdb
                 {
                     foreach (string sVal in sKeys)
                     {
-                        if (allFlds[i1, 0].ToString() == sVal.ToString())
+                        if (allFlds[i1, 0].ToString() == sVal)
                         {
                             foundVal = true;
                             break;
@@ -614,25 +614,38 @@ namespace DataVdb
             // This removes the trailing " AND " (5 characters) left by the last loop pass.
             string sComm = sString.ToString().Substring(0, sString.Length - 5) + ";";
 
-            // The lookup runs outside the try block, so an error here is thrown to the caller
-            // instead of being returned as a code.
-            using (VistaDBCommand comm = conn.CreateCommand())
+            // An error in the lookup is thrown to the caller instead of being returned as a code, after
+            // a connection opened here is closed.
+            try
             {
-                comm.CommandText = sComm;
-
-                using (VistaDBDataReader dataReader = comm.ExecuteReader())
+                using (VistaDBCommand comm = conn.CreateCommand())
                 {
-                    if (dataReader != null
-                    && dataReader.HasRows)
-                        dt.Load(dataReader);
+                    comm.CommandText = sComm;
 
-                    dataReader.Close();
+                    using (VistaDBDataReader dataReader = comm.ExecuteReader())
+                    {
+                        if (dataReader != null
+                        && dataReader.HasRows)
+                            dt.Load(dataReader);
+
+                        dataReader.Close();
+                    }
+
+                    // Loading the rows is only used to test whether any exist; the value selected is
+                    // never read.
+                    if (dt.Rows.Count > 0)
+                        keysFound = true;
+                }
+            }
+            catch
+            {
+                if (!bBatch)
+                {
+                    conn.Close();
+                    conn.Dispose();
                 }
 
-                // Loading the rows is only used to test whether any exist; the value selected is
-                // never read.
-                if (dt.Rows.Count > 0)
-                    keysFound = true;
+                throw;
             }
 
             if (!keysFound)
