@@ -293,9 +293,9 @@ namespace InterestRateControl
 
 				dte.AcceptChanges();
 
-				// The connection is closed here even in batch mode, so a caller that shares
-				// vBatchConn finds it closed after this call.
-				vc.Close();
+				// Only an exclusive connection is closed here, so a caller that shares
+				// vBatchConn finds it still open after this call.
+				if (!bBatch) { vc.Close(); }
 			}
 			catch (VistaDBException vsql)
 			{
@@ -376,8 +376,9 @@ namespace InterestRateControl
 					vd.Close();
 				}
 				// This expects the table to exist. With no schema row, indexing [0] throws outside
-				// any try block, and the exception reaches the caller with the connection still
-				// open.
+				// any try block, and the exception reaches the caller after an exclusive
+				// connection has been closed.
+				if (dt.Rows.Count == 0 && !bBatch) { vc.Close(); vc.Dispose(); }
 				int iForeignReference = Convert.ToInt32(dt.Select("")[0]["objectid"]);
 
 				// A column is found by its name together with foreignReference equal to the
@@ -605,6 +606,7 @@ namespace InterestRateControl
 					}
 					vd.Close();
 				}
+				if (dt.Rows.Count == 0 && !bBatch) { vc.Close(); vc.Dispose(); }
 				int iForeignReference = Convert.ToInt32(dt.Select("")[0]["objectid"]);
 
 				vcom.CommandText = "SELECT name FROM [database schema] WHERE name = '" + indName.ToString().Replace("'", "''") + "'  and foreignReference = " + iForeignReference.ToString();
@@ -723,6 +725,7 @@ namespace InterestRateControl
 					}
 					vd.Close();
 				}
+				if (dt.Rows.Count == 0 && !bBatch) { vc.Close(); vc.Dispose(); }
 				int iForeignReference = Convert.ToInt32(dt.Select("")[0]["objectid"]);
 
 				vcom.CommandText = "SELECT name FROM [database schema] WHERE name = '" + NewField.ToString().Replace("'", "''") + "'  and foreignReference = " + iForeignReference.ToString();
