@@ -1120,6 +1120,7 @@ namespace GALDANEX
                     {
                         ++RetryCounterInt;
                         Thread.Sleep(iRetryInterval);
+                        retVal = ve.ErrorId;
                     }
                     else
                     {

@@ -493,6 +493,7 @@ namespace InterestRateControl
 					{
 						errCount++;
 						Thread.Sleep(iRetryInterval);
+						retVal = err.ErrorId;
 					}
 					else
 					{

@@ -309,7 +309,7 @@ namespace SolWin
             }
 
             // One last attempt after the retries run out. If it also finds the file in use,
-            // nothing sets retVal, so the method returns null with retVal 0.
+            // the method returns null with the engine's ErrorId.
             if (!connectSuccessful)
             {
                 //Create a new connection
@@ -344,6 +344,7 @@ namespace SolWin
                         accessCounter++;
                         //Use the retry time (milliseconds)
                         System.Threading.Thread.Sleep(250);
+                        retVal = vEx.ErrorId;
                     }
                     else
                     {
