@@ -723,7 +723,7 @@ namespace KB
             try
             {
                 // The response is opened only so its headers can be read.
-                client.OpenRead(docPath + gov_Path);
+                client.OpenRead(docPath + gov_Path).Close();
             }
             catch (Exception ex)
             {
@@ -751,6 +751,7 @@ namespace KB
                     bNew = true;
                 }
             }
+            client.Dispose();
             return bNew;
         }
 
@@ -1446,7 +1447,7 @@ namespace KB
 
                     if (p >= pagecount)
                     {
-                        p -= pagecount;
+                        p %= pagecount;
                     }
 
                     O2S.Components.PDFView4NET.PDFPage page = this.pdfDoc.Pages[p];
@@ -1527,11 +1528,13 @@ namespace KB
         }
 
         /// <summary>
-        /// Saves position and size, no smaller than the form minimum. It relies on the
-        /// ScreenLocation row that Load ensures exists.
+        /// Saves position and size, no smaller than the form minimum. Nothing is saved when Load
+        /// closed before the ScreenLocation row existed.
         /// </summary>
         private void PdfViewer_FormClosed(object sender, FormClosedEventArgs e)
         {
+            if (_locDataSet == null || _locDataSet.Tables["ScreenLocation"] == null ||
+                _locDataSet.Tables["ScreenLocation"].Rows.Count == 0) return;
             _locDataSet.Tables["ScreenLocation"].Rows[0]["Top"] = this.Top;
             _locDataSet.Tables["ScreenLocation"].Rows[0]["Left"] = this.Left;
             _locDataSet.Tables["ScreenLocation"].Rows[0]["Width"] = (this.Width > 525 ? this.Width : 525);

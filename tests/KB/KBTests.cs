@@ -113,6 +113,14 @@ namespace Tests
                     Field<ToolStripTextBox>(kb, "tsTextSch").Text = "quarter";
                     return Call(kb, "FindTextSearch") + " p" + (Field<PDFPageView>(kb, "pdfPageView").PageNumber + 1);
                 }));
+                // A word not in the document, sought from its page 3; then the one-page Day Counter and find-next there.
+                Assert.Equal("False True p1", On(kb, () =>
+                {
+                    Field<ToolStripTextBox>(kb, "tsTextSch").Text = "days";
+                    object first = Call(kb, "FindTextSearch");
+                    Call(kb, "UlTree_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(Field<TreeView>(kb, "UlTree").Nodes.Find("6", true)[0], MouseButtons.Left, 1, 0, 0));
+                    return first + " " + Call(kb, "FindTextSearch") + " p" + (Field<PDFPageView>(kb, "pdfPageView").PageNumber + 1);
+                }));
 
                 Assert.Equal(0, Launch("3 2 0").ExitCode);
                 Assert.Equal("Penalties.pdf p2 node3 see:Computing Interest", WaitFor(() => State(kb).StartsWith("Penalties") ? State(kb) : null));
