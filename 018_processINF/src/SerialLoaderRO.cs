@@ -274,6 +274,7 @@ namespace processINF
                 }
                 catch
                 {
+                    if (stream != null) stream.Close();
                     bRet = false;
                 }
             }
