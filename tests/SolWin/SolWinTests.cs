@@ -174,6 +174,13 @@ namespace Tests
                 Mainform m = Open(file);
                 Assert.True(m.btnAddLine.Enabled);   // the current client file is not registered yet
                 m.btnAddLine.PerformClick();
+                // Another user holds the SOL data as this one saves: the save is refused and can be tried again.
+                int err = 0;
+                using (vdbDataLayer.OpenVDB(ref err, SolDir + "_SysData.dat", "ExclusiveReadWrite", vdbDataLayer.BCPW, ""))
+                    m.btnSaveChgs.PerformClick();
+                Assert.Contains("Error Code: -999", Assert.Single(Seen));
+                Seen.Clear();
+                Assert.True(m.btnSaveChgs.Enabled);
                 m.btnSaveChgs.PerformClick();
 
                 m = Open(file);

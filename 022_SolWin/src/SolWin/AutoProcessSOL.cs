@@ -234,6 +234,7 @@ namespace SolWin
                     // Open the file and read it back.
                     TextReader tr = new StreamReader(sCommonData + @"\Startup.txt");
                     string buffer = tr.ReadToEnd();
+                    tr.Dispose();
                     aStartup = buffer.Split(new char[] { '\n' });
                     if (aStartup[0].ToString() != "")
                     {
@@ -247,7 +248,6 @@ namespace SolWin
                             ReportPos.iRepHeight = Convert.ToInt32(aStartup[4]);
                             ReportPos.iRepWidth = Convert.ToInt32(aStartup[5]);
                             sPrevPath = aStartup[6].ToString();
-                            tr.Dispose();
                         }
                         catch
                         {
@@ -265,7 +265,7 @@ namespace SolWin
                 {
                     //  Create folder structure
                     Directory.CreateDirectory(sCommonData);
-                    File.Create(sCommonData + @"\Startup.txt");
+                    File.Create(sCommonData + @"\Startup.txt").Dispose();
                 }
             }
 
@@ -1163,6 +1163,7 @@ namespace SolWin
                     {
                         _main.pm.Hide();
                         System.Windows.Forms.MessageBox.Show("Error - " + x.ToString() + ".", "Error");
+                        _main.ControlOn(true);
                     }
                     // -99 means the reading step threw; other non-zero codes come from DataProcess
                     // itself.
@@ -1527,8 +1528,13 @@ namespace SolWin
 
             if (vConn == null)
             {
+                if (_main != null)
+                {
+                    _main.pm.Hide();
+                    _main.ControlOn(true);
+                }
                 MessageBox.Show("An error was encountered while establishing a connection to the database.  Please contact support for assistance - Error Code: -999.", "Database Connection Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                return vStatus;
+                return -999;
             }
 
             if (vStatus != 0)
@@ -1546,6 +1552,7 @@ namespace SolWin
                         _main.pm.Hide();
                     }
                     MessageBox.Show("An error was encountered while establishing a connection to the database.  Please contact support with the following Error Code: " + vStatus + ".", "Database Connection Error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    _main.ControlOn(true);
                 }
 
                 return vStatus;
@@ -1639,7 +1646,7 @@ namespace SolWin
             }
             // With no main form this is the automated run. It leaves a single AutoSOLDates row
             // with the dates as YYYYMMDD integers, which CheckRun reads to throttle the next run.
-            if (_main == null)
+            if (_main == null && iStatus == 0)
             {
                 TypedDataSets.dsLocalRW ds = new TypedDataSets.dsLocalRW();   //  Hold last sol date data
                 DataVdb.vdbDataLayer.LoadVDBtoDS(ds, sCommonData + @"\_SysData.dat", "AutoSOLDates");
@@ -1665,7 +1672,7 @@ namespace SolWin
 
             }
 
-            return 0;
+            return iStatus;
         }
 
         /// <summary>
