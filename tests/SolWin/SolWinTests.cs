@@ -267,6 +267,17 @@ namespace Tests
             {
                 string file = Start(cf);
                 Processed(file);
+                // A second file whose module has a description (its period shows "2020/12*") and a 300.00 refund.
+                Processed(cf.Make("Beta.DMI", (m, p) =>
+                {
+                    m.TIN.AddTINRow("98-7654321", "Beta Inc", 0);
+                    dsModule.ModuleRow mod = m.Module.NewModuleRow();
+                    mod.ModNo = 1; mod.IDNo = "98-7654321"; mod.TaxYear = 2020; mod.TaxMonth = 12; mod.ModDesc = "Amended";
+                    m.Module.AddModuleRow(mod);
+                    dsModule.TranscriptRow t = m.Transcript.NewTranscriptRow();
+                    t.ModNo = 1; t.TxnNo = 1; t.TranCD = 820; t.TxnDT = 20210601; t.TxnAMT = 300; t.StatExpDT = 20250515;
+                    m.Transcript.AddTranscriptRow(t);
+                }));
                 Closed(file);
                 // The report data as the batch builds it, for the given window; then what the report viewer does
                 // with it (the detail into table "1", the header into its own) and its export to PDF.
@@ -281,6 +292,8 @@ namespace Tests
                 DataSet rds = sol.ds.Copy();
                 var gen = new crGenerator();
                 gen.getReport(ref rds, "SOL DMI", rpt, true);
+                DataRow beta = gen.Det.Select("iSec=1 AND Period='2020/12*'").Single();
+                Assert.Equal(new object[] { 300m, "05/15/2025" }, new[] { beta["Open Refunds"], beta["Next  SOL"] });
                 var doc = new ReportDocument();
                 doc.Load(rpt);
                 doc.Database.Tables["1"].SetDataSource(gen.Det);

@@ -483,9 +483,9 @@ namespace SolWin
                     decimal OpenRefunds = 0;
                     decimal UseRefunds = 0;
 		    	            
-            // Only the Under pass uses the LIKE filter. This equality filter against the string
-            // Period column does not match a joined row whose Period carries the "*" suffix.
-            SQLString = filterString + " AND TypeOU='Over'";
+            // The Over pass uses the same LIKE filter as the Under pass, so a joined row whose
+            // Period carries the "*" suffix is still matched.
+            SQLString = loFilterString + " AND TypeOU='Over'";
             foundRow = dtJoined.Select(SQLString);
 
             PrevSOL = new DateTime(1900,1,1);
