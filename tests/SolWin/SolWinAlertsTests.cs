@@ -45,6 +45,11 @@ namespace Tests
                 Assert.Equal(0, vdbDataLayer.LoadVDBtoDS(ds, SolDir + "_SysData.dat", "DMIFiles"));
                 Assert.Equal(new[] { "1", "1" }, ds.Tables["DMIFiles"].Rows.Cast<DataRow>().Select(r => r["Alerts"].ToString()));
                 Assert.Equal("Call the client in May", Grid(Open(beta)).Cells[1, 9].Value);
+                // A later window leaves Acme's SOL out: Beta's alert comes first, and Acme's row, now second, is not highlighted.
+                win.txtRepDate.DateTime = new DateTime(2025, 5, 1);
+                win.btnSOLProc.PerformClick();
+                Assert.Equal(new object[] { "Beta", "1", "Acme", "0" }, new[] { Grid(win).Cells[0, 4].Value, Grid(win).Cells[0, 5].Value, Grid(win).Cells[1, 4].Value, Grid(win).Cells[1, 5].Value });
+                Assert.Equal(System.Drawing.Color.White, Grid(win).Cells[1, 5].BackColor);
             }
         }
     }

@@ -703,8 +703,15 @@ namespace SolWin
 
 				if (dtDate < txtRepDate.DateTime)
 					dgvSOL.Cells[theRow.Index,_Actn].Font = fBold1;
+				else
+					dgvSOL.Cells[theRow.Index,_Actn].Font = fNotBold1;
 					if (ASOL.htFilePrint[dgvSOL.Cells[theRow.Index, 1].Value] != null)
 						dgvSOL.Cells[theRow.Index, _rpt].Value = true;
+					dgvSOL.Cells[theRow.Index, _alrt].BackColor = System.Drawing.Color.White;
+					dgvSOL.Cells[theRow.Index, _nxtSol].BackColor = System.Drawing.Color.White;
+					dgvSOL.Cells[theRow.Index, _rvwd].BackColor = System.Drawing.Color.White;
+					dgvSOL.Cells[theRow.Index, _Actn].BackColor = System.Drawing.Color.White;
+					dgvSOL.Cells[theRow.Index, _cmmt].BackColor = System.Drawing.Color.White;
 
 							if ((dgvSOL.Cells[theRow.Index, _alrt].Value).ToString().Trim() == "Process" || (dgvSOL.Cells[theRow.Index, _alrt].Value).ToString().Trim() == "Modified")
 								dgvSOL.Cells[theRow.Index, _alrt].BackColor = System.Drawing.Color.PaleGreen;
