@@ -101,6 +101,9 @@ namespace SolWin
                     }
                 }
 
+                // A LISTED FILE THAT CANNOT BE OPENED GIVES -9 (-8 IS A FILE WITHOUT MODULES)
+                if (TF == null) return -9;
+
                 _DMIpw = row["sPW"].ToString().Trim();
 
                 // SET OUR ANALYSIS PARAMS
