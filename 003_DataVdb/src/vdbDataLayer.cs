@@ -397,7 +397,9 @@ namespace DataVdb
                     // file again.
                     if (exc.Message.Contains("Error 50")) // attempt to pack
                     {
-                        retVal = PackVistaDB(dataSource);
+                        // Pack and re-key work on the file itself, so they take the path with
+                        // its quotes no longer doubled.
+                        retVal = PackVistaDB(dataSource.Replace("''", "'"));
                         if (retVal != 0)
                         {
                             return vData;
@@ -407,7 +409,7 @@ namespace DataVdb
                     {
                         // Tries to switch the file from the old password to the current one. On
                         // success the loop reopens with _sPW, which now matches.
-                        retVal = ChangeVistaDBPW(@"" + dataSource + @"", _sPW, _sOPW);
+                        retVal = ChangeVistaDBPW(dataSource.Replace("''", "'"), _sPW, _sOPW);
                         if (retVal != 0)
                         {
                             retVal = -47; // NO MATCH WITH EITHER PW VALUE

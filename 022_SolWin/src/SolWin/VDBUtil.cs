@@ -231,6 +231,8 @@ namespace SolWin
             // doubled. A path that already holds a doubled quote is taken as escaped and left
             // alone.
             if (dataSource.Contains("''") == false) { dataSource = dataSource.Replace("'", "''"); }
+            // Pack and re-key work on the file itself, so they take the unescaped path.
+            string filePath = dataSource.Replace("''", "'");
 
             // open the database
             VistaDBConnection vConn = null;
@@ -277,7 +279,7 @@ namespace SolWin
                         // returns 0, opening is tried again; a nonzero pack code is returned with
                         // a null connection. PackVistaDB itself opens the file through this method
                         // afterwards.
-                        retVal = PackVistaDB(dataSource);
+                        retVal = PackVistaDB(filePath);
                         if (retVal == 0) { continue; }
                         return vConn;
                     }
@@ -286,7 +288,7 @@ namespace SolWin
                         // An invalid password is taken to mean the file is still under the
                         // previous password. It is re-keyed from oldpw to currpw, and the loop
                         // then opens it again with currpw.
-                        if (ChangeVistaDBPW(dataSource, currpw, oldpw) != 0) { retVal = -47; return vConn; }
+                        if (ChangeVistaDBPW(filePath, currpw, oldpw) != 0) { retVal = -47; return vConn; }
                     }
                     else if (vEx.Message.Contains("Error 51")) //This might not be an VistaDB 5 database
                     {
@@ -915,7 +917,10 @@ namespace SolWin
             try
             {
                 //Perform the pack operation with the current the current password being explicitly provided
-                vDDA.PackDatabase(str_database, currpw, false, null);
+                // The caller's connection is closed for the pack and opened again afterwards.
+                vConn.Close();
+                try { vDDA.PackDatabase(str_database, currpw, false, null); }
+                finally { vConn.Open(); }
 
             }
             catch (VistaDBException vEx)
