@@ -277,6 +277,9 @@ namespace Tests
                     dsModule.TranscriptRow t = m.Transcript.NewTranscriptRow();
                     t.ModNo = 1; t.TxnNo = 1; t.TranCD = 820; t.TxnDT = 20210601; t.TxnAMT = 300; t.StatExpDT = 20250515;
                     m.Transcript.AddTranscriptRow(t);
+                    t = m.Transcript.NewTranscriptRow();   // and a code without description after it
+                    t.ModNo = 1; t.TxnNo = 2; t.TranCD = 890; t.TxnDT = 20210701; t.TxnAMT = 50; t.StatExpDT = 20250515;
+                    m.Transcript.AddTranscriptRow(t);
                 }));
                 Closed(file);
                 // The report data as the batch builds it, for the given window; then what the report viewer does

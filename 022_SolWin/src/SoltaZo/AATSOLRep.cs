@@ -605,8 +605,8 @@ namespace SoltaZo
 							}
 						}
 					}
-					// tmpCyUnd and cycleDesc keep the previous transaction's values when the
-					// current one has no cycle or no code description.
+					// tmpCyUnd keeps the previous transaction's value when the current one has
+					// no cycle.
 					int cycNo = 0;
 					if (_IC.DMIProc != null)
 					{
@@ -623,6 +623,10 @@ namespace SoltaZo
 					if (_ind.StaticINData.TranCode.FindByTranCD(tRow.TranCD) != null)
 					{
 						cycleDesc = _ind.StaticINData.TranCode.FindByTranCD(tRow.TranCD).sDesc;
+					}
+					else
+					{
+						cycleDesc = "";
 					}
 					if (tRow.TranCD != 0 && cycleDesc.Length != 0 && tRow.TxnDT != 0 && (InList(tRow.TranCD, new int[] { 640, 650, 660, 670, 680 }) || InList(tRow.TranCD, new int[] { 309 }) || InList(tRow.TranCD, new int[] { 700, 703, 706, 710, 716, 730, 736, 756, 790, 796 }) || InList(tRow.TranCD, new int[] { 820, 824, 826, 850, 856, 876, 890, 898 }) || InList(tRow.TranCD, new int[] { 840, 846, 849, 1003, 1004 })))
 					{
