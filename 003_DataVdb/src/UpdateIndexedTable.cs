@@ -441,7 +441,8 @@ namespace DataVdb
                 catch (Exception exc)
                 {
                     TraceWrite(exc);
-                    vdbConnection.Dispose();
+                    if (vdbConnection != null)
+                        vdbConnection.Dispose();
                     vdbConnection = null;
                     retVal = -98;
                     return vdbConnection;
@@ -487,7 +488,8 @@ namespace DataVdb
                 catch (Exception exc)
                 {
                     TraceWrite(exc);
-                    vdbConnection.Dispose();
+                    if (vdbConnection != null)
+                        vdbConnection.Dispose();
                     vdbConnection = null;
                     retVal = -98;
                     return vdbConnection;

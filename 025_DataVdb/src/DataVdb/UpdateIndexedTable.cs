@@ -223,7 +223,8 @@ namespace DataVdb
                 catch (Exception exc)
                 {
                     TraceWrite(exc);
-                    vdbConnection.Dispose();
+                    if (vdbConnection != null)
+                        vdbConnection.Dispose();
                     vdbConnection = null;
                     retVal = -98;
                     return vdbConnection;
@@ -269,7 +270,8 @@ namespace DataVdb
                 catch (Exception exc)
                 {
                     TraceWrite(exc);
-                    vdbConnection.Dispose();
+                    if (vdbConnection != null)
+                        vdbConnection.Dispose();
                     vdbConnection = null;
                     retVal = -98;
                     return vdbConnection;
