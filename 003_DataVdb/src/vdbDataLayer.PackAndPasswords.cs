@@ -559,8 +559,7 @@ namespace DataVdb
             string[] sTables = new string[1];
             sTables[0] = null;
 
-            int res = SaveVISFDataChanges(sFile, ref dsMain, sTables);
-            return res;
+            return SaveVISFDataChanges(sFile, ref dsMain, sTables);
         }
 
         public static int SaveVISFDataChanges(string sFile, ref DataSet dsMain, string sTable)
@@ -569,8 +568,7 @@ namespace DataVdb
             // A null sTable throws here instead of selecting all tables.
             sTables[0] = sTable.ToString();
 
-            int res = SaveVISFDataChanges(sFile, ref dsMain, sTables);
-            return res;
+            return SaveVISFDataChanges(sFile, ref dsMain, sTables);
         }
 
         /// <summary>

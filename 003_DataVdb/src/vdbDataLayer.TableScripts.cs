@@ -70,8 +70,7 @@ namespace DataVdb
 			sTables[0]=sTable.ToString(); 
 			// dsMain and dsTblInfo are passed by ref, so if the array overload replaces either
 			// DataSet, the caller sees the new instance.
-			int iSaveStat= SaveDataChanges(sFile, ref dsMain, ref dsTblInfo, sTables);
-			return iSaveStat;
+			return SaveDataChanges(sFile, ref dsMain, ref dsTblInfo, sTables);
 		}// SaveDataChanges
 		/// <summary>
 		/// Saves changes without naming a table: the one-element array holds null, so the array

@@ -76,8 +76,7 @@ namespace DataVdb
         {
             var saTables = new string[1];
             saTables[0] = sTable.ToString();
-            int iRetVal = LoadVDBtoDS(dsToLoad, sFile, saTables);
-            return iRetVal;
+            return LoadVDBtoDS(dsToLoad, sFile, saTables);
         }
 
         /// <summary>
@@ -126,8 +125,7 @@ namespace DataVdb
         {
             var saTables = new string[1];
             saTables[0] = null;
-            int iRetVal = LoadVDBtoDS(dsToLoad, sFile, saTables);
-            return iRetVal;
+            return LoadVDBtoDS(dsToLoad, sFile, saTables);
         }
         /// <summary>
         /// Loads tables from a VistaDB file into dsToLoad. A null first entry in sTables means

@@ -178,8 +178,7 @@ namespace DataVdb
         {
             string[] arry = new string[1];
             arry[0] = sTable.ToString();
-            int retVal = this.SaveDataChanges(sFile, dsMain, dsTblInfo, arry);
-            return retVal;
+            return this.SaveDataChanges(sFile, dsMain, dsTblInfo, arry);
         }
 
         /// <summary>
@@ -189,8 +188,7 @@ namespace DataVdb
         {
             string[] arry = new string[1];            
             arry[0] = null;
-            int retVal = this.SaveDataChanges(sFile, dsMain, dsTblInfo, arry);
-            return retVal;
+            return this.SaveDataChanges(sFile, dsMain, dsTblInfo, arry);
         }
 
         /// <summary>
