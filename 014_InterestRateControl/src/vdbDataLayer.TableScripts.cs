@@ -365,8 +365,7 @@ CONSTRAINT [InterestTblsPrimKey] PRIMARY KEY ([IntNo] ,[BegDate]);";
             TableArray[0] = sTable.ToString();
             // Both DataSets are passed on by ref, so the called overload can replace them and the
             // caller sees the new instances.
-            var SaveDataChanges = vdbDataLayer.SaveDataChanges(sFile, ref dsMain, ref dsTblInfo, TableArray);
-            return SaveDataChanges;
+            return vdbDataLayer.SaveDataChanges(sFile, ref dsMain, ref dsTblInfo, TableArray);
         }
 
         /// <summary>
@@ -379,8 +378,7 @@ CONSTRAINT [InterestTblsPrimKey] PRIMARY KEY ([IntNo] ,[BegDate]);";
             // The array has length 1 and holds null, so it is not empty. A reader of the array
             // must treat that null entry as its own case.
             TableArray[0] = null;
-            var SaveDataChanges = vdbDataLayer.SaveDataChanges(sFile, ref dsMain, ref dsTblInfo, TableArray);
-            return SaveDataChanges;
+            return vdbDataLayer.SaveDataChanges(sFile, ref dsMain, ref dsTblInfo, TableArray);
         }
     }
 }

@@ -110,8 +110,7 @@ namespace InterestRateControl
 			string[] sTables = new string[1];
 			sTables[0] = sTable.ToString();
 
-			int iRetVal = LoadVDBtoDS(dsToLoad, sFile, sTables);
-			return iRetVal;
+			return LoadVDBtoDS(dsToLoad, sFile, sTables);
 		}
 
 		/// <summary>
@@ -142,8 +141,7 @@ namespace InterestRateControl
 			string[] sTables = new string[1];
 			sTables[0] = null;
 
-			int iRetVal = LoadVDBtoDS(dsToLoad, sFile, sTables);
-			return iRetVal;
+			return LoadVDBtoDS(dsToLoad, sFile, sTables);
 		}
 
 		/// <summary>
