@@ -378,7 +378,7 @@ namespace DataVdb
                 vConn = null;
                 return retVal;
             }
-            int mecUpdates = 0;
+            int iDeletedRows = 0;
             // A fresh copy of TblInfo is read from disk before any writes, so the counters can be
             // compared with what other processes have stored, not just with what was loaded
             // earlier.
@@ -454,7 +454,7 @@ namespace DataVdb
                             // Only deleted rows are counted. Their total is added to the DBInfo
                             // counter, so 3 deletions in one table and 2 in another add 5.
                             DataRow[] delDR = changesDTbl.Select("", "", DataViewRowState.Deleted);
-                            mecUpdates = mecUpdates + delDR.Length;
+                            iDeletedRows = iDeletedRows + delDR.Length;
                             using (VistaDBDataAdapter tAdapter = new VistaDBDataAdapter("SELECT * FROM " + tableName, vConn))
                             {
                                 using (VistaDBCommandBuilder builder = new VistaDBCommandBuilder(tAdapter))
@@ -501,9 +501,9 @@ namespace DataVdb
                             }
                         }
                     }
-                    if (mecUpdates > 0)
+                    if (iDeletedRows > 0)
                     {
-                        dsTblInfo.Tables["DBInfo"].Rows[0]["UpdateCnt"] = Convert.ToInt32(dsTblInfo.Tables["DBInfo"].Rows[0]["UpdateCnt"]) + mecUpdates;
+                        dsTblInfo.Tables["DBInfo"].Rows[0]["UpdateCnt"] = Convert.ToInt32(dsTblInfo.Tables["DBInfo"].Rows[0]["UpdateCnt"]) + iDeletedRows;
                     }
                     if (dsTblInfo.Tables["DBInfo"].GetChanges() != null)
                     {
@@ -686,7 +686,7 @@ namespace DataVdb
                     vConn = null;
                     return vRetVal;
                 }
-                DataTable v1 = new DataTable();
+                DataTable dtSchemaTables = new DataTable();
                 using (VistaDBCommand vComm = vConn.CreateCommand())
                 {
                     vComm.CommandText = "SELECT * from [database schema] where typeid = 1";
@@ -696,15 +696,15 @@ namespace DataVdb
                         {
                             if (vdbDR.HasRows == true)
                             {
-                                v1.Load(vdbDR);
+                                dtSchemaTables.Load(vdbDR);
                             }
                         }
                         vdbDR.Close();
                     }
                 }
                 // DBInfo is stamped only when the schema query returns a row named DBInfo.
-                DataRow[] v2 = v1.Select("name = 'DBInfo'");
-                if (v2.Length > 0)
+                DataRow[] drDBInfo = dtSchemaTables.Select("name = 'DBInfo'");
+                if (drDBInfo.Length > 0)
                 {
                     using (VistaDBCommand uComm = new VistaDBCommand("", vConn))
                     {
@@ -717,7 +717,7 @@ namespace DataVdb
                         uComm.ExecuteNonQuery();
                     }
                 }
-                v1.Dispose();
+                dtSchemaTables.Dispose();
                 vConn.Close();
                 vConn.Dispose();
             }
@@ -818,7 +818,7 @@ namespace DataVdb
                     vConn = null;
                     return retVal;
                 }
-                DataTable v1 = new DataTable();
+                DataTable dtSchemaTables = new DataTable();
                 using (VistaDBCommand vComm = vConn.CreateCommand())
                 {
                     vComm.CommandText = "SELECT * from [database schema] where typeid = 1";
@@ -828,14 +828,14 @@ namespace DataVdb
                         {
                             if (vdbDR.HasRows == true)
                             {
-                                v1.Load(vdbDR);
+                                dtSchemaTables.Load(vdbDR);
                             }
                         }
                         vdbDR.Close();
                     }
                 }
-                DataRow[] v2 = v1.Select("name = 'DBInfo'");
-                if (v2.Length > 0)
+                DataRow[] drDBInfo = dtSchemaTables.Select("name = 'DBInfo'");
+                if (drDBInfo.Length > 0)
                 {
                     using (VistaDBCommand uComm = new VistaDBCommand("", vConn))
                     {
@@ -845,7 +845,7 @@ namespace DataVdb
                         uComm.ExecuteNonQuery();
                     }
                 }
-                v1.Dispose();
+                dtSchemaTables.Dispose();
                 vConn.Close();
                 vConn.Dispose();
             }
