@@ -323,29 +323,29 @@ namespace InterestRateControl
                         DataTable dtINTGUIver = new DataTable();
 
                         DataColumn dcValu = new DataColumn("Code", typeof(int));
-                        DataColumn dcNvea = new DataColumn("nver", typeof(String));
+                        DataColumn dcNver = new DataColumn("nver", typeof(String));
 
                         dtINTGUIver.Columns.Add(dcValu);
-                        dtINTGUIver.Columns.Add(dcNvea);
+                        dtINTGUIver.Columns.Add(dcNver);
 
                         // Each Verfile line is "code,version", for example "1,5.11". Code 1 is the
                         // INT version, 2 the GUI version and 3 the DMI version. Blank lines are
                         // dropped by RemoveEmptyEntries.
                         string[] arsArchive = sDMIVer.Split(new Char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
                         string sValu = "";
-                        string sNvea = "";
+                        string sNver = "";
 
                         for (int k = 0; k < arsArchive.Length; k++)
                         {
                             string[] arsParse = arsArchive[k].Split(",".ToCharArray());
 
                             sValu = arsParse[0];
-                            sNvea = arsParse[1];
+                            sNver = arsParse[1];
 
                             DataRow dr = dtINTGUIver.NewRow();
 
                             dr["Code"] = sValu;
-                            dr["nver"] = sNvea;
+                            dr["nver"] = sNver;
 
                             dtINTGUIver.Rows.Add(dr);
                         }
@@ -504,23 +504,23 @@ namespace InterestRateControl
 
             string sdmiVersionStamp;
 
-            int jurUp = 0;
+            int iGUIVer = 0;
 
             // compare running version passed in from the GUI with the update's version
-            string sCullthis = "";
-            string[] parsun = new string[3];
-            sCullthis = _SysVars.ExecutingAssemblyVersion; // = GUI Version
-            parsun = sCullthis.Split('.'); // "5.0.18.0"
-            int iMajver = Convert.ToInt32(parsun[0]);
-            int iMinver = Convert.ToInt32(parsun[1]);
-            int iRevver = Convert.ToInt32(parsun[2]);
+            string sGUIVersion = "";
+            string[] arsGUIVer = new string[3];
+            sGUIVersion = _SysVars.ExecutingAssemblyVersion; // = GUI Version
+            arsGUIVer = sGUIVersion.Split('.'); // "5.0.18.0"
+            int iMajver = Convert.ToInt32(arsGUIVer[0]);
+            int iMinver = Convert.ToInt32(arsGUIVer[1]);
+            int iRevver = Convert.ToInt32(arsGUIVer[2]);
 
-            jurUp = (iMajver * 1000000) + (iMinver * 1000) + iRevver; // ie GUI 5.11.12 = 5,011,012
+            iGUIVer = (iMajver * 1000000) + (iMinver * 1000) + iRevver; // ie GUI 5.11.12 = 5,011,012
 
             int imVer = 0;
 
             // Dotted form: the third part is optional and defaults to 0. For example, "5.12" gives
-            // 5,012,000 and "5.12.12" gives 5,012,012, packed the same way as jurUp.
+            // 5,012,000 and "5.12.12" gives 5,012,012, packed the same way as iGUIVer.
             if (_dtImportTable.Rows[irowpointer]["VerDMI"].ToString().Contains(".")) // NEW MAJOR.MINOR.REV (P) - cuts any attachment tag
             {
                 string[] arsImpver = _dtImportTable.Rows[irowpointer]["VerDMI"].ToString().Split('.');
@@ -533,20 +533,18 @@ namespace InterestRateControl
                     iRev = Convert.ToInt32(arsImpver[2]);
                 }
 
-                int jurPack = (iMaj * 1000000) + (iMin * 1000) + iRev; // ie formated 5.11.12 = 5,011,012
-
-                imVer = jurPack;
+                imVer = (iMaj * 1000000) + (iMin * 1000) + iRev; // ie formated 5.11.12 = 5,011,012
             }
             else // OLD
             {
                 // Undotted form is already the packed integer. For example, "5011012" means
-                // 5.11.12 and compares directly against jurUp.
+                // 5.11.12 and compares directly against iGUIVer.
                 imVer = Convert.ToInt32(_dtImportTable.Rows[irowpointer]["VerDMI"]);
             }
 
             // Only a strictly newer package is refused. An equal or older version goes on to
             // import.
-            if (imVer > jurUp) // version of GUI (ie: INT 5.11.02 = 5,011,002) is older than version of import data (ie: INT 5.12.12 = 5,012,012)
+            if (imVer > iGUIVer) // version of GUI (ie: INT 5.11.02 = 5,011,002) is older than version of import data (ie: INT 5.12.12 = 5,012,012)
             {
                 DMIMessageBox.Show(this, "The file selected to import was created in version " + txtVersion.Text.ToString().Replace("Release", "") + ", which is newer than your present version of InterestNet - " + _SysVars.ExecutingAssemblyVersion + ".  Please update your system to the latest version of InterestNet before importing.", "Incompatible Versions", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 Cursor.Current = Cursors.Default;
