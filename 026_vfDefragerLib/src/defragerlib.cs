@@ -295,7 +295,7 @@ namespace vfDefragerLib
 								{
 									// A value line before any "R" in the table has no row to
 									// belong to, so the input is rejected.
-									throw new VFException("format error in inputCursor", 16);
+									throw new VFException("format error in inputCursor", VF_Error.vtclFileFrmt);
 								}
 								TableIndex.Add(
 									new isPair(last_iRec, strtest));
