@@ -56,7 +56,7 @@ namespace fenriLio
 			{
 				// Codes 19 and 20 make daFill rebuild the requested tables from a defragmented
 				// copy rather than fail. Any other VFException is wrapped and rethrown.
-				if (ex.Value == 20 || ex.Value == 19)
+				if (ex.Value == fendeNex.mibeMex.VF_Error.isFragmented || ex.Value == fendeNex.mibeMex.VF_Error.notLoopIndicator)
 				{
 
 					dmiZip.zip aZip = null;
