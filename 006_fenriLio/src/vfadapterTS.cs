@@ -135,8 +135,7 @@ namespace fenriLio
 		/// </summary>
 		public int[] daAddTables(int[] aTableNo, int[] aTableTypeNo,int aTableNoCeiling)
 		{
-			int [] a = null;
-			return a;
+			return null;
 		}
 
 
