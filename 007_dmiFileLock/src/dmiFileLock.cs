@@ -68,17 +68,17 @@ namespace dmiFileLock {
          aFileName = aFileName + fileAppen;
 
          int lWaitTime = 0;
-         FileStream t = null;
+         FileStream lockStream = null;
 
          // With mWait of zero or less the loop body never runs, and the timeout exception is
          // thrown without a single attempt.
-         while (lWaitTime < mWait && t == null) {
+         while (lWaitTime < mWait && lockStream == null) {
             try {
                log("try to get file lock");
                // FileShare.None is what makes the lock exclusive: while one holder keeps this
                // stream open, every other open of the control file throws an IOException.
                // OpenOrCreate creates the control file when it is absent.
-               t = File.Open(aFileName, FileMode.OpenOrCreate, FileAccess.Read, FileShare.None);
+               lockStream = File.Open(aFileName, FileMode.OpenOrCreate, FileAccess.Read, FileShare.None);
             }
             catch (IOException e) {
                logWarning("could not get lock at time " + lWaitTime + ". " + e.Message, FL_Error.other);
@@ -94,7 +94,7 @@ namespace dmiFileLock {
             }
          }
 
-         if (t == null) {
+         if (lockStream == null) {
             logError("getlock() failed", FL_Error.timeout);
             throw new DmiFileLockException("time out", FL_Error.timeout);
          }
@@ -102,7 +102,7 @@ namespace dmiFileLock {
          log("got lock, exit getlock()");
          // The returned flock owns the open stream. The lock is held until releaselock disposes
          // it.
-         return new flock(aFileName, t);
+         return new flock(aFileName, lockStream);
       }// end getlock
 
 
