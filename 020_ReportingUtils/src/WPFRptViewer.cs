@@ -25,7 +25,7 @@ namespace ReportingUtils
         /// screen fit.
         /// </summary>
         Timer RunReports1 = new Timer();
-        WPFViewerControl xyz;
+        WPFViewerControl viewerControl;
         ReportDocument _doc;
         Size _sz;
         Point _pt;
@@ -119,14 +119,14 @@ namespace ReportingUtils
             host.Dock = DockStyle.Fill;
             this.Controls.Add(host);
 
-            xyz = new WPFViewerControl();
-            xyz.InitializeComponent();
+            viewerControl = new WPFViewerControl();
+            viewerControl.InitializeComponent();
 
             // The report is loaded and bound before the control is shown, so the first paint
             // already has data.
             ConfigureCrystalReports();
 
-            host.Child = xyz;
+            host.Child = viewerControl;
 
             Show();
 
@@ -135,11 +135,11 @@ namespace ReportingUtils
       
         void ConfigureCrystalReports()
         {
-            xyz.Doc = _doc;
-            xyz.RptFile = RptFile;
-            xyz.DTSource = dtSource;
-            xyz.DTHdr = dtHdr;
-            xyz.RunReport(); 
+            viewerControl.Doc = _doc;
+            viewerControl.RptFile = RptFile;
+            viewerControl.DTSource = dtSource;
+            viewerControl.DTHdr = dtHdr;
+            viewerControl.RunReport(); 
          
         }
 
@@ -159,9 +159,9 @@ namespace ReportingUtils
                 {
                     this.Width = 798;
                     this.Height = 594;
-                    Screen xx = Screen.FromControl(this);
-                    this.Top = xx.WorkingArea.Top;
-                    this.Left = xx.WorkingArea.Left;
+                    Screen screen = Screen.FromControl(this);
+                    this.Top = screen.WorkingArea.Top;
+                    this.Left = screen.WorkingArea.Left;
                 }
                     
             }
@@ -206,11 +206,11 @@ namespace ReportingUtils
             //// set the Size........
             this.Size = _sz;
  
-            Rectangle xx = SystemInformation.VirtualScreen;
+            Rectangle virtualScreen = SystemInformation.VirtualScreen;
             // The saved spot is kept only if both its top-left corner and the form's centre lie on
             // the virtual desktop. Otherwise the window would open mostly off screen, so it falls
             // back to the primary working area.
-            if (xx.Contains(_pt))
+            if (virtualScreen.Contains(_pt))
             {
                 Rectangle vs = SystemInformation.VirtualScreen;
                 if (vs.Contains(new Point(_pt.X + (this.Width / 2), _pt.Y + (this.Height / 2))))
