@@ -442,9 +442,7 @@ namespace ReportingUtils
 
         private void ExportReport(DataTable dtSource, DataTable dtHdr, string strRptFile)
         {
-            string strExportPath = GetPath();
-
-            ExportReport(dtSource, dtHdr, strRptFile, strExportPath);
+            ExportReport(dtSource, dtHdr, strRptFile, GetPath());
         }
 
         private string GetPath()
@@ -487,13 +485,12 @@ namespace ReportingUtils
             {
                 // With no OverridePath the user picks a full file name each time; cancelling
                 // returns an empty string and nothing is exported.
-                string sTem;
                 SaveFileDialog SaveFileDialog1 = new SaveFileDialog();
                 SaveFileDialog1.Title = "Specify destination filename";
                 SaveFileDialog1.Filter = "pdf Files|*.pdf";
                 SaveFileDialog1.FilterIndex = 1;
-                if (SaveFileDialog1.ShowDialog() != DialogResult.Cancel) { sTem = SaveFileDialog1.FileName; return sTem; }
-                sTem = ""; return sTem;
+                if (SaveFileDialog1.ShowDialog() != DialogResult.Cancel) { return SaveFileDialog1.FileName; }
+                return "";
             }
         }
 
