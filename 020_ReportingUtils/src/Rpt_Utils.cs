@@ -530,7 +530,7 @@ namespace ReportingUtils
                 // passed on through SaveLocalandSize.
                 rpt.FormClosing += new FormClosingEventHandler(rpt_FormClosing);
                 string fileP = Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath);
-                // QUAMERA1.ico takes precedence over FIN48.ico; with neither beside the
+                // DMI1.ico takes precedence over FIN48.ico; with neither beside the
                 // executable the viewer keeps its default icon.
                 if (System.IO.File.Exists(fileP + @"\DMI1.ico"))
                 {
