@@ -560,11 +560,11 @@ namespace SolWin
                && dtGrid.Rows[row]["Alerts"].ToString().Trim() != "Removed"
                && dtGrid.Rows[row]["Alerts"].ToString().Trim() != "Modified")
          {
-            GridSOL_Sheet1.Cells[row, 5].BackColor = System.Drawing.Color.White;
-            GridSOL_Sheet1.Cells[row, 6].BackColor = System.Drawing.Color.White;
-            GridSOL_Sheet1.Cells[row, 7].BackColor = System.Drawing.Color.White;
-            GridSOL_Sheet1.Cells[row, 8].BackColor = System.Drawing.Color.White;
-            GridSOL_Sheet1.Cells[row, 9].BackColor = System.Drawing.Color.White;
+            GridSOL_Sheet1.Cells[row, _alrt].BackColor = System.Drawing.Color.White;
+            GridSOL_Sheet1.Cells[row, _nxtSol].BackColor = System.Drawing.Color.White;
+            GridSOL_Sheet1.Cells[row, _rvwd].BackColor = System.Drawing.Color.White;
+            GridSOL_Sheet1.Cells[row, _Actn].BackColor = System.Drawing.Color.White;
+            GridSOL_Sheet1.Cells[row, _cmmt].BackColor = System.Drawing.Color.White;
          }
 
          if (col == _Actn && GridSOL_Sheet1.Cells[row, col].Value != null
@@ -584,11 +584,11 @@ namespace SolWin
                ASOL.dtAlertOrig.Merge(dtAlerts, false);
                ASOL.dtAlertOrig.AcceptChanges();
                ASOL.htFileAlertChgd.Remove(iFileCode);
-               GridSOL_Sheet1.Cells[row, 5].BackColor = System.Drawing.Color.White;
-               GridSOL_Sheet1.Cells[row, 6].BackColor = System.Drawing.Color.White;
-               GridSOL_Sheet1.Cells[row, 7].BackColor = System.Drawing.Color.White;
-               GridSOL_Sheet1.Cells[row, 8].BackColor = System.Drawing.Color.White;
-               GridSOL_Sheet1.Cells[row, 9].BackColor = System.Drawing.Color.White;
+               GridSOL_Sheet1.Cells[row, _alrt].BackColor = System.Drawing.Color.White;
+               GridSOL_Sheet1.Cells[row, _nxtSol].BackColor = System.Drawing.Color.White;
+               GridSOL_Sheet1.Cells[row, _rvwd].BackColor = System.Drawing.Color.White;
+               GridSOL_Sheet1.Cells[row, _Actn].BackColor = System.Drawing.Color.White;
+               GridSOL_Sheet1.Cells[row, _cmmt].BackColor = System.Drawing.Color.White;
             }
             ASOL.dsVDB.Tables["DMIFiles"].Rows.Find(iFileCode)["Action"] = GridSOL_Sheet1.Cells[row, col].Value;
             // Action dates before the Report As Of date are bold as overdue.
@@ -602,8 +602,8 @@ namespace SolWin
          // enables Save.
          if (col != _rpt)
          {
-            if (ASOL.htFileStatus[GridSOL_Sheet1.Cells[row, 4].Value.ToString() + ".DMI"] == null || ASOL.htFileStatus[GridSOL_Sheet1.Cells[row, 4].Value.ToString() + ".DMI"].ToString() == "Unchanged")
-               ASOL.htFileStatus[GridSOL_Sheet1.Cells[row, 4].Value.ToString() + ".DMI"] = "Changed";
+            if (ASOL.htFileStatus[GridSOL_Sheet1.Cells[row, _cmpNm].Value.ToString() + ".DMI"] == null || ASOL.htFileStatus[GridSOL_Sheet1.Cells[row, _cmpNm].Value.ToString() + ".DMI"].ToString() == "Unchanged")
+               ASOL.htFileStatus[GridSOL_Sheet1.Cells[row, _cmpNm].Value.ToString() + ".DMI"] = "Changed";
          }
          // Compare Current Value vs. Changed Value
          if (col != _rpt && !currValue.Equals(GridSOL_Sheet1.Cells[row, col].Value))
@@ -640,10 +640,10 @@ namespace SolWin
 					GridSOL.DataSource = dtGrid;
 			// Columns 0 to 3 and AltReviewed are keys and internal data; Client File, Alert and
 			// Next SOL are locked since they come from processing.
-			GridSOL_Sheet1.Columns[0].Visible = false;
-			GridSOL_Sheet1.Columns[1].Visible = false;
-			GridSOL_Sheet1.Columns[2].Visible = false;
-			GridSOL_Sheet1.Columns[3].Visible = false;
+			GridSOL_Sheet1.Columns[_cmpCD].Visible = false;
+			GridSOL_Sheet1.Columns[_flCD].Visible = false;
+			GridSOL_Sheet1.Columns[_flNm].Visible = false;
+			GridSOL_Sheet1.Columns[_LstMd].Visible = false;
 			GridSOL_Sheet1.Columns[_AltRvwd].Visible = false;
 			GridSOL_Sheet1.Columns[_cmpNm].Width = col260h20sizer.Width;
 			GridSOL_Sheet1.Columns[_alrt].Width = col55sizer.Width; 
@@ -653,11 +653,11 @@ namespace SolWin
 			GridSOL_Sheet1.Columns[_cmmt].Width = col200sizer.Width; 
 			GridSOL_Sheet1.Columns[_rpt].Width = col28sizer.Width;
 			btnCheckAll.Visible = true;
-			GridSOL_Sheet1.Columns[4].Locked = true;
-			GridSOL_Sheet1.Columns[5].Locked = true;
-			GridSOL_Sheet1.Columns[6].Locked = true;
+			GridSOL_Sheet1.Columns[_cmpNm].Locked = true;
+			GridSOL_Sheet1.Columns[_alrt].Locked = true;
+			GridSOL_Sheet1.Columns[_nxtSol].Locked = true;
 
-			GridSOL_Sheet1.Columns[9].CellType = sct;
+			GridSOL_Sheet1.Columns[_cmmt].CellType = sct;
 			GridSOL_Sheet1.Columns[_cmpNm].Label = "Client File";
 			GridSOL_Sheet1.Columns[_nxtSol].Label = "Next SOL";
 			GridSOL_Sheet1.Columns[_rpt].Label = "Rep";
@@ -705,7 +705,7 @@ namespace SolWin
 					dgvSOL.Cells[theRow.Index,_Actn].Font = fBold1;
 				else
 					dgvSOL.Cells[theRow.Index,_Actn].Font = fNotBold1;
-					if (ASOL.htFilePrint[dgvSOL.Cells[theRow.Index, 1].Value] != null)
+					if (ASOL.htFilePrint[dgvSOL.Cells[theRow.Index, _flCD].Value] != null)
 						dgvSOL.Cells[theRow.Index, _rpt].Value = true;
 					dgvSOL.Cells[theRow.Index, _alrt].BackColor = System.Drawing.Color.White;
 					dgvSOL.Cells[theRow.Index, _nxtSol].BackColor = System.Drawing.Color.White;
@@ -724,8 +724,8 @@ namespace SolWin
 								// Highlight in yellow when the alert changed and the original
 								// action date is set, or when a numeric alert is over zero and
 								// nobody has reviewed it.
-								if ((ASOL.htFileAlertChgd[dgvSOL.Cells[theRow.Index, 1].Value] != null
-							&& (DateTime)ASOL.dtOrig.Rows.Find(ASOL.htFileAlertChgd[dgvSOL.Cells[theRow.Index, 1].Value])["Action"] != new DateTime(1, 1, 1))
+								if ((ASOL.htFileAlertChgd[dgvSOL.Cells[theRow.Index, _flCD].Value] != null
+							&& (DateTime)ASOL.dtOrig.Rows.Find(ASOL.htFileAlertChgd[dgvSOL.Cells[theRow.Index, _flCD].Value])["Action"] != new DateTime(1, 1, 1))
 							|| (iDays > 0 && (dgvSOL.Cells[theRow.Index, _rvwd].Value == null || dgvSOL.Cells[theRow.Index, _rvwd].Value.ToString().Trim() == "")))
 									{
 									dgvSOL.Cells[theRow.Index, _alrt].BackColor = System.Drawing.Color.Yellow;
@@ -893,13 +893,13 @@ namespace SolWin
 				if ((GridSOL_Sheet1.Cells[row, _alrt].Value).ToString().Trim() == "Process"
 					|| (GridSOL_Sheet1.Cells[row, _alrt].Value).ToString().Trim() == "Modified"
                || (GridSOL_Sheet1.Cells[row, _alrt].Value).ToString().Trim() == "Removed")
-					ASOL.htFilePrint[GridSOL_Sheet1.Cells[row, 1].Value] = "Process";
+					ASOL.htFilePrint[GridSOL_Sheet1.Cells[row, _flCD].Value] = "Process";
 				else
-					ASOL.htFilePrint[GridSOL_Sheet1.Cells[row, 1].Value] = GridSOL_Sheet1.Cells[row, 1].Value;
+					ASOL.htFilePrint[GridSOL_Sheet1.Cells[row, _flCD].Value] = GridSOL_Sheet1.Cells[row, _flCD].Value;
 			}
 			else if (GridSOL_Sheet1.Cells[row, _rpt].Value != null && !(bool)GridSOL_Sheet1.Cells[row, _rpt].Value)
 			{
-				ASOL.htFilePrint.Remove(GridSOL_Sheet1.Cells[row, 1].Value);
+				ASOL.htFilePrint.Remove(GridSOL_Sheet1.Cells[row, _flCD].Value);
 			}
 		}
 		private void GridSOL_ButtonClicked(object sender, EditorNotifyEventArgs e)
@@ -912,7 +912,7 @@ namespace SolWin
 
       private void GridSOL_SubEditorOpening(object sender, SubEditorOpeningEventArgs e)
       {
-				if (e.Column == 9)
+				if (e.Column == _cmmt)
          {
             SpreadSubEditor sed = (SpreadSubEditor)e.SubEditor;
             sed.SetValue(GridSOL_Sheet1.Cells[e.Row, e.Column].Value);
@@ -923,7 +923,7 @@ namespace SolWin
 
       private void GridSOL_SubEditorClosed(object sender, SubEditorClosedEventArgs e)
       {
-         if (e.Column == 9)
+         if (e.Column == _cmmt)
          {
             if (GridSOL_Sheet1.Cells[e.Row, e.Column].Value != null)
             {
@@ -1012,8 +1012,8 @@ namespace SolWin
 				for (int iCount = 0; iCount < ci.RowCount; iCount++)
 				{
 					// Selections may overlap, so each file code is added once.
-					if (!selectedfiles.Contains((int)GridSOL_Sheet1.Cells[ci.Row + iCount, 1].Value))
-						selectedfiles.Add((int)GridSOL_Sheet1.Cells[ci.Row + iCount, 1].Value);
+					if (!selectedfiles.Contains((int)GridSOL_Sheet1.Cells[ci.Row + iCount, _flCD].Value))
+						selectedfiles.Add((int)GridSOL_Sheet1.Cells[ci.Row + iCount, _flCD].Value);
 				}
 			}
 			if (selectedfiles.Count > 0)
