@@ -973,7 +973,7 @@ namespace SolWin
             byte[] bName = Encoding.UTF32.GetBytes(sName);
             string sCode = "";
             sCode += bName[0].ToString();
-            sCode += bName[(int)bName.Length / 2].ToString();
+            sCode += bName[bName.Length / 2].ToString();
             sCode += bName[bName.Length - 20].ToString();
             int.TryParse(sCode, out iCode);
 

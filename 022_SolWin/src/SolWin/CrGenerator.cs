@@ -58,7 +58,7 @@ namespace SolWin
                 if (selectedReport == "DMI Summary")
                 {
                     string FilterAndSort = "A='[A]' OR iSec=2";
-                    DataView dtDetView = new DataView((DataTable)ds.Tables["SOL"], FilterAndSort, null, DataViewRowState.CurrentRows);
+                    DataView dtDetView = new DataView(ds.Tables["SOL"], FilterAndSort, null, DataViewRowState.CurrentRows);
                     dtDet = dtDetView.ToTable();
                 }
 

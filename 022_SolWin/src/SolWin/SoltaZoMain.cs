@@ -192,7 +192,7 @@ namespace SolWin
         {
             get
             {
-                return (ResultTables.dtTransDataTable)_dttran;
+                return _dttran;
             }
         }
 
