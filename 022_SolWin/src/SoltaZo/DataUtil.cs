@@ -74,9 +74,9 @@ namespace SoltaZo
             double s = ((double)prec) + 1;
             // Tolerance is 9 / 10^(prec+1); for prec 2 that is 0.009, so values differing by at
             // most 0.009 count as equal.
-            double diff = 9 / Math.Pow(10, s);
-            double trxNetAmt = dblOne - dblTwo;
-            if (Math.Abs(trxNetAmt) > diff)
+            double tolerance = 9 / Math.Pow(10, s);
+            double difference = dblOne - dblTwo;
+            if (Math.Abs(difference) > tolerance)
             {
                 return false;
             }
