@@ -25,15 +25,15 @@ namespace SolWin
         {
             if (c is Button)
             {
-                var temp = (Button)c;
-                if (temp.Image != null)
+                var button = (Button)c;
+                if (button.Image != null)
                 {
                     // The Graphics object is used only to read DpiX for this button.
-                    var g = temp.CreateGraphics();
-                    if (g.DpiX <= 96.2) temp.Image = ScaleImage(temp.Image, new Size(16, 16));
-                    else if (g.DpiX <= 120) temp.Image = ScaleImage(temp.Image, new Size(24, 24));
-                    else if (g.DpiX <= 144) temp.Image = ScaleImage(temp.Image, new Size(32, 32));
-                    else if (g.DpiX > 144) temp.Image = ScaleImage(temp.Image, new Size(48, 48));
+                    var g = button.CreateGraphics();
+                    if (g.DpiX <= 96.2) button.Image = ScaleImage(button.Image, new Size(16, 16));
+                    else if (g.DpiX <= 120) button.Image = ScaleImage(button.Image, new Size(24, 24));
+                    else if (g.DpiX <= 144) button.Image = ScaleImage(button.Image, new Size(32, 32));
+                    else if (g.DpiX > 144) button.Image = ScaleImage(button.Image, new Size(48, 48));
                 }
             }
         }
