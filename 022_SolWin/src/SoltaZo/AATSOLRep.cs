@@ -350,8 +350,7 @@ namespace SoltaZo
 						object ased = dtaseds.Compute("max(ASEDDt)", "");
 						if (ased.GetType() == typeof(DateTime))
 						{
-							DateTime tmpAsed = Convert.ToDateTime(ased);
-							aseDate6 = tmpAsed.AddMonths(6);
+							aseDate6 = Convert.ToDateTime(ased).AddMonths(6);
 						}
 						else
 						{
@@ -410,8 +409,7 @@ namespace SoltaZo
 					// three days. Example: period 2019-06, DueMonth 3, DueDay 31 gives September,
 					// where 31 fails and 30 succeeds, so 2019-09-30. If all four attempts fail,
 					// xsDT stays MinValue.
-					DateTime tmpModDate = new DateTime(modRow.TaxYear, modRow.TaxMonth, 1);
-					DateTime tmpDt = tmpModDate.AddMonths(taxRow.DueMonth);
+					DateTime tmpDt = new DateTime(modRow.TaxYear, modRow.TaxMonth, 1).AddMonths(taxRow.DueMonth);
 					DateTime xsDT = DateTime.MinValue;
 					if (!ValidDate(tmpDt.Year, tmpDt.Month, taxRow.DueDay, out xsDT))
 					{
@@ -640,8 +638,7 @@ namespace SoltaZo
 								{
 									if (_IC.DMIProc.TranVal.Select("ModNo=" + tRow.ModNo + " and TxnNo=" + tRow.TxnNo + " and ValCD in (5080,6187,6236)").Length > 0)
 									{
-										string tmpC = _IC.DMIProc.TranVal.Select("ModNo=" + tRow.ModNo + " and TxnNo=" + tRow.TxnNo + " and ValCD in (5080,6187,6236)")[0]["sValue"].ToString();
-										compnTotal = Convert.ToDouble(tmpC);
+										compnTotal = Convert.ToDouble(_IC.DMIProc.TranVal.Select("ModNo=" + tRow.ModNo + " and TxnNo=" + tRow.TxnNo + " and ValCD in (5080,6187,6236)")[0]["sValue"].ToString());
 									}
 								}
 								// A zero component total is skipped unless the comment marks it as
