@@ -222,15 +222,15 @@ namespace SoltaZo
 				{
 					if (modRow.ArchiveStatus == 0)
 					{
-						object tt = null;
-						if (_ind.StaticINData.TaxType.FindByTaxType(modRow.TaxType) != null) { tt = _ind.StaticINData.TaxType.FindByTaxType(modRow.TaxType).sDesc; } else { tt = "Other"; }
+						object taxTypeDesc = null;
+						if (_ind.StaticINData.TaxType.FindByTaxType(modRow.TaxType) != null) { taxTypeDesc = _ind.StaticINData.TaxType.FindByTaxType(modRow.TaxType).sDesc; } else { taxTypeDesc = "Other"; }
 
 						SolWin.ResultTables.dtModRow row = _rslt.dtMod.NewdtModRow();
 						row.CompCode = _compCode;
 						row.FileCode = _fileCode;
 						row.TIN = modRow.IDNo;
 						row.ModNo = modno;
-						row.TaxType = tt.ToString();
+						row.TaxType = taxTypeDesc.ToString();
 						// This is YYYYMM, for example 2019 and 12 give 201912.
 						row.Period = modRow.TaxYear * 100 + modRow.TaxMonth;
 						row.DMIAA = DataUtil.IntDateToDateTime(modRow.AAReviewDT);
