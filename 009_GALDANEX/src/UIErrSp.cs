@@ -71,7 +71,7 @@ namespace GALDANEX
             // appear under each group heading.
             dv.Sort = "ErrorGroup, StartLine, ErrorTag ASC"; Int32 j;
             String[] args = new String[ErrorDS.Tables["ErrorList"].Columns.Count];
-            for (j = 0; j < args.Length; j++) args[j] = (String)ErrorDS.Tables["ErrorList"].Columns[j].ColumnName;
+            for (j = 0; j < args.Length; j++) args[j] = ErrorDS.Tables["ErrorList"].Columns[j].ColumnName;
             // Passing true with every column name makes ToTable drop rows that are identical in
             // all columns, so an error recorded twice with the same values shows only once.
             DataTable dt = dv.ToTable(true, args);

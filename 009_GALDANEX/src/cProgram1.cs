@@ -81,7 +81,7 @@ namespace GALDANEX
                 {
                     // Potential page gaps can be accepted by the user. Answering Yes clears the
                     // message so processing goes on.
-                    DialogResult yn = (DialogResult)MessageBox.Show(UC.ParentHandle,"Are the potential errors shown on the Page Number Errors report valid?  If so, press the YES button to continue or the NO button to abort processing.", "Valid Errors?", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
+                    DialogResult yn = MessageBox.Show(UC.ParentHandle,"Are the potential errors shown on the Page Number Errors report valid?  If so, press the YES button to continue or the NO button to abort processing.", "Valid Errors?", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
                     if (yn == DialogResult.Yes)
                         ErrMsg = "";
                 }
