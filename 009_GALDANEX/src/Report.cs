@@ -43,7 +43,7 @@ namespace GALDANEX
 
         // The viewer (a WPFViewerControl) is held as object and built in StartViewer, so this form
         // also loads where WPF cannot (Mono) as long as it is not displayed.
-        private object xyz;
+        private object viewer;
         private System.ComponentModel.IContainer components;
 
         public Report()
@@ -138,7 +138,7 @@ namespace GALDANEX
             _doc = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
             // Non-short-circuit & evaluates all three terms. The viewer is built only when reports
             // are displayed, a header was double-clicked, or the group is Grp3ClientAddress.
-            // Otherwise xyz stays null and Report_Load_1 would throw if the form were shown.
+            // Otherwise viewer stays null and Report_Load_1 would throw if the form were shown.
             if (CallingForm.DisplayReports() == false & CallingForm.HeaderDoubleClick == false & ErrGrp != UIErrSp.ErrGrp.Grp3ClientAddress)
                 return;
 
@@ -172,20 +172,20 @@ namespace GALDANEX
             Controls.Add(elementHost1);
 
             // Set the content of the element host to be a wpf viewer, which you "newly" created.
-            WPFViewerControl xyz = new WPFViewerControl();
-            this.xyz = xyz;
+            WPFViewerControl viewer = new WPFViewerControl();
+            this.viewer = viewer;
             // The WPF viewer creates its own ReportDocument in RunReportDS, so _doc is never
             // loaded and Dispose never closes the document that is actually shown.
-            xyz.Doc = _doc;
-            xyz.InitializeComponent();
-            xyz.RptFile = _RdlcFile;
+            viewer.Doc = _doc;
+            viewer.InitializeComponent();
+            viewer.RptFile = _RdlcFile;
             
-            xyz.DSSource = dsR;
+            viewer.DSSource = dsR;
 
-            xyz.RunReportDS();
+            viewer.RunReportDS();
 
             // Set the element host's child property, to the viewer you created and initialized. This step puts the wpf viewer inside the winforms container.
-            elementHost1.Child = xyz;
+            elementHost1.Child = viewer;
         }
 
         private string GetFormalReportTitle(string reporttitle)
@@ -262,7 +262,7 @@ namespace GALDANEX
         /// <param name="e"></param>
         private void Report_Load_1(object sender, EventArgs e)
         {
-            ((WPFViewerControl)xyz).UpdateLayout();
+            ((WPFViewerControl)viewer).UpdateLayout();
         }
 
         #region Form Closing
