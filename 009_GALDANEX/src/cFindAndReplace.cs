@@ -97,31 +97,31 @@ namespace GALDANEX
         /// </summary>
         public void AddToPastSearchList(string ComboText)
         {
-            bool lladd99 = false;
+            bool llalreadyListed = false;
 
             foreach (string oldComboItem in PastSearches)
             {
                 if (ComboText == oldComboItem)
-                    lladd99 = true;
+                    llalreadyListed = true;
             }
 
 
-            if (lladd99 == false)
+            if (llalreadyListed == false)
                 PastSearches.Insert(0, ComboText);
         }
 
         public void AddToPastReplaceList(string ComboText)
         {
-            bool lladd99 = false;
+            bool llalreadyListed = false;
 
             foreach (string oldComboItem in PastReplaces)
             {
                 if (ComboText == oldComboItem)
-                    lladd99 = true;
+                    llalreadyListed = true;
             }
 
 
-            if (lladd99 == false)
+            if (llalreadyListed == false)
                 PastReplaces.Insert(0, ComboText);
 
         }
