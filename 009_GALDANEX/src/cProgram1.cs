@@ -644,10 +644,8 @@ namespace GALDANEX
         public void ReplaceAsciiValueGreaterThan127WithSpace(ref string TextFile)
         {
             System.Text.StringBuilder TextFile1 = new System.Text.StringBuilder();
-            char c;
             foreach (char wat in TextFile)
             {
-                c = wat;
                 // Em and en dashes, and the code points 150 and 151, become hyphens. Any other
                 // character above 127 becomes a space, so the text is plain ASCII.
                 if ((int)wat == 8212 || (int)wat == 8211 || (int)wat == 150 || (int)wat == 151)
@@ -655,7 +653,7 @@ namespace GALDANEX
                 else if ((int)wat > 127)
                     TextFile1.Append(" ");
                 else
-                    TextFile1.Append(c);
+                    TextFile1.Append(wat);
             }
             TextFile = TextFile1.ToString().Trim();
         }
