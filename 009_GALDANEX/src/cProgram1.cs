@@ -644,16 +644,16 @@ namespace GALDANEX
         public void ReplaceAsciiValueGreaterThan127WithSpace(ref string TextFile)
         {
             System.Text.StringBuilder TextFile1 = new System.Text.StringBuilder();
-            foreach (char wat in TextFile)
+            foreach (char ch in TextFile)
             {
                 // Em and en dashes, and the code points 150 and 151, become hyphens. Any other
                 // character above 127 becomes a space, so the text is plain ASCII.
-                if ((int)wat == 8212 || (int)wat == 8211 || (int)wat == 150 || (int)wat == 151)
+                if ((int)ch == 8212 || (int)ch == 8211 || (int)ch == 150 || (int)ch == 151)
                     TextFile1.Append("-");
-                else if ((int)wat > 127)
+                else if ((int)ch > 127)
                     TextFile1.Append(" ");
                 else
-                    TextFile1.Append(wat);
+                    TextFile1.Append(ch);
             }
             TextFile = TextFile1.ToString().Trim();
         }
