@@ -140,8 +140,7 @@ namespace SolWin
         /// </summary>
         public void RunReport()
         {
-            ReportingUtils.WPFRptViewer rw = apsol.RunReport("DMI Summary");
-            _rpt = rw;
+            _rpt = apsol.RunReport("DMI Summary");
         }
 
         public System.Windows.Forms.Form ReportFrm
