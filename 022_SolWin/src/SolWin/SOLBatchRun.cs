@@ -30,7 +30,7 @@ namespace SolWin
             
             int iRetVal = 0;
             bool success = true;
-            string dateStr = "";
+            string fileCountStr = "";
             apsol = new AutoProcessSOL(null);
 
             iRetVal = apsol.StartUp();  //common startup
@@ -75,14 +75,14 @@ namespace SolWin
             bool bProcFIles = false;
 
             apsol.GetGridData();
-            // dateStr names only one count: with files to process, the removed count is left out.
+            // fileCountStr names only one count: with files to process, the removed count is left out.
             if (apsol.FilesToProcess > 0 || apsol.FilesToRemove > 0)
             {
                 bProcFIles = true;
                 if (apsol.FilesToProcess > 0)
-                    dateStr = "Files to Process: " + apsol.FilesToProcess.ToString();
+                    fileCountStr = "Files to Process: " + apsol.FilesToProcess.ToString();
                 else if (apsol.FilesToRemove > 0)
-                    dateStr = dateStr + "Removed Files: " + apsol.FilesToRemove.ToString();
+                    fileCountStr = fileCountStr + "Removed Files: " + apsol.FilesToRemove.ToString();
             }
 
             // ProcessFiles is skipped when nothing changed, but evaluation and saving still run on
@@ -92,7 +92,7 @@ namespace SolWin
                 iRetVal = apsol.ProcessFiles(apsol.sCommonData);
                 if (iRetVal != 0)
                 {
-                    _runStatus = dateStr + ". Processing caused error code: " + iRetVal.ToString();
+                    _runStatus = fileCountStr + ". Processing caused error code: " + iRetVal.ToString();
                     success = false;
                     return success;
                 }
@@ -103,7 +103,7 @@ namespace SolWin
             iRetVal = apsol.SaveData(apsol.sCommonData);
             if (iRetVal != 0)
             {
-                _runStatus = dateStr + ". Saving data caused error code: " + iRetVal.ToString();
+                _runStatus = fileCountStr + ". Saving data caused error code: " + iRetVal.ToString();
                 success = false;
                 return success;
             }
@@ -112,7 +112,7 @@ namespace SolWin
             // informational status.
             if (apsol.dsVDB.Tables["ModData"].Rows.Count < 1)
             {
-                _runStatus = dateStr + "No data is currently available for this report.  Please process your data files.";
+                _runStatus = fileCountStr + "No data is currently available for this report.  Please process your data files.";
                 return success;
             }
 
@@ -124,12 +124,12 @@ namespace SolWin
             }
             if (iRetVal != 0)
             {
-                _runStatus = dateStr + ". Getting report data caused error code: " + iRetVal.ToString();
+                _runStatus = fileCountStr + ". Getting report data caused error code: " + iRetVal.ToString();
                 success = false;
                 return success;
             }
 
-            _runStatus = dateStr + ".   Completed at " + DateTime.Now.ToLocalTime().ToString();
+            _runStatus = fileCountStr + ".   Completed at " + DateTime.Now.ToLocalTime().ToString();
             return success;
 
         }
