@@ -1008,8 +1008,7 @@ namespace IxdaRix
             try
             {
                 // A year above 9999 cannot occur, so any DateTime fits in an int this way.
-                int retVar = System.Convert.ToInt32(DateTimeIn.ToString("yyyyMMdd"));
-                return retVar;
+                return System.Convert.ToInt32(DateTimeIn.ToString("yyyyMMdd"));
             }
 
             catch
@@ -1022,8 +1021,7 @@ namespace IxdaRix
         {
             try
             {
-                System.DateTime retVar = System.DateTime.Parse(StringDateIn, this.provider);
-                return retVar;
+                return System.DateTime.Parse(StringDateIn, this.provider);
             }
 
             catch

@@ -348,8 +348,7 @@ namespace IxdaRix
             try
             {
                 // Formatted with the thread culture's calendar.
-                int TempInt = Convert.ToInt32(DateTimeIn.ToString("yyyyMMdd"));
-                return TempInt;
+                return Convert.ToInt32(DateTimeIn.ToString("yyyyMMdd"));
             }
             catch
             {
@@ -361,8 +360,7 @@ namespace IxdaRix
         {
             try
             {
-                DateTime DateTimEol = DateTime.Parse(StringDateIn, provider);
-                return DateTimEol;
+                return DateTime.Parse(StringDateIn, provider);
             }
             catch
             {

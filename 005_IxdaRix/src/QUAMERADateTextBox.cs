@@ -255,8 +255,7 @@ namespace IxdaRix
                 int lc = (int)SendMessage(handleRef, EM_LINEINDEX, -1, 0);
                 int c = v - lc;
 
-                CharPoint pt = new CharPoint(l + 1, c + 1);
-                return pt;
+                return new CharPoint(l + 1, c + 1);
             }
         }
     }

@@ -114,8 +114,7 @@ namespace IxdaRix
         {
             try
             {
-                DateTime dt = Convert.ToDateTime(_TB.Text, System.Globalization.CultureInfo.InvariantCulture);
-                return dt;
+                return Convert.ToDateTime(_TB.Text, System.Globalization.CultureInfo.InvariantCulture);
             }
             catch
             {
