@@ -66,7 +66,7 @@ namespace IxdaRix
                                 // Only strings containing ';' are reformatted; any other non-empty
                                 // value paints as an empty string, because the builder stays
                                 // empty. Parts beyond the fifth are dropped.
-                                stringBuilder.Append(array[i].PadLeft(Math.Max(0, (int)(10.0 - (double)array[i].Length / 2.0)), ' ') + "\n");
+                                stringBuilder.Append(array[i].PadLeft(Math.Max(0, (int)(10.0 - array[i].Length / 2.0)), ' ') + "\n");
                                 break;
                             case 1:
                                 // PadLeft(1) changes only an empty part, which becomes a single

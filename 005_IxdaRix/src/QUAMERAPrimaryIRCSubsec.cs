@@ -53,7 +53,7 @@ namespace IxdaRix
         {
             // Only typed semicolons are refused. Text assigned through Subsec1–Subsec4 is not
             // filtered.
-            if(e.KeyChar == (char)';')
+            if(e.KeyChar == ';')
             {
                 e.Handled = true;
             }
