@@ -77,18 +77,18 @@ namespace IxdaRix
                 string str = value.ToString();
                 if (str.Contains('/'))
                 {
-                    string[] praceparts = str.Split('/');
-                    for (int i = 0; i < praceparts.Count(); i++)
+                    string[] periodParts = str.Split('/');
+                    for (int i = 0; i < periodParts.Count(); i++)
                     {
                         switch (i)
                         {
                             case 0:
                                 // Pads the year to four digits and the month to two, so "23/5" is
                                 // drawn as "0023/05". Any parts after the second are dropped.
-                                sb.Append(praceparts[i].PadLeft(4, '0'));
+                                sb.Append(periodParts[i].PadLeft(4, '0'));
                                 break;
                             case 1:
-                                sb.Append("/" + praceparts[i].PadLeft(2, '0'));
+                                sb.Append("/" + periodParts[i].PadLeft(2, '0'));
                                 break;
                         }
                     }
