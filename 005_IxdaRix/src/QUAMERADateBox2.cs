@@ -966,14 +966,14 @@ namespace IxdaRix
             CultureInfo ThisCulture;
             string LocalShortDateFormat;
             ThisCulture = Thread.CurrentThread.CurrentCulture;
-            string[] StuffArs;
+            string[] PatternParts;
             string s;
             string t;
 
             LocalShortDateFormat = "";
             s = ThisCulture.DateTimeFormat.ShortDatePattern;
-            StuffArs = s.Split('\'');
-            t = StuffArs[0].Trim();
+            PatternParts = s.Split('\'');
+            t = PatternParts[0].Trim();
             switch (t)
             {
 
