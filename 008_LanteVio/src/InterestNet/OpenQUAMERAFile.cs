@@ -237,7 +237,7 @@ namespace InterestNet
             // the file it came from.
             if (sNewFilename.ToUpper().Trim() != StrFileName.ToUpper().Trim())
             {
-                RNG g = new RNG(100, 1, 99999999, (DataTable)(_localRw.FileNumbers), "Identifier");
+                RNG g = new RNG(100, 1, 99999999, _localRw.FileNumbers, "Identifier");
                 int f = g.getNo();
                 g.Dispose();
                 _TmpGeneral.FileInfo[0].Identifier = f;
@@ -292,7 +292,7 @@ namespace InterestNet
             }
             if (isConverted)
             {
-                DataSet dsX = ((DataSet)_localRw).Copy();
+                DataSet dsX = _localRw.Copy();
                 retcode = DataVdb.vdbDataLayer.OverWriteTables(_sysData + "\\INLocalRW.dat", ref dsX, new string[] { "FileDefaults", "FileNumbers" });
                 if (retcode != 0) { ErrorCode = retcode - 5000; return; }
                 _localRw = (TypedDataSets.dsLocalRW)dsX;

@@ -298,7 +298,7 @@ namespace LanteVio {
 
             // Datasets with no pending changes are skipped, so an unchanged Module, Proc or
             // AcctAnal is not rewritten.
-            if (_of.Module != null && ((DataSet)_of.Module).GetChanges() != null) {
+            if (_of.Module != null && _of.Module.GetChanges() != null) {
                 DataSet saveModuleDS = _of.Module;
                 retval = vdbDataLayer.SaveDataChanges(_fileName, ref saveModuleDS, ref saveDS);
                 if (retval != 0) {
@@ -306,7 +306,7 @@ namespace LanteVio {
                 }
             }
 
-            if (_of.Proc != null && ((DataSet)_of.Proc).GetChanges() != null) {
+            if (_of.Proc != null && _of.Proc.GetChanges() != null) {
                 DataSet saveProcDS = _of.Proc;
                 retval = vdbDataLayer.SaveDataChanges(_fileName, ref saveProcDS, ref saveDS);
                 if (retval != 0) {
@@ -314,7 +314,7 @@ namespace LanteVio {
                 }
             }
 
-            if (_of.AcctAnal != null && ((DataSet)_of.AcctAnal).GetChanges() != null) {
+            if (_of.AcctAnal != null && _of.AcctAnal.GetChanges() != null) {
                 DataSet savedsAcctAnal = _of.AcctAnal;
                 retval = vdbDataLayer.SaveDataChanges(_fileName, ref savedsAcctAnal, ref saveDS);
                 if (retval != 0) {
