@@ -313,8 +313,7 @@ namespace InterestNet
                 tables[ctr++] = tbl.TableName;
             }
 
-            int ret = DataVdb.vdbDataLayer.LoadVDBtoDS(ds, file, tables);
-            return ret;
+            return DataVdb.vdbDataLayer.LoadVDBtoDS(ds, file, tables);
         }
         /// <summary>
         /// This returns true at the first table that has a row, and false when there are no tables.
