@@ -131,7 +131,7 @@ namespace AutoUpdate
                     // Size is shown in decimal megabytes with two places, e.g. 12,345,678 bytes
                     // gives "Interest Rates [12.35MB]". A positive size also pre-checks the row.
                     // Zero only clears the row's highlight flag; negative values change nothing.
-                    dtUpdates.Rows[this.intUpdRow][0] = "Interest Rates [" + System.Convert.ToString(System.Math.Round((double)value / 1000000.00, 2)) + "MB]";
+                    dtUpdates.Rows[this.intUpdRow][0] = "Interest Rates [" + System.Convert.ToString(System.Math.Round(value / 1000000.00, 2)) + "MB]";
                     dtUpdates.Rows[intUpdRow][1] = true;
                     dgvUpdates.DataSource = dtUpdates;
                     bBoldFirtRow = true;
@@ -163,7 +163,7 @@ namespace AutoUpdate
                 {
                     // Only valid when the dialog was built with irsUpd false; otherwise sysUpdRow
                     // is -1.
-                    dtUpdates.Rows[this.sysUpdRow][0] = "System Updates [" + System.Convert.ToString(System.Math.Round((double)value / 1000000.00, 2)) + "MB]";
+                    dtUpdates.Rows[this.sysUpdRow][0] = "System Updates [" + System.Convert.ToString(System.Math.Round(value / 1000000.00, 2)) + "MB]";
                     dtUpdates.Rows[sysUpdRow][1] = true;
                     dgvUpdates.DataSource = dtUpdates;
                     bBoldSecRow = true;
@@ -190,7 +190,7 @@ namespace AutoUpdate
             {
                 if (value > 0 && sdUpdRow != -1)
                 {
-                    dtUpdates.Rows[this.sdUpdRow][0] = "System Data Updates [" + System.Convert.ToString(System.Math.Round((double)value / 1000000.00, 2)) + "MB]";
+                    dtUpdates.Rows[this.sdUpdRow][0] = "System Data Updates [" + System.Convert.ToString(System.Math.Round(value / 1000000.00, 2)) + "MB]";
                     dtUpdates.Rows[sdUpdRow][1] = true;
                     dgvUpdates.DataSource = dtUpdates;
                     // Shares bBoldSecRow with the system-updates row, since both occupy row 1.
@@ -218,7 +218,7 @@ namespace AutoUpdate
             {
                 if (value > 0)
                 {
-                    dtUpdates.Rows[this.helpUpdRow][0] = "Knowledge Base Updates [" + System.Convert.ToString(System.Math.Round((double)value / 1000000.00, 2)) + "MB]";
+                    dtUpdates.Rows[this.helpUpdRow][0] = "Knowledge Base Updates [" + System.Convert.ToString(System.Math.Round(value / 1000000.00, 2)) + "MB]";
                     dtUpdates.Rows[helpUpdRow][1] = true;
                     dgvUpdates.DataSource = dtUpdates;
                     bBoldThrdRow = true;
@@ -265,21 +265,21 @@ namespace AutoUpdate
             dtUpdates = new System.Data.DataTable();
             dtUpdates.Columns.Add("     Description", System.Type.GetType("System.String"));
             dtUpdates.Columns.Add(" Select", System.Type.GetType("System.Boolean"));
-            dtUpdates.Rows.Add(new object[] { "Interest Rates: No update available", (bool)false });
+            dtUpdates.Rows.Add(new object[] { "Interest Rates: No update available", false });
             this.intUpdRow = 0;
             if (!irsUdate)
             {
-                dtUpdates.Rows.Add(new object[] { "System Updates: No update available", (bool)false });
+                dtUpdates.Rows.Add(new object[] { "System Updates: No update available", false });
                 sysUpdRow = 1;
                 sdUpdRow = -1;
             }
             else
             {
-                dtUpdates.Rows.Add(new object[] { "System Data Update: No update available", (bool)false });
+                dtUpdates.Rows.Add(new object[] { "System Data Update: No update available", false });
                 sdUpdRow = 1;
                 sysUpdRow = -1;
             }
-            dtUpdates.Rows.Add(new object[] { "Knowledge Base: No update available", (bool)false });
+            dtUpdates.Rows.Add(new object[] { "Knowledge Base: No update available", false });
             this.helpUpdRow = 2;
         }
         #endregion
@@ -294,30 +294,30 @@ namespace AutoUpdate
             if (bBoldFirtRow == true && e.RowIndex == this.intUpdRow)
             {
                 if ((bool)dtUpdates.Rows[intUpdRow][1])
-                    dtUpdates.Rows[intUpdRow][1] = (bool)false;
+                    dtUpdates.Rows[intUpdRow][1] = false;
                 else
-                    dtUpdates.Rows[intUpdRow][1] = (bool)true;
+                    dtUpdates.Rows[intUpdRow][1] = true;
             }
             if (bBoldSecRow == true && sysUpdRow != -1 && e.RowIndex == this.sysUpdRow)
             {
                 if ((bool)dtUpdates.Rows[sysUpdRow][1])
-                    dtUpdates.Rows[sysUpdRow][1] = (bool)false;
+                    dtUpdates.Rows[sysUpdRow][1] = false;
                 else
-                    dtUpdates.Rows[sysUpdRow][1] = (bool)true;
+                    dtUpdates.Rows[sysUpdRow][1] = true;
             }
             if (bBoldThrdRow == true && e.RowIndex == this.helpUpdRow)
             {
                 if ((bool)dtUpdates.Rows[helpUpdRow][1])
-                    dtUpdates.Rows[helpUpdRow][1] = (bool)false;
+                    dtUpdates.Rows[helpUpdRow][1] = false;
                 else
-                    dtUpdates.Rows[helpUpdRow][1] = (bool)true;
+                    dtUpdates.Rows[helpUpdRow][1] = true;
             }
             if (bBoldSecRow == true && sdUpdRow != -1 && e.RowIndex == this.sdUpdRow)
             {
                 if ((bool)dtUpdates.Rows[sdUpdRow][1])
-                    dtUpdates.Rows[sdUpdRow][1] = (bool)false;
+                    dtUpdates.Rows[sdUpdRow][1] = false;
                 else
-                    dtUpdates.Rows[sdUpdRow][1] = (bool)true;
+                    dtUpdates.Rows[sdUpdRow][1] = true;
             }
             // Process is enabled while any row is checked. When sysUpdRow is -1 the system-data
             // row is tested instead.
@@ -388,7 +388,7 @@ namespace AutoUpdate
                 // knowledge-base row is hidden, unchecked, and the grid shrinks by one row height
                 // less one pixel (22 - 1 = 21 at design size).
                 dgvUpdates.Rows[2].Visible = false;
-                dtUpdates.Rows[2][1] = (bool)false;
+                dtUpdates.Rows[2][1] = false;
                 dgvUpdates.Height -= col250w22sizer.Height - 1;
             }
             else
@@ -396,7 +396,7 @@ namespace AutoUpdate
                 // When row 1 and knowledge base both arrive checked, only row 1 stays checked at
                 // load; the user can still tick knowledge base afterwards.
                 if ((bool)dtUpdates.Rows[2][1] && (bool)dtUpdates.Rows[1][1])
-                    dtUpdates.Rows[2][1] = (bool)false;
+                    dtUpdates.Rows[2][1] = false;
             }
             dgvUpdates.DataSource = dtUpdates;
             // Applied last so an invalid licence overrides every enable decision above.
