@@ -1220,8 +1220,7 @@ namespace AutoUpdate
         /// </returns>
         private bool IsThis64OS()
         {
-            var thisproc = IntPtr.Size * 8;
-            return thisproc == 64;
+            return IntPtr.Size * 8 == 64;
         }
 
         /// <summary>
