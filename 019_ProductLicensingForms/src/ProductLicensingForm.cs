@@ -1845,16 +1845,16 @@ namespace ProductLicensingForms
             }
             // Moves the version and serial rows (and the engine row for the non-F48 app) down one
             // line height, leaving a blank line under the contact block.
-            Lbl_Version.Top += (int)Lbl_Version.Height;
-            Info_Version.Top += (int)Lbl_Version.Height;
+            Lbl_Version.Top += Lbl_Version.Height;
+            Info_Version.Top += Lbl_Version.Height;
 
-            Lbl_SerialNumber.Top += (int)Lbl_SerialNumber.Height;
-            Info_SerialNumber.Top += (int)Lbl_SerialNumber.Height;
+            Lbl_SerialNumber.Top += Lbl_SerialNumber.Height;
+            Info_SerialNumber.Top += Lbl_SerialNumber.Height;
 
             if (_callingAppId == callingApp.QUAMERAIntNet)
             {
-                Lbl_CompEngine.Top += (int)Lbl_CompEngine.Height;
-                Info_CompEngine.Top += (int)Lbl_CompEngine.Height;
+                Lbl_CompEngine.Top += Lbl_CompEngine.Height;
+                Info_CompEngine.Top += Lbl_CompEngine.Height;
             }
 
             panel2.Controls.Add(btClose);
