@@ -121,8 +121,7 @@ namespace LAP
 				if(responseBytes[j]==0) shorten++; 
 				s = (s+1) % 7;
 			}
-			String str= ByteArrayToStr(responseBytes,shorten);
-			return str;
+			return ByteArrayToStr(responseBytes,shorten);
 		}
 		/** Right-rotates 8 bit of a byte.
 		*/
