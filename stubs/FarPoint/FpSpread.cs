@@ -28,7 +28,7 @@ namespace FarPoint.Win.Spread
 
         internal FpScrollBar(bool vertical)
         {
-            Bar = vertical ? (ScrollBar)new VScrollBar() : new HScrollBar();
+            Bar = vertical ? new VScrollBar() : new HScrollBar();
             Bar.Dock = DockStyle.Fill;
             Controls.Add(Bar);
             Size = vertical ? new Size(SystemInformation.VerticalScrollBarWidth, 100) : new Size(100, SystemInformation.HorizontalScrollBarHeight);
