@@ -106,7 +106,7 @@ namespace Tests
                 {
                     seen.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f));
                     string b = answer(f.Text);
-                    f.BeginInvoke((Action)(() => (b == null ? (Button)f.AcceptButton : f.Controls.OfType<Button>().First(x => x.Text.Replace("&", "") == b)).PerformClick()));
+                    f.BeginInvoke(() => (b == null ? (Button)f.AcceptButton : f.Controls.OfType<Button>().First(x => x.Text.Replace("&", "") == b)).PerformClick());
                 }
             };
             t.Start();

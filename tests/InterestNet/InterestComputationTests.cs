@@ -167,7 +167,7 @@ namespace Tests
                     post.Tick += (s, e) =>
                     {
                         Form d = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-                        if (d is PostNettingFrm) d.BeginInvoke((Action)((Button)Find(d, "btnPost")).PerformClick);
+                        if (d is PostNettingFrm) d.BeginInvoke(((Button)Find(d, "btnPost")).PerformClick);
                         else if (d != null) { shown += Field<object>(d, "msgbox_text"); d.DialogResult = DialogResult.OK; }
                     };
                     post.Start();

@@ -54,7 +54,7 @@ namespace Tests
                 done.Add(d);
                 files.Add(Path.Combine(_dir, files.Count + ".pdf"));
                 all(d).OfType<ComboBox>().First(b => b.GetType() == typeof(ComboBox) && b.DropDownStyle != ComboBoxStyle.DropDownList).Text = files.Last();
-                d.BeginInvoke((Action)save.PerformClick);
+                d.BeginInvoke(save.PerformClick);
             };
             t.Start();
             try { run(); }

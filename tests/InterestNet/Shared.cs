@@ -81,7 +81,7 @@ namespace Tests
             DataRow r = t.NewRow();
             foreach (DataColumn c in t.Columns)
                 if (!c.AutoIncrement && (!c.AllowDBNull || c.DataType != typeof(DateTime)))
-                    r[c] = c.DataType == typeof(string) ? (object)"" : c.DataType == typeof(DateTime) ? (object)DateTime.MinValue : Convert.ChangeType(0, c.DataType);
+                    r[c] = c.DataType == typeof(string) ? "" : c.DataType == typeof(DateTime) ? DateTime.MinValue : Convert.ChangeType(0, c.DataType);
             for (int i = 0; i < nv.Length; i += 2)
                 r[(string)nv[i]] = nv[i + 1];
             t.Rows.Add(r);

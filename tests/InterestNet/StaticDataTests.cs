@@ -39,7 +39,7 @@ namespace Tests
             var IC = new IntNetCtrls { DMIModule = new dsModule(), TransDataSet = new TransData() };
             DataRow t = IC.DMIModule.Transcript.NewRow();
             foreach (DataColumn c in t.Table.Columns)
-                t[c] = c.DataType == typeof(string) ? (object)"" : Convert.ChangeType(0, c.DataType);
+                t[c] = c.DataType == typeof(string) ? "" : Convert.ChangeType(0, c.DataType);
             t["ModNo"] = 1; t["TxnNo"] = 1; t["TranCD"] = tranCD; t["ReduceGATT"] = gatt;
             IC.DMIModule.Transcript.Rows.Add(t);
             var adv = new TransAdvancedCtrl();

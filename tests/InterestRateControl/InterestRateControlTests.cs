@@ -124,7 +124,7 @@ namespace Tests
                     FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     seen.Add(fi != null ? (string)fi.GetValue(f) : f.Text);
                     // Posted, so a window the action opens runs its own loop outside this tick.
-                    f.BeginInvoke((Action)(() => { if (fi != null) f.AcceptButton.PerformClick(); else act(f); }));
+                    f.BeginInvoke(() => { if (fi != null) f.AcceptButton.PerformClick(); else act(f); });
                 }
             };
             t.Start();
