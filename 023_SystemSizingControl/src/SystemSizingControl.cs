@@ -15,7 +15,7 @@ namespace SystemSizingControl
 		private float _newWidth;
 		private float _oldWidth1;
 		private float _oldWidth2;
-		private float _tmp;
+		private float _shift;
 
 		/// <summary>
 		/// Takes the shift that turned oldWidth1 into newWidth and applies it to both old widths.
@@ -29,21 +29,21 @@ namespace SystemSizingControl
 			_oldWidth2 = oldWidth2;
 			// The shift is worked out once here, so changing the fields afterwards would not
 			// change it.
-			_tmp = _newWidth - _oldWidth1;
+			_shift = _newWidth - _oldWidth1;
 		}
 		public float GetWidth1() 
 		{
 			// Here newWidth 10, oldWidth1 100 and oldWidth2 50 give a shift of -90. Width1 becomes
 			// 10, while width2 would be -40 and is returned as 0.
-			if(_oldWidth1 + _tmp < 0) return 0.0f;
-			return _oldWidth1 + _tmp;
+			if(_oldWidth1 + _shift < 0) return 0.0f;
+			return _oldWidth1 + _shift;
 		}
 		public float GetWidth2() 
 		{ 
 			// This is the same clamp as in GetWidth1. It matters more here, because a shrink sized
 			// for the first column can be larger than this column.
-			if(_oldWidth2 + _tmp < 0) return 0.0f;
-			return _oldWidth2 + _tmp;
+			if(_oldWidth2 + _shift < 0) return 0.0f;
+			return _oldWidth2 + _shift;
 		}
 	}
 	//*******************************************************************
