@@ -87,15 +87,15 @@ namespace SystemSizingControl
 
         private static uint GetMaxCpuSpeed()
         {
-            RegistryKey m = Registry.LocalMachine;
+            RegistryKey localMachine = Registry.LocalMachine;
             string path = "HARDWARE\\DESCRIPTION\\System\\CentralProcessor\\0";
-            RegistryKey n = m.OpenSubKey(path, false);
+            RegistryKey processorKey = localMachine.OpenSubKey(path, false);
             // Only processor 0 is read, so the value describes the first core; its "~MHz" value is
             // the number of megahertz, e.g. 3400 for a 3.4 GHz part.
-            String mhz = n.GetValue("~MHz").ToString();
-            String name = (string)n.GetValue("ProcessorNameString");
-            n.Close();
-            m.Close();
+            String mhz = processorKey.GetValue("~MHz").ToString();
+            String name = (string)processorKey.GetValue("ProcessorNameString");
+            processorKey.Close();
+            localMachine.Close();
             Console.WriteLine("{0} MHz for {1}", mhz, name);
             return Convert.ToUInt32(mhz);
         }
