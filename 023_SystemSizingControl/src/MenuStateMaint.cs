@@ -106,8 +106,8 @@ namespace SystemSizingControl
                 {
                     if (dr.classID == this._holder.menuState.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.menuState = (MenuState)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.menuState = (MenuState)soapForm.Deserialize(this.GetClass(dr));
                         if (this._holder.menuState.ControlCount > 0)
                         {
                             this._msExists = true;
@@ -153,8 +153,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.menuState.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.menuState);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.menuState);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.menuState.ToString();
                 profDr.classData = outStream.ToArray();

@@ -96,26 +96,26 @@ namespace SystemSizingControl
                     // ************************************************************
                     if (dr.classID == this._holder.txnWidths.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.txnWidths = (TranGridColumnsWidths)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.txnWidths = (TranGridColumnsWidths)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     else if (dr.classID == this._holder.modWidths.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.modWidths = (ModGridColumnWidths)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.modWidths = (ModGridColumnWidths)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     else if (dr.classID == this._holder.multiWiths.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.multiWiths = (MultiGridColumnWidths)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.multiWiths = (MultiGridColumnWidths)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     else if (dr.classID == this._holder.calcWiths.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.calcWiths = (CalcGridColumnWidths)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.calcWiths = (CalcGridColumnWidths)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     // ************************************************************
@@ -123,26 +123,26 @@ namespace SystemSizingControl
                     // ************************************************************
                     else if (dr.classID == this._holder.MatchWidths.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.MatchWidths = (CompareFilesMatch)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.MatchWidths = (CompareFilesMatch)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     else if (dr.classID == this._holder.OneWidths.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.OneWidths = (CompareFilesOne)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.OneWidths = (CompareFilesOne)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     else if (dr.classID == this._holder.TwoWidths.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.TwoWidths = (CompareFilesTwo)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.TwoWidths = (CompareFilesTwo)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     else if (dr.classID == this._holder.compSpltPos.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.compSpltPos = (CompSplitterPos)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.compSpltPos = (CompSplitterPos)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     // ************************************************************
@@ -150,20 +150,20 @@ namespace SystemSizingControl
                     // ************************************************************
                     else if (dr.classID == this._holder.TopWidths.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.TopWidths = (ModResTop)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.TopWidths = (ModResTop)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     else if (dr.classID == this._holder.BotWidths.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.BotWidths = (ModResBot)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.BotWidths = (ModResBot)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     else if (dr.classID == this._holder.controlSizer.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.controlSizer = (ControlSizes)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.controlSizer = (ControlSizes)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     // ************************************************************
@@ -171,20 +171,20 @@ namespace SystemSizingControl
                     // ************************************************************
                     else if (dr.classID == this._holder.TopQCGrid.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.TopQCGrid = (QCGridsTop)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.TopQCGrid = (QCGridsTop)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     else if (dr.classID == this._holder.BotQCGrid.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.BotQCGrid = (QCGridsBot)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.BotQCGrid = (QCGridsBot)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     else if (dr.classID == this._holder.EstPayGridSize.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.EstPayGridSize = (EstPayGrids)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.EstPayGridSize = (EstPayGrids)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     // ************************************************************
@@ -192,14 +192,14 @@ namespace SystemSizingControl
                     // ************************************************************
                     else if (dr.classID == this._holder.SearchRsltWs.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.SearchRsltWs = (SearchRsltWidths)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.SearchRsltWs = (SearchRsltWidths)soapForm.Deserialize(this.GetClass(dr));
                     }
 
                     else if (dr.classID == this._holder.EasyGridWidths.ToString())
                     {
-                        var binForm = new SoapFormatter();
-                        this._holder.EasyGridWidths = (EasyGridColumnWidths)binForm.Deserialize(this.GetClass(dr));
+                        var soapForm = new SoapFormatter();
+                        this._holder.EasyGridWidths = (EasyGridColumnWidths)soapForm.Deserialize(this.GetClass(dr));
                     }
                 }
                 catch
@@ -238,8 +238,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.txnWidths.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.txnWidths);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.txnWidths);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.txnWidths.ToString();
                 profDr.classData = outStream.ToArray();
@@ -250,8 +250,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.modWidths.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.modWidths);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.modWidths);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.modWidths.ToString();
                 profDr.classData = outStream.ToArray();
@@ -262,8 +262,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.multiWiths.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.multiWiths);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.multiWiths);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.multiWiths.ToString();
                 profDr.classData = outStream.ToArray();
@@ -274,8 +274,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.calcWiths.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.calcWiths);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.calcWiths);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.calcWiths.ToString();
                 profDr.classData = outStream.ToArray();
@@ -286,8 +286,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.MatchWidths.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.MatchWidths);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.MatchWidths);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.MatchWidths.ToString();
                 profDr.classData = outStream.ToArray();
@@ -298,8 +298,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.OneWidths.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.OneWidths);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.OneWidths);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.OneWidths.ToString();
                 profDr.classData = outStream.ToArray();
@@ -310,8 +310,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.TwoWidths.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.TwoWidths);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.TwoWidths);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.TwoWidths.ToString();
                 profDr.classData = outStream.ToArray();
@@ -322,8 +322,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.compSpltPos.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.compSpltPos);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.compSpltPos);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.compSpltPos.ToString();
                 profDr.classData = outStream.ToArray();
@@ -334,8 +334,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.TopWidths.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.TopWidths);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.TopWidths);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.TopWidths.ToString();
                 profDr.classData = outStream.ToArray();
@@ -346,8 +346,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.BotWidths.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.BotWidths);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.BotWidths);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.BotWidths.ToString();
                 profDr.classData = outStream.ToArray();
@@ -358,8 +358,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.controlSizer.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.controlSizer);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.controlSizer);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.controlSizer.ToString();
                 profDr.classData = outStream.ToArray();
@@ -370,8 +370,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.TopQCGrid.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.TopQCGrid);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.TopQCGrid);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.TopQCGrid.ToString();
                 profDr.classData = outStream.ToArray();
@@ -382,8 +382,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.BotQCGrid.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.BotQCGrid);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.BotQCGrid);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.BotQCGrid.ToString();
                 profDr.classData = outStream.ToArray();
@@ -394,8 +394,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.EstPayGridSize.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.EstPayGridSize);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.EstPayGridSize);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.EstPayGridSize.ToString();
                 profDr.classData = outStream.ToArray();
@@ -406,8 +406,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.SearchRsltWs.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.SearchRsltWs);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.SearchRsltWs);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.SearchRsltWs.ToString();
                 profDr.classData = outStream.ToArray();
@@ -418,8 +418,8 @@ namespace SystemSizingControl
             {
                 if (ResetDefault) this._holder.EasyGridWidths.SetDefault();
                 var outStream = new MemoryStream();
-                var binForm = new SoapFormatter();
-                binForm.Serialize(outStream, this._holder.EasyGridWidths);
+                var soapForm = new SoapFormatter();
+                soapForm.Serialize(outStream, this._holder.EasyGridWidths);
                 var profDr = this._startup.SizeClasses.NewSizeClassesRow();
                 profDr.classID = this._holder.EasyGridWidths.ToString();
                 profDr.classData = outStream.ToArray();
