@@ -130,8 +130,7 @@ namespace SystemSizingControl
             { 
                 foreach (DataRow dr in this._startup.SizeClasses.Select("ClassID = '" + this._holder.menuState.ToString().Replace("'", "''") + "'"))
                 {
-                    var sdr = (TypedDataSets.Startup.SizeClassesRow)dr;
-                    sdr.Delete();
+                    dr.Delete();
                     count++;
                 }
             }

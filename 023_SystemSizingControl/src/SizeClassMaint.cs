@@ -216,8 +216,7 @@ namespace SystemSizingControl
             int count = 0;
             foreach (DataRow dr in this._startup.SizeClasses.Select())
             {
-                var sdr = (TypedDataSets.Startup.SizeClassesRow)dr;
-                sdr.Delete();
+                dr.Delete();
                 count++;
             }
             if (count > 0)
