@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace ProductLicensingForms
 {
     /// <summary>
-    /// F48 About page (form type 6). The host form (SofFormViewAboutF48) fills the texts and wires
+    /// F48 About page (form type 6). The host form (SetFormViewAboutF48) fills the texts and wires
     /// btnClose.
     /// </summary>
     public class F48AboutCtrl : UserControl

@@ -181,7 +181,7 @@ namespace ProductLicensingForms
             this.SuspendLayout();
             if (this._callingAppId == callingApp.F48)
             {
-                SofFormViewAboutF48();
+                SetFormViewAboutF48();
             }
             else
             {
@@ -1898,7 +1898,7 @@ namespace ProductLicensingForms
             System.Diagnostics.Process.Start(llbwebsite.Text);
         }
 
-        private void SofFormViewAboutF48()
+        private void SetFormViewAboutF48()
         {
             this.Left = FORMX;
             this.Top = FORMY;
