@@ -10,7 +10,7 @@ namespace InterestNet
         #region helpers
         private string GetXRef(int moveNo, double movePct)
         {
-            int moduleFormatFormat = 0x0;
+            int xrefModNo = 0x0;
             double temp;
 
             // Scans moves for the first row whose whole part equals moveNo but whose fractional
@@ -23,12 +23,12 @@ namespace InterestNet
                 if (Math.Truncate(tm.MoveID) == moveNo &&
                     temp != movePct)
                 {
-                    moduleFormatFormat = tm.ModNo;
+                    xrefModNo = tm.ModNo;
                     break;
                 }
             }
 
-            TypedDataSets.dsModule.ModuleRow preModuleRow = _IC.DMIModule.Module.FindByModNo(moduleFormatFormat);
+            TypedDataSets.dsModule.ModuleRow preModuleRow = _IC.DMIModule.Module.FindByModNo(xrefModNo);
             if (preModuleRow == null)
                 return "";
             // The tax type label is padded with a space on each side so it separates the masked ID
