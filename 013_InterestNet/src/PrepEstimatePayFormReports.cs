@@ -227,10 +227,10 @@ namespace InterestNet
                     rep1 = _rep.EstPayReport1.NewEstPayReport1Row();
 
 	                // The module row for _modNo and the TIN row for its IDNo must both exist.
-	                string xxx = _IC.DMIModule.Module.FindByModNo(_modNo).IDNo;
+	                string idNo = _IC.DMIModule.Module.FindByModNo(_modNo).IDNo;
 
-	                objTPName = DataUtil.MaskTPName(_IC.DMIModule.TIN.FindByIDNo(xxx).TPName);
-                    objTin = DataUtil.MaskTin(xxx);
+	                objTPName = DataUtil.MaskTPName(_IC.DMIModule.TIN.FindByIDNo(idNo).TPName);
+                    objTin = DataUtil.MaskTin(idNo);
 
                     rep1.TPname = objTPName.ToString();
 
