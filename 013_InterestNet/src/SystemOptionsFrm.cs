@@ -126,7 +126,7 @@ namespace InterestNet
                     var decRuns = _ind.RumMethods.DecRunMeth;
                     // The join keeps only enabled methods, and AvailableRunMeths is rebuilt from
                     // scratch from that result.
-                    var foo = from decrow in decRuns
+                    var enabledRunMeths = from decrow in decRuns
                               from togrow in _ind.CommonSettings.RunMethToggle
                               where decrow.RMNo == togrow.RMNo && togrow.Enabled == 1
                               select new { decrow.RMNo, decrow.sDesc, decrow.Comments };
@@ -134,7 +134,7 @@ namespace InterestNet
                     _ind.AvailableRunMeths = new dsRunMethods.DecRunMethDataTable();
                     using (LinqHelper lh = new LinqHelper())
                     {
-                        _ind.AvailableRunMeths.Merge(lh.LINQToDataTable(foo));
+                        _ind.AvailableRunMeths.Merge(lh.LINQToDataTable(enabledRunMeths));
                     }
                 }
 
@@ -198,7 +198,7 @@ namespace InterestNet
             // Type is derived from RMNo, with range ends as DataUtil.Between treats them. For
             // example, 5 gives "Fed", 12 gives "State" despite being under 999, 2500 gives
             // "State", and 1500 gives "Custom".
-            var foo = from decrow in _ind.RumMethods.DecRunMeth
+            var runMethRows = from decrow in _ind.RumMethods.DecRunMeth
                       from togrow in _ind.CommonSettings.RunMethToggle
                       where decrow.RMNo == togrow.RMNo
                       select new { decrow.RMNo, Enable = togrow.Enabled == 1,
@@ -210,7 +210,7 @@ namespace InterestNet
             dtRM = new DataTable("RM");
             using (LinqHelper lh = new LinqHelper())
             {
-                dtRM = lh.LINQToDataTable(foo);
+                dtRM = lh.LINQToDataTable(runMethRows);
             }
 
             // Marks the freshly built table as unchanged, so GetChanges in btnSave_Click reports
