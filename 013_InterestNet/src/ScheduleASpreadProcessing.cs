@@ -44,10 +44,10 @@ namespace InterestNet
         SchedAReturnValues _sarv;
         bool _checkReset;
         dsModule.ModuleRow drMod;
-        double _tempvalue1;
-        double _tempvalue2;
-        double _tempvalue3;
-        double _tempvalue4;
+        double _reqInst1;
+        double _reqInst2;
+        double _reqInst3;
+        double _reqInst4;
         double _lowestAmt;
         int _partNo;
         bool _bailOut;
@@ -185,20 +185,20 @@ namespace InterestNet
                                 // smaller of prior-year tax and the current amount, and the second
                                 // catches up to half. Example: prior tax 800, current 2000 gives
                                 // 200, 800, 500, 500.
-                                _tempvalue1 = DataUtil.RoundDouble(_lowestAmt / 4, 2);
-                                _tempvalue2 = DataUtil.RoundDouble(_valueFromSchduleA / 2 - _tempvalue1, 2);
-                                _tempvalue3 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
+                                _reqInst1 = DataUtil.RoundDouble(_lowestAmt / 4, 2);
+                                _reqInst2 = DataUtil.RoundDouble(_valueFromSchduleA / 2 - _reqInst1, 2);
+                                _reqInst3 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
                                 // The last installment is the remainder rather than a quarter, so
                                 // the four rounded amounts always sum exactly to the current
                                 // amount. Example: 1000.01 gives 250.00 three times and 250.01.
-                                _tempvalue4 = DataUtil.RoundDouble(_valueFromSchduleA - _tempvalue1 - _tempvalue2 - _tempvalue3, 2);
+                                _reqInst4 = DataUtil.RoundDouble(_valueFromSchduleA - _reqInst1 - _reqInst2 - _reqInst3, 2);
                             }
                             else
                             {
-                                _tempvalue1 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
-                                _tempvalue2 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
-                                _tempvalue3 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
-                                _tempvalue4 = DataUtil.RoundDouble(_valueFromSchduleA - _tempvalue1 - _tempvalue2 - _tempvalue3, 2);
+                                _reqInst1 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
+                                _reqInst2 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
+                                _reqInst3 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
+                                _reqInst4 = DataUtil.RoundDouble(_valueFromSchduleA - _reqInst1 - _reqInst2 - _reqInst3, 2);
 
                             }
                         }
@@ -218,23 +218,23 @@ namespace InterestNet
                                 // Div is the number of installments and is not checked here; zero
                                 // gives infinity or NaN. Example: Div 3, amount 900, prior tax 600
                                 // gives 200, 400, 300, and the remainder 0.
-                                _tempvalue1 = DataUtil.RoundDouble(_lowestAmt / Div, 2);
+                                _reqInst1 = DataUtil.RoundDouble(_lowestAmt / Div, 2);
                                 // 2.0 keeps the division in floating point; the integer 2 / Div
                                 // would be 0 for any Div above 2.
-                                _tempvalue2 = DataUtil.RoundDouble(_valueFromSchduleA * (2.0 / Div) - _tempvalue1, 2);
-                                _tempvalue3 = DataUtil.RoundDouble(_valueFromSchduleA / Div, 2);
+                                _reqInst2 = DataUtil.RoundDouble(_valueFromSchduleA * (2.0 / Div) - _reqInst1, 2);
+                                _reqInst3 = DataUtil.RoundDouble(_valueFromSchduleA / Div, 2);
                                 // With Div below 4 the first three amounts can already reach the
                                 // full amount, so the fourth remainder can be zero or negative.
-                                _tempvalue4 = DataUtil.RoundDouble(_valueFromSchduleA - _tempvalue1 - _tempvalue2 - _tempvalue3, 2);
+                                _reqInst4 = DataUtil.RoundDouble(_valueFromSchduleA - _reqInst1 - _reqInst2 - _reqInst3, 2);
                             }
                             else
                             {
                                 // Example: Div 3, amount 1000 gives 333.33 three times and 0.01 as
                                 // the remainder in the fourth slot.
-                                _tempvalue1 = DataUtil.RoundDouble(_valueFromSchduleA / Div, 2);
-                                _tempvalue2 = DataUtil.RoundDouble(_valueFromSchduleA / Div, 2);
-                                _tempvalue3 = DataUtil.RoundDouble(_valueFromSchduleA / Div, 2);
-                                _tempvalue4 = DataUtil.RoundDouble(_valueFromSchduleA - _tempvalue1 - _tempvalue2 - _tempvalue3, 2);
+                                _reqInst1 = DataUtil.RoundDouble(_valueFromSchduleA / Div, 2);
+                                _reqInst2 = DataUtil.RoundDouble(_valueFromSchduleA / Div, 2);
+                                _reqInst3 = DataUtil.RoundDouble(_valueFromSchduleA / Div, 2);
+                                _reqInst4 = DataUtil.RoundDouble(_valueFromSchduleA - _reqInst1 - _reqInst2 - _reqInst3, 2);
 
                             }
                         }
@@ -251,26 +251,26 @@ namespace InterestNet
                             {
                                 _lowestAmt = Math.Min(_penCorpCalc.PriorTax, _valueFromSchduleA);
                             }
-                            _tempvalue1 = DataUtil.RoundDouble(_lowestAmt / 4, 2);
-                            _tempvalue2 = DataUtil.RoundDouble(_valueFromSchduleA / 2 - _tempvalue1, 2);
-                            _tempvalue3 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
-                            _tempvalue4 = DataUtil.RoundDouble(_valueFromSchduleA - _tempvalue1 - _tempvalue2 - _tempvalue3, 2);
+                            _reqInst1 = DataUtil.RoundDouble(_lowestAmt / 4, 2);
+                            _reqInst2 = DataUtil.RoundDouble(_valueFromSchduleA / 2 - _reqInst1, 2);
+                            _reqInst3 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
+                            _reqInst4 = DataUtil.RoundDouble(_valueFromSchduleA - _reqInst1 - _reqInst2 - _reqInst3, 2);
                         }
                         else
                         {
-                            _tempvalue1 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
-                            _tempvalue2 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
-                            _tempvalue3 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
-                            _tempvalue4 = DataUtil.RoundDouble(_valueFromSchduleA - _tempvalue1 - _tempvalue2 - _tempvalue3, 2);
+                            _reqInst1 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
+                            _reqInst2 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
+                            _reqInst3 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
+                            _reqInst4 = DataUtil.RoundDouble(_valueFromSchduleA - _reqInst1 - _reqInst2 - _reqInst3, 2);
 
                         }
                     }
                     // Defaults are written only when the row is new; an existing row keeps its
                     // stored installments.
-                    _schACorp.SReqInstP1 = _tempvalue1;
-                    _schACorp.SReqInstP2 = _tempvalue2;
-                    _schACorp.SReqInstP3 = _tempvalue3;
-                    _schACorp.SReqInstP4 = _tempvalue4;
+                    _schACorp.SReqInstP1 = _reqInst1;
+                    _schACorp.SReqInstP2 = _reqInst2;
+                    _schACorp.SReqInstP3 = _reqInst3;
+                    _schACorp.SReqInstP4 = _reqInst4;
                 }
                 Load2220DataMaps();
 
@@ -320,14 +320,14 @@ namespace InterestNet
 
                     // Individuals and trusts always get four equal quarters here, whatever the
                     // period length, with the rounding remainder in the fourth.
-                    _tempvalue1 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
-                    _tempvalue2 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
-                    _tempvalue3 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
-                    _tempvalue4 = DataUtil.RoundDouble(_valueFromSchduleA - _tempvalue1 - _tempvalue2 - _tempvalue3, 2);
-                    _schAInd.ReqInstP1 = _tempvalue1;
-                    _schAInd.ReqInstP2 = _tempvalue2;
-                    _schAInd.ReqInstP3 = _tempvalue3;
-                    _schAInd.ReqInstP4 = _tempvalue4;
+                    _reqInst1 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
+                    _reqInst2 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
+                    _reqInst3 = DataUtil.RoundDouble(_valueFromSchduleA / 4, 2);
+                    _reqInst4 = DataUtil.RoundDouble(_valueFromSchduleA - _reqInst1 - _reqInst2 - _reqInst3, 2);
+                    _schAInd.ReqInstP1 = _reqInst1;
+                    _schAInd.ReqInstP2 = _reqInst2;
+                    _schAInd.ReqInstP3 = _reqInst3;
+                    _schAInd.ReqInstP4 = _reqInst4;
                 }
                 Load2210DataMaps();
             }
