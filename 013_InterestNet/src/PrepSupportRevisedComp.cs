@@ -250,7 +250,7 @@ namespace InterestNet
             // are summed, while RunSet, start date, factor and factor code take the group maximum,
             // so MaxRund always equals _modNo. Example: two rows for one date, bucket and revision
             // date with OpenBal 100 and 50 become one row with OpnBal 150.
-            var asf = (from trrow in _tranRes
+            var groupedTranRes = (from trrow in _tranRes
                           where trrow.RunSet == _modNo && (!InList(trrow.AppBuck, new int[] { 5000, 5100 }) && (!DataUtil.CompareDoubles(trrow.OpenBal, 0d)              //IER-116
                                   || !DataUtil.CompareDoubles(trrow.AppEvent, 0d)
                                   || !DataUtil.CompareDoubles(trrow.EqualAdj, 0d)
@@ -311,7 +311,7 @@ namespace InterestNet
             // A row stays only if the new balance, interest balance, new interest or closing
             // balance lies outside -0.01 to 0.01. Example: OpnBal 100, AppEvnt -60 and eqladj -40
             // give newBal 0, so that row shows only if another of those amounts is big enough.
-            var forReport = (from rqrow in asf
+            var forReport = (from rqrow in groupedTranRes
                              from bktrow in _ind.StaticINData.Bucket
                              where rqrow.AppBuck == bktrow.BuckNo && (rqrow.OpnBal + rqrow.AppEvnt + rqrow.eqladj < -0.01 || rqrow.OpnBal + rqrow.AppEvnt + rqrow.eqladj > 0.01 ||
              rqrow.intbal < -0.01 || rqrow.intbal > 0.01 || rqrow.nwint < -0.01 || rqrow.nwint > 0.01 || rqrow.clsbal < -0.01 || rqrow.clsbal > 0.01)
