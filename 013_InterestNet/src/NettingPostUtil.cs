@@ -213,8 +213,8 @@ namespace InterestNet
                         newtranrow.SuspCD = mrow.SuspCD;
                         _IC.DMIModule.Transcript.AddTranscriptRow(newtranrow);
 
-                        xmodNoTemp = (Int32)mrow.ModNo;
-                        xtxnNoTemp = (Int32)newtranrow.TxnNo;
+                        xmodNoTemp = mrow.ModNo;
+                        xtxnNoTemp = newtranrow.TxnNo;
                     }
                     else
                     {

@@ -156,7 +156,7 @@ namespace InterestNet
         {
           lvf.IC = _IC;
           iRetValue = lvf.ConvertFile(PCD);
-          if (iRetValue != (int)0)
+          if (iRetValue != 0)
           {
             ErrorCode = iRetValue - 1000;
             return;
@@ -299,7 +299,7 @@ namespace InterestNet
           // This keeps the file version reported by the first conversion pass. Later blocks read
           // Cnt to choose between typed and untyped loading.
           Cnt = DC.FileVersion;
-          if (iRetValue != (int)0)
+          if (iRetValue != 0)
           {
             ErrorCode = iRetValue - 2000;
             iRetValue = DataVdb.vdbDataLayer.CloseVDBBatch();
@@ -333,7 +333,7 @@ namespace InterestNet
           DC.LoadDataSet(_TmpCustInt);
           DC.LoadDataSet(_TmpModule);
           iRetValue = DC.ConvertData();
-          if (iRetValue != (int)0)
+          if (iRetValue != 0)
           {
             ErrorCode = iRetValue - 2000;
             iRetValue = DataVdb.vdbDataLayer.CloseVDBBatch();
@@ -370,7 +370,7 @@ namespace InterestNet
           DC.LoadDataSet(_TmpPenFTD);
           DC.LoadDataSet(_TmpPenFTD2);
           iRetValue = DC.ConvertData();
-          if (iRetValue != (int)0)
+          if (iRetValue != 0)
           {
             ErrorCode = iRetValue - 2000;
             iRetValue = DataVdb.vdbDataLayer.CloseVDBBatch();
@@ -405,7 +405,7 @@ namespace InterestNet
           DC.LoadDataSet(_TmpPenEstPayCorp);
           DC.LoadDataSet(_TmpPenEstPayCorp2);
           iRetValue = DC.ConvertData();
-          if (iRetValue != (int)0)
+          if (iRetValue != 0)
           {
             ErrorCode = iRetValue - 2000;
             iRetValue = DataVdb.vdbDataLayer.CloseVDBBatch();
@@ -440,7 +440,7 @@ namespace InterestNet
           DC.LoadDataSet(_TmpPenEstPayInd);
           DC.LoadDataSet(_TmpPenEstPayInd2);
           iRetValue = DC.ConvertData();
-          if (iRetValue != (int)0)
+          if (iRetValue != 0)
           {
             ErrorCode = iRetValue - 2000;
             iRetValue = DataVdb.vdbDataLayer.CloseVDBBatch();
@@ -475,7 +475,7 @@ namespace InterestNet
           DC.LoadDataSet(_TmpPenFTFP);
           DC.LoadDataSet(_TmpPenFTFP2);
           iRetValue = DC.ConvertData();
-          if (iRetValue != (int)0)
+          if (iRetValue != 0)
           {
             ErrorCode = iRetValue - 2000;
             iRetValue = DataVdb.vdbDataLayer.CloseVDBBatch();
@@ -507,7 +507,7 @@ namespace InterestNet
           DC.LoadDataSet(_TmpModule);
           DC.LoadDataSet(_TmpProc);
           iRetValue = DC.ConvertData();
-          if (iRetValue != (int)0)
+          if (iRetValue != 0)
           {
             ErrorCode = iRetValue - 2000;
             iRetValue = DataVdb.vdbDataLayer.CloseVDBBatch();
@@ -675,18 +675,18 @@ namespace InterestNet
           bool bSaveWrittenFile = false;
           // The Identifier is registered in both local tables only if it is missing. The local
           // file is rewritten only when a row was added.
-          if (InterestNetSingleton.IntNetAppObj.Instance.INLocalRW.FileNumbers.FindByIdentifier((int)LIdentifier) == null)
+          if (InterestNetSingleton.IntNetAppObj.Instance.INLocalRW.FileNumbers.FindByIdentifier(LIdentifier) == null)
           {
             TypedDataSets.dsLocalRW.FileNumbersRow FNRow = InterestNetSingleton.IntNetAppObj.Instance.INLocalRW.FileNumbers.NewFileNumbersRow();
-            FNRow.Identifier = (int)LIdentifier;
+            FNRow.Identifier = LIdentifier;
             InterestNetSingleton.IntNetAppObj.Instance.INLocalRW.FileNumbers.AddFileNumbersRow(FNRow);
             bSaveWrittenFile = true;
           }
 
-          if (InterestNetSingleton.IntNetAppObj.Instance.INLocalRW.FileDefaults.FindByIdentifier((int)LIdentifier) == null)
+          if (InterestNetSingleton.IntNetAppObj.Instance.INLocalRW.FileDefaults.FindByIdentifier(LIdentifier) == null)
           {
             TypedDataSets.dsLocalRW.FileDefaultsRow FDRow = InterestNetSingleton.IntNetAppObj.Instance.INLocalRW.FileDefaults.NewFileDefaultsRow();
-            FDRow.Identifier = (int)LIdentifier;
+            FDRow.Identifier = LIdentifier;
             // When module 1 does not exist but other modules do, the first module's number is
             // used. In every other case, including no modules at all, the current module is 1.
             if (_IC.DMIModule != null && _IC.DMIModule.Module.FindByModNo(1) == null && _IC.DMIModule.Module.Count > 0)

@@ -1785,9 +1785,9 @@ namespace InterestNet
 					// A band matches when MinIncome <= taxInc < MaxIncome for the given year,
 					// CorpId and filing status. The filter runs a second time to take its first
 					// row, so if bands overlap, the first row Select returns wins.
-					if (((DataTable)_taxRates).Select("CorpInd=" + CorpId + " and TaxYear=" + taxYr + " and " + taxInc + " >= MinIncome and " + taxInc + "< MaxIncome and FilingStatus = " + fileStat).Length > 0)
+					if (_taxRates.Select("CorpInd=" + CorpId + " and TaxYear=" + taxYr + " and " + taxInc + " >= MinIncome and " + taxInc + "< MaxIncome and FilingStatus = " + fileStat).Length > 0)
 					{
-						taxRate = (StaticINData.TaxRatesRow)((DataTable)_taxRates).Select("CorpInd=" + CorpId + " and TaxYear=" + taxYr + " and " + taxInc + " >= MinIncome and " + taxInc + "< MaxIncome and FilingStatus = " + fileStat)[0];
+						taxRate = (StaticINData.TaxRatesRow)_taxRates.Select("CorpInd=" + CorpId + " and TaxYear=" + taxYr + " and " + taxInc + " >= MinIncome and " + taxInc + "< MaxIncome and FilingStatus = " + fileStat)[0];
 					}
 					if (taxRate != null)
 					{
@@ -2530,7 +2530,7 @@ namespace InterestNet
 					_schASpreadLines.AddSchASpreadLinesRow("line34", 0, 0, 0, 0, 0.0d, 0.0d, 0.0d, 0.0d);
 				}
 			}
-			((DataTable)_schASpreadLines).AcceptChanges();
+			_schASpreadLines.AcceptChanges();
 		}
 	}
 }

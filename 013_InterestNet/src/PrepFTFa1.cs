@@ -221,7 +221,7 @@ namespace InterestNet
             {
                 TypedDataSets.PenaltyCompOut.ftf_a1Row dr2 = (TypedDataSets.PenaltyCompOut.ftf_a1Row)dr1;
 
-                TypedDataSets.FTFPData.ftfReportRow drout1 = ((TypedDataSets.FTFPData.ftfReportDataTable)dtOutput).NewftfReportRow();
+                TypedDataSets.FTFPData.ftfReportRow drout1 = dtOutput.NewftfReportRow();
                 drout1.ctitle1 = sbctitle1.ToString();
                 drout1.ctitle2 = sctitle2.ToString();
                 drout1.dretduewo = dretduewo;
@@ -255,7 +255,7 @@ namespace InterestNet
             {
                 TypedDataSets.PenaltyCompOut.pen_resRow dr1 = (TypedDataSets.PenaltyCompOut.pen_resRow)drRes;
 
-                TypedDataSets.FTFPData.ftfReportRow drout = ((TypedDataSets.FTFPData.ftfReportDataTable)dtOutput).NewftfReportRow();
+                TypedDataSets.FTFPData.ftfReportRow drout = dtOutput.NewftfReportRow();
                 drout.ctitle1 = sbctitle1.ToString();
                 drout.ctitle2 = sctitle2.ToString();
                 drout.dretduewo = dretduewo;
@@ -280,7 +280,7 @@ namespace InterestNet
 
             // When the override flag is 1, one override row replaces all assessment rows.
             if (_IC.DMIPenFTFP.PenFTFPCalc.FindByModNoPenNoCalcNo(_modNo, 100001, _calcNo).OverAssess == 1) {
-                TypedDataSets.FTFPData.ftfReportRow drout2 = ((TypedDataSets.FTFPData.ftfReportDataTable)dtOutput).NewftfReportRow();
+                TypedDataSets.FTFPData.ftfReportRow drout2 = dtOutput.NewftfReportRow();
                 drout2.ctitle1 = sbctitle1.ToString();
                 drout2.ctitle2 = sctitle2.ToString();
                 drout2.dretduewo = dretduewo;
@@ -308,7 +308,7 @@ namespace InterestNet
                     // member access throws.
                     TypedDataSets.dsModule.TranscriptRow drt = _IC.DMIModule.Transcript.FindByModNoTxnNo(_modNo, dr1.TxnNo);
 
-                    TypedDataSets.FTFPData.ftfReportRow drout = ((TypedDataSets.FTFPData.ftfReportDataTable)dtOutput).NewftfReportRow();
+                    TypedDataSets.FTFPData.ftfReportRow drout = dtOutput.NewftfReportRow();
                     drout.ctitle1 = sbctitle1.ToString();
                     drout.ctitle2 = sctitle2.ToString();
                     drout.dretduewo = dretduewo;
@@ -337,7 +337,7 @@ namespace InterestNet
                 TypedDataSets.dsPenFTFP.PenFTFPPayRow dr1 = (TypedDataSets.dsPenFTFP.PenFTFPPayRow)drPay;
                 TypedDataSets.dsModule.TranscriptRow drt = _IC.DMIModule.Transcript.FindByModNoTxnNo(_modNo, dr1.TxnNo);
 
-                TypedDataSets.FTFPData.ftfReportRow drout = ((TypedDataSets.FTFPData.ftfReportDataTable)dtOutput).NewftfReportRow();
+                TypedDataSets.FTFPData.ftfReportRow drout = dtOutput.NewftfReportRow();
                 drout.ctitle1 = sbctitle1.ToString();
                 drout.ctitle2 = sctitle2.ToString();
                 drout.dretduewo = dretduewo;
@@ -388,7 +388,7 @@ namespace InterestNet
                 {
                     TypedDataSets.dsPenFTFP.PenFTFPSuspensionsRow dr1 = (TypedDataSets.dsPenFTFP.PenFTFPSuspensionsRow)drSusp;
 
-                    TypedDataSets.FTFPData.ftfReportRow drout = ((TypedDataSets.FTFPData.ftfReportDataTable)dtOutput).NewftfReportRow();
+                    TypedDataSets.FTFPData.ftfReportRow drout = dtOutput.NewftfReportRow();
                     drout.ctitle1 = sbctitle1.ToString();
                     drout.ctitle2 = sctitle2.ToString();
                     drout.dretduewo = dretduewo;

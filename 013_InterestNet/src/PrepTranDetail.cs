@@ -159,7 +159,7 @@ namespace InterestNet
                            };
                 // An empty filter result ends with null rather than an empty table.
                 if (txnquery.Count() == 0)
-                    return (System.Data.DataTable)null;
+                    return null;
                 var baltotal = 0.0;
                 var sortquery =
                               from txnrow in txnquery
@@ -266,7 +266,7 @@ namespace InterestNet
                                  txnrow.IRSSOL
                              };
                 if (txnquery.Count() == 0)
-                    return (System.Data.DataTable)null;
+                    return null;
                 var baltotal = 0.0;
                 var sortquery =
                               from txnrow in txnquery
@@ -329,7 +329,7 @@ namespace InterestNet
             }
             // This still returns null when the join dropped every row.
             if (report.Rows.Count == 0)
-            return (System.Data.DataTable)null;
+            return null;
 
 			return report;
         }

@@ -2724,7 +2724,7 @@ namespace InterestNet
                 _LoadCombo = true;
                 cmbSavedRuns.SelectedValue = savQcNo;
                 _LoadCombo = false;
-                _QCNo = (int)savQcNo;
+                _QCNo = savQcNo;
 
                 _runToDate = _qcHdr.FindByModNoQCNo(_modNo, _QCNo).RunToDT;
                 ddbRunToDate.IntDateYYYYMMDD = _runToDate;

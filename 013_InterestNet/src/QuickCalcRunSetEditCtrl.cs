@@ -860,17 +860,17 @@ namespace InterestNet
 			_qcrow.RunMeth = _runMeth;
 			_qcrow.OverHG = (rbOvrrdModSet.Checked) ? 1 : 0;
 			_qcrow.GattOn = (cbGattOn.Checked) ? 1 : 0;
-			_qcrow.GattDT = (int)ddbGattDt.IntDateYYYYMMDD;
+			_qcrow.GattDT = ddbGattDt.IntDateYYYYMMDD;
 			// NumberStyles.Any accepts the thousands separators the display format adds, e.g.
 			// "1,234.50" parses to 1234.5.
 			_qcrow.GattAmount = double.Parse(ntbGATTAmt.Text, System.Globalization.NumberStyles.Any);
 			_qcrow.GattMeth = (int)cmbGattMeth.SelectedValue;
 			_qcrow.HotOn = (cbHotOn.Checked) ? 1 : 0;
-			_qcrow.HotDT = (int)ddbHotDt.IntDateYYYYMMDD;
+			_qcrow.HotDT = ddbHotDt.IntDateYYYYMMDD;
 			_qcrow.HotAmount = double.Parse(ntbHotAmt.Text, System.Globalization.NumberStyles.Any);
 			_qcrow.HotMeth = (int)cmbHotMeth.SelectedValue;
 			_qcrow.ResetHot = (cbResetHot.Checked) ? 1 : 0;
-			_qcrow.Hot2DT = (int)ddbHot2Dt.IntDateYYYYMMDD;
+			_qcrow.Hot2DT = ddbHot2Dt.IntDateYYYYMMDD;
 			_qcrow.IssType = (rbAnal.Checked) ? 1 : 2;
 			// Other run sets store IssNo 0, while IssOpen is still saved from the radio buttons.
 			_qcrow.IssNo = (rbAnal.Checked) ? (int)lbIssues.SelectedValue : 0;

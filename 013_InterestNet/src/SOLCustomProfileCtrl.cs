@@ -482,7 +482,7 @@ namespace InterestNet
             {
                 // The sheet row index is used directly as the table index. This holds only while
                 // the bound sheet and the working table list the same rows in the same order.
-                _currentProfTxns[(int)fpSpread1_Sheet1.ActiveRowIndex].Delete();
+                _currentProfTxns[fpSpread1_Sheet1.ActiveRowIndex].Delete();
                 btnProfSave_Click(null, null);
                 ClearResults();
             }

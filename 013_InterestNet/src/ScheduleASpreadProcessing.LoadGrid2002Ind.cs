@@ -123,7 +123,7 @@ namespace InterestNet
             // lines are tinted afterwards, so this reset has to come first.
             for (int iRow = 0; iRow < _scheduleA.sprdSchA_Sheet1.RowCount; iRow++)
             {
-                _scheduleA.sprdSchA_Sheet1.Rows[iRow].Height = (float)_gridRowHeight;
+                _scheduleA.sprdSchA_Sheet1.Rows[iRow].Height = _gridRowHeight;
                 for (int iCol = 3; iCol < _scheduleA.sprdSchA_Sheet1.ColumnCount; iCol++)
                     _scheduleA.sprdSchA_Sheet1.Cells[iRow, iCol].BackColor = Color.FromArgb(255, 255, 255);
             }

@@ -224,16 +224,16 @@ namespace InterestNet {
                                 TaxPayerDesc = tinrow.TPName,
                                 TaxType = ttrow.sDesc + (mRow.ModDesc.Length > 0 ? " - " + mRow.ModDesc : ""),
                                 Period = mRow.TaxYear.ToString().PadLeft(4, '0') + "/" + mRow.TaxMonth.ToString().PadLeft(2, '0'),
-                                Reference = (int)txnrow.RefNo,
-                                TranCD = (int)txnrow.TranCD,
+                                Reference = txnrow.RefNo,
+                                TranCD = txnrow.TranCD,
                                 TranDesc = (tcrow.TranCD < 5000) ? (tcrow.TranCD.ToString().PadRight(6,' ') + tcrow.sDesc) : tcrow.sDesc,
                                 Amount = (double)txnrow.TxnAMT,
                                 TxnDT = DataUtil.IntDateToDateTime(txnrow.TxnDT),
                                 AdjDT = DataUtil.IntDateToDateTime(txnrow.AdjDT),
                                 SuspDT = DataUtil.IntDateToDateTime(txnrow.SuspDT),
-                                TxnNo = ((int)mRow.ModNo * 100000 + (int)txnrow.TxnNo).ToString(),
-                                ModNo = (int)mRow.ModNo,
-                                TranscriptRow = (int)txnrow.TxnNo
+                                TxnNo = (mRow.ModNo * 100000 + txnrow.TxnNo).ToString(),
+                                ModNo = mRow.ModNo,
+                                TranscriptRow = txnrow.TxnNo
                             };
             // No match returns -1 without replacing SearchResults from an earlier run.
             if (selection.Count() > 0) {

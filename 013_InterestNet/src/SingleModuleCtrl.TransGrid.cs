@@ -754,7 +754,7 @@ namespace InterestNet
         {
             Console.WriteLine("Combo Drop Down");
             // 12/2/2020 - Adjusting Sorting vers. 6.6.7
-            int origcode = (int) GridTrans_Sheet1.Cells[(int) e.Row, 3].Value;
+            int origcode = (int) GridTrans_Sheet1.Cells[e.Row, 3].Value;
             // A positive selTranCode takes precedence over the code held in column 3.
             if (selTranCode != null && Convert.ToInt32(selTranCode) > 0)
             {

@@ -53,7 +53,7 @@ namespace InterestNet
                 if (Convert.ToInt32(preCode.ToString()) != Convert.ToInt32(textItem.ItemData[textItem.SelectedIndex]))
                 {
                     object o = textItem.ItemData[textItem.SelectedIndex];
-                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).Code = (int)Convert.ToInt32(o);
+                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).Code = Convert.ToInt32(o);
                     TextCellType new_cell;
                     // If the new code fails the row check, the cell goes back to a read-only text
                     // cell showing the previous description. The Code already written to the row
@@ -204,7 +204,7 @@ namespace InterestNet
                     {
                         o = textItem.ItemData[textItem.SelectedIndex];
                         o1 = textItem.List[textItem.SelectedIndex];
-                        _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode = (int)Convert.ToInt32(o);
+                        _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode = Convert.ToInt32(o);
                         String sname = (o1.ToString() + "");
                         String st1 = sname.Substring(0, 1);
                         // Picking the same first letter as before cancels the edit without marking

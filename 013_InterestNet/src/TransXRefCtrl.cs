@@ -58,7 +58,7 @@ namespace InterestNet
                 if (value != null)
                 {
                     foreach (StaticINData.TaxTypeRow r in value.Select("", "sDesc"))
-                        types.Rows.Add((int)r.TaxType, r.sDesc);
+                        types.Rows.Add(r.TaxType, r.sDesc);
                 }
                 cmbTaxType.DataSource = types;
                 cmbTaxType.DisplayMember = "sDesc";

@@ -214,7 +214,7 @@ namespace InterestNet
                 // The merge below only joins adjacent rows, so this sort decides what gets merged.
                 // Rows are ordered by liability due date, with shortfall rows before regular ones
                 // on the same date.
-                DataRow[] desgRows = ((DataTable)_IC.FTDPenaltyGeneralCtrl.dtFTDDesg).Select("HardAMT = 1 AND CreditTxnNo = " + credit["crrectran"].ToString(), "LiabDueDT, ShortInd DESC", DataViewRowState.CurrentRows);
+                DataRow[] desgRows = _IC.FTDPenaltyGeneralCtrl.dtFTDDesg.Select("HardAMT = 1 AND CreditTxnNo = " + credit["crrectran"].ToString(), "LiabDueDT, ShortInd DESC", DataViewRowState.CurrentRows);
                 foreach (DataRow desg in desgRows)
                 {
                     DataRow desgRow = SetRowDefaults(timeStamp);
