@@ -464,8 +464,7 @@ namespace InterestNet
 				tableAry[i++] = tbl.TableName;
 			}
 
-			int rc = DataVdb.vdbDataLayer.LoadVDBtoDS(ds,file,tableAry);
-			return rc;
+			return DataVdb.vdbDataLayer.LoadVDBtoDS(ds,file,tableAry);
 
 		}
 

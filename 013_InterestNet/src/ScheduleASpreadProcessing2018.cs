@@ -167,11 +167,10 @@ namespace InterestNet
                 // Shading and locking run from AmountOne up to, but not including, DateFilerFour,
                 // so they cover the four period columns. Any column at or after DateFilerFour is
                 // left editable.
-                var loopTo = (int)ScheduleA_eFF8961XG.DateFilerFour;
                 // Computed rows are shaded and locked so the user cannot type over a figure taken
                 // from _schASpreadLines. Rows that hold entered amounts from _schAInd skip this
                 // loop and stay editable.
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -185,8 +184,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = _schASpreadLines.FindByLineNum("line3").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value = _schASpreadLines.FindByLineNum("line3").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value = _schASpreadLines.FindByLineNum("line3").ValueFour;
-                var loopTo1 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo1; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -240,8 +238,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = _schASpreadLines.FindByLineNum("line5").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value = _schASpreadLines.FindByLineNum("line5").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value = _schASpreadLines.FindByLineNum("line5").ValueFour;
-                var loopTo2 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo2; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -293,8 +290,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value =System.Math.Max(_schASpreadLines.FindByLineNum("line6").ValueTwo, _schAInd.StanDedP2);
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value = System.Math.Max(_schASpreadLines.FindByLineNum("line6").ValueThree, _schAInd.StanDedP3);
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value = System.Math.Max(_schASpreadLines.FindByLineNum("line6").ValueFour, _schAInd.StanDedP4);
-                var loopTo3 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo3; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -323,8 +319,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = _schASpreadLines.FindByLineNum("line10").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value = _schASpreadLines.FindByLineNum("line10").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value = _schASpreadLines.FindByLineNum("line10").ValueFour;
-                var loopTo4 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo4; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -341,8 +336,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value =_schASpreadLines.FindByLineNum("line3").ValueTwo -(double)(_scheduleA.sprdSchA_Sheet1.Cells[pos - 1, (int)ScheduleA_eFF8961XG.DateFilerOne].Value ?? 0d);
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value =_schASpreadLines.FindByLineNum("line3").ValueThree -(double)(_scheduleA.sprdSchA_Sheet1.Cells[pos - 1, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value ?? 0d);
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value =_schASpreadLines.FindByLineNum("line3").ValueFour -(double)(_scheduleA.sprdSchA_Sheet1.Cells[pos - 1, (int)ScheduleA_eFF8961XG.DateFilerThree].Value ?? 0d);
-                var loopTo5 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo5; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -375,8 +369,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = ((double)(_scheduleA.sprdSchA_Sheet1.Cells[pos - 2, (int)ScheduleA_eFF8961XG.DateFilerOne].Value ?? 0d)) - _schAInd.ExOverP2;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value = ((double)(_scheduleA.sprdSchA_Sheet1.Cells[pos - 2, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value ?? 0d)) - _schAInd.ExOverP3;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value = ((double)(_scheduleA.sprdSchA_Sheet1.Cells[pos - 2, (int)ScheduleA_eFF8961XG.DateFilerThree].Value ?? 0d)) - _schAInd.ExOverP4;
-                var loopTo6 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo6; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -390,8 +383,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value =_schASpreadLines.FindByLineNum("line14").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value =_schASpreadLines.FindByLineNum("line14").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value =_schASpreadLines.FindByLineNum("line14").ValueFour;
-                var loopTo7 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo7; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -405,8 +397,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = _schASpreadLines.FindByLineNum("line15").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value = _schASpreadLines.FindByLineNum("line15").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value = _schASpreadLines.FindByLineNum("line15").ValueFour;
-                var loopTo8 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo8; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -436,8 +427,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = _schASpreadLines.FindByLineNum("line14").ValueTwo +_schASpreadLines.FindByLineNum("line15").ValueTwo +_schAInd.OthTaxP2;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value = _schASpreadLines.FindByLineNum("line14").ValueThree +_schASpreadLines.FindByLineNum("line15").ValueThree +_schAInd.OthTaxP3;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value =_schASpreadLines.FindByLineNum("line14").ValueFour +_schASpreadLines.FindByLineNum("line15").ValueFour +_schAInd.OthTaxP4;
-                var loopTo9 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo9; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -469,8 +459,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value =_schASpreadLines.FindByLineNum("line19").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value =_schASpreadLines.FindByLineNum("line19").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value =_schASpreadLines.FindByLineNum("line19").ValueFour;
-                var loopTo10 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo10; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -499,8 +488,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = "45%";
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value = "67.5%";
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value = "90%";
-                var loopTo11 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo11; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -514,8 +502,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = _schASpreadLines.FindByLineNum("line21").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value = _schASpreadLines.FindByLineNum("line21").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value = _schASpreadLines.FindByLineNum("line21").ValueFour;
-                var loopTo12 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo12; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -531,8 +518,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value =_schASpreadLines.FindByLineNum("line22").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value =_schASpreadLines.FindByLineNum("line22").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value =_schASpreadLines.FindByLineNum("line22").ValueFour;
-                var loopTo13 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo13; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -546,8 +532,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value =_schASpreadLines.FindByLineNum("line23").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value =_schASpreadLines.FindByLineNum("line23").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value =_schASpreadLines.FindByLineNum("line23").ValueFour;
-                var loopTo14 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo14; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -577,8 +562,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = _schASpreadLines.FindByLineNum("line25").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value =_schASpreadLines.FindByLineNum("line25").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value =_schASpreadLines.FindByLineNum("line25").ValueFour;
-                var loopTo15 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo15; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -592,8 +576,7 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value =_schASpreadLines.FindByLineNum("line26").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value =_schASpreadLines.FindByLineNum("line26").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value = _schASpreadLines.FindByLineNum("line26").ValueFour;
-                var loopTo16 = (int)ScheduleA_eFF8961XG.DateFilerFour;
-                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < loopTo16; columnLoop++)
+                for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].Locked = true;
@@ -615,9 +598,6 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = _schASpreadLines.FindByLineNum("line27").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value = _schASpreadLines.FindByLineNum("line27").ValueThree;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].Value = _schASpreadLines.FindByLineNum("line27").ValueFour;
-                // This loop compares against the enum directly instead of through a loopTo
-                // variable, but it covers the same AmountOne to DateFilerFour range as the other
-                // computed rows.
                 for (int columnLoop = (int)ScheduleA_eFF8961XG.AmountOne; columnLoop < (int)ScheduleA_eFF8961XG.DateFilerFour; columnLoop++)
                 {
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, columnLoop].BackColor = _color2Light;
