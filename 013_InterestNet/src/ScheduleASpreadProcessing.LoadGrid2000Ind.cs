@@ -84,7 +84,7 @@ namespace InterestNet
 			// print with at least four characters, or Substring throws.
 			string excelYear = _formYear.ToString().Substring(2, 2);
 			_scheduleA.sprdSchA_Sheet1.ColumnHeader.Cells[i, 1].Value = GridHeaderObj.ToString();
-			if (drMod.TaxType == 5)
+			if (drMod.TaxType == OptionType.ESTATES_OR_TRUSTS)
 			{
 				// For TaxType 5 the periods end on the last day of February, April, July and
 				// November. DaysInMonth supplies that day, which makes February leap-year aware:

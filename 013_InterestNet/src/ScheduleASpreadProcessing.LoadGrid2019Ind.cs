@@ -94,7 +94,7 @@ namespace InterestNet
 
             _scheduleA.sprdSchA_Sheet1.ColumnHeader.Cells[intRowNum, 1].Value = GridHeaderObj.ToString();
 
-            if (drMod.TaxType == 5)
+            if (drMod.TaxType == OptionType.ESTATES_OR_TRUSTS)
             {
                 // For TaxType 5 the periods end on the last day of February, April, July and
                 // November, and the day is worked out with DaysInMonth. The year passed in is the
@@ -322,7 +322,7 @@ namespace InterestNet
 
                 // From 2019 on, TaxType 5 leaves line 10 at zero and works out line 11 from a
                 // different row. Every other combination uses stored line 10 instead.
-                if (_formYear >= 2019 && drMod.TaxType == 5)
+                if (_formYear >= 2019 && drMod.TaxType == OptionType.ESTATES_OR_TRUSTS)
                 {
                     intRowNum = 9;
                     _scheduleA.sprdSchA_Sheet1.Cells[intRowNum, 0].Value = "10";

@@ -313,7 +313,7 @@ namespace InterestNet
                     _schAInd.ModNo = _modNo;
                     // Tax type 5 marks the new row as an estate or trust, which later checks the
                     // Estate or Trust box.
-                    if (drMod.TaxType == 5)
+                    if (drMod.TaxType == OptionType.ESTATES_OR_TRUSTS)
                     { _schAInd.EstateTrust = 1; }
                     //make sure it is a parent
                     _IC.DMIPenEstPayInd.PenEstIndSchedAI.AddPenEstIndSchedAIRow(_schAInd);

@@ -91,7 +91,7 @@ namespace InterestNet
             // Tax type 5 gets period ends at the last day of February, April, July and November.
             // The day count comes from DateTime.DaysInMonth on the parsed two-digit year. All
             // other types use the fixed ends 3/31, 5/31, 8/31 and 12/31.
-            if (drMod.TaxType == 5)
+            if (drMod.TaxType == OptionType.ESTATES_OR_TRUSTS)
             {
                 _scheduleA.sprdSchA_Sheet1.ColumnHeader.Cells[pos, (int)ScheduleA_eFF8961XG.AmountOne].Value ="(a)\n1/1/" + strYear + "-2/" + DateTime.DaysInMonth(int.Parse(strYear), 2) + "/" + strYear;
                 _scheduleA.sprdSchA_Sheet1.ColumnHeader.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = "(b)\n1/1/" + strYear + "-4/" + DateTime.DaysInMonth(int.Parse(strYear), 4) + "/" + strYear;
