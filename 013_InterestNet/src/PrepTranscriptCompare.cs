@@ -364,7 +364,7 @@ namespace InterestNet
                                     repOutRowA.trantype1 = typeA;
                                     // The suspension code is reported as 0 when there is no
                                     // suspension date or when TranType is 70.
-                                    repOutRowA.suspcode1 = ((transA.SuspDT == 0 || transA.TranType == 70) ? 0 : transA.SuspCD);
+                                    repOutRowA.suspcode1 = ((transA.SuspDT == 0 || transA.TranType == (int)TranTypeCD.Limit) ? 0 : transA.SuspCD);
                                     repOutRowA.gattcode1 = transA.ReduceGATT;
                                     repOutRowA.client2 = _fileNameB;
                                     repOutRowA.id_no2 = modBr.IDNo;
@@ -378,7 +378,7 @@ namespace InterestNet
                                     repOutRowA.suspdate2 = DataUtil.IntDateToDateTime(transB.SuspDT);
                                     repOutRowA.excl_code2 = transB.ExcludeCD;
                                     repOutRowA.trantype2 = typeB;
-                                    repOutRowA.suspcode2 = ((transB.SuspDT == 0 || transB.TranType == 70) ? 0 : transB.SuspCD);
+                                    repOutRowA.suspcode2 = ((transB.SuspDT == 0 || transB.TranType == (int)TranTypeCD.Limit) ? 0 : transB.SuspCD);
                                     repOutRowA.gattcode2 = transB.ReduceGATT;
                                     repOutRowA.ngroup = nGroup;
 
@@ -468,7 +468,7 @@ namespace InterestNet
                         repOutRowA.suspdate1 = DataUtil.IntDateToDateTime(transA.SuspDT);
                         repOutRowA.excl_code1 = transA.ExcludeCD;
                         repOutRowA.trantype1 = typeA;
-                        repOutRowA.suspcode1 = ((transA.SuspDT == 0 || transA.TranType == 70) ? 0 : transA.SuspCD);
+                        repOutRowA.suspcode1 = ((transA.SuspDT == 0 || transA.TranType == (int)TranTypeCD.Limit) ? 0 : transA.SuspCD);
                         repOutRowA.gattcode1 = transA.ReduceGATT;
                         repOutRowA.client2 = _fileNameB;
                         repOutRowA.id_no2 = modBr.IDNo;
@@ -549,7 +549,7 @@ namespace InterestNet
                         repOutRowA.suspdate2 = DataUtil.IntDateToDateTime(transB.SuspDT);
                         repOutRowA.excl_code2 = transB.ExcludeCD;
                         repOutRowA.trantype2 = typeB;
-                        repOutRowA.suspcode2 = ((transB.SuspDT == 0 || transB.TranType == 70) ? 0 : transB.SuspCD);
+                        repOutRowA.suspcode2 = ((transB.SuspDT == 0 || transB.TranType == (int)TranTypeCD.Limit) ? 0 : transB.SuspCD);
                         repOutRowA.gattcode2 = transB.ReduceGATT;
                         repOutRowA.ngroup = nGroup;
 

@@ -138,7 +138,7 @@ namespace InterestNet
                                         (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 1].Value,
                                         (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 2].Value,
                                         GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {c_adjsort, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 11].Value == 0,
-                                        (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != 70 && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 7].Value != null,
+                                        (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 7].Value != null,
                                         (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 3].Value);
                             }
                             // -----
@@ -206,7 +206,7 @@ namespace InterestNet
                                             (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 1].Value,
                                             (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 2].Value,
                                             GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {c_adjsort, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 11].Value == 0,
-                                            (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != 70 && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 7].Value != null,
+                                            (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 7].Value != null,
                                             (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 3].Value);
                                 }
                                 // ----------
