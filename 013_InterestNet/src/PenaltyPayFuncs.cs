@@ -1173,13 +1173,13 @@ namespace InterestNet
 				if (_formYear >= 2018)
 				{
 					// set up 2
-					_schASpreadLines.FindByLineNum("line2").ValueOne = _schAInd.EstateTrust == 0 ? 4 : 6;
+					_schASpreadLines.FindByLineNum("line2").ValueOne = _schAInd.EstateTrust == (int)TrustType.Other ? 4 : 6;
 					// The factors depend only on EstateTrust: 4, 2.4, 1.5 and 1 when it is 0,
 					// otherwise 6, 3, 1.71429 and 1.09091. Example: a TaxIncP2 of 10000 gives
 					// line3 24000, or 30000 when EstateTrust is non-zero.
-					_schASpreadLines.FindByLineNum("line2").ValueTwo = _schAInd.EstateTrust == 0 ? 2.4d : 3.0d;
-					_schASpreadLines.FindByLineNum("line2").ValueThree = _schAInd.EstateTrust == 0 ? 1.5d : 1.71429d;
-					_schASpreadLines.FindByLineNum("line2").ValueFour = _schAInd.EstateTrust == 0 ? 1.0d : 1.09091d;
+					_schASpreadLines.FindByLineNum("line2").ValueTwo = _schAInd.EstateTrust == (int)TrustType.Other ? 2.4d : 3.0d;
+					_schASpreadLines.FindByLineNum("line2").ValueThree = _schAInd.EstateTrust == (int)TrustType.Other ? 1.5d : 1.71429d;
+					_schASpreadLines.FindByLineNum("line2").ValueFour = _schAInd.EstateTrust == (int)TrustType.Other ? 1.0d : 1.09091d;
 
 					// set up 3
 					_schASpreadLines.FindByLineNum("line3").ValueOne = _schAInd.TaxIncP1 * _schASpreadLines.FindByLineNum("line2").ValueOne;
@@ -1188,11 +1188,11 @@ namespace InterestNet
 					_schASpreadLines.FindByLineNum("line3").ValueFour = _schAInd.TaxIncP4 * _schASpreadLines.FindByLineNum("line2").ValueFour;
 
 					// set up 5
-					_schASpreadLines.FindByLineNum("line5").ValueOne = _schAInd.EstateTrust == 0 ? 4 : 6;
+					_schASpreadLines.FindByLineNum("line5").ValueOne = _schAInd.EstateTrust == (int)TrustType.Other ? 4 : 6;
 					// line5 repeats the line2 factors, and line6 scales the deduction by them.
-					_schASpreadLines.FindByLineNum("line5").ValueTwo = _schAInd.EstateTrust == 0 ? 2.4d : 3.0d;
-					_schASpreadLines.FindByLineNum("line5").ValueThree = _schAInd.EstateTrust == 0 ? 1.5d : 1.71429d;
-					_schASpreadLines.FindByLineNum("line5").ValueFour = _schAInd.EstateTrust == 0 ? 1.0d : 1.09091d;
+					_schASpreadLines.FindByLineNum("line5").ValueTwo = _schAInd.EstateTrust == (int)TrustType.Other ? 2.4d : 3.0d;
+					_schASpreadLines.FindByLineNum("line5").ValueThree = _schAInd.EstateTrust == (int)TrustType.Other ? 1.5d : 1.71429d;
+					_schASpreadLines.FindByLineNum("line5").ValueFour = _schAInd.EstateTrust == (int)TrustType.Other ? 1.0d : 1.09091d;
 
 					// set up 6
 					if (_schAInd.DedOverIndP1 == 0 && !DataUtil.CompareDoubles(_schAInd.DedP1, 0.0d))
@@ -1260,12 +1260,12 @@ namespace InterestNet
 					_schASpreadLines.FindByLineNum("line10").ValueFour = _schASpreadLines.FindByLineNum("line8").ValueFour + _schAInd.QualBusIncDedP4;
 
 					// set up line 11
-					_schASpreadLines.FindByLineNum("line11").ValueOne = _schAInd.EstateTrust == 0 ? _schASpreadLines.FindByLineNum("line3").ValueOne - _schASpreadLines.FindByLineNum("line10").ValueOne : _schASpreadLines.FindByLineNum("line3").ValueOne;
+					_schASpreadLines.FindByLineNum("line11").ValueOne = _schAInd.EstateTrust == (int)TrustType.Other ? _schASpreadLines.FindByLineNum("line3").ValueOne - _schASpreadLines.FindByLineNum("line10").ValueOne : _schASpreadLines.FindByLineNum("line3").ValueOne;
 					// When EstateTrust is non-zero, line11 is line3 untouched. Otherwise line10
 					// comes off, and a negative result reaches CalcTax, which gives it zero tax.
-					_schASpreadLines.FindByLineNum("line11").ValueTwo = _schAInd.EstateTrust == 0 ? _schASpreadLines.FindByLineNum("line3").ValueTwo - _schASpreadLines.FindByLineNum("line10").ValueTwo : _schASpreadLines.FindByLineNum("line3").ValueTwo;
-					_schASpreadLines.FindByLineNum("line11").ValueThree = _schAInd.EstateTrust == 0 ? _schASpreadLines.FindByLineNum("line3").ValueThree - _schASpreadLines.FindByLineNum("line10").ValueThree : _schASpreadLines.FindByLineNum("line3").ValueThree;
-					_schASpreadLines.FindByLineNum("line11").ValueFour = _schAInd.EstateTrust == 0 ? _schASpreadLines.FindByLineNum("line3").ValueFour - _schASpreadLines.FindByLineNum("line10").ValueFour : _schASpreadLines.FindByLineNum("line3").ValueFour;
+					_schASpreadLines.FindByLineNum("line11").ValueTwo = _schAInd.EstateTrust == (int)TrustType.Other ? _schASpreadLines.FindByLineNum("line3").ValueTwo - _schASpreadLines.FindByLineNum("line10").ValueTwo : _schASpreadLines.FindByLineNum("line3").ValueTwo;
+					_schASpreadLines.FindByLineNum("line11").ValueThree = _schAInd.EstateTrust == (int)TrustType.Other ? _schASpreadLines.FindByLineNum("line3").ValueThree - _schASpreadLines.FindByLineNum("line10").ValueThree : _schASpreadLines.FindByLineNum("line3").ValueThree;
+					_schASpreadLines.FindByLineNum("line11").ValueFour = _schAInd.EstateTrust == (int)TrustType.Other ? _schASpreadLines.FindByLineNum("line3").ValueFour - _schASpreadLines.FindByLineNum("line10").ValueFour : _schASpreadLines.FindByLineNum("line3").ValueFour;
 
 					// set up line 13
 					_schASpreadLines.FindByLineNum("line13").ValueOne = _schASpreadLines.FindByLineNum("line11").ValueOne - _schAInd.ExOverP1;
@@ -1382,11 +1382,11 @@ namespace InterestNet
 				else
 				{
 					// set up 2
-					_schASpreadLines.FindByLineNum("line2").ValueOne = _schAInd.EstateTrust == 0 ? 4 : 6;
+					_schASpreadLines.FindByLineNum("line2").ValueOne = _schAInd.EstateTrust == (int)TrustType.Other ? 4 : 6;
 					// Same factors as the 2018 branch. They depend only on EstateTrust.
-					_schASpreadLines.FindByLineNum("line2").ValueTwo = _schAInd.EstateTrust == 0 ? 2.4d : 3.0d;
-					_schASpreadLines.FindByLineNum("line2").ValueThree = _schAInd.EstateTrust == 0 ? 1.5d : 1.71429d;
-					_schASpreadLines.FindByLineNum("line2").ValueFour = _schAInd.EstateTrust == 0 ? 1.0d : 1.09091d;
+					_schASpreadLines.FindByLineNum("line2").ValueTwo = _schAInd.EstateTrust == (int)TrustType.Other ? 2.4d : 3.0d;
+					_schASpreadLines.FindByLineNum("line2").ValueThree = _schAInd.EstateTrust == (int)TrustType.Other ? 1.5d : 1.71429d;
+					_schASpreadLines.FindByLineNum("line2").ValueFour = _schAInd.EstateTrust == (int)TrustType.Other ? 1.0d : 1.09091d;
 
 					// set up 3
 					_schASpreadLines.FindByLineNum("line3").ValueOne = _schAInd.TaxIncP1 * _schASpreadLines.FindByLineNum("line2").ValueOne;
@@ -1395,10 +1395,10 @@ namespace InterestNet
 					_schASpreadLines.FindByLineNum("line3").ValueFour = _schAInd.TaxIncP4 * _schASpreadLines.FindByLineNum("line2").ValueFour;
 
 					// set up 5
-					_schASpreadLines.FindByLineNum("line5").ValueOne = _schAInd.EstateTrust == 0 ? 4 : 6;
-					_schASpreadLines.FindByLineNum("line5").ValueTwo = _schAInd.EstateTrust == 0 ? 2.4d : 3.0d;
-					_schASpreadLines.FindByLineNum("line5").ValueThree = _schAInd.EstateTrust == 0 ? 1.5d : 1.71429d;
-					_schASpreadLines.FindByLineNum("line5").ValueFour = _schAInd.EstateTrust == 0 ? 1.0d : 1.09091d;
+					_schASpreadLines.FindByLineNum("line5").ValueOne = _schAInd.EstateTrust == (int)TrustType.Other ? 4 : 6;
+					_schASpreadLines.FindByLineNum("line5").ValueTwo = _schAInd.EstateTrust == (int)TrustType.Other ? 2.4d : 3.0d;
+					_schASpreadLines.FindByLineNum("line5").ValueThree = _schAInd.EstateTrust == (int)TrustType.Other ? 1.5d : 1.71429d;
+					_schASpreadLines.FindByLineNum("line5").ValueFour = _schAInd.EstateTrust == (int)TrustType.Other ? 1.0d : 1.09091d;
 
 					// set up 6
 					if (_schAInd.DedOverIndP1 == 0 && !DataUtil.CompareDoubles(_schAInd.DedP1, 0.0d))
@@ -1454,11 +1454,11 @@ namespace InterestNet
 					_schASpreadLines.FindByLineNum("line8").ValueFour = Math.Max(_schASpreadLines.FindByLineNum("line6").ValueFour, _schAInd.StanDedP4);
 
 					// set up 9
-					_schASpreadLines.FindByLineNum("line9").ValueOne = _schAInd.EstateTrust == 0 ? _schASpreadLines.FindByLineNum("line3").ValueOne - _schASpreadLines.FindByLineNum("line8").ValueOne : _schASpreadLines.FindByLineNum("line3").ValueOne;
+					_schASpreadLines.FindByLineNum("line9").ValueOne = _schAInd.EstateTrust == (int)TrustType.Other ? _schASpreadLines.FindByLineNum("line3").ValueOne - _schASpreadLines.FindByLineNum("line8").ValueOne : _schASpreadLines.FindByLineNum("line3").ValueOne;
 					// When EstateTrust is non-zero, line9 is line3 with no deduction taken off.
-					_schASpreadLines.FindByLineNum("line9").ValueTwo = _schAInd.EstateTrust == 0 ? _schASpreadLines.FindByLineNum("line3").ValueTwo - _schASpreadLines.FindByLineNum("line8").ValueTwo : _schASpreadLines.FindByLineNum("line3").ValueTwo;
-					_schASpreadLines.FindByLineNum("line9").ValueThree = _schAInd.EstateTrust == 0 ? _schASpreadLines.FindByLineNum("line3").ValueThree - _schASpreadLines.FindByLineNum("line8").ValueThree : _schASpreadLines.FindByLineNum("line3").ValueThree;
-					_schASpreadLines.FindByLineNum("line9").ValueFour = _schAInd.EstateTrust == 0 ? _schASpreadLines.FindByLineNum("line3").ValueFour - _schASpreadLines.FindByLineNum("line8").ValueFour : _schASpreadLines.FindByLineNum("line3").ValueFour;
+					_schASpreadLines.FindByLineNum("line9").ValueTwo = _schAInd.EstateTrust == (int)TrustType.Other ? _schASpreadLines.FindByLineNum("line3").ValueTwo - _schASpreadLines.FindByLineNum("line8").ValueTwo : _schASpreadLines.FindByLineNum("line3").ValueTwo;
+					_schASpreadLines.FindByLineNum("line9").ValueThree = _schAInd.EstateTrust == (int)TrustType.Other ? _schASpreadLines.FindByLineNum("line3").ValueThree - _schASpreadLines.FindByLineNum("line8").ValueThree : _schASpreadLines.FindByLineNum("line3").ValueThree;
+					_schASpreadLines.FindByLineNum("line9").ValueFour = _schAInd.EstateTrust == (int)TrustType.Other ? _schASpreadLines.FindByLineNum("line3").ValueFour - _schASpreadLines.FindByLineNum("line8").ValueFour : _schASpreadLines.FindByLineNum("line3").ValueFour;
 					// set up 10
 
 					calcAmt = _flexData.FindByYearlinecount(_formYear, 10, 1).value;
