@@ -1,7 +1,6 @@
 using System;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
-using Microsoft.VisualBasic.CompilerServices;
 
 namespace InterestNet
 {
@@ -21,54 +20,54 @@ namespace InterestNet
             // range is ±9.99999999999E+11.
             NumberCellType MoneyCell8961 = new NumberCellType();
             MoneyCell8961.DecimalPlaces = 0;
-            MoneyCell8961.LeadingZero = (LeadingZero)Conversions.ToInteger(LeadingZero.UseRegional);
+            MoneyCell8961.LeadingZero = LeadingZero.UseRegional;
             MoneyCell8961.MaximumValue = 9.99999999999E+11;
             MoneyCell8961.MinimumValue = -9.99999999999E+11;
-            MoneyCell8961.NegativeFormat = (NegativeFormat)Conversions.ToInteger(NegativeFormat.UseRegional);
+            MoneyCell8961.NegativeFormat = NegativeFormat.UseRegional;
             MoneyCell8961.NegativeRed = true;
             MoneyCell8961.ShowSeparator = true;
             // One decimal place, range ±9.999999999999E+11.
             NumberCellType MoneyCell8962 = new NumberCellType();
             MoneyCell8962.DecimalPlaces = 1;
-            MoneyCell8962.LeadingZero = (LeadingZero)Conversions.ToInteger(LeadingZero.UseRegional);
+            MoneyCell8962.LeadingZero = LeadingZero.UseRegional;
             MoneyCell8962.MaximumValue = 9.999999999999E+11;
             MoneyCell8962.MinimumValue = -9.999999999999E+11;
-            MoneyCell8962.NegativeFormat = (NegativeFormat)Conversions.ToInteger(NegativeFormat.UseRegional);
+            MoneyCell8962.NegativeFormat = NegativeFormat.UseRegional;
             MoneyCell8962.NegativeRed = true;
             MoneyCell8962.ShowSeparator = true;
             // Two decimal places, with the range narrowed to ±9.999999999999E+10.
             NumberCellType MoneyCell8963 = new NumberCellType();
             MoneyCell8963.DecimalPlaces = 2;
-            MoneyCell8963.LeadingZero = (LeadingZero)Conversions.ToInteger(LeadingZero.UseRegional);
+            MoneyCell8963.LeadingZero = LeadingZero.UseRegional;
             MoneyCell8963.ShowSeparator = true;
             MoneyCell8963.MaximumValue = 9.999999999999E+10;
             MoneyCell8963.MinimumValue = -9.999999999999E+10;
-            MoneyCell8963.NegativeFormat = (NegativeFormat)Conversions.ToInteger(NegativeFormat.UseRegional);
+            MoneyCell8963.NegativeFormat = NegativeFormat.UseRegional;
             MoneyCell8963.NegativeRed = true;
             MoneyCell8963.ShowSeparator = true;
             // Three decimal places, and no thousands separator is set on this one.
             NumberCellType MoneyCell8964 = new NumberCellType();
             MoneyCell8964.DecimalPlaces = 3;
-            MoneyCell8964.LeadingZero = (LeadingZero)Conversions.ToInteger(LeadingZero.UseRegional);
+            MoneyCell8964.LeadingZero = LeadingZero.UseRegional;
             MoneyCell8964.MaximumValue = 9.9999999999999E+10;
             MoneyCell8964.MinimumValue = -9.9999999999999E+10;
-            MoneyCell8964.NegativeFormat = (NegativeFormat)Conversions.ToInteger(NegativeFormat.UseRegional);
+            MoneyCell8964.NegativeFormat = NegativeFormat.UseRegional;
             MoneyCell8964.NegativeRed = true;
             // Four decimal places, range ±9.9999999999999E+9, and no separator is set.
             NumberCellType MoneyCell8965 = new NumberCellType();
             MoneyCell8965.DecimalPlaces = 4;
-            MoneyCell8965.LeadingZero = (LeadingZero)Conversions.ToInteger(LeadingZero.UseRegional);
+            MoneyCell8965.LeadingZero = LeadingZero.UseRegional;
             MoneyCell8965.MaximumValue = 9.9999999999999E+9;
             MoneyCell8965.MinimumValue = -9.9999999999999E+9;
-            MoneyCell8965.NegativeFormat = (NegativeFormat)Conversions.ToInteger(NegativeFormat.UseRegional);
+            MoneyCell8965.NegativeFormat = NegativeFormat.UseRegional;
             MoneyCell8965.NegativeRed = true;
             // Five decimal places, range ±9.9999999999999E+8, and no separator is set.
             NumberCellType MoneyCell8966 = new NumberCellType();
             MoneyCell8966.DecimalPlaces = 5;
-            MoneyCell8966.LeadingZero = (LeadingZero)Conversions.ToInteger(LeadingZero.UseRegional);
+            MoneyCell8966.LeadingZero = LeadingZero.UseRegional;
             MoneyCell8966.MaximumValue = 9.9999999999999E+8;
             MoneyCell8966.MinimumValue = -9.9999999999999E+8;
-            MoneyCell8966.NegativeFormat = (NegativeFormat)Conversions.ToInteger(NegativeFormat.UseRegional);
+            MoneyCell8966.NegativeFormat = NegativeFormat.UseRegional;
             MoneyCell8966.NegativeRed = true;
             // Word-wrapping text cell used for long descriptions and for the percentage row.
             TextCellType TextCell8967 = new TextCellType();
@@ -145,19 +144,19 @@ namespace InterestNet
                 // depends on the filer type. The same choice is repeated for line 5 below, so the
                 // two rows must be changed together.
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].CellType =
-                    _schAInd.EstateTrust == Conversions.ToInteger(TrustType.Other) ? MoneyCell8962 : MoneyCell8961;
+                    _schAInd.EstateTrust == (int)TrustType.Other ? MoneyCell8962 : MoneyCell8961;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].CellType =
-                    _schAInd.EstateTrust == Conversions.ToInteger(TrustType.Other) ? MoneyCell8962 : MoneyCell8966;
+                    _schAInd.EstateTrust == (int)TrustType.Other ? MoneyCell8962 : MoneyCell8966;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].CellType =
-                    _schAInd.EstateTrust == Conversions.ToInteger(TrustType.Other) ? MoneyCell8961 : MoneyCell8966;
+                    _schAInd.EstateTrust == (int)TrustType.Other ? MoneyCell8961 : MoneyCell8966;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.AmountOne].HorizontalAlignment =
-                (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+                CellHorizontalAlignment.Center;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].HorizontalAlignment = 
-                (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+                CellHorizontalAlignment.Center;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].HorizontalAlignment =
-                (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+                CellHorizontalAlignment.Center;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].HorizontalAlignment =
-                (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+                CellHorizontalAlignment.Center;
                 // Line 2 amounts come from the computed "line2" entry, one value for each of the
                 // four period columns.
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.AmountOne].Value = _schASpreadLines.FindByLineNum("line2").ValueOne;
@@ -221,19 +220,19 @@ namespace InterestNet
                 // This repeats the line 2 cell type choice; keep both rows the same when changing
                 // either one.
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].CellType =
-                    _schAInd.EstateTrust == Conversions.ToInteger(TrustType.Other) ? MoneyCell8962 : MoneyCell8961;
+                    _schAInd.EstateTrust == (int)TrustType.Other ? MoneyCell8962 : MoneyCell8961;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].CellType =
-                    _schAInd.EstateTrust == Conversions.ToInteger(TrustType.Other) ? MoneyCell8962 : MoneyCell8966;
+                    _schAInd.EstateTrust == (int)TrustType.Other ? MoneyCell8962 : MoneyCell8966;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].CellType =
-                    _schAInd.EstateTrust == Conversions.ToInteger(TrustType.Other) ? MoneyCell8961 : MoneyCell8966;
+                    _schAInd.EstateTrust == (int)TrustType.Other ? MoneyCell8961 : MoneyCell8966;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.AmountOne].HorizontalAlignment =
-               (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+               CellHorizontalAlignment.Center;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].HorizontalAlignment =
-                    (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+                    CellHorizontalAlignment.Center;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].HorizontalAlignment =
-                (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+                CellHorizontalAlignment.Center;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].HorizontalAlignment =
-                (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+                CellHorizontalAlignment.Center;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.AmountOne].Value = _schASpreadLines.FindByLineNum("line5").ValueOne;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].Value = _schASpreadLines.FindByLineNum("line5").ValueTwo;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].Value = _schASpreadLines.FindByLineNum("line5").ValueThree;
@@ -470,13 +469,13 @@ namespace InterestNet
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.LineDesc].Value = "Applicable percentage.";
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.LineNum2].Value = "20";
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.AmountOne].HorizontalAlignment =
-                (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+                CellHorizontalAlignment.Center;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerOne].HorizontalAlignment =
-                (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+                CellHorizontalAlignment.Center;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerTwo].HorizontalAlignment =
-                (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+                CellHorizontalAlignment.Center;
                 _scheduleA.sprdSchA_Sheet1.Cells[pos, (int)ScheduleA_eFF8961XG.DateFilerThree].HorizontalAlignment =
-                (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Center);
+                CellHorizontalAlignment.Center;
                 // The applicable percentages are shown as text, not numbers, so the cells carry
                 // the "%" sign. They are fixed, not computed: 22.5, 45, 67.5 and 90 percent rise
                 // by 22.5 points per column.
@@ -642,7 +641,7 @@ namespace InterestNet
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, loop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, loop].Locked = true;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, loop].HorizontalAlignment =
-                    (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Right);
+                    CellHorizontalAlignment.Right;
                 }
 
                 pos = 2;
@@ -703,7 +702,7 @@ namespace InterestNet
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, loop].BackColor = _color2Light;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, loop].Locked = true;
                     _scheduleA.sprdSchA_Sheet1.Cells[pos, loop].HorizontalAlignment =
-                    (CellHorizontalAlignment)Conversions.ToInteger(CellHorizontalAlignment.Right);
+                    CellHorizontalAlignment.Right;
                 }
 
                 pos = 5;
