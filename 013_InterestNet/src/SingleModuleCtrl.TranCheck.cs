@@ -13,7 +13,7 @@ namespace InterestNet
         /// </summary>
         private bool TranCheck(int row)
         {
-            object txnNo = GridTrans_Sheet1.Cells[row, 1].Value;
+            object txnNo = GridTrans_Sheet1.Cells[row, c_trn].Value;
             if (txnNo == null)
             {
                 return true;

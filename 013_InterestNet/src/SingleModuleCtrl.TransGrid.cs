@@ -92,8 +92,8 @@ namespace InterestNet
                                 {
                                     // Per-cell types on columns 4 and 12 are cleared so the
                                     // column-level cell types apply again to every row.
-                                    GridTrans_Sheet1.Cells[row.Index, 4].CellType = null;
-                                    GridTrans_Sheet1.Cells[row.Index, 12].CellType = null;
+                                    GridTrans_Sheet1.Cells[row.Index, c_desc].CellType = null;
+                                    GridTrans_Sheet1.Cells[row.Index, c_exd].CellType = null;
                                     GridTrans_Sheet1.Rows[row.Index].Height = this.row17sizer.Height;
                                 }
 
@@ -116,7 +116,7 @@ namespace InterestNet
                                         // transaction becomes _preSortRow, which is scrolled into
                                         // view further down. SortClick stays true only for the
                                         // EnterCell call that follows.
-                                        if ((int) GridTrans_Sheet1.Cells[TxnfindRow, 1].Value == _IC.SearchHolder.TxnSelected)
+                                        if ((int) GridTrans_Sheet1.Cells[TxnfindRow, c_trn].Value == _IC.SearchHolder.TxnSelected)
                                         {
                                             _preSortRow = TxnfindRow;
                                             SortClick = true;
@@ -134,12 +134,12 @@ namespace InterestNet
                                 // positive, the type is not in the listed codes, and column 11 is
                                 // zero. The fifth is true when the type is not 70 and column 7 has
                                 // a value.
-                                SyncControls((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 0].Value,
-                                        (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 1].Value,
-                                        (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 2].Value,
-                                        GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {c_adjsort, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 11].Value == 0,
-                                        (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 7].Value != null,
-                                        (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 3].Value);
+                                SyncControls((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_mod].Value,
+                                        (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_trn].Value,
+                                        (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_ref].Value,
+                                        GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {c_adjsort, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_exc].Value == 0,
+                                        (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_strt].Value != null,
+                                        (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_cd].Value);
                             }
                             // -----
                         }
@@ -187,8 +187,8 @@ namespace InterestNet
                                 {
                                     foreach (FarPoint.Win.Spread.Row row in GridTrans_Sheet1.Rows)
                                     {
-                                        GridTrans_Sheet1.Cells[row.Index, 4].CellType = null;
-                                        GridTrans_Sheet1.Cells[row.Index, 12].CellType = null;
+                                        GridTrans_Sheet1.Cells[row.Index, c_desc].CellType = null;
+                                        GridTrans_Sheet1.Cells[row.Index, c_exd].CellType = null;
                                         GridTrans_Sheet1.Rows[row.Index].Height = this.row17sizer.Height;
                                     }
 
@@ -202,12 +202,12 @@ namespace InterestNet
                                     SetEntryCell();
                                     GridTrans_EnterCell(GridTrans, new FarPoint.Win.Spread.EnterCellEventArgs(svdummy, GridTrans.ActiveSheet.ActiveRowIndex, GridTrans.ActiveSheet.ActiveColumnIndex));
 
-                                    SyncControls((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 0].Value,
-                                            (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 1].Value,
-                                            (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 2].Value,
-                                            GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 6].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {c_adjsort, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 11].Value == 0,
-                                            (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 7].Value != null,
-                                            (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, 3].Value);
+                                    SyncControls((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_mod].Value,
+                                            (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_trn].Value,
+                                            (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_ref].Value,
+                                            GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {c_adjsort, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_exc].Value == 0,
+                                            (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_strt].Value != null,
+                                            (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_cd].Value);
                                 }
                                 // ----------
                                 DataChanged = false;
@@ -372,13 +372,13 @@ namespace InterestNet
             // TransDate when EndDT is null.
             if (GridTrans_Sheet1.ActiveColumnIndex == 8 && _irsTranCodes == 1)
             {
-                if (!_selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int) GridTrans_Sheet1.Cells[GridTrans_Sheet1.ActiveRowIndex, 1].Value).IsEndDTNull())
+                if (!_selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int) GridTrans_Sheet1.Cells[GridTrans_Sheet1.ActiveRowIndex, c_trn].Value).IsEndDTNull())
                 {
-                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int) GridTrans_Sheet1.Cells[GridTrans_Sheet1.ActiveRowIndex, 1].Value).TransDate = _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int) GridTrans_Sheet1.Cells[GridTrans_Sheet1.ActiveRowIndex, 1].Value).EndDT;
+                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int) GridTrans_Sheet1.Cells[GridTrans_Sheet1.ActiveRowIndex, c_trn].Value).TransDate = _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int) GridTrans_Sheet1.Cells[GridTrans_Sheet1.ActiveRowIndex, c_trn].Value).EndDT;
                 }
                 else
                 {
-                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int) GridTrans_Sheet1.Cells[GridTrans_Sheet1.ActiveRowIndex, 1].Value).SetTransDateNull();
+                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int) GridTrans_Sheet1.Cells[GridTrans_Sheet1.ActiveRowIndex, c_trn].Value).SetTransDateNull();
                 }
             }
 
@@ -391,7 +391,7 @@ namespace InterestNet
             // the cell is put back to preSOL.
             if (GridTrans_Sheet1.ActiveColumnIndex == c_sol)
             {
-                int tctest = _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int) GridTrans_Sheet1.Cells[GridTrans_Sheet1.ActiveRowIndex, 1].Value).Code;
+                int tctest = _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int) GridTrans_Sheet1.Cells[GridTrans_Sheet1.ActiveRowIndex, c_trn].Value).Code;
 
                 if (DataUtil.InList<int>(tctest, new int[] {309}))
                 {
@@ -463,7 +463,7 @@ namespace InterestNet
 
                     foreach (FarPoint.Win.Spread.Row row in GridTrans_Sheet1.Rows)
                     {
-                        if ((int) GridTrans_Sheet1.Cells[row.Index, 1].Value == _currentTxnNo)
+                        if ((int) GridTrans_Sheet1.Cells[row.Index, c_trn].Value == _currentTxnNo)
                         {
                             GridTrans_Sheet1.ActiveRowIndex = row.Index;
                             if (resetCurrentTxnEnterCell)
@@ -491,7 +491,7 @@ namespace InterestNet
                 // _currentTxnNo becomes 0 when no valid row is active.
                 if (GridTrans_Sheet1.ActiveRowIndex > - 1 && GridTrans_Sheet1.RowCount > GridTrans_Sheet1.ActiveRowIndex)
                 {
-                    _currentTxnNo = (int) GridTrans.ActiveSheet.Cells[GridTrans_Sheet1.ActiveRowIndex, 1].Value;
+                    _currentTxnNo = (int) GridTrans.ActiveSheet.Cells[GridTrans_Sheet1.ActiveRowIndex, c_trn].Value;
                 }
                 else
                 {
@@ -521,11 +521,11 @@ namespace InterestNet
             // set the visibility for the hidden tranID column
             GridTrans_Sheet1.Columns[c_adjsort].Visible = false;
             // Columns 0 and 1 are hidden but still hold the IDs that are read elsewhere by index.
-            GridTrans_Sheet1.Columns[0].Width = 0; // tranID
-            GridTrans_Sheet1.Columns[0].Visible = false;
+            GridTrans_Sheet1.Columns[c_mod].Width = 0; // tranID
+            GridTrans_Sheet1.Columns[c_mod].Visible = false;
 
-            GridTrans_Sheet1.Columns[1].Width = 0; // txnNo
-            GridTrans_Sheet1.Columns[1].Visible = false;
+            GridTrans_Sheet1.Columns[c_trn].Width = 0; // txnNo
+            GridTrans_Sheet1.Columns[c_trn].Visible = false;
 
             if (GridTrans_Sheet1.ColumnCount > c_tranType)
             {
@@ -536,62 +536,62 @@ namespace InterestNet
             // Otherwise the simple widths are used and the TC column is hidden.
             if (_irsTranCodes == 0)
             {
-                GridTrans_Sheet1.Columns[3].Width = _IC.MainFrm.SH.txnWidths.TxnCDWidth;
-                GridTrans_Sheet1.Columns[3].Visible = true;
+                GridTrans_Sheet1.Columns[c_cd].Width = _IC.MainFrm.SH.txnWidths.TxnCDWidth;
+                GridTrans_Sheet1.Columns[c_cd].Visible = true;
             }
             else
             {
-                GridTrans_Sheet1.Columns[3].Width = 0; // TC CD
-                GridTrans_Sheet1.Columns[3].Visible = false;
+                GridTrans_Sheet1.Columns[c_cd].Width = 0; // TC CD
+                GridTrans_Sheet1.Columns[c_cd].Visible = false;
             }
 
             GridTrans_Sheet1.Columns[c_exc].Width = 0; // Exclude
             GridTrans_Sheet1.Columns[c_exc].Visible = false;
 
-            GridTrans_Sheet1.Columns[2].Width = _IC.MainFrm.SH.txnWidths.RefWidth;
+            GridTrans_Sheet1.Columns[c_ref].Width = _IC.MainFrm.SH.txnWidths.RefWidth;
 
             if (_irsTranCodes == 0)
             {
-                GridTrans_Sheet1.Columns[4].Width = _IC.MainFrm.SH.txnWidths.IRSDesc;
+                GridTrans_Sheet1.Columns[c_desc].Width = _IC.MainFrm.SH.txnWidths.IRSDesc;
             }
             else
             {
-                GridTrans_Sheet1.Columns[4].Width = _IC.MainFrm.SH.txnWidths.DescWidth;
+                GridTrans_Sheet1.Columns[c_desc].Width = _IC.MainFrm.SH.txnWidths.DescWidth;
             }
 
             if (_irsTranCodes == 1)
             {
-                GridTrans_Sheet1.Columns[5].Visible = false;
+                GridTrans_Sheet1.Columns[c_dte].Visible = false;
             }
             else
             {
-                GridTrans_Sheet1.Columns[5].Width = _IC.MainFrm.SH.txnWidths.DateWidth;
-                GridTrans_Sheet1.Columns[5].Visible = true;
+                GridTrans_Sheet1.Columns[c_dte].Width = _IC.MainFrm.SH.txnWidths.DateWidth;
+                GridTrans_Sheet1.Columns[c_dte].Visible = true;
             }
 
             if (_irsTranCodes == 0)
             {
-                GridTrans_Sheet1.Columns[6].Width = _IC.MainFrm.SH.txnWidths.AmtWidth;
+                GridTrans_Sheet1.Columns[c_amt].Width = _IC.MainFrm.SH.txnWidths.AmtWidth;
             }
             else
             {
-                GridTrans_Sheet1.Columns[6].Width = _IC.MainFrm.SH.txnWidths.SmpAmt;
+                GridTrans_Sheet1.Columns[c_amt].Width = _IC.MainFrm.SH.txnWidths.SmpAmt;
             }
 
-            GridTrans_Sheet1.Columns[7].Width = _IC.MainFrm.SH.txnWidths.StartWidth;
+            GridTrans_Sheet1.Columns[c_strt].Width = _IC.MainFrm.SH.txnWidths.StartWidth;
 
-            GridTrans_Sheet1.Columns[8].Width = _IC.MainFrm.SH.txnWidths.EndWidth;
+            GridTrans_Sheet1.Columns[c_end].Width = _IC.MainFrm.SH.txnWidths.EndWidth;
 
             if (_irsTranCodes == 0)
             {
-                GridTrans_Sheet1.Columns[9].Width = _IC.MainFrm.SH.txnWidths.BalWidth;
+                GridTrans_Sheet1.Columns[c_bal].Width = _IC.MainFrm.SH.txnWidths.BalWidth;
             }
             else
             {
-                GridTrans_Sheet1.Columns[9].Width = _IC.MainFrm.SH.txnWidths.SmpBal;
+                GridTrans_Sheet1.Columns[c_bal].Width = _IC.MainFrm.SH.txnWidths.SmpBal;
             }
 
-            GridTrans_Sheet1.Columns[9].Locked = true;
+            GridTrans_Sheet1.Columns[c_bal].Locked = true;
 
             GridTrans_Sheet1.Columns[c_add].Width = _IC.MainFrm.SH.txnWidths.AddWidth; // Adj
 
@@ -619,8 +619,8 @@ namespace InterestNet
 
             // set the cell types here
             GridTrans_Sheet1.Columns[c_add].CellType = new CheckBoxCellType(); // adj
-            GridTrans_Sheet1.Columns[2].CellType = n;
-            GridTrans_Sheet1.Columns[4].CellType = new GeneralCellType();
+            GridTrans_Sheet1.Columns[c_ref].CellType = n;
+            GridTrans_Sheet1.Columns[c_desc].CellType = new GeneralCellType();
 
             // One date cell type instance is shared by columns 5, 7, 8 and the SOL column, so its
             // dateChange and dateError handlers fire for all of them.
@@ -642,7 +642,7 @@ namespace InterestNet
                 d.ShortYear = true;
             }
 
-            GridTrans_Sheet1.Columns[5].CellType = d;
+            GridTrans_Sheet1.Columns[c_dte].CellType = d;
 
             n = new NumberCellType();
             n.NegativeRed = true;
@@ -653,16 +653,16 @@ namespace InterestNet
             n.MinimumValue = -99999999999.99;
             n.Separator = ",";
             n.ShowSeparator = true;
-            GridTrans_Sheet1.Columns[6].CellType = n;
+            GridTrans_Sheet1.Columns[c_amt].CellType = n;
 
-            GridTrans_Sheet1.Columns[7].CellType = d;
-            GridTrans_Sheet1.Columns[8].CellType = d;
+            GridTrans_Sheet1.Columns[c_strt].CellType = d;
+            GridTrans_Sheet1.Columns[c_end].CellType = d;
             // The balance column shares the amount number format and is locked.
-            GridTrans_Sheet1.Columns[9].CellType = n;
+            GridTrans_Sheet1.Columns[c_bal].CellType = n;
 
             // set the alignment here
             GridTrans_Sheet1.Columns[c_add].HorizontalAlignment = CellHorizontalAlignment.Center; // adj
-            GridTrans_Sheet1.Columns[2].HorizontalAlignment = CellHorizontalAlignment.Center;
+            GridTrans_Sheet1.Columns[c_ref].HorizontalAlignment = CellHorizontalAlignment.Center;
             // 4 (desc)
             GridTrans_Sheet1.Columns[c_exd].CellType = new GeneralCellType(); // exd
             GridTrans_Sheet1.Columns[c_sol].CellType = d; // SOL Date
@@ -754,7 +754,7 @@ namespace InterestNet
         {
             Console.WriteLine("Combo Drop Down");
             // 12/2/2020 - Adjusting Sorting vers. 6.6.7
-            int origcode = (int) GridTrans_Sheet1.Cells[e.Row, 3].Value;
+            int origcode = (int) GridTrans_Sheet1.Cells[e.Row, c_cd].Value;
             // A positive selTranCode takes precedence over the code held in column 3.
             if (selTranCode != null && Convert.ToInt32(selTranCode) > 0)
             {

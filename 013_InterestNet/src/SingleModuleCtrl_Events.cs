@@ -43,7 +43,7 @@ namespace InterestNet
                     TCComboData.loadTransCodeStringArrays(row_module.JurCD, _showNettingCodes, ((row_module.JurCD == (int)Jurisdiction.Ontario && row_module.TCList == 0) ? false : true), _gattEnabled, _lcuEnabled);
                     e.View.CancelCellEditing();
 
-                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).TCDesc = preMsg.ToString();
+                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).TCDesc = preMsg.ToString();
                     TextCellType new_cell = new TextCellType();
                     GridTrans.ActiveSheet.Cells[e.Row, e.Column].CellType = new_cell;
                     return;
@@ -53,7 +53,7 @@ namespace InterestNet
                 if (Convert.ToInt32(preCode.ToString()) != Convert.ToInt32(textItem.ItemData[textItem.SelectedIndex]))
                 {
                     object o = textItem.ItemData[textItem.SelectedIndex];
-                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).Code = Convert.ToInt32(o);
+                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).Code = Convert.ToInt32(o);
                     TextCellType new_cell;
                     // If the new code fails the row check, the cell goes back to a read-only text
                     // cell showing the previous description. The Code already written to the row
@@ -63,8 +63,8 @@ namespace InterestNet
                         e.View.CancelCellEditing();
                         new_cell = new TextCellType();
                         new_cell.ReadOnly = true;
-                        GridTrans.ActiveSheet.Cells[e.Row, 4].CellType = new_cell;
-                        GridTrans.ActiveSheet.Cells[e.Row, 4].Value = preMsg;
+                        GridTrans.ActiveSheet.Cells[e.Row, c_desc].CellType = new_cell;
+                        GridTrans.ActiveSheet.Cells[e.Row, c_desc].Value = preMsg;
                         return;
                     }
 
@@ -74,17 +74,17 @@ namespace InterestNet
                     if (tc_row != null)
                     {
                         int iDBCR = tc_row.DBCR;
-                        double iDBCRAmt = _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).Amount;
+                        double iDBCRAmt = _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).Amount;
                         // The amount's sign must match the code's debit/credit side. A debit code
                         // forces a positive amount and a credit code a negative one, so -25 under
                         // a debit code becomes 25 and 25 under a credit code becomes -25.
                         if ((iDBCR == (int)DMIDbCrTypes.Debit && iDBCRAmt < 0) || (iDBCR == (int)DMIDbCrTypes.Credit && iDBCRAmt > 0))
                         {
                             double newAmt = Math.Abs(iDBCRAmt);
-                            _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).Amount = (iDBCR == (int)DMIDbCrTypes.Debit ? newAmt : -newAmt);
+                            _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).Amount = (iDBCR == (int)DMIDbCrTypes.Debit ? newAmt : -newAmt);
                         }
 
-                        TransData.TransAdvancedRow trans_advanced_row = _IC.TransAdvanced.TransAdvanced.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value);
+                        TransData.TransAdvancedRow trans_advanced_row = _IC.TransAdvanced.TransAdvanced.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value);
                         if (trans_advanced_row != null)
                         {
                             var GATTMeth = _IC.DMIModule.Module.FindByModNo(_selectedModule).GattMeth;
@@ -119,7 +119,7 @@ namespace InterestNet
                         }
                         // The row's TranType follows the advanced row when one exists, so the
                         // balance pass sees the mapped type.
-                        _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).TranType = trans_advanced_row != null ? trans_advanced_row.TranTypeCD : tc_row.TranType;
+                        _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).TranType = trans_advanced_row != null ? trans_advanced_row.TranTypeCD : tc_row.TranType;
 
                         // make sure it is sorted correctly when change tran code between mixed(+/-)
                         if (4 == _sortColumn || _sortColumn == (int)_TRANSCRIPTS.Code)
@@ -146,28 +146,28 @@ namespace InterestNet
                         {
                             if (tc_row.Interest == 901)
                             {
-                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode = 1;
-                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclDesc = "D";
-                                UpdateExclControl.Invoke("D", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
+                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclCode = 1;
+                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclDesc = "D";
+                                UpdateExclControl.Invoke("D", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclCode);
                             }
                             else if (tc_row.Interest == 902)
                             {
-                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode = 1;
-                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclDesc = "O";
-                                UpdateExclControl.Invoke("O", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
+                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclCode = 1;
+                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclDesc = "O";
+                                UpdateExclControl.Invoke("O", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclCode);
                             }
                             else
                             {
-                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode = 0;
-                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclDesc = " ";
-                                UpdateExclControl.Invoke(" ", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
+                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclCode = 0;
+                                _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclDesc = " ";
+                                UpdateExclControl.Invoke(" ", _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclCode);
                             }
                             GridTrans.Update();
                         }
                     }
                     else
                     {
-                        TransData.TransAdvancedRow trans_advanced_row = _IC.TransAdvanced.TransAdvanced.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value);
+                        TransData.TransAdvancedRow trans_advanced_row = _IC.TransAdvanced.TransAdvanced.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value);
                         if (trans_advanced_row != null)
                         {
                             trans_advanced_row.TranTypeCD = c_add;
@@ -204,7 +204,7 @@ namespace InterestNet
                     {
                         o = textItem.ItemData[textItem.SelectedIndex];
                         o1 = textItem.List[textItem.SelectedIndex];
-                        _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode = Convert.ToInt32(o);
+                        _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclCode = Convert.ToInt32(o);
                         String sname = (o1.ToString() + "");
                         String st1 = sname.Substring(0, 1);
                         // Picking the same first letter as before cancels the edit without marking
@@ -217,9 +217,9 @@ namespace InterestNet
                         // The grid cell is written directly, since RefreshTrans follows and
                         // reorders by _sortColumn.
                         GridTrans_Sheet1.Cells[e.Row, c_exd].Value = sname.Length > 0 ? sname.Substring(0, 1) : "";
-                        _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclDesc = sname.Substring(0, 1);
+                        _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclDesc = sname.Substring(0, 1);
                         GridTrans.Update();
-                        UpdateExclControl.Invoke(sname, _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).ExclCode);
+                        UpdateExclControl.Invoke(sname, _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).ExclCode);
                         DataChanged = true;
                         btnTransAddLine.Focus();
                         GridTrans.Focus();
@@ -239,15 +239,15 @@ namespace InterestNet
 
             // After any code pick, the description is refreshed from the code table when it
             // differs from the one captured on entry. This does not apply to a 0 code.
-            if (textItem.SelectedIndex != -1 && e.Column == 4 && _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).Code != 0)
+            if (textItem.SelectedIndex != -1 && e.Column == 4 && _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).Code != 0)
             {
-                String TrDesc = _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).IsTCDescNull() ? "" : _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).TCDesc;   // get the tran description
+                String TrDesc = _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).IsTCDescNull() ? "" : _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).TCDesc;   // get the tran description
                 if ((preMsg != null ? preMsg.ToString() : "") != (TrDesc != null ? TrDesc : ""))
                 {
                     TextCellType new_cell = new TextCellType();
                     new_cell.ReadOnly = true;
                     GridTrans.ActiveSheet.Cells[e.Row, e.Column].CellType = new_cell;
-                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).TCDesc = DataUtil.TranCodeFiter(_selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, 1].Value).Code).sDesc;
+                    _selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).TCDesc = DataUtil.TranCodeFiter(_selectedTranscripts.FindByModNoTxnNo(_selectedModule, (int)GridTrans_Sheet1.Cells[e.Row, c_trn].Value).Code).sDesc;
                 }
             }
             if (checklcu != null)
