@@ -137,7 +137,7 @@ namespace InterestNet
                                 SyncControls((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_mod].Value,
                                         (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_trn].Value,
                                         (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_ref].Value,
-                                        GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {c_adjsort, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_exc].Value == 0,
+                                        GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {14, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_exc].Value == 0,
                                         (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_strt].Value != null,
                                         (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_cd].Value);
                             }
@@ -205,7 +205,7 @@ namespace InterestNet
                                     SyncControls((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_mod].Value,
                                             (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_trn].Value,
                                             (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_ref].Value,
-                                            GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {c_adjsort, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_exc].Value == 0,
+                                            GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value != null && (double) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_amt].Value > 0.0 && ! DataUtil.InList((int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, new int[] {14, 50, 60, 62, 64, 66, 70}) && (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_exc].Value == 0,
                                             (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_strt].Value != null,
                                             (int) GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_cd].Value);
                                 }

@@ -559,7 +559,7 @@ namespace InterestNet
                         (int)GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.RefNo].Value,
                         GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.Amount].Value != null &&
                                         (double)GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.Amount].Value > 0
-                                        && !DataUtil.InList((int)GridTrans.ActiveSheet.Cells[row, c_tranType].Value, c_adjsort, 50, 60, 62, 64, 66, 70) && (int)GridTrans.ActiveSheet.Cells[row, c_exc].Value == 0,
+                                        && !DataUtil.InList((int)GridTrans.ActiveSheet.Cells[row, c_tranType].Value, 14, 50, 60, 62, 64, 66, 70) && (int)GridTrans.ActiveSheet.Cells[row, c_exc].Value == 0,
                         (int)GridTrans.ActiveSheet.Cells[row, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.SOLDT].Value != null,
                         (int)GridTrans.ActiveSheet.Cells[row, (int)_TRANSCRIPTS.Code].Value);
 
@@ -687,7 +687,7 @@ namespace InterestNet
                         (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.RefNo].Value,
                         (GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.Amount].Value != null
                                         && (double)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.Amount].Value > 0
-                                        && !DataUtil.InList((int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, c_adjsort, 50, 60, 62, 64, 66, 70) && (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_exc].Value == 0),
+                                        && !DataUtil.InList((int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value, 14, 50, 60, 62, 64, 66, 70) && (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_exc].Value == 0),
                         (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, c_tranType].Value != (int)TranTypeCD.Limit && GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.SOLDT].Value != null,
                         (int)GridTrans.ActiveSheet.Cells[GridTrans.ActiveSheet.ActiveRowIndex, (int)_TRANSCRIPTS.Code].Value);
             // DataChanged is cleared only when the save call returns false.
