@@ -1,4 +1,4 @@
-// INNUser, the user the Account Analysis panel (AccountAnalysisCtrl.5.cs) asks for its dialogs' style: the program's app object.
+// INNUser, the user the Account Analysis panel (AccountAnalysisCtrl.Designer.cs) asks for its dialogs' style: the program's app object.
 global using INNUser = InterestNetSingleton.IntNetAppObj;
 using System.Windows.Forms;
 using IxdaRix;
@@ -6,7 +6,7 @@ using IxdaRix;
 namespace InterestNet
 {
     /// <summary>
-    /// The message dialog the Account Analysis panel (AccountAnalysisCtrl.5.cs) names, handed on to the
+    /// The message dialog the Account Analysis panel (AccountAnalysisCtrl.Designer.cs) names, handed on to the
     /// program's message box. The screen's width and height and the style sheet are not used: the box
     /// takes the program's own placement and look.
     /// </summary>

@@ -11,8 +11,8 @@ using TypedDataSets;
 namespace InterestNet
 {
     /// <summary>
-    /// The members of the Account Analysis panel that its designer (AccountAnalysisCtrl.5.cs) wires and
-    /// the other parts call, on this version's data (AccAnalData, dsAcctAnal): AccountAnalysisCtrl.5.cs
+    /// The members of the Account Analysis panel that its designer (AccountAnalysisCtrl.Designer.cs) wires and
+    /// the other parts call, on this version's data (AccAnalData, dsAcctAnal): AccountAnalysisCtrl.Designer.cs
     /// holds them only for another version's model (ModuleSet), left out of the build there.
     /// </summary>
     public partial class AccountAnalysisCtrl
