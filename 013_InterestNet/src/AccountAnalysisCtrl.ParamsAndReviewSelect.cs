@@ -59,7 +59,7 @@ namespace InterestNet
             // copy back to the local file.
             _systemDefaults = new AccAnalData.SystemDefaultsDataTable();
             _systemDefaults.Merge(_accAnalData.SystemDefaults);
-            _systemDefaults.FindByParameter((int)enSystemDefaultsCodes.DATA_FLOAT_STANDARD);
+            _systemDefaults.FindByParameter((int)enSystemDefaultsCodes.ScreenAmt1);
 
             // Eleven rows is the most the blocks below can fill; RowCount is trimmed to the rows
             // actually used once they are added.
@@ -77,76 +77,76 @@ namespace InterestNet
             sprdParams_Sheet1.Columns[1].Locked = true;
             // Each block adds a row only when the parameter's task is set up for this service
             // provider; i is the next free grid row, so skipped parameters leave no gaps.
-            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_FLOAT_STANDARD)).TaskNo).Order != 0)
+            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ScreenAmt1)).TaskNo).Order != 0)
             {
-                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_FLOAT_STANDARD)).Parameter;
+                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ScreenAmt1)).Parameter;
                 sprdParams_Sheet1.Cells[i, 1].Value = 0;
-                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_FLOAT_STANDARD)).TaskNo).TaskDesc;
-                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_FLOAT_STANDARD)).Description;
+                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ScreenAmt1)).TaskNo).TaskDesc;
+                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ScreenAmt1)).Description;
                 sprdParams_Sheet1.Cells[i, 4].CellType = decimalTypeParam;
-                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_FLOAT_STANDARD)).FloatValue;
+                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ScreenAmt1)).FloatValue;
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Right;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;
                 i++;
             }
-            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_RETIREMENTAGE)).TaskNo) != null)
+            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ReportHdr2)).TaskNo) != null)
             {
-                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_RETIREMENTAGE)).Parameter;
+                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ReportHdr2)).Parameter;
                 sprdParams_Sheet1.Cells[i, 1].Value = 1;
-                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_RETIREMENTAGE)).TaskNo).TaskDesc;
-                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_RETIREMENTAGE)).Description;
+                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ReportHdr2)).TaskNo).TaskDesc;
+                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ReportHdr2)).Description;
                 sprdParams_Sheet1.Cells[i, 4].CellType = textTypeParam;
-                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_RETIREMENTAGE)).StringValue;                
+                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ReportHdr2)).StringValue;                
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Left;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;
                 i++;
                 
             }
-            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_SALARYMULTIPLE)).TaskNo) != null)
+            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ReportHdr3)).TaskNo) != null)
             {
-                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_SALARYMULTIPLE)).Parameter;
+                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ReportHdr3)).Parameter;
                 sprdParams_Sheet1.Cells[i, 1].Value = 2;
-                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_SALARYMULTIPLE)).TaskNo).TaskDesc;
-                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_SALARYMULTIPLE)).Description;
+                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ReportHdr3)).TaskNo).TaskDesc;
+                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ReportHdr3)).Description;
                 sprdParams_Sheet1.Cells[i, 4].CellType = textTypeParam;
-                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_SALARYMULTIPLE)).StringValue;
+                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ReportHdr3)).StringValue;
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Left;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;
                 i++;
                 
             }
-            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_SALARYCONTINUATION)).TaskNo) != null)
+            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.PrepName)).TaskNo) != null)
             {
-                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_SALARYCONTINUATION)).Parameter;
+                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.PrepName)).Parameter;
                 sprdParams_Sheet1.Cells[i, 1].Value = 3;
-                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_SALARYCONTINUATION)).TaskNo).TaskDesc;
-                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_SALARYCONTINUATION)).Description;
+                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.PrepName)).TaskNo).TaskDesc;
+                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.PrepName)).Description;
                 sprdParams_Sheet1.Cells[i, 4].CellType = textTypeParam;
-                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_PLAN_SALARYCONTINUATION)).StringValue;
+                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.PrepName)).StringValue;
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Left;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;
                 i++;
                 
             }
-            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_BENEF_MULTIPLE)).TaskNo) != null)
+            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.PrepNum)).TaskNo) != null)
             {
-                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_BENEF_MULTIPLE)).Parameter;
+                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.PrepNum)).Parameter;
                 sprdParams_Sheet1.Cells[i, 1].Value = 4;
-                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_BENEF_MULTIPLE)).TaskNo).TaskDesc;
-                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_BENEF_MULTIPLE)).Description;
+                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.PrepNum)).TaskNo).TaskDesc;
+                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.PrepNum)).Description;
                 sprdParams_Sheet1.Cells[i, 4].CellType = textTypeParam;
-                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_INT_BASICPKG_BENEF_MULTIPLE)).StringValue;               
+                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.PrepNum)).StringValue;               
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Left;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;
                 i++;
                 
             }
-            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_TERMINATE_PROCESSING)).TaskNo).Order != 0)
+            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.SOLSelectOpt)).TaskNo).Order != 0)
             {
                 string[] termOptions = new string[]{"Show all transactions",
                              "Only transaction with current expiration" };
@@ -156,29 +156,29 @@ namespace InterestNet
                 initializeTerm.Items = termOptions;
                 initializeTerm.ItemData = termOptionsData;
                 initializeTerm.AutoSearch = FarPoint.Win.AutoSearch.MultipleCharacter;
-                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_TERMINATE_PROCESSING)).Parameter;
+                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.SOLSelectOpt)).Parameter;
                 sprdParams_Sheet1.Cells[i, 1].Value = 5;
-                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_TERMINATE_PROCESSING)).TaskNo).TaskDesc;
-                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_TERMINATE_PROCESSING)).Description;
+                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.SOLSelectOpt)).TaskNo).TaskDesc;
+                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.SOLSelectOpt)).Description;
                 sprdParams_Sheet1.Cells[i, 4].CellType = initializeTerm;
                 // The stored IntValue is used directly as an index into termOptions, so it must be
                 // 0 or 1; the combo's ItemData "0" and "1" map back to the same positions when a
                 // choice is saved.
-                sprdParams_Sheet1.Cells[i, 4].Value = termOptions[_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_TERMINATE_PROCESSING)).IntValue];
+                sprdParams_Sheet1.Cells[i, 4].Value = termOptions[_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.SOLSelectOpt)).IntValue];
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Left;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;
                 i++;
                 
             }
-            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_FERS_BACKLOAN_INSTALLMENTPAY)).TaskNo) != null)
+            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.CompareMods)).TaskNo) != null)
             {
-                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_FERS_BACKLOAN_INSTALLMENTPAY)).Parameter;
+                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.CompareMods)).Parameter;
                 sprdParams_Sheet1.Cells[i, 1].Value = 6;
-                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_FERS_BACKLOAN_INSTALLMENTPAY)).TaskNo).TaskDesc;
-                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_FERS_BACKLOAN_INSTALLMENTPAY)).Description;
+                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.CompareMods)).TaskNo).TaskDesc;
+                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.CompareMods)).Description;
                 sprdParams_Sheet1.Cells[i, 4].CellType = checkBoxTypeParam;
-                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_FERS_BACKLOAN_INSTALLMENTPAY)).IntValue == 1;
+                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.CompareMods)).IntValue == 1;
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Left;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;
@@ -187,28 +187,28 @@ namespace InterestNet
                 i++;
                 
             }
-            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)enSystemDefaultsCodes.DATA_BOOL_CSF_BACKLOAN_EMPLOYEREDPAY).TaskNo).Order != 0)
+            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)enSystemDefaultsCodes.CompareTxns).TaskNo).Order != 0)
             {
-                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_CSF_BACKLOAN_EMPLOYEREDPAY)).Parameter;
+                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.CompareTxns)).Parameter;
                 sprdParams_Sheet1.Cells[i, 1].Value = 7;
-                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_CSF_BACKLOAN_EMPLOYEREDPAY)).TaskNo).TaskDesc;
-                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_CSF_BACKLOAN_EMPLOYEREDPAY)).Description;
+                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.CompareTxns)).TaskNo).TaskDesc;
+                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.CompareTxns)).Description;
                 sprdParams_Sheet1.Cells[i, 4].CellType = checkBoxTypeParam;                
-                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_CSF_BACKLOAN_EMPLOYEREDPAY)).IntValue == 1;
+                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.CompareTxns)).IntValue == 1;
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Left;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;
                 i++;
                 
             }
-            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)enSystemDefaultsCodes.DATA_BOOL_CSF_BACKLOAN_ANNUITANTPAY).TaskNo).Order != 0)
+            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)enSystemDefaultsCodes.ModNettStat).TaskNo).Order != 0)
             {
-                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_CSF_BACKLOAN_ANNUITANTPAY)).Parameter;
+                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ModNettStat)).Parameter;
                 sprdParams_Sheet1.Cells[i, 1].Value = 8;
-                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_CSF_BACKLOAN_ANNUITANTPAY)).TaskNo).TaskDesc;
-                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_CSF_BACKLOAN_ANNUITANTPAY)).Description;
+                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ModNettStat)).TaskNo).TaskDesc;
+                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ModNettStat)).Description;
                 sprdParams_Sheet1.Cells[i, 4].CellType = checkBoxTypeParam;
-                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_BOOL_CSF_BACKLOAN_ANNUITANTPAY)).IntValue == 1;
+                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ModNettStat)).IntValue == 1;
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Left;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;
@@ -228,14 +228,14 @@ namespace InterestNet
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;
                 i++;
             }
-            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_FLOAT_MIN_IEG_BALALLOWED)).TaskNo).Order != 0)
+            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ScreenAmt2)).TaskNo).Order != 0)
             {
-                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_FLOAT_MIN_IEG_BALALLOWED)).Parameter;
+                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ScreenAmt2)).Parameter;
                 sprdParams_Sheet1.Cells[i, 1].Value = 10;
-                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_FLOAT_MIN_IEG_BALALLOWED)).TaskNo).TaskDesc;
-                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_FLOAT_MIN_IEG_BALALLOWED)).Description;
+                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ScreenAmt2)).TaskNo).TaskDesc;
+                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ScreenAmt2)).Description;
                 sprdParams_Sheet1.Cells[i, 4].CellType = decimalTypeParam;
-                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.DATA_FLOAT_MIN_IEG_BALALLOWED)).FloatValue;
+                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)(enSystemDefaultsCodes.ScreenAmt2)).FloatValue;
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Right;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;

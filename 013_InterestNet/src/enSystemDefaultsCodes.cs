@@ -10,15 +10,15 @@ namespace InterestNet
     /// </summary>
     public enum enSystemDefaultsCodes
     {
-        DATA_FLOAT_STANDARD = SysDefParams.ScreenAmt1,
-        DATA_INT_BASICPKG_PLAN_RETIREMENTAGE = SysDefParams.ReportHdr2,
-        DATA_INT_BASICPKG_PLAN_SALARYMULTIPLE = SysDefParams.ReportHdr3,
-        DATA_INT_BASICPKG_PLAN_SALARYCONTINUATION = SysDefParams.PrepName,
-        DATA_INT_BASICPKG_BENEF_MULTIPLE = SysDefParams.PrepNum,
-        DATA_BOOL_TERMINATE_PROCESSING = SysDefParams.SOLSelectOpt,
-        DATA_BOOL_FERS_BACKLOAN_INSTALLMENTPAY = SysDefParams.CompareMods,
-        DATA_BOOL_CSF_BACKLOAN_EMPLOYEREDPAY = SysDefParams.CompareTxns,
-        DATA_BOOL_CSF_BACKLOAN_ANNUITANTPAY = SysDefParams.ModNettStat,
-        DATA_FLOAT_MIN_IEG_BALALLOWED = SysDefParams.ScreenAmt2
+        ScreenAmt1 = SysDefParams.ScreenAmt1,
+        ReportHdr2 = SysDefParams.ReportHdr2,
+        ReportHdr3 = SysDefParams.ReportHdr3,
+        PrepName = SysDefParams.PrepName,
+        PrepNum = SysDefParams.PrepNum,
+        SOLSelectOpt = SysDefParams.SOLSelectOpt,
+        CompareMods = SysDefParams.CompareMods,
+        CompareTxns = SysDefParams.CompareTxns,
+        ModNettStat = SysDefParams.ModNettStat,
+        ScreenAmt2 = SysDefParams.ScreenAmt2
     }
 }
