@@ -112,7 +112,7 @@ namespace InterestNet
     /// </summary>
     public bool RunTool()
     {
-      string PrepEmail = _systemDefaults.FindByParameter(1070).StringValue;
+      string PrepEmail = _systemDefaults.FindByParameter((int)SysDefParams.ReportHdr3).StringValue;
 
       _tax = new AccAnalData.AnalysisTaxDataTable();
       _split = new AccAnalData.SplitTaxDataTable();
@@ -488,8 +488,8 @@ namespace InterestNet
       bool over6Carryback = false;
       bool NoTaxData = false;
 
-      string prepName = _systemDefaults.FindByParameter(1071).StringValue;
-      string prepNumber = _systemDefaults.FindByParameter(1072).StringValue;
+      string prepName = _systemDefaults.FindByParameter((int)SysDefParams.PrepName).StringValue;
+      string prepNumber = _systemDefaults.FindByParameter((int)SysDefParams.PrepNum).StringValue;
 
 
       AccAnalData.Form2285dataRow newRow = _frm.NewForm2285dataRow();

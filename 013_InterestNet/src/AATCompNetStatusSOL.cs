@@ -233,11 +233,11 @@ namespace InterestNet
                 pathDataFile.Substring(pathDataFile.LastIndexOf("\\") + 1);
 
             // Load Accounting Analysis Setup - Global Values
-            bool NSReportChecked = (this._systemDefaults.FindByParameter(1080).IntValue == 1);
+            bool NSReportChecked = (this._systemDefaults.FindByParameter((int)SysDefParams.ModNettStat).IntValue == 1);
             // Each section is on only when IntValue is exactly 1. Parameter 1080 above gates the
             // netting status row, 1030 the module field rows, and 1040 the transaction rows.
-            bool ModReportChecked = (this._systemDefaults.FindByParameter(1030).IntValue == 1);
-            bool TranReportChecked = (this._systemDefaults.FindByParameter(1040).IntValue == 1);
+            bool ModReportChecked = (this._systemDefaults.FindByParameter((int)SysDefParams.CompareMods).IntValue == 1);
+            bool TranReportChecked = (this._systemDefaults.FindByParameter((int)SysDefParams.CompareTxns).IntValue == 1);
 
             // Open Second Interest Net File for Comparison
             using (OpenDMIFileForImport odmi =

@@ -608,7 +608,7 @@ namespace InterestNet
                 rv.HDR1 = _IC.DMIGeneral.FileInfo[0].ClientName;
                 rv.HDR2 = "Credit Elect Analysis Report";
                 rv.HDR3 = "(Computed Through " + DataUtil.IntDateToDateTime(_runTo).ToShortDateString();
-                hdr.Foot1 = _systemDefaults.FindByParameter(1060).StringValue;
+                hdr.Foot1 = _systemDefaults.FindByParameter((int)SysDefParams.ReportHdr2).StringValue;
                 rv.SetCopyRight = ReportingUtils.ReportCopyright.Copyright0403;
                 rv.RunReport();
                 rv.Dispose();

@@ -101,7 +101,7 @@ namespace InterestNet
 
       // Minimum amount. Only transactions whose absolute amount exceeds it can be flagged, and the
       // report header prints it.
-      double modTol = _systemDefaults.FindByParameter(1010).FloatValue;
+      double modTol = _systemDefaults.FindByParameter((int)SysDefParams.ScreenAmt2).FloatValue;
 
       int test = 0;
 

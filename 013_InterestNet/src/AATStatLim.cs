@@ -131,7 +131,7 @@ namespace InterestNet
 
         public bool RunTool()
         {
-            int IncludeASSD = _systemDefaults.FindByParameter(1050).IntValue;
+            int IncludeASSD = _systemDefaults.FindByParameter((int)SysDefParams.SOLSelectOpt).IntValue;
 
             _tax = new StatLimTaxDataTable();
 

@@ -215,14 +215,14 @@ namespace InterestNet
                 i++;
                 
             }
-            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter(1020).TaskNo).Order != 0)
+            if (_accAnalData.TaskOrder.FindByServiceProviderTaskNo(_serviceProvider, _systemDefaults.FindByParameter((int)SysDefParams.ReportHdr1).TaskNo).Order != 0)
             {
-                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter(1020).Parameter;
+                sprdParams_Sheet1.Cells[i, 0].Value = _systemDefaults.FindByParameter((int)SysDefParams.ReportHdr1).Parameter;
                 sprdParams_Sheet1.Cells[i, 1].Value = 9;
-                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter(1020).TaskNo).TaskDesc;
-                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter(1020).Description;
+                sprdParams_Sheet1.Cells[i, 2].Value = _accAnalData.TaskDecode.FindByTaskNo(_systemDefaults.FindByParameter((int)SysDefParams.ReportHdr1).TaskNo).TaskDesc;
+                sprdParams_Sheet1.Cells[i, 3].Value = _systemDefaults.FindByParameter((int)SysDefParams.ReportHdr1).Description;
                 sprdParams_Sheet1.Cells[i, 4].CellType = textTypeParam;
-                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter(1020).StringValue;
+                sprdParams_Sheet1.Cells[i, 4].Value = _systemDefaults.FindByParameter((int)SysDefParams.ReportHdr1).StringValue;
                 sprdParams_Sheet1.Cells[i, 4].HorizontalAlignment = CellHorizontalAlignment.Left;
                 this.sprdParams_Sheet1.Cells[i, 2].Locked = true;
                 this.sprdParams_Sheet1.Cells[i, 3].Locked = true;

@@ -5,7 +5,7 @@ namespace InterestNet
     /// (the codes FormNav adds to AASLocalRW.dat, see SysDefParams). The grid shows them in slot
     /// order: threshold amount, the three report headers and preparer lines, the SOL selection
     /// option, the three check box values of the netting status task (their task description
-    /// cell spans the three rows), the Exhibit I header (code 1020, written as a literal) and the
+    /// cell spans the three rows), the Exhibit I header (SysDefParams.ReportHdr1, code 1020) and the
     /// open item threshold.
     /// </summary>
     public enum enSystemDefaultsCodes
