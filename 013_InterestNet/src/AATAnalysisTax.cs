@@ -112,7 +112,7 @@ namespace InterestNet
     /// </summary>
     public bool RunTool()
     {
-      string PrepEmail = _systemDefaults.FindByParameter((int)SysDefParams.ReportHdr3).StringValue;
+      string reportHeader3 = _systemDefaults.FindByParameter((int)SysDefParams.ReportHdr3).StringValue;
 
       _tax = new AccAnalData.AnalysisTaxDataTable();
       _split = new AccAnalData.SplitTaxDataTable();
@@ -472,7 +472,7 @@ namespace InterestNet
       report1.HDR2 = "Analysis of Tax Report";
       report1.HDR3 = "(Computed Through " + DataUtil.IntDateToDateTime(_runTo).ToShortDateString();
       report1.SetCopyRight = ReportingUtils.ReportCopyright.Diversified_Software_Specialists_Inc_2003;
-      report1.Foot1 = PrepEmail;
+      report1.Foot1 = reportHeader3;
       report1.RunReport();
       report1.Dispose();
       return true;
