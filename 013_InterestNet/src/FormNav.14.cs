@@ -37,7 +37,7 @@ namespace InterestNet
                     530
                 };
 
-            EnumerableRowCollection<cj<string, int, string>> queryreps = _ind.StaticINData.ReportList.Where(rptrow => standardlist.Contains(rptrow.RepRec)).OrderBy(rptrow => rptrow.RepSort).ThenBy(rptrow => rptrow.RepRec).Select(rptrow => new cj<string, int, string>(rptrow.RepName, rptrow.RepRec, rptrow.RepTitle) );
+            EnumerableRowCollection<EasyInterestReportRow<string, int, string>> queryreps = _ind.StaticINData.ReportList.Where(rptrow => standardlist.Contains(rptrow.RepRec)).OrderBy(rptrow => rptrow.RepSort).ThenBy(rptrow => rptrow.RepRec).Select(rptrow => new EasyInterestReportRow<string, int, string>(rptrow.RepName, rptrow.RepRec, rptrow.RepTitle) );
 
             // The using declaration disposes the helper when the method returns, after the table
             // is built.

@@ -1,9 +1,9 @@
 namespace InterestNet
 {
     /// <summary>One Easy Interest report (name, number, title); its properties become the table columns.</summary>
-    internal sealed class cj<TRepName, TRepRec, TRepTitle>
+    internal sealed class EasyInterestReportRow<TRepName, TRepRec, TRepTitle>
     {
-        public cj(TRepName RepName, TRepRec RepRec, TRepTitle RepTitle)
+        public EasyInterestReportRow(TRepName RepName, TRepRec RepRec, TRepTitle RepTitle)
         {
             this.RepName = RepName;
             this.RepRec = RepRec;
