@@ -505,7 +505,7 @@ namespace InterestNet
                         from decrow in _ind.RumMethods.DecRunMeth
                         from togrow in _ind.CommonSettings.RunMethToggle
                         where decrow.RMNo == togrow.RMNo && togrow.Enabled == 1
-                        select new co<int, string, string>(decrow.RMNo, decrow.sDesc, decrow.Comments);
+                        select new RunMethodRow<int, string, string>(decrow.RMNo, decrow.sDesc, decrow.Comments);
 
                     _ind.AvailableRunMeths = new TypedDataSets.dsRunMethods.DecRunMethDataTable();
 

@@ -1,9 +1,9 @@
 namespace InterestNet
 {
     /// <summary>An enabled run method; the properties match the DecRunMeth columns it is merged into.</summary>
-    internal sealed class co<TRMNo, TsDesc, TComments>
+    internal sealed class RunMethodRow<TRMNo, TsDesc, TComments>
     {
-        public co(TRMNo RMNo, TsDesc sDesc, TComments Comments)
+        public RunMethodRow(TRMNo RMNo, TsDesc sDesc, TComments Comments)
         {
             this.RMNo = RMNo;
             this.sDesc = sDesc;
