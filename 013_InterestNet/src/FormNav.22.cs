@@ -571,7 +571,7 @@ namespace InterestNet
                     rptrow => 
                     (standardlist.Contains(rptrow.RepRec))//standard stuff 
                     ).OrderBy(rptrow => rptrow.RepSort).ThenBy(rptrow => rptrow.RepRec)
-                    select new cr<int, string, string, string, string>(rptrow.RepRec, rptrow.RepName, "", "", rptrow.RepTitle);
+                    select new QuickCalcReportRow<int, string, string, string, string>(rptrow.RepRec, rptrow.RepName, "", "", rptrow.RepTitle);
 
                 foreach (var rpt in reportlist)
                 {

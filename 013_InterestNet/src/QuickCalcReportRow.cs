@@ -1,9 +1,9 @@
 namespace InterestNet
 {
     /// <summary>One report of the quick calc report list: number, name, labels and title.</summary>
-    internal sealed class cr<TRepRec, TRepName, TComText, TSSText, TRepTitle>
+    internal sealed class QuickCalcReportRow<TRepRec, TRepName, TComText, TSSText, TRepTitle>
     {
-        public cr(TRepRec RepRec, TRepName RepName, TComText ComText, TSSText SSText, TRepTitle RepTitle)
+        public QuickCalcReportRow(TRepRec RepRec, TRepName RepName, TComText ComText, TSSText SSText, TRepTitle RepTitle)
         {
             this.RepRec = RepRec;
             this.RepName = RepName;
