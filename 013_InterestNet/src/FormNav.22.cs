@@ -628,7 +628,7 @@ namespace InterestNet
                         (xrefrpt && rptrow.RepRec == 5000) || //couldn't be both, so if client option tells us it's needed, display it
                         (standardlist.Contains(rptrow.RepRec))//standard stuff 
                         ).OrderBy(rptrow => rptrow.RepSort).ThenBy(rptrow => rptrow.RepRec)
-                        select new cs<int, string, string, bool, string, bool, string>(
+                        select new ReportSelectionRow<int, string, string, bool, string, bool, string>(
                     rptrow.RepRec,
                     rptrow.RepName,
                     (rptrow.RepRec == 2001 || rptrow.RepRec == 2002 || rptrow.RepRec == 490 || rptrow.RepRec == 104) ? "Comments" : "",
@@ -679,7 +679,7 @@ namespace InterestNet
                         (xrefrpt && rptrow.RepRec == 5000) || //couldn't be both, so if client option tells us it's needed, display it
                         (standardlist.Contains(rptrow.RepRec))//standard stuff 
                         ).OrderBy(rptrow => rptrow.RepSort).ThenBy(rptrow => rptrow.RepRec)
-                        select new cs<int, string, string, bool, string, bool, string>(
+                        select new ReportSelectionRow<int, string, string, bool, string, bool, string>(
                     rptrow.RepRec,
                     rptrow.RepName,
                     (rptrow.RepRec == 2001 || rptrow.RepRec == 2002 || rptrow.RepRec == 490 || rptrow.RepRec == 104) ? "Comments" : "",

@@ -4,9 +4,9 @@ namespace InterestNet
     /// One report of the report selection list: number, name, comments label and flag, sort label
     /// and flag, title.
     /// </summary>
-    internal sealed class cs<TRepRec, TRepName, TComText, TComments, TSSText, TShowSort, TRepTitle>
+    internal sealed class ReportSelectionRow<TRepRec, TRepName, TComText, TComments, TSSText, TShowSort, TRepTitle>
     {
-        public cs(TRepRec RepRec, TRepName RepName, TComText ComText, TComments Comments, TSSText SSText, TShowSort ShowSort, TRepTitle RepTitle)
+        public ReportSelectionRow(TRepRec RepRec, TRepName RepName, TComText ComText, TComments Comments, TSSText SSText, TShowSort ShowSort, TRepTitle RepTitle)
         {
             this.RepRec = RepRec;
             this.RepName = RepName;
