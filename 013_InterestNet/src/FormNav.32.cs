@@ -78,14 +78,14 @@ namespace InterestNet
 					if (transTableDataTable.Count > 0)
 					{
 						DataTable dataTable = new DataTable();
-						var nums = transTableDataTable.Select<TypedDataSets.TransData.TransTableRow, di<int, DateTime, double>>(delegate(TypedDataSets.TransData.TransTableRow dr)
+						var nums = transTableDataTable.Select<TypedDataSets.TransData.TransTableRow, TxnDateAmountRow<int, DateTime, double>>(delegate(TypedDataSets.TransData.TransTableRow dr)
 						{
 							// EndDT replaces TransDate when it is present.
-							return new di<int, DateTime, double>(dr.TxnNo, (dr.IsEndDTNull() ? dr.TransDate : dr.EndDT), dr.Amount);
+							return new TxnDateAmountRow<int, DateTime, double>(dr.TxnNo, (dr.IsEndDTNull() ? dr.TransDate : dr.EndDT), dr.Amount);
 						});
 						using (LinqHelper linqHelper = new LinqHelper())
 						{
-							dataTable.Merge(linqHelper.LINQToDataTable<di<int, DateTime, double>>(nums));
+							dataTable.Merge(linqHelper.LINQToDataTable<TxnDateAmountRow<int, DateTime, double>>(nums));
 						}
 						DateTime minValue = DateTime.MinValue;
 						// Amounts are added date by date in ascending order. The sum stops only at

@@ -1,9 +1,9 @@
 namespace InterestNet
 {
     /// <summary>A transaction's number, date and amount; the properties become the table columns.</summary>
-    internal sealed class di<TTxnNo, TDate, TAmount>
+    internal sealed class TxnDateAmountRow<TTxnNo, TDate, TAmount>
     {
-        public di(TTxnNo TxnNo, TDate Date, TAmount Amount)
+        public TxnDateAmountRow(TTxnNo TxnNo, TDate Date, TAmount Amount)
         {
             this.TxnNo = TxnNo;
             this.Date = Date;
