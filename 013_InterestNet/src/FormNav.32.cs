@@ -119,14 +119,14 @@ namespace InterestNet
 					if (transcriptDataTable.Count > 0)
 					{
 						DataTable dataTable1 = new DataTable();
-						var kVPs = transcriptDataTable.Select<TypedDataSets.dsModule.TranscriptRow, dj<int, double>>(delegate(TypedDataSets.dsModule.TranscriptRow dr)
+						var kVPs = transcriptDataTable.Select<TypedDataSets.dsModule.TranscriptRow, DateAmountRow<int, double>>(delegate(TypedDataSets.dsModule.TranscriptRow dr)
 						{
 							// A positive AdjDT replaces TxnDT.
-							return new dj<int, double>((dr.AdjDT <= 0 ? dr.TxnDT : dr.AdjDT), dr.TxnAMT);
+							return new DateAmountRow<int, double>((dr.AdjDT <= 0 ? dr.TxnDT : dr.AdjDT), dr.TxnAMT);
 						});
 						using (LinqHelper linqHelper1 = new LinqHelper())
 						{
-							dataTable1.Merge(linqHelper1.LINQToDataTable<dj<int, double>>(kVPs));
+							dataTable1.Merge(linqHelper1.LINQToDataTable<DateAmountRow<int, double>>(kVPs));
 						}
 						int num1 = 0;
 						foreach (DataRow row3 in dataTable1.Select("", "Date asc"))

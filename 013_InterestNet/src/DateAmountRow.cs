@@ -1,9 +1,9 @@
 namespace InterestNet
 {
     /// <summary>A transcript amount on its date; the properties become the Date and Amount columns.</summary>
-    internal sealed class dj<TDate, TAmount>
+    internal sealed class DateAmountRow<TDate, TAmount>
     {
-        public dj(TDate Date, TAmount Amount)
+        public DateAmountRow(TDate Date, TAmount Amount)
         {
             this.Date = Date;
             this.Amount = Amount;
