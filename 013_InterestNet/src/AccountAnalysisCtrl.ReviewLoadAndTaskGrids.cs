@@ -253,28 +253,28 @@ public partial class AccountAnalysisCtrl : UserControl
         // tasks, or with only "N/A" tasks, is "Open".
         foreach (SelectedModulesRow selectedModulesRow2 in _selectedMods)
         {
-            var flag = false;
-            var flag2 = false;
+            var hasIssue = false;
+            var lastTaskDone = false;
             foreach (DataRow dr5 in _modTasks.Select("ModNo=" + selectedModulesRow2.ModNo))
             {
                 var modTaskListRow2 = (ModTaskListRow)dr5;
                 if (modTaskListRow2.Status == "Issue")
                 {
-                    flag = true;
+                    hasIssue = true;
                     break;
                 }
 
                 if (modTaskListRow2.Status == "Done")
                 {
-                    flag2 = true;
+                    lastTaskDone = true;
                     continue;
                 }
 
                 if (modTaskListRow2.Status != "N/A")
-                    flag2 = false;
+                    lastTaskDone = false;
             }
 
-            selectedModulesRow2.Status = flag ? "Issue" : flag2 ? "Done" : "Open";
+            selectedModulesRow2.Status = hasIssue ? "Issue" : lastTaskDone ? "Done" : "Open";
         }
 
         // All rows are accepted so the freshly built tables start with no pending changes. Later
@@ -380,28 +380,28 @@ public partial class AccountAnalysisCtrl : UserControl
     {
         foreach (SelectedModulesRow selectedModulesRow in _selectedMods)
         {
-            var flag = false;
-            var flag2 = false;
+            var hasIssue = false;
+            var lastTaskDone = false;
             foreach (DataRow dr in _modTasks.Select("ModNo=" + selectedModulesRow.ModNo))
             {
                 var modTaskListRow = (ModTaskListRow)dr;
                 if (modTaskListRow.Status == "Issue")
                 {
-                    flag = true;
+                    hasIssue = true;
                     break;
                 }
 
                 if (modTaskListRow.Status == "Done")
                 {
-                    flag2 = true;
+                    lastTaskDone = true;
                     continue;
                 }
 
                 if (modTaskListRow.Status != "N/A")
-                    flag2 = false;
+                    lastTaskDone = false;
             }
 
-            selectedModulesRow.Status = flag ? "Issue" : flag2 ? "Done" : "Open";
+            selectedModulesRow.Status = hasIssue ? "Issue" : lastTaskDone ? "Done" : "Open";
         }
 
         _selectedMods.AcceptChanges();
@@ -434,17 +434,17 @@ public partial class AccountAnalysisCtrl : UserControl
     /// </summary>
     private void SetDefaultReview()
     {
-        var num = 0;
+        var newReviewNo = 0;
         foreach (DataRow dr in _IC.DMIAcctAnal.Review.Select("", "ReviewNo desc", DataViewRowState.CurrentRows))
         {
             var reviewRow = (dsAcctAnal.ReviewRow)dr;
-            num = reviewRow.ReviewNo;
+            newReviewNo = reviewRow.ReviewNo;
             break;
         }
 
-        num++;
+        newReviewNo++;
         var reviewRow2 = _IC.DMIAcctAnal.Review.NewReviewRow();
-        reviewRow2.ReviewNo = num;
+        reviewRow2.ReviewNo = newReviewNo;
         reviewRow2.StartDT = DataUtil.DateTimeToIntDate(DateTime.Now);
         reviewRow2.RunToDT = DataUtil.DateTimeToIntDate(DateTime.Now);
         reviewRow2.ViewMod = 1;
@@ -454,91 +454,91 @@ public partial class AccountAnalysisCtrl : UserControl
         {
             var taskDecodeRow = (AccAnalData.TaskDecodeRow)dr2;
             var generalTasksRow = _IC.DMIAcctAnal.GeneralTasks.NewGeneralTasksRow();
-            generalTasksRow.ReviewNo = num;
+            generalTasksRow.ReviewNo = newReviewNo;
             generalTasksRow.TaskNo = taskDecodeRow.TaskNo;
             generalTasksRow.StatCD = 1;
             generalTasksRow.StatSource = 0;
             _IC.DMIAcctAnal.GeneralTasks.AddGeneralTasksRow(generalTasksRow);
         }
 
-        _currentReviewNo = num;
+        _currentReviewNo = newReviewNo;
         tbAAS.SelectedTab = ReviewParams;
         btnCheckAll.Visible = false;
     }
 
     /// <summary>
     /// Lays out a task grid. A 9-column source has one extra leading column, which is hidden, and
-    /// every other index shifts by num (0 or 1). The same layout therefore serves both general and
+    /// every other index shifts by colOffset (0 or 1). The same layout therefore serves both general and
     /// per-period task tables.
     /// </summary>
     private void FormatTaskGrid(SheetView sprdView, Control whichSpread)
     {
-        var num = 0;
+        var colOffset = 0;
         if (sprdView.Columns.Count == 9)
         {
             sprdView.Columns[0].Visible = false;
-            num = 1;
+            colOffset = 1;
         }
 
-        sprdView.Columns[num].Visible = false;
-        sprdView.Columns[1 + num].Visible = false;
-        sprdView.Columns[2 + num].Width = col50h19499sizer.Width;
-        sprdView.Columns[2 + num].HorizontalAlignment = CellHorizontalAlignment.Center;
-        sprdView.Columns[4 + num].Width = col35sizer.Width;
-        sprdView.Columns[5 + num].Width = col35sizer.Width;
-        sprdView.Columns[3 + num].Width = col222sizer.Width;
-        sprdView.Columns[6 + num].Width = col25sizer.Width;
-        sprdView.Columns[6 + num].ForeColor = Color.Green;
-        sprdView.Columns[7 + num].Visible = false;
-        sprdView.Columns[3 + num].Label = "Task Description";
-        // The "Tools" header spans the two tool-button columns, 4+num and 5+num.
-        sprdView.AddColumnHeaderSpanCell(0, 4 + num, 1, 2);
-        sprdView.Columns[4 + num].Label = "Tools";
-        var num2 = 0;
+        sprdView.Columns[colOffset].Visible = false;
+        sprdView.Columns[1 + colOffset].Visible = false;
+        sprdView.Columns[2 + colOffset].Width = col50h19499sizer.Width;
+        sprdView.Columns[2 + colOffset].HorizontalAlignment = CellHorizontalAlignment.Center;
+        sprdView.Columns[4 + colOffset].Width = col35sizer.Width;
+        sprdView.Columns[5 + colOffset].Width = col35sizer.Width;
+        sprdView.Columns[3 + colOffset].Width = col222sizer.Width;
+        sprdView.Columns[6 + colOffset].Width = col25sizer.Width;
+        sprdView.Columns[6 + colOffset].ForeColor = Color.Green;
+        sprdView.Columns[7 + colOffset].Visible = false;
+        sprdView.Columns[3 + colOffset].Label = "Task Description";
+        // The "Tools" header spans the two tool-button columns, 4+colOffset and 5+colOffset.
+        sprdView.AddColumnHeaderSpanCell(0, 4 + colOffset, 1, 2);
+        sprdView.Columns[4 + colOffset].Label = "Tools";
+        var programCount = 0;
         sprdView.ColumnHeader.Rows[0].Height = col70h20sizer.Height;
         foreach (Row row in sprdView.Rows)
         {
             row.Height = col50h19499sizer.Height;
-            num2 = 0;
-            var flag = false;
-            if (num == 1)
+            programCount = 0;
+            var setByTool = false;
+            if (colOffset == 1)
             {
                 _ = (int)sprdView.Cells[row.Index, 0].Value;
             }
 
-            _ = (int)sprdView.Cells[row.Index, num].Value;
-            sprdView.Cells[row.Index, 2 + num].Value.ToString();
-            // Column 7+num holds a flag. A value of 1 selects the alternate font for the status
+            _ = (int)sprdView.Cells[row.Index, colOffset].Value;
+            sprdView.Cells[row.Index, 2 + colOffset].Value.ToString();
+            // Column 7+colOffset holds a flag. A value of 1 selects the alternate font for the status
             // cell.
-            flag = (int)sprdView.Cells[row.Index, 7 + num].Value == 1;
-            SetCellFont(sprdView.Cells[row.Index, 2 + num], flag);
+            setByTool = (int)sprdView.Cells[row.Index, 7 + colOffset].Value == 1;
+            SetCellFont(sprdView.Cells[row.Index, 2 + colOffset], setByTool);
             row.VerticalAlignment = CellVerticalAlignment.Center;
-            // A tool column is locked when its task has no program. num2 counts how many of the
+            // A tool column is locked when its task has no program. programCount counts how many of the
             // two programs exist (0 to 2).
-            if (_accAnalData.TaskDecode.FindByTaskNo((int)sprdView.Cells[row.Index, num].Value).Program.Length == 0)
+            if (_accAnalData.TaskDecode.FindByTaskNo((int)sprdView.Cells[row.Index, colOffset].Value).Program.Length == 0)
             {
-                sprdView.Cells[row.Index, 4 + num].Locked = true;
+                sprdView.Cells[row.Index, 4 + colOffset].Locked = true;
             }
             else
             {
-                sprdView.Cells[row.Index, 4 + num].Locked = false;
-                num2++;
+                sprdView.Cells[row.Index, 4 + colOffset].Locked = false;
+                programCount++;
             }
 
-            if (_accAnalData.TaskDecode.FindByTaskNo((int)sprdView.Cells[row.Index, num].Value).Prog2.Length == 0)
+            if (_accAnalData.TaskDecode.FindByTaskNo((int)sprdView.Cells[row.Index, colOffset].Value).Prog2.Length == 0)
             {
-                sprdView.Cells[row.Index, 5 + num].Locked = true;
+                sprdView.Cells[row.Index, 5 + colOffset].Locked = true;
             }
             else
             {
-                sprdView.Cells[row.Index, 5 + num].Locked = false;
-                num2++;
+                sprdView.Cells[row.Index, 5 + colOffset].Locked = false;
+                programCount++;
             }
 
-            // With one program, only column 4+num gets an image button. With two, both columns do.
+            // With one program, only column 4+colOffset gets an image button. With two, both columns do.
             // With none, neither column changes its cell type. Prog1Cd or Prog2Cd of 0 selects the
             // document icon, and any other value selects the data-replace icon.
-            if (num2 == 1)
+            if (programCount == 1)
             {
                 var dMIImageCellType = new DMIImageCellType();
                 if (whichSpread.Name == "sprdModTasks")
@@ -547,14 +547,14 @@ public partial class AccountAnalysisCtrl : UserControl
                     dMIImageCellType.Sprd = sprdStrtTasks;
                 else
                     dMIImageCellType.Sprd = sprdWPTasks;
-                sprdView.Cells[row.Index, 4 + num].CellType = dMIImageCellType;
-                if (_accAnalData.TaskDecode.FindByTaskNo((int)sprdView.Cells[row.Index, num].Value).Prog1Cd == 0)
-                    sprdView.Cells[row.Index, 4 + num].Value = ButtonIconsizer.Resizer(Resources.documentShaded);
+                sprdView.Cells[row.Index, 4 + colOffset].CellType = dMIImageCellType;
+                if (_accAnalData.TaskDecode.FindByTaskNo((int)sprdView.Cells[row.Index, colOffset].Value).Prog1Cd == 0)
+                    sprdView.Cells[row.Index, 4 + colOffset].Value = ButtonIconsizer.Resizer(Resources.documentShaded);
                 else
-                    sprdView.Cells[row.Index, 4 + num].Value = ButtonIconsizer.Resizer(Resources.data_replaceShaded);
-                sprdView.Cells[row.Index, 4 + num].HorizontalAlignment = CellHorizontalAlignment.Center;
+                    sprdView.Cells[row.Index, 4 + colOffset].Value = ButtonIconsizer.Resizer(Resources.data_replaceShaded);
+                sprdView.Cells[row.Index, 4 + colOffset].HorizontalAlignment = CellHorizontalAlignment.Center;
             }
-            else if (num2 == 2)
+            else if (programCount == 2)
             {
                 var dMIImageCellType2 = new DMIImageCellType();
                 if (whichSpread.Name == "sprdModTasks")
@@ -563,12 +563,12 @@ public partial class AccountAnalysisCtrl : UserControl
                     dMIImageCellType2.Sprd = sprdStrtTasks;
                 else
                     dMIImageCellType2.Sprd = sprdWPTasks;
-                sprdView.Cells[row.Index, 4 + num].CellType = dMIImageCellType2;
-                if (_accAnalData.TaskDecode.FindByTaskNo((int)sprdView.Cells[row.Index, num].Value).Prog1Cd == 0)
-                    sprdView.Cells[row.Index, 4 + num].Value = ButtonIconsizer.Resizer(Resources.documentShaded);
+                sprdView.Cells[row.Index, 4 + colOffset].CellType = dMIImageCellType2;
+                if (_accAnalData.TaskDecode.FindByTaskNo((int)sprdView.Cells[row.Index, colOffset].Value).Prog1Cd == 0)
+                    sprdView.Cells[row.Index, 4 + colOffset].Value = ButtonIconsizer.Resizer(Resources.documentShaded);
                 else
-                    sprdView.Cells[row.Index, 4 + num].Value = ButtonIconsizer.Resizer(Resources.data_replaceShaded);
-                sprdView.Cells[row.Index, 4 + num].HorizontalAlignment = CellHorizontalAlignment.Center;
+                    sprdView.Cells[row.Index, 4 + colOffset].Value = ButtonIconsizer.Resizer(Resources.data_replaceShaded);
+                sprdView.Cells[row.Index, 4 + colOffset].HorizontalAlignment = CellHorizontalAlignment.Center;
                 var dMIImageCellType3 = new DMIImageCellType();
                 if (whichSpread.Name == "sprdModTasks")
                     dMIImageCellType3.Sprd = sprdModTasks;
@@ -576,19 +576,19 @@ public partial class AccountAnalysisCtrl : UserControl
                     dMIImageCellType3.Sprd = sprdStrtTasks;
                 else
                     dMIImageCellType3.Sprd = sprdWPTasks;
-                sprdView.Cells[row.Index, 5 + num].CellType = dMIImageCellType3;
-                if (_accAnalData.TaskDecode.FindByTaskNo((int)sprdView.Cells[row.Index, num].Value).Prog2Cd == 0)
-                    sprdView.Cells[row.Index, 5 + num].Value = ButtonIconsizer.Resizer(Resources.documentShaded);
+                sprdView.Cells[row.Index, 5 + colOffset].CellType = dMIImageCellType3;
+                if (_accAnalData.TaskDecode.FindByTaskNo((int)sprdView.Cells[row.Index, colOffset].Value).Prog2Cd == 0)
+                    sprdView.Cells[row.Index, 5 + colOffset].Value = ButtonIconsizer.Resizer(Resources.documentShaded);
                 else
-                    sprdView.Cells[row.Index, 5 + num].Value = ButtonIconsizer.Resizer(Resources.data_replaceShaded);
-                sprdView.Cells[row.Index, 5 + num].HorizontalAlignment = CellHorizontalAlignment.Center;
+                    sprdView.Cells[row.Index, 5 + colOffset].Value = ButtonIconsizer.Resizer(Resources.data_replaceShaded);
+                sprdView.Cells[row.Index, 5 + colOffset].HorizontalAlignment = CellHorizontalAlignment.Center;
             }
         }
 
-        sprdView.Columns[6 + num].Locked = true;
-        sprdView.Columns[3 + num].Locked = true;
+        sprdView.Columns[6 + colOffset].Locked = true;
+        sprdView.Columns[3 + colOffset].Locked = true;
         // Rows are sorted by the column after TaskNo, so tasks appear in their Order sequence.
-        sprdView.SortRows(1 + num, true, false);
+        sprdView.SortRows(1 + colOffset, true, false);
     }
 
     /// <summary>
