@@ -121,40 +121,40 @@ namespace InterestNet
         /// </summary>
         private void SetFormYearsCorp(int code)
         {
-            int num = 0;
+            int cappedYear = 0;
             this._formYears.Clear();
             if (_perMonths == 12 && _taxYearEnd.Month == 12)
             {
                 _defaultFormYear = _taxYearEnd.Year;
-                num = Math.Min(_maxFormYear, this._defaultFormYear);
-                _formYears.Add(num);
+                cappedYear = Math.Min(_maxFormYear, this._defaultFormYear);
+                _formYears.Add(cappedYear);
                 if (code == 1)
-                    this._formYear = num;
+                    this._formYear = cappedYear;
             }
             if (_perMonths == 12 && this._taxYearEnd.Month != 12)
             {
                 _defaultFormYear = _taxYearStart.Year;
-                num = Math.Min(_maxFormYear, this._defaultFormYear);
-                _formYears.Add(num);
+                cappedYear = Math.Min(_maxFormYear, this._defaultFormYear);
+                _formYears.Add(cappedYear);
                 if (code == 1)
-                    _formYear = num;
+                    _formYear = cappedYear;
             }
             // Notes that the period is short and lies inside one calendar year. Later, when code
             // is 2 and the selected year equals the default, this allows the prior year to be
             // offered as well.
-            bool flag = false;
+            bool shortPeriodInOneYear = false;
             if (_perMonths < 12 && _taxYearEnd.Year == _taxYearStart.Year)
             {
                 _defaultFormYear = _taxYearStart.Year;
-                num = Math.Min(_maxFormYear, _defaultFormYear);
-                _formYears.Add(num);
-                flag = true;
+                cappedYear = Math.Min(_maxFormYear, _defaultFormYear);
+                _formYears.Add(cappedYear);
+                shortPeriodInOneYear = true;
             }
             if (_perMonths < 12 && this._taxYearStart.Year != this._taxYearEnd.Year)
             {
                 _defaultFormYear = _taxYearStart.Year;
-                num = Math.Min(_maxFormYear, _defaultFormYear);
-                _formYears.Add(num);
+                cappedYear = Math.Min(_maxFormYear, _defaultFormYear);
+                _formYears.Add(cappedYear);
             }
             // Code 2 also keeps the form year already stored on the calculation record. It adds
             // that year only if it is not already listed, so the list has no duplicates from that
@@ -163,7 +163,7 @@ namespace InterestNet
                 return;
             if (!_formYears.Contains(_penEstCompCalc.FormYR))
                 _formYears.Add(_penEstCompCalc.FormYR);
-            if (flag && this._formYear == this._defaultFormYear)
+            if (shortPeriodInOneYear && this._formYear == this._defaultFormYear)
                 _formYears.Add(_formYear - 1);
             _formYears.Sort();
         }
@@ -184,10 +184,10 @@ namespace InterestNet
             double excAmt3 = _penEstCompCalc.ExcAMT3;
             double excAmt4 = _penEstCompCalc.ExcAMT4;
             double excAmt6 = _penEstCompCalc.ExcAMT6;
-            double num1 = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            double num4 = 0.0;
+            double valueOne = 0.0;
+            double valueTwo = 0.0;
+            double valueThree = 0.0;
+            double valueFour = 0.0;
             if (ScheduleATableExists() && !_exceptionOverride && _exceptioncode != 0)
             {
                 SchedAReturnValues schedAReturnValues = new SchedAReturnValues();
@@ -199,22 +199,22 @@ namespace InterestNet
                 // Earlier years take them from line41.
                 if (_formYear >= 2001)
                 {
-                    num1 = _schASpreadLines.FindByLineNum("line40").ValueOne;
-                    num2 = _schASpreadLines.FindByLineNum("line40").ValueTwo;
-                    num3 = _schASpreadLines.FindByLineNum("line40").ValueThree;
-                    num4 = _schASpreadLines.FindByLineNum("line40").ValueFour;
+                    valueOne = _schASpreadLines.FindByLineNum("line40").ValueOne;
+                    valueTwo = _schASpreadLines.FindByLineNum("line40").ValueTwo;
+                    valueThree = _schASpreadLines.FindByLineNum("line40").ValueThree;
+                    valueFour = _schASpreadLines.FindByLineNum("line40").ValueFour;
                 }
                 else
                 {
-                    num1 = _schASpreadLines.FindByLineNum("line41").ValueOne;
-                    num2 = _schASpreadLines.FindByLineNum("line41").ValueTwo;
-                    num3 = _schASpreadLines.FindByLineNum("line41").ValueThree;
-                    num4 = _schASpreadLines.FindByLineNum("line41").ValueFour;
+                    valueOne = _schASpreadLines.FindByLineNum("line41").ValueOne;
+                    valueTwo = _schASpreadLines.FindByLineNum("line41").ValueTwo;
+                    valueThree = _schASpreadLines.FindByLineNum("line41").ValueThree;
+                    valueFour = _schASpreadLines.FindByLineNum("line41").ValueFour;
                 }
-                schedAReturnValues.amt_1 = num1;
-                schedAReturnValues.amt_2 = num2;
-                schedAReturnValues.amt_3 = num3;
-                schedAReturnValues.amt_4 = num4;
+                schedAReturnValues.amt_1 = valueOne;
+                schedAReturnValues.amt_2 = valueTwo;
+                schedAReturnValues.amt_3 = valueThree;
+                schedAReturnValues.amt_4 = valueFour;
                 // Amounts are written back only when one of the first four differs from what is
                 // stored. ExcAMT6 is written only on that path, and it takes amt_6 from a new
                 // SchedAReturnValues that is never assigned here.
@@ -252,7 +252,7 @@ namespace InterestNet
             // 2010-01-01 give 4/15, 6/15, 9/15 and 12/15.
             if (_perMonths == 12 || (_perMonths < 12 && _taxYearStart <= new DateTime(2007, 9, 6)))
             {
-                int num;
+                int monthsAfterStart;
                 this._calcInstDate1 = new DateTime(this._taxYearStart.AddMonths(3).Year, this._taxYearStart.AddMonths(3).Month, 15);
                 if (this._perMonths == 4)
                 {
@@ -262,8 +262,8 @@ namespace InterestNet
                 {
                     // A 5-month period has its second installment in month 5 of the period instead
                     // of month 6.
-                    num = this._perMonths == 5 ? 4 : 5;
-                    this._calcInstDate2 = new DateTime(this._taxYearStart.AddMonths(num).Year, this._taxYearStart.AddMonths(num).Month, 15);
+                    monthsAfterStart = this._perMonths == 5 ? 4 : 5;
+                    this._calcInstDate2 = new DateTime(this._taxYearStart.AddMonths(monthsAfterStart).Year, this._taxYearStart.AddMonths(monthsAfterStart).Month, 15);
                 }
                 if (this._perMonths < 7)
                 {
@@ -274,8 +274,8 @@ namespace InterestNet
                     // The third installment moves earlier to fit short periods. A 7-month period
                     // puts it in month 7, an 8-month period in month 8, and any longer period in
                     // month 9.
-                    num = this._perMonths != 7 ? (this._perMonths != 8 ? 8 : 7) : 6;
-                    this._calcInstDate3 = new DateTime(this._taxYearStart.AddMonths(num).Year, this._taxYearStart.AddMonths(num).Month, 15);
+                    monthsAfterStart = this._perMonths != 7 ? (this._perMonths != 8 ? 8 : 7) : 6;
+                    this._calcInstDate3 = new DateTime(this._taxYearStart.AddMonths(monthsAfterStart).Year, this._taxYearStart.AddMonths(monthsAfterStart).Month, 15);
                 }
                 if (this._perMonths < 10)
                 {
@@ -283,8 +283,8 @@ namespace InterestNet
                 }
                 else
                 {
-                    num = this._perMonths - 1;
-                    this._calcInstDate4 = new DateTime(this._taxYearStart.AddMonths(num).Year, this._taxYearStart.AddMonths(num).Month, 15);
+                    monthsAfterStart = this._perMonths - 1;
+                    this._calcInstDate4 = new DateTime(this._taxYearStart.AddMonths(monthsAfterStart).Year, this._taxYearStart.AddMonths(monthsAfterStart).Month, 15);
                 }
                 // The extra sixth installment on October 1 applies only when one installment lands
                 // on September 15 of the September year, and both that year and the form year are
@@ -336,13 +336,13 @@ namespace InterestNet
                         this._calcInstDate2 = DateTime.MinValue;
                     else if (this.InList(this._perMonths, new int[3] { 7, 8, 9 }))
                     {
-                        int num = this._perMonths - 1;
-                        this._calcInstDate2 = new DateTime(this._taxYearStart.AddMonths(num).Year, this._taxYearStart.AddMonths(num).Month, 15);
+                        int monthsAfterStart = this._perMonths - 1;
+                        this._calcInstDate2 = new DateTime(this._taxYearStart.AddMonths(monthsAfterStart).Year, this._taxYearStart.AddMonths(monthsAfterStart).Month, 15);
                     }
                     else
                     {
-                        int num = this._perMonths - 4;
-                        this._calcInstDate2 = new DateTime(this._taxYearStart.AddMonths(num).Year, this._taxYearStart.AddMonths(num).Month, 15);
+                        int monthsAfterStart = this._perMonths - 4;
+                        this._calcInstDate2 = new DateTime(this._taxYearStart.AddMonths(monthsAfterStart).Year, this._taxYearStart.AddMonths(monthsAfterStart).Month, 15);
                     }
                 }
                 else
@@ -360,8 +360,8 @@ namespace InterestNet
                         this._calcInstDate3 = DateTime.MinValue;
                     else
                     {
-                        int num = this._perMonths - 1;
-                        this._calcInstDate3 = new DateTime(this._taxYearStart.AddMonths(num).Year, this._taxYearStart.AddMonths(num).Month, 15);
+                        int monthsAfterStart = this._perMonths - 1;
+                        this._calcInstDate3 = new DateTime(this._taxYearStart.AddMonths(monthsAfterStart).Year, this._taxYearStart.AddMonths(monthsAfterStart).Month, 15);
                     }
                 }
                 else
