@@ -646,8 +646,7 @@ namespace InterestNet
             {
                 // Invariant culture is used so parsing does not depend on the machine's regional
                 // settings. A failure returns MinValue.
-                DateTime cDate = DateTime.Parse(indate, CultureInfo.InvariantCulture);
-                return cDate;
+                return DateTime.Parse(indate, CultureInfo.InvariantCulture);
             }
             catch
             {
@@ -1378,8 +1377,7 @@ namespace InterestNet
             // rounds halves to even, so 2.345 at 2 places gives 2.34. A double outside decimal
             // range makes Convert throw.
             decimal decin = Convert.ToDecimal(input);
-            double ret = Convert.ToDouble(Math.Round(decin, prec));
-            return ret;
+            return Convert.ToDouble(Math.Round(decin, prec));
         }
 
         /// <summary>
