@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 014's plug-in loaded and driven as 013 does it (FormNav.cs InterestRatesSystem, FormNav.2.cs sync), on the
+    /// 014's plug-in loaded and driven as 013 does it (FormNav.cs InterestRatesSystem, FormNav.PenaltyTxnsAndAccountAnalysis.cs sync), on the
     /// rate, decode and update-stamp files 013's build ships (bin/MimeLix/CommonCentralData) and the custom interest
     /// file as the program's first start makes it, which holds one custom table of the user's.
     /// </summary>

@@ -155,7 +155,7 @@ namespace Tests
                 Mainform m = Open(file);
                 m.btnAddLine.PerformClick();
                 m.btnSaveChgs.PerformClick();
-                m.MainformClosing();   // 013 on leaving the SOL window (FormNav.20.cs)
+                m.MainformClosing();   // 013 on leaving the SOL window (FormNav.MainFormLoadAndClose.cs)
                 Assert.EndsWith("\n" + file, File.ReadAllText(SolDir + "Startup.txt"));
                 var batch = (SOLBatchInterface)Assembly.LoadFrom(Bin + "SOLWin.dll").CreateInstance("SolWin.SOLBatchRun");
                 Assert.True(batch.ProcessSOLData(1), batch.RunStatus);
