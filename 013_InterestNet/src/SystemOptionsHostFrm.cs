@@ -15,7 +15,7 @@ namespace InterestNet
     public partial class SystemOptionsHostFrm : Form
     {
         /// <summary>
-        /// Column indexes for the two grids. _rm.._cm follow the field order of the gk record built
+        /// Column indexes for the two grids. _rm.._cm follow the field order of the RunMethodGridRow record built
         /// in LoadOptions (number, enabled flag, type, description, comments), so the two must be
         /// reordered together. _cOpt* are the option-grid columns; the designer creates only the
         /// first three.
@@ -104,11 +104,11 @@ namespace InterestNet
             // This is an inner join, so a run method with no RunMethToggle row is not listed. Type
             // rule: 500 gives "Fed", 12 gives "State" (11-15 are treated as State even though they
             // fall in the Fed range), 2500 gives "State", and 1500 gives "Custom".
-            IEnumerable<gk<int, bool, string, string, string>> q1 =
+            IEnumerable<RunMethodGridRow<int, bool, string, string, string>> q1 =
             from decrow in _ind.RumMethods.DecRunMeth
             from togrow in _ind.CommonSettings.RunMethToggle
             where decrow.RMNo == togrow.RMNo
-            select new gk<int, bool, string, string, string>(decrow.RMNo, (togrow.Enabled == 1), DataUtil.Between(decrow.RMNo, 1, 999) && !InList(decrow.RMNo, new int[] { 11, 12, 13, 14, 15 }) ? "Fed" : DataUtil.Between(decrow.RMNo, 2000, 2999) || InList(decrow.RMNo, new int[] { 11, 12, 13, 14, 15 }) ? "State" : "Custom", decrow.sDesc, decrow.Comments);
+            select new RunMethodGridRow<int, bool, string, string, string>(decrow.RMNo, (togrow.Enabled == 1), DataUtil.Between(decrow.RMNo, 1, 999) && !InList(decrow.RMNo, new int[] { 11, 12, 13, 14, 15 }) ? "Fed" : DataUtil.Between(decrow.RMNo, 2000, 2999) || InList(decrow.RMNo, new int[] { 11, 12, 13, 14, 15 }) ? "State" : "Custom", decrow.sDesc, decrow.Comments);
 
             dtRM = new DataTable("RM");
 

@@ -4,9 +4,9 @@ namespace InterestNet
     /// One row of the run method grid, in column order: number, enabled flag, type, description,
     /// comments. The properties become the columns of the grid's table.
     /// </summary>
-    internal sealed class gk<TRMNo, TEnable, TType, TDescription, TComments>
+    internal sealed class RunMethodGridRow<TRMNo, TEnable, TType, TDescription, TComments>
     {
-        public gk(TRMNo RMNo, TEnable Enable, TType Type, TDescription Description, TComments Comments)
+        public RunMethodGridRow(TRMNo RMNo, TEnable Enable, TType Type, TDescription Description, TComments Comments)
         {
             this.RMNo = RMNo;
             this.Enable = Enable;
