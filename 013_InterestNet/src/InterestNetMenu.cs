@@ -116,8 +116,8 @@ namespace InterestNet
                 }
                 if (current.Item == "EASYINT")
                 {
-                    // EASYINT is re-highlighted only when NVersion is M.EI.
-                    if (_ind.NVersion == (int)M.EI)
+                    // EASYINT is re-highlighted only when NVersion is MenuVersion.EI.
+                    if (_ind.NVersion == (int)MenuVersion.EI)
                     {
                         ClearMenuSelect(this);
                         SetMenuItem(this);
@@ -385,7 +385,7 @@ namespace InterestNet
                             Panel pp = (Panel)p.Parent;
                             p.Size = p.MinimumSize;
                             pp.Size = new Size(pp.MinimumSize.Width, pp.MinimumSize.Height);
-                            // Under M.EI every mid and top section starts collapsed to its header,
+                            // Under MenuVersion.EI every mid and top section starts collapsed to its header,
                             // and that is recorded as the state.
                             lg.State = true;
                             MenuStateControl(c, c.Name, MenuStateAction.set);
@@ -631,9 +631,9 @@ namespace InterestNet
         }
         public void SetVideoAsync(Videos _vid, bool async)
         {
-            // Video links are shown only when NVersion is M.EI or M.IRS. Otherwise the label is
+            // Video links are shown only when NVersion is MenuVersion.EI or MenuVersion.IRS. Otherwise the label is
             // left as it is.
-            if(_ind.NVersion != (int)M.EI && _ind.NVersion != (int)M.IRS) return;
+            if(_ind.NVersion != (int)MenuVersion.EI && _ind.NVersion != (int)MenuVersion.IRS) return;
             // Requesting the channel while the channel link is already showing does nothing.
             if (lblyoutube.Tag != null && lblyoutube.Tag.ToString() ==
                 _ind.CommonSettings.DMIVideos.FindByVideoID(VideoNames.DMIYouTubeChannel).URL && _vid ==
@@ -827,7 +827,7 @@ namespace InterestNet
         /// <param name="_vid"></param>
         public void ReSetVideo(Videos _vid)
         {
-            if (_ind.NVersion != (int)M.EI && _ind.NVersion != (int)M.IRS) return;
+            if (_ind.NVersion != (int)MenuVersion.EI && _ind.NVersion != (int)MenuVersion.IRS) return;
             if (lblyoutube.Tag != null && lblyoutube.Tag.ToString() == _ind.CommonSettings.DMIVideos.FindByVideoID(VideoNames.DMIYouTubeChannel).URL && _vid == Videos.DMIYouTubeChannel) return;
             lblyoutube.Tag = null;
             if (_vid == Videos.EasyInterest)
@@ -901,12 +901,12 @@ namespace InterestNet
                     // CloseBottomlevel runs first so that mid panels take any saved state before
                     // the mode-specific pass decides what the top sections look like.
                     CloseBottomlevel(pnlMain);
-                    if (_ind.NVersion == (int)M.EI)
+                    if (_ind.NVersion == (int)MenuVersion.EI)
                     {
                         SetLogo();
                         CloseTopLevel(pnlMain);
                     }
-                    else if(_ind.NVersion == (int)M.IRS)
+                    else if(_ind.NVersion == (int)MenuVersion.IRS)
                     {
                         SetLogo();
                         CloseMidlevel(pnlMain);
@@ -939,9 +939,9 @@ namespace InterestNet
             {
                 _fileSelect = value;
                 // SelectFile is a top item with no children, so it sits directly in pnlMain and
-                // can be found by name. Under M.EI it is drawn double height, for example 34
+                // can be found by name. Under MenuVersion.EI it is drawn double height, for example 34
                 // rather than 17. Height 0 hides it.
-                if (_fileSelect) pnlMain.Controls["SelectFile"].Height = _ind.NVersion != (int)M.EI ? masterLabel.Height : masterLabel.Height * 2;
+                if (_fileSelect) pnlMain.Controls["SelectFile"].Height = _ind.NVersion != (int)MenuVersion.EI ? masterLabel.Height : masterLabel.Height * 2;
                 else pnlMain.Controls["SelectFile"].Height = 0;
             }
             get
@@ -1230,7 +1230,7 @@ namespace InterestNet
                 lgBC.Tag = "Bottom";
                 lgBC.Click += new EventHandler(lg_Click);
                 pnlB.Controls.Add(lgBC);
-                if (_ind.NVersion == (int)M.EI)
+                if (_ind.NVersion == (int)MenuVersion.EI)
                 {
                     // Names are compared in upper case, so "IMPF48" matches the row name "ImpF48".
                     if (lgBC.Name.ToUpper() == "ExpF48".ToUpper() ||
@@ -1248,9 +1248,9 @@ namespace InterestNet
 
         private LabelGradient TopLevelItem(string _name, string _text)
         {
-            if (_ind.NVersion == (int)M.EI)
+            if (_ind.NVersion == (int)MenuVersion.EI)
             {
-                // Under M.EI, SelectFile and EasyInt are double-height headers with a 14 pt font.
+                // Under MenuVersion.EI, SelectFile and EasyInt are double-height headers with a 14 pt font.
                 // FileSelect restores the same double height.
                 if (_name == "SelectFile" || _name == "EasyInt")
                 {
