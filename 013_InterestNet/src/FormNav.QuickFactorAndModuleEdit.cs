@@ -36,8 +36,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.TransSOL;
-            var _with1 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransSOL);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with1.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransSOL)).DockState.DockBounds.Height;
         }
         private void f12_Docking(object sender, EventArgs e)
         {
@@ -49,8 +48,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.TransAdvanced;
-            var _with2 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransAdvanced);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with2.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransAdvanced)).DockState.DockBounds.Height;
         }
         private void f11_Docking(object sender, EventArgs e)
         {
@@ -62,8 +60,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.TransXRef;
-            var _with3 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransXRef);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with3.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransXRef)).DockState.DockBounds.Height;
         }
         private void f10_Docking(object sender, EventArgs e)
         {
@@ -75,8 +72,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.TransExclude;
-            var _with4 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransExclude);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with4.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransExclude)).DockState.DockBounds.Height;
         }
         private void f9_Docking(object sender, EventArgs e)
         {
@@ -88,8 +84,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.TransComments;
-            var _with5 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransComments);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with5.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransComments)).DockState.DockBounds.Height;
         }
         private void f8_Docking(object sender, EventArgs e)
         {
@@ -101,8 +96,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.ModuleEdit;
-            var _with6 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ModuleEdit);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with6.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ModuleEdit)).DockState.DockBounds.Height;
         }
         private void f7_Docking(object sender, EventArgs e)
         {
@@ -114,8 +108,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.ProcessingCodes;
-            var _with7 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ProcessingCodes);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with7.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ProcessingCodes)).DockState.DockBounds.Height;
         }
         private void f6_Docking(object sender, EventArgs e)
         {
@@ -127,8 +120,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.QuickFactor;
-            var _with8 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.QuickFactor);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with8.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.QuickFactor)).DockState.DockBounds.Height;
         }
         private void f5_Docking(object sender, EventArgs e)
         {
@@ -140,8 +132,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.ReportSelection;
-            var _with9 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ReportSelection);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with9.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ReportSelection)).DockState.DockBounds.Height;
         }
         private void f4_Docking(object sender, EventArgs e)
         {
@@ -153,8 +144,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.ModuleSOL;
-            var _with10 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ModuleSOL);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with10.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ModuleSOL)).DockState.DockBounds.Height;
         }
         private void f2_Docking(object sender, EventArgs e)
         {
@@ -166,8 +156,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.ModuleProcessingInfo;
-            var _with11 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ModuleProcessingInfo);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with11.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ModuleProcessingInfo)).DockState.DockBounds.Height;
         }
         private void f1_Docking(object sender, EventArgs e)
         {
@@ -179,8 +168,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.TransProcessingInfo;
-            var _with12 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransProcessingInfo);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with12.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransProcessingInfo)).DockState.DockBounds.Height;
         }
         private void f3_Docking(object sender, EventArgs e)
         {
@@ -192,8 +180,7 @@ namespace InterestNet
                 }
             }
             currentOptionControl = _IC.AccountAnalysis;
-            var _with13 = (ControlFloater)_IC.DockExtender.Floaters.Find(_IC.AccountAnalysis);
-            _IC.ParentSingleModule.pnlMidBottom.Height = _with13.DockState.DockBounds.Height;
+            _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.AccountAnalysis)).DockState.DockBounds.Height;
         }
         /// <summary>
         /// The reference is dropped once the form is disposed, so later code does not reuse a
