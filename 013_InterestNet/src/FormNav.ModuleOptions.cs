@@ -227,7 +227,7 @@ namespace InterestNet
                             IFloatControl f8 = this._IC.DockExtender.Attach(this._IC.ModuleEdit, this._IC.ModuleEdit.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.ModuleEdit.lblFloat, this._IC.ModuleEdit.ModuleEditCtrl_Validating, this._IC, "Edit Selected Module");
 
                             if (f8 != null)
-                                f8.Docking += this.f8_Docking;
+                                f8.Docking += this.ModuleEdit_Docking;
 
                             this.currentOptionControl = this._IC.ModuleEdit;
                             this._IC.ParentSingleModule.ResumeLayout();
@@ -487,7 +487,7 @@ namespace InterestNet
                                 IFloatControl f4 = this._IC.DockExtender.Attach(this._IC.ModuleSOL, this._IC.ModuleSOL.panel1, this._IC.ParentSingleModule.spltrMiddle, this._IC.ModuleSOL.lblFloat, this._IC.ModuleSOL.ModuleSOLctrl_Validating, this._IC, "Module SOL");
 
                                 if (f4 != null)
-                                    f4.Docking += this.f4_Docking;
+                                    f4.Docking += this.ModuleSOL_Docking;
                             }
 
                             this._IC.ParentSingleModule.ResumeLayout();
@@ -551,7 +551,7 @@ namespace InterestNet
 
                                 if (f2 != null) 
 
-                                    f2.Docking += this.f2_Docking;
+                                    f2.Docking += this.ModuleProcessingInfo_Docking;
                             }
 
                             this._IC.ParentSingleModule.ResumeLayout();
@@ -625,7 +625,7 @@ namespace InterestNet
                                     {
                                         IFloatControl f9 = this._IC.DockExtender.Attach(this._IC.TransComments, this._IC.TransComments.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransComments.lblFloat, null, this._IC, "Transaction Comments");
 
-                                        if (f9 != null) f9.Docking += this.f9_Docking;
+                                        if (f9 != null) f9.Docking += this.TransComments_Docking;
                                     }
                                 }
                             }
@@ -646,7 +646,7 @@ namespace InterestNet
                                 {
                                     IFloatControl f9 = this._IC.DockExtender.Attach(this._IC.TransComments, this._IC.TransComments.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransComments.lblFloat, null, this._IC, "Transaction Comments");
 
-                                    if (f9 != null) f9.Docking += this.f9_Docking;
+                                    if (f9 != null) f9.Docking += this.TransComments_Docking;
                                 }
                             }
 
@@ -685,7 +685,7 @@ namespace InterestNet
                                     {
                                         IFloatControl f10 = this._IC.DockExtender.Attach(this._IC.TransExclude, this._IC.TransExclude.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransExclude.lblFloat, null, this._IC, "Transaction Exclude");
 
-                                        if (f10 != null) f10.Docking += this.f10_Docking;
+                                        if (f10 != null) f10.Docking += this.TransExclude_Docking;
                                     }
                                 }
                             }
@@ -704,7 +704,7 @@ namespace InterestNet
                                 {
                                     IFloatControl f10 = this._IC.DockExtender.Attach(this._IC.TransExclude, this._IC.TransExclude.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransExclude.lblFloat, null, this._IC, "Transaction Exclude");
 
-                                    if (f10 != null) f10.Docking += this.f10_Docking;
+                                    if (f10 != null) f10.Docking += this.TransExclude_Docking;
                                 }
                             }
 
@@ -739,7 +739,7 @@ namespace InterestNet
                                     {
                                         IFloatControl f11 = this._IC.DockExtender.Attach(this._IC.TransXRef, this._IC.TransXRef.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransXRef.lblFloat, null, this._IC, "Transaction Cross Ref");
 
-                                        if (f11 != null) f11.Docking += this.f11_Docking;
+                                        if (f11 != null) f11.Docking += this.TransXRef_Docking;
                                     }
                                 }
                             }
@@ -759,7 +759,7 @@ namespace InterestNet
                                     IFloatControl f11 = this._IC.DockExtender.Attach(this._IC.TransXRef, this._IC.TransXRef.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransXRef.lblFloat, null, this._IC, "Transaction Cross Ref");
 
                                     if (f11 != null)
-                                        f11.Docking += this.f11_Docking;
+                                        f11.Docking += this.TransXRef_Docking;
                                 }
                             }
 
@@ -806,7 +806,7 @@ namespace InterestNet
                                     {
                                         IFloatControl f13 = this._IC.DockExtender.Attach(this._IC.TransSOL, this._IC.TransSOL.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransSOL.lblFloat, null, this._IC, "Transaction SOL");
 
-                                        if (f13 != null) f13.Docking += this.f13_Docking;
+                                        if (f13 != null) f13.Docking += this.TransSOL_Docking;
                                     }
                                 }
                             }
@@ -824,7 +824,7 @@ namespace InterestNet
                                 {
                                     IFloatControl f13 = this._IC.DockExtender.Attach(this._IC.TransSOL, this._IC.TransSOL.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransSOL.lblFloat, null, this._IC, "Transaction SOL");
 
-                                    if (f13 != null) f13.Docking += this.f13_Docking;
+                                    if (f13 != null) f13.Docking += this.TransSOL_Docking;
                                 }
                             }
                             break;
@@ -858,7 +858,7 @@ namespace InterestNet
                                     {
                                         IFloatControl f12 = this._IC.DockExtender.Attach(this._IC.TransAdvanced, this._IC.TransAdvanced.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransAdvanced.lblFloat, null, this._IC, "Transaction Advanced");
 
-                                        if (f12 != null) f12.Docking += this.f12_Docking;
+                                        if (f12 != null) f12.Docking += this.TransAdvanced_Docking;
                                     }
                                 }
                             }
@@ -877,7 +877,7 @@ namespace InterestNet
                                 {
                                     IFloatControl f12 = this._IC.DockExtender.Attach(this._IC.TransAdvanced, this._IC.TransAdvanced.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransAdvanced.lblFloat, null, this._IC, "Transaction Advanced");
 
-                                    if (f12 != null) f12.Docking += this.f12_Docking;
+                                    if (f12 != null) f12.Docking += this.TransAdvanced_Docking;
                                 }
                             }
                             break;
@@ -953,7 +953,7 @@ namespace InterestNet
                                     IFloatControl f1 = this._IC.DockExtender.Attach(this._IC.TransProcessingInfo, this._IC.TransProcessingInfo.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransProcessingInfo.lblFloat, this._IC.TransProcessingInfo.TranProcInfoCtl_Validating, this._IC, "Transaction Processing Info");
 
                                     if (f1 != null)
-                                        f1.Docking += this.f1_Docking;
+                                        f1.Docking += this.TransProcessingInfo_Docking;
                                 }
                             }
                             else
@@ -975,7 +975,7 @@ namespace InterestNet
                                 IFloatControl f1 = this._IC.DockExtender.Attach(this._IC.TransProcessingInfo, this._IC.TransProcessingInfo.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.TransProcessingInfo.lblFloat, this._IC.TransProcessingInfo.TranProcInfoCtl_Validating, this._IC, "Transaction Processing Info");
 
                                 if (f1 != null)
-                                    f1.Docking += this.f1_Docking;
+                                    f1.Docking += this.TransProcessingInfo_Docking;
                             }
                             break;
                     }
@@ -1066,7 +1066,7 @@ namespace InterestNet
 
                                     IFloatControl f5 = this._IC.DockExtender.Attach(this._IC.ReportSelection, this._IC.ReportSelection.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.ReportSelection.lblFloat, null, this._IC, "Report Selection");
                                     if (f5 != null)
-                                        f5.Docking += this.f5_Docking;
+                                        f5.Docking += this.ReportSelection_Docking;
                                 }
                             }
                             else
@@ -1083,7 +1083,7 @@ namespace InterestNet
 
                                 IFloatControl f5 = this._IC.DockExtender.Attach(this._IC.ReportSelection, this._IC.ReportSelection.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.ReportSelection.lblFloat, null, this._IC, "Report Selection");
                                 if (f5 != null)
-                                    f5.Docking += this.f5_Docking;
+                                    f5.Docking += this.ReportSelection_Docking;
                             }
 
                             break;
@@ -1145,7 +1145,7 @@ namespace InterestNet
                                     {
                                         IFloatControl f6 = this._IC.DockExtender.Attach(this._IC.QuickFactor, this._IC.QuickFactor.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.QuickFactor.lblFloat, null, this._IC, "Quick Factor");
 
-                                        if (f6 != null) f6.Docking += this.f6_Docking;
+                                        if (f6 != null) f6.Docking += this.QuickFactor_Docking;
                                     }
                                 }
                             }
@@ -1183,7 +1183,7 @@ namespace InterestNet
                                 {
                                     IFloatControl f6 = this._IC.DockExtender.Attach(this._IC.QuickFactor, this._IC.QuickFactor.pnlHandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.QuickFactor.lblFloat, null, this._IC, "Quick Factor");
 
-                                    if (f6 != null) f6.Docking += this.f6_Docking;
+                                    if (f6 != null) f6.Docking += this.QuickFactor_Docking;
                                 }
                             }
 
@@ -1320,7 +1320,7 @@ namespace InterestNet
 
                                     IFloatControl f7 = this._IC.DockExtender.Attach(this._IC.ProcessingCodes, this._IC.ProcessingCodes.pnlhandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.ProcessingCodes.lblFloat, null, this._IC, "Processing Codes");
                                     if (f7 != null)
-                                        f7.Docking += this.f7_Docking;
+                                        f7.Docking += this.ProcessingCodes_Docking;
                                 }
                             }
                             else
@@ -1336,7 +1336,7 @@ namespace InterestNet
 
                                 IFloatControl f7 = this._IC.DockExtender.Attach(this._IC.ProcessingCodes, this._IC.ProcessingCodes.pnlhandle, this._IC.ParentSingleModule.spltrMiddle, this._IC.ProcessingCodes.lblFloat, null, this._IC, "Processing Codes");
                                 if (f7 != null)
-                                    f7.Docking += this.f7_Docking;
+                                    f7.Docking += this.ProcessingCodes_Docking;
                             }
                             #endregion
                             break;
@@ -1406,7 +1406,7 @@ namespace InterestNet
                                     IFloatControl f3 = this._IC.DockExtender.Attach(this._IC.AccountAnalysis, this._IC.AccountAnalysis.pnlHead, this._IC.ParentSingleModule.spltrMiddle, this._IC.AccountAnalysis.lblFloat, this._IC.AccountAnalysis.AccountAnalysisCtrl_Validating, this._IC, "Account Analysis");
 
                                     if (f3 != null)
-                                        f3.Docking += this.f3_Docking;
+                                        f3.Docking += this.AccountAnalysis_Docking;
                                 }
                             }
                             else
@@ -1425,7 +1425,7 @@ namespace InterestNet
                                 IFloatControl f3 = this._IC.DockExtender.Attach(this._IC.AccountAnalysis, this._IC.AccountAnalysis.pnlHead, this._IC.ParentSingleModule.spltrMiddle, this._IC.AccountAnalysis.lblFloat, this._IC.AccountAnalysis.AccountAnalysisCtrl_Validating, this._IC, "Account Analysis");
 
                                 if (f3 != null)
-                                    f3.Docking += this.f3_Docking;
+                                    f3.Docking += this.AccountAnalysis_Docking;
                             }
 
                             break;

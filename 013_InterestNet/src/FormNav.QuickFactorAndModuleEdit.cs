@@ -26,7 +26,7 @@ namespace InterestNet
         /// registered with DockExtender, because the floater found for it is used without a null
         /// check.
         /// </summary>
-        private void f13_Docking(object sender, EventArgs e)
+        private void TransSOL_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -38,7 +38,7 @@ namespace InterestNet
             currentOptionControl = _IC.TransSOL;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransSOL)).DockState.DockBounds.Height;
         }
-        private void f12_Docking(object sender, EventArgs e)
+        private void TransAdvanced_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -50,7 +50,7 @@ namespace InterestNet
             currentOptionControl = _IC.TransAdvanced;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransAdvanced)).DockState.DockBounds.Height;
         }
-        private void f11_Docking(object sender, EventArgs e)
+        private void TransXRef_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -62,7 +62,7 @@ namespace InterestNet
             currentOptionControl = _IC.TransXRef;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransXRef)).DockState.DockBounds.Height;
         }
-        private void f10_Docking(object sender, EventArgs e)
+        private void TransExclude_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -74,7 +74,7 @@ namespace InterestNet
             currentOptionControl = _IC.TransExclude;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransExclude)).DockState.DockBounds.Height;
         }
-        private void f9_Docking(object sender, EventArgs e)
+        private void TransComments_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -86,7 +86,7 @@ namespace InterestNet
             currentOptionControl = _IC.TransComments;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransComments)).DockState.DockBounds.Height;
         }
-        private void f8_Docking(object sender, EventArgs e)
+        private void ModuleEdit_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -98,7 +98,7 @@ namespace InterestNet
             currentOptionControl = _IC.ModuleEdit;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ModuleEdit)).DockState.DockBounds.Height;
         }
-        private void f7_Docking(object sender, EventArgs e)
+        private void ProcessingCodes_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -110,7 +110,7 @@ namespace InterestNet
             currentOptionControl = _IC.ProcessingCodes;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ProcessingCodes)).DockState.DockBounds.Height;
         }
-        private void f6_Docking(object sender, EventArgs e)
+        private void QuickFactor_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -122,7 +122,7 @@ namespace InterestNet
             currentOptionControl = _IC.QuickFactor;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.QuickFactor)).DockState.DockBounds.Height;
         }
-        private void f5_Docking(object sender, EventArgs e)
+        private void ReportSelection_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -134,7 +134,7 @@ namespace InterestNet
             currentOptionControl = _IC.ReportSelection;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ReportSelection)).DockState.DockBounds.Height;
         }
-        private void f4_Docking(object sender, EventArgs e)
+        private void ModuleSOL_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -146,7 +146,7 @@ namespace InterestNet
             currentOptionControl = _IC.ModuleSOL;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ModuleSOL)).DockState.DockBounds.Height;
         }
-        private void f2_Docking(object sender, EventArgs e)
+        private void ModuleProcessingInfo_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -158,7 +158,7 @@ namespace InterestNet
             currentOptionControl = _IC.ModuleProcessingInfo;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.ModuleProcessingInfo)).DockState.DockBounds.Height;
         }
-        private void f1_Docking(object sender, EventArgs e)
+        private void TransProcessingInfo_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
@@ -170,7 +170,7 @@ namespace InterestNet
             currentOptionControl = _IC.TransProcessingInfo;
             _IC.ParentSingleModule.pnlMidBottom.Height = ((ControlFloater)_IC.DockExtender.Floaters.Find(_IC.TransProcessingInfo)).DockState.DockBounds.Height;
         }
-        private void f3_Docking(object sender, EventArgs e)
+        private void AccountAnalysis_Docking(object sender, EventArgs e)
         {
             if (currentOptionControl != null)
             {
