@@ -476,7 +476,7 @@ namespace InterestNet
             double currpenamt = 0;
             // Only pen_res rows for penalty codes 101001 and 101002 are read. These are the
             // results RunComps left in _IC.CompPenOut, not anything held by pencomp.
-            foreach (DataRow drp in ((System.Data.DataTable)_IC.CompPenOut.pen_res).Select("pencode in (101001,101002)"))
+            foreach (DataRow drp in _IC.CompPenOut.pen_res.Select("pencode in (101001,101002)"))
             {
                 TypedDataSets.PenaltyCompOut.pen_resRow pr = (TypedDataSets.PenaltyCompOut.pen_resRow)drp;
                 var pnr = pendt.NewPenSuggestRow();
@@ -523,7 +523,7 @@ namespace InterestNet
             {
                 // Existing-penalty rows are matched to transcript rows by ModNo and TxnNo. Each
                 // one is expected to have a transcript row.
-                foreach (DataRow drr in ((System.Data.DataTable)_IC.DMIPenEstPayCorp.PenEstCorpExistPen).Select("ModNo = " + modno.ToString()))
+                foreach (DataRow drr in _IC.DMIPenEstPayCorp.PenEstCorpExistPen.Select("ModNo = " + modno.ToString()))
                 {
                     TypedDataSets.dsPenEstPayCorp.PenEstCorpExistPenRow pen = (TypedDataSets.dsPenEstPayCorp.PenEstCorpExistPenRow)drr;
                     cur_trancd = pen.TxnNo;
@@ -543,7 +543,7 @@ namespace InterestNet
             }
             else
             {
-                foreach (DataRow drr in ((System.Data.DataTable)_IC.DMIPenEstPayInd.PenEstIndExistPen).Select("ModNo = " + modno.ToString()))
+                foreach (DataRow drr in _IC.DMIPenEstPayInd.PenEstIndExistPen.Select("ModNo = " + modno.ToString()))
                 {
                     TypedDataSets.dsPenEstPayInd.PenEstIndExistPenRow peni = (TypedDataSets.dsPenEstPayInd.PenEstIndExistPenRow)drr;
                     cur_trancd = peni.TxnNo;

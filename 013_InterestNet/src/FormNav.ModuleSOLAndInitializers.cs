@@ -52,8 +52,8 @@ namespace InterestNet
 				{
 					// Rows with an exclusion description or with transaction types 50, 60, 62, 64,
 					// 66 or 70 do not count toward the amount.
-					DataTable dataTables = new DataView((DataTable)(this._IC.SingleModule.SelectedTranscripts), string.Concat("ModNo=", modno.ToString(), " and ExclDesc = '' and TranType not in (50, 60, 62, 64, 66, 70) "), "", DataViewRowState.CurrentRows).ToTable();
-					DataTable dataTables1 = new DataView((DataTable)(this._IC.SingleModule.FileTranscripts), string.Concat("ModNo=", modno.ToString(), " and ExclDesc = '' and TranType not in (50, 60, 62, 64, 66, 70) "), "", DataViewRowState.CurrentRows).ToTable();
+					DataTable dataTables = new DataView(this._IC.SingleModule.SelectedTranscripts, string.Concat("ModNo=", modno.ToString(), " and ExclDesc = '' and TranType not in (50, 60, 62, 64, 66, 70) "), "", DataViewRowState.CurrentRows).ToTable();
+					DataTable dataTables1 = new DataView(this._IC.SingleModule.FileTranscripts, string.Concat("ModNo=", modno.ToString(), " and ExclDesc = '' and TranType not in (50, 60, 62, 64, 66, 70) "), "", DataViewRowState.CurrentRows).ToTable();
 					TypedDataSets.TransData.TransTableDataTable transTableDataTable = new TypedDataSets.TransData.TransTableDataTable();
 					// Rows without a TransDate are skipped because they cannot be ordered by date.
 					foreach (DataRow row in dataTables.Rows)
@@ -113,7 +113,7 @@ namespace InterestNet
 				}
 				else
 				{
-					DataTable dataTables2 = new DataView((DataTable)(this._IC.DMIModule.Transcript), string.Concat("ModNo=", modno.ToString(), " and excluded=0 and TranType not in (50, 60, 62, 64, 66, 70) "), "", DataViewRowState.CurrentRows).ToTable();
+					DataTable dataTables2 = new DataView(this._IC.DMIModule.Transcript, string.Concat("ModNo=", modno.ToString(), " and excluded=0 and TranType not in (50, 60, 62, 64, 66, 70) "), "", DataViewRowState.CurrentRows).ToTable();
 					TypedDataSets.dsModule.TranscriptDataTable transcriptDataTable = new TypedDataSets.dsModule.TranscriptDataTable();
 					transcriptDataTable.Merge(dataTables2);
 					if (transcriptDataTable.Count > 0)
