@@ -27,8 +27,8 @@ namespace InterestNet
 		private void checklcu(int modno)
 		{
 			// True when the module's interest table has a non-empty HdrLCU header.
-			bool flag = false;
-			bool decTbl = false;
+			bool hasHdrLCU = false;
+			bool lcuError = false;
 			TypedDataSets.dsModule.ModuleRow moduleRow = this._IC.DMIModule.Module.FindByModNo(modno);
 			if (moduleRow != null)
 			{
@@ -36,15 +36,15 @@ namespace InterestNet
 				{
 					if (this._ind.JurInt.DecIntTbls.FindByIntNo(moduleRow.IntNo).HdrLCU != null && this._ind.JurInt.DecIntTbls.FindByIntNo(moduleRow.IntNo).HdrLCU.Length > 0)
 					{
-						flag = true;
+						hasHdrLCU = true;
 					}
 				}
 				else if (this._ind.CustInt.DecIntTbls.FindByIntNo(moduleRow.IntNo) != null && this._ind.CustInt.DecIntTbls.FindByIntNo(moduleRow.IntNo).HdrLCU != null && this._ind.CustInt.DecIntTbls.FindByIntNo(moduleRow.IntNo).HdrLCU.Length > 0)
 				{
-					flag = true;
+					hasHdrLCU = true;
 				}
 				// Running sum of transaction amounts, compared against the 100000 threshold below.
-				double num = 0;
+				double amountTotal = 0;
 				// In single-module view, rows come from the selected and file transcripts, with
 				// dates as DateTime; otherwise they come from the module transcript, with dates as
 				// int.
@@ -87,7 +87,7 @@ namespace InterestNet
 						{
 							dataTable.Merge(linqHelper.LINQToDataTable<TxnDateAmountRow<int, DateTime, double>>(nums));
 						}
-						DateTime minValue = DateTime.MinValue;
+						DateTime currentDate = DateTime.MinValue;
 						// Amounts are added date by date in ascending order. The sum stops only at
 						// a date change, so every amount on the date that first pushes the total
 						// over 100000 is included. Example: 60000 on day 1 and 50000 on day 2 give
@@ -95,19 +95,19 @@ namespace InterestNet
 						foreach (DataRow row2 in dataTable.Select("", "Date asc"))
 						{
 							// The first row sets the starting date.
-							if (DateTime.MinValue == minValue)
+							if (DateTime.MinValue == currentDate)
 							{
-								minValue = (DateTime)row2["Date"];
+								currentDate = (DateTime)row2["Date"];
 							}
-							if (minValue != (DateTime)row2["Date"])
+							if (currentDate != (DateTime)row2["Date"])
 							{
-								if (num > 100000)
+								if (amountTotal > 100000)
 								{
 									break;
 								}
-								minValue = (DateTime)row2["Date"];
+								currentDate = (DateTime)row2["Date"];
 							}
-							num = num + (double)row2["Amount"];
+							amountTotal = amountTotal + (double)row2["Amount"];
 						}
 					}
 				}
@@ -128,43 +128,43 @@ namespace InterestNet
 						{
 							dataTable1.Merge(linqHelper1.LINQToDataTable<DateAmountRow<int, double>>(kVPs));
 						}
-						int num1 = 0;
+						int currentDate = 0;
 						foreach (DataRow row3 in dataTable1.Select("", "Date asc"))
 						{
 							// A zero date is treated as "not yet set", so a row whose date is 0
 							// also restarts the tracking.
-							if (num1 == 0)
+							if (currentDate == 0)
 							{
-								num1 = (int)row3["Date"];
+								currentDate = (int)row3["Date"];
 							}
-							if (num1 != (int)row3["Date"])
+							if (currentDate != (int)row3["Date"])
 							{
-								if (num > 100000)
+								if (amountTotal > 100000)
 								{
 									break;
 								}
-								num1 = (int)row3["Date"];
+								currentDate = (int)row3["Date"];
 							}
-							num = num + (double)row3["Amount"];
+							amountTotal = amountTotal + (double)row3["Amount"];
 						}
 					}
 				}
 				// The flag is raised when the setting disagrees with the amounts: HotOn=1 with no
 				// HdrLCU, HotOn=1 with a total of at most 100000, or HotOn=0 with HdrLCU and a
 				// total above 100000.
-				if (moduleRow.HotOn == 1 && !flag)
+				if (moduleRow.HotOn == 1 && !hasHdrLCU)
 				{
-					decTbl = true;
+					lcuError = true;
 				}
-				if (moduleRow.HotOn == 1 && flag && num <= 100000)
+				if (moduleRow.HotOn == 1 && hasHdrLCU && amountTotal <= 100000)
 				{
-					decTbl = true;
+					lcuError = true;
 				}
-				if (moduleRow.HotOn == 0 && flag && num > 100000)
+				if (moduleRow.HotOn == 0 && hasHdrLCU && amountTotal > 100000)
 				{
-					decTbl = true;
+					lcuError = true;
 				}
-				this._IC.ModuleSelection.LCUError(decTbl);
+				this._IC.ModuleSelection.LCUError(lcuError);
 			}
 		}
 		/// <summary>
@@ -247,12 +247,12 @@ namespace InterestNet
 				this._IC.DMIModule.Module.Merge(this._IC.ModuleSOL.Module);
 				DataSet dMIModule = this._IC.DMIModule;
 				DataSet dMIGeneral = this._IC.DMIGeneral;
-				int num = vdbDataLayer.SaveDataChanges(this._IC.CurrentDataFile.FilePath, ref dMIModule, ref dMIGeneral);
+				int errorCode = vdbDataLayer.SaveDataChanges(this._IC.CurrentDataFile.FilePath, ref dMIModule, ref dMIGeneral);
 				// A nonzero return is an error code and is shown to the user.
-				if (num != 0)
+				if (errorCode != 0)
 				{
 					DMICustomMessageBox.DMIMessageBox.Show(this._IC.MainFrm, "An error occurred saving changes to Module SOL Data.  Please contact Support and provide error code:"
-						+ num.ToString(), "Data Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+						+ errorCode.ToString(), "Data Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return;
 				}
 			}
