@@ -251,13 +251,13 @@ namespace InterestRateControl
                                     //which is latest
                                     if (bCust)
                                     {
-                                        //  but first accept and changes to the data sets
-                                        _sysWide.CurrentFileCustInt.AcceptChanges();
-                                        // AcceptChanges first makes current rows Unchanged, so the
-                                        // overwrite below marks the header row Modified and the
-                                        // deletes mark rate rows Deleted. Copying by ordinal holds
-                                        // because both sides are JurInt tables with one column
-                                        // order.
+                                        //  but first accept the changes to this table's header row
+                                        sysRow2.AcceptChanges();
+                                        // Only this header row is accepted, so earlier passes' changes
+                                        // stay pending for the save. The overwrite below marks it
+                                        // Modified and the deletes mark rate rows Deleted. Copying by
+                                        // ordinal holds because both sides are JurInt tables with one
+                                        // column order.
                                         foreach (DataColumn clmn in _sysWide.CustInt.DecIntTbls.Columns)
                                         {
                                             sysRow2[clmn.Ordinal] = sysRow[clmn.Ordinal];
@@ -275,8 +275,8 @@ namespace InterestRateControl
                                     }
                                     if (bSys)
                                     {
-                                        // but first accept and changes to the data sets
-                                        _sysWide.CustInt.AcceptChanges();
+                                        // but first accept the changes to this table's header row
+                                        sysRow.AcceptChanges();
                                         // Mirror of the branch above: the file is newer, so the
                                         // system header and rates take the file's values.
                                         foreach (DataColumn clmn in _sysWide.CustInt.DecIntTbls.Columns)

@@ -262,14 +262,20 @@ namespace Tests
         [Fact]
         public void CustomTablesSyncWithTheOpenClientFile()
         {
-            // A client file whose module uses custom table 777777, which the system store does not hold yet.
+            // A client file whose module uses custom table 777777, which the system store does not hold yet, whose
+            // second module uses the user's table 123456 as changed later in the file, and whose last two use tables
+            // 654321 and 654322 that the store holds as changed later than the file.
             string client = _dir + "/Client.QUAMERA";
             var info = new DataTable();
             Assert.Equal(0, vdbDataLayer.CreateNewVdb(client, true, new ArrayList { "dsGeneral", "dsModule", "CustInt" }, ref info));
             int err = 0;
+            string Dated(int intNo, string date, double u) => Table(intNo, 1, "T" + intNo).Replace("20240101,", date + ",") + Period(intNo, 20240101, 20991231, u);
+            using (VistaDBConnection c = vdbDataLayer.OpenVDB(ref err, _dir + "/CustInt.VISF", "ExclusiveReadWrite", vdbDataLayer.IRPW, ""))
+                new VistaDBCommand(Dated(654321, "20240101", 4) + Dated(654322, "20240101", 4), c).ExecuteNonQuery();
             using (VistaDBConnection c = vdbDataLayer.OpenVDB(ref err, client, "ExclusiveReadWrite", vdbDataLayer.BCPW, ""))
-                new VistaDBCommand(Table(777777, 1, "File table") + Period(777777, 20240101, 20991231, 5.5) +
-                    "INSERT INTO Module (ModNo, JurCD, IntNo) VALUES (1, 1, 777777);", c).ExecuteNonQuery();
+                new VistaDBCommand(Table(777777, 1, "File table") + Period(777777, 20240101, 20991231, 5.5) + Dated(123456, "20250101", 6.75) +
+                    Dated(654321, "20230101", 3) + Dated(654322, "20230101", 3) +
+                    string.Concat(new[] { 777777, 123456, 654321, 654322 }.Select((n, i) => $"INSERT INTO Module (ModNo, JurCD, IntNo) VALUES ({i + 1}, 1, {n});")), c).ExecuteNonQuery();
 
             // 013's SyncCustomInterestTables.
             INObject obj = HostObject(CallIngSystem.InterestNet);
@@ -283,6 +289,8 @@ namespace Tests
 
             Assert.Equal("File table", Load(new DataSet(), _dir + "/CustInt.VISF").Tables["DecIntTbls"].Rows.Find(777777)["sDesc"]);
             Assert.Equal(5.5, Saved(_dir + "/CustInt.VISF", 777777).Single()["RUnder"]);
+            Assert.Equal(6.75, Saved(_dir + "/CustInt.VISF", 123456).Single()["RUnder"]);
+            Assert.Equal(4.0, Saved(client, 654321).Single()["RUnder"]);
         }
     }
 }
