@@ -354,7 +354,7 @@ namespace InterestNet
                 }
                 foreach (var drm in _netMods)
                 {
-                    TypedDataSets.dsModule.ModuleRow mdrow = _IC.DMIModule.Module.FindByModNo(drm.ModNo);
+                    TypedDataSets.dsModule.ModuleRow mdrow = _npDs.Module.FindByModNo(drm.ModNo);
                     if (mdrow.TxnSOL == 1)
                     {
                         int cnt = 0;

@@ -142,6 +142,10 @@ namespace Tests
                 Assert.True(proc.NetBenResult < -10, shown + proc.NetBenResult);
                 Assert.InRange(proc.NettingResult, 0, plain);
                 Assert.Equal(main.IC.RunCompsPrimaryOut.TranSum9Out.Sum(r => r.ResNet) - main.IC.RunCompsPrimaryOut.TranSumOut.Sum(r => r.ResNet), proc.NetBenResult, 2);
+                // Account analysis: module 2's computed balance and netting potentials, run against a virtual module.
+                using (var bals = new AATCompBals(main.IC) { ModuleList = new List<int> { 2 }, RunTo = 20241231 })
+                    Assert.True(bals.RunTool(), shown);
+                Assert.Equal(6000 + plain, main.IC.DMIModule.Module.FindByModNo(2).ComputedBal, 2);
             }
             finally
             {
