@@ -1059,7 +1059,7 @@ namespace InterestNet
                         newRow.ModNo = content.ModNo;
                         newRow.TxnNo = content.TxnNo;
                         newRow.ProfileTxnNo = content.ProfileTxnNo;
-                        newRow.ProfileAMT = content.ProFileAMT;
+                        newRow.ProfileAMT = content.IsProFileAMTNull() ? 0 : content.ProFileAMT;
                         if (!content.IsProFileSuspDTNull())
                         {
                             newRow.ProfileSuspDT = DataUtil.DateTimeToIntDate(content.ProFileSuspDT);
@@ -1073,7 +1073,7 @@ namespace InterestNet
                     }
                     else
                     {
-                        _DMIds.SOLProfileTxns.FindByModNoTxnNoProfileTxnNo(content.ModNo, content.TxnNo, content.ProfileTxnNo).ProfileAMT = content.ProFileAMT;
+                        _DMIds.SOLProfileTxns.FindByModNoTxnNoProfileTxnNo(content.ModNo, content.TxnNo, content.ProfileTxnNo).ProfileAMT = content.IsProFileAMTNull() ? 0 : content.ProFileAMT;
                         if (!content.IsProFileSuspDTNull())
                         {
                             _DMIds.SOLProfileTxns.FindByModNoTxnNoProfileTxnNo(content.ModNo, content.TxnNo, content.ProfileTxnNo).ProfileSuspDT = DataUtil.DateTimeToIntDate(content.ProFileSuspDT);

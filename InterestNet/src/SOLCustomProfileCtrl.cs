@@ -244,7 +244,7 @@ namespace InterestNet
             double i = 0;
             foreach (TransData.TransSOLProTxnsRow row2 in _currentProfTxns)
             {
-                i = i + row2.ProFileAMT;
+                i = i + (row2.IsProFileAMTNull() ? 0 : row2.ProFileAMT);
                 row2.Balance = i;
                 if (!row2.IsProFileSuspDTNull() && row2.ProFileSuspDT == DateTime.MinValue)
                 {

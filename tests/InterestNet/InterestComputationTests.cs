@@ -122,6 +122,20 @@ namespace Tests
                 Assert.True(suspended < plain);
                 Assert.Equal(Amount(plain) + " " + Amount(6000 + plain), results[2]);
                 Assert.Equal(Amount(suspended) + " " + Amount(6000 + suspended), results[3]);
+                // A line added to the SOL profile of module 4's refund (its amount not typed yet) is there when the profile opens
+                // again, and is saved with the module, its amount 0.
+                main.IC.ModuleSelection.SelectedModNo = 4;
+                main.IC.ModuleSelection.SelectModule();
+                Call(Nav(main), "ModuleOptions_Clicked", "TRANSACTION SOL", 1);
+                main.IC.TransSOL.ModNo = 4;
+                main.IC.TransSOL.TxnNo = 2;
+                Call(main.IC.TransSOL, "btnCustomProfile_Click", null, EventArgs.Empty);
+                Call(main.IC.SOLCustomProfile, "btnTransAddLine_Click", null, EventArgs.Empty);
+                Call(main.IC.SOLCustomProfile, "btnPrfCancel_Click", null, EventArgs.Empty);
+                Call(main.IC.TransSOL, "btnCustomProfile_Click", null, EventArgs.Empty);
+                Assert.Single(main.IC.SOLCustomProfile.CurrentSOLProfileTxns);
+                Call(Nav(main), "TransactionSaveButtonPressed", 4);
+                Assert.Equal(0.0, main.IC.DMIModule.SOLProfileTxns.Single().ProfileAMT);
             }
             finally
             {
