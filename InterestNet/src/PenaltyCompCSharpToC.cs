@@ -1459,8 +1459,8 @@ namespace InterestNet
         /// <summary>
         /// Parses the text stored by SetTableStringsPriOut into dsOut. Returns -99 when TableName
         /// is not in OutputTableNamesAll, -98 when no text was stored for it, and 0 otherwise, even
-        /// when the text holds no records. TableName is used unchanged both as the key of the
-        /// stored text and as the DataTable name in dsOut.
+        /// when the text holds no records. TableName is used unchanged as the key of the stored
+        /// text, and GetOutTableName gives the DataTable name in dsOut.
         /// </summary>
         public int ConvertStringToTable(PenaltyCompOut dsIn, ref PenaltyCompOut dsOut, string TableName)
         {            
@@ -1482,13 +1482,11 @@ namespace InterestNet
             // Parse the string into a table
             foreach (var rec in ss1)
             {
-                // dsOut must hold a table named exactly TableName, file-style name included, or
-                // the lookup returns null and Rows throws.
-                dsOut.Tables[TableName].Rows.Add(rec.Split(new char[] { '\t' }));
+                dsOut.Tables[GetOutTableName(TableName)].Rows.Add(rec.Split(new char[] { '\t' }));
             }
             // Marks every row in the table Unchanged, including rows that were there before, so
             // none of them shows up as an added change.
-            dsOut.Tables[TableName].AcceptChanges();
+            dsOut.Tables[GetOutTableName(TableName)].AcceptChanges();
 
             return 0;
         }

@@ -49,6 +49,12 @@ namespace Tests
             Assert.Equal(0, new PenaltyCompCSharpToC().RunComps(ci, new int[100], (a, b, c, d, e, f, g, h) => { }, pout, 0));
             // 0.5% a month of what is unpaid: 1000 for three months, 600 after the July payment.
             Assert.Equal(21.0, pout.pen_res.Single(r => r.pencode == 100002).pen_amt, 2);
+            // The result as text, by its file-style name, converts back into its table.
+            var text = new PenaltyCompOut();
+            text.OutputTableTextAll.AddOutputTableTextAllRow(PenaltyCompCSharpToC.TablesOut.pen_res, string.Join("\t", pout.pen_res.Single(r => r.pencode == 100002).ItemArray) + "\n");
+            var back = new PenaltyCompOut();
+            Assert.Equal(0, new PenaltyCompCSharpToC().ConvertStringToTable(text, ref back, PenaltyCompCSharpToC.TablesOut.pen_res));
+            Assert.Equal(21.0, back.pen_res.Single().pen_amt, 2);
         }
 
         [Fact]
