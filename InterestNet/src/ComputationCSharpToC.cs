@@ -1178,7 +1178,7 @@ namespace InterestNet
                 TRANSCRIPTArr[i].Added = this.VALInt32(pRow["Added"]);
                 TRANSCRIPTArr[i].CancelTxnNo = this.VALInt32(pRow["CancelTxnNo"]);
                 TRANSCRIPTArr[i].XrefTaxID = pRow["XrefTaxID"].ToString();
-                TRANSCRIPTArr[i].XrefPeriod = this.VALInt32(pRow["XrefYR"]) * 100 + this.VALInt32(pRow["XrefYR"]);
+                TRANSCRIPTArr[i].XrefPeriod = this.VALInt32(pRow["XrefYR"]) * 100 + this.VALInt32(pRow["XrefMO"]);
                 TRANSCRIPTArr[i].XrefTaxType = this.VALInt32(pRow["XrefTaxType"]);
                 TRANSCRIPTArr[i].XrefTxnNo = this.VALInt32(pRow["XrefTxnNo"]);
                 TRANSCRIPTArr[i].DataSrce = this.VALInt32(pRow["DataSrce"]);

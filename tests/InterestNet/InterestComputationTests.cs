@@ -353,6 +353,10 @@ namespace Tests
             // 1981-1982: 10% a year on the 1000 alone; 1983: the balance with that interest compounds daily.
             double simple = 1000 * 0.10 * 729 / 365, compounded = (1000 + simple) * (Math.Pow(1 + 0.10 / 365, 365) - 1);
             Assert.Equal(Math.Round(simple + compounded, 0), Math.Round(outp.TranSumOut.Single().ResInter, 0));
+            // A cross-reference reaches the engine as its period, year and month.
+            var xref = new RunCompsIn().Transcript;
+            Row(xref, "ModNo", 1, "TxnNo", 1, "XrefYR", 1982, "XrefMO", 6);
+            Assert.Equal(198206, new ComputationCSharpToC().PrepTRANSCRIPT(xref)[0].XrefPeriod);
         }
     }
 }
