@@ -170,8 +170,7 @@ namespace InterestNet
                     {
                         rws2a = _IC.DMIProc.TranVal.Select("ModNo=" + mod.ToString() + " and TxnNo=" + txnNoId.ToString() +
                                                          " and ValCD in (5043,6165)");
-                        if ((rws2a.Length > 0) && DataUtil.ContainIntOrDouble(rws2a[0]["sValue"].ToString()) &&
-                            rws2a[0]["sValue"].ToString().Length == 14)
+                        if ((rws2a.Length > 0) && DataUtil.ContainIntOrDouble(rws2a[0]["sValue"].ToString()))
                             ntTaxpyr = rws2a[0]["sValue"];
                     }
                     // Task 140 is set to 3 only when both values were found and the filer code

@@ -89,6 +89,15 @@ namespace Tests
                 using (var freeze = new AATFreezeCodes(main.IC) { Run = RunColumn.Run1, ModuleList = new System.Collections.Generic.List<int> { 1 }, RunTo = 20241231, PnlOpt = (Panel)Find(aa, "pnlOpt") })
                     viewer = Record.Exception(() => freeze.RunTool());
                 Assert.True(viewer == null || viewer is TypeLoadException && viewer.Message.Contains("PresentationFramework"), viewer?.ToString());
+                // A 640 whose document number gives filer code 995, with taxpayer code 12, is an issue of task 140.
+                Row(dm.Transcript, "ModNo", 1, "TxnNo", 804, "RefNo", 804, "TranCD", 640, "TxnDT", 20220415, "TxnAMT", -100.0);
+                main.IC.DMIProc.TranVal.AddTranValRow(1, 804, 4001, "28221999995014", "");
+                main.IC.DMIProc.TranVal.AddTranValRow(1, 804, 5043, "12", "");
+                using (var tasks = new AASFuncs(main.IC))
+                {
+                    tasks.SetModeTasks(1, 1);
+                    Assert.Equal(3, tasks.TaskResults.FindByModNoTaskNo(1, 140).StatusCD);
+                }
                 dm.RejectChanges();
                 main.IC.DMIProc.RejectChanges();
 
