@@ -232,7 +232,7 @@ namespace InterestNet
                 drNew.pencode = calcresdr.pencode;
                 drNew.pnum = calcresdr.pnum;
                 // Section 3 holds the per-transaction penalty results. Section 0 holds the tax
-                // adjustments and section 1 the total tax override, so sorting by section lists
+                // adjustments and section 1 the total tax, so sorting by section lists
                 // adjustments first.
                 drNew.section = 3;
                 drNew.icode = calcresdr.icode;
@@ -321,7 +321,7 @@ namespace InterestNet
             }
             else
             {
-                // These transcript rows are put in section 0, like the adjustment rows.
+                // These transcript rows are put in section 1, like the total tax override.
                 var taxadj = _IC.DMIPenFraud.PenFraudTotalTax.Select("ModNo=" + _modNo.ToString() + " and PenNo=" + _penNo.ToString() + " and CalCNo=" + _calcNo.ToString());
                 for (int i = 0; i < taxadj.Length; i++)
                 {
@@ -334,7 +334,7 @@ namespace InterestNet
                     drNew = rptData.NewAccRelReportRow();
                     drNew.pencode = taxadjrow.PenNo;
                     drNew.pnum = taxadjrow.CalcNo;
-                    drNew.section = 0;
+                    drNew.section = 1;
                     drNew.icode = tranrow.TranCD;
                     drNew.trandate = DataUtil.IntDateToDateTime(tranrow.TxnDT);
                     drNew.amount = tranrow.TxnAMT;

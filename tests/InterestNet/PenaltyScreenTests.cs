@@ -500,12 +500,16 @@ namespace Tests
             Assert.Equal(-500.0, saved.PenFraudCalc.Single().OverAdjAMT);
             Assert.Equal(new[] { 2, 3 }, saved.PenFraudTaxAdj.Select(r => r.TxnNo).OrderBy(n => n));
 
+            // The return's tax linked as the total tax is reported in the total tax section (1), apart from the adjustments.
+            Call(_nav, "AccRPenaltyDetail_addTxn", PenTranType.fraudTotalTax);
+            LinkAll();
             using (var prep = new PrepFraudAccuracy(IC) { ModNo = _modNo, PenNo = 102001, CalcNo = 1, RMNo = sel._arp.RMNo, Penalties = sel._arp.Penalties })
             {
                 Assert.True(prep.PrepartData());
                 DataRow calc = prep.dtDet.Select("section=2").Single();
                 Assert.Equal(new object[] { 75.0, 3000.0, 2250.0 }, new[] { calc["rate"], calc["adj_tot"], calc["penres"] });
                 Assert.Equal(320, prep.dtDet.Select("section=3").Single()["icode"]);
+                Assert.Equal(150, prep.dtDet.Select("section=1").Single()["icode"]);
             }
             Assert.Equal("", _shown);
         }
