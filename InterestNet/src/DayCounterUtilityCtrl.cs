@@ -27,15 +27,15 @@ public partial class DayCounterUtilityCtrl : UserControl {
     try { Convert.ToInt32(txtNumdays.Text); }
     catch {
       MessageBox.Show(this, "Invalid Number.", "Invalid Number", MessageBoxButtons.OK, MessageBoxIcon.Error);
-      txtNumdays.Focus();
       txtNumdays.Text = "";
+      txtNumdays.Focus();
       return;
     }
     int numdays = Convert.ToInt32(txtNumdays.Text);
     if (!DataUtil.Between(numdays, -9999, 99999)) {
       MessageBox.Show(this, "The number of days entered may not be zero and must fall between -9,999 and 99,999.", "Invalid Number of Days", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-      txtNumdays.Focus();
       txtNumdays.Text = "";
+      txtNumdays.Focus();
       return;
     }
 
@@ -53,8 +53,8 @@ public partial class DayCounterUtilityCtrl : UserControl {
       }
       else if (result == DayCounterErrors.InvalidNumberOfDays) {
         MessageBox.Show(this, "The number of days entered may not be zero and must fall between -9,999 and 99,999.", "Invalid Number of Days", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-        txtNumdays.Focus();
         txtNumdays.Text = "";
+        txtNumdays.Focus();
       }
     }
   }

@@ -70,6 +70,16 @@ namespace Tests
                     Assert.Equal("03/15/2024", start.Text);
                     Assert.Equal("03/25/2024", screen.Controls.Find("txtEnddate", true)[0].Text);
                     Assert.Single(seen);
+
+                    // A mistyped day count, found when Process is clicked: told once, and the box cleared.
+                    ((TextBox)days).SelectAll();
+                    XdoTool("type --delay 60 1o");
+                    var process = (Button)screen.Controls.Find("button1", true)[0];
+                    process.Focus();   // as a click on it does, before the click
+                    process.PerformClick();
+                    Pump(500);
+                    Assert.Equal(new[] { "Invalid Number: Invalid Number." }, seen.Skip(1));
+                    Assert.Equal("", days.Text);
                 }
                 finally
                 {
