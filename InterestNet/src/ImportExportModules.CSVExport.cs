@@ -50,10 +50,9 @@ namespace InterestNet
             // IRS users must save files in their explicit IRS data path
             if ((_ind.Features.Contains(102)) || (_ind.Features.Contains(104)))
             {
-                // Upper-casing both sides makes the check case-insensitive, as Windows paths are.
-                // It is a substring test, so any chosen folder whose path contains the data path
-                // anywhere passes, not only that folder or ones beneath it.
-                if (!FolderBrowserDialog1.SelectedPath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
+                // The check ignores case, as Windows paths do; only that folder or ones beneath
+                // it pass.
+                if (!_ind.InIRSDataPath(FolderBrowserDialog1.SelectedPath))
                 {
                     DMIMessageBox.Show(_IC.MainFrm,
                         "The selected data path: " + FolderBrowserDialog1.SelectedPath.ToUpper() +

@@ -283,11 +283,11 @@ namespace InterestNet
 			if (result == DialogResult.Cancel)
 				return -1;			// Must have made a selection in the folder browser
 
-            // Users with feature 102 or 104 may export only under their own data path. The check
-            // is a case-insensitive substring match, not a prefix check.
+            // Users with feature 102 or 104 may export only under their own data path, compared
+            // ignoring case.
             if (_ind.Features.Contains(102) || _ind.Features.Contains(104))
             {
-                if (!f.SelectedPath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
+                if (!_ind.InIRSDataPath(f.SelectedPath))
                 {
                     DMICustomMessageBox.DMIMessageBox.Show(_IC.MainFrm, "The selected data path: " +
                               f.SelectedPath.ToUpper() + "\n\n    does not reside in the default user data path: \n\n" +

@@ -54,9 +54,8 @@ namespace InterestNet
 
             if (_ind.Features.Contains(102) || _ind.Features.Contains(104))  //IRS Versions
             {
-                // A case-insensitive substring test, so any folder whose path contains the IRS
-                // data path passes, including its subfolders.
-                if (!FBD.SelectedPath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
+                // Ignoring case, the IRS data path and its subfolders pass.
+                if (!_ind.InIRSDataPath(FBD.SelectedPath))
                 {
                     QUAMERACustomMessageBox.QUAMERAMessageBox.Show(this._IC.MainFrm,
                         "The selected data path: " + FBD.SelectedPath.ToUpper() + "\n\n" +

@@ -233,11 +233,11 @@ namespace InterestNet
             // Clears any module selection left over from a file picked in the previous folder.
             _IC.ImportModuleSelection.Modules = new MultiModuleData.ModulesSelectDataTable();
 
-            // Users with feature 102 or 104 are limited to their own data folder; the check is a
-            // case-insensitive substring match of IRSDataPath within the chosen path.
+            // Users with feature 102 or 104 are limited to their own data folder; the chosen path
+            // must be IRSDataPath or lie beneath it, ignoring case.
             if ( _ind.Features.Contains(102) || _ind.Features.Contains(104) )
                 {
-                if ( ! searchPath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()) )
+                if ( ! _ind.InIRSDataPath(searchPath) )
                     {
                     DMIMessageBox.Show(_IC.MainFrm, "The selected data path:" + searchPath.ToUpper() + "\n\n    does not reside in the default user data path: \n\n" + _ind.IRSDataPath.ToUpper() +
                         "    IRS users can only save data in their user data path.", "Data Path Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -462,7 +462,7 @@ namespace InterestNet
                 // _searchPath keeps its old value when the choice is refused.
                 if (_ind.Features.Contains(102) || _ind.Features.Contains(104))
                     {
-                    if (!fbd.SelectedPath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
+                    if (!_ind.InIRSDataPath(fbd.SelectedPath))
                         {
                         DMIMessageBox.Show(_IC.MainFrm, "The selected data path:" + fbd.SelectedPath.ToUpper() + "\n\n    does not reside in the default user data path: \n\n" + _ind.IRSDataPath.ToUpper() +
                             "    IRS users can only save data in their user data path.", "Data Path Error", MessageBoxButtons.OK, MessageBoxIcon.Error);

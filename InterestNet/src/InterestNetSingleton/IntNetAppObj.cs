@@ -499,6 +499,15 @@ namespace InterestNetSingleton
             set { _irsDataPath = value;}
         }
 
+        // True when path is IRSDataPath or lies beneath it. Full paths are compared, ignoring case,
+        // each ended by a separator, so a sibling folder whose name starts with the data folder's
+        // name, or a path that climbs out with "..", does not pass.
+        public bool InIRSDataPath(string path)
+        {
+            char sep = Path.DirectorySeparatorChar;
+            return (Path.GetFullPath(path).TrimEnd(sep) + sep).StartsWith(Path.GetFullPath(_irsDataPath).TrimEnd(sep) + sep, StringComparison.OrdinalIgnoreCase);
+        }
+
         // SOL Description Define ad baove at the top of the page.
         public string TxnSOLDesc
         {
