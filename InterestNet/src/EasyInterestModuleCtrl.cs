@@ -951,7 +951,7 @@ namespace InterestNet
             if (_ind.Features.Contains(102) || _ind.Features.Contains(104))
             {
                 if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 &&
-                    _IC.CurrentDataFile.FilePath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
+                    _ind.InIRSDataPath(_IC.CurrentDataFile.FilePath))
                     dialog.InitialDirectory = Path.GetDirectoryName(_IC.CurrentDataFile.FilePath);
                 else
                     dialog.InitialDirectory = _ind.IRSDataPath;
@@ -972,7 +972,7 @@ namespace InterestNet
             {
                 if (_ind.Features.Contains(102) || _ind.Features.Contains(104))
                 {
-                    if (!dialog.FileName.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
+                    if (!_ind.InIRSDataPath(dialog.FileName))
                     {
                         DMIMessageBox.Show(_IC.MainFrm, "The selected data path:" + dialog.FileName.ToUpper() + "\n\n" +
                             "    does not reside in the default user data path: \n\n" +

@@ -323,8 +323,8 @@ namespace InterestNet
             
         }
         /// <summary>
-        /// A file must exist; when either IRS feature is licensed its path must also contain
-        /// IRSDataPath somewhere, compared in upper case.
+        /// A file must exist; when either IRS feature is licensed it must also lie beneath
+        /// IRSDataPath, ignoring case.
         /// </summary>
         private bool CheckFilePath(string file)
         {
@@ -334,7 +334,7 @@ namespace InterestNet
                     _ind.Features.Contains(IntNetAppSingleton.intFeatures.IRSVU))
             {
                 //  due to multi/division licensing we also have to check that the file is in the allowable path
-                if (!file.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
+                if (!_ind.InIRSDataPath(file))
                     return false;
             }
             return true;

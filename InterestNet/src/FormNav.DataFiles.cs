@@ -40,9 +40,8 @@ namespace InterestNet
             // in their data directory.
             if (_ind.Features.Contains(102) || _ind.Features.Contains(104)) // FileOpenAnyLocation   FileOpenAnyLocationMI
             {
-                // The match ignores case and only needs the data path to appear somewhere in the
-                // full file name.
-                if (FileName.ToUpper().Contains(_ind.IRSDataPath.ToUpper()) == false)
+                // The match ignores case and needs the file to lie beneath the data path.
+                if (_ind.InIRSDataPath(FileName) == false)
                 {
                     QUAMERAMessageBox.Show(_IC.MainFrm, "The selected data path: \n\n" + FileName.ToUpper() +
                         "\n\ndoes not reside in the default user data path: \n\n    '" + _ind.IRSDataPath.ToUpper() +
@@ -329,7 +328,7 @@ namespace InterestNet
             {
                 // Users limited by feature 102 or 104 start in the current file's folder only if
                 // it lies in their data path. Otherwise they start in the data path itself.
-                if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _IC.CurrentDataFile.FilePath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
+                if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _ind.InIRSDataPath(_IC.CurrentDataFile.FilePath))
                 {
                     aDlg.InitialDirectory = System.IO.Path.GetDirectoryName(_IC.CurrentDataFile.FilePath);
                 }
@@ -369,7 +368,7 @@ namespace InterestNet
                     // here.
                     if (_ind.Features.Contains(102) || _ind.Features.Contains(104)) // FileOpenAnyLocation
                     {
-                        if (aDlg.FileName.ToUpper().Contains(_ind.IRSDataPath.ToUpper()) == false)
+                        if (_ind.InIRSDataPath(aDlg.FileName) == false)
                         {
                             QUAMERAMessageBox.Show(_IC.MainFrm, "The selected data path: \n\n" + aDlg.FileName.ToUpper() +
                                 "\n\ndoes not reside in the default user data path: \n\n    '" + _ind.IRSDataPath.ToUpper() +
@@ -526,7 +525,7 @@ namespace InterestNet
 
                 if (_ind.Features.Contains(102) || _ind.Features.Contains(104)) // FileOpenAnyLocation
                 {
-                    if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _IC.CurrentDataFile.FilePath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
+                    if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _ind.InIRSDataPath(_IC.CurrentDataFile.FilePath))
                     {
                         aDlg.InitialDirectory =
                         System.IO.Path.GetDirectoryName(_IC.CurrentDataFile.FilePath);
@@ -552,7 +551,7 @@ namespace InterestNet
                     // Check validity of selected data path for RENDANOR users.
                     if (_ind.Features.Contains(102) || _ind.Features.Contains(104)) // FileOpenAnyLocation
                     {
-                        if (aDlg.FileName.ToUpper().Contains(_ind.IRSDataPath.ToUpper()) == false)
+                        if (_ind.InIRSDataPath(aDlg.FileName) == false)
                         {
                             QUAMERAMessageBox.Show(_IC.MainFrm, "The selected data path:" + aDlg.FileName.ToUpper() +
                                 "\n\n    does not reside in the default user data path: \n\n" + _ind.IRSDataPath.ToUpper() +
@@ -630,7 +629,7 @@ namespace InterestNet
 
                 if (_ind.Features.Contains(102) || _ind.Features.Contains(104)) // FileOpenAnyLocation
                 {
-                    if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _IC.CurrentDataFile.FilePath.ToUpper().Contains(_ind.IRSDataPath.ToUpper()))
+                    if (_IC.CurrentDataFile.FilePath != null && _IC.CurrentDataFile.FilePath.Length > 0 && _ind.InIRSDataPath(_IC.CurrentDataFile.FilePath))
                     {
                         aDlg.InitialDirectory =
                         System.IO.Path.GetDirectoryName(_IC.CurrentDataFile.FilePath);
@@ -655,7 +654,7 @@ namespace InterestNet
                 {
                     if (_ind.Features.Contains(102) || _ind.Features.Contains(104)) // FileOpenAnyLocation
                     {
-                        if (aDlg.FileName.ToUpper().Contains(_ind.IRSDataPath.ToUpper()) == false)
+                        if (_ind.InIRSDataPath(aDlg.FileName) == false)
                         {
                             QUAMERAMessageBox.Show(_IC.MainFrm, "The selected data path:" + aDlg.FileName.ToUpper() +
                                 "\n\n    does not reside in the default user data path: \n\n" + _ind.IRSDataPath.ToUpper() +
