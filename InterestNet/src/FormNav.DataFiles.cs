@@ -58,7 +58,8 @@ namespace InterestNet
 
             bool reloadFile = true;
             // One pass is normal. Another pass runs only when the password check fails and some
-            // other recent file can be tried instead.
+            // other recent file, not yet asked for, can be tried instead.
+            System.Collections.Generic.List<string> askedFiles = new System.Collections.Generic.List<string>();
             while (reloadFile)
             {
                 // Cleared at the top so that only the password branch below can start another
@@ -158,11 +159,12 @@ namespace InterestNet
                     {
                         // 31760 Before we unload the file, we need to check if there are any more in our recent file list.
                         // If so, then we open the next one.
+                        askedFiles.Add(_IC.CurrentDataFile.FilePath);
                         foreach (TypedDataSets.Startup.StartupDataRow drowTemp in _ind.Startup.StartupData.Select("ItemType=5", "ItemSortOrder"))
                         {
-                            // the top-most recent file is known to have a bad password, so skip it and go through the list.
-                            // this should be the most recent file, since it was just added to the list.
-                            if (drowTemp.ItemData != _IC.CurrentDataFile.FilePath)
+                            // this file and any asked for before it in this open are known to have a bad password,
+                            // so skip them and go through the list; no file is asked for twice.
+                            if (!askedFiles.Contains(drowTemp.ItemData))
                             {
                                 // Writes back through the ref parameter, so the caller sees the
                                 // replacement path.
