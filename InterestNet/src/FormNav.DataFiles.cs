@@ -99,45 +99,6 @@ namespace InterestNet
                 // need to make sure no empty SDI such as transeq formula start year
                 TurnOnPenaltyFlages(-1);
 
-                // Check the LastUser and clear the saved results if the last user is not the same
-                // as the current user. We want to maintain a strict saved results by user listing. 
-                // This will help prevent certain pitfalls. For example, if there are no saved results
-                // and the last user opens the file and saves results, the file will have a HasSavedResults 
-                // flag as true until the FileManager updates it at the next open of the file (or the 
-                // current user calls it). If the last user opens the file for query only mode the 
-                // FileManager will show they have saved results, but the saved results tables will 
-                // reflect no results.
-                string currentUser = _ind.Startup.StartupData.Select("ItemType=1 and ItemDesc='IDCode'")[0]["ItemData"].ToString();
-                // This runs before the password check. A file that later fails the password still
-                // gets its saved results cleared and its LastUser rewritten.
-                if (_IC.DMIGeneral.FileInfo[0].LastUser != currentUser)
-                {
-                    // We clear the results for this file if we are not in easy interest file mode. 
-                    // In easy interest file mode, we want to keep the saved results.
-                    if (_IC.DMIGeneral.FileInfo[0].EasyInterestFile == 0)
-                    {
-                        using (ComputeResultsControl computeResCtrl = new ComputeResultsControl(_IC))
-                        {
-                            computeResCtrl.Identifier = Convert.ToInt32(_IC.DMIGeneral.FileInfo.Rows[0]["Identifier"]);
-                            computeResCtrl.ClearSavedResults();
-                        }
-                    }
-
-                    // The new last user is set in memory first and is then written to the FileInfo
-                    // table only.
-                    _IC.DMIGeneral.FileInfo[0].LastUser = currentUser;
-                    DataSet dsOld = _IC.DMIGeneral;
-                    DataSet dsNew = _IC.DMIGeneral;
-                    retVal = DataVdb.vdbDataLayer.SaveDataChanges(FileName, ref dsOld, ref dsNew, "FileInfo");
-                    if (retVal != 0)
-                    {
-                        QUAMERAMessageBox.Show(_IC.MainFrm, "Error updating last user code, please call Support.  Error code: " + retVal, "Data Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                        // The open stops here without setting CurrentDataFile.FilePath.
-                        return retVal;
-                    }
-                }
-
-
                 _IC.CurrentDataFile.FilePath = FileName;
 
                 // An empty PSecW means the file has no password, so no dialog is shown.
@@ -182,6 +143,44 @@ namespace InterestNet
                             _IC.CurrentDataFile.FilePath = "";
                             return -5;
                         }
+                    }
+                }
+
+                // Check the LastUser and clear the saved results if the last user is not the same
+                // as the current user. We want to maintain a strict saved results by user listing. 
+                // This will help prevent certain pitfalls. For example, if there are no saved results
+                // and the last user opens the file and saves results, the file will have a HasSavedResults 
+                // flag as true until the FileManager updates it at the next open of the file (or the 
+                // current user calls it). If the last user opens the file for query only mode the 
+                // FileManager will show they have saved results, but the saved results tables will 
+                // reflect no results.
+                string currentUser = _ind.Startup.StartupData.Select("ItemType=1 and ItemDesc='IDCode'")[0]["ItemData"].ToString();
+                // This runs after the password check, and not for a file that failed it (another
+                // recent file is then tried in the next pass).
+                if (!reloadFile && _IC.DMIGeneral.FileInfo[0].LastUser != currentUser)
+                {
+                    // We clear the results for this file if we are not in easy interest file mode. 
+                    // In easy interest file mode, we want to keep the saved results.
+                    if (_IC.DMIGeneral.FileInfo[0].EasyInterestFile == 0)
+                    {
+                        using (ComputeResultsControl computeResCtrl = new ComputeResultsControl(_IC))
+                        {
+                            computeResCtrl.Identifier = Convert.ToInt32(_IC.DMIGeneral.FileInfo.Rows[0]["Identifier"]);
+                            computeResCtrl.ClearSavedResults();
+                        }
+                    }
+
+                    // The new last user is set in memory first and is then written to the FileInfo
+                    // table only.
+                    _IC.DMIGeneral.FileInfo[0].LastUser = currentUser;
+                    DataSet dsOld = _IC.DMIGeneral;
+                    DataSet dsNew = _IC.DMIGeneral;
+                    retVal = DataVdb.vdbDataLayer.SaveDataChanges(FileName, ref dsOld, ref dsNew, "FileInfo");
+                    if (retVal != 0)
+                    {
+                        QUAMERAMessageBox.Show(_IC.MainFrm, "Error updating last user code, please call Support.  Error code: " + retVal, "Data Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                        // The open stops here, with CurrentDataFile.FilePath already set.
+                        return retVal;
                     }
                 }
             }
