@@ -591,16 +591,15 @@ namespace InterestNet
                 DataRow[] drTrans = _IC.DMIModule.Tables["Transcript"].Select("ModNo = " + modNO.ToString() + " and TranCD = " + TranCD.ToString() + " and TxnAMT = " + TxAmt.ToString() + " and TxnDT = " + TxDt.ToString());
                 if (drTrans.Length == 0)
                 {
-                    // Max returns DBNull when the module has no transcript rows, and the int casts
-                    // below then throw; this expects every module to already hold at least one
-                    // transaction.
+                    // Max returns DBNull when the module has no transcript rows; it counts as 0, so
+                    // the first row gets 1 and 10.
                     object tRecno = _IC.DMIModule.Transcript.Compute("max(TxnNo)", "ModNo=" + modNO.ToString());
                     object tNo = _IC.DMIModule.Transcript.Compute("Max(RefNo)", "ModNo=" + modNO.ToString());
                     // The next transaction number is the current highest plus one, and RefNo steps
                     // by 10, e.g. highest 7 and 70 give 8 and 80. Rows added earlier in this loop
                     // are included, so numbers keep rising.
-                    int recno = (int)tRecno + 1;
-                    int rno = (int)tNo + 10;
+                    int recno = (tRecno is DBNull ? 0 : (int)tRecno) + 1;
+                    int rno = (tNo is DBNull ? 0 : (int)tNo) + 10;
                     TypedDataSets.dsModule.TranscriptRow tr = _IC.DMIModule.Transcript.NewTranscriptRow();
                     // ModNo comes from the file row, not from the matched module; the Select above
                     // used the same modno, so the two are expected to agree.
