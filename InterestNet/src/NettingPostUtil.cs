@@ -50,8 +50,8 @@ namespace InterestNet
             }
 
             Boolean bcon = false;
-            // The first "Fail" row aborts the post with -1. The first "xcon" row ends the scan, so
-            // rows after it are not checked, and Moves9 is posted instead of Moves10.
+            // Any "Fail" row aborts the post with -1. Any "xcon" row posts Moves9 instead of
+            // Moves10.
             foreach (RunCompsPrimaryOut.SumTestOutRow sumtrow in _IC.RunCompsPrimaryOut.SumTestOut)
             {
                 if (sumtrow.PassFail == "Fail")
@@ -61,7 +61,6 @@ namespace InterestNet
                 else if (sumtrow.PassFail == "xcon")
                 {
                     bcon = true;
-                    break;
                 }
             }
 

@@ -178,6 +178,15 @@ namespace Tests
                 IntNetAppObj.Instance.NVersion = 2;
                 MultiModuleProcessingCtrl proc = NettedRun(main, 2, 4);
                 double netted = main.IC.RunCompsPrimaryOut.TranSum9Out.Single(r => r.ModNo == 2).ResNet;
+                // A summary test that failed after one marked consolidated: nothing is posted.
+                var sumTests = main.IC.RunCompsPrimaryOut.SumTestOut;
+                string[] passFail = sumTests.Select(r => r.PassFail).ToArray();
+                sumTests[0].PassFail = "xcon";
+                sumTests[1].PassFail = "Fail";
+                using (var npu = new NettingPostUtil(main.IC))
+                    Assert.Equal(-1, npu.PostNetting(20250101));
+                for (int i = 0; i < 2; i++)
+                    sumTests[i].PassFail = passFail[i];
                 // The post dialog answered with its Post button (dated today), its message with OK.
                 answer.Stop();
                 using (var post = new Timer { Interval = 100 })
