@@ -106,8 +106,8 @@ namespace InterestNet
                 using (var quameraFileExport = new CreateDMIFileExport(quameraFilePath))
                 {
                     // ret records the stage reached, so an exception is returned as -5 (file
-                    // setup), -6 (copying), -7 (comment rebuild), -8 (module removal) or -9
-                    // (save).
+                    // setup), -6 (copying), -7 (comment rebuild), -9 (save) or -8 (module
+                    // removal); a save that fails returns -9 as well.
                     ret = -5;
 
                     quameraFileExport.NVersion = _ind.NVersion;
@@ -441,9 +441,24 @@ namespace InterestNet
                         }
                     }
 
+                    ret = -9;
+
+                    //We are now checking to see if any modules were exported before writing the file.
+                    if (dsTmpModule.GetChanges() != null)
+                        quameraFileExport.TmpModule = dsTmpModule;
+
+                    quameraFileExport.TmpCustInt = dsTmpCustInt;
+
+                    // A file that was not written stops the export here, before any module is removed.
+                    if (quameraFileExport.SaveNewFile() != 0)
+                    {
+                        CS.Dispose();
+                        return ret;
+                    }
+
                     ret = -8;
 
-                    //We don't delete the module until all the necessary data has been added to both datasets.
+                    //We don't delete the module until the export file has been written.
                     //Check the Remove Export Modules option.  If selected then delete the selected modules.
                     if (_removeExportModulesFromCurrent)
                     {
@@ -457,7 +472,7 @@ namespace InterestNet
                                 QUAMERAModuleDel.DeleteModule();
 
                                 // Stops at the first failed delete. Modules already deleted stay
-                                // deleted, and the export file is not saved.
+                                // deleted; the export file has already been saved.
                                 if (QUAMERAModuleDel.ReturnCode != 0)
                                 {
                                     QUAMERAMessageBox.Show(this._IC.MainFrm, "An error occurred performing module delete." + QUAMERAModuleDel.ReturnCode, "Delete Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -480,16 +495,6 @@ namespace InterestNet
                             }
                         }
                     }
-
-                    ret = -9;
-
-                    //We are now checking to see if any modules were exported before writing the file.
-                    if (dsTmpModule.GetChanges() != null)
-                        quameraFileExport.TmpModule = dsTmpModule;
-
-                    quameraFileExport.TmpCustInt = dsTmpCustInt;
-
-                    quameraFileExport.SaveNewFile();
                 }
             }
             catch (Exception e)
