@@ -18,7 +18,8 @@ namespace InterestNet
         /// <summary>
         /// Returns 0 on success, -1 when the folder dialog is cancelled, -2 for an expired license
         /// or missing custom interest table, -4 when an IRS version picks a folder outside the IRS
-        /// data path, -10 when a delete fails, and other negatives as noted below.
+        /// data path or the export would replace the open file, -10 when a delete fails, and other
+        /// negatives as noted below.
         /// </summary>
         public int ProcessModulesExport()
         {
@@ -68,8 +69,16 @@ namespace InterestNet
             }
 
             // The export is named after _fileName with a .DMI extension; an existing file
-            // with that name is handled by CreateDMIFileExport.
+            // with that name is replaced by CreateDMIFileExport, so the open file itself is refused.
             var quameraFilePath = FBD.SelectedPath + "\\" + _fileName + ".DMI";
+            if (string.Equals(Path.GetFullPath(Path.Combine(FBD.SelectedPath, _fileName + ".DMI")), Path.GetFullPath(_IC.CurrentDataFile.FilePath), StringComparison.OrdinalIgnoreCase))
+            {
+                QUAMERACustomMessageBox.QUAMERAMessageBox.Show(this._IC.MainFrm,
+                    "The export file: " + quameraFilePath.ToUpper() + "\n\n" +
+                    "    is the file currently open.  Please choose a different file name or folder.",
+                    "Data Path Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return -4;
+            }
             // Stored before the export runs so the module removal step can refer to the new file.
             _exportFilePath = quameraFilePath;   //Set this so it can be used in the Remove Export Modules operations
 
