@@ -107,6 +107,8 @@ namespace InterestNet
         {
             // new table...
             _gattanal = new TypedDataSets.AccAnalData.gattanalysisDataTable();
+            // edits pending before the tool ran, put back after each rollback below...
+            DataSet pending = _IC.DMIModule.GetChanges();
 
             // per module loop...
             foreach (Int32 modno in _moduleList)
@@ -434,9 +436,11 @@ namespace InterestNet
                                 // status error check...
                                 if (computes.Success != 0)
                                 {
-                                    // The dataset is rolled back before returning, and no
-                                    // report runs. Rows already added stay in _gattanal.
+                                    // The dataset is rolled back to its pending edits before
+                                    // returning, and no report runs. Rows already added stay in
+                                    // _gattanal.
                                     _IC.DMIModule.RejectChanges();
+                                    if (pending != null) _IC.DMIModule.Merge(pending);
                                     return false;
                                 }
                                 else
@@ -483,14 +487,14 @@ namespace InterestNet
                                     gattrow.sumsort = 1;
                                     
                                     // After this row is added, the whole DMIModule dataset is
-                                    // rolled back. That also drops any pending edits it held
-                                    // before RunTool started, not only the edits made for this
-                                    // method.
+                                    // rolled back, and the edits pending before RunTool started
+                                    // are merged back in.
                                     _gattanal.AddgattanalysisRow(gattrow);
                                 }
                             }
                             // reject changes set in memory...
                             _IC.DMIModule.RejectChanges();
+                            if (pending != null) _IC.DMIModule.Merge(pending);
                         }
                         #region
                         // accept this loads in memory...

@@ -98,6 +98,11 @@ namespace Tests
                     tasks.SetModeTasks(1, 1);
                     Assert.Equal(3, tasks.TaskResults.FindByModNoTaskNo(1, 140).StatusCD);
                 }
+                // The GATT analysis rolls back its own edits only: the unsaved 640 stays.
+                using (var gatt = new AATAnalyzeGattMethods(main.IC) { Run = RunColumn.Run1, ModuleList = new System.Collections.Generic.List<int> { 1 }, RunTo = 20241231, PnlOpt = (Panel)Find(aa, "pnlOpt") })
+                    viewer = Record.Exception(() => gatt.RunTool());
+                Assert.True(viewer == null || viewer is TypeLoadException && viewer.Message.Contains("PresentationFramework"), viewer?.ToString());
+                Assert.Equal(DataRowState.Added, dm.Transcript.FindByModNoTxnNo(1, 804)?.RowState);
                 dm.RejectChanges();
                 main.IC.DMIProc.RejectChanges();
 
