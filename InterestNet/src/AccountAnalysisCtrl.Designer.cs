@@ -995,8 +995,8 @@ namespace InterestNet
         /// <summary>
         /// The first row is the header row. Choosing N/A there marks every other row N/A, with
         /// value 0 and Tag "N/A", which updateReviewed reads back. Choosing Yes gives each other
-        /// row a new combo cell with value 0. Any change to a status cell then refreshes the
-        /// reviewed flags.
+        /// row a new status cell of the number type with value 0. Any change to a status cell then
+        /// refreshes the reviewed flags.
         /// </summary>
         private void sprdStrtTasks_ComboCloseUp(object sender, EditorNotifyEventArgs e)
         {
@@ -1017,7 +1017,7 @@ namespace InterestNet
                 {
                     for (int intRow = 1; intRow < this.sprdStrtTasks.ActiveSheet.RowCount; intRow++)
                     {
-                        FarPoint.Win.Spread.CellType.ComboBoxCellType b = new FarPoint.Win.Spread.CellType.ComboBoxCellType();
+                        DMINumberCellType b = new DMINumberCellType();
                         this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].CellType = b;
                         ((DMINumberCellType)this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].CellType).Minimum = 0;
                         ((DMINumberCellType)this.sprdStrtTasks.ActiveSheet.Cells[intRow, 1].CellType).Maximum = 1;
@@ -1065,7 +1065,7 @@ namespace InterestNet
                 {
                     for (int intRow = 1; intRow < this.sprdModTasks.ActiveSheet.RowCount; intRow++)
                     {
-                        FarPoint.Win.Spread.CellType.ComboBoxCellType b = new FarPoint.Win.Spread.CellType.ComboBoxCellType();
+                        DMINumberCellType b = new DMINumberCellType();
                         this.sprdModTasks.ActiveSheet.Cells[intRow, 1].CellType = b;
                         ((DMINumberCellType)this.sprdModTasks.ActiveSheet.Cells[intRow, 1].CellType).Minimum = 0;
                         ((DMINumberCellType)this.sprdModTasks.ActiveSheet.Cells[intRow, 1].CellType).Maximum = 1;
@@ -1113,7 +1113,7 @@ namespace InterestNet
                 {
                     for (int intRow = 1; intRow < this.sprdWPTasks.ActiveSheet.RowCount; intRow++)
                     {
-                        FarPoint.Win.Spread.CellType.ComboBoxCellType b = new FarPoint.Win.Spread.CellType.ComboBoxCellType();
+                        DMINumberCellType b = new DMINumberCellType();
                         this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].CellType = b;
                         ((DMINumberCellType)this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].CellType).Minimum = 0;
                         ((DMINumberCellType)this.sprdWPTasks.ActiveSheet.Cells[intRow, 1].CellType).Maximum = 1;
