@@ -1952,7 +1952,7 @@ namespace InterestNet
                 try
                 {
                     // Seeds the result before calcValue runs. A visible row starts at "" and a
-                    // hidden row at "0". calcValue may replace either with "True".
+                    // hidden row at "0". calcValue may replace either with "True" or "False".
                     if (this.sprdStrtTasks_Sheet1.Rows.Get(intRow).Visible == true) tag = ""; else tag = "0";
                     calcValue(intRow, sprdStrtTasks_Sheet1.Cells[intRow, 1].Value.ToString().Trim(), sprdStrtTasks_Sheet1.Cells[intRow, 1].Tag.ToString().Trim(),
                         ref tag, 0, sprdStrtTasks_Sheet1);
@@ -2013,9 +2013,9 @@ namespace InterestNet
         /// Maps one task row to the text that goes into bool.Parse. A cell value of "0" with tag
         /// "N/A" gives "True" only for row 0, the header row of the sheet. Other N/A rows get "",
         /// so bool.Parse throws and the caller's catch leaves IsReviewed as it was. A value of "1"
-        /// with tag "0" gives "True" only while column 0 of the sheet is locked. Any other pairing
-        /// leaves result as the caller seeded it: "" for a visible row, "0" for a hidden row, and
-        /// both make bool.Parse throw.
+        /// with tag "0" gives "True", and a value of "0" with tag "1" gives "False", only while
+        /// column 0 of the sheet is locked. Any other pairing leaves result as the caller seeded
+        /// it: "" for a visible row, "0" for a hidden row, and both make bool.Parse throw.
         /// </summary>
         private void calcValue(int intRow, string value, string tag, ref string result, int type, FpSpread spread)
         {
@@ -2031,6 +2031,10 @@ namespace InterestNet
             else if (value == "1" && tag == "0" && spread.ActiveSheet.Columns.Get(0).Locked == true)
             {
                 result = "True";
+            }
+            else if (value == "0" && tag == "1" && spread.ActiveSheet.Columns.Get(0).Locked == true)
+            {
+                result = "False";
             }
         }
         #endregion Save_Data
