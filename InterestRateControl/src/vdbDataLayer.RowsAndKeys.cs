@@ -70,6 +70,9 @@ namespace DataVdb
                 using (VistaDBCommand comm = new VistaDBCommand("",
                                                           conn))
                 {
+                    // Every truncate and insert runs in one transaction, so a failure leaves the
+                    // file as it was.
+                    comm.Transaction = conn.BeginTransaction();
                     foreach (string tblName in tblNames)
                         {
                         // Null or empty names in tblNames are skipped, not treated as an error.
@@ -113,6 +116,7 @@ namespace DataVdb
                             dsMain.Tables[s.ToString()].AcceptChanges();
                         }
                     }
+                    comm.Transaction.Commit();
                 }
 
                 // The connection is closed only on success; each catch block closes it on its own
@@ -127,8 +131,8 @@ namespace DataVdb
                            + "\n\nMessage:  " + xe.Message.ToString()
                            + "\n\nStack:  " + xe.StackTrace.ToString());
 
-                // A failure partway through the list leaves the earlier tables already rewritten
-                // and the failing table possibly left empty.
+                // A failure partway through the list leaves the transaction uncommitted, and
+                // closing the connection rolls every table back.
                 if (conn.State != ConnectionState.Closed)
                     conn.Close();
 

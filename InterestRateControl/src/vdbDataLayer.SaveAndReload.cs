@@ -689,6 +689,8 @@ namespace DataVdb
             {
                 using (VistaDBCommand command = new VistaDBCommand("", vConn))
                 {
+                    // One transaction for all the tables, so a failure leaves the file as it was.
+                    command.Transaction = vConn.BeginTransaction();
                     //now loop through any available tables
                     foreach (string s in tblNames)
                     {
@@ -785,6 +787,7 @@ namespace DataVdb
                         }
                         dsTblInfo.Tables["TblInfo"].AcceptChanges();
                     }
+                    command.Transaction.Commit();
                 }   //end of using command var
 
                 //close the connection

@@ -83,6 +83,10 @@ namespace Tests
             Assert.Equal(0, vdbDataLayer.SaveDataChanges(file, ref ds, ref general, "Module"));
             Assert.Equal("12-3456789", Load(file, "Module").Rows[0]["IDNo"]);
             Assert.Equal(2, Load(file, "TblInfo").Select("TblName = 'MODULE'")[0]["UpdateCnt"]);
+            // A rewrite that fails (here the set lacks the named table) leaves the file's rows as they were.
+            Assert.Equal(-99, vdbDataLayer.OverWriteTables(file, ref general, "Module"));
+            Assert.Equal(-99, vdbDataLayer.OverWriteTables(file, ref general, ref general, "Module"));
+            Assert.Equal("12-3456789", Load(file, "Module").Rows[0]["IDNo"]);
         }
 
         [Fact]
