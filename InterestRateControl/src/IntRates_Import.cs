@@ -309,7 +309,9 @@ namespace InterestRateControl
 
                         double dINTver = 0.00;
                         double dGUIver = 0.00;
-                        string sDMIver = "";
+                        // With no code 3 line, the packed form of 1.0 is used so the package
+                        // still shows.
+                        string sDMIver = "1000000"; // forces import
 
                         // Fields 1 to 6 are read, so the description must have at least 7
                         // comma-separated values. Field 0 is not used.

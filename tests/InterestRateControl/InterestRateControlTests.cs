@@ -203,6 +203,7 @@ namespace Tests
                 zip.Password = vdbDataLayer.OIRPW;   // the import falls back to it on ZipForge's wrong-password error
                 zip.AddFiles("JurInt.VISF");
                 zip.AddFromString("EXPFILE.TXT", "me,ABC,A Person,Office,01/15/2024,Rates of January,7.2");
+                zip.AddFromString("DMI48Expfile.txt", "me,ABC,A Person,Office,01/15/2024,Rates of January,7.2");
                 zip.AddFromString("Verfile.txt", "1,7.2\r\n2,7.2\r\n");
                 zip.AddFromString("DMI48_Interest_TimeStamp.txt", "2024_01_15_10_30_05");
                 zip.CloseArchive();
@@ -210,6 +211,13 @@ namespace Tests
             InterestRatePlugIn p = Screen();
             try
             {
+                // A DMI 48 host lists the same package; its Verfile has no code 3 (DMI version) line.
+                var sys = F<InterestRateControl.SysWide>(p, "_SysVars");
+                sys.CallSys = CallIngSystem.DMI48;
+                string shown = null;
+                Modal(() => Click(p, "btnImport"), f => { shown = F<TextBox>(f, "txtVersion").Text; Click(f, "btnClose"); });
+                Assert.Equal("Release 1.0.0", shown);
+                sys.CallSys = CallIngSystem.InterestRates;
                 Assert.Equal(new[] { "Import Table", "File has been imported." }, Modal(() => Click(p, "btnImport"), f => Click(f, "btnProcess")));
             }
             finally { File.Delete(intFile); }
