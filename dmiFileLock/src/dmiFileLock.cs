@@ -77,8 +77,9 @@ namespace dmiFileLock {
                log("try to get file lock");
                // FileShare.None is what makes the lock exclusive: while one holder keeps this
                // stream open, every other open of the control file throws an IOException.
-               // OpenOrCreate creates the control file when it is absent.
-               lockStream = File.Open(aFileName, FileMode.OpenOrCreate, FileAccess.Read, FileShare.None);
+               // OpenOrCreate creates the control file when it is absent; DeleteOnClose removes it
+               // as the stream closes, so no other opener gets in between.
+               lockStream = new FileStream(aFileName, FileMode.OpenOrCreate, FileAccess.Read, FileShare.None, 4096, FileOptions.DeleteOnClose);
             }
             catch (IOException e) {
                logWarning("could not get lock at time " + lWaitTime + ". " + e.Message, FL_Error.other);
@@ -116,11 +117,8 @@ namespace dmiFileLock {
             throw new ArgumentException("Parameter aLock is null");
          }
 
-         //close the filestream before deleting the control file
+         //closing the filestream deletes the control file (DeleteOnClose)
          aLock.cfilestream.Dispose();
-         // The stream must be disposed first, because a file open without FileShare.Delete cannot
-         // be deleted and File.Delete would throw.
-         File.Delete(aLock.cfile);
 
          log("exit releasefilelock()");
       }
