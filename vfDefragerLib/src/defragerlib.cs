@@ -13,6 +13,7 @@ namespace vfDefragerLib
 	public class defragerlib : IDisposable
 	{
 		private dmiFileLock.filelock	dfilelock;
+		private flock					dlock;		//held from the read to the save of a text file
 		private dmiZip.zip				dzip;
 		
 		private string[]				inputCursor;
@@ -55,6 +56,11 @@ namespace vfDefragerLib
 			}
 			catch(Exception e)
 			{
+				if(null != dlock)
+				{
+					dfilelock.releaselock(dlock);
+					dlock = null;
+				}
 				// Rewrapping keeps the inner message and keeps the original exception as the inner
 				// one.
 				throw new Exception(e.Message, e);
@@ -128,8 +134,12 @@ namespace vfDefragerLib
 					throw new Exception("Could Not Read File in defrager.", e);
 				}
 
-				// The lock is held only for the read. The file is locked again separately in save.
-				dfilelock.releaselock(lock1);
+				// Without aClose the lock is kept for the save, so no other writer comes between
+				// the read and the write.
+				if(aClose)
+					dfilelock.releaselock(lock1);
+				else
+					dlock = lock1;
 			}
 		}
 
@@ -334,15 +344,8 @@ namespace vfDefragerLib
 				}
 				else
 				{
-					flock lck = null;
-					try
-					{
-						lck = getfilelock(datafile);
-					}
-					catch(Exception e)
-					{
-						throw new Exception(e.Message, e);
-					}
+					flock lck = dlock;	//taken for the read in loadDataFile
+					dlock = null;
 
 					try
 					{
