@@ -388,11 +388,11 @@ namespace ReportingUtils
         private void CallPrintReport(string printerName, DataTable dtSource, DataTable dtHdr, string strRptFile, int numCopies)
         {
             CrystalDecisions.CrystalReports.Engine.ReportDocument oRpt = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
-            oRpt.PrintOptions.PrinterName = printerName;
 
             try
             {
                 oRpt.Load(strRptFile.ToString());
+                oRpt.PrintOptions.PrinterName = printerName;
                 // The report file must contain a table named "1" for the detail rows and, when a
                 // header is passed, a table named "Hdr"; a missing name throws here and ends up in
                 // the message box.
