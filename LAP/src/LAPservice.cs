@@ -291,7 +291,9 @@ namespace LAP
 
 			// open the socket with the given server host on the server port
 			if(debug)System.Console.WriteLine("before check Host name");			
-			if (System.Net.Dns.GetHostByName(Host) == null) {
+			IPHostEntry hostEntry = null;
+			try { hostEntry = System.Net.Dns.GetHostByName(Host); } catch (SocketException) { }
+			if (hostEntry == null) {
 				usrStr = "Cannot find server";
 				apiErrno=usrErrno = -3;
 				if(debug)System.Console.WriteLine(ErrorDebugString, usrStr, usrErrno);

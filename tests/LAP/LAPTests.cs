@@ -38,6 +38,8 @@ namespace Tests
             Assert.Null(cls.callLAP("MFUIRX A T1")); Assert.Equal(-2, cls.apiErrno);
             Assert.Null(cls.callLAP("MFUI")); Assert.Equal(-2, cls.apiErrno);
             Assert.Null(cls.callLAP("LA", Req)); Assert.Equal(-1, cls.apiErrno);
+            cls.setHost("nohost.invalid");
+            Assert.Null(cls.callLAP(Req)); Assert.Equal(-3, cls.apiErrno);
         }
 
         [Fact]
