@@ -1,3 +1,4 @@
+#if CHARPOINT_STRUCT // CharPoint is built from IRSPeriod.cs, which has more members
 using System;
 
 namespace IxdaRix
@@ -31,3 +32,4 @@ namespace IxdaRix
         }
     }
 }
+#endif
