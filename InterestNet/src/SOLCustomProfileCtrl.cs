@@ -444,9 +444,8 @@ namespace InterestNet
         {
             // The Code column is int, so SelectedValue unboxes to int.
             _drprofExt.SPSTatusCD = (int)cmbStatus.SelectedValue;
-            // This reads the box text, not doubleValue. The text must parse as a number in the
-            // current culture or Convert throws.
-            _drprofExt.SPGATTAMT = Convert.ToDouble(ntbGattAmt.Text);
+            // doubleValue reads the box text; an empty box counts as 0.
+            _drprofExt.SPGATTAMT = ntbGattAmt.doubleValue;
             _drprofExt.SPEndDT = ddbEndDate.DateTime;
         }
 

@@ -134,6 +134,11 @@ namespace Tests
                 Call(main.IC.SOLCustomProfile, "btnPrfCancel_Click", null, EventArgs.Empty);
                 Call(main.IC.TransSOL, "btnCustomProfile_Click", null, EventArgs.Empty);
                 Assert.Single(main.IC.SOLCustomProfile.CurrentSOLProfileTxns);
+                // The GATT amount box cleared saves the profile with an amount of 0.
+                Control gatt = Find(main.IC.SOLCustomProfile, "ntbGattAmt");
+                gatt.Text = "12.50";
+                gatt.Text = "";
+                Assert.Equal(0.0, main.IC.SOLCustomProfile.TranProfileExt.SPGATTAMT);
                 Call(Nav(main), "TransactionSaveButtonPressed", 4);
                 Assert.Equal(0.0, main.IC.DMIModule.SOLProfileTxns.Single().ProfileAMT);
             }
