@@ -810,9 +810,9 @@ namespace InterestNet
                                 tranDesc2 = DataUtil.TranCodeFiter(moves3.TranCD).sDesc;
                                 amount2 = Math.Abs(moves3.Amount);
                                 beginDate2 = DateFormater(moves3.BlkDT);
-                                endDate2 = DateFormater(moves2.AdjDT);
+                                endDate2 = DateFormater(moves3.AdjDT);
                                 bd2 = DataUtil.IntDateToDateTime(moves3.BlkDT);
-                                ed2 = DataUtil.IntDateToDateTime(moves2.AdjDT);
+                                ed2 = DataUtil.IntDateToDateTime(moves3.AdjDT);
                                 tranDesc1 = "";
                                 amount1 = 0;
                             }// else
