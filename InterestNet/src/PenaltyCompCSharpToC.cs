@@ -1073,7 +1073,8 @@ namespace InterestNet
             public Int32 tran_type;
             [MarshalAs(UnmanagedType.I4)]
             public Int32 susp_code;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1)]
+            // Room for one character and the null, which falls in the padding before gattwd.
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)]
             public string prog_code;
             [MarshalAs(UnmanagedType.I4)]
             public Int32 gattwd;

@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using DataVdb;
 using InterestNet;
@@ -126,6 +127,14 @@ namespace Tests
                 LinkAll();
             }
             Call(_nav, "FTFPPenaltyProcessing_process", false);
+            // Each transaction code goes to the engine with the first character of its program code, the field's room.
+            PenaltyCompCSharpToC.rptrancodes tc = new PenaltyCompCSharpToC().PrepTranCodes(IC.CompPenIn.TranCodeFtm).First(t => t.prog_code != "");
+            IntPtr p = Marshal.AllocHGlobal(Marshal.SizeOf(tc));
+            Marshal.StructureToPtr(tc, p, false);
+            Assert.Equal(tc.prog_code[0], (char)Marshal.ReadByte(p, Marshal.OffsetOf(tc.GetType(), "prog_code").ToInt32()));
+            // The fields after it stay where the engine reads them.
+            Assert.Equal(72, Marshal.OffsetOf(tc.GetType(), "gattwd").ToInt32());
+            Marshal.FreeHGlobal(p);
 
             // Failure to file: two months (15 April to 10 June) of 5% of 1,000 less the 0.5% failure
             // to pay of each month; failure to pay: 0.5% a month of what is unpaid at each month's
