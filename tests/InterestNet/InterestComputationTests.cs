@@ -279,6 +279,13 @@ namespace Tests
                 ((Button)trans.Controls.Find("btnProcess", true)[0]).PerformClick();
                 double plain = DailyInterest(DateTime.MaxValue, DateTime.MaxValue);
                 Assert.Equal(Amount(plain) + " " + Amount(6000 + plain), trans.txtDeferralInterest.Text + " " + trans.txtTotal.Text);
+                // A cleared GATT amount is saved as 0: the save goes on to its file dialog.
+                Find(main.IC.EasyInterestModule, "ntbGattAmt").Text = "";
+                answer.Stop();
+                Func<string> saved = InterestNetStartTests.AnswerNextDialog(DialogResult.Cancel);
+                main.IC.EasyInterestModule.btnSave_Click(null, null);
+                answer.Start();
+                Assert.StartsWith("Save DMI File", saved());
             }
             finally
             {
