@@ -2460,13 +2460,13 @@ namespace InterestNet
 
             ////Determine needed DataSets for VDB creation
             ArrayList listOfDS = new ArrayList();
-            // A dataset is written only when its key table has rows. dsProc is decided by ModVal
-            // alone, so when ModVal is empty its other tables are not written either.
+            // A dataset is written only when its key table has rows. dsProc is written when any
+            // of its tables has rows; all of them are still Added, so HasChanges tells.
             if (_TmpGeneral.Tables.Count > 0 && _TmpGeneral.Tables["FileInfo"].Rows.Count > 0)
                 listOfDS.Add(_TmpGeneral.DataSetName);
             if (_TmpModule.Tables.Count > 0 && _TmpModule.Tables["Module"].Rows.Count > 0)
                 listOfDS.Add(_TmpModule.DataSetName);
-            if (_TmpProc.Tables.Count > 0 && _TmpProc.Tables["ModVal"].Rows.Count > 0)
+            if (_TmpProc.Tables.Count > 0 && _TmpProc.HasChanges())
                 listOfDS.Add(_TmpProc.DataSetName);
             if (_TmpPenEstPayCorp.Tables.Count > 0 && _TmpPenEstPayCorp.Tables["PenEstCorpCalc"].Rows.Count > 0)
                 listOfDS.Add(_TmpPenEstPayCorp.DataSetName);
