@@ -184,20 +184,19 @@ namespace InterestNet
                             {
                                 var modCommRow = (dsModule.ModCommRow)r;
 
-                                // The comment text is blanked before the copy, so the exported row
-                                // carries empty strings. The AcceptChanges calls that follow also
-                                // commit the blanked text into the current file's row.
-                                if (_removeCommentsFromExport)
-                                {
-                                    //Clear the data and keep the row.
-                                    modCommRow.ExternalComm = "";
-                                    modCommRow.InternalComm = "";
-                                }
-
                                 modCommRow.AcceptChanges();
                                 modCommRow.SetAdded();
                                 dsTmpModule.ModComm.ImportRow(modCommRow);
                                 modCommRow.AcceptChanges();
+
+                                // The comment text is blanked in the copy only, so the exported row
+                                // carries empty strings and the current file's row keeps its text.
+                                if (_removeCommentsFromExport)
+                                {
+                                    //Clear the data and keep the row.
+                                    dsTmpModule.ModComm.FindByModNo(modCommRow.ModNo).ExternalComm = "";
+                                    dsTmpModule.ModComm.FindByModNo(modCommRow.ModNo).InternalComm = "";
+                                }
                             }
 
                             //    * Add Module TIN Info (Don't duplicate TIN row)
