@@ -88,9 +88,18 @@ namespace InterestNet
                     NamedPipeClientStream m_splashPipe = new NamedPipeClientStream(".", PIPE_NAME, PipeDirection.InOut, PipeOptions.None);
                     if (!m_splashPipe.IsConnected)
                     {
-                        // Connect() with no timeout waits until the server accepts; the pipe was
-                        // only seen in the listing, not reserved.
-                        m_splashPipe.Connect();
+                        // The pipe was only seen in the listing, not reserved, so the wait is
+                        // bounded; a pipe that is busy, gone or only named alike counts as no
+                        // splash, and the default reply stands.
+                        try
+                        {
+                            m_splashPipe.Connect(3000);
+                        }
+                        catch (TimeoutException)
+                        {
+                            m_splashPipe.Close();
+                            return rtn;
+                        }
                     }
                     StreamReader sr = new StreamReader(m_splashPipe);
                     StreamWriter sw = new StreamWriter(m_splashPipe);
