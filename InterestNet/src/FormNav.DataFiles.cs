@@ -606,7 +606,7 @@ namespace InterestNet
                 else
                 {
                     // On cancel, the result of the check is ignored and 0 is returned.
-                    CheckCurrentFile(aFm.FileName);
+                    CheckCurrentFile(_IC.CurrentDataFile.FilePath);
                 }
             }
             else if (mode == FileMaintMode.Add)
@@ -673,7 +673,7 @@ namespace InterestNet
                 }
                 else
                 {
-                    CheckCurrentFile(aFm.FileName);
+                    CheckCurrentFile(_IC.CurrentDataFile.FilePath);
                 }
 
                 if (filepath.ToString() != "canceled")
